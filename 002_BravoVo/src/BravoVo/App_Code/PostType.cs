@@ -1,0 +1,11 @@
+namespace BravoVo.App_Code
+{
+    public enum PostType
+    {
+        /// <summary>
+        /// Chooses how a request body is sent.
+        /// </summary>
+        File = 0,
+        Json = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace BravoVo.App_Code
+{
+    public enum SysSettingEnum
+    {
+        /// <summary>
+        /// These values must stay fixed wherever they are stored as numbers.
+        /// </summary>
+        Retail_ReceivableAmt_ValueRound = 0,
+        Retail_RetailItem_AssistantCheck = 1
+    }
+}

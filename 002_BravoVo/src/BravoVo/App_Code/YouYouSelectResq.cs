@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BravoVo.App_Code
+{
+    public class YouYouSelectResq
+    {
+        public Int64 sku_code { get; set; }
+        public string image_md5 { get; set; }
+
+        /// <summary>
+        /// Renames the field to the JSON key "operator", which is a C# keyword.
+        /// </summary>
+        [DataMember(Name = "operator")]
+        public string operatorName { get; set; }
+
+        public int choose_result_type { get; set; }
+
+        public List<string> image_md5s { get; set; }
+
+        /// <summary>
+        /// Grams, as computed in Select.
+        /// </summary>
+        public int weight { get; set; }
+    }
+}

@@ -1,0 +1,740 @@
+using System;
+using System.Linq;
+using MiraRen;
+using System.Data;
+using VELTELIX.print;
+using JalnoVo;
+using System.Management;
+using System.Windows.Forms;
+using System.IO;
+using System.Collections.Generic;
+using DorraVik;
+using Quanerel.Core;
+using Quanerel.Messages;
+using FenveLix;
+using BelleLin;
+using BravoVo.App_Code;
+using BravoVo.BranchForm;
+using BravoVo.FuctionForm;
+using BravoVo.VipForm;
+using CybeLix;
+using BravoVo.Enum;
+using VelleVel;
+using BravoVo.MenuSetting;
+using BravoVo.UserControls.RetailPos;
+using System.Speech.Synthesis;
+using BravoVo.WCF.Common;
+using ZenveVia;
+using System.Web;
+
+
+
+
+namespace BravoVo.RetailPos.RetailPosForm
+{
+    public partial class RetailPageServer
+    {
+        /// <summary>
+        /// 退货功能
+        /// </summary>
+        public void RetailReturn()
+        {
+            // Return mode can only be toggled with an empty item list, so sale lines and return
+            // lines never mix on one sheet.
+            if (leftList1.ItemListPanel.Controls.Count > 0)
+            {
+                MessageHelper.ShowInfo("当前正在开单，不能进行退货。");
+                return;
+            }
+            // The mode is held as the display string "退货". Comparing it here decides whether this
+            // call leaves or enters return mode.
+            if (TempRetail.Sellwaystr.Equals("退货"))
+            {
+                if (MessageHelper.ShowOKReturn("确定回到销售模式？") == DialogResult.No)
+                {
+                    return;
+                }
+                // Leaving return mode restores the sale background and reloads the page. Both
+                // return flags are reset to "-1" so later code sees no return in progress.
+                leftList1.SetRetailBackgroundImage("0");
+                Share.Log("退出退货模式", true);
+                WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.买单, "退出练习模式", OpertionPattern.退出);
+                LoadRetailPage(null, null, false);
+                ShowItemCommendPicture2.Exec(leftList1);
+                retailReturnFlag = "-1";
+                leftList1.RetailReturnFlag = "-1";
+            }
+            else
+            {
+                if (MessageHelper.ShowOKReturn("确定进入退货模式？") == DialogResult.No)
+                {
+                    return;
+                }
+                string commisionOper = "";
+                //如果是无效授权，则不允许退货
+                if (!FuncGrant(OperGrant.退货, ref commisionOper))
+                {
+                    return;
+                }
+                // The authorizing operator is kept statically and is also stamped on every
+                // returned line below.
+                RetailPageServer.commisionOper = commisionOper;
+                leftList1.SetRetailBackgroundImage("1");
+                TempRetail.Sellwaystr = "退货";
+                Share.Log("进入退货模式", true);
+                // The original sheet id is cleared before the dialog, so a previous return's sheet
+                // cannot leak into this one.
+                ReturnRetail.sheetId = "";
+                WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.买单, "进入退货模式", OpertionPattern.进入);
+
+                SysSettingBLL sysSettingBLL = new SysSettingBLL();
+                SysSetting item = sysSettingBLL.Load("Retail_ReturnItem_ByRetailId");
+
+                // Setting "0" means returns are not tied to an original receipt. The screen simply
+                // stays in return mode with free entry.
+                if (item != null && item.Value == "0")
+                {
+                    return;
+                }
+                else
+                {
+                    ReturnRetail f = new ReturnRetail();
+                    if (f.ShowDialog() == DialogResult.OK)
+                    {
+                        // The VIP is cleared first. It is re-applied from the original receipt's
+                        // vipid after the lines are added.
+                        retailPageBase.IsReturnOrExchangeItemBySheetId = true;
+                        retailPageBase.SetVipMain(null);
+                        if (leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Count() == 0)
+                        {
+                            MainMenuForm.vsc.Show(TempRetail.Sellwaystr, "InitItem");
+                        }
+
+                        // This assumes the dialog left at least one row in retailEntrydt. An empty
+                        // table throws here.
+                        string vipId = ReturnRetail.retailEntrydt.Rows[0]["vipid"].ToString().Trim();
+
+                        string itemInfo = string.Empty;
+                        string failItemInfo = string.Empty;
+                        foreach (string flowId in ReturnRetail.selectItemFlows)
+                        {
+                            // Each selected flow id is looked up in the original receipt lines.
+                            // Only the first matching row is used for every field.
+                            List<DataRow> itemDrs = ReturnRetail.retailEntrydt.Rows.Cast<DataRow>().Where(a => a["FlowId"].ToString() == flowId).ToList();
+                            string itemId = itemDrs.First()["ItemId"].ToString();
+                            string barcode = itemDrs.First()["Barcode"].ToString();
+
+                            double _unitFactor = BaseUtil.VarToFloat(itemDrs.First()["UnitFactor"]);
+                            string voucherSequence = BaseUtil.VarToStr(itemDrs.First()["VoucherSequence"]);
+                            ItemBLL itemBLL = new ItemBLL();
+                            List<Item> itemList = itemBLL.SelectItem(User.posBranchId, itemId, "", false, "", "", false, false);
+                            // Items the branch can no longer select are skipped and collected into
+                            // a single message, so the remaining lines still load.
+                            if (itemList == null || itemList.Any() == false)
+                            {
+                                failItemInfo += "商品：" + itemId.Trim() + " 为隐藏商品，无法退货；";
+                                continue;
+                            }
+                            Item item1 = itemList.First();
+                            // A unit factor above 1 means the line was sold in a packaged unit.
+                            // The barcode-unit price and name replace the base item's values.
+                            if (_unitFactor > 1)
+                            {
+                                ItemBarcodeUnit ibu = itemBLL.SelectItemBarcodeUnit(barcode, User.posBranchId);
+                                item1.BarCode = barcode;
+                                item1.UnitFactor = _unitFactor;
+                                if (ibu != null)
+                                {
+                                    item1.UnitId = ibu.UnitId;
+                                    item1.UnitName = ibu.UnitName;
+                                    item1.RetailPrice = ibu.RetailPrice;
+                                    item1.BranchPrice = ibu.BranchPrice;
+                                    if (string.IsNullOrEmpty(ibu.BarCodeName))
+                                    {
+                                        // Without a barcode name, the unit name is appended, for
+                                        // example "Cola(Box)".
+                                        item1.ItemName = string.Format("{0}({1})", item1.ItemName, ibu.UnitName);
+                                    }
+                                    else
+                                    {
+                                        item1.ItemName = ibu.BarCodeName;
+                                    }
+                                    item1.IsItemBarcodeUnit = true;
+                                }
+                            }
+                            //计算折扣后金额
+                            item1.ItemSellprice = BaseUtil.VarToFloat(itemDrs.First()["ActualPrice"].ToString());
+                            // Quantity, subtotal and integral are forced negative whatever sign
+                            // the stored receipt has, so a return line always reduces totals.
+                            item1.ItemQty = -Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["ActualQty"].ToString()));
+
+                            // SubAmt is copied only when the column exists. Otherwise it keeps
+                            // whatever AddItem derives.
+                            if (itemDrs.First().Table.Columns.Contains("SubAmt"))
+                            {
+                                item1.SubAmt = -1 * Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["SubAmt"]));
+                            }
+                            item1.ReturnByPrimary = true;//按单退货标识
+                            ItemSellDetailEntry entry = leftList1.AddItem(item1, TempRetail.Sellwaystr, true);
+                            // ParentId links the new line back to the original flow id. This is
+                            // what ties the return to the receipt line.
+                            entry.ParentId = flowId;
+                            entry.ItemAssisentId = itemDrs.First()["AssistantId"].ToString();
+                            entry.PromotionHidden = itemDrs.First()["promotionsheet"].ToString();
+                            entry.AllPromotionSheet = itemDrs.First()["AllPromotionSheet"].ToString();
+                            entry.PickUpType = itemDrs.First()["PickUpType"].ToString();
+                            entry.UnitFactor = _unitFactor;
+                            entry.PromotionIntegral = -Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["Integral"].ToString()));
+                            entry.CommisionOper = commisionOper;
+                            entry.VoucherSequence = voucherSequence;
+                            entry.YsDiscountAmt = BaseUtil.VarToFloat(itemDrs.First()["YsDiscountAmt"].ToString());
+                            entry.YsDiscountReturnAmt = BaseUtil.VarToFloat(itemDrs.First()["YsDiscountReturnAmt"].ToString());
+                            entry.YsCashGiftNo = itemDrs.First()["YsCashGiftNo"].ToString();
+
+
+                            // PromotionFlag "1" and "2" map to price states B and C. Any other
+                            // value leaves the state AddItem set.
+                            if (ReturnRetail.retailEntrydt.Columns.Contains("PromotionFlag"))
+                            {
+                                if (itemDrs.First()["PromotionFlag"].ToString() == "1")
+                                {
+                                    entry.ItemPriceStatus = ItemElePriceStatus.B;
+                                    entry.PromotionFlag = "1";
+                                }
+                            }
+                            if (ReturnRetail.retailEntrydt.Columns.Contains("PromotionFlag"))
+                            {
+                                if (itemDrs.First()["PromotionFlag"].ToString() == "2")
+                                {
+                                    entry.ItemPriceStatus = ItemElePriceStatus.C;
+                                    entry.PromotionFlag = "2";
+                                }
+                            }
+
+                            itemInfo += "商品：" + item1.Id + "数量：" + item1.ItemQty.ToString("f4") + "价格：" + item1.ItemSellprice.ToString("f2") + "；";
+                        }
+                        if (!string.IsNullOrEmpty(failItemInfo))
+                        {
+                            MessageHelper.ShowInfo(failItemInfo);
+                        }
+                        // Totals are recomputed once after all lines are added, rather than per
+                        // line.
+                        leftList1.SumItemListAmt();
+                        // In practice mode the VIP is never reloaded. Offline, the local card
+                        // cache is used instead of the server lookup.
+                        if (!string.IsNullOrEmpty(vipId) && !_SysSetting.IsPracticeModel)
+                        {
+                            if (!MainMenuForm.isInternet)
+                            {
+                                retailPageBase.SetVipMain(VipHelper.GetLocalCardInfo(vipId, true));
+                            }
+                            else
+                            {
+                                retailPageBase.SetVipMain(VipHelper.GetVipByMobileOrId(vipId, "2"));
+                            }
+                        }
+                        ShowItemCommendPicture2.Exec(leftList1);
+                        Share.Log("按单退货，原始单号：" + ReturnRetail.sheetId + " 退货 " + itemInfo, true);
+                    }
+                    else
+                    {
+                        // When the receipt dialog is cancelled, the page reloads only for setting
+                        // "1", or for "2" when retailReturnFlag is "1". In other cases the screen
+                        // stays in return mode with no lines.
+                        if (BufferList.GetSysSettingById("Retail_ReturnItem_ByRetailId").Value == "1" ||
+                            (BufferList.GetSysSettingById("Retail_ReturnItem_ByRetailId").Value == "2" && retailReturnFlag == "1"))
+                        {
+                            LoadRetailPage(null, null, false);
+                            Share.Log("退货--不按单退货", true);
+                        }
+                    }
+                }
+
+   
+            }
+        }
+
+        /// <summary>
+        /// 挂单功能
+        /// </summary>
+        public void ItemHold()
+        {
+            try
+            {
+                // A pending code prompt is shown before holding, and the per-sheet scan counters
+                // are reset whatever happens next.
+                if (BufferList.IsCodeFalg)
+                {
+                    InputCode f = new InputCode();
+                    f.ShowDialog();
+                }
+                BufferList.SheetItemCount = 0;
+                BufferList.SheetErrorCount = 0;
+                BufferList.LastInputTxt = "";
+                BufferList.lastTime = DateTime.Now;
+                Share.Log("ItemHold 挂单", true);
+                // Holding is only allowed in sale or exchange mode. The exception is caught below
+                // and shown when it is flagged visible.
+                if (!TempRetail.Sellwaystr.Equals("销售") && !TempRetail.Sellwaystr.Equals("换货"))
+                {
+                    throw new ExceptionInfo("非销售和换货模式下,挂单不能使用。");
+                }
+
+                // One button does both jobs. With an empty list it recalls a held sale, and with
+                // items it holds the current one, which needs authorization.
+                if (leftList1.ItemListPanel.Controls.Count == 0)
+                {
+                    LoadHoldedRetail();
+                    MainMenuForm.vsc.Show(User.userId + "#" + User.userName + "#挂单", "Func");
+                }
+                else
+                {
+                    string commisionOper = string.Empty;
+                    //如果是无效授权，则不允许挂单
+                    if (!FuncGrant(OperGrant.挂单, ref commisionOper))
+                    {
+                        return;
+                    }
+                    SaveHoldedRetail();
+                    MainMenuForm.vsc.Show(User.userId + "#" + User.userName + "#取单", "Func");
+                }
+
+                ShowItemCommendPicture2.Exec(leftList1);
+            }
+            catch (ExceptionInfo ex)
+            {
+                if (ex.IsShow)
+                {
+                    MessageHelper.ShowInfo(ex.Info);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 银联跟多功能窗口
+        /// </summary>
+        public void UnionPayFunc()
+        {
+            // Type "0" disables the bank-card window entirely.
+            if (MainMenuForm.System_UnionPayType == "0")
+            {
+                return;
+            }
+            Share.Log("银联跟多功能窗口", true);
+            UnionPayAgent.UnionPayFunc("", "", "");
+            Share.Log("银联跟多功能窗口结束", true);
+        }
+
+        /// <summary>
+        /// 钱箱功能
+        /// </summary>
+        public void OpenBox()
+        {
+            string commisionOper = "";
+            bool b = false;
+
+            //如果是无效授权，则不允许开钱箱
+            b = FuncGrant(OperGrant.打开钱箱, ref commisionOper);
+            // If authorization is refused, the drawer is never opened, even when the password
+            // option below is set.
+            if (!b)
+            {
+                MessageHelper.ShowInfo(string.Format("{0}授权取消", CNEnum.GetEnumDescription(OperGrant.打开钱箱)));
+                return;
+            }
+
+            // Setting "1" adds a second password check on top of the authorization.
+            if (BufferList.GetSysSettingById("Retail_OpenMoneyBox_WithPwd").Value == "1")
+            {
+                //弹出要求一次验证密码
+                Share.Log("OpenBox 手动打开钱箱输入密码", true);
+                FrmOperPwd f = new FrmOperPwd();
+                if (f.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+
+            // This uses a non-short-circuit OR. Because b is already true when execution gets
+            // here, this branch always runs and the CashVerification path is unreachable.
+            if ((!string.IsNullOrEmpty(commisionOper)) |  b)
+            {
+                Share.Log("OpenBox 手动打开钱箱", true);
+                OpenMoneyBox();
+                UserLogBll itemLogBll = new UserLogBll();
+                itemLogBll.InsertItemOpenBox(RetailFun.OpenBox.ToString(), User.oper.Id, User.posId);
+            }
+            else
+            {
+                CashVerification f = new CashVerification();
+                if (f.ShowDialog() == DialogResult.OK)
+                {
+                    Share.Log("OpenBox 手动打开钱箱", true);
+                    OpenMoneyBox();
+                    UserLogBll itemLogBll = new UserLogBll();
+                    itemLogBll.InsertItemOpenBox(RetailFun.OpenBox.ToString(), User.oper.Id, User.posId);
+                }
+            }
+        }
+        /// <summary>
+        /// 小票重打功能
+        /// </summary>
+        public void RetailPrint()
+        {
+            string commisionOper = string.Empty;
+            //如果是无效授权，则不允许小票重打
+            if (!FuncGrant(OperGrant.小票重打, ref commisionOper))
+            {
+                MessageHelper.ShowInfo(string.Format("{0}授权取消", CNEnum.GetEnumDescription(OperGrant.小票重打)));
+                return;
+            }
+            QuerySheet f = new QuerySheet(true, "", true);
+            if (f.ShowDialog() == DialogResult.OK)
+            {
+                string sheetid = f.retailId;
+                string dt = f.retailDate;
+                string sheettype = f.sheetType;
+                bool invoicePrint = f.InvoicePrint;
+
+                string xmlFile = string.Empty;
+                // The invoice path regenerates the receipt XML from the server when the local copy
+                // is missing. CreateRetailXmlById writes into a folder named after the receipt's
+                // OperDate, so the dt chosen in the dialog must match that date or the file read
+                // still fails.
+                if (invoicePrint)
+                {
+                    xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                    if (!System.IO.File.Exists(xmlFile))
+                    {
+                        CreateRetailXmlById(sheetid);
+                    }
+                    Retail r = XmlUtil.Deserialize(typeof(Retail), System.IO.File.ReadAllText(xmlFile)) as Retail;
+                    SetHeaderForm f2 = new SetHeaderForm(retailPageBase.memoStr);
+                    DialogResult res = f2.ShowDialog();
+                    string headerText = string.Empty;
+                    if (res == DialogResult.OK)
+                    {
+                        // Line breaks are stripped because the invoice header is printed as a
+                        // single line.
+                        headerText = f2.HeaderStr.Replace("\r", "").Replace("\n", "");
+                        InvoicePrint(r, headerText);
+
+                    }
+                    else
+                    {
+                        return;
+                    }
+                }
+                else
+                {
+                    //小票
+                    if (sheettype == "1")
+                    {
+                        xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                        if (!System.IO.File.Exists(xmlFile))
+                        {
+                            CreateRetailXmlById(sheetid);
+                        }
+                        Retail r = XmlUtil.Deserialize(typeof(Retail), System.IO.File.ReadAllText(xmlFile)) as Retail;
+                        new VELTELIX.print.PosPrint().RetailXmlToEntry(r, r.vip, false, false, true);
+                    }
+                    else if (sheettype == "2")
+                    {
+                        xmlFile = Application.StartupPath + "/print/vipDeposit/Recharge" + dt + "\\" + sheetid + ".xml";
+                        if (!System.IO.File.Exists(xmlFile))
+                        {
+                            MessageHelper.ShowInfo("单据信息不存在。");
+                            return;
+                        }
+                        VipRecharge vr = XmlUtil.Deserialize(typeof(VipRecharge), System.IO.File.ReadAllText(xmlFile)) as VipRecharge;
+                        List<RechargeSchemeManage> recharges = new List<RechargeSchemeManage>();
+                        if (vr.RechargeSchemeId != null && vr.RechargeSchemeId.Length > 0)
+                        {
+                            RechargeSchemeManageDao rechargeSchemeManageDao = new RechargeSchemeManageDao();
+                            recharges = rechargeSchemeManageDao.GetRechargeSchemeEntryList(vr.RechargeSchemeId, User.posBranchId);
+                        }
+                        new VELTELIX.print.PosPrint().VipCardDepositXmlToEntry(vr.vip, vr, vr.retailPay, true, false, recharges, vr.PrintGift);
+                    }
+                    else if (sheettype == "3")
+                    {
+                        xmlFile = Application.StartupPath + "\\print\\RetailIndent\\RetailIndent" + dt + "\\" + sheetid + ".xml";
+                        if (!System.IO.File.Exists(xmlFile))
+                        {
+                            MessageHelper.ShowInfo("单据信息不存在。");
+                            return;
+                        }
+                        OnLineRetailIndent retail = XmlUtil.Deserialize(typeof(OnLineRetailIndent), System.IO.File.ReadAllText(xmlFile)) as OnLineRetailIndent;
+                        DataTable dtPay = new DataTable();
+                        // Payment details are fetched only when online and the order amount is
+                        // positive. Otherwise an empty table is printed.
+                        if (MainMenuForm.isInternet && retail.OrderAmt > 0)
+                        {
+                            string orderId = retail.VoucherId;
+                            dtPay = new PaymentClient().GetRetailPayEntity(orderId);
+                        }
+                        new VELTELIX.print.PosPrint().RetailIndentEntryToXml(retail, null, dtPay, true);
+                    }
+
+                    // isPosPrint is forced on for the reprint and then restored. If ExecPrint
+                    // throws, the flag stays true.
+                    bool flag_Cash_PosPrint = BufferList.isPosPrint;
+                    BufferList.isPosPrint = true;
+                    VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
+                    BufferList.isPosPrint = flag_Cash_PosPrint;
+
+                    Share.Log("重打印小票号：" + sheetid + " (RetailPrint)", true);
+                }
+            }
+        }
+        /// <summary>
+        /// Rebuilds a receipt XML from the server copy so it can be reprinted. When the server
+        /// returns null, an empty Retail is still serialized, and the OperDate conversion below
+        /// decides whether that succeeds.
+        /// </summary>
+        private void CreateRetailXmlById(string id)
+        {
+            RetailBLL rbll = new RetailBLL();
+            Retail retail = new Retail();
+            VipBLL vipBLL = new VipBLL();
+            var item = new RetailClient().GetRetailEntityById(id);
+            if (item != null)
+            {
+                retail.Id = item.Id;
+                retail.Type = item.Type;
+                retail.BranchId = item.BranchId;
+                retail.SellWay = item.SellWay;
+                retail.VoucherId = item.VoucherId;
+                retail.Amount = item.Amount;
+                retail.SheetIntegralAmt = item.SheetIntegralAmt;
+                retail.EarnedReward = item.EarnedReward;
+                retail.CrmReceiptNo = item.CrmReceiptNo;
+                retail.TicketChangedFlag = item.TicketChangedFlag;
+                retail.ShiftId = item.ShiftId;
+                retail.BusinessDate = item.BusinessDate;
+                retail.VipId = item.VipId;
+                retail.PosId = item.PosId;
+                retail.OperId = item.OperId;
+                retail.OperDate = item.OperDate;
+                retail.OperBranchId = item.OperBranchId;
+                retail.Memo = item.Memo;
+                retail.TransFlag = item.TransFlag;
+                // A null IntegralFlow becomes 0, and the same value is used as the printed
+                // integral.
+                retail.IntegralFlow = item.IntegralFlow ?? 0;
+                retail.printIntegral = retail.IntegralFlow;
+                retail.UniquenessStr = item.UniquenessStr;
+                retail.DutyTime = item.DutyTime;
+                retail.RetailEntryList = new List<RetailEntry>();
+                if (item.Details != null && item.Details.Count > 0)
+                {
+                    foreach (var item1 in item.Details)
+                    {
+                        RetailEntry entry = new RetailEntry();
+                        entry.ActualPrice = item1.ActualPrice;
+                        entry.ActualQty = item1.ActualQty;
+                        entry.PrintActualQty = BaseUtil.VarToStr(item1.PrintActualQty);
+                        entry.AssistantId = item1.AssistantId;
+                        entry.CommissionAmt = BaseUtil.VarToFloat(item1.CommissionAmt);
+                        entry.FlowId = BaseUtil.VarToFloat(item1.FlowId);
+                        entry.ItemId = item1.ItemId;
+                        entry.Memo = item1.Memo;
+                        entry.OriginalPrice = item1.OriginalPrice;
+                        entry.PromotionFlag = item1.PromotionFlag;
+                        entry.PromotionSheet = item1.PromotionSheet;
+                        entry.Sequence = item1.Sequence;
+                        entry.SheetId = item1.SheetId;
+                        entry.SubAmt = item1.SubAmt;
+                        entry.TaxRate = BaseUtil.VarToFloat(item1.TaxRate);
+                        entry.ItemName = item1.ItemName;
+                        entry.BarCode = item1.Barcode;
+                        entry.SubName = item1.SubName;
+                        entry.ItemSize = item1.ItemSize;
+                        entry.UnitName = item1.UnitName;
+                        entry.PickUpType = item1.PickUpType;
+                        retail.RetailEntryList.Add(entry);
+                    }
+                }
+                retail.RetailPayList = new List<RetailPay>();
+                if (item.RetailPayDetails != null && item.RetailPayDetails.Count > 0)
+                {
+                    foreach (var item1 in item.RetailPayDetails)
+                    {
+                        RetailPay pay = new RetailPay();
+                        pay.CardId = item1.CardId;
+                        pay.CoinId = item1.CoinId;
+                        pay.ExchangeRate = BaseUtil.VarToFloat(item1.ExchangeRate);
+                        pay.FlowId = BaseUtil.VarToFloat(item1.FlowId);
+                        pay.PayAmt = BaseUtil.VarToFloat(item1.PayAmt);
+                        pay.PayWay = item1.PayWay;
+                        pay.SellWay = item1.SellWay;
+                        pay.Sequence = BaseUtil.VarToInt(item1.Sequence);
+                        pay.SheetId = item1.SheetId;
+                        pay.PayPresentAmt = item1.PayPresentAmt;
+                        pay.ReturnPresentAmt = item1.ReturnPresentAmt;
+                        pay.PayWayName = item1.PayWayName;
+                        retail.RetailPayList.Add(pay);
+                    }
+                }
+                retail.RetailCustomer = new RetailCustomer();
+                if (item.RetailCustomer != null)
+                {
+                    retail.RetailCustomer.ConAddr = item.RetailCustomer.ConAddr;
+                    retail.RetailCustomer.ConMemo = item.RetailCustomer.ConMemo;
+                    retail.RetailCustomer.ConMobile = item.RetailCustomer.ConMobile;
+                    retail.RetailCustomer.Consignee = item.RetailCustomer.Consignee;
+                    retail.RetailCustomer.Id = item.RetailCustomer.Id;
+                    retail.RetailCustomer.SendDate = item.RetailCustomer.SendDate;
+                    retail.RetailCustomer.SheetId = item.RetailCustomer.SheetId;
+                    retail.RetailCustomer.TakeDate = item.RetailCustomer.TakeDate;
+                    retail.RetailCustomer.TakeMemo = item.RetailCustomer.TakeMemo;
+                    retail.RetailCustomer.Taker = item.RetailCustomer.Taker;
+                    retail.RetailCustomer.TakerMobile = item.RetailCustomer.TakerMobile;
+                }
+                // The VIP defaults to empty strings and zeros, so print templates never meet a
+                // null VIP when the receipt had no member or the lookup failed.
+                retail.vip = new Vip
+                {
+                    Id = string.Empty,
+                    VipName = string.Empty,
+                    VipClsId = string.Empty,
+                    BeginDate = string.Empty,
+                    EndDate = string.Empty,
+                    BranchId = string.Empty,
+                    Mobile = string.Empty,
+                    TotalConsAmt = 0,
+                    TotalIntegral = 0,
+                    Integral = 0,
+                    Sex = string.Empty,
+                    Sn = string.Empty
+                };
+                if (!string.IsNullOrEmpty(retail.VipId))
+                {
+                    var vip = new VipClient().GetVipBaseInfo(retail.VipId, User.loginKey);
+                    if (vip != null)
+                    {
+                        retail.vip.Id = vip.Id;
+                        retail.vip.VipName = vip.Name;
+                        retail.vip.Status =vip.Status;
+                        retail.vip.VipClsId = vip.VipClsId;
+                        //Card
+                        retail.vip.CardFlag = vip.CardFlag;
+                        retail.vip.CardType = vip.CardType;
+                        retail.vip.CardId = vip.CardId;
+                        retail.vip.BeginDate = vip.BeginDate;
+                        retail.vip.EndDate = vip.EndDate;
+                        retail.vip.BranchId = vip.BranchId;
+                        retail.vip.Mobile = vip.Mobile;
+                        retail.vip.TotalConsAmt = vip.TotalConsAmt;
+                        retail.vip.TotalIntegral = vip.TotalIntegral;
+                        retail.vip.Integral = vip.Integral;
+                        retail.vip.Sex = vip.Sex;
+                        retail.vip.Sn = vip.Sn;
+                        retail.vip.userId = vip.UserID;
+                        retail.vip.isPwd = vip.isPassWord;
+                        retail.vip.Password = vip.Password;
+                        VipClsBLL vipClsBLL = new VipClsBLL();
+                        retail.vip.VipClsMode = vipClsBLL.Load(retail.vip.VipClsId, false);
+                    }
+                }
+            }
+            // Empty lists are set so serialization and printing find collections rather than
+            // nulls.
+            retail.ShoubeiPayList = new List<ShoubeiQueryInfo>();
+            retail.PrintCertificateList = new List<PromotionCertificate>();
+            retail.PrintGiftCertificateInfo = new List<PrintGiftInfo>();
+            DateTime opdate = Convert.ToDateTime(retail.OperDate);
+            // The folder uses the receipt's own OperDate as yyyyMMdd, for example Retail20240105,
+            // which matches the path the reprint reads.
+            string folder = Application.StartupPath + "/print/Retail/Retail" + opdate.ToString("yyyyMMdd");
+            if (!Directory.Exists(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+            string rs = XmlUtil.Serializer(typeof(Retail), retail);
+            System.IO.File.WriteAllText(folder + "/" + retail.Id + ".xml", rs);
+        }
+        //替换 
+        public string ReplaceString(string SourceStr, string Substring)
+        {
+            string retStr = string.Empty;
+            // Layout strings are expected as "a,top,c,d,height,\"text\");". Splitting on ,\" gives
+            // the numeric fields in element 0 and the quoted text in element 1. With no ,\" in the
+            // input, element 1 is missing and the index throws.
+            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            // Replacing element 1 with itself plus new text just yields Substring + "\");", so the
+            // result never depends on the old text.
+            string te = array1[1].Replace(array1[1], Substring + "\");");
+            // SourceStr.Replace swaps every occurrence of the old text in the whole string, not
+            // only the quoted part, so any repeated text is rewritten too.
+            return SourceStr.Replace(array1[1], te);
+        }
+
+        /// <summary>
+        /// Rebuilds a layout line with its top shifted by rowTop * rowIndex. For example, top 100,
+        /// rowTop 12.5 and rowIndex 3 give top 137.5. Everything after the fifth numeric field is
+        /// dropped.
+        /// </summary>
+        public string ReplaceString(string SourceStr, string Substring, decimal rowTop, int rowIndex)
+        {
+            string retStr = string.Empty;
+            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string te = array1[1].Replace(array1[1], Substring + "\");");
+            // The numeric part must hold at least five comma-separated fields, or arr1[4] throws.
+            string[] arr1 = array1[0].Split(',');
+            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            // The top is written as a decimal, so a fractional rowTop can produce a non-integer
+            // top such as 137.5.
+            return arr1[0] + "," + BaseUtil.VarToStr(topValue + (rowTop * rowIndex)) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+        }
+
+        /// <summary>
+        /// Pushes a footer line down so it never sits above the last detail row. Its top becomes
+        /// the larger of its own top and MaxDetailItemTopValue. For example, own top 80 with a max
+        /// of 200 gives 200, and own top 250 with a max of 200 keeps 250.
+        /// </summary>
+        public string ReplaceFoorterItemStr(string SourceStr, string Substring, decimal MaxDetailItemTopValue)
+        {
+            string retStr = string.Empty;
+            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string te = array1[1].Replace(array1[1], Substring + "\");");
+            string[] arr1 = array1[0].Split(',');
+            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            string retValue = string.Empty;
+            // When the two values are equal, the else branch writes MaxDetailItemTopValue, which
+            // gives the same number.
+            if (topValue > MaxDetailItemTopValue)
+            {
+                retValue = arr1[0] + "," + BaseUtil.VarToStr(topValue) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+            }
+            else
+            {
+                retValue = arr1[0] + "," + BaseUtil.VarToStr(MaxDetailItemTopValue) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+            }
+            return retValue;
+        }
+
+        /// <summary>
+        /// Returns the second numeric field, the top, of a layout line. It needs the same shape as
+        /// ReplaceString.
+        /// </summary>
+        public int GetLocalTopValue(string SourceStr)
+        {
+            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] arr1 = array1[0].Split(',');
+            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            return topValue;
+        }
+
+        /// <summary>
+        /// Returns the fifth numeric field of a layout line. It throws if fewer than five fields
+        /// precede ,\".
+        /// </summary>
+        public int GetLocalHeight(string SourceStr)
+        {
+            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] arr1 = array1[0].Split(',');
+            int local_Height = BaseUtil.VarToInt(arr1[4].ToString());
+            return local_Height;
+        }
+    }
+}

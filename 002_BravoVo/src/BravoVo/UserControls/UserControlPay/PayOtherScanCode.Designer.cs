@@ -1,0 +1,57 @@
+#region
+
+using System.Windows.Forms;
+using System.ComponentModel;
+
+#endregion
+
+namespace BravoVo.UserControls.UserControlPay
+{
+    partial class PayOtherScanCode
+    {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private IContainer components = null;
+
+        /// <summary> 
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 组件设计器生成的代码
+
+        /// <summary>
+        /// 初始化窗体设计器支持所需的特性, 使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // txtpayAmt
+            // 
+            this.txtpayAmt.Size = new System.Drawing.Size(333, 34);
+            // 
+            // PayOtherScanCode
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "PayOtherScanCode";
+            this.Load += new System.EventHandler(this.PayOtherScanCode_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+    }
+}

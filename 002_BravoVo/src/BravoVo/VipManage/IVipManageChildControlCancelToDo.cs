@@ -1,0 +1,10 @@
+namespace BravoVo.VipManage
+{
+    public interface IVipManageChildControlCancelToDo
+    {
+        /// <summary>
+        /// Called when the cancel button is pressed.
+        /// </summary>
+        void CancelToDo();
+    }
+}

@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using MiraRen;
+using JalnoVo;
+using System.Data;
+
+namespace DorraVik
+{
+    /// <summary>
+    /// Thin wrapper over SysSettingDao; every call opens a fresh data-layer object.
+    /// </summary>
+    public class SysSettingBLL
+    {
+        public SysSetting Load(string id)
+        {
+            return new SysSettingDao().Load(id);
+        }
+        /// <summary>
+        /// Name, ModifiableFlag and Description are passed through even when left at their
+        /// defaults.
+        /// </summary>
+        public void UpdateSysSetting(string Id, string value, string Name = "", string ModifiableFlag = "1", string Description = "")
+        {
+            new SysSettingDao().UpdateSysSetting(Id, value, Name, ModifiableFlag, Description);
+        }
+        /// <summary>
+        /// 最近零售数据下传时间
+        /// </summary>
+        /// <param name="date"></param>
+        public void SetLastRetailDataTime(string date)
+        {
+            new SysSettingDao().SetLastRetailDataTime(date);
+        }
+
+        /// <summary>
+        /// 取货方式
+        /// </summary>
+        /// <returns></returns>
+        public DataTable LoadPickUpType()
+        {
+            return new SysSettingDao().LoadPickUpType();
+        }
+        /// <summary>
+        /// 设置传输标志为0（脚本连接传输数据）。
+        /// </summary>
+        public void SetTransFlag()
+        {
+            new SysSettingDao().SetTransFlag();
+        }
+
+        /// <summary>
+        /// Returns the full settings table exactly as the data layer gives it.
+        /// </summary>
+        public DataTable GetSysSettingDt()
+        {
+            return new SysSettingDao().GetSysSettingDt();
+        }
+
+
+        /// <summary>
+        /// 还原数据库
+        /// </summary>
+        /// <returns></returns>
+        public bool ResetSqlDataInfo()
+        {
+            return new SysSettingDao().ResetSqlDataInfo();
+        }
+
+        /// <summary>
+        /// 清除前台未传输,未备份的数据
+        /// </summary>
+        /// <returns></returns>
+        public bool ResetSqlTransDataInfo()
+        {
+            return new SysSettingDao().ResetSqlTransDataInfo();
+        }
+
+        /// <summary>
+        /// Passes the whole settings object to the data layer without checking it first.
+        /// </summary>
+        public bool AddSysSetting(SysSetting obj)
+        {
+            return new SysSettingDao().AddSysSetting(obj);
+        }
+
+        public DataTable GetSysSoftWareAuth()
+        {
+            return new SysSettingDao().GetSysSoftWareAuth();
+        }
+
+        #region 商品和分类显示方式
+        /// <summary>
+        /// 根据页面请求获取商品或者分类的数据
+        /// </summary>
+        /// <param name="orginType"></param>
+        /// <returns></returns>
+        public DataTable GetItemOrClsDisplay(ItemDisplayEnum orginType)
+        {
+            return new SysSettingDao().GetItemOrClsDisplay(orginType);
+        }
+
+        /// <summary>
+        /// 新增商品或者分类的显示方式
+        /// </summary>
+        /// <param name="orginType"></param>
+        /// <param name="listDisplay"></param>
+        public bool InsertItemOrClsDisplay(ItemDisplayEnum orginType, List<ItemDisplay> listDisplay)
+        {
+            return new SysSettingDao().InsertItemOrClsDisplay(orginType, listDisplay);
+        }
+
+        /// <summary>
+        /// 删除商品或者分类的显示方式
+        /// </summary>
+        /// <param name="orginType"></param>
+        /// <param name="listDelete"></param>
+        public bool DeleteItemOrClsDisplay(ItemDisplayEnum orginType, List<string> listDelete, bool isDeleteAll = false)
+        {
+            return new SysSettingDao().DeleteItemOrClsDisplay(orginType, listDelete, isDeleteAll);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+namespace JalnoVo
+{
+    /// <summary>
+    /// DoubleScreen is 0 and TicketPrint is 1 because the values are implicit. Reordering the
+    /// members would swap any numeric value persisted for them.
+    /// </summary>
+    public enum EvtatixAdvertType
+    {
+        /// <summary>
+        /// 双屏设备
+        /// </summary>
+        DoubleScreen,
+        /// <summary>
+        /// 电子价格
+        /// </summary>
+        TicketPrint
+    }
+}

@@ -1,0 +1,14 @@
+namespace MiraRen
+{
+    /// <summary>
+    /// Tags which kind of base data a table holds.
+    /// </summary>
+    public enum TableType
+    {
+        Cls = 0,
+        Brand = 1,
+        Supplier = 2,
+        Unit = 3,
+        VipCls = 4
+    }
+}

@@ -1,0 +1,8 @@
+using System.Data.SqlClient;
+
+namespace TellaVan.DataS
+{
+    public class Class1
+    {
+    }
+}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using TellaVan.ModelS;
+using System.Data.SqlClient;
+using System.Data;
+using System.Collections;
+
+namespace TellaVan.DataS
+{
+    public class CustFuncUseStatServiceS
+    {
+        DbOpr _DbOpr;
+
+        public DataTable Search(string custName, int pageIndex, int pageSize)
+        {
+            string w = "";
+            if (!string.IsNullOrEmpty(custName))
+            {
+                w += string.Format(" custId in (select CustId from CustValidationInfo where CustName like {0}) and ",
+                    SqlUtil.GetSQLValue("%" + custName + "%"));
+             
+            }
+
+            w += " 1=1 ";
+
+            return ListByWhere(pageIndex, pageSize, w, "");
+        }
+
+
+        public DataTable ListByWhere(int pageIndex, int pageSize, string where, string orderby)
+        {
+            Hashtable inputParamter = new Hashtable();
+            inputParamter.Add("pageIndex", pageIndex);
+            inputParamter.Add("pageSize", pageSize);
+            inputParamter.Add("where", SqlUtil.TrimStringValue(where ?? ""));
+            inputParamter.Add("orderby", SqlUtil.TrimStringValue(orderby ?? ""));
+            DataSet ds = DbOpr.Instance.GetDataSet(inputParamter, "Oss_Pr_Get_CustFuncUseStat");
+            if (ds.Tables.Count == 0)
+            {
+                return new DataTable();
+            }
+            return ds.Tables[0];
+        }
+
+        public CustFuncUseStatServiceS()
+        {
+            _DbOpr = new DbOpr();
+        }
+
+        /// <summary>
+        /// 通过主键删除一行数据
+        /// </summary>
+        /// <param name="id">ID</param>
+        public void DeleteByPk(int id)
+        {
+            Hashtable condition = new Hashtable();
+            condition.Add("ID", id);
+            DbOpr.Instance.Delete("CustFuncUseStat", condition);
+        }
+
+        /// <summary>
+        /// 通过键值 删除数据
+        /// </summary>
+        /// <param name="keyName">键名</param>
+        /// <param name="keyValue">键值</param>
+        public void DeleteByWhere(string keyName, string keyValue)
+        {
+            DbOpr.Instance.Delete("CustFuncUseStat", keyName, keyValue);
+        }
+
+        public void Insert(CustFuncUseStatS entity)
+        {
+            Hashtable valueList = new Hashtable();
+            valueList.Add("CustId", entity.CustId);
+            valueList.Add("FuncName", entity.FuncName);
+            valueList.Add("UseCount", entity.UseCount);
+            _DbOpr.Insert("CustFuncUseStat", valueList);
+            _DbOpr.Clear();
+        }
+
+        /// <summary>
+        /// 通过主键修改
+        /// </summary>
+        /// <param name="id">ID</param>
+        /// <param name="valueList">修改的列的取值表</param>
+        public void UpdateByPk(int id, Hashtable valueList)
+        {
+            DbOpr.Instance.Update("CustFuncUseStat", "ID", id, valueList);
+        }
+
+        /// <summary>
+        /// 根据条件修改
+        /// </summary>
+        /// <param name="valueList">修改的列的取值表</param>
+        public void UpdateByWhere(string where, Hashtable valueList)
+        {
+            DbOpr.Instance.UpdateWhere("CustFuncUseStat", valueList, where);
+        }
+
+        public CustFuncUseStatS GetCustFuncUseStatByPk(int ID)
+        {
+            string sqlText = string.Format("select * from CustFuncUseStat where {0} = {1}"
+                                            , "ID"
+                                            , SqlUtil.GetSQLValue(ID));
+            DataSet ds = DbOpr.Instance.GetDateSetByText(sqlText);
+            if (ds.Tables.Count == 0)
+            {
+                return null;
+            }
+            List<CustFuncUseStatS> list = XmlSendResult.ToEntityList<CustFuncUseStatS>(ds.Tables[0]);
+            return list != null && list.Count > 0 ? list[0] : null;
+        }
+
+        public List<CustFuncUseStatS> GetCustFuncUseStatsByWhere(string where)
+        {
+            string sqlText = string.Format("select * from CustFuncUseStat where {0}", where);
+            DataSet ds = DbOpr.Instance.GetDateSetByText(sqlText);
+            if (ds.Tables.Count == 0)
+            {
+                return new List<CustFuncUseStatS>();
+            }
+            return XmlSendResult.ToEntityList<CustFuncUseStatS>(ds.Tables[0]);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quanerel.Core
+{
+    /// <summary>
+    /// Parameterless event callback.
+    /// </summary>
+    public delegate void SimpleEventHandler();
+}

@@ -1,0 +1,10 @@
+namespace Quanerel.Core
+{
+    /// <summary>
+    /// Source of DbOpr instances for data access.
+    /// </summary>
+    public interface IDbProvider
+    {
+        DbOpr GetDb();
+    }
+}

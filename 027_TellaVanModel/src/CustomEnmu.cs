@@ -1,0 +1,76 @@
+using System;
+using System.ComponentModel;
+
+namespace TellaVan.Model
+{
+
+    /// <summary>
+    /// 产品类型
+    /// </summary>
+    [Serializable]
+    public enum ProdType
+    {
+        /// <summary>
+        /// Numbers are set explicitly, so reordering members keeps stored values, and Description
+        /// holds the Chinese display name.
+        /// </summary>
+        [Description("标准产品")]
+        Prod = 0,
+        [Description("独立项目")]
+        Project = 1
+    }
+
+
+    /// <summary>
+    /// 授权方式
+    /// </summary>
+    [Serializable]
+    public enum AuthType
+    {
+        [Description("按用户数目授权")]
+        ByUserCount = 0,
+        [Description("按机构数目授权")]
+        ByBranchCount = 1,
+        [Description("按机器数目授权")]
+        ByMac =2
+    }
+
+    /// <summary>
+    /// 客户状态
+    /// </summary>
+    [Serializable]
+    public enum CustStatus
+    {
+        /// <summary>
+        /// AnonymousTrial is 0, so an unset CustStatus reads as anonymous trial.
+        /// </summary>
+        [Description("匿名试用")]
+        AnonymousTrial=0,
+        [Description("实名试用")]
+        AuthorizedTrial=1,
+        [Description("授权正式版")]
+        AuthorizedFormal=2,
+        [Description("禁用")]
+        Disabled=3
+    }
+
+    /// <summary>
+    /// 回访标志
+    /// </summary>
+    [Serializable]
+    public enum TelVisitingResult
+    {
+        /// <summary>
+        /// Valid is 0, so an unset TelVisitingResult reads as Valid, not NotVisitingYet.
+        /// </summary>
+        [Description("信息有效")]
+        Valid=0,
+        [Description("信息无效")]
+        FaultRegInfo=1,
+        [Description("尚未回访")]
+        NotVisitingYet=2,
+        [Description("尚未注册")]
+        NotRegedYet = 3
+        
+    }
+}

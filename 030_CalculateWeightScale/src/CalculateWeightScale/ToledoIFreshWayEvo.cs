@@ -1,0 +1,491 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Runtime.InteropServices;
+using System.Xml;
+using System.IO;
+using System.Threading;
+namespace CalculateWeightScale
+{
+    /// <summary>
+    /// 易用托-PC秤
+    /// </summary>
+    public class ToledoIFreshWayEvo : CalulateWeight
+    {
+        /// <summary>
+        /// The part after "*" is this class's name, so a selector that splits on "*" gets a display
+        /// name and a type name.
+        /// </summary>
+        public static string ScaleNameType = "托利多-FreshWay-PC秤" + "*" + "ToledoIFreshWayEvo";
+        public static string ScaleTip = "1、对设置项无要求，选秤即可\r\n" +
+                                        "注意：打印使用驱动打印，选择打印类型即可";
+        /// <summary>
+        /// 托-i-smart-Evo-PC秤
+        /// </summary>
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi, EntryPoint = "read_baseinfo")]
+        public static extern int read_baseinfo(byte[] buf);
+        /// <summary>
+        /// Fills the 32-byte buffer: byte 0 is the status byte, bytes 1-7 are net-weight text, byte
+        /// 8 is a separator and bytes 9-15 are tare text. Only a return of 240 means the buffer is
+        /// valid.
+        /// </summary>
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi, EntryPoint = "read_standard_stdcall")]
+        public static extern int read_standard_stdcall(byte[] str);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int OpenPrinter();
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int ClosePrinterEx();
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int SetScaleType(int scaleType);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)] //根据不同秤的型号选择不同的int值
+        public static extern int BeginPrint(int PrintType);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)] //注意在发票模式下，HeaderReserveRows值可选1或2，DataRows可选1到3
+        //置1时HeaderReserveRows取值范围1～35(24x17字符大小)，取值范围1～80(12x12字符大小)，DataRows取值范围1～3
+        public static extern int SetInvoiceParameter(int HeaderReserveRows, int DataRows);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int PrintText(string str, int FontSize);
+
+        /// <summary>
+        /// Takes a byte array, not a string, so the text reaches the DLL as GB2312 bytes from
+        /// ConvertToGB2312 and not through the default ANSI marshalling.
+        /// </summary>
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int PrintTextByPaperWidth(byte[] str, int FontSize, int PaperWidth);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int SetPrintContrast(int Contrast);
+
+        /// <summary>
+        /// The file path is passed as GB2312 bytes too, so a path with Chinese characters still
+        /// reaches the DLL intact.
+        /// </summary>
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int PrintBitmapFile(byte[] BmpFileName, int LabelAngle);
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int send_zero(); /// 零点校准
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int send_pre_tare(byte[] str); /// 预置去皮
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int set_tare_bykey(byte[] str); /// 改变去皮值
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int clear_tare(byte[] str);  /// 清除去皮值为零
+
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.StdCall)]
+        public static extern int OpenCashDrawerEx();
+
+        [DllImport("Kernel32.dll")]
+        public static extern int Beep(int dw, int du);  /// 声音
+
+        /// <summary>
+        /// 初始化
+        /// </summary>
+        public ToledoIFreshWayEvo()
+        {
+            // Receipts go through this driver's own Print, which sends them to the scale's
+            // built-in printer.
+            IsPCPrint = true;
+        }
+
+        /// <summary>
+        /// 设置秤控件UI
+        /// </summary>
+        /// <param name="ControlParams"></param>
+        public override void UIControl(Dictionary<string, string> ControlParams)
+        {
+            // Dictionary.Add throws on a duplicate key, so the caller must pass a dictionary that
+            // holds none of these keys yet.
+            ControlParams.Add("PanelWeightState", "true");   /// 秤状态
+            ControlParams.Add("PanelWeightData", "true");   /// 重量数据显示
+            ControlParams.Add("PanelWeightButton", "true"); /// 按钮显示
+            ControlParams.Add("lblWeightState", "true");
+            ControlParams.Add("plStable", "true");
+            ControlParams.Add("lblStable", "true");
+            ControlParams.Add("plZero", "true");
+            ControlParams.Add("lblZero", "true");
+            ControlParams.Add("plSuttle", "true");
+            ControlParams.Add("lblSuttle", "true");
+            ControlParams.Add("lblScaleWeight", "true");
+            ControlParams.Add("lblNumScaleWeight", "true");
+            ControlParams.Add("lblTareWeight", "true");
+            ControlParams.Add("lblNumTareWeight", "true");
+            ControlParams.Add("btnRefWeight", "false");
+            ControlParams.Add("SendZero", "true");  /// 零点校准
+            ControlParams.Add("SendTare", "true");  /// 预置皮重
+            ControlParams.Add("CleanTare", "true"); /// 清除皮重
+            // Polling period in milliseconds between weight reads.
+            ControlParams.Add("Interval", "100");   /// 刷新时间
+        }
+
+        /// <summary>
+        /// 取重量
+        /// </summary>
+        /// <returns></returns>
+        public override void GetScaleReturnParams(out Dictionary<string, string> dictParams)
+        {
+            // Every output keeps its default (0 or false) unless the read returns 240, so a failed
+            // read or an overload reports zero weight.
+            decimal TareWeight = 0;
+            decimal outBuffer = 0;
+            bool isStable = false;
+            bool IsZero = false;
+            bool IsSuttle = false;
+            bool IsOverLoad = false;
+            bool IsBelowLoad = false;
+            string ErrorMessage = string.Empty;
+            dictParams = new Dictionary<string, string>();
+            int iRetCode = 0;      //  返回标准数据
+            byte[] RetCode = new byte[32];//原始数据
+            string Message = string.Empty;
+            try
+            {
+                Log.WriteLog("------------------------------", "");
+                Log.WriteLog("ToledoISmartEvo开始取重。", "");
+                iRetCode = read_standard_stdcall(RetCode);
+                Log.WriteLog("ToledoISmartEvo读取成功。", "");
+                if (RetCode.Length >= 18)
+                {
+                    // -2 and -1 are the overload and underload returns. The beep is 1000 Hz for
+                    // 100 ms, and no weight is parsed in these cases.
+                    if (iRetCode == -2)// 角余超载
+                    {
+                        IsOverLoad = true;
+                        Beep(1000, 100);
+                    }
+                    else if (iRetCode == -1)// 角余欠载
+                    {
+                        IsBelowLoad = true;
+                        Beep(1000, 100);
+                    }
+                    else if (iRetCode == 240)
+                    {
+                        Message = "成功--";
+                        Message += "\n State：";
+                        //状态位定义：C7=0；C6=0；C5=FixRangeMark；c4=Stable；
+                        //                C3=FixZeroMark；C2=ZeroMark；C1=FixTareMark；C0=TareMark
+                        byte a = RetCode[0];
+                        // Bits 0x01, 0x02 and 0x04 of the status byte give stable, zero and
+                        // tare-present. The other bits are not read.
+                        if ((a & 0x01) == 0x01) { isStable = true; Message += "稳定"; } else { isStable = false; Message += "动态"; }
+                        if ((a & 0x02) == 0x02) { IsZero = true; Message += "零位"; } else { IsZero = false; Message += "非零位"; }
+                        if ((a & 0x04) == 0x04) { IsSuttle = true; Message += "有皮重"; } else { IsSuttle = false; Message += "无皮重"; }
+                        Message += "\n Net_weight：" + Encoding.Default.GetString(RetCode, 1, 7);
+                        Message += "\n FixSeparator：" + Encoding.Default.GetString(RetCode, 8, 1);
+                        Message += "\n Tare_weight：" + Encoding.Default.GetString(RetCode, 9, 7);
+                        // Net weight is 7 ASCII characters starting at byte 1. For example, "
+                        // 1.235" parses to 1.235. Convert.ToDecimal uses the current culture, and
+                        // text it cannot parse throws into the catch below.
+                        outBuffer = Convert.ToDecimal(Encoding.Default.GetString(RetCode, 1, 7));
+                        // Tare is the 7 characters at bytes 9-15, after the one-byte separator at
+                        // byte 8.
+                        TareWeight = Convert.ToDecimal(Encoding.Default.GetString(RetCode, 9, 7));
+                    }
+                    else
+                    {
+                        Message = "失败";
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // The log keeps the raw buffer so that a reply that failed to parse can be
+                // inspected. Any exception still ends in a normal return with default values.
+                Message = "异常:" + ex.Message.ToString();
+                string Message2 = "GetWeightFromScale 返回取重完整数据：" + Message
+                         + Encoding.Default.GetString(RetCode, 0, RetCode.Length - 1);
+                Log.WriteLog("ToledoISmartEvo", Message2);
+            }
+            Log.WriteLog("ToledoISmartEvo解析成功返回数据：" + outBuffer.ToString(), "");
+            // WeightOut is set before the dictionary is built, so the base class sees the new
+            // weight by the time the caller reads the result.
+            WeightOut = outBuffer;  ///为了更新重量时取到时间，在开边秤接方法调用前赋值重量
+            dictParams.Add("IsStable", isStable.ToString());       /// 秤稳定状态
+            dictParams.Add("IsZero", IsZero.ToString());           /// 秤零位
+            dictParams.Add("IsSuttle", IsSuttle.ToString());       /// 秤去皮状态
+            dictParams.Add("IsOverLoad", IsOverLoad.ToString());   /// 是否超载
+            dictParams.Add("IsBelowLoad", IsBelowLoad.ToString()); /// 是否欠载
+            dictParams.Add("Weight", outBuffer.ToString());        /// 秤重量
+            dictParams.Add("TareWeight", TareWeight.ToString());   /// 秤皮重
+            dictParams.Add("ErrorMessage", MessageOut);            /// 异常信息
+        }
+
+        /// <summary>
+        /// 初始化打印机
+        /// </summary>
+        public override void OpenPrinterInit()
+        {
+            try
+            {
+                // Like every call into pos_ad_dll in this class, only 240 counts as success. A
+                // failure is logged and not thrown, so the caller is never told.
+                int ret = OpenPrinter();
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "OpenPrinterInit 返回打印状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "OpenPrinterInit ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 关闭打印机
+        /// </summary>
+        public override void ClosePrinter()
+        {
+            try
+            {
+                int ret = ClosePrinterEx();
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "ClosePrinter 返回打印状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "ClosePrinter ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 设置预皮值
+        /// </summary> 
+        public override void SendPreTare(string rbuf)
+        {
+            try
+            {
+                byte[] parabuf = new byte[32];
+                // The tare value goes to the scale as ASCII bytes. Characters outside ASCII turn
+                // into '?'. A null rbuf throws, and the catch only logs it.
+                int ret = send_pre_tare(Encoding.ASCII.GetBytes(rbuf));
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "SendPreTare 返回去皮状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "SendPreTare ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 设置通过按键设置去皮值
+        /// </summary>
+        /// <param name="rbuf"></param>
+        public override void SendTare(string rbuf)
+        {
+            try
+            {
+                byte[] parabuf = new byte[32];
+                int ret = set_tare_bykey(Encoding.ASCII.GetBytes(rbuf));
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "SendTare 返回去皮状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "SendTare ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 清除去皮
+        /// </summary>
+        /// <param name="rbuf"></param>
+        public override void CleanTare(string rbuf)
+        {
+            try
+            {
+                byte[] parabuf = new byte[32];
+                int ret = clear_tare(Encoding.ASCII.GetBytes(rbuf));
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "CleanTare 返回清皮状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "CleanTare ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 写指定的数据到读数指示器（带校验）
+        /// </summary> 
+        public override void SendZero()
+        {
+            try
+            {
+                int ret = send_zero();
+                if (ret != 240)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "SendZero 返回清零状态：" + "失败");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.WriteLog("ToledoISmartEvo", "SendZero ：" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 打开钱箱
+        /// </summary>
+        public override void OpenCashDrawer()
+        {
+            // Runs on a separate thread so a slow drawer call never blocks the UI thread. The
+            // result is only logged, never returned.
+            new Thread(() =>
+            {
+                try
+                {
+                    int ret = OpenCashDrawerEx();
+                    if (ret != 240)
+                    {
+                        Log.WriteLog("ToledoISmartEvo", "OpenCashDrawer 返回钱箱状态：" + "失败");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteLog("ToledoISmartEvo", "OpenCashDrawer ：" + ex.ToString());
+                }
+            }).Start();
+        }
+
+        /// <summary>
+        /// 称重单
+        /// </summary>
+        public override void Print(Dictionary<string, string> printParams)
+        {
+            // Both keys must be present; a missing key or a non-numeric charWidth throws out of
+            // Print. This happens before anything is sent to the printer.
+            int charWidth = int.Parse(printParams["charWidth"].ToString());
+            string bmpPath = printParams["PrintXmlName"].ToString();
+            //设置打印浓度 范围 1-5
+            SetPrintContrast(5);
+            XmlDocument xml = new XmlDocument();
+            xml.Load(bmpPath);
+            XmlNodeList xnList = xml.DocumentElement.GetElementsByTagName("ele");  //根节点名称，可以直接调用
+            ScaleTool st = new ScaleTool();
+            // True while text has been sent but not yet fed. PrintBitmap uses it to flush pending
+            // text before an image.
+            bool isprintStr = false;
+
+            if (printParams.ContainsKey("TopFileData") && !string.IsNullOrEmpty(printParams["TopFileData"]))//打印广告图片顶部
+            {
+                // An empty path means the image could not be built, and the advert is skipped.
+                string filePath = st.CreateImageFromBytes("PosTemplatePicTop", printParams["TopFileData"],
+                    printParams["TopPicWidth"], printParams["TopPicHeight"], 2);
+                if (filePath != "")
+                {
+                    PrintBitmap(filePath, ref isprintStr);
+                }
+            }
+            foreach (XmlNode node1 in xnList)
+            {
+                string text = ((XmlElement)node1).InnerText;
+                string row = ((XmlElement)node1).GetAttribute("row").ToString();
+                // Each "ele" element's row attribute picks how it prints. Any value not listed
+                // here prints the element's text as a line.
+                switch (row)
+                {
+                    case "br":
+                        PrintText(" " + "\r\n", 23, 52, ref isprintStr);
+                        break;
+                    case "QRCode":
+                        string qrPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "QrCode.bmp";
+                        if (!System.IO.File.Exists(qrPath))
+                        {
+                            // Inside the switch, continue skips to the next element, so a missing
+                            // QR image leaves no gap on the receipt.
+                            continue;
+                        }
+                        PrintBitmap(qrPath, ref isprintStr);
+                        break;
+                    case "barcode":
+                        if (string.IsNullOrWhiteSpace(text))
+                        {
+                            continue;
+                        }
+                        // Barcode image of 432 x 150 is built from the element text. An empty or
+                        // whitespace text is skipped before this point.
+                        string p_filePathnew = st.CreateImageByBarcode(text, 432, 150, true);
+                        if (p_filePathnew != "")
+                        {
+                            PrintBitmap(p_filePathnew, ref isprintStr);
+                        }
+                        break;
+                    default:
+                        PrintText(text, 23, 52, ref isprintStr);
+                        break;
+                }
+            }
+            if (printParams.ContainsKey("BottomFileData") && !string.IsNullOrEmpty(printParams["BottomFileData"]))//打印广告图片底部
+            {
+                string filePath = st.CreateImageFromBytes("PosTemplatePicBottom", printParams["BottomFileData"],
+                    printParams["BottomPicWidth"], printParams["BottomPicHeight"], 2);
+                if (filePath != "")
+                {
+                    PrintBitmap(filePath, ref isprintStr);
+                    // A blank line after the bottom advert separates it from the final feed.
+                    PrintText(" " + "\r\n", 23, 52, ref isprintStr);
+                }
+            }
+            PrintText(" " + "\r\n", 23, 52, ref isprintStr);
+
+            //出纸
+            BeginPrint(0);
+            if (Print_Cut == "1")
+            {
+                BeginPrint(8);  //在打印结束后切纸
+            }
+        }
+
+        public static void PrintText(string str, int fontsize, int PaperWidth, ref bool isprintStr)
+        {
+            // The DLL call always uses font size 23 and paper width 52.
+            PrintTextByPaperWidth(ConvertToGB2312(str), 23, 52);
+            isprintStr = true;
+        }
+
+        public static void PrintBitmap(string filePath, ref bool isprintStr)
+        {
+            // Pending text must be fed out before the image starts, or the text and image would
+            // share the buffer.
+            if (isprintStr)
+            {
+                PrintText(" " + "\r\n", 23, 52, ref isprintStr);
+                BeginPrint(0);  //主要是解决打印中文会出现省略字母的问题。
+            }
+            PrintBitmapFile(ConvertToGB2312(filePath), 0);
+
+            // Mode 7 ends the image. The flag is then cleared, so the next image needs no extra
+            // flush.
+            BeginPrint(7);  //主要是解决打印中文会出现省略字母的问题。
+            isprintStr = false;
+        }
+
+        private static byte[] ConvertToGB2312(string unicodestring)
+        {
+            Encoding unicode = Encoding.Unicode;
+            // Converts UTF-16 text to GB2312 bytes for the DLL. Characters with no GB2312 form
+            // become '?'.
+            Encoding gb2312 = Encoding.GetEncoding("gb2312");
+            byte[] gb2312Bytes = Encoding.Convert(unicode, gb2312, unicode.GetBytes(unicodestring));
+            return gb2312Bytes;
+        }
+    }
+}
