@@ -100,7 +100,7 @@ namespace IxtaLor
                 if (customerDisplayInfo == null)
                 {
                     customerDisplayInfo = new CustomerDisplayInfo();
-                    customerDisplayInfo.CustomerDisplayType="LED8_Customer_Display";
+                    customerDisplayInfo.CustomerDisplayType="LED8_CUSTOMER_DISPLAY";
                     customerDisplayInfo.CustomerDisplayName="LED8_Customer_Display 数码客显";
                     customerDisplayInfo.StopBits = StopBits.One;
                     customerDisplayInfo.BaudRate = BOUND_RATE;

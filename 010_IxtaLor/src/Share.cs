@@ -10,11 +10,11 @@ namespace IxtaLor
     public class Share
     {
         #region 工具方法
-        public static void WriteLog(string errorSource, string errorMethod, Exception e)
+        public static void WriteLog(string errorSource, string errorMethod, Exception e = null)
         {
             // The folder is relative to the current working directory, which may differ from the
             // program folder.
-            string path = System.Environment.CurrentDirectory + @"\Log";
+            string path = System.IO.Path.Combine(System.Environment.CurrentDirectory, "Log");
             try
             {
                 System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(path);
@@ -26,7 +26,7 @@ namespace IxtaLor
                 }
                 // There is one file per day, opened in append mode and written in GB2312 so the
                 // Chinese headings can be read.
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(path + string.Format(@"\客显{0}.log", System.DateTime.Now.ToString("yyyyMMdd")), true, System.Text.Encoding.GetEncoding("gb2312"));
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(System.IO.Path.Combine(path, string.Format("客显{0}.log", System.DateTime.Now.ToString("yyyyMMdd"))), true, System.Text.Encoding.GetEncoding("gb2312"));
 
                 string logHeader = string.Format("================================{0}================================", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
