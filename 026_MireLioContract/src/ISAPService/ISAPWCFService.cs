@@ -1,5 +1,4 @@
 using ElleRio.BaseInfo;
-using ElleRio.BaseInfoMap;
 using ElleRio.Sheet;
 using ElleRio.Stock;
 using System.Collections.Generic;

@@ -1035,7 +1035,7 @@ namespace MireLio.Contract.IShopService
         bool GetRedStateFlag(string sheetId, ref string msg);
 
         [OperationContract]
-        List<ZFBRetailEntryEntity> GetZFBRetailEntry(string SheetId, string PayType);
+        List<ElleRio.ZFBRetailEntryEntity> GetZFBRetailEntry(string SheetId, string PayType);
         [OperationContract]
 
         List<RetailPayEntity> GetTkRetailPayListById(string id);
