@@ -8,7 +8,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 
-namespace ZalvoRa.Core
+namespace Quanerel.Core
 {
     /// <summary>
     /// 此类提供字符串相关的操作。

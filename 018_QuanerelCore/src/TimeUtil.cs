@@ -1,6 +1,6 @@
 using System;
 
-namespace ZalvoRa.Core
+namespace Quanerel.Core
 {
     /// <summary>
     /// 有关时间和日期的实用功能

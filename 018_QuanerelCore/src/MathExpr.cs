@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Text.RegularExpressions;
 
-namespace ZalvoRa.Core
+namespace Quanerel.Core
 {
     public class MathExpr
     {
