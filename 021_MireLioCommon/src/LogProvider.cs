@@ -52,6 +52,11 @@ namespace MireLio.Common
             }
         }
 
+        public static void WriterLog(Type errorSource, string errorMethod, string param)
+        {
+            WriterLog(errorSource, errorMethod, param, string.Empty, string.Empty);
+        }
+
         //设置目录的访问权限
         //FullControl:用户可以查看、修改、移动、删除文件，创建多个文件，创建多个子目录，转移文件。
         //ReadOnly:用户可以打开子目录并且浏览子目录下的内容。

@@ -85,7 +85,7 @@ namespace MireLio.Common
         /// <typeparam name="TEntity"></typeparam>
         /// <param name="dtMaster"></param>
         /// <returns></returns>
-        public static List<TEntity> ToEntityList<TEntity>(DataTable dtMaster) where TEntity : class
+        public static List<TEntity> ToEntityList<TEntity>(this DataTable dtMaster) where TEntity : class
         {
             List<TEntity> items = new List<TEntity>();
 
@@ -258,7 +258,7 @@ namespace MireLio.Common
         /// <summary>
         /// Dumps entity properties as name=value text; despite its name it builds no entity.
         /// </summary>
-        public static string ToEntity<TEntity>(params TEntity[] items) where TEntity : class
+        public static string ToEntity<TEntity>(this TEntity[] items) where TEntity : class
         {
             Type type = typeof(TEntity);
             StringBuilder sb = new StringBuilder();
