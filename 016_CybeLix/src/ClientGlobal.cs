@@ -10,5 +10,10 @@ namespace CybeLix
         /// </summary>
         public static string BaseAddress { get; set; }
 
+        /// <summary>
+        /// 签名密钥：拼在第一个参数名前参与签名（Online、Payment、Picking、Promotion、折扣码）
+        /// </summary>
+        public static string AppKey { get; set; } = "";
+
     }
 }

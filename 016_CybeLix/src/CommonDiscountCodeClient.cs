@@ -20,7 +20,7 @@ namespace CybeLix
             string baseUrl = ClientGlobal.BaseAddress;
             // This follows the same signing order as the fresh-produce table call: flowId, then
             // branchId.
-            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKev, flowId, branchId));
+            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKey, flowId, branchId));
             string url = string.Format("{0}/posapi/CommonDiscountCode/GetCommonDiscountCodeEntity?flowId={1}&branchId={2}&sign={3}", baseUrl, flowId, branchId, sign);
 
             // The daily flowId cursor is passed through unchanged. Any paging from one cursor
@@ -41,7 +41,7 @@ namespace CybeLix
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
 
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -62,8 +62,8 @@ namespace CybeLix
         public bool CheckedCommonDiscountCodeUsed(string branchId, string code, string itemId, string itemClsId)
         {
             string baseUrl = ClientGlobal.BaseAddress;
-            // The four keys are signed in URL order, right after AppKev and with no separator.
-            string sign = SignHelper.Sign(string.Format("{0}branchId={1}&code={2}&itemId={3}&itemClsId={4}", ClientGlobal.AppKev, branchId, code, itemId, itemClsId));
+            // The four keys are signed in URL order, right after AppKey and with no separator.
+            string sign = SignHelper.Sign(string.Format("{0}branchId={1}&code={2}&itemId={3}&itemClsId={4}", ClientGlobal.AppKey, branchId, code, itemId, itemClsId));
             string url = string.Format("{0}/posapi/CommonDiscountCode/CheckedCommonDiscountCodeUsed?branchId={1}&code={2}&itemId={3}&itemClsId={4}&sign={5}", baseUrl, branchId, code, itemId, itemClsId, sign);
 
             string result = HttpUtility.Get(url, 30 * 1000);
@@ -86,7 +86,7 @@ namespace CybeLix
 
             // A false result is only returned when the service reports success. Failures throw
             // through ApiClientTool.
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }

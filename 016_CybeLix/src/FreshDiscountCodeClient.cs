@@ -21,7 +21,7 @@ namespace CybeLix
             string baseUrl = ClientGlobal.BaseAddress;
             // The signed text must list flowId and then branchId, in the same order as the query
             // string on the next line.
-            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKev, flowId, branchId));
+            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKey, flowId, branchId));
             string url = string.Format("{0}/posapi/FreshDiscountCode/GetFreshDiscountCodeEntity?flowId={1}&branchId={2}&sign={3}", baseUrl, flowId, branchId, sign);
 
             // The 30 s timeout applies to the whole download of the table.
@@ -42,7 +42,7 @@ namespace CybeLix
             }
 
 
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -65,7 +65,7 @@ namespace CybeLix
             string baseUrl = ClientGlobal.BaseAddress;
             // The signature covers all four lookup keys in URL order. Leaving one out of either
             // string will make the service reject the call.
-            string sign = SignHelper.Sign(string.Format("{0}branchId={1}&code={2}&itemId={3}&itemClsId={4}", ClientGlobal.AppKev, branchId, code, itemId, itemClsId));
+            string sign = SignHelper.Sign(string.Format("{0}branchId={1}&code={2}&itemId={3}&itemClsId={4}", ClientGlobal.AppKey, branchId, code, itemId, itemClsId));
             string url = string.Format("{0}/posapi/FreshDiscountCode/CheckedFreshDiscountCodeUsed?branchId={1}&code={2}&itemId={3}&itemClsId={4}&sign={5}", baseUrl, branchId, code, itemId, itemClsId, sign);
 
             string result = HttpUtility.Get(url, 30 * 1000);
@@ -88,7 +88,7 @@ namespace CybeLix
 
             // A false return means the service answered successfully that the code is not used.
             // Errors are always thrown and never turned into false.
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -111,7 +111,7 @@ namespace CybeLix
             string baseUrl = ClientGlobal.BaseAddress;
             // FreshFlag is part of the signature even when the default "1" is used, so it must
             // appear in both strings.
-            string sign = SignHelper.Sign(string.Format("{0}discountCode={1}&itemid={2}&itemclsid={3}&FreshFlag={4}", ClientGlobal.AppKev, discountCode, itemid, itemclsid,FreshFlag));
+            string sign = SignHelper.Sign(string.Format("{0}discountCode={1}&itemid={2}&itemclsid={3}&FreshFlag={4}", ClientGlobal.AppKey, discountCode, itemid, itemclsid,FreshFlag));
             string url = string.Format("{0}/posapi/FreshDiscountCode/GetDiscountCodeList?discountCode={1}&itemid={2}&itemclsid={3}&FreshFlag={4}&sign={5}", baseUrl, discountCode, itemid, itemclsid, FreshFlag, sign);
 
             string result = HttpUtility.Get(url, 30 * 1000);
@@ -132,7 +132,7 @@ namespace CybeLix
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
 
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MimeNia_Enum;
 
 namespace CybeLix
 {

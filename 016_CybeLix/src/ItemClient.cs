@@ -41,7 +41,7 @@ namespace CybeLix
                 // text reach the caller, so the full body can appear in logs.
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", webApiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -91,7 +91,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -129,7 +129,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -166,7 +166,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -202,7 +202,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -238,7 +238,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -274,7 +274,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -309,7 +309,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -344,7 +344,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -379,7 +379,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -414,7 +414,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -447,7 +447,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", webApiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // If `Data` is not valid base64, this throws `FormatException`, which is not
                 // wrapped like a JSON parse error.
@@ -529,7 +529,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -572,7 +572,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -611,7 +611,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -651,7 +651,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -692,7 +692,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -729,7 +729,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -764,7 +764,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -799,7 +799,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -834,7 +834,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -866,7 +866,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", webApiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }
@@ -896,7 +896,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", webApiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // A successful code can still carry `Data` false, so the caller must check the
                 // returned bool.
@@ -927,7 +927,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", webApiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // The server's bool is returned as is after a successful code, and false is not
                 // turned into an exception.
@@ -966,7 +966,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, json));
             }
-            if (resp.Code == Code.Successful)
+            if (resp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return resp.Data;
             }

@@ -4,7 +4,7 @@ namespace CybeLix
     /// One chunk of file data. CurrentIndex, FileSize and OffSet are longs, so files larger than 2
     /// GB still fit.
     /// </summary>
-    public class JaldeLix
+    public class KMFile
     {
         /// <summary>
         /// 文件名称

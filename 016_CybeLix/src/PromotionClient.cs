@@ -20,11 +20,11 @@ namespace CybeLix
         public SyncListResponse<PromotionEntity> GetPromotionEntity(int flowId, string branchId)
         {
             string baseUrl = ClientGlobal.BaseAddress;
-            // The signed text is AppKev followed directly by the query pairs, in the same names,
+            // The signed text is AppKey followed directly by the query pairs, in the same names,
             // order and values as the URL below, with no separator. For example, flowId 5 and
-            // branchId "B01" sign as AppKev + "flowId=5&branchId=B01". Changing a parameter in one
+            // branchId "B01" sign as AppKey + "flowId=5&branchId=B01". Changing a parameter in one
             // place but not the other will make the signatures disagree.
-            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKev, flowId,branchId));
+            string sign = SignHelper.Sign(string.Format("{0}flowId={1}&branchId={2}", ClientGlobal.AppKey, flowId,branchId));
             string url = string.Format("{0}/posapi/Promotion/GetPromotionEntity?flowId={1}&branchId={2}&sign={3}", baseUrl, flowId, branchId, sign);
 
             // The timeout is in milliseconds, so 30 * 1000 is 30 seconds.
@@ -51,7 +51,7 @@ namespace CybeLix
 
             // Data is returned only when the service reports the 成功 code. Any other code becomes
             // an exception, so callers never get Data from a failed call.
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -71,8 +71,8 @@ namespace CybeLix
         public SyncListResponse<OverAlllimitEntity> GetOverAlllimitEntityList(int flowId)
         {
             string baseUrl = ClientGlobal.BaseAddress;
-            // This call has no branch parameter, so only flowId follows AppKev in the signed text.
-            string sign = SignHelper.Sign(string.Format("{0}flowId={1}", ClientGlobal.AppKev, flowId));
+            // This call has no branch parameter, so only flowId follows AppKey in the signed text.
+            string sign = SignHelper.Sign(string.Format("{0}flowId={1}", ClientGlobal.AppKey, flowId));
             string url = string.Format("{0}/posapi/Promotion/GetOverAlllimitEntityList?flowId={1}&sign={2}", baseUrl, flowId, sign);
             string result = HttpUtility.Get(url, 30 * 1000);
 
@@ -89,7 +89,7 @@ namespace CybeLix
             {
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -108,7 +108,7 @@ namespace CybeLix
         {
             string baseUrl = ClientGlobal.BaseAddress;
             // The sheetId is signed and sent exactly as the caller passes it.
-            string sign = SignHelper.Sign(string.Format("{0}sheetId={1}", ClientGlobal.AppKev, sheetId));
+            string sign = SignHelper.Sign(string.Format("{0}sheetId={1}", ClientGlobal.AppKey, sheetId));
             string url = string.Format("{0}/posapi/Promotion/GetOverAlllimit?sheetId={1}&sign={2}", baseUrl, sheetId, sign);
             string result = HttpUtility.Get(url, 30 * 1000);
 
@@ -125,7 +125,7 @@ namespace CybeLix
             {
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -143,7 +143,7 @@ namespace CybeLix
         public string GetPromotionPresentFlag(string sheetId)
         {
             string baseUrl = ClientGlobal.BaseAddress;
-            string sign = SignHelper.Sign(string.Format("{0}sheetId={1}", ClientGlobal.AppKev, sheetId));
+            string sign = SignHelper.Sign(string.Format("{0}sheetId={1}", ClientGlobal.AppKey, sheetId));
             string url = string.Format("{0}/posapi/Promotion/GetPromotionPresentFlag?sheetId={1}&sign={2}", baseUrl, sheetId, sign);
 
             string result = HttpUtility.Get(url, 30 * 1000);
@@ -163,7 +163,7 @@ namespace CybeLix
             {
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -183,7 +183,7 @@ namespace CybeLix
         {
             string baseUrl = ClientGlobal.BaseAddress;
             // The pair order giftTicketId, branchId must match the URL query.
-            string sign = SignHelper.Sign(string.Format("{0}giftTicketId={1}&branchId={2}", ClientGlobal.AppKev, giftTicketId, branchId));
+            string sign = SignHelper.Sign(string.Format("{0}giftTicketId={1}&branchId={2}", ClientGlobal.AppKey, giftTicketId, branchId));
             string url = string.Format("{0}/posapi/Promotion/GetGiftTicketCancel?giftTicketId={1}&branchId={2}&sign={3}", baseUrl, giftTicketId, branchId, sign);
 
             string result = HttpUtility.Get(url, 30 * 1000);
@@ -201,7 +201,7 @@ namespace CybeLix
             {
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }
@@ -225,7 +225,7 @@ namespace CybeLix
             string baseUrl = ClientGlobal.BaseAddress;
             // All five operator and store fields go into the signature in URL order. Changing any
             // one of them, even operName or loginIP, changes the sign value.
-            string sign = SignHelper.Sign(string.Format("{0}giftTicketId={1}&operId={2}&operName={3}&loginIP={4}&organNo={5}", ClientGlobal.AppKev, giftTicketId, operId, operName, loginIP, organNo));
+            string sign = SignHelper.Sign(string.Format("{0}giftTicketId={1}&operId={2}&operName={3}&loginIP={4}&organNo={5}", ClientGlobal.AppKey, giftTicketId, operId, operName, loginIP, organNo));
             string url = string.Format("{0}/posapi/Promotion/GiftTicketCancel?giftTicketId={1}&operId={2}&operName={3}&loginIP={4}&organNo={5}&sign={6}",
                 baseUrl, giftTicketId, operId, operName, loginIP, organNo, sign);
 
@@ -247,7 +247,7 @@ namespace CybeLix
             {
                 throw new Exception($"Json解析错误:Url:{url},数据集:{result}");
             }
-            if (tmp.Code == (int)ErrorCode.成功)
+            if (tmp.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return tmp.Data;
             }

@@ -2,11 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using CybeLix.Entity;
 using System.Data;
-using CybeLix.Entities;
-using CybeLix.Request;
-using CybeLix.Response;
 
 namespace CybeLix
 {

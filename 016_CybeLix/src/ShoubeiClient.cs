@@ -1,10 +1,6 @@
-using TalleNia_Entity;
 using VelleVel;
 using System;
-using Common;
 using Newtonsoft.Json;
-using TalleNia_Api_Entity.Receive_Entity;
-using TalleNia_Entity.Models;
 namespace CybeLix
 {
     /// <summary>
@@ -21,7 +17,7 @@ namespace CybeLix
             string s = SignHelper.Sign("" + "branchId=" + branchId);
             string url = string.Format(baseAddress + "/posapi/Shoubei/GetShoubeiBranchSet?branchId={0}&sign={1}",
                branchId, s);
-            string html = Common.HttpUtility.Get(url);
+            string html = HttpUtility.Get(url);
             ApiResponse<ShoubeiBranchSetEntity> result = null;
             try
             {
@@ -37,7 +33,7 @@ namespace CybeLix
                 // be seen.
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, html));
             }
-            if (result.Code == (int)ApiCode.Success)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }

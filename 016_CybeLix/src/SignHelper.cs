@@ -12,6 +12,11 @@ namespace CybeLix
     /// </summary>
     public class SignHelper
     {
+        /// <summary>
+        /// 礼券、电子小票接口的签名密钥，拼在第一个参数名前
+        /// </summary>
+        public static string VelmeRioServiceSignKey { get; set; } = "";
+
         public static string Sign(string queryString)
         {
             // An empty or null input gives an empty signature and no hash is computed.

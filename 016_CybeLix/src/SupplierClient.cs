@@ -1,11 +1,7 @@
-using TalleNia_Entity;
 using VelleVel;
 using System;
-using Common;
 using Newtonsoft.Json;
 using System.Data;
-using TalleNia_Api_Entity.Receive_Entity;
-using TalleNia_Entity.Models;
 namespace CybeLix
 {
     public class SupplierClient
@@ -26,7 +22,7 @@ namespace CybeLix
             // names reach the server as typed.
             string url = string.Format(baseAddress + "/posapi/Supplier/GetSupplier?selectBranchId={0}&selectBranchName={1}&sign={2}",
                selectBranchId, selectBranchName,s);
-            string html = Common.HttpUtility.Get(url);
+            string html = HttpUtility.Get(url);
             ApiResponse<DataTable> result = null;
             try
             {
@@ -43,7 +39,7 @@ namespace CybeLix
             }
             // Any code but success becomes an exception, so a caller never gets a table from a
             // failed call.
-            if (result.Code == (int)ApiCode.Success)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }

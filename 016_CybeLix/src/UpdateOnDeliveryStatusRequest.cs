@@ -1,4 +1,3 @@
-using MimeNia_Enum;
 
 namespace CybeLix
 {

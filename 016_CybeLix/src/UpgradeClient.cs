@@ -33,7 +33,7 @@ namespace CybeLix
 
             // A body of "null" deserializes to a null ret without throwing, so ret.Code would then
             // raise a NullReferenceException rather than the parse error.
-            if (ret.Code == WebApiResult.Success ){
+            if (ret.Code == (int)VelleVel.OpenApiStateEnum.Success ){
                 return ret.Data;
             }
             // Any code other than Success becomes an exception, so callers never receive Data from
@@ -58,7 +58,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, result));
             }
-            if (ret.Code == WebApiResult.Success ){
+            if (ret.Code == (int)VelleVel.OpenApiStateEnum.Success ){
                 return ret.Data;
             }
             throw ApiClientTool.ThrowException(ret.Code, ret.Message);
@@ -82,7 +82,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, result));
             }
-            if (ret.Code == WebApiResult.Success ){
+            if (ret.Code == (int)VelleVel.OpenApiStateEnum.Success ){
                 return ret.Data;
             }
             throw ApiClientTool.ThrowException(ret.Code, ret.Message);
@@ -117,7 +117,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (ret.Code == WebApiResult.Success)
+            if (ret.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return ret.Data;
             }
@@ -143,7 +143,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", apiUrl, result));
             }
-            if (ret.Code == WebApiResult.Success ){
+            if (ret.Code == (int)VelleVel.OpenApiStateEnum.Success ){
                 return ret.Data;
             }
             throw ApiClientTool.ThrowException(ret.Code, ret.Message);

@@ -58,9 +58,9 @@ namespace CybeLix
 				// attached as InnerException. The URL includes every query value and the sign.
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			// Only the Success code returns Data. Every other code, including ones ApiReturnCode
+			// Only the Success code returns Data. Every other code, including ones OpenApiStateEnum
 			// has no member for, goes to ApiClientTool.ThrowException.
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				// Data is returned as parsed. For reference types it can be null even on success,
 				// so callers must allow for that.
@@ -95,7 +95,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -125,7 +125,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -155,7 +155,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -186,7 +186,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -220,7 +220,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				// The returned list is made of new objects built from the response. The entries
 				// passed in are not updated.
@@ -252,7 +252,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -283,7 +283,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -318,7 +318,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -348,7 +348,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -379,7 +379,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -409,7 +409,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -439,7 +439,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -470,7 +470,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -497,7 +497,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -522,7 +522,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -547,7 +547,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -572,7 +572,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -601,7 +601,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -632,7 +632,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -659,7 +659,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -684,7 +684,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -709,7 +709,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -738,7 +738,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -765,7 +765,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -795,7 +795,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -826,7 +826,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -853,7 +853,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -884,7 +884,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -915,7 +915,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -946,7 +946,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -977,7 +977,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1007,7 +1007,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1033,7 +1033,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1058,7 +1058,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1083,7 +1083,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1108,7 +1108,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1133,7 +1133,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1158,7 +1158,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1183,7 +1183,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1214,7 +1214,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1240,7 +1240,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1270,7 +1270,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1300,7 +1300,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1330,7 +1330,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1357,7 +1357,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1387,7 +1387,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1417,7 +1417,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1447,7 +1447,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1473,7 +1473,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1502,7 +1502,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1532,7 +1532,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1558,7 +1558,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1587,7 +1587,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1618,7 +1618,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1649,7 +1649,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1679,7 +1679,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1705,7 +1705,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1734,7 +1734,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1764,7 +1764,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1794,7 +1794,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1824,7 +1824,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1854,7 +1854,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1885,7 +1885,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1915,7 +1915,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1941,7 +1941,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1966,7 +1966,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -1995,7 +1995,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2021,7 +2021,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2050,7 +2050,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2077,7 +2077,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2107,7 +2107,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2134,7 +2134,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2159,7 +2159,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2184,7 +2184,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2214,7 +2214,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2240,7 +2240,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2271,7 +2271,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2297,7 +2297,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2323,7 +2323,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2352,7 +2352,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2378,7 +2378,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2404,7 +2404,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2429,7 +2429,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2454,7 +2454,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2483,7 +2483,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2513,7 +2513,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2543,7 +2543,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2573,7 +2573,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2601,7 +2601,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2626,7 +2626,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2651,7 +2651,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2676,7 +2676,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2701,7 +2701,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2727,7 +2727,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2752,7 +2752,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2777,7 +2777,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2803,7 +2803,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2829,7 +2829,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2854,7 +2854,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2879,7 +2879,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2904,7 +2904,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2930,7 +2930,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2955,7 +2955,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -2981,7 +2981,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -3011,7 +3011,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -3037,7 +3037,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -3062,7 +3062,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -3087,7 +3087,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
@@ -3117,7 +3117,7 @@ namespace CybeLix
 			{
 				throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, jstr));
 			}
-			if (res.Code == (int)ApiReturnCode.Success)
+			if (res.Code == (int)VelleVel.OpenApiStateEnum.Success)
 			{
 				return res.Data;
 			}
