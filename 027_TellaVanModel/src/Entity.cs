@@ -381,6 +381,28 @@ namespace TellaVan.Model
             get { return _IsFirstrTimeSubmit; }
             set { _IsFirstrTimeSubmit = value; }
         }
+
+        private string _CustNo;
+        /// <summary>
+        /// 客户编号
+        /// </summary>
+        [DataMember]
+        public string CustNo
+        {
+            get { return _CustNo; }
+            set { _CustNo = value; }
+        }
+
+        private string _SCMBindCustId;
+        /// <summary>
+        /// SCM需要绑定的客户ID
+        /// </summary>
+        [DataMember]
+        public string SCMBindCustId
+        {
+            get { return _SCMBindCustId; }
+            set { _SCMBindCustId = value; }
+        }
     }
 
     /// <summary>

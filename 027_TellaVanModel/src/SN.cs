@@ -278,6 +278,36 @@ namespace TellaVan.Model
         /// </summary>
         [DataMember]
         public string DBVersion { get; set; }
+
+        /// <summary>
+        /// 新授权点数
+        /// </summary>
+        [DataMember]
+        public string NewAuthCount { get; set; }
+
+        /// <summary>
+        /// 授权模块ID列表
+        /// </summary>
+        [DataMember]
+        public string AuthModuleIds { get; set; }
+
+        /// <summary>
+        /// 银联支付类型
+        /// </summary>
+        [DataMember]
+        public string UnionPayType { get; set; }
+
+        /// <summary>
+        /// SCM绑定客户ID
+        /// </summary>
+        [DataMember]
+        public string SCMBindCustId { get; set; }
+
+        /// <summary>
+        /// 上次在线校验授权点数
+        /// </summary>
+        [DataMember]
+        public int SLTAuthCount { get; set; }
         #endregion
 
         #region 公有方法
@@ -318,6 +348,26 @@ namespace TellaVan.Model
             this.RegExpireDate = regExpireDate;
             
             IgnoreOnValidationError = ignoreOnValidationError;
+        }
+
+        /// <summary>
+        /// 构造函数（授权点数为字符串，含新授权点数、模块、银联类型、SCM绑定客户与上次在线校验点数）
+        /// </summary>
+        public SN(DateTime lastOnlineValidationDate, string prodId, string prodType, string prodAuthType, string custId,
+            string dbName, string dbInstanceName, DateTime softwareInstallDate, DateTime firstLoginDate, string custStatus, string authCount, DateTime expireDate,
+            string coreDllHashCode, string custName, string reSellerId, string reSellerName, string reSellerMobileNum, string validationContacterName,
+            string validationContacterMobileNum, string hardDiskCode, string macAddr, string maskLoginPref, string dbSrvMachineName, string dbVersion, string kMCallBackResult, string randomSeed, string regExpireDate, string ignoreOnValidationError,
+            string newAuthCount, string authModuleIds, string unionPayType, string scmBindCustId, int sltAuthCount)
+            : this(lastOnlineValidationDate, prodId, prodType, prodAuthType, custId, dbName, dbInstanceName, softwareInstallDate, firstLoginDate, custStatus, 0, expireDate,
+                  coreDllHashCode, custName, reSellerId, reSellerName, reSellerMobileNum, validationContacterName, validationContacterMobileNum, hardDiskCode, macAddr,
+                  maskLoginPref, dbSrvMachineName, dbVersion, kMCallBackResult, randomSeed, regExpireDate, ignoreOnValidationError)
+        {
+            this.AuthCount = authCount;
+            this.NewAuthCount = newAuthCount;
+            this.AuthModuleIds = authModuleIds;
+            this.UnionPayType = unionPayType;
+            this.SCMBindCustId = scmBindCustId;
+            this.SLTAuthCount = sltAuthCount;
         }
 
         public string RetrievePackagedString(string key, int index)
@@ -467,6 +517,10 @@ namespace TellaVan.Model
             //RegExpireDate
             sb.Append(string.Format(format, "RED", RegExpireDate));
             sb.Append(string.Format(format, "IOVE", IgnoreOnValidationError));
+            sb.Append(string.Format(format, "NAC", NewAuthCount));
+            sb.Append(string.Format(format, "AMI", AuthModuleIds));
+            sb.Append(string.Format(format, "SCMBCID", SCMBindCustId));
+            sb.Append(string.Format(format, "SLTAC", SLTAuthCount));
             //移除最后生成的“!!”分割符
             sb.Length -= 1;
             sb.Length -= 1;
