@@ -36,7 +36,7 @@ namespace Quanerel.Core
         private static string GetCityWCFConnString(string custId)
         {
             string connstr = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
-            bool IsDecrypted = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"].ToLower() == "true";
+            bool IsDecrypted = BaseUtil.VarToStr(System.Configuration.ConfigurationManager.AppSettings["CityPlatForm"]).ToLower() == "true";
             if (StrUtil.IsEmpty(connstr))
             {
                 return "";
@@ -68,6 +68,24 @@ namespace Quanerel.Core
         }
 
         private static Dictionary<string, DbOpr> CustIdAndDbOper = new Dictionary<string, DbOpr>();
+        private static object _Lock = new object();
+
+        /// <summary>
+        /// 根据客户ID获取对应数据库实例对象
+        /// </summary>
+        public static DbOpr CityDb(string custId)
+        {
+            custId = custId ?? "";
+            lock (_Lock)
+            {
+                if (!CustIdAndDbOper.ContainsKey(custId))
+                {
+                    string x_Kind = ConfigurationManager.AppSettings["Kind"];
+                    CustIdAndDbOper.Add(custId, new DbOpr(GetCityWCFConnString(custId), x_Kind));
+                }
+                return CustIdAndDbOper[custId];
+            }
+        }
 
         /// <summary>
         /// 解密加密在Web.config中的数据库连接字符串
