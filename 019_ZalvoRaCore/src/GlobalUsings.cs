@@ -1,0 +1,6 @@
+// StrUtil, TimeUtil and MathExpr moved to Quanerel.Core (018); Security and the VarTo* extensions live there too.
+global using StrUtil = Quanerel.Core.StrUtil;
+global using TimeUtil = Quanerel.Core.TimeUtil;
+global using MathExpr = Quanerel.Core.MathExpr;
+global using Security = Quanerel.Core.Security;
+global using static Quanerel.Core.MyExtensions;
