@@ -71,7 +71,7 @@ namespace CalculateWeightScale
                 // retried on the next call.
                 if(!this.IsOpened)
                 {
-                    if (this.ScaleProvider.Open("unitScale"))
+                    if (ScaleProvider.Open("unitScale"))
                     {
                         this.IsOpened = true;
                         Log.WriteLog("AclasTsx3:", "请求打开：" + this.IsOpened.ToString(),null);
@@ -97,7 +97,7 @@ namespace CalculateWeightScale
                     // The flag is cleared before the provider closes, so a failing Close is not
                     // retried.
                     this.IsOpened = false;
-                    this.ScaleProvider.Close();
+                    ScaleProvider.Close();
                     Log.WriteLog("AclasTsx3", "Close关闭成功",null);
                 }
             }

@@ -1,7 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Collections.Generic;
-using Quanerel.BaseArg;
 using System.Linq;
 using System.Text;
 using System.Linq.Expressions;

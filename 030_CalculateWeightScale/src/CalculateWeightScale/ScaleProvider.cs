@@ -25,6 +25,26 @@ namespace CalculateWeightScale
             SCAL_SUE = Data;
         }
 
+        /// <summary>
+        /// 打开、占用并启用OPOS电子秤
+        /// </summary>
+        /// <param name="deviceName">注册表 OLEforRetail\ServiceOPOS\Scale 下的设备名称</param>
+        /// <returns>设备已启用</returns>
+        public static bool Open(string deviceName)
+        {
+            if (s.Open(deviceName) != 0)
+                return false;
+            if (s.ClaimDevice(1000) != 0)
+            {
+                s.Close();
+                return false;
+            }
+            s.StatusUpdateEvent -= S_StatusUpdateEvent;
+            s.StatusUpdateEvent += S_StatusUpdateEvent;
+            s.DeviceEnabled = true;
+            return s.DeviceEnabled;
+        }
+
         public static void SendZero()
         {
             s.ZeroScale();

@@ -392,7 +392,7 @@ namespace CalculateWeightScale
             doc.Load(PrintXmlName);
             // Each <ele> element becomes one line; its "row" attribute chooses the handling and
             // its inner text is the content.
-            XmlNodeList a_nl = ((XmlNode)doc.DocumentElement).GetElementsByTagName("ele");
+            XmlNodeList a_nl = doc.DocumentElement.GetElementsByTagName("ele");
             foreach (XmlNode app in a_nl)
             {
                 string content = ((XmlElement)app).InnerText;

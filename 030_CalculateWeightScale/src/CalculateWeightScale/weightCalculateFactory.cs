@@ -208,7 +208,7 @@ namespace CalculateWeightScale
         /// <param name="tareWeight">称重返回皮重</param>
         /// <param name="messageOut">返回重要的状态信息</param>
         public static void GetWeightFromScale(string weightScaleType, string[] comParams, string[] scaleParams,
-            out decimal weightOut, out decimal tareWeight, out string messageOut)
+            ref decimal weightOut, ref decimal tareWeight, ref string messageOut)
         {
             tareWeight = 0;
             // A result of -1 means no reading was taken because the device type or settings were

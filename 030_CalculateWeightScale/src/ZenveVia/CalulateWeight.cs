@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
-namespace ZenveVia
+namespace CalculateWeightScale
 {
     /// <summary>
     /// 条码秤的基类
@@ -28,6 +28,18 @@ namespace ZenveVia
         /// 是否是通过电脑连接打印
         /// </summary>
         public bool IsPCPrint = false;
+        /// <summary>
+        /// 打印端口
+        /// </summary>
+        public string Print_Port = string.Empty;
+        /// <summary>
+        /// 打印端口波特率
+        /// </summary>
+        public int Print_Communicate;
+        /// <summary>
+        /// 是否已经获取不到重量数据
+        /// </summary>
+        public bool IsNoData = false;
         /// <summary>
         /// 稳定
         /// </summary>
@@ -269,6 +281,13 @@ namespace ZenveVia
         /// 串口打印打开钱箱
         /// </summary>
         public virtual void OpenCashDrawer()
+        {
+        }
+
+        /// <summary>
+        /// 设置钱箱参数
+        /// </summary>
+        public virtual void SetCashDrawer(Dictionary<string, string> dictParams)
         {
         }
 

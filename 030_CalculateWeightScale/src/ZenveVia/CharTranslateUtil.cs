@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace ZenveVia
+namespace CalculateWeightScale
 {
     /// <summary>
     /// 转换工具类

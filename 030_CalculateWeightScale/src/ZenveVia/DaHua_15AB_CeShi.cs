@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
-using VALLANOR.Common;
+using CalculateWeightScale;
 
 namespace ZenveVia
 {

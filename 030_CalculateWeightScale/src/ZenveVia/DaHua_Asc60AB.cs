@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
+using CalculateWeightScale;
 using System.Net.Sockets;
 using System.Threading;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using zxing;
-using zxing.common;
-using zxing.qrcode;
+using CalculateWeightScale;
 using System.IO.Ports;
 using System.Collections;
 using BarcodeLib;
@@ -16,7 +14,7 @@ namespace ZenveVia
     /// Driver for a PC scale that returns framed weight data on one port and prints receipts on a
     /// fixed second port, COM2.
     /// </summary>
-    public class Hisense_CL5000B : ZenveVia.CalulateWeight
+    public class Hisense_CL5000B : CalculateWeightScale.CalulateWeight
     {
         public static string ScaleNameType = "海信-CL5000B-PC秤*Hisense_CL5000B";
         public static string ScaleTip = "1、端口默认为COM1\r\n注意：打印端口为COM2，请勿占用。";

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using zxing;
-using zxing.common;
-using zxing.qrcode;
+using CalculateWeightScale;
 using System.IO.Ports;
 using System.Threading;
 using BarcodeLib;
@@ -12,7 +10,7 @@ namespace ZenveVia
     /// <summary>
     /// Driver that reads a text stream and judges stability from a history of weights.
     /// </summary>
-    public class KaiShiAcsAB : ZenveVia.CalulateWeight
+    public class KaiShiAcsAB : CalculateWeightScale.CalulateWeight
     {
         public static string ScaleNameType = "上海凯士-ACS-AB系列*KaiShiAcsAB";
         public static string ScaleTip = "1、端口默认为COM1，可根据情况自行选择\r\n2、波特率：9600\r\n3、数据位：8位\r\n4、停止位：1个\r\n5、奇偶校验：无";

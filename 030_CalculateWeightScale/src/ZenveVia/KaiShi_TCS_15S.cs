@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using zxing;
-using zxing.common;
-using zxing.qrcode;
+using CalculateWeightScale;
 using System.IO.Ports;
 using BarcodeLib;
 
@@ -11,7 +9,7 @@ namespace ZenveVia
     /// <summary>
     /// Driver that reads a text stream, with no commands sent to the scale.
     /// </summary>
-    public class KaiShi_TCS_15S : ZenveVia.CalulateWeight
+    public class KaiShi_TCS_15S : CalculateWeightScale.CalulateWeight
     {
         public static string ScaleNameType = "上海凯士TCS-15S-计价秤*KaiShi_TCS_15S";
         public static string ScaleTip = "1、端口默认为COM1，可根据情况自行选择\r\n2、波特率：9600\r\n3、数据位：8位\r\n4、停止位：1个\r\n5、奇偶校验：无";

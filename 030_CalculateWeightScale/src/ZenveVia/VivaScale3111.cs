@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Quanerel.Core;
 using System.IO.Ports;
+using CalculateWeightScale;
 
 namespace ZenveVia
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.IO.Ports;
+using CalculateWeightScale;
 using System.Runtime.InteropServices;
 using System.Data.Sql;
 using System.Data.SqlClient;
