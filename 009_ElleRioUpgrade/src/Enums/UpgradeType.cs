@@ -4,6 +4,7 @@ namespace ElleRio.Upgrade.Enums
 {
     /// <summary>
     /// Negative values are failures, 0 and 1 mean no update, and 99 means an update exists.
+    /// The second group names the same values as the upgrade program (EllaDex) and the store server use them.
     /// </summary>
     public enum UpgradeType
     {
@@ -12,6 +13,17 @@ namespace ElleRio.Upgrade.Enums
         NotFoundFolder = -1,
         NotFoundFiles = -2,
         Exception = -3,
-        HasUpgrade = 99
+        HasUpgrade = 99,
+
+        Uptodate = NotUpgrade,
+        不用升级 = NotUpgrade,
+        ServerHave = NotUpgrade,
+        NOP = NotUpgrade,
+        GetVersionFailure = CheckVersionFail,
+        UpgradeFolderMissing = NotFoundFolder,
+        PackageMissingInUpgradeFolder = NotFoundFiles,
+        VersionInfoError = Exception,
+        Error = Exception,
+        SystemUpgrade = HasUpgrade
     }
 }
