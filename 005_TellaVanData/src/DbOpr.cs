@@ -5,6 +5,9 @@ using System.Data;
 using Quanerel.Core;
 using System.Data.SqlClient;
 using System.Data.Common;
+using DataProvider = TellaVan.DataS.DataProvider;
+using DataProviderConfig = TellaVan.DataS.DataProviderConfig;
+using DbUtil = TellaVan.DataS.DbUtil;
 
 namespace TellaVan.Data
 {

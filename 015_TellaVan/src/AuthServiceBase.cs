@@ -6,6 +6,8 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using Quanerel.Core;
+using DbOpr = TellaVan.Data.DbOpr;
+using DbUtil = TellaVan.DataS.DbUtil;
 
 namespace TellaVan
 {

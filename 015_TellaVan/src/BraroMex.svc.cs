@@ -10,8 +10,9 @@ namespace TellaVan
     using System.Security.Cryptography;
     using System.Text;
     using Quanerel.Core;
+    using DbOpr = TellaVan.Data.DbOpr;
+    using DbUtil = TellaVan.DataS.DbUtil;
     using System.ServiceModel.Web;
-    using Quanerel.Core.WebForm;
     using System.Data; 
 
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Required)]

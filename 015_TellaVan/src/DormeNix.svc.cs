@@ -12,7 +12,7 @@ namespace TellaVan
     using System.ServiceModel.Web;
     using System.Text;
     using Quanerel.Core;
-    using Quanerel.Core.Meta;
+    using DbUtil = TellaVan.DataS.DbUtil;
 
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Allowed)]
     public class DormeNix : AuthServiceBase, IQuameRix

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using Quanerel.Core;
 
 
 namespace TellaVan.DataS

@@ -32,6 +32,28 @@ namespace TellaVan.Model
             return StreamUtil.Encrypt(decryptString, modFlag);
         }
 
+        /// <summary>
+        /// PB客户端字符串加密：按密钥异或后以十六进制输出
+        /// </summary>
+        public static string EncryPBString(string decryptString, string key)
+        {
+            return StreamUtil.f_encrypt_str(decryptString, key);
+        }
+
+        /// <summary>
+        /// PB客户端字符串解密：十六进制还原后按密钥异或
+        /// </summary>
+        public static string DecryPBString(string encryptString, string key)
+        {
+            if (string.IsNullOrEmpty(encryptString)) return "";
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i + 4 <= encryptString.Length; i += 4)
+            {
+                sb.Append((char)Convert.ToInt32(encryptString.Substring(i, 4), 16));
+            }
+            return StreamUtil.f_xor(sb.ToString(), key);
+        }
+
         private static string ModifyEncryFlagByIndex(string flag, int index)
         {
             string modifiedFlag = flag.PadLeft(8, '_');

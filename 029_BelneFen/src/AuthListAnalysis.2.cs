@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quanerel.Core;
+using EnumUtil = TellaVan.Model.EnumUtil;
 using TellaVan.Model;
 using TellaVan;
 using System.Data;
@@ -308,7 +309,7 @@ namespace BelneFen
             string custStatusStr = BaseUtil.VarToStr(GetAuthEntryValue("CST"));
             // The value is checked against the enum range first, but an empty or missing entry
             // returns Exception before that result is used.
-            EnumValidationResult<CustStatus> valResult = EnumUtil.ValidateValueInEnumRange<CustStatus>(custStatusStr);
+            TellaVan.Model.EnumValidationResult<CustStatus> valResult = EnumUtil.ValidateValueInEnumRange<CustStatus>(custStatusStr);
             if (StrUtil.IsEmpty(custStatusStr) || custStatusStr== "-NotFoundEntryInSn-")
             {
                 return CustStatus.Exception;
@@ -433,7 +434,7 @@ namespace BelneFen
         public TelVisitingResult GetTelVisitingResult()
         {
             string telVisitingResult = BaseUtil.VarToStr(GetAuthEntryValue("CBR"));
-            EnumValidationResult<TelVisitingResult> valResult = EnumUtil.ValidateValueInEnumRange<TelVisitingResult>(telVisitingResult);
+            TellaVan.Model.EnumValidationResult<TelVisitingResult> valResult = EnumUtil.ValidateValueInEnumRange<TelVisitingResult>(telVisitingResult);
             if (StrUtil.IsEmpty(telVisitingResult) || telVisitingResult == "-NotFoundEntryInSn-")
             {
                 return TelVisitingResult.Exception;

@@ -4,6 +4,7 @@ using System.Data;
 using TellaVan;
 using TellaVan.Model;
 using Quanerel.Core;
+using EnumUtil = TellaVan.Model.EnumUtil;
 using System.Linq;
 using System.Data.SqlClient;
 

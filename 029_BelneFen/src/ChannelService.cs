@@ -4,7 +4,6 @@ using System.Linq;
 using System.ServiceModel;
 using TellaVan;
 using TellaVan.Model;
-using Quanerel.Core.Constant;
 
 namespace BelneFen
 {

@@ -7,9 +7,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 
 using TellaVan.Model;
-using TellaVan.TransObj;
 using System.ServiceModel;
-using TellaVan.BLL;
 using Quanerel.Core;
 using System.Data;
 
