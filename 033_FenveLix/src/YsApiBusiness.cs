@@ -1,5 +1,6 @@
 using FenveLix;        
 using FenveLix.ApiResponse;
+using ServiceStack;
 using ServiceStack.Text;
 using System;
 using System.Collections.Generic;
@@ -65,7 +66,7 @@ namespace FenveLix
                 // changes date parsing and writing for all ServiceStack.Text users in the process.
                 // It is set before parsing so that dates in the Microsoft /Date(...)/ form are
                 // read here.
-                JsConfig.MsDatetimeFormat = true;
+                JsConfig.DateHandler = DateHandler.TimestampOffset;
                 var res = ret.FromJson<ApiResponse<TOut>>();
                 // Codes 2005 and 14002 both mean the login has expired. They become a YsException
                 // with a fixed re-login message, so callers can tell an expired session from an
