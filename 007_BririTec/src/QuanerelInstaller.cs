@@ -18,7 +18,7 @@ namespace BririTec
                 Assembly tmpAssembly = Assembly.GetExecutingAssembly();
                 // The config file is looked up in the folder this assembly was loaded from, not in
                 // the current working directory.
-                string fullName = (new FileInfo(((new FileInfo(tmpAssembly.Location)).Directory.FullName) + @"\BravoVo.exe.config")).FullName;
+                string fullName = (new FileInfo(Path.Combine((new FileInfo(tmpAssembly.Location)).Directory.FullName, "BravoVo.exe.config"))).FullName;
                 FileInfo fi = new FileInfo(fullName);
                 if (!fi.Exists)
                 {
@@ -68,7 +68,7 @@ namespace BririTec
             try
             {
                 Assembly tmpAssembly = Assembly.GetExecutingAssembly();
-                string fullName = (new FileInfo(((new FileInfo(tmpAssembly.Location)).Directory.FullName) + @"\" + processName)).FullName;
+                string fullName = (new FileInfo(Path.Combine((new FileInfo(tmpAssembly.Location)).Directory.FullName, processName))).FullName;
                 FileInfo fi = new FileInfo(fullName);
                 if (fi.Exists)
                     return fi.FullName;
