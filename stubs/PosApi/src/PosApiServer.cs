@@ -1,0 +1,541 @@
+// Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
+// It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings), PriroVex's
+// master-data sync lists, RetailClient's sale upload and sheet numbers, and RalneRel's Sys table
+// calls; every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using CybeLix;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace PosApi
+{
+    public class PosApiServer
+    {
+        private readonly Seed _seed;
+        private readonly Store _store;
+        private readonly string _appKey;
+        private readonly string _serviceKey;
+        private HttpListener _listener;
+        private Thread _thread;
+
+        private delegate object Handler(Dictionary<string, string> q, string body);
+
+        private readonly Dictionary<string, Handler> _get = new Dictionary<string, Handler>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, Handler> _post = new Dictionary<string, Handler>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// PriroVex 同步列表：控制器 → 实体代码（Get{Code}EntityList 或 Get{Code}Entity）
+        /// </summary>
+        private static readonly Dictionary<string, string[]> SyncLists = new Dictionary<string, string[]>
+        {
+            { "Branch", new[] { "Branch", "BranchManageScopeEntry" } },
+            { "Item", new[] { "Item", "ItemBarcode", "ItemBarcodeUnit", "ItemBarcodeUnitBranch", "ItemBranch", "ItemBrand", "ItemCls", "ItemPic", "Unit", "ItemBox", "BranchItemBox", "KitchenPrintItem", "BulkItemEntry" } },
+            { "Operator", new[] { "Operator" } },
+            { "Payment", new[] { "Payment" } },
+            { "Sys", new[] { "SysSetting", "LogoPic", "DictTable", "SysHotKeyConfig" } },
+            { "Retail", new[] { "Currency", "POSTemplatePic", "InvoicePrintTemplate", "PrizeItem", "ServiceItems", "DoubleScreenFile" } },
+            { "Vip", new[] { "Vip", "VipCls", "VipClsBranchGrant", "VipCreditBranchGrant", "VipMultipleIntegral", "VipBaseIntegral", "VipReferComSetting", "VipPhoto", "RechargeSchemeManage" } },
+            { "Promotion", new[] { "Promotion", "OverAlllimit" } },
+            { "GiftTicket", new[] { "GiftTicketCls" } },
+            { "CommonDiscountCode", new[] { "CommonDiscountCode" } },
+            { "FreshDiscountCode", new[] { "FreshDiscountCode" } },
+            { "Sheet", new[] { "EnquiryTemplate" } },
+        };
+
+        public PosApiServer(Seed seed, Store store, string appKey, string serviceKey)
+        {
+            _seed = seed;
+            _store = store;
+            _appKey = appKey ?? "";
+            _serviceKey = serviceKey ?? "";
+            Routes();
+        }
+
+        public void Start(string prefix)
+        {
+            _listener = new HttpListener();
+            _listener.Prefixes.Add(prefix);
+            _listener.Start();
+            _thread = new Thread(Loop) { IsBackground = true };
+            _thread.Start();
+        }
+
+        public void Stop()
+        {
+            _listener.Stop();
+            _listener.Close();
+        }
+
+        private void Loop()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try
+                {
+                    ctx = _listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+            }
+        }
+
+        #region 路由
+
+        private void Routes()
+        {
+            // 服务器检查、版本
+            _get["Util/GetServerDateTime"] = (q, b) => DateTime.Now;
+            _get["Util/GetSqlVersionService"] = (q, b) => _seed.Value("SqlVersion");
+            _get["Util/GetVersionNumber"] = (q, b) => int.Parse(_seed.Value("VersionNumber") ?? "0");
+            _post["Util/UploadPosVersion"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                _store.Put("PosVersion", o => Same(o, r, "BranchId") && Same(o, r, "PosId"), r);
+                return true;
+            };
+            // AI 秤授权属授权检查：替身一律不授权
+            _get["Util/IsAiAuthorization"] = (q, b) => false;
+            // MAC 申请只登记，不审批
+            _post["Util/AddMacAddReq"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                int id = _store.Next("SysMacAddr");
+                _store.Add("SysMacAddr", new JObject
+                {
+                    ["FlowId"] = id, ["Id"] = id.ToString(), ["MacAddr"] = r["MacAddress"], ["OperId"] = r["OperId"],
+                    ["OperBranchId"] = r["BranchId"], ["OperDate"] = DateTime.Now, ["ApproveFlag"] = "0"
+                });
+                return id.ToString();
+            };
+            _get["Util/GetSysMacAddrEntityList"] = (q, b) => SyncList(_store.List("SysMacAddr"), q);
+
+            // 客户、OEM
+            _get["Sys/GetOem"] = (q, b) => _seed.Token("Oem") == null ? new List<string>() : _seed.Token("Oem").ToObject<List<string>>();
+            _get["Sys/GetCustId"] = (q, b) => _seed.Value("CustId");
+            _get["Sys/GetCustName"] = (q, b) => _seed.Value("CustName");
+            _get["Sys/GetEntityListMaxFlowIds"] = (q, b) => _seed.TableNames().ToDictionary(n => n, n => MaxFlowId(_seed.Table(n)));
+
+            // 门店、POS 机注册
+            _get["Branch/GetRetailBranch"] = (q, b) => RetailBranch();
+            _get["Branch/SearchPos"] = (q, b) =>
+            {
+                JObject pos = _store.List("Pos").FirstOrDefault(o => Eq(o["BranchId"], Arg(q, "branchId")) && Eq(o["LoginIp"], Arg(q, "loginIp")));
+                return pos == null ? "" : (string)pos["POSId"];
+            };
+            _post["Branch/SavePos"] = (q, b) => SavePos(JObject.Parse(b));
+
+            // 门店设置下载、上传
+            _get["Shoubei/GetShoubeiBranchSet"] = (q, b) => BranchSet("ShoubeiBranchSet", Arg(q, "branchId"));
+            _get["EleReceipt/GetEleReceiptBranchSet"] = (q, b) => BranchSet("EleReceiptBranchSet", Arg(q, "branchId"));
+            _get["Evtatix/GetEvtatixBranchSet"] = (q, b) => BranchSet("EvtatixBranchSet", Arg(q, "branchId"));
+            _post["Evtatix/UpLoadEvtatixBranchSet"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                _store.Put("EvtatixBranchSet", o => Same(o, r, "BranchId"), r);
+                return true;
+            };
+
+            // 升级检查、下载
+            _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
+            _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
+
+            // 销售上传、单号
+            _post["Retail/InsertRetailEntity"] = (q, b) => InsertRetail(JObject.Parse(b));
+            _get["Retail/GetSheetIdService"] = (q, b) => SheetIdService(Arg(q, "key"));
+            _get["Sheet/GetSheetNo"] = (q, b) =>
+            {
+                string type = Arg(q, "sheetType"), branchId = Arg(q, "operBranchId"), day = DateTime.Now.ToString("yyMMdd");
+                int n = _store.Next("SheetNo:" + type + branchId + day);
+                return type + branchId + day + n.ToString().PadLeft(4, '0');
+            };
+
+            // RalneRel 后台档案备份
+            _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
+            _get["Sys/GetBaseData"] = (q, b) => BaseData(q);
+
+            foreach (var c in SyncLists)
+            {
+                foreach (string code in c.Value)
+                {
+                    string table = code;
+                    Handler h = (q, b) => SyncList(_seed.Table(table), q);
+                    _get[c.Key + "/Get" + code + "EntityList"] = h;
+                    _get[c.Key + "/Get" + code + "Entity"] = h;
+                }
+            }
+        }
+
+        #endregion
+
+        private void Serve(HttpListenerContext ctx)
+        {
+            try
+            {
+                string raw = ctx.Request.RawUrl;
+                int qm = raw.IndexOf('?');
+                string path = Uri.UnescapeDataString(qm < 0 ? raw : raw.Substring(0, qm)).TrimEnd('/');
+                string query = qm < 0 ? "" : raw.Substring(qm + 1);
+                const string root = "/posapi/";
+                Handler h = null;
+                string action = path.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? path.Substring(root.Length) : null;
+                bool isGet = ctx.Request.HttpMethod == "GET";
+                if (action != null)
+                {
+                    (isGet ? _get : _post).TryGetValue(action, out h);
+                }
+                if (h == null)
+                {
+                    Write(ctx, 404, "text/plain", "Not Found");
+                    return;
+                }
+                Dictionary<string, string> q = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                string body = null;
+                if (isGet)
+                {
+                    string signed;
+                    string sign = SplitSign(query, out signed);
+                    if (sign == null || SignHelper.Sign(SecretOf(action) + signed) != sign)
+                    {
+                        Reply(ctx, (int)VelleVel.OpenApiStateEnum.SignException, "签名错误", null);
+                        return;
+                    }
+                    foreach (string pair in signed.Split('&'))
+                    {
+                        int eq = pair.IndexOf('=');
+                        if (eq > 0 && !q.ContainsKey(pair.Substring(0, eq)))
+                        {
+                            q.Add(pair.Substring(0, eq), pair.Substring(eq + 1));
+                        }
+                    }
+                }
+                else
+                {
+                    using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                }
+                object data;
+                try
+                {
+                    data = h(q, body);
+                }
+                catch (Exception ex)
+                {
+                    Reply(ctx, (int)VelleVel.OpenApiStateEnum.ApiException, ex.Message, null);
+                    return;
+                }
+                Reply(ctx, (int)VelleVel.OpenApiStateEnum.Success, "", data);
+            }
+            catch (Exception ex)
+            {
+                try { Write(ctx, 500, "text/plain", ex.Message); } catch { }
+            }
+        }
+
+        /// <summary>
+        /// 查询串末尾的 sign 取出，其余部分按客户端签名时的原文还原（客户端不做 URL 编码）
+        /// </summary>
+        private static string SplitSign(string query, out string signed)
+        {
+            int at = query.LastIndexOf("sign=", StringComparison.Ordinal);
+            if (at < 0 || (at > 0 && query[at - 1] != '&'))
+            {
+                signed = query;
+                return null;
+            }
+            signed = Uri.UnescapeDataString(query.Substring(0, Math.Max(0, at - 1)));
+            return Uri.UnescapeDataString(query.Substring(at + 5));
+        }
+
+        /// <summary>
+        /// 与客户端一致的签名密钥：AppKey（Online、Payment、Picking、Promotion、折扣码），VelmeRio 服务密钥（礼券、电子小票）
+        /// </summary>
+        private string SecretOf(string action)
+        {
+            string controller = action.Split('/')[0].ToLowerInvariant();
+            switch (controller)
+            {
+                case "online":
+                case "payment":
+                case "picking":
+                case "promotion":
+                case "commondiscountcode":
+                case "freshdiscountcode":
+                    return _appKey;
+                case "giftticket":
+                case "elereceipt":
+                    return _serviceKey;
+                default:
+                    return "";
+            }
+        }
+
+        private static void Reply(HttpListenerContext ctx, int code, string message, object data)
+        {
+            var resp = new JObject { ["Code"] = code, ["Message"] = message, ["Data"] = data == null ? JValue.CreateNull() : JToken.FromObject(data) };
+            Write(ctx, 200, "application/json; charset=utf-8", resp.ToString(Formatting.None));
+        }
+
+        private static void Write(HttpListenerContext ctx, int status, string type, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = type;
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.OutputStream.Close();
+        }
+
+        #region 业务
+
+        private static string Arg(Dictionary<string, string> q, string name)
+        {
+            string v;
+            return q.TryGetValue(name, out v) ? v : null;
+        }
+
+        private static bool Eq(JToken t, string v)
+        {
+            return string.Equals(t == null ? null : ((string)t ?? "").Trim(), (v ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool Same(JObject a, JObject b, string field)
+        {
+            return Eq(a[field], (string)b[field]);
+        }
+
+        private static int MaxFlowId(List<JObject> rows)
+        {
+            return rows.Select(r => r["FlowId"] == null ? 0 : (int)r["FlowId"]).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>
+        /// 增量同步：FlowId 大于请求的 flowId 的行（-1 为全部），有 branchId 参数且行带 BranchId 时只取该门店
+        /// </summary>
+        private static SyncListResponse<JObject> SyncList(List<JObject> rows, Dictionary<string, string> q)
+        {
+            int flowId = int.Parse(Arg(q, "flowId") ?? Arg(q, "validateKey") ?? "-1");
+            string branchId = Arg(q, "branchId");
+            List<JObject> list = rows.Where(r => (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > flowId)
+                .Where(r => string.IsNullOrEmpty(branchId) || r["BranchId"] == null || Eq(r["BranchId"], branchId))
+                .ToList();
+            return new SyncListResponse<JObject> { List = list, MaxFlowId = Math.Max(MaxFlowId(list), flowId) };
+        }
+
+        /// <summary>
+        /// 门店下拉：种子 Branch 表，Id 即 BranchId
+        /// </summary>
+        private DataTable RetailBranch()
+        {
+            DataTable dt = new DataTable("Branch");
+            dt.Columns.Add("Id");
+            dt.Columns.Add("Name");
+            dt.Columns.Add("Property");
+            dt.Columns.Add("ParentId");
+            dt.Columns.Add("SystemId");
+            foreach (JObject b in _seed.Table("Branch"))
+            {
+                dt.Rows.Add((string)b["BranchId"], (string)b["Name"], (string)b["Property"] ?? "", (string)b["ParentId"] ?? "", (string)b["SystemId"] ?? "");
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// State：0 成功，1 门店不存在，2 该门店的 POS 机号已被另一台机器占用，3 POS 机号为空
+        /// </summary>
+        private SavePosResponse SavePos(JObject r)
+        {
+            string branchId = (string)r["BranchId"], posId = (string)r["POSId"], loginIp = (string)r["LoginIp"];
+            if (!_seed.Table("Branch").Any(b => Eq(b["BranchId"], branchId)))
+            {
+                return new SavePosResponse { State = 1, POSId2 = posId };
+            }
+            if (string.IsNullOrWhiteSpace(posId))
+            {
+                return new SavePosResponse { State = 3, POSId2 = posId };
+            }
+            if (_store.List("Pos").Any(o => Eq(o["BranchId"], branchId) && Eq(o["POSId"], posId) && !Eq(o["LoginIp"], loginIp)))
+            {
+                return new SavePosResponse { State = 2, POSId2 = posId };
+            }
+            _store.Put("Pos", o => Eq(o["BranchId"], branchId) && Eq(o["LoginIp"], loginIp), r);
+            return new SavePosResponse { State = 0, POSId2 = posId };
+        }
+
+        /// <summary>
+        /// 门店设置：上传过的优先，否则取种子中同名分组里该门店的一行
+        /// </summary>
+        private JObject BranchSet(string kind, string branchId)
+        {
+            JObject row = _store.List(kind).FirstOrDefault(o => Eq(o["BranchId"], branchId));
+            if (row == null && _seed.Token(kind) is JArray seeded)
+            {
+                row = seeded.OfType<JObject>().FirstOrDefault(o => Eq(o["BranchId"], branchId));
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// 保存上传的零售单（含明细、付款行），返回保存的单据
+        /// </summary>
+        private JArray InsertRetail(JObject request)
+        {
+            JArray saved = new JArray();
+            foreach (JObject retail in (request["list"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                if (string.IsNullOrEmpty((string)retail["Id"]))
+                {
+                    throw new InvalidOperationException("零售单号为空");
+                }
+                _store.Put("Retail", o => Same(o, retail, "Id"), retail);
+                saved.Add(retail);
+            }
+            return saved;
+        }
+
+        /// <summary>
+        /// 与本地 RetailDao.GetLocalMaxFlowId 同规则：key 为 机构号;日期;POS号，取已上传零售单中 RT+三者 开头、再加 4 位流水的最大单号
+        /// </summary>
+        private string SheetIdService(string key)
+        {
+            string[] keys = (key ?? "").Split(';');
+            if (keys.Length < 3)
+            {
+                throw new ArgumentException("key");
+            }
+            string pre = "RT" + keys[0] + keys[1] + keys[2];
+            return _store.List("Retail").Select(o => ((string)o["Id"] ?? "").Trim())
+                .Where(id => id.StartsWith(pre, StringComparison.Ordinal) && id.Length == pre.Length + 4)
+                .OrderBy(id => id, StringComparer.Ordinal).LastOrDefault() ?? "";
+        }
+
+        private string UpgradeRoot
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade"); }
+        }
+
+        /// <summary>
+        /// 升级包放在 Upgrade/{版本号}/ 下；取最高版本，与客户端不同则返回其文件，否则不升级
+        /// </summary>
+        private ServerInfo CheckUpgradeVersion(JObject client)
+        {
+            string clientVersion = (string)client["ClientVersion"];
+            DirectoryInfo latest = Directory.Exists(UpgradeRoot)
+                ? new DirectoryInfo(UpgradeRoot).GetDirectories().OrderBy(d => d.Name, StringComparer.Ordinal).LastOrDefault()
+                : null;
+            if (latest == null || latest.Name == clientVersion || latest.GetFiles().Length == 0)
+            {
+                return new ServerInfo { UpgradeType = 0, ServerVersion = "", UpgradeFoder = "", Files = new List<string>() };
+            }
+            return new ServerInfo
+            {
+                UpgradeType = 99,
+                ServerVersion = latest.Name,
+                UpgradeFoder = latest.Name,
+                Files = latest.GetFiles().Select(f => f.Name).ToList()
+            };
+        }
+
+        /// <summary>
+        /// 分段读取升级文件：从 CurrentIndex 起读 OffSet 字节
+        /// </summary>
+        private KMFile DownloadFile(JObject r)
+        {
+            KMFile file = r.ToObject<KMFile>();
+            string full = Path.GetFullPath(Path.Combine(UpgradeRoot, file.FielPath ?? "", file.FileName ?? ""));
+            if (!full.StartsWith(Path.GetFullPath(UpgradeRoot) + Path.DirectorySeparatorChar) || !File.Exists(full))
+            {
+                throw new FileNotFoundException("升级文件不存在", file.FileName);
+            }
+            using (FileStream fs = File.OpenRead(full))
+            {
+                file.FileSize = fs.Length;
+                long count = Math.Max(0, Math.Min(file.OffSet, fs.Length - file.CurrentIndex));
+                byte[] data = new byte[count];
+                fs.Seek(file.CurrentIndex, SeekOrigin.Begin);
+                int read = 0;
+                while (read < count)
+                {
+                    int n = fs.Read(data, read, (int)count - read);
+                    if (n <= 0) break;
+                    read += n;
+                }
+                file.FileData = data;
+            }
+            return file;
+        }
+
+        /// <summary>
+        /// 表结构：按种子表各列的取值推断类型，FlowId 为自增标识
+        /// </summary>
+        private List<TableStructRequest> TableStruct(string tables)
+        {
+            var result = new List<TableStructRequest>();
+            foreach (string t in (tables ?? "").Split(',').Where(s => s.Length > 0))
+            {
+                List<JObject> rows = _seed.Table(t);
+                foreach (string field in rows.SelectMany(r => r.Properties().Select(p => p.Name)).Distinct())
+                {
+                    JToken sample = rows.Select(r => r[field]).FirstOrDefault(v => v != null && v.Type != JTokenType.Null);
+                    bool number = sample != null && (sample.Type == JTokenType.Integer || sample.Type == JTokenType.Float);
+                    result.Add(new TableStructRequest
+                    {
+                        TableName = t,
+                        Field = field,
+                        DbType = number ? (sample.Type == JTokenType.Integer ? "int" : "decimal") : "varchar",
+                        Length = number ? 18 : 200,
+                        Scale = number && sample.Type == JTokenType.Float ? 4 : (int?)null,
+                        PK = field == "FlowId",
+                        IsCanNull = field != "FlowId",
+                        DefaultValue = null
+                    });
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 分页取种子表数据（gzip 后 base64），每行带 MaxFlowId；first=False 时只取 FlowId 大于 maxFlowId 的行
+        /// </summary>
+        private string BaseData(Dictionary<string, string> q)
+        {
+            bool first = string.Equals(Arg(q, "first"), "True", StringComparison.OrdinalIgnoreCase);
+            int maxFlowId = int.Parse(Arg(q, "maxFlowId") ?? "0");
+            int page = int.Parse(Arg(q, "currentPage") ?? "0");
+            int size = int.Parse(Arg(q, "pageSize") ?? "500");
+            JArray rows = new JArray();
+            foreach (JObject r in _seed.Table(Arg(q, "tableName"))
+                .Where(r => first || (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > maxFlowId)
+                .OrderBy(r => r["FlowId"] == null ? 0 : (int)r["FlowId"]).Skip(page * size).Take(size))
+            {
+                JObject row = (JObject)r.DeepClone();
+                row["MaxFlowId"] = r["FlowId"] == null ? 0 : (int)r["FlowId"];
+                rows.Add(row);
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(rows.ToString(Formatting.None));
+            using (var ms = new MemoryStream())
+            {
+                using (var zip = new GZipStream(ms, CompressionMode.Compress, true))
+                {
+                    zip.Write(bytes, 0, bytes.Length);
+                }
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
+        #endregion
+    }
+}
