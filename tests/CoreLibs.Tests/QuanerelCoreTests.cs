@@ -1,0 +1,104 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Threading;
+using Quanerel.Core;
+using Quanerel.Core.Message;
+using Xunit;
+
+namespace CoreLibs.Tests
+{
+    public class QuanerelCoreTests
+    {
+        [Fact]
+        public void DesEncryptDecryptRoundTrip()
+        {
+            string cipher = StreamUtil.Encrypt("Data Source=db1;pwd=秘密", "12345678");
+            Assert.NotEqual("", cipher);
+            Assert.Equal("Data Source=db1;pwd=秘密", StreamUtil.Decrypt(cipher, "12345678"));
+            Assert.Equal("", StreamUtil.Decrypt(cipher, "87654321"));
+        }
+
+        [Fact]
+        public void DecryptConnStringDecryptsBracedSegmentsOnly()
+        {
+            string enc = StreamUtil.Encrypt("sa", "CHANGEME");
+            Assert.Equal("Data Source=.;User ID=sa;Catalog=x", BaseServ.DecryptConnString("Data Source=.;User ID={" + enc + "};Catalog=x"));
+        }
+
+        [Fact]
+        public void ServiceSignatureAcceptsItsOwnTokenAndRejectsAnother()
+        {
+            string token = CipherHelper.ServiceEncrypt("15", "YOUR_KEY");
+            Assert.True(CipherHelper.ServiceDecrypt(token, "15", "YOUR_KEY"));
+            Assert.Throws<Exception>(() => CipherHelper.ServiceDecrypt(token, "16", "YOUR_KEY"));
+            Assert.Throws<Exception>(() => CipherHelper.ServiceDecrypt("garbage", "15", "YOUR_KEY"));
+        }
+
+        [Fact]
+        public void MachineProtectedStringRoundTrip()
+        {
+            string enc = StreamUtil.EncrytString("secret");
+            Assert.NotEqual("secret", enc);
+            Assert.Equal("secret", StreamUtil.DecrytString(enc));
+        }
+
+        [Fact]
+        public void VarToConversionsAsExtensionMethods()
+        {
+            object dbNull = DBNull.Value;
+            Assert.Equal("", dbNull.VarToStr());
+            Assert.Equal("x", dbNull.VarToStr("x"));
+            Assert.Equal(12, " 12 ".VarToInt());
+            Assert.Equal(0, "".VarToInt());
+            Assert.Equal(3.46, "3.456".VarToFloat(2));
+            Assert.Equal(0.0, "abc".VarToFloat());
+            Assert.Equal("2024-05-06 07:08:09", ((object)new DateTime(2024, 5, 6, 7, 8, 9)).VarToStr());
+        }
+
+        [Fact]
+        public void MathExprEvaluatesWithPrecedence()
+        {
+            Assert.Equal(7.0, BaseUtil.VarToFloat(MathExpr.Eval("1+2*3")));
+            Assert.Equal(9.0, BaseUtil.VarToFloat(MathExpr.Eval("(1+2)*3")));
+        }
+
+        [Fact]
+        public void StoredProcedureParametersWithAttackKeywordsAreRefused()
+        {
+            DbOpr db = new DbOpr("Data Source=127.0.0.1;Initial Catalog=none", "sqlserver");
+            Hashtable ps = new Hashtable();
+            ps["Where"] = "1=1; drop table Item";
+            Exception ex = Assert.Throws<Exception>(() => db.GetTable(ps, "Bi_st_Test"));
+            Assert.Equal("条件输入存在攻击性关键字！", ex.Message);
+        }
+
+        private class TestQueue : BaseMessageQueue<string> { }
+
+        [Fact]
+        public void MessageQueueHandsItemsToHandlerInOrder()
+        {
+            var got = new List<object>();
+            var done = new ManualResetEvent(false);
+            var queue = new TestQueue();
+            queue.Enqueue("a");
+            queue.Start(o => { lock (got) { got.Add(o); if (got.Count == 3) done.Set(); } });
+            queue.Enqueue("b");
+            queue.Enqueue("c");
+            Assert.True(done.WaitOne(5000));
+            queue.Stop();
+            Assert.Equal(new object[] { "a", "b", "c" }, got.ToArray());
+        }
+
+        [Fact]
+        public void MessageCentrePushesToSubscribersOfThatName()
+        {
+            object got = null;
+            MessageCenterInstance.Instance().Subscribe("WeightScaleData.test", o => got = o);
+            MessageCenterInstance.Instance().PushMessage("Other.test", 1);
+            Assert.Null(got);
+            MessageCenterInstance.Instance().PushMessage("WeightScaleData.test", 2);
+            Assert.Equal(2, got);
+        }
+    }
+}
