@@ -47,13 +47,13 @@ namespace MiraRen
             {
                 while (dr.Read())
                 {
-                    entity.Id = JalnoVo.SQLiteHelper.GetString(dr["Id"]);
-                    entity.Name = JalnoVo.SQLiteHelper.GetString(dr["Name"]);
-                    entity.TemplateWidth = JalnoVo.SQLiteHelper.GetString(dr["TemplateWidth"]);
-                    entity.SysDefaultFlag = JalnoVo.SQLiteHelper.GetString(dr["SysDefaultFlag"]);
-                    entity.XML = JalnoVo.SQLiteHelper.GetString(dr["XML"]);
+                    entity.Id = SQLiteHelper.GetString(dr["Id"]);
+                    entity.Name = SQLiteHelper.GetString(dr["Name"]);
+                    entity.TemplateWidth = SQLiteHelper.GetString(dr["TemplateWidth"]);
+                    entity.SysDefaultFlag = SQLiteHelper.GetString(dr["SysDefaultFlag"]);
+                    entity.XML = SQLiteHelper.GetString(dr["XML"]);
                     entity.TempType = BaseUtil.VarToInt(dr["TempType"]);
-                    entity.Memo = JalnoVo.SQLiteHelper.GetString(dr["Memo"]);
+                    entity.Memo = SQLiteHelper.GetString(dr["Memo"]);
                 }
             }
             return entity;

@@ -42,14 +42,14 @@ namespace MiraRen
             {
                 while (dr.Read())
                 {
-                    entity.Id = JalnoVo.SQLiteHelper.GetString(dr["Id"]);
-                    entity.Name = JalnoVo.SQLiteHelper.GetString(dr["Name"]);
-                    entity.Flag = JalnoVo.SQLiteHelper.GetString(dr["Flag"]);
-                    entity.keyName = JalnoVo.SQLiteHelper.GetString(dr["keyName"]);
-                    entity.PosFlag = JalnoVo.SQLiteHelper.GetString(dr["PosFlag"]);
-                    entity.RepeatFlag = JalnoVo.SQLiteHelper.GetString(dr["RepeatFlag"]);
-                    entity.OpenMoneyBox = JalnoVo.SQLiteHelper.GetString(dr["OpenMoneyBox"]);
-                    entity.Memo = JalnoVo.SQLiteHelper.GetString(dr["Memo"]);
+                    entity.Id = SQLiteHelper.GetString(dr["Id"]);
+                    entity.Name = SQLiteHelper.GetString(dr["Name"]);
+                    entity.Flag = SQLiteHelper.GetString(dr["Flag"]);
+                    entity.keyName = SQLiteHelper.GetString(dr["keyName"]);
+                    entity.PosFlag = SQLiteHelper.GetString(dr["PosFlag"]);
+                    entity.RepeatFlag = SQLiteHelper.GetString(dr["RepeatFlag"]);
+                    entity.OpenMoneyBox = SQLiteHelper.GetString(dr["OpenMoneyBox"]);
+                    entity.Memo = SQLiteHelper.GetString(dr["Memo"]);
                 }
             }
             return entity;
@@ -84,7 +84,7 @@ namespace MiraRen
                                 where Id not in('Z','P')
                             order by Orderlevel,orderNum  ");
 
-            DataTable dt = this.ExecuteDataTable_Base(sqlPayment);
+            DataTable dt = ExecuteDataTable_Base(sqlPayment);
 
             // Returns an empty list, never null, when the query gives nothing.
             if (dt != null && dt.Rows.Count > 0)

@@ -1,5 +1,4 @@
 using JalnoVo;
-using TalleNia_SQLiteDBHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using Quanerel.Core.Domain;
 using System.Data.SQLite;
 using Quanerel.Core;
 using JalnoVo;

@@ -1,5 +1,4 @@
 using JalnoVo;
-using TalleNia_Utility;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;

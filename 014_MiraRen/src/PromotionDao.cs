@@ -9,7 +9,7 @@ using JalnoVo;
 
 namespace MiraRen
 {
-    public class PromotionDao : SQLiteHelper
+    public partial class PromotionDao : SQLiteHelper
     {
         #region 会员促销
         public PromotionDao()
@@ -45,14 +45,6 @@ namespace MiraRen
                 // Callers get a copy, so rows they delete or edit never reach the shared static
                 // table.
                 return PromotionWayDt.Copy();//加 .Copy()避免被误删，保证PromotionWayDt是初始数据
-            }
-        }
-        private string PromotionDayFliter
-        {
-            get
-            {
-                return " {0} " + @"@WeekDay in(select * from regexp_split_to_table(A.WeekFlag, ',')" +
-                    @" where regexp_split_to_table<>'') AND @Day in(select * from regexp_split_to_table(A.MonthFlag, ',') where regexp_split_to_table<>'' ) ";
             }
         }
         /// <summary>

@@ -98,15 +98,34 @@ namespace MiraRen
             // directory. For example, a file name of "a.db" next to C:\Pos\x.dll becomes
             // C:\Pos\a.db.
             Assembly _Assembly = Assembly.GetExecutingAssembly();
-            dataSource = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + dataSource;
-            DataPath_Base = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDatabase"].ToString();
-            DataPath_Sale = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDataSales"].ToString();
+            dataSource = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, dataSource);
+            DataPath_Base = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDatabase"].ToString());
+            DataPath_Sale = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDataSales"].ToString());
 
             DataName = dataSource;
             // Journal Mode=Off and Synchronous=OFF drop the rollback journal and the fsync calls.
             // Writes get faster, but a crash partway through a write is not protected by a
             // journal.
             _BaseConnectionString = string.Format(@"Data Source={0};Version=3;Journal Mode=Off;Synchronous=OFF;", dataSource);
+        }
+        /// <summary>
+        /// 没有Base库文件时，按程序内置的表结构（BaseSchema.sql）新建Base库
+        /// </summary>
+        public static void CreateBaseDatabase()
+        {
+            CreateConnectionString_Base();
+            if (File.Exists(DataPath_Base))
+            {
+                return;
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(DataPath_Base));
+            string schema;
+            using (Stream stream = typeof(SQLiteHelper).Assembly.GetManifestResourceStream("MiraRen.BaseSchema.sql"))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                schema = reader.ReadToEnd();
+            }
+            ExecuteNonQuery_Base(schema);
         }
         /// <summary>
         /// The caller supplies the full path. Nothing here sets DataName or the attach paths for
@@ -169,10 +188,10 @@ namespace MiraRen
         {
             string dataSource = ConfigurationManager.AppSettings["SQLiteDataSales"].ToString();
             Assembly _Assembly = Assembly.GetExecutingAssembly();
-            dataSource = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + dataSource;
+            dataSource = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, dataSource);
 
-            DataPath_Base = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDatabase"].ToString();
-            DataPath_Sale = new FileInfo(_Assembly.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDataSales"].ToString();
+            DataPath_Base = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDatabase"].ToString());
+            DataPath_Sale = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDataSales"].ToString());
  
             DataName = dataSource;
             // Unlike Base and Back, the sales file keeps SQLite's default journal and sync
@@ -190,7 +209,7 @@ namespace MiraRen
         /// <param name="sql">带参数的sql语句</param>
         /// <param name="parameters">参数</param>
         /// <returns>受影响的行数</returns>
-        public static int ExecuteNonQuery_Base(string sql, SQLiteParameter[] parameters)
+        public static int ExecuteNonQuery_Base(string sql, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
             using (SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Base()))
@@ -227,7 +246,7 @@ namespace MiraRen
         /// <param name="sql">带参数的sql语句</param>
         /// <param name="parameters">参数</param>
         /// <returns>受影响的行数</returns>
-        public static int ExecuteNonQuery_Sale(string sql, SQLiteParameter[] parameters)
+        public static int ExecuteNonQuery_Sale(string sql, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
             using (SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Sale()))
@@ -259,7 +278,7 @@ namespace MiraRen
         /// This does the same as the Base version but on the Back file. The attach can still only
         /// link Base or Sales.
         /// </summary>
-        protected static int ExecuteNonQuery_Back(string sql, SQLiteParameter[] parameters)
+        protected static int ExecuteNonQuery_Back(string sql, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
             using (SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Back()))
@@ -297,7 +316,7 @@ namespace MiraRen
         /// <param name="sql">查询语句</param>
         /// <param name="parameters">带参数的sql语句</param>
         /// <returns>结果集</returns>
-        protected static SQLiteDataReader ExecuteReader_Base(string sql, SQLiteParameter[] parameters)
+        protected static SQLiteDataReader ExecuteReader_Base(string sql, SQLiteParameter[] parameters = null)
         {
 
             SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Base());
@@ -329,7 +348,7 @@ namespace MiraRen
         /// <param name="sql">查询语句</param>
         /// <param name="parameters">带参数的sql语句</param>
         /// <returns>结果集</returns>
-        protected static SQLiteDataReader ExecuteReader_Sale(string sql, SQLiteParameter[] parameters)
+        protected static SQLiteDataReader ExecuteReader_Sale(string sql, SQLiteParameter[] parameters = null)
         {
             SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Sale());
 
@@ -445,7 +464,7 @@ namespace MiraRen
         /// </summary>
         /// <param name="sql">带参数的sql语句</param>
         /// <returns>结果集</returns>
-        protected static DataSet ExecuteDataSet_Base(string sql, SQLiteParameter[] parameters)
+        protected static DataSet ExecuteDataSet_Base(string sql, SQLiteParameter[] parameters = null)
         {
             using (SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Base()))
             {
@@ -477,7 +496,7 @@ namespace MiraRen
         /// </summary>
         /// <param name="sql">带参数的sql语句</param>
         /// <returns>结果集</returns>
-        protected static DataSet ExecuteDataSet_Sale(string sql, SQLiteParameter[] parameters)
+        protected static DataSet ExecuteDataSet_Sale(string sql, SQLiteParameter[] parameters = null)
         {
             using (SQLiteConnection connection = new SQLiteConnection(GetConnectionString_Sale()))
             {
@@ -946,7 +965,7 @@ namespace MiraRen
         /// <param name="sql">具有参数的sql语句</param>
         /// <param name="parameters">参数</param>
         /// <returns>受影响的行数</returns>
-        public static int ExecuteNonQuery_Base(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters)
+        public static int ExecuteNonQuery_Base(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
             using (SQLiteCommand cmd = new SQLiteCommand(_BaseConnection))
@@ -965,7 +984,7 @@ namespace MiraRen
         /// GetTransaction_Sale must have succeeded first. The shared _SaleConnection is used, and
         /// no alias is attached.
         /// </summary>
-        public static int ExecuteNonQuery_Sale(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters)
+        public static int ExecuteNonQuery_Sale(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
             using (SQLiteCommand cmd = new SQLiteCommand(_SaleConnection))
@@ -1020,7 +1039,7 @@ namespace MiraRen
         /// </summary>
         /// <param name="sql">查询结果语句</param>
         /// <returns>结果集</returns>
-        protected static object ExecuteScalar_Base(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters)
+        protected static object ExecuteScalar_Base(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters = null)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(_BaseConnection))
             {
@@ -1039,7 +1058,7 @@ namespace MiraRen
         /// </summary>
         /// <param name="sql">查询结果语句</param>
         /// <returns>结果集</returns>
-        protected static object ExecuteScalar_Sale(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters)
+        protected static object ExecuteScalar_Sale(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters = null)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(_SaleConnection))
             {

@@ -224,7 +224,7 @@ namespace MiraRen
             // The Cls branch selects OrginType '0' and the item branch selects '1'. Names come
             // from a left join, so an Id missing from itemcls or Item still appears, with a null
             // name.
-            if (orginType==ItemDisplayEnum.Cls)
+            if (orginType==ItemDisplayEnum.ItemClsId)
             {
                 sql = @"select 0 AS IsSelectCls,a.ID AS ClsId,'0' as FlowClsId,b.name as ClsName
                         from ItemOrClsDisplay a   
