@@ -154,6 +154,8 @@ namespace BravoVo
             try
             {
                 Share.Log("Sqlite分库，复制业务库开始", true);
+                // 没有Base库时按内置表结构新建
+                MiraRen.SQLiteHelper.CreateBaseDatabase();
                 var asm = System.Reflection.Assembly.GetExecutingAssembly();
                 string baseFile = new System.IO.FileInfo(asm.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDatabase"];
                 string saleFile = new System.IO.FileInfo(asm.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDataSales"];

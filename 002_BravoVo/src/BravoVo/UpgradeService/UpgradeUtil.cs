@@ -1,7 +1,6 @@
 using CybeLix;
 using MiraRen;
 using BravoVo.App_Code;
-using BravoVo.Config;
 using BelleLin;
 using Quanerel.Core;
 using System;
@@ -186,11 +185,12 @@ namespace BravoVo.UpgradeService
 
                     long iNum = Convert.ToInt64(types[i].Name.Replace("Upgrade_V", "").Replace("_", ""));
                     // Tracks the highest step applied. The stored version text comes from that
-                    // step's FileVersionNumber, not from the class name.
+                    // step's FileVersionNumber; a name like Upgrade_V10_6_2_20190718 does not fit
+                    // its 14-character layout and is stored as V10.6.2.20190718.
                     if (dbMaxNumber < iNum)
                     {
                         dbMaxNumber = iNum;
-                         dbMaxVersion = helper.FileVersionNumber;
+                         dbMaxVersion = types[i].Name.Length == 22 ? helper.FileVersionNumber : types[i].Name.Substring(8).Replace("_", ".");
                     }
                     // With 3 steps, progress goes 33, 67, 100. It starts again from the beginning
                     // for the sale steps.
@@ -213,7 +213,7 @@ namespace BravoVo.UpgradeService
                     if (dbMaxNumber < iNum)
                     {
                         dbMaxNumber = iNum;
-                         dbMaxVersion = helper.FileVersionNumber;
+                         dbMaxVersion = types_Sale[i].Name.Length == 22 ? helper.FileVersionNumber : types_Sale[i].Name.Substring(8).Replace("_", ".");
                     }
 
                     int prencentFinish = BaseUtil.VarToInt((i + 1) * 1.0 / types_Sale.Count * 100);
