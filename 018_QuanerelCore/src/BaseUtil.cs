@@ -101,6 +101,14 @@ namespace Quanerel.Core
         }
 
         /// <summary>
+        /// 字符串字节长度（中文占2个字节）不超过maxLen时返回真
+        /// </summary>
+        public static bool LenValidate(string str, int maxLen)
+        {
+            return StrUtil.GetTextLen(str ?? "") <= maxLen;
+        }
+
+        /// <summary>
         /// 获取异常信息
         /// </summary>
         /// <param name="ex"></param>

@@ -193,6 +193,15 @@ namespace Quanerel.Core
 
 
         /// <summary>
+        /// 是否为http/https网址
+        /// </summary>
+        public static bool IsUrl(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
+        /// <summary>
         /// 计算指定串的字节长度，中文占2个字节，英文数字占1个字节
         /// </summary>
         /// <param name="text"></param>
