@@ -1,0 +1,42 @@
+using System.Text;
+using IxtaLor;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Devices.Tests
+{
+    public class CustomerDisplayTests
+    {
+        [Fact]
+        public void SerialDisplayWritesThePriceFrameForTheAmount()
+        {
+            using (var pty = new PtyPair(2400))
+            {
+                // As the POS does: instance by the Customer_Display_Type setting, the port copied on.
+                IIxtaLor display = CustomerDisplayFactory.GetInstance("LED8".ToUpper());
+                display.CustomerDisplayInfo.PortName = pty.DriverPort;
+
+                Assert.True(display.Open(pty.DriverPort));
+                Assert.True(display.DisplayData("12.50", "PRICE"));
+
+                // clear, PRICE lamp (ESC s 1), then ESC Q A <amount> CR; WriteLine adds "\n" to each
+                Assert.Equal("\x0C\n\x1Bs1\n\x1BQA12.50\r\n", Encoding.ASCII.GetString(pty.ReadAll()));
+                display.Close();
+            }
+        }
+
+        [Fact]
+        public void FactoryPicksTheDriverBySettingNameInAnyCase()
+        {
+            Assert.IsType<LED8_Customer_Display>(CustomerDisplayFactory.GetInstance("LED8_Customer_Display".ToUpper()));
+            Assert.IsType<WincorBA63_1Customerdiplay>(CustomerDisplayFactory.GetInstance("wincorba63_1customerdiplay"));
+        }
+
+        [Fact]
+        public void FactoryAnswersNullForAnUnknownName()
+        {
+            Assert.Null(CustomerDisplayFactory.GetInstance("NO_SUCH_DISPLAY"));
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using CalculateWeightScale;
+using Xunit;
+
+namespace Devices.Tests
+{
+    public class WeightScaleTests
+    {
+        private const string ScaleType = "ZhiQi_SMART";
+
+        // As AppStartUtil builds them from the settings: Pos_Scale_BaudRate, Pos_Scale_DataLength,
+        // Retail_weighScale_Port, Pos_Scale_StopLength, Pos_Scale_OddEven, Pos_Scale_KGtoG.
+        private static string[] ComParams(string port, string kgToG = "0")
+        {
+            return new[] { "9600", "8", port, "1", "0", kgToG };
+        }
+
+        private static Dictionary<string, string> Poll(PtyPair pty, string frame)
+        {
+            pty.Device.Write(frame);
+            Thread.Sleep(200);
+            Dictionary<string, string> result;
+            weightCalculateFactory.GetScaleReturnParams(ScaleType, out result);
+            return result;
+        }
+
+        [Fact]
+        public void SerialScaleReadsStableAndUnstableWeightFrames()
+        {
+            weightCalculateFactory.Close(ScaleType);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(ScaleType, ComParams(pty.DriverPort));
+
+                var stable = Poll(pty, "WTS  1.250 kg\r\n");
+                Assert.Equal(new byte[] { 0x11 }, pty.ReadAll());   // the poll command
+                Assert.Equal("1.250", stable["Weight"]);
+                Assert.Equal("True", stable["IsStable"]);
+
+                var moving = Poll(pty, "WTU  0.845 kg\r\n");
+                Assert.Equal("0.845", moving["Weight"]);
+                Assert.Equal("False", moving["IsStable"]);
+
+                weightCalculateFactory.Close(ScaleType);
+            }
+        }
+
+        [Fact]
+        public void MalformedFrameKeepsTheLastWeightAndIsNotStable()
+        {
+            weightCalculateFactory.Close(ScaleType);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(ScaleType, ComParams(pty.DriverPort));
+                Poll(pty, "WTS  2.000 kg\r\n");
+
+                var bad = Poll(pty, "WTS  -.--.- kg\r\n");
+                Assert.Equal("2.000", bad["Weight"]);
+                Assert.Equal("False", bad["IsStable"]);
+
+                var shortFrame = Poll(pty, "WTS 3.0\r\n");
+                Assert.Equal("2.000", shortFrame["Weight"]);
+
+                weightCalculateFactory.Close(ScaleType);
+            }
+        }
+
+        [Fact]
+        public void KgToJinSettingDoublesTheWeight()
+        {
+            weightCalculateFactory.Close(ScaleType);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(ScaleType, ComParams(pty.DriverPort, "1"));
+
+                Assert.Equal(2.5m, decimal.Parse(Poll(pty, "WTS  1.250 kg\r\n")["Weight"]));
+
+                weightCalculateFactory.Close(ScaleType);
+            }
+        }
+
+        [Fact]
+        public void FactoryPicksTheScaleBySettingNameAndNoneForAnUnknownName()
+        {
+            weightCalculateFactory.Close(ScaleType);
+            Assert.Null(weightCalculateFactory.GetInstance("NO_SUCH_SCALE", ComParams("/nonexistent")));
+
+            weightCalculateFactory.ScaleInit("zhiqi_smart", ComParams("/nonexistent"));
+            Assert.IsType<ZhiQi_SMART>(weightCalculateFactory.GetInstance());
+            weightCalculateFactory.Close(ScaleType);
+        }
+    }
+}
