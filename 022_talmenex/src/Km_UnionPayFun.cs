@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using talmenex.Km_UnionPayAll;
-using talmenex._AES;
 using System.Runtime.InteropServices;
-using Vallanor.Common;
 
 namespace talmenex
 {
@@ -43,7 +41,7 @@ namespace talmenex
 
         public virtual void GetPayStrParm_Ini()
         {
-            IniFileStr = PayStrParm.RunPath + @"\kmjxc.ini";
+            IniFileStr = System.IO.Path.Combine(PayStrParm.RunPath, "kmjxc.ini");
 
             Km_IniFile pos_inifile = new Km_IniFile(IniFileStr);
 
@@ -144,7 +142,7 @@ namespace talmenex
             }
 
             if (string.IsNullOrWhiteSpace(PayStrParm.IniFile)) {
-                PayStrParm.IniFile = Environment.CurrentDirectory + @"\kmjxc.ini";
+                PayStrParm.IniFile = System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
             }
 
             //删除运行目录下的BouncyCastle.Crypto.dll
@@ -695,7 +693,7 @@ namespace talmenex
                 // The name and function type are written through Km_UnionCommon.km_payfun. This is
                 // a different reference from this instance unless that field points back here.
                 Km_UnionCommon.km_payfun.PayStrParm.GmcTypeName = Km_UnionPayFactory.GetUnionTypeName(UnionPay);
-                Km_UnionCommon.km_payfun.PayStrParm.funType = UnionPay.funType;
+                Km_UnionCommon.km_payfun.PayStrParm.funType = UnionPay?.funType;
             }
 
 
@@ -775,6 +773,7 @@ namespace talmenex
                     if (UnionParm.CardType == "D")
                     {
                         Km_UnionFlownoForm flownoform = new Km_UnionFlownoForm();
+                        flownoform.ShowDialog();
                         UnionParm.UnionFlowno = flownoform.Returns;
 
                         if (UnionParm.UnionFlowno.Length > 0)

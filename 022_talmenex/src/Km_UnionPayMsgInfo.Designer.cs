@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using Vallanor.Common;
 
 namespace talmenex
 {
@@ -55,7 +54,7 @@ namespace talmenex
         /// <param name="parm1">中文参数名称</param>
         /// <param name="parm2">ini配置项名称</param>
         /// <param name="memo">备注内容</param>
-        public Km_UnionPayMsgInfo(Km_UnionPayParm auo_param, string inifile, string[] parm1, string[] parm2, string memo)
+        public Km_UnionPayMsgInfo(Km_UnionPayParm auo_param, string inifile, string[] parm1, string[] parm2, string memo = "")
         {
             InitializeComponent();
             SetForeform(Handle);

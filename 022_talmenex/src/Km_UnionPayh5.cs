@@ -12,7 +12,7 @@ namespace talmenex
         /// KeeperClient.dll. Every public operation returns 1 on success and -1 on failure, and
         /// puts the cashier-facing text in msg.
         /// </summary>
-        public class Km_UnionPayh5 : talmenex.Km_UnionPayClass
+        public class Km_UnionPayh5 : talmenex.Km_UnionPayAll.Km_UnionPayClass
         {
             public static string UnionType = "H5:北京捷文(工行V304)*Km_UnionPayh5";//供程序员识别用
             /// <summary>

@@ -20,7 +20,7 @@ namespace talmenex.DigitalCurrency
         Km_UnionPayParm _auo_param;
         string mcht_id = "";
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         string path = Environment.CurrentDirectory + "\\kmprintfile.txt";
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Km_UnionPayAll;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.IO;

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Km_UnionPayAll;
 using System.IO;
 using System.Linq;
 using System.Text;

@@ -354,7 +354,7 @@ namespace talmenex.ElmeNo
         /// <summary>
         /// 商品列表
         /// </summary>
-        public List<GoodsList> goodsList { get; set; }
+        public List<YSSGoodsList> goodsList { get; set; }
     }
 
     /// <summary>

@@ -3,10 +3,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.IO;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Vallanor;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -7,7 +8,6 @@ using System.IO;
 using System.Net;
 using System.Collections;
 using System.Security.Cryptography;
-using CCB_B2CPay_Util;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Utilities.Encoders;
 using System.IO.Compression;
@@ -122,7 +122,7 @@ namespace talmenex.Km_UnionPayAll
         /// The ini path comes from a static field. Statics initialise before instance fields, so
         /// IniFileStr is already set here.
         /// </summary>
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        Km_IniFile Ini = new Km_IniFile(IniFileStr);
         string path = Km_Log.AppDir + "\\ kmprintfile.txt";
         /// <summary>
         /// Start time of the latest gateway post. The catch blocks use it to judge whether a
@@ -589,7 +589,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string[] Msg = { "商户号", "终端号", "商户私钥" };
                 string[] key = { "jj_mchtNo", "jj_termNo", "jj_secret" };
-                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(IniFileStr, Msg, key, "");
+                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(UnionPayParm, IniFileStr, Msg, key, "");
                 frm.ShowDialog();
 
                 mchtNo = Ini.ReadString("UNIONPAY", "jj_mchtNo", "");

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -19,7 +20,7 @@ namespace talmenex.Km_UnionPayAll
         private Km_UnionPayParm _auo_param;
 
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         
         private string PRIVATE_KEY;   // 应用私钥
         private string postUrl;

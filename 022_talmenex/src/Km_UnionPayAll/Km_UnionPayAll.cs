@@ -1,22 +1,16 @@
 using System;
+using static talmenex.Km_UnionCommon;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 using System.IO;
-using Log;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using System.Diagnostics;
 using Newtonsoft.Json.Converters;
-using Km_UnionCommon;
-using Km_UnionCommon.NetSignAPI;
-using IKVM.Runtime;
-using com.bocnet.b2c.trustpay.log4net;
-using Com.Bocnet.B2c.TrustPay;
-using java.util;
 using System.Runtime.InteropServices;
 namespace talmenex.Km_UnionPayAll
 {

@@ -1,11 +1,11 @@
 using System;
+using talmenex.Helper;
 using System.Text;
 using System.IO;
 using System.Xml;            
 using System.Data;
 using System.Windows.Forms;
 using talmenex.Km_UnionPayAll;
-using Vallanor.Common;
 using Microsoft.Win32;
 using Newtonsoft.Json.Utilities;
 using System.Collections;

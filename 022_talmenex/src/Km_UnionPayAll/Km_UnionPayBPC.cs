@@ -7,9 +7,6 @@ using System.Security.Cryptography;
 using System.Net;
 using System.IO;
 using System.Windows.Forms;
-using Vallanor.MonitorClient.Net;
-using Vallanor.Common;
-using Talmenex.Common;
 using Newtonsoft.Json;
 using System.Threading;
 

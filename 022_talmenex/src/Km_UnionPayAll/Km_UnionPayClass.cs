@@ -23,7 +23,7 @@ namespace talmenex.Km_UnionPayAll
         /// All settings, including the retry state below, are read from kmjxc.ini in the current
         /// working directory, not the exe folder.
         /// </summary>
-        private Km.Common.Km_IniFile Ini = new Km.Common.Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
         public Km_UnionPayParm UnionPayParm;
         
         //实现人工查询交易状态功能
@@ -150,7 +150,7 @@ namespace talmenex.Km_UnionPayAll
             }
             string AsFileN;
             //前置机自带"."  1.电脑目录中有"." 2.ini文件设置有"."
-            AsFileN = System.Environment.CurrentDirectory + "\\" + "kmjxc.ini";
+            AsFileN = Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
             Km_UnionPayMsgInfo aus_info = new Km_UnionPayMsgInfo(auo_param, AsFileN, str_name, str_ini, this.str_memo);
             aus_info.ShowDialog();
             return 1;
@@ -403,7 +403,7 @@ namespace talmenex.Km_UnionPayAll
 
             string strSQL = @"insert into  pos_t_bank_payflow(branch_no,flow_no,pay_amount,pay_way,sell_way,card_no,oper_no,cash_no,trade_date,oper_date,other1 ,other2,memo,pay_way_name,order_no,origi_order_no,trade_flag)
 	        values (@branch_no,@flow_no,@amount,@pay_way,@sell_way,@card_no,@oper_no,@cash_no,@yyyymmdd,@date,@other1,@other2,@memo,@pay_way_name,@order_no,@origi_order_no,@trade_flag) ";
-            Km.Common.Km_IniFile r_ini = new Km.Common.Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
+            Km_IniFile r_ini = new Km_IniFile(Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
             string branch_no = r_ini.ReadString("pos", "branchno", "");
             string flow_no = auo_param.LongFlowNo;
             double pay_amount = auo_param.SaleMoney;
@@ -419,7 +419,7 @@ namespace talmenex.Km_UnionPayAll
             string order_no = (auo_param.order_no == null) ? "" : auo_param.order_no;
             string origi_order_no = (auo_param.origi_order_no == null) ? "" : auo_param.origi_order_no;
             string trade_flag = (auo_param.TradeFlag == null) ? "" : auo_param.TradeFlag;
-            string filePath = Environment.CurrentDirectory + @"\pos_t_bank_payflow.txt";
+            string filePath = Path.Combine(Environment.CurrentDirectory, "pos_t_bank_payflow.txt");
 
             string dates = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             string yyyymmdd = DateTime.Now.ToString("yyyyMMdd");
@@ -608,7 +608,7 @@ namespace talmenex.Km_UnionPayAll
             ";
             string strSQL = @"insert into  pos_t_bank_paylog_flow(branch_no,flow_no,pay_amount,pay_way,sell_way,order_no,card_no,retcode,status,oper_no,cash_no,trade_date,oper_date,other1 ,other2,memo)
 	        values (@branch_no,@flow_no,@amount,@pay_way,@sell_way,@order_no,@card_no,@retcode,@status,@oper_no,@cash_no,@yyyymmdd,@date,@other1,@other2,@memo) ";
-            Km.Common.Km_IniFile r_ini = new Km.Common.Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
+            Km_IniFile r_ini = new Km_IniFile(Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
             string branch_no = r_ini.ReadString("pos", "branchno", "");
             string flow_no = auo_param.LongFlowNo;
             double pay_amount = auo_param.SaleMoney;
@@ -623,7 +623,7 @@ namespace talmenex.Km_UnionPayAll
             string other1 = "";
             string other2 = "";
             string memo = as_memo;
-            string filePath = Environment.CurrentDirectory + @"\pos_t_bank_paylog_flow.txt";
+            string filePath = Path.Combine(Environment.CurrentDirectory, "pos_t_bank_paylog_flow.txt");
 
             string dates = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             string yyyymmdd = DateTime.Now.ToString("yyyyMMdd");
@@ -915,7 +915,7 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// The receipt path is fixed at class load time, and each slip overwrites the last one.
         /// </summary>
-        public string PosFilePath = Km_Log.AppDir + @"\kmprintfile.txt";
+        public string PosFilePath = Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
         /// <summary>
         /// 生成POS机签购单文件
         /// </summary>

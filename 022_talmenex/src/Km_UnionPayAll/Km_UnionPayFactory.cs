@@ -121,7 +121,7 @@ namespace talmenex.Km_UnionPayAll
                     if ((getfiles != null) && (getfiles.Count() > 0))
                     {
                         // If no class matches, unionpay stays null, and null is returned with
-                        // Returns still set to 1.
+                        // Returns set to -1.
                         unionpay = Activator.CreateInstance(getfiles.First()) as Km_UnionPayClass;
                     }
                 }
@@ -133,9 +133,8 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("GetInstance 获取银联接口对象异常:", err.Message.ToString());
             }
 
-            // Returns is set to 1 even after the catch set it to -1, so callers must check for a
-            // null result instead of Returns.
-            Returns = 1;
+            // Returns is 1 only when a provider was found, so callers can check Returns.
+            Returns = unionpay == null ? -1 : 1;
             return unionpay;
             #endregion
         }
@@ -224,7 +223,7 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("GetDCInstance 获取银联接口对象异常:", err.Message.ToString());
             }
 
-            Returns = 1;
+            Returns = dcpay == null ? -1 : 1;
             return dcpay;
         }
 

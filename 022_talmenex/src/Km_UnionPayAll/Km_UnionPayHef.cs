@@ -124,7 +124,7 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// Every instance reads and writes the same INI file given by IniFileStr.
         /// </summary>
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        Km_IniFile Ini = new Km_IniFile(IniFileStr);
 
         String _transMode = ""; // 通讯模式( 0:串口通讯, 1：以太网通讯)
         String _PortOrIp = "";             // 串口号或IP

@@ -158,7 +158,7 @@ namespace talmenex.Km_UnionPayAll
 
 
         public string IniFileStr = System.Environment.CurrentDirectory + "\\km_unionpay.ini";
-        Vallanor.Common.Km_IniFile _set = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\km_unionpay.ini");
+        Km_IniFile _set = new Km_IniFile(System.Environment.CurrentDirectory + "\\km_unionpay.ini");
 
         public Km_UnionPayJSNSH()
         {

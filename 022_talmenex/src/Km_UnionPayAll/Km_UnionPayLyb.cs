@@ -7,7 +7,6 @@ using System.IO;
 using System.Web.Security;
 using System.Security.Cryptography;
 using talmenex.Helper;
-using Vallanor.Common;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

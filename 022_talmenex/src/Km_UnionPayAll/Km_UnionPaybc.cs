@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
-using Vallanor.Common;
 using System.Security.Cryptography;
 
 namespace talmenex.Km_UnionPayAll

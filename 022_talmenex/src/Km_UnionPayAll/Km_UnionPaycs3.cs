@@ -8,20 +8,20 @@ using Newtonsoft.Json;
 namespace talmenex.Km_UnionPayAll
 {
 	/// <summary>创识BMP_ChaseTrans支付*Km_UnionPaycs3:创识BMP_ChaseTrans支付</summary>
-	public class Km_UnionPaycs3 : talmenex.Km_UnionPayClass
+	public class Km_UnionPaycs3 : talmenex.Km_UnionPayAll.Km_UnionPayClass
 	{
 		public static string UnionType = "CS3:创识BMP_ChaseTrans支付*Km_UnionPaycs3";
 		
 		#region CS3:创识BMP_ChaseTrans支付
 		// 变量定义
-		private talmenex.Km_UnionPayClass.Km_UnionPayParm _auo_param;
+		private talmenex.Km_UnionPayParm _auo_param;
 
 		// 动态库接口
 		[DllImport("ChaseTrans.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
 		private static extern int Trans(StringBuilder request, StringBuilder response);
 
 		// 签到
-		public override int UnionPay_Signin(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Signin(talmenex.Km_UnionPayParm auo_param)
 		{
 			// The library is looked up in the current working directory, not the assembly folder,
 			// so this check depends on the process having been started from the right directory.
@@ -83,7 +83,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 消费
-		public override int UnionPay_Sale(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Sale(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -119,7 +119,7 @@ namespace talmenex.Km_UnionPayAll
             // way dialog is skipped and the sale always goes the card path.
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
-                talmenex.Km_UnionPayAll.Km_UnionPayway Km_UnionPay = new Km_UnionPayway(_auo_param);
+                talmenex.Km_UnionPayway Km_UnionPay = new Km_UnionPayway(_auo_param);
                 Km_UnionPay.ShowDialog();
                 onlineflag = Km_UnionPay.Returns;
             }
@@ -127,7 +127,7 @@ namespace talmenex.Km_UnionPayAll
             // changes, every sale silently falls through to the card path.
             if (onlineflag == "微信支付宝(F2)")
             {
-                Km_UnionPayAll.Km_UnionPaywayInfo retinfo = new Km_UnionPaywayInfo("W");
+                Km_UnionPaywayInfo retinfo = new Km_UnionPaywayInfo("W");
                 retinfo.ShowDialog();
                 authCodeQR = retinfo.Returns;
 
@@ -203,7 +203,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 撤消
-		public override int UnionPay_Recall(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Recall(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -223,7 +223,7 @@ namespace talmenex.Km_UnionPayAll
 			_auo_param.RetType = "撤消交易";
 			
 			// 显示退货信息，从小票上拿到主要的数据
-			talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm4 = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4(_auo_param,"MIS交易流水号_20"+"/"+"原交易系统参考号_12"+"/"+"原交易POS流水号_6"+"/"+"原交易POS凭证号_6");
+			talmenex.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm4 = new talmenex.Km_UnionRetMemoBankForm_x4(_auo_param,"MIS交易流水号_20"+"/"+"原交易系统参考号_12"+"/"+"原交易POS流水号_6"+"/"+"原交易POS凭证号_6");
 			Km_UnionPayMemoForm4.ShowDialog();	// 显示撤消小票
 			_auo_param.RetType = "";
 
@@ -294,7 +294,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 退货
-		public override int UnionPay_Return(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Return(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -318,7 +318,7 @@ namespace talmenex.Km_UnionPayAll
 
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
-                talmenex.Km_UnionPayAll.Km_UnionPayway Km_UnionPay = new Km_UnionPayway(_auo_param);
+                talmenex.Km_UnionPayway Km_UnionPay = new Km_UnionPayway(_auo_param);
                 Km_UnionPay.ShowDialog();
                 onlineflag = Km_UnionPay.Returns;
             }
@@ -326,7 +326,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // The "W1" form collects the original order number for a scanned-code refund
                 // instead of a payment code.
-                talmenex.Km_UnionPayAll.Km_UnionPaywayInfo retinfo = new Km_UnionPaywayInfo("W1");
+                talmenex.Km_UnionPaywayInfo retinfo = new Km_UnionPaywayInfo("W1");
                 retinfo.ShowDialog();
                 orderNo = retinfo.Returns;
 
@@ -351,7 +351,7 @@ namespace talmenex.Km_UnionPayAll
 			    _auo_param.RetType = "退货";
 			
 			    // 显示退货购物小票
-                talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm4 = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4(_auo_param,"MIS交易流水号_20" + "/" +"原交易系统参考号_12"+"/"+"原交易日期_14"+"/"+"原交易POS流水号_6"+"/"+"原交易POS凭证号_6");
+                talmenex.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm4 = new talmenex.Km_UnionRetMemoBankForm_x4(_auo_param,"MIS交易流水号_20" + "/" +"原交易系统参考号_12"+"/"+"原交易日期_14"+"/"+"原交易POS流水号_6"+"/"+"原交易POS凭证号_6");
 			    Km_UnionPayMemoForm4.ShowDialog();
 			    _auo_param.RetType = "";
 
@@ -417,7 +417,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 结算
-		public override int UnionPay_Settle(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Settle(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -476,7 +476,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 		
 		// 重打印
-		public override int UnionPay_Reprint_Anyone(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Reprint_Anyone(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -493,7 +493,7 @@ namespace talmenex.Km_UnionPayAll
 			_auo_param.RetType = "重打印";
 			
 			// 输入原交易系统参考号
-			talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm1 = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_x4(_auo_param, "原交易系统参考号_12" + "/");
+			talmenex.Km_UnionRetMemoBankForm_x4 Km_UnionPayMemoForm1 = new talmenex.Km_UnionRetMemoBankForm_x4(_auo_param, "原交易系统参考号_12" + "/");
 			Km_UnionPayMemoForm1.ShowDialog();
 			_auo_param.RetType = "";
 
@@ -554,7 +554,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 重打上一笔
-		public override int UnionPay_Reprint(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Reprint(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";
@@ -620,7 +620,7 @@ namespace talmenex.Km_UnionPayAll
 		}
 
 		// 查余
-		public override int UnionPay_Balance(talmenex.Km_UnionPayClass.Km_UnionPayParm auo_param)
+		public override int UnionPay_Balance(talmenex.Km_UnionPayParm auo_param)
 		{
 			string appPath = System.Environment.CurrentDirectory;
 			string fileName = appPath + "\\ChaseTrans.dll";

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -21,7 +22,7 @@ namespace talmenex.Km_UnionPayAll
         /// where the assembly lives.
         /// </summary>
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
         public static String UnionType = "CS4:上海创识云支付平台5*Km_UnionPaycs4";
         private Km_UnionPayParm _auo_param;
@@ -391,7 +392,7 @@ namespace talmenex.Km_UnionPayAll
             _auo_param = auo_param;
             // Settings are re-read from the ini file on each query, so edits made in the settings
             // dialog are picked up.
-            Vallanor.Common.Km_IniFile Ini1 = new Vallanor.Common.Km_IniFile(IniFileStr);
+            Km_IniFile Ini1 = new Km_IniFile(IniFileStr);
 
             postUrl = Ini1.ReadString("UNIONPAY", "url", "");
             postUrl += "/api/chase/pay/query";
@@ -471,7 +472,7 @@ namespace talmenex.Km_UnionPayAll
         {
 
             _auo_param = auo_param;
-            Vallanor.Common.Km_IniFile Ini1 = new Vallanor.Common.Km_IniFile(IniFileStr);
+            Km_IniFile Ini1 = new Km_IniFile(IniFileStr);
 
             postUrl = Ini1.ReadString("UNIONPAY", "url", "");
             // The refund query is keyed by out_refund_no, the number this terminal generated.

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -26,7 +27,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         private Km_UnionPayParm _auo_param;
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         /// <summary>
         /// Set by a successful sale response or by SearchPayReslut. The sale path clears it before
         /// reading the sale reply, so a value from an earlier sale is not printed on a new receipt.

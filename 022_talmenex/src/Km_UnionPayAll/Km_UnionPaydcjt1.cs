@@ -1,4 +1,5 @@
 using System;
+using static talmenex.Km_UnionCommon;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Cryptography;
@@ -7,23 +8,15 @@ using System.Text;
 using System.Web;
 
 using talmenex.Helper;
-using talmenex.YBT;
-using Km_UnionCommon;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 
-using Vallanor.Common;
 
-using talmenex.TrustPay;
 
-using LKLUtil;
 using Microsoft.Win32;
-using SDKSample;
-using LKLSDK;
 using System.Linq;
-using test.cn.yb.web;
 
 using System.Security;
 

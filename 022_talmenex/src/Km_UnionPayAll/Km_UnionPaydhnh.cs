@@ -1,10 +1,10 @@
 using System;
+using static talmenex.Km_UnionCommon;
 using System.Windows.Forms;
 using talmenex.Km_UnionPayAll;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using talmenex.Km_UnionCommon;
 namespace talmenex.Km_UnionPayAll
 {
     public class Km_UnionPaydhnh : Km_UnionPayClass
@@ -13,7 +13,7 @@ namespace talmenex.Km_UnionPayAll
         private string postUrl;
         private Km_UnionPayParm _auo_param;
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
         public Km_UnionPaydhnh()
         {

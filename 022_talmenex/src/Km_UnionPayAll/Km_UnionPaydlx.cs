@@ -19,7 +19,7 @@ namespace talmenex.Km_UnionPayAll
         private Km_UnionPayParm _auo_param = null;
 
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
         public string trade_type = "";                //交易类型:Sale--消费,Return--撤消和退货，Query--查询
         public string trace_no = "";                   // 系统分配唯一的8~20位流水号(统一使用后6位数)

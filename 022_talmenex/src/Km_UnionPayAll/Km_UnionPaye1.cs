@@ -1,6 +1,5 @@
 namespace talmenex.Km_UnionPayAll
 {
-    using talmenex.Class;
     using System;
     using System.IO;
     using System.Runtime.InteropServices;

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using System.Runtime.InteropServices;
-using Vallanor.Common;
 
 
 namespace talmenex.Km_UnionPayAll
@@ -138,7 +137,7 @@ namespace talmenex.Km_UnionPayAll
         /// does not move the ini file.
         /// </summary>
         public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        private Km_IniFile Ini = new Km_IniFile(IniFileStr);
         /// <summary>
         /// Gates the UfBankPayflow journal call after a successful sale, void or refund; only the
         /// value "1" enables it.

@@ -1,8 +1,6 @@
-using Vallanor.Common;
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using Vallanor;
 using System.IO;
 
 namespace talmenex.Km_UnionPayAll
@@ -20,7 +18,7 @@ namespace talmenex.Km_UnionPayAll
         /// The ini file path is fixed from the current directory when the class loads. It is read
         /// on each wallet sale and refund.
         /// </summary>
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        private Km_IniFile Ini = new Km_IniFile(IniFileStr);
 
         //交易输出数据
         public struct E12OutPutData

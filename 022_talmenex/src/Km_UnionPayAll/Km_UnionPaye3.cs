@@ -101,13 +101,13 @@ namespace talmenex.Km_UnionPayAll
             input.lrc = "000";
             try
             {
-                Km_UnionPayAll.Km_Log.WriteLog("e3.uf_balance传入参数：posid="+input.posid+",operid="+input.operid+",trans="+input.trans+",lrc="+input.lrc, "");
+                Km_Log.WriteLog("e3.uf_balance传入参数：posid="+input.posid+",operid="+input.operid+",trans="+input.trans+",lrc="+input.lrc, "");
                 iret = BankTrans(input, ref output);
                 // Only resp_code "00" counts as success. The int returned by BankTrans is only
                 // written to the log and never decides the outcome.
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("查余额失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("查余额失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     // "~r~n" is literal text in a C# string, not a line break. It is passed
                     // through unchanged in msg.
                     this._auo_param.msg = "查余额失败!~r~n" + output.resp_chin;
@@ -115,14 +115,14 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("查余额成功!---[" + iret + "]");
+                    Km_Log.WriteLog("查余额成功!---[" + iret + "]");
                 }
             }
             catch (System.Exception ex)
             {
                 string szMsg;
                 szMsg = "UnionPay_Banlance 返回查余数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -151,19 +151,19 @@ namespace talmenex.Km_UnionPayAll
             input.lrc = "000";
             // This log line runs outside the try, so a logging exception here is not caught by
             // this method.
-            Km_UnionPayAll.Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid+",trans="+input.trans + ",amount=" + input.amount + ",lrc=" + input.lrc);
+            Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid+",trans="+input.trans + ",amount=" + input.amount + ",lrc=" + input.lrc);
             try
             {
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("消费失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("消费失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "消费失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("消费成功!---[" + iret + "]");
+                    Km_Log.WriteLog("消费成功!---[" + iret + "]");
                     this._auo_param.CardNo = output.card_no;
                     // The confirmed amount returned by the terminal replaces the requested
                     // SaleMoney. For example, "000000001234" becomes 12.34. A blank or non-numeric
@@ -176,7 +176,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string szMsg;
                 szMsg = "UnionPay_Sale 返回消费数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -185,7 +185,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
             auo_param.PrintFile = s1;
             this._auo_param.msg = "消费成功!";
@@ -218,17 +218,17 @@ namespace talmenex.Km_UnionPayAll
             input.lrc = "000";
             try
             {
-                Km_UnionPayAll.Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid + ",trans=" + input.trans + ",old_trace=" + input.old_trace + ",amount=" + input.amount + ",lrc=" + input.lrc);
+                Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid + ",trans=" + input.trans + ",old_trace=" + input.old_trace + ",amount=" + input.amount + ",lrc=" + input.lrc);
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("撤消失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("撤消失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "撤消失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("撤消成功!---[" + iret + "]");
+                    Km_Log.WriteLog("撤消成功!---[" + iret + "]");
                     this._auo_param.CardNo = output.card_no;
                     this._auo_param.SaleMoney = Convert.ToDouble(output.amount) / 100;
                 }
@@ -237,7 +237,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string szMsg;
                 szMsg = "UnionPay_Recall 返回撤消数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -245,7 +245,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
             auo_param.PrintFile = s1;
             this._auo_param.msg = "撤消成功!";
@@ -297,17 +297,17 @@ namespace talmenex.Km_UnionPayAll
             input.lrc = "000";
             try
             {
-                Km_UnionPayAll.Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid + ",trans=" + input.trans + ",old_reference=" + input.old_reference + ",old_date=" + input.old_date + ",amount=" + input.amount + ",lrc=" + input.lrc);
+                Km_Log.WriteLog("e3.uf_balance传入参数：posid=" + input.posid + ",operid=" + input.operid + ",trans=" + input.trans + ",old_reference=" + input.old_reference + ",old_date=" + input.old_date + ",amount=" + input.amount + ",lrc=" + input.lrc);
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("退货失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("退货失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "退货失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("退货成功!---[" + iret + "]");
+                    Km_Log.WriteLog("退货成功!---[" + iret + "]");
                     this._auo_param.CardNo = output.card_no;
                     this._auo_param.SaleMoney = Convert.ToDouble(output.amount) / 100;
                 }
@@ -316,7 +316,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string szMsg;
                 szMsg = "UnionPay_Return 返回退货数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -324,7 +324,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
             auo_param.PrintFile = s1;
             this._auo_param.msg = "退货成功!";
@@ -352,20 +352,20 @@ namespace talmenex.Km_UnionPayAll
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("结算失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("结算失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "结算失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("结算成功!---[" + iret + "]");
+                    Km_Log.WriteLog("结算成功!---[" + iret + "]");
                 }
             }
             catch (System.Exception ex)
             {
                 string szMsg;
                 szMsg = "UnionPay_Settle 返回结算数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -373,7 +373,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
 
             auo_param.PrintFile = s1;
@@ -399,20 +399,20 @@ namespace talmenex.Km_UnionPayAll
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("签到失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("签到失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "签到失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("签到成功!---[" + iret + "]");
+                    Km_Log.WriteLog("签到成功!---[" + iret + "]");
                 }
             }
             catch (System.Exception ex)
             {
                 string szMsg;
                 szMsg = "UnionPay_Signin 返回签到数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -441,20 +441,20 @@ namespace talmenex.Km_UnionPayAll
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("重打印失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("重打印失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "重打印失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("重打印成功!---[" + iret + "]");
+                    Km_Log.WriteLog("重打印成功!---[" + iret + "]");
                 }
             }
             catch (System.Exception ex)
             {
                 string szMsg;
                 szMsg = "UnionPay_Reprint 返回重打印数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -462,7 +462,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
             auo_param.PrintFile = s1;
             this._auo_param.msg = "重打印成功!";
@@ -497,13 +497,13 @@ namespace talmenex.Km_UnionPayAll
                 iret = BankTrans(input, ref output);
                 if (output.resp_code != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("重打印失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
+                    Km_Log.WriteLog("重打印失败：[" + output.resp_code + "],描述" + output.resp_chin + "!---[" + iret + "]");
                     this._auo_param.msg = "重打印失败!~r~n" + output.resp_chin;
                     return (-1);
                 }
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("重打印成功!---[" + iret + "]");
+                    Km_Log.WriteLog("重打印成功!---[" + iret + "]");
                     // On reprint, CardNo is filled from bank_code, not card_no, as the existing
                     // comment notes. Callers reading CardNo after this method get that field.
                     this._auo_param.CardNo = output.bank_code;//重打印以bank_code替代
@@ -513,7 +513,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string szMsg;
                 szMsg = "UnionPay_Reprint 返回重打印数据异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", szMsg);
+                Km_Log.WriteLog("UnionPay", szMsg);
                 this._auo_param.msg = "提示:" + szMsg;
                 return (-1);
             }
@@ -521,7 +521,7 @@ namespace talmenex.Km_UnionPayAll
             string s1 = this._auo_param.AppDir + @"\P_TackSingle.txt";
             if (!File.Exists(s1))
             {
-                Km_UnionPayAll.Km_Log.WriteLog("打印文件" + s1 + "不存在!");
+                Km_Log.WriteLog("打印文件" + s1 + "不存在!");
             }
             this._auo_param.PrintFile = s1;
             this._auo_param.msg = "重打印成功!";

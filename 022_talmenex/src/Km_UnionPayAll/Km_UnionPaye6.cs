@@ -2,8 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Text;
 using System.Windows.Forms;
-using KmCommon;
-using Vallanor.Common;
 using System.Runtime.InteropServices;
 
 namespace talmenex.Km_UnionPayAll

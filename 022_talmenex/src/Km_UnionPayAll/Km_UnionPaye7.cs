@@ -1,8 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Windows.Forms;
-using KmCommon;
-using Vallanor.Common;
 using System.Runtime.InteropServices;
 using System.IO;
 

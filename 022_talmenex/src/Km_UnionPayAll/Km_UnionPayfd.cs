@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing.Printing;
 using System.Management;
-using Vallanor.LC;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System.IO;
 using System.Net;
@@ -186,7 +184,7 @@ namespace talmenex.Km_UnionPayAll
                 { "body", parameter }
             };
 
-            string postData = Vallanor.Common.Json.ToJson(data);
+            string postData = Json.ToJson(data);
 
             string responseData = PostUrl(url + "order/createGeneralOrder", postData, "application/json", "application/json");
             // An unknown outcome is treated as pending. The order number and type are stored so
@@ -271,7 +269,7 @@ namespace talmenex.Km_UnionPayAll
                 { "body", parameter }
             };
 
-            string postData = Vallanor.Common.Json.ToJson(data);
+            string postData = Json.ToJson(data);
 
             string responseData = PostUrl(url + "order/queryPayStatus", postData, "application/json", "application/json");
 
@@ -372,7 +370,7 @@ namespace talmenex.Km_UnionPayAll
                 { "body", parameter }
             };
 
-            string postData = Vallanor.Common.Json.ToJson(data);
+            string postData = Json.ToJson(data);
 
             string responseData = PostUrl(url + "refund/refund", postData, "application/json", "application/json");
             if (responseData == "AuthByOper")
@@ -453,7 +451,7 @@ namespace talmenex.Km_UnionPayAll
                 { "body", parameter }
             };
 
-            string postData = Vallanor.Common.Json.ToJson(data);
+            string postData = Json.ToJson(data);
 
             string responseData = PostUrl(url + "refund/refundQuery", postData, "application/json", "application/json");
 

@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Linq;
 using System.Web;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -21,7 +21,7 @@ namespace talmenex.Km_UnionPayAll
     {
         //参数自动读取和写入的参数
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Km.Common.Km_IniFile Ini = new Km.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         //银商类对象参数变量
         private Km_UnionPayParm _auo_param;
 

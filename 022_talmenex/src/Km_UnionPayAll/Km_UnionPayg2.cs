@@ -5,11 +5,7 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.IO;
-using Vallanor.Common;
-using SangFor.OpenAPI.Client;
-using SangFor.OpenAPI.Util;
 using System.Drawing.Imaging;
-using TrustPay;
 using System.Security.Cryptography.X509Certificates;
 
 namespace talmenex.Km_UnionPayAll
@@ -17,7 +13,7 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayg2 : Km_UnionPayClass
     {
         Km_UnionPayParm _auo_param;
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         public Km_UnionPayg2()
         { }
 
@@ -236,7 +232,7 @@ namespace talmenex.Km_UnionPayAll
             // Order number is 12 + 14 + 4 + 1 = 31 characters, which fills one 31-wide field such
             // as CashTraceNum or MerOrderID. For example, merid 123456789012 at 2024-01-12
             // 09:30:00 gives "123456789012" + "20240112093000" + four random characters + " ".
-            shdd = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+            shdd = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
             shdd1 = shdd;
             // The wallet code is padded to 38 characters, the LongQRPay width. A code longer than
             // 38 characters gives a negative count and throws. On the card path payType is empty,
@@ -348,7 +344,7 @@ namespace talmenex.Km_UnionPayAll
 
                 string merid = meri.Substring(meri.Length - 12);
                 DateTime ATime = System.DateTime.Now;
-                shdd = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+                shdd = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
                 shdd1 = shdd;
 
             }
@@ -376,7 +372,7 @@ namespace talmenex.Km_UnionPayAll
                 DateTime ATime = System.DateTime.Now;
                 // On the card path a new order number fills the trailing 31-character slot instead
                 // of an original order code.
-                trance = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+                trance = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
                 shdd = trance;
                 shdd1 = shdd;
 
@@ -461,7 +457,7 @@ namespace talmenex.Km_UnionPayAll
             string merid = meri.Substring(meri.Length - 12);
             DateTime ATime = System.DateTime.Now;
             string trance, SaleMoney, CashNo, OperNo;
-            trance = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+            trance = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
             int jg = Convert.ToInt32(_auo_param.SaleMoney * 100);
             SaleMoney = jg.ToString("000000000000") + " ";
             CashNo = _auo_param.CashNo + new string(' ', 16 - _auo_param.CashNo.Length);//机号
@@ -535,7 +531,7 @@ namespace talmenex.Km_UnionPayAll
             string merid = meri.Substring(meri.Length - 12);
             DateTime ATime = System.DateTime.Now;
             string trance, SaleMoney, CashNo, OperNo;
-            trance = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+            trance = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
             int jg = Convert.ToInt32(_auo_param.SaleMoney * 100);
             SaleMoney = jg.ToString("000000000000") + " ";
             CashNo = _auo_param.CashNo + new string(' ', 16 - _auo_param.CashNo.Length);//机号
@@ -704,7 +700,7 @@ namespace talmenex.Km_UnionPayAll
             DateTime ATime = System.DateTime.Now;
             long rtn;
             string shdd,  SaleMoney, CashNo, OperNo;
-            shdd = merid + ATime.ToString("yyyyMMddHHmmss") + Km_UnionPayClass.RandomStr(4) + " ";
+            shdd = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
          
             int jg = Convert.ToInt32(_auo_param.SaleMoney * 100);
             // Unlike a sale, no trailing space is appended to the 12 amount digits before the 10

@@ -159,13 +159,13 @@ namespace talmenex.Km_UnionPayAll
         /// Holds the parameters of the current call. Each public method overwrites it at entry and
         /// writes its results (msg, PrintFile, RetType) back into that same object.
         /// </summary>
-        private Km_Model.Km_UnionPayParm _auo_param = null;
+        private Km_UnionPayParm _auo_param = null;
 
         /// <summary>
         /// Balance query, transaction code "04". Returns 1 when RspCode is "00" and -1 otherwise.
         /// It never sets PrintFile, so no slip is passed on.
         /// </summary>
-        public override int UnionPay_Balance(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Balance(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
             long lrst = 0;
@@ -221,7 +221,7 @@ namespace talmenex.Km_UnionPayAll
         /// Void of an earlier transaction. When MobilePay is 2 or more, the cashier picks bank card
         /// or wallet. Int32.Parse throws before the try if MobilePay is not numeric.
         /// </summary>
-        public override int UnionPay_Recall(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Recall(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
             long lrst = 0;
@@ -321,7 +321,7 @@ namespace talmenex.Km_UnionPayAll
         /// Reprints the slip of an earlier transaction, code "61", identified by a serial of up to
         /// 6 characters. The amount is sent but comes from SaleMoney as it stands.
         /// </summary>
-        public override int UnionPay_Reprint(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Reprint(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
             _auo_param.RetType = "重打印";
@@ -394,7 +394,7 @@ namespace talmenex.Km_UnionPayAll
         /// Refund. The cashier first chooses between a void and a refund. Choosing "撤消交易" hands the
         /// whole call to UnionPay_Recall and returns its result unchanged.
         /// </summary>
-        public override int UnionPay_Return(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Return(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
 
@@ -518,7 +518,7 @@ namespace talmenex.Km_UnionPayAll
         /// Payment. Card payments send "01". Wallet payments send "F0" with an order number entered
         /// by the cashier, up to 60 characters.
         /// </summary>
-        public override int UnionPay_Sale(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Sale(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
 
@@ -613,7 +613,7 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// Batch settlement, code "52". The amount field is still filled from SaleMoney.
         /// </summary>
-        public override int UnionPay_Settle(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Settle(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
 
@@ -670,7 +670,7 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// Sign-in, code "51". Success does not set PrintFile.
         /// </summary>
-        public override int UnionPay_Signin(Km_Model.Km_UnionPayParm auo_param)
+        public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
             long lrst = 0;

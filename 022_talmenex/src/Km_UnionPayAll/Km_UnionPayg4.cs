@@ -1,11 +1,4 @@
-using Km_CCB_B2CPAY;
 using talmenex.Helper;
-using talmenex.KM_UnionPayG4;
-using talmenex.KM_UnionPaySDK;
-using talmenex.KM_UnionPaySDK.ESC.JB;
-using talmenex.KM_UnionPaySDK.LKLPadletSDK;
-using talmenex.KM_UnionPaySDK.UPP;
-using talmenex.WxPayAPI;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -23,7 +16,7 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayg4 : Km_UnionPayClass
     {
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         private Km_UnionPayParm _auo_param;
         public static string UnionType = "G4:北京捷文科技Ver01.10*Km_UnionPayg4";
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
-using Vallanor.Common;
 namespace talmenex.Km_UnionPayAll
 {
     /// <summary>

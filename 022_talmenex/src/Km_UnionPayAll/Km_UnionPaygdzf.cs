@@ -23,7 +23,7 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "GDZF:广东银联综合支付5_V1.0.1*Km_UnionPaygdzf";
         private Km_UnionPayParm UnionPayParm;
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         private String md5key = "";
         private String postUrl = "";
         private string url = "";

@@ -49,7 +49,7 @@ namespace talmenex.Km_UnionPayAll
         /// not move the ini file.
         /// </summary>
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini"; //配置文件
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         //添加银联证书
         string privateKeyPath = "C:\\hnnxopenbank.pfx";
         /// <summary>

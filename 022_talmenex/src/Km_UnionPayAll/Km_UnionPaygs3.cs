@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -24,7 +25,7 @@ namespace talmenex.Km_UnionPayAll
         public string IniFileStr = (Environment.CurrentDirectory + "\\kmjxc.ini");
 
 
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
 
         private string postUrl = "";

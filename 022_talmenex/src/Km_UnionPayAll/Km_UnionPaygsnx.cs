@@ -14,7 +14,7 @@ using System.Xml;
 
 namespace talmenex.Km_UnionPayAll
 {
-    public class Km_UnionPaygsnx : talmenex.Km_UnionPayClass
+    public class Km_UnionPaygsnx : talmenex.Km_UnionPayAll.Km_UnionPayClass
     {
         #region 初始化参数
 
@@ -46,7 +46,7 @@ namespace talmenex.Km_UnionPayAll
         }
 
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
         #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -21,7 +22,7 @@ namespace talmenex.Km_UnionPayAll
 
         public string IniFileStr = Environment.CurrentDirectory + @"\kmjxc.ini";
 
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
 
         //插入收款流水表 1-插入，其他-不插入  
         string insertflow = "1";
@@ -582,7 +583,7 @@ namespace talmenex.Km_UnionPayAll
             String mch_id;
             String mch_project_no;
 
-            Vallanor.Common.Km_IniFile Km_JXCINI = new Vallanor.Common.Km_IniFile(IniFileStr);
+            Km_IniFile Km_JXCINI = new Km_IniFile(IniFileStr);
 
             postUrl = Km_JXCINI.ReadString("UNIONPAY", "url", "");
             postUrl += "/tradeQuery";
@@ -685,7 +686,7 @@ namespace talmenex.Km_UnionPayAll
             String mch_id;
             String mch_project_no;
 
-            Vallanor.Common.Km_IniFile Km_JXCINI = new Vallanor.Common.Km_IniFile(IniFileStr);
+            Km_IniFile Km_JXCINI = new Km_IniFile(IniFileStr);
 
             postUrl = Km_JXCINI.ReadString("UNIONPAY", "url", "");
             postUrl += "/refundQuery";

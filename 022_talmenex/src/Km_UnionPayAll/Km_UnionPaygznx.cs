@@ -23,7 +23,7 @@ namespace talmenex.Km_UnionPayAll
         private Km_UnionPayParm _auo_param;
         public string postUrl;
         public string IniFileStr = Environment.CurrentDirectory + @"\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + @"\kmjxc.ini");
 
         public string privatekey = "";//私钥
         public string prikey1 = "YOUR_PRIVATE_KEY";

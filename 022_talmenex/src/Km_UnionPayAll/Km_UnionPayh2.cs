@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Security.Cryptography;
 using System.Drawing.Imaging;
-using Km_Common;
 using Newtonsoft.Json;
 
 namespace talmenex.Km_UnionPayAll

@@ -3,10 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using btbl4unionpay;
-using Vallanor.Common;
 using talmenex.Helper;
-using Km_UnionCommon.km_payfun;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -586,7 +583,7 @@ namespace talmenex.Km_UnionPayAll
                 if (e.Message.ToString().Contains("基础连接已经关闭: 发送时发生错误")
                     || e.Message.ToString().Contains("The underlying connection was closed: An unexpected error occurred on a send"))
                 {
-                    UnionPayParm.msg = "【" + PayStrParm.GmcTypeName + "】交易请求的域名[" + _url + "]连接异常!";
+                    UnionPayParm.msg = "【" + Km_UnionCommon.km_payfun.PayStrParm.GmcTypeName + "】交易请求的域名[" + _url + "]连接异常!";
                     Km_Log.WriteLog("WebException:" + UnionPayParm.msg + "\n" + e.ToString());
                     return "RequestError";
                 }

@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -7,11 +7,8 @@ using System.Windows.Forms;
 using talmenex;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
-using Log;
-using Km.Common;
 using Newtonsoft.Json.Linq;
 using System.Management;
-using KM_Json;
 
 
 namespace talmenex.Km_UnionPayAll

@@ -1,9 +1,9 @@
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using Vallanor.Common;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

@@ -1,4 +1,3 @@
-using Km_UnionCommon;
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
@@ -54,7 +53,7 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder request = new StringBuilder("{\"transId\":\"20\"}");//余额查询 
             StringBuilder response = new StringBuilder(2048);
 
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查询余额传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "查询余额传入:" + request.ToString(), null);
 
 
             try
@@ -62,7 +61,7 @@ namespace talmenex.Km_UnionPayAll
 
                 int iRunFlag = APOSBankTrans(request, response);
                
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查询余额返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "查询余额返回:" + response.ToString(), null);
                 // The reply is read as text, not parsed as JSON. The +3 skips the closing quote,
                 // colon and opening quote in "resCode":"00", so the code starts exactly 3
                 // characters after the key. A reply laid out any other way, for example with
@@ -71,7 +70,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     // This always takes 100 characters after "resMsg". If the reply ends sooner,
                     // Substring throws and the catch below turns it into the -1 result.
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查询余额失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100 ), null);
+                    Km_Log.WriteLog("UnionPay", "查询余额失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100 ), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "查询余额失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -89,7 +88,7 @@ namespace talmenex.Km_UnionPayAll
                    // example "000000000123456" becomes 1234.56.
                    _auo_param.SaleMoney = Convert.ToDouble(response.ToString().Substring(response.ToString().IndexOf("balance") + "balance".Length + 3, 15)) / 100;
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查询余额完成!", null);
+                    Km_Log.WriteLog("UnionPay", "查询余额完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("查询余额完成!", "提示");
@@ -105,7 +104,7 @@ namespace talmenex.Km_UnionPayAll
                 // call, from Substring running past the end of the reply, or from a failed number
                 // conversion.
                 string MyTempString = "UnionPay_Balance 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -244,17 +243,17 @@ namespace talmenex.Km_UnionPayAll
             request = new StringBuilder(MyTranName);
 
             response = new StringBuilder(2048);
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "撤销传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "撤销传入:" + request.ToString(), null);
             try
             {
 
                 // The integer the DLL returns is not checked. Success is decided only by resCode
                 // in the reply text.
                 iRunFlag = APOSBankTrans(request, response);
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "撤销返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "撤销返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "撤销失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "撤销失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "撤销失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -270,7 +269,7 @@ namespace talmenex.Km_UnionPayAll
                     // with the amount the terminal confirms.
                     _auo_param.SaleMoney = Convert.ToDouble(response.ToString().Substring(response.ToString().IndexOf("amt") + "amt".Length + 3, 12)) / 100;
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "撤销完成!", null);
+                    Km_Log.WriteLog("UnionPay", "撤销完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("撤销完成!", "提示");
@@ -282,7 +281,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Recall 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -311,7 +310,7 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder request = new StringBuilder("{\"transId\":\"11\"}");//重打印小票
             StringBuilder response = new StringBuilder(2048);
 
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "重打印传入:" + request.ToString(), null);
 
 
             try
@@ -319,10 +318,10 @@ namespace talmenex.Km_UnionPayAll
 
                 int iRunFlag = APOSBankTrans(request, response);
 
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "重打印返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -335,7 +334,7 @@ namespace talmenex.Km_UnionPayAll
 
                     _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 2, 19);
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印完成!", null);
+                    Km_Log.WriteLog("UnionPay", "重打印完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("重打印完成!", "提示");
@@ -348,7 +347,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Reprint 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -398,16 +397,16 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder request =new StringBuilder("{\"transId\":\"12\",\"traceNo\":\"" + s_TransDate + "\"}");//重打印小票
             StringBuilder response = new StringBuilder(2048);
 
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "重打印传入:" + request.ToString(), null);
             try
             {
 
                 int iRunFlag = APOSBankTrans(request, response);
 
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "重打印返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "重打印失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -420,7 +419,7 @@ namespace talmenex.Km_UnionPayAll
 
                     _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 2, 19);
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "重打印完成!", null);
+                    Km_Log.WriteLog("UnionPay", "重打印完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("重打印完成!", "提示");
@@ -433,7 +432,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Reprint_Anyone 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -576,15 +575,15 @@ namespace talmenex.Km_UnionPayAll
             request = new StringBuilder(MyTranName);
 
             response = new StringBuilder(2048);
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "退货传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "退货传入:" + request.ToString(), null);
             try
             {
 
                 int iRunFlag = APOSBankTrans(request, response);
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "退货返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "退货返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "退货失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "退货失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "退货失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -597,7 +596,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 3, 19);
                     _auo_param.SaleMoney = Convert.ToDouble(response.ToString().Substring(response.ToString().IndexOf("amt") + "amt".Length + 3, 12)) / 100;
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "退货完成!", null);
+                    Km_Log.WriteLog("UnionPay", "退货完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("退货完成!", "提示");
@@ -609,7 +608,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Return 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -670,15 +669,15 @@ namespace talmenex.Km_UnionPayAll
 
 
             response = new StringBuilder(2048);
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "消费传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "消费传入:" + request.ToString(), null);
             try
             {
 
                 int iRunFlag = APOSBankTrans(request, response);
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "消费返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "消费返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "消费失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "消费失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "消费失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -691,7 +690,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 3, 19);
                     _auo_param.SaleMoney = Convert.ToDouble(response.ToString().Substring(response.ToString().IndexOf("amt") + "amt".Length + 3, 12)) / 100;
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "消费完成!", null);
+                    Km_Log.WriteLog("UnionPay", "消费完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("消费完成!", "提示");
@@ -703,7 +702,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Sale 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -814,15 +813,15 @@ namespace talmenex.Km_UnionPayAll
 
 
             response = new StringBuilder(2048);
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查流水传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "查流水传入:" + request.ToString(), null);
             try
             {
 
                 int iRunFlag = APOSBankTrans(request, response);
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查流水返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "查流水返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查流水失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "查流水失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "查流水失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -835,7 +834,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 3, 19);
                     _auo_param.SaleMoney = Convert.ToDouble(response.ToString().Substring(response.ToString().IndexOf("amt") + "amt".Length + 3, 12)) / 100;
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "查流水完成!", null);
+                    Km_Log.WriteLog("UnionPay", "查流水完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("查流水完成!", "提示");
@@ -847,7 +846,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Search_Sale 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -880,7 +879,7 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder request = new StringBuilder("{\"transId\":\"10\",\"isNeedPrintReceipt\":\"0\"}");//结算
             StringBuilder response = new StringBuilder(2048);
 
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "结算传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "结算传入:" + request.ToString(), null);
 
 
             try
@@ -888,10 +887,10 @@ namespace talmenex.Km_UnionPayAll
 
                 int iRunFlag = APOSBankTrans(request, response);
 
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "结算返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "结算返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "结算失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "结算失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "结算失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -903,7 +902,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "结算完成!", null);
+                    Km_Log.WriteLog("UnionPay", "结算完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("结算完成!", "提示");
@@ -916,7 +915,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Settle 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");
@@ -948,7 +947,7 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder request = new StringBuilder("{\"transId\":\"08\"}");//POS签到
             StringBuilder response = new StringBuilder(2048);
 
-            Km_UnionCommon.Km_Log.WriteLog("UnionPay", "签到传入:" + request.ToString(), null);
+            Km_Log.WriteLog("UnionPay", "签到传入:" + request.ToString(), null);
 
 
             try
@@ -956,10 +955,10 @@ namespace talmenex.Km_UnionPayAll
 
                 int iRunFlag = APOSBankTrans(request, response);
 
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", "签到返回:" + response.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "签到返回:" + response.ToString(), null);
                 if (response.ToString().Substring(response.ToString().IndexOf("resCode") + "resCode".Length + 3, 2) != "00")
                 {
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "签到失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
+                    Km_Log.WriteLog("UnionPay", "签到失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100), null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("提示", "签到失败:" + response.ToString().Substring(response.ToString().IndexOf("resMsg") + "resMsg".Length + 3, 100));
@@ -971,7 +970,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
 
-                    Km_UnionCommon.Km_Log.WriteLog("UnionPay", "签到完成!", null);
+                    Km_Log.WriteLog("UnionPay", "签到完成!", null);
                     if (_auo_param.Debug == "YES")
                     {
                         System.Windows.Forms.MessageBox.Show("签到完成!", "提示");
@@ -984,7 +983,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex1)
             {
                 string MyTempString = "UnionPay_Signin 返回数据：异常:" + ex1.Message.ToString();
-                Km_UnionCommon.Km_Log.WriteLog("UnionPay", MyTempString, null);
+                Km_Log.WriteLog("UnionPay", MyTempString, null);
                 if (Km_UnionCommon.km_payfun.PayStrParm.Debug == "YES")
                 {
                     System.Windows.Forms.MessageBox.Show("提示:" + MyTempString, "提示");

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Net.Sockets;
-using Km.Common;
 
 
 
@@ -37,7 +36,7 @@ namespace talmenex.Km_UnionPayAll
             // The parameter object is kept in a field and carries the results back: msg here, and
             // for other calls also CardNo and PrintFile.
             _auo_param = auo_param;
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             // The blank defaults are 15 and 8 wide, matching the merchant and terminal slots. A
             // missing key therefore still leaves the record at full length.
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
@@ -124,7 +123,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
@@ -261,7 +260,7 @@ namespace talmenex.Km_UnionPayAll
 
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
@@ -366,7 +365,7 @@ namespace talmenex.Km_UnionPayAll
 
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
@@ -452,7 +451,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
@@ -539,7 +538,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
@@ -611,7 +610,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
 
-            Km.Common.Km_IniFile auj_mainfile = new Km.Common.Km_IniFile("c:\\DAT\\config.ini");
+            Km_IniFile auj_mainfile = new Km_IniFile("c:\\DAT\\config.ini");
             String Merld = auj_mainfile.ReadString("EPS", "MERID", " ".PadRight(15));            //商户号
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";

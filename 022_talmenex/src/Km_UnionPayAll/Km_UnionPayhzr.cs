@@ -1,13 +1,10 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using Km.Common;
-using Km_Module.Km;
 using System.Windows.Forms;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Galvanex_Classlib;
 
 namespace talmenex.Km_UnionPayAll
 {

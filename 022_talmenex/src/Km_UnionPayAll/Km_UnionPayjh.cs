@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
-using Vallanor;
-using Vallanor.Common;
 
 
 using System.Net;
@@ -23,7 +21,7 @@ namespace talmenex.Km_UnionPayAll
         private Km_UnionPayParm _auo_param;
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
 
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
         private string url = "https://ibsbjstar.ccb.com.cn/CCBIS/B2CMainPlat_00_BEPAY";
 

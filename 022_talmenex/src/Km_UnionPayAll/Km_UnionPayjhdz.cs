@@ -16,11 +16,11 @@ namespace talmenex.Km_UnionPayAll
         public string path;
         public string flowno;
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini;
+        private Km_IniFile Ini;
 
         public Km_UnionPayjhdz()
         {
-            Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+            Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
             str_name = new string[] { "服务商appid", "激活码", "服务商序列号", "服务商密钥", "门店操作员" };
             str_ini = new string[] { "app_id", "code", "vendor_sn", "vendor_key", "operator" };
         }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Vallanor;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 namespace talmenex.Km_UnionPayAll
@@ -11,7 +10,7 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayjhkf : Km_UnionPayClass
     {
         private Km_UnionPayParm auo_param;//传入数据
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
         public static string UnionType = "JHKF:建行开放平台API接口5*Km_UnionPayjhkf";
 
@@ -49,7 +48,7 @@ namespace talmenex.Km_UnionPayAll
             //判断数据文件是否有appid
             if (appid == "" || md5key == "")
             {
-                talmenex.Km_UnionPayAll.Km_UnionPayMsgInfo km_dh = new Km_UnionPayMsgInfo(this.UnionPayParm, IniFileStr, str_name, str_ini, "如openid参数没有，默认填1！");
+                talmenex.Km_UnionPayMsgInfo km_dh = new Km_UnionPayMsgInfo(this.UnionPayParm, IniFileStr, str_name, str_ini, "如openid参数没有，默认填1！");
                 km_dh.ShowDialog();
                 if (km_dh.ReTurn != "")
                 {
@@ -219,7 +218,7 @@ namespace talmenex.Km_UnionPayAll
             //判断数据文件是否有appid
             if (appid == "" || md5key == "")
             {
-                talmenex.Km_UnionPayAll.Km_UnionPayMsgInfo km_dh = new Km_UnionPayMsgInfo(this.UnionPayParm, IniFileStr, str_name, str_ini, "如openid参数没有，默认填1！");
+                talmenex.Km_UnionPayMsgInfo km_dh = new Km_UnionPayMsgInfo(this.UnionPayParm, IniFileStr, str_name, str_ini, "如openid参数没有，默认填1！");
                 km_dh.ShowDialog();
                 if (km_dh.ReTurn != "")
                 {

@@ -5,7 +5,6 @@ using System.Net;
 using System.IO;
 using System.Web;
 using CCB_B2CPay_Util;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System.Xml;
 using System.Data;

@@ -1,4 +1,3 @@
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Security;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Vallanor.Common;
 using Infosec.NetSign.Agent;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -70,7 +69,7 @@ namespace talmenex.Km_UnionPayAll
         private string privatekey = "";
         private string pubkey = "";
         public string IniFileStr = Environment.CurrentDirectory + @"\km_unionpay.ini";
-        Vallanor.Common.Km_IniFile _set = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + @"\km_unionpay.ini");
+        Km_IniFile _set = new Km_IniFile(Environment.CurrentDirectory + @"\km_unionpay.ini");
 
         static List<string> codeAlipay = new List<string>() { "25", "26", "27", "28", "29", "30" };
         static List<string> codeWechat = new List<string>() { "10", "11", "12", "13", "14", "15", "16", "17", "18", "19" };

@@ -22,7 +22,7 @@ namespace talmenex.Km_UnionPayAll
         public new static string UnionType = "KD:酷点开放平台接口5*Km_UnionPaykd";
 
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         private string path = System.Environment.CurrentDirectory + "\\kmprintfile.txt";
         private DateTime dt_request = DateTime.Now;
 

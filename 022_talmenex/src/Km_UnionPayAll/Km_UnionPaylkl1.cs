@@ -1,11 +1,10 @@
 #region
-using Vallanor;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Security;
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -121,9 +121,9 @@ namespace talmenex.Km_UnionPayAll
             Km_UnionMoneyForm frm2 = new Km_UnionMoneyForm(this);
         
             frm2.ShowDialog();
-            // The amount form passes its result back through the static is_money, not through the
+            // The amount form passes its result back through this provider's is_money, not through the
             // form itself. An empty string means the cashier cancelled.
-            is_money = Km_UnionPaym.is_money;
+            is_money = this.is_money;
             if ( is_money == "" )
             {
                 _auo_param.msg = "取消银联卡撤消交易操作!";
@@ -266,7 +266,7 @@ namespace talmenex.Km_UnionPayAll
             OrgAuthId = frm.OrgAuthId;
             Km_UnionMoneyForm frm2 = new Km_UnionMoneyForm(this);
             frm2.ShowDialog();
-            is_money = Km_UnionPaym.is_money;
+            is_money = this.is_money;
             if (is_money == "" )
             {
                 _auo_param.msg = "取消银联卡退货操作!";

@@ -75,7 +75,7 @@ namespace talmenex.Km_UnionPayAll
             Km_UnionMoneyForm frm2 = new Km_UnionMoneyForm(this);
             
             frm2.ShowDialog();
-            is_money = Km_UnionPayn.is_money;
+            is_money = this.is_money;
             if ( is_money == "" )
             {
                 _auo_param.msg = "取消银联卡撤销操作!";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using com.abc.trustpay.client;
 using com.abc.trustpay.client.ebus;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System.IO;
 using System.Text;
@@ -32,7 +31,7 @@ namespace talmenex.Km_UnionPayAll
         /// Both this reader and IniFileStr point at kmjxc.ini in the current directory, so a
         /// different working directory reads a different file.
         /// </summary>
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");//UnionPaynhxf配置文件
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");//UnionPaynhxf配置文件
         string path, flowno, order_desc;
         /// <summary>
         /// Set after a successful sale: "01" WeChat, "02" Alipay, "03" the bank's own app. A refund

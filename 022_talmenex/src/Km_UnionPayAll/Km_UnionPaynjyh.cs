@@ -1,9 +1,9 @@
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Security;
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;

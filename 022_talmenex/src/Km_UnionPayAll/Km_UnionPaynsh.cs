@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 
 using talmenex.Properties;
 using System.Threading;
-using Vallanor.Common;
 
 
 namespace talmenex.Km_UnionPayAll
@@ -34,7 +33,7 @@ namespace talmenex.Km_UnionPayAll
         /// AppDir.
         /// </summary>
         public static string IniFileStr = System.Environment.CurrentDirectory + "\\" + "kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        private Km_IniFile Ini = new Km_IniFile(IniFileStr);
         /// <summary>
         /// Set by each public entry point so SearchOrder and CancelOrder can read the same cashier,
         /// amount and flow number and write msg back to the caller.

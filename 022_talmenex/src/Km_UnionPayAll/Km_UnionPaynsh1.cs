@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Km_Common;
-using Vallanor;
 using System.Data;
 using System.Xml.Serialization;
 using System.IO;
@@ -13,7 +11,6 @@ using System.Net;
 using System.Net.Security;
 using System.Threading;
 using System.Net.NetworkInformation;
-using Vallanor.Common;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using io.soft.algorithm.math.ec;
@@ -37,7 +34,7 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "NSH1:云南农信条码收单5*Km_UnionPaynsh1";//通道类型
         public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
         private Km_UnionPayParm _auo_param;
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        Km_IniFile Ini = new Km_IniFile(IniFileStr);
 
         private string sm2prikey = "";
         private string sm2pubkey = "";

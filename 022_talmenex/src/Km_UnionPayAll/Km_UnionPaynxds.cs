@@ -1,4 +1,3 @@
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections;

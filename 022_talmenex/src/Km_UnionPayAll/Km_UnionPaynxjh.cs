@@ -4,13 +4,10 @@ using System.IO;
 using System.Text;
 using System.Web;
 using System.Xml;
-using NetSignAPI;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using Org.BouncyCastle.Security;
-using Vallanor.Common;
 using Org.BouncyCastle.Pkcs;
-using talmenex.Km_Msg;
 using talmenex.Helper;
 
 namespace talmenex.Km_UnionPayAll
@@ -23,7 +20,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public static string UnionType = "NXJH" + ":" + "农信聚合支付" + "5" + "*" + "Km_UnionPaynxjh";
         public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Km_UnionPaynxjh.IniFileStr);
+        Km_IniFile Ini = new Km_IniFile(Km_UnionPaynxjh.IniFileStr);
         private string certPwd = "123456"; //公钥证书文件访问密码
         private string certPath = @"C:\ecp_test.pfx"; //交易请求 签名文件 公钥证书文件
         private string postUrl = "";  //请求地址V3.2

@@ -1,7 +1,6 @@
-using Vallanor.Common;
-using talmenex.Km_UnionPayAll.Km_Pos;
 using Newtonsoft.Json;
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -21,7 +20,7 @@ namespace talmenex.Km_UnionPayAll
 
 
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
         /// <summary>
         /// Overwritten from the ini file at the start of every operation before any signing.
@@ -745,7 +744,7 @@ namespace talmenex.Km_UnionPayAll
             variableUnStr = sPara.ToString().TrimEnd('&');
 
             PayUtils.RSAPrivateKeyJava2DotNet(privatekey);
-            sign = SignHelper.Sign(variableUnStr, privatekey);
+            sign = KM_UnionPayjj.SignHelper.Sign(variableUnStr, privatekey);
 
             // Add throws if "signature" is already present. So this must run once per dictionary,
             // after every other field has been added.

@@ -1,4 +1,3 @@
-using talmenex.Km;
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
@@ -460,7 +459,7 @@ namespace talmenex.Km_UnionPayAll
 
             // The ini file is read from the current working directory. Its UNIONPAY/refund key
             // decides below whether the original transaction details are requested.
-            Km.Common.Km_IniFile _inifile = new Km.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+            Km_IniFile _inifile = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
             //如果没有找到bankpos文件夹下的动态库文件
             if (!System.IO.File.Exists("C:\\bankpos\\bankpos.dll"))

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using Newtonsoft.Json;//需先添加再引用
 using System.Runtime.InteropServices;
-using talmenex.ReportBill_Client;  
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -11,7 +11,6 @@ using Org.BouncyCastle.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
-using Vallanor.Common;
 
 
 namespace talmenex.Km_UnionPayAll

@@ -9,7 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading;
@@ -19,7 +18,7 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayqs : Km_UnionPayClass
     {
         private Km_UnionPayParm _auo_param;
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");     //实例化Ini文件类
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");     //实例化Ini文件类
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";     //Ini文件的路径名称
         //用于第三方接口授权的信息录入显示。
         public Km_UnionPayqs()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Vallanor.Common;
 using System.Net;
 using System.Web;
 using System.Security.Cryptography.X509Certificates;
@@ -36,7 +35,7 @@ namespace talmenex.Km_UnionPayAll
        
 
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
         public static new string UnionType = "SCNX:四川农信开放银行聚合支付5*Km_UnionPayscnx";
 

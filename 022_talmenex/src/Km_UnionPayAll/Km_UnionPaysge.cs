@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using Vallanor.Common;
 using System.Security.Cryptography;
 
 namespace talmenex.Km_UnionPayAll
@@ -23,12 +22,12 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// INI文件路径
         /// </summary>
-        public String IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
+        public String IniFileStr = System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
         /// <summary>
         /// A second reader on the same file that IniFileStr names. The settings dialog gets
         /// IniFileStr, and every Detail and Search method reads through Ini.
         /// </summary>
-        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini"));
 
         /// <summary>
         /// These five fields are filled fresh from the UNIONPAY section at the start of every

@@ -2,14 +2,11 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Km_Common;
 using System.Data.SqlClient;
-using Smar.Port;
 
 using System.Security.Cryptography;
 using System.IO;
 using Newtonsoft.Json;
-using com.newland.pos.sdk.util;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Newtonsoft.Json.Linq;

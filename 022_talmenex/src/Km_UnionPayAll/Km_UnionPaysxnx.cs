@@ -1,5 +1,3 @@
-using Km;
-using Km.Common;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;

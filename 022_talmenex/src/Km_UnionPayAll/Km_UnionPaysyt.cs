@@ -5,7 +5,6 @@ using System.Net.Security;
 using System.Text;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
-using Vallanor.Common;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto.Parameters;

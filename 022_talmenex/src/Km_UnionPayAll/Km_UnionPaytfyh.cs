@@ -1,5 +1,3 @@
-using Vallanor.Common;
-using km_unionpay_top.Km_UnionPayAll;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -12,7 +10,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
-using Km_UnionPayLog;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
-using Vallanor;
-using Vallanor.Common;
 using talmenex;
 using talmenex.Km_UnionPayAll;
 using Newtonsoft.Json;

@@ -18,7 +18,7 @@ namespace talmenex.Km_UnionPayAll
         Km_UnionPayParm _auo_param;
         string postUrl;
         public string IniFileStr = Environment.CurrentDirectory +"\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory +"\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory +"\\kmjxc.ini");
         string privatekey;
 
         public Km_UnionPaytl4()

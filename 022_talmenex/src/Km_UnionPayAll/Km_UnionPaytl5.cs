@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Text;
-using Vallanor.Common;
 using System.Windows.Forms;
 using System.IO;
 using System.Web;

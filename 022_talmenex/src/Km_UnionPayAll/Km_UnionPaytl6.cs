@@ -1,6 +1,6 @@
 using System;
+using talmenex.Helper;
 using System.Windows.Forms;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Text;
 using System.Security.Cryptography;
 using System.Collections;
@@ -11,7 +12,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -1,4 +1,5 @@
 using System;
+using static talmenex.Km_UnionCommon;
 using System.Linq;
 using System.Text;
 using System.Net;
@@ -9,13 +10,9 @@ using System.Security.Cryptography.X509Certificates;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net.Security;
-using Km_SR_Common;
 using System.Windows.Forms;
 using System.Threading;
-using talmenex.Km_UnionPayAll.leshua;
 using System.Management;
-using Vallanor.Common;
-using Km_UnionCommon;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -17,7 +17,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         private Km_UnionPayParm _auo_param = null;
         public string IniFileStr = System.Environment.CurrentDirectory + "\\" +"kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\" + "kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\" + "kmjxc.ini");
         public static string UnionType = "TLS4:通联网上收银5*Km_UnionPaytls4";
         string postUrl = "";
         /// <summary>

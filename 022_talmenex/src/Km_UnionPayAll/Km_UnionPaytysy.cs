@@ -1,4 +1,3 @@
-using Jasmine;
 using System;
 using System.Text;
 using System.Windows.Forms;

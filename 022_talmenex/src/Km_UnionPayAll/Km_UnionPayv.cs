@@ -1,5 +1,3 @@
-using Km_FileLib;
-using Km_GoodsLib;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;

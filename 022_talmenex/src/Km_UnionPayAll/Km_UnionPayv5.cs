@@ -57,7 +57,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Balance：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Balance：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 // The pause after the call gives the library time to finish before the caller
                 // continues.
                 UnionPay_Delay(1000);
@@ -65,7 +65,7 @@ namespace talmenex.Km_UnionPayAll
                 // turns that into -1.
                 if (vsStrOut.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "查询余额失败!", null);
+                    Km_Log.WriteLog(UnionType, "查询余额失败!", null);
                     _auo_param.msg = "查询余额失败!";
                     return -1;
                 }
@@ -75,7 +75,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Balance 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -101,7 +101,7 @@ namespace talmenex.Km_UnionPayAll
             _auo_param.RetType = "撤消交易";
             Int64 vsTmp1;
             string vsTmp, vsCashNo, vsOperNo, vsTransType, vsRrn, vsPrintFile;
-            Km_UnionPayClass.Km_UnionRetMemoBankForm_new Km_UnionRet = new Km_UnionPayClass.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_64/");
+            Km_UnionRetMemoBankForm_new Km_UnionRet = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_64/");
             Km_UnionRet.ShowDialog();
             _auo_param.RetType = "";
             if (Km_UnionRet.Returns == "")
@@ -127,18 +127,18 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Recall：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Recall：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 if (vsStrOut.ToString().Substring(0, 2) == "00")
                 {
                     // On success the card number is read from reply offsets 2 to 20, which is 19
                     // characters.
                     auo_param.CardNo = vsStrOut.ToString().Substring(2, 19);
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "撤销交易成功", null);
+                    Km_Log.WriteLog(UnionType, "撤销交易成功", null);
                 }
                 else
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "撤销交易失败!", null);
+                    Km_Log.WriteLog(UnionType, "撤销交易失败!", null);
                     _auo_param.msg = "撤销交易失败!";
                     return -1;
                 }
@@ -148,7 +148,7 @@ namespace talmenex.Km_UnionPayAll
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "打印文件" + vsPrintFile + "不存在!", null);
+                    Km_Log.WriteLog(UnionType, "打印文件" + vsPrintFile + "不存在!", null);
                 }
                 _auo_param.PrintFile = vsPrintFile;
                 _auo_param.msg = "撤销交易完成!";
@@ -157,7 +157,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Recall 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -182,7 +182,7 @@ namespace talmenex.Km_UnionPayAll
             vsTmp = new string('0', 12);
             string vsRrn;
             _auo_param.RetType = "重打印";
-            Km_UnionPayClass.Km_UnionRetMemoBankForm_new Km_UnionRet = new Km_UnionPayClass.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_32/");
+            Km_UnionRetMemoBankForm_new Km_UnionRet = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_32/");
             Km_UnionRet.ShowDialog();
             _auo_param.RetType = "";
             if (Km_UnionRet.Returns == "")
@@ -198,13 +198,13 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Reprint：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Reprint：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 UnionPay_Delay(1000);
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "打印文件" + vsPrintFile + "不存在!", null);
+                    Km_Log.WriteLog(UnionType, "打印文件" + vsPrintFile + "不存在!", null);
                 }
                 _auo_param.PrintFile = vsPrintFile;
                 _auo_param.msg = "重打印完成!";
@@ -213,7 +213,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Reprint 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -267,17 +267,17 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Return：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Return：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 if (vsStrOut.ToString().Substring(0, 2) == "00")
                 {
                     auo_param.CardNo = vsStrOut.ToString().Substring(2, 19);
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "退货交易成功!", null);
+                    Km_Log.WriteLog(UnionType, "退货交易成功!", null);
                 }
                 else
                 {
                     // Only the two-character reply code is logged here, not the full reply.
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "退货交易失败!" + vsStrOut.ToString().Substring(0, 2) + "", null);
+                    Km_Log.WriteLog(UnionType, "退货交易失败!" + vsStrOut.ToString().Substring(0, 2) + "", null);
                     _auo_param.msg = "退货交易失败!";
                     return -1;
                 }
@@ -286,7 +286,7 @@ namespace talmenex.Km_UnionPayAll
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "打印文件" + vsPrintFile + "不存在!", null);
+                    Km_Log.WriteLog(UnionType, "打印文件" + vsPrintFile + "不存在!", null);
                 }
                 _auo_param.PrintFile = vsPrintFile;
                 _auo_param.msg = "退货交易完成!";
@@ -295,7 +295,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Return 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -329,7 +329,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Sale：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Sale：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 if (vsStrOut.ToString().Substring(0, 2) == "00")
                 {
@@ -344,34 +344,34 @@ namespace talmenex.Km_UnionPayAll
                     xi_discount = Convert.ToDecimal(vsStrOut.ToString().Substring(34, 12)) / 100;
                     xi_allpay = Convert.ToDecimal(vsStrOut.ToString().Substring(46, 12)) / 100;
 
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "刷卡前交易金额：" + vsTmp.ToString(), null);
+                    Km_Log.WriteLog(UnionType, "刷卡前交易金额：" + vsTmp.ToString(), null);
                     // Codes 906 and 907 are logged as Alipay and WeChat. Any other code is logged
                     // as a bank card. The branch changes only the log text, not the result.
                     if (auo_param.PayWay == "906")
                     {
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷支付宝：" + vsStrOut.ToString().Substring(2, 19), null);
+                        Km_Log.WriteLog(UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷支付宝：" + vsStrOut.ToString().Substring(2, 19), null);
                         // The log labels do not follow the order of the variable names: cashpay is
                         // logged as the total, discount as the amount actually paid, and allpay as
                         // the discount.
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "刷卡成功支付宝返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
+                        Km_Log.WriteLog(UnionType, "刷卡成功支付宝返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
                     }
                     else if (auo_param.PayWay == "907")
                     {
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷微信：" + vsStrOut.ToString().Substring(2, 19), null);
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "刷卡成功微信返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
+                        Km_Log.WriteLog(UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷微信：" + vsStrOut.ToString().Substring(2, 19), null);
+                        Km_Log.WriteLog(UnionType, "刷卡成功微信返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
 
                     }
                     else
                     {
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷银联卡号：" + vsStrOut.ToString().Substring(2, 19), null);
-                        Km_Log.WriteLog(Km_UnionPayClass.UnionType, "刷卡成功银联返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
+                        Km_Log.WriteLog(UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷银联卡号：" + vsStrOut.ToString().Substring(2, 19), null);
+                        Km_Log.WriteLog(UnionType, "刷卡成功银联返回交易总金额：" + xi_cashpay.ToString("##########0.00") + " 实际消费金额：" + xi_discount.ToString("##########0.00") + " 优惠金额：" + xi_allpay.ToString("##########0.00"), null);
                     }
                 }
                 else
                 {
                     // Substring(2, 19) on a short failure reply throws. The catch then reports an
                     // exception instead of this message.
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷卡交易失败：" + vsStrOut.ToString().Substring(2, 19), null);
+                    Km_Log.WriteLog(UnionType, "返回值[" + vsStrOut.ToString().Substring(0, 2) + "],刷卡交易失败：" + vsStrOut.ToString().Substring(2, 19), null);
                     _auo_param.msg = "消费交易失败！";
                     return -1;
                 }
@@ -380,7 +380,7 @@ namespace talmenex.Km_UnionPayAll
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "打印文件" + vsPrintFile + "不存在!", null);
+                    Km_Log.WriteLog(UnionType, "打印文件" + vsPrintFile + "不存在!", null);
                 }
                 _auo_param.PrintFile = vsPrintFile;
                 _auo_param.msg = "消费交易完成!";
@@ -389,7 +389,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Sale 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -418,11 +418,11 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Settle：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Settle：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 if (vsStrOut.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "结算交易失败!" + vsStrOut + "", null);
+                    Km_Log.WriteLog(UnionType, "结算交易失败!" + vsStrOut + "", null);
                     _auo_param.msg = "结算交易失败!";
                     return -1;
                 }
@@ -430,7 +430,7 @@ namespace talmenex.Km_UnionPayAll
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
                 {
-                    Km_Log.WriteLog(Km_UnionPayClass.UnionType, "打印文件" + vsPrintFile + "不存在!", null);
+                    Km_Log.WriteLog(UnionType, "打印文件" + vsPrintFile + "不存在!", null);
                 }
                 _auo_param.PrintFile = vsPrintFile;
                 _auo_param.msg = "结算交易完成!";
@@ -439,7 +439,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Settle 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }
@@ -468,7 +468,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(vsStrIn, vsStrOut);
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, "v5.UnionPay_Signin：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
+                Km_Log.WriteLog(UnionType, "v5.UnionPay_Signin：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
                 _auo_param.msg = "签到交易完成!";
                 return 1;
@@ -476,7 +476,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception e)
             {
                 string vexs_sMsg = "UnionPay_Signin 返回数据：异常:" + e.Message.ToString();
-                Km_Log.WriteLog(Km_UnionPayClass.UnionType, vexs_sMsg, null);
+                Km_Log.WriteLog(UnionType, vexs_sMsg, null);
                 _auo_param.msg = "提示:" + vexs_sMsg;
                 return -1;
             }

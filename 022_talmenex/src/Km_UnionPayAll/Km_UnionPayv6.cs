@@ -55,14 +55,14 @@ namespace talmenex.Km_UnionPayAll
             {
                 //调用动态库函数
                 CreditTrans(strin, strout);
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "v6.UnionPay_Balance：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                Km_Log.WriteLog("UnionPay", "v6.UnionPay_Balance：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
                 // The pause after each library call gives the terminal time to finish before the
                 // reply is trusted or the next step runs.
                 UnionPay_Delay(1000);
                 //消费失败
                 if (strout.ToString().Substring(0, 2) != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "查询余额失败!");
+                    Km_Log.WriteLog("UnionPay", "查询余额失败!");
                     _auo_param.msg = "查询余额失败!";
                     return -1;
                 }
@@ -73,7 +73,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string return_str = "UnionPay_Balance 返回数据：异常:" + ex.Message.ToString();
 
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -103,7 +103,7 @@ namespace talmenex.Km_UnionPayAll
             // operator picks the pay channel; below 2, the channel stays card (001).
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
-                Km_UnionPayAll.Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayAll.Km_UnionPayway(_auo_param);
+                Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayway(_auo_param);
                 Km_UnionPaywayform.ShowDialog();
                 strRet = Km_UnionPaywayform.Returns;
             }
@@ -122,7 +122,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             //输入交易金额
-            talmenex.Km_UnionPayAll.Km_UnionMoneyForm KmsForm = new talmenex.Km_UnionPayAll.Km_UnionMoneyForm(this);
+            talmenex.Km_UnionMoneyForm KmsForm = new talmenex.Km_UnionMoneyForm(this);
             KmsForm.ShowDialog();
             // is_money is filled by the money form, which is handed this object. An empty value
             // means the operator cancelled.
@@ -135,7 +135,7 @@ namespace talmenex.Km_UnionPayAll
 
             //输入参考号
             _auo_param.RetType = "撤消交易";
-            Km_UnionPayAll.Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_64/");
+            Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_64/");
             Km_UnionRetMemoBankFormform.ShowDialog();
             _auo_param.RetType = "";
             if (Km_UnionRetMemoBankFormform.Returns == "")
@@ -164,7 +164,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 //调用动态库函数
                 CreditTrans(strin, strout);
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "v6.UnionPay_Recall：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                Km_Log.WriteLog("UnionPay", "v6.UnionPay_Recall：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
                 UnionPay_Delay(1000);
 
                 // A response code of "00" is the only success; any other code returns -1 without
@@ -175,12 +175,12 @@ namespace talmenex.Km_UnionPayAll
                     // response code. A shorter card number keeps whatever padding the library put
                     // there.
                     auo_param.CardNo = strout.ToString().Substring(2, 19);
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "撤销交易成功");
+                    Km_Log.WriteLog("UnionPay", "撤销交易成功");
                 }
                 //消费失败
                 else
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "撤销交易失败!");
+                    Km_Log.WriteLog("UnionPay", "撤销交易失败!");
                     _auo_param.msg = "撤销交易失败!";
                     return -1;
                 }
@@ -192,7 +192,7 @@ namespace talmenex.Km_UnionPayAll
                 // must check that it exists before printing.
                 if (!File.Exists(printpath))
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
                 }
                 _auo_param.PrintFile = printpath;
                 _auo_param.msg = "撤销交易完成!";
@@ -202,7 +202,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string return_str = "UnionPay_Recall 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -236,7 +236,7 @@ namespace talmenex.Km_UnionPayAll
             strMoney = new string('0', 12);
 
             _auo_param.RetType = "重打印";
-            Km_UnionPayAll.Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_32/");
+            Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_32/");
             Km_UnionRetMemoBankFormform.ShowDialog();
             _auo_param.RetType = "";
             if (Km_UnionRetMemoBankFormform.Returns == "")
@@ -265,7 +265,7 @@ namespace talmenex.Km_UnionPayAll
                 string printpath = "C:\\gmc\\toprint.txt";
                 if (!File.Exists(printpath))
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
                 }
 
                 _auo_param.PrintFile = printpath;
@@ -275,7 +275,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string return_str = "UnionPay_Reprint 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -297,7 +297,7 @@ namespace talmenex.Km_UnionPayAll
             string strOrgSerialNo;
             string strRet;
             //退货交易选择
-            Km_UnionPayAll.Km_UnionRetTypeSelect Km_UnionRetTypeSelectform = new talmenex.Km_UnionPayAll.Km_UnionRetTypeSelect();
+            Km_UnionRetTypeSelect Km_UnionRetTypeSelectform = new talmenex.Km_UnionRetTypeSelect();
             Km_UnionRetTypeSelectform.ShowDialog();
             if (Km_UnionRetTypeSelectform.Returns == "")
             {
@@ -318,7 +318,7 @@ namespace talmenex.Km_UnionPayAll
             strRet = "";
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
-                Km_UnionPayAll.Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayAll.Km_UnionPayway(_auo_param);
+                Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayway(_auo_param);
                 Km_UnionPaywayform.ShowDialog();
                 strRet = Km_UnionPaywayform.Returns;
             }
@@ -333,7 +333,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             //输入交易金额
-            talmenex.Km_UnionPayAll.Km_UnionMoneyForm KmsForm = new talmenex.Km_UnionPayAll.Km_UnionMoneyForm(this);
+            talmenex.Km_UnionMoneyForm KmsForm = new talmenex.Km_UnionMoneyForm(this);
             KmsForm.ShowDialog();
             string strIsMoney = is_money;
             if (strIsMoney == "")
@@ -342,7 +342,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             _auo_param.RetType = "退货";
-            Km_UnionPayAll.Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionPayAll.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_1/");
+            Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankFormform = new talmenex.Km_UnionRetMemoBankForm_new(_auo_param, "原交易要素_1/");
             Km_UnionRetMemoBankFormform.ShowDialog();
             _auo_param.RetType = "";
             if (Km_UnionRetMemoBankFormform.Returns == "")
@@ -394,7 +394,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string return_str = "UnionPay_Return 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -426,7 +426,7 @@ namespace talmenex.Km_UnionPayAll
             strRet = "";
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
-                Km_UnionPayAll.Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayAll.Km_UnionPayway(_auo_param);
+                Km_UnionPayway Km_UnionPaywayform = new talmenex.Km_UnionPayway(_auo_param);
                 Km_UnionPaywayform.ShowDialog();
                 strRet = Km_UnionPaywayform.Returns;
             }
@@ -456,7 +456,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(strin, strout);
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "v6.UnionPay_Sale：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                Km_Log.WriteLog("UnionPay", "v6.UnionPay_Sale：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
                 UnionPay_Delay(1000);
                 //消费成功  const
                 if (strout.ToString().Substring(0, 2) == "00")
@@ -503,7 +503,7 @@ namespace talmenex.Km_UnionPayAll
                 string printpath = "C:\\gmc\\toprint.txt";
                 if (!File.Exists(printpath))
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
                 }
                 _auo_param.PrintFile = printpath;
                 _auo_param.msg = "消费交易完成!";
@@ -513,7 +513,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string return_str = "UnionPay_Sale 返回数据：异常:" + ex.Message.ToString();
 
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -545,12 +545,12 @@ namespace talmenex.Km_UnionPayAll
             {
                 //调用动态库函数
                 CreditTrans(strin, strout);
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "v6.UnionPay_Settle：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                Km_Log.WriteLog("UnionPay", "v6.UnionPay_Settle：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
                 UnionPay_Delay(1000);
                 //消费失败
                 if (strout.ToString().Substring(0, 2) != "00")
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "结算交易失败!" + strout);
+                    Km_Log.WriteLog("UnionPay", "结算交易失败!" + strout);
                     _auo_param.msg = "结算交易失败!";
                     return -1;
                 }
@@ -560,7 +560,7 @@ namespace talmenex.Km_UnionPayAll
                 string printpath = "C:\\gmc\\toprint.txt";
                 if (!File.Exists(printpath))
                 {
-                    Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printpath + "不存在!");
                 }
                 _auo_param.PrintFile = printpath;
                 _auo_param.msg = "结算交易完成!";
@@ -570,7 +570,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string return_str = "UnionPay_Settle 返回数据：异常:" + ex.Message.ToString();
 
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }
@@ -605,7 +605,7 @@ namespace talmenex.Km_UnionPayAll
                 // The reply code is not examined. Sign-in returns 1 whenever CreditTrans does not
                 // throw.
                 CreditTrans(strin, strout);
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", "v5.UnionPay_Signin：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                Km_Log.WriteLog("UnionPay", "v5.UnionPay_Signin：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
                 UnionPay_Delay(1000);
 
                 _auo_param.msg = "签到交易完成!";
@@ -615,7 +615,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string return_str = "UnionPay_Signin 返回数据：异常:" + ex.Message.ToString();
 
-                Km_UnionPayAll.Km_Log.WriteLog("UnionPay", return_str);
+                Km_Log.WriteLog("UnionPay", return_str);
                 _auo_param.msg = "提示:" + return_str;
                 return -1;
             }

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.IO;
 using System.Text;
 using System.Net;
@@ -7,11 +8,8 @@ using System.Xml;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 using System.Web;
-using Vallanor.Common;
 using System.Collections;
 using System.Windows.Forms;
-using talmenex.Km_UnionCommon;
-using talmenex.Km_UnionCommon.km_payfun;					
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using System.Threading;
 using System.Collections;
-using Vallanor.Common;
 using System.Windows.Forms;
 
 namespace talmenex.Km_UnionPayAll

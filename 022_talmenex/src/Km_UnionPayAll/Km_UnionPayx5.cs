@@ -56,7 +56,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay" + recv.ToString() + "**" + send + "**" + result, "", null);
+                Km_Log.WriteLog("UnionPay" + recv.ToString() + "**" + send + "**" + result, "", null);
                 // An empty reply counts as failure. A non-empty reply shorter than 6 characters
                 // makes Substring throw, and the catch below handles it.
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
@@ -73,7 +73,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Balance 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -128,7 +128,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 // A success code alone is not enough. The method still returns -1 if the terminal
                 // did not write the receipt file.
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
@@ -137,7 +137,7 @@ namespace talmenex.Km_UnionPayAll
                     string strPath = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";  //打印文件
                     if (!System.IO.File.Exists(strPath))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath + "不存在!";
                         return -1;
                     }
@@ -150,7 +150,7 @@ namespace talmenex.Km_UnionPayAll
                     // On failure the code is taken from characters 0-5 and the description from
                     // characters 6-45. If the reply is empty or shorter than 46 characters,
                     // Substring throws and the catch path reports the exception instead.
-                    Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "撤销交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
+                    Km_Log.WriteLog("UnionPay", "撤销交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
                     _auo_param.msg = "撤销交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40);
                     return -1;
                 }
@@ -158,7 +158,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Recall 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -204,14 +204,14 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
                     //打印部分
                     string strPath2 = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";  //签购单
                     if (!System.IO.File.Exists(strPath2))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath2 + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath2 + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath2 + "不存在!";
                         return -1;
                     }
@@ -228,7 +228,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Reprint 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -324,14 +324,14 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
                     //打印部分
                     string strPath = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";  //返回打印文件
                     if (!System.IO.File.Exists(strPath))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath + "不存在!";
                         return -1;
                     }
@@ -341,7 +341,7 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "退货交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
+                    Km_Log.WriteLog("UnionPay", "退货交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
                     _auo_param.msg = "退货交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40);
                     return -1;
                 }
@@ -349,7 +349,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Return 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -419,14 +419,14 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
                     //打印纸质记录
                     string strPath = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";
                     if (!System.IO.File.Exists(strPath))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath + "不存在!";
                         return -1;
                     }
@@ -436,7 +436,7 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "消费交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
+                    Km_Log.WriteLog("UnionPay", "消费交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40), null);
                     _auo_param.msg = "消费交易失败! 返回码：" + result.ToString().Substring(0, 6) + "错误描述：" + result.ToString().Substring(6, 40);
                     return -1;
                 }
@@ -444,7 +444,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Sale 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -481,14 +481,14 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
                     //打印纸质记录
                     string strPath = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";
                     if (!System.IO.File.Exists(strPath))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath + "不存在!";
                         return -1;
                     }
@@ -505,7 +505,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Settle 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -540,14 +540,14 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
                     //打印纸质记录
                     string strPath = System.Environment.CurrentDirectory + "\\bank\\receipt.txt";
                     if (!System.IO.File.Exists(strPath))
                     {
-                        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
+                        Km_Log.WriteLog("UnionPay", "打印文件" + strPath + "不存在!", null);
                         _auo_param.msg = "打印文件" + strPath + "不存在!";
                         return -1;
                     }
@@ -564,7 +564,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Signin 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }
@@ -628,7 +628,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 recv = CardTrans(send, result);
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
+                Km_Log.WriteLog("UnionPay", recv.ToString() + "**" + send + "**" + result, null);
                 // A successful query does not check for a receipt file and sets no PrintFile.
                 if (result.ToString() != string.Empty && result.ToString().Substring(0, 6) == "000000")
                 {
@@ -644,7 +644,7 @@ namespace talmenex.Km_UnionPayAll
             catch (Exception ex)
             {
                 string msg = "UnionPay_Search_Sale 返回数据：异常:" + ex.Message.ToString();
-                Km_UnionPayClass.Km_Log.WriteLog("UnionPay", msg, null);
+                Km_Log.WriteLog("UnionPay", msg, null);
                 _auo_param.msg = "提示:" + msg;
                 return -1;
             }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

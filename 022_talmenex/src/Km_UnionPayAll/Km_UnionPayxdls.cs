@@ -1,6 +1,3 @@
-using Vallanor;
-using km_pro;
-using talmenex.jheimtn.www.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -20,7 +17,7 @@ namespace talmenex.Km_UnionPayAll
         /// 系统全局设置
         /// </summary>
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
         private Km_UnionPayParm _auo_param;
         //socket接口参数

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Talmenex.Km_PaySystem;
-using Vallanor.Common;
 using System.IO;
 
 namespace talmenex.Km_UnionPayAll

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Vallanor.Common;
 using System.Net;
 using System.Net.Security;
 using System.Web.Script.Serialization;
@@ -16,7 +15,7 @@ namespace talmenex.Km_UnionPayAll
     {
         private string url_pay = "https://interface.allinpaygx.com/api/access/payInterface";
         private string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         public static string UnionType = "XY:兴业银行接口5*Km_UnionPayxy";
         private DateTime dt_request = DateTime.Now;
 
@@ -68,7 +67,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string[] lab_name = this.str_name;
                 string[] lab_ini = this.str_ini;
-                Vallanor.Common.Km_UnionPayMsgInfo udbform = new Vallanor.Common.Km_UnionPayMsgInfo(UnionPayParm, IniFileStr, lab_name, lab_ini, "");
+                Km_UnionPayMsgInfo udbform = new Km_UnionPayMsgInfo(UnionPayParm, IniFileStr, lab_name, lab_ini, "");
                 udbform.ShowDialog();
                 merchantNo = Ini.ReadString("UNIONPAY", "xy_mchnt", "");
                 md5key = Ini.ReadString("UNIONPAY", "xy_key", "");
@@ -92,7 +91,7 @@ namespace talmenex.Km_UnionPayAll
 
             if (!CheckSetting()) { return -1; }
 
-            Vallanor.Common.Km_UnionPaywayInfo mcw = new Vallanor.Common.Km_UnionPaywayInfo("N");
+            Km_UnionPaywayInfo mcw = new Km_UnionPaywayInfo("N");
             mcw.ShowDialog();
             // An empty code means the cashier closed the scan dialog.
             string authCode = mcw.Returns.Trim();

@@ -1,4 +1,5 @@
 using System;
+using talmenex.ElmeNo;
 using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
@@ -6,7 +7,6 @@ using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Vallanor.Common;
 using System.Web.Script.Serialization;
 using System.Collections.Generic;
 using Microsoft.Win32;
@@ -18,7 +18,7 @@ namespace talmenex.Km_UnionPayAll
     public static string UnionType = "YS1:银联商务TComPos_v1.5*Km_UnionPayys1";
     public string is_dingzhi = "0";
     public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-    Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+    Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
     private Km_UnionPayParm _auo_param;
     private string postUrl;
     private string Url;
@@ -61,20 +61,20 @@ namespace talmenex.Km_UnionPayAll
 
         if (retstring.ToString().Substring(0, 2) != "00")
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "查余失败!" + retstring.ToString().Substring(44, 40));
+          Km_Log.WriteLog("UnionPay", "查余失败!" + retstring.ToString().Substring(44, 40));
           this._auo_param.msg = "查余失败!" + retstring.ToString().Substring(44, 40);
           return -1;
         }
 
         this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "查余成功!---[" + iret.ToString() + "]");
+        Km_Log.WriteLog("UnionPay", "查余成功!---[" + iret.ToString() + "]");
         this._auo_param.msg = "查询余额完成!";
         return 1;
       }
       catch (Exception se)
       {
         string mstr = "UnionPay_Balance 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+        Km_Log.WriteLog("UnionPay", mstr);
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -141,7 +141,7 @@ namespace talmenex.Km_UnionPayAll
         catch (Exception se)
         {
           string mstr = "UnionPay_sale 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+          Km_Log.WriteLog(mstr, "");
           _auo_param.msg = "提示:" + mstr;
           return -1;
         }
@@ -196,20 +196,20 @@ namespace talmenex.Km_UnionPayAll
 
       try
       {
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Recall 传入参数:" + parmstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Recall 传入参数:" + parmstring.ToString());
         iret = bankall(parmstring, retstring);
         System.IO.Directory.SetCurrentDirectory(Km_Log.AppDir);
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Recall 传出参数:" + retstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Recall 传出参数:" + retstring.ToString());
 
         if (retstring.ToString().Substring(0, 2) != "00")
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "撤销交易失败!" + retstring.ToString().Substring(44, 40));
+          Km_Log.WriteLog("UnionPay", "撤销交易失败!" + retstring.ToString().Substring(44, 40));
           this._auo_param.msg = "撤销交易失败!" + retstring.ToString().Substring(44, 40);
           return -1;
         }
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "撤销成功!---[" + iret.ToString() + "]");
+        Km_Log.WriteLog("UnionPay", "撤销成功!---[" + iret.ToString() + "]");
         this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
 
         string PrintFile = UnionPath + "\\receipt.txt";
@@ -221,7 +221,7 @@ namespace talmenex.Km_UnionPayAll
       catch (Exception se)
       {
         string mstr = "UnionPay_Recall 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+        Km_Log.WriteLog("UnionPay", mstr);
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -275,7 +275,7 @@ namespace talmenex.Km_UnionPayAll
 
         if (retstring.ToString().Substring(0, 2) != "00")
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "重打印失败!" + retstring.ToString().Substring(44, 40));
+          Km_Log.WriteLog("UnionPay", "重打印失败!" + retstring.ToString().Substring(44, 40));
           this._auo_param.msg = "重打印失败!" + retstring.ToString().Substring(44, 40);
           return -1;
         }
@@ -283,7 +283,7 @@ namespace talmenex.Km_UnionPayAll
         this._auo_param.msg = "重打结算单成功!";
         this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "重打结算单成功!---[" + iret.ToString() + "]");
+        Km_Log.WriteLog("UnionPay", "重打结算单成功!---[" + iret.ToString() + "]");
 
         string PrintFile = UnionPath + "\\receipt.txt";
         this._auo_param.PrintFile = PrintFile;
@@ -292,7 +292,7 @@ namespace talmenex.Km_UnionPayAll
       catch (Exception se)
       {
         string mstr = "UnionPay_Reprint 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+        Km_Log.WriteLog("UnionPay", mstr);
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -379,7 +379,7 @@ namespace talmenex.Km_UnionPayAll
         catch (Exception se)
         {
           string mstr = "UnionPay_sale 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+          Km_Log.WriteLog(mstr, "");
           _auo_param.msg = "提示:" + mstr;
           return -1;
         }
@@ -433,25 +433,25 @@ namespace talmenex.Km_UnionPayAll
 
         try
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Return 传入参数:" + parmstring.ToString());
+          Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Return 传入参数:" + parmstring.ToString());
           iret = bankall(parmstring, retstring);
           System.IO.Directory.SetCurrentDirectory(Km_Log.AppDir);
 
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Return 传出参数:" + retstring.ToString());
+          Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Return 传出参数:" + retstring.ToString());
 
           if (retstring.ToString().Substring(0, 2) != "00")
           {
-            Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "退货失败!" + retstring.ToString().Substring(44, 40));
+            Km_Log.WriteLog("UnionPay", "退货失败!" + retstring.ToString().Substring(44, 40));
             this._auo_param.msg = "退货失败!" + retstring.ToString().Substring(44, 40);
             return -1;
           }
 
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "退货成功!---[" + iret.ToString() + "]");
+          Km_Log.WriteLog("UnionPay", "退货成功!---[" + iret.ToString() + "]");
           this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
 
           string PrintFile = UnionPath + "\\receipt.txt";
           this._auo_param.PrintFile = PrintFile;
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "打印文件" + _auo_param.PrintFile);
+          Km_Log.WriteLog("UnionPay", "打印文件" + _auo_param.PrintFile);
 
           this._auo_param.msg = "退货交易完成!";
           return 1;
@@ -459,7 +459,7 @@ namespace talmenex.Km_UnionPayAll
         catch (Exception se)
         {
           string mstr = "UnionPay_Return 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+          Km_Log.WriteLog("UnionPay", mstr);
           if (mstr.Contains("基础连接已经关闭: 发送时发生错误") || mstr.Contains("The underlying connection was closed: An unexpected error occurred on a send"))
           {
             Url = Ini.ReadString("UNIONPAY", "Url", "");
@@ -538,11 +538,11 @@ namespace talmenex.Km_UnionPayAll
         catch (Exception se)
         {
           string mstr = "UnionPay_sale 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+          Km_Log.WriteLog(mstr, "");
           
           if (!repay)
           {
-            Km_UnionPayClass.Km_Log.WriteLog("消费 即将重新发起交易", "");
+            Km_Log.WriteLog("消费 即将重新发起交易", "");
             iret = SalePay(_auo_param, Paychannel);
             repay = true;
             if (iret == 1)
@@ -594,19 +594,19 @@ namespace talmenex.Km_UnionPayAll
 
         try
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Sale 传入参数:" + parmstring.ToString());
+          Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Sale 传入参数:" + parmstring.ToString());
           iret = bankall(parmstring, retstring);
           System.IO.Directory.SetCurrentDirectory(Km_Log.AppDir);
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Sale 传出参数:" + retstring.ToString());
+          Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Sale 传出参数:" + retstring.ToString());
 
           if (retstring.ToString().Substring(0, 2) != "00")
           {
-            Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "消费失败!" + retstring.ToString().Substring(44, 40));
+            Km_Log.WriteLog("UnionPay", "消费失败!" + retstring.ToString().Substring(44, 40));
             this._auo_param.msg = "消费失败!" + retstring.ToString().Substring(44, 40);
             return -1;
           }
 
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "消费成功!---[" + iret.ToString() + "]");
+          Km_Log.WriteLog("UnionPay", "消费成功!---[" + iret.ToString() + "]");
           this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
 
           string PrintFile = UnionPath + "\\receipt.txt";
@@ -618,7 +618,7 @@ namespace talmenex.Km_UnionPayAll
         catch (Exception se)
         {
           string mstr = "UnionPay_Sale 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+          Km_Log.WriteLog("UnionPay", mstr);
           if (mstr.Contains("基础连接已经关闭: 发送时发生错误") || mstr.Contains("The underlying connection was closed: An unexpected error occurred on a send"))
           {
             Url = Ini.ReadString("UNIONPAY", "Url", "");
@@ -658,20 +658,20 @@ namespace talmenex.Km_UnionPayAll
 
       try
       {
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Settle 传入参数:" + parmstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Settle 传入参数:" + parmstring.ToString());
         iret = bankall(parmstring, retstring);
         System.IO.Directory.SetCurrentDirectory(Km_Log.AppDir);
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Settle 传出参数:" + retstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Settle 传出参数:" + retstring.ToString());
 
         if (retstring.ToString().Substring(0, 2) != "00")
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "结算失败!" + retstring.ToString().Substring(44, 40));
+          Km_Log.WriteLog("UnionPay", "结算失败!" + retstring.ToString().Substring(44, 40));
           this._auo_param.msg = "结算失败!" + retstring.ToString().Substring(44, 40);
           return -1;
         }
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "结算成功!---[" + iret.ToString() + "]");
+        Km_Log.WriteLog("UnionPay", "结算成功!---[" + iret.ToString() + "]");
         this._auo_param.CardNo = retstring.ToString().Substring(6, 20);
 
         this._auo_param.msg = "结算交易完成!";
@@ -682,7 +682,7 @@ namespace talmenex.Km_UnionPayAll
       catch (Exception se)
       {
         string mstr = "UnionPay_Settle 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+        Km_Log.WriteLog("UnionPay", mstr);
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -712,27 +712,27 @@ namespace talmenex.Km_UnionPayAll
 
       try
       {
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Signin 传入参数:" + parmstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Signin 传入参数:" + parmstring.ToString());
         iret = bankall(parmstring, retstring);
         System.IO.Directory.SetCurrentDirectory(Km_Log.AppDir);
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Signin 传出参数:" + retstring.ToString());
+        Km_Log.WriteLog("UnionPay", "ys1.UnionPay_Signin 传出参数:" + retstring.ToString());
 
         if (retstring.ToString().Substring(0, 2) != "00")
         {
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "签到失败!" + retstring.ToString().Substring(44, 40));
+          Km_Log.WriteLog("UnionPay", "签到失败!" + retstring.ToString().Substring(44, 40));
           this._auo_param.msg = "签到失败!" + retstring.ToString().Substring(44, 40);
           return -1;
         }
 
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", "签到成功!---[" + iret.ToString() + "]");
+        Km_Log.WriteLog("UnionPay", "签到成功!---[" + iret.ToString() + "]");
         this._auo_param.msg = "签到成功!";
         return 1;
       }
       catch (Exception se)
       {
         string mstr = "UnionPay_Signin 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay", mstr);
+        Km_Log.WriteLog("UnionPay", mstr);
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -804,7 +804,7 @@ namespace talmenex.Km_UnionPayAll
       {
         Url = Ini.ReadString("UNIONPAY", "Url", "");
         postUrl = Url + "/v2/poslink/transaction/pay";
-        Km_UnionPayClass.Km_Log.WriteLog("地址 ==> " + postUrl, "");
+        Km_Log.WriteLog("地址 ==> " + postUrl, "");
         merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
         terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
         //获取商户订单号
@@ -846,10 +846,10 @@ namespace talmenex.Km_UnionPayAll
           string[] ItemNameArr = _auo_param.ItemName.Split(',');
           string[] SaleQtyArr = _auo_param.SaleQty.Split(',');
           string[] SalePriceArr = _auo_param.SalePrice.Split(',');
-          GoodsList[] goodsStr = new GoodsList[ItemNoArr.Length];
+          YSSGoodsList[] goodsStr = new YSSGoodsList[ItemNoArr.Length];
           for (int i = 0; i < ItemNoArr.Length; i++)
           {
-            goodsStr[i] = new GoodsList();
+            goodsStr[i] = new YSSGoodsList();
             goodsStr[i].goodsId = ItemNoArr[i];
             goodsStr[i].goodsName = ItemNameArr[i];
             goodsStr[i].quantity = SaleQtyArr[i];  //数量
@@ -862,7 +862,7 @@ namespace talmenex.Km_UnionPayAll
         }
         JavaScriptSerializer js = new JavaScriptSerializer();
         string json = js.Serialize(dic).ToString();
-        Km_UnionPayClass.Km_Log.WriteLog("消费 传入json：" + json, "");
+        Km_Log.WriteLog("消费 传入json：" + json, "");
 
         //生成认证信息
         DateTime st1 = DateTime.Now;
@@ -870,13 +870,13 @@ namespace talmenex.Km_UnionPayAll
         DateTime st2 = DateTime.Now;
         Nonce = st2.ToString("yyyyMMddHHmmss");
         Authorization = GetAuthorization(AppId, Appkey, Timestamp, Nonce, json);
-        Km_UnionPayClass.Km_Log.WriteLog("消费 认证返回：" + Authorization, "");
+        Km_Log.WriteLog("消费 认证返回：" + Authorization, "");
 
         try
         {
           bodys = Post(postUrl, json, Authorization, System.Text.Encoding.UTF8);
 
-          Km_UnionPayClass.Km_Log.WriteLog("UnionPay_sale银行返回=====>：" + bodys, "");
+          Km_Log.WriteLog("UnionPay_sale银行返回=====>：" + bodys, "");
 
           if (bodys.Contains("502") && bodys.Contains("网关错误") && bodys.Contains("div"))
           {
@@ -885,44 +885,44 @@ namespace talmenex.Km_UnionPayAll
             if (alertform.Returns == "取消")
             {
               this._auo_param.msg = "取消消费交易操作!";
-              Km_UnionPayClass.Km_Log.WriteLog("响应信息（502)网关错误，取消了取消消费交易操作", "");
+              Km_Log.WriteLog("响应信息（502)网关错误，取消了取消消费交易操作", "");
               return -1;
             }
             else
             {
-              Km_UnionPayClass.Km_Log.WriteLog("消费异常：响应信息（502)网关错误,即将执行重新发起交易操作！", "");
+              Km_Log.WriteLog("消费异常：响应信息（502)网关错误,即将执行重新发起交易操作！", "");
               continue;
             }
           }
           JavaScriptSerializer js1 = new JavaScriptSerializer();
-          YS1PayReslutInfo infos = js1.Deserialize<YS1PayReslutInfo>(bodys);
+          YSSPayReslutInfo infos = js1.Deserialize<YSSPayReslutInfo>(bodys);
           if (infos.errCode.Trim() == "00")
           {
             _auo_param.msg = " 消费成功！";
             string path = System.Environment.CurrentDirectory + "\\ kmprintfile.txt";
             string flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
 
-            Km_UnionPayClass.Km_Log.WriteLog("订单号:" + infos.orderId, "");
+            Km_Log.WriteLog("订单号:" + infos.orderId, "");
 
             WritePrintFile(path, flowno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", "", infos.orderId, infos.thirdPartyName, infos.amount);
             if (System.IO.File.Exists(path))
             {
               _auo_param.PrintFile = path;
             }
-            Km_UnionPayClass.Km_Log.WriteLog("POS通消费成功!", "");
+            Km_Log.WriteLog("POS通消费成功!", "");
             return 1;
           }
           else
           {
             _auo_param.msg = "POS通消费失败！" + infos.errInfo.Trim();
-            Km_UnionPayClass.Km_Log.WriteLog("POS通消费失败！" + infos.errInfo.Trim(), "");
+            Km_Log.WriteLog("POS通消费失败！" + infos.errInfo.Trim(), "");
             return -1;
           }
         }
         catch (Exception se)
         {
           string mstr = "SalePay 返回数据：异常:" + se.Message.ToString();
-          Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+          Km_Log.WriteLog(mstr, "");
           if (mstr.Contains("基础连接已经关闭: 发送时发生错误") || mstr.Contains("The underlying connection was closed: An unexpected error occurred on a send"))
           {
             Url = Ini.ReadString("UNIONPAY", "Url", "");
@@ -957,12 +957,12 @@ namespace talmenex.Km_UnionPayAll
       string Authorization; //生成的认证信息
       string originalOrderId; //原商户订单号
       Dictionary<string, object> dic;
-      YS1RecallReslutInfo infos; //返回的结果字符存储
+      YSSRecallReslutInfo infos; //返回的结果字符存储
 
       //交易系统参数
       Url = Ini.ReadString("UNIONPAY", "Url", "");
       postUrl = Url + "/v2/poslink/transaction/voidpayment";
-      Km_UnionPayClass.Km_Log.WriteLog("地址 ==> " + postUrl, "");
+      Km_Log.WriteLog("地址 ==> " + postUrl, "");
       merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
       terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
       //获取商户订单号
@@ -990,20 +990,20 @@ namespace talmenex.Km_UnionPayAll
       dic.Add("originalOrderId", originalOrderId);
       JavaScriptSerializer js = new JavaScriptSerializer();
       string json = js.Serialize(dic).ToString();
-      Km_UnionPayClass.Km_Log.WriteLog("撤销 传入json：" + json, "");
+      Km_Log.WriteLog("撤销 传入json：" + json, "");
 
       //生成认证信息
       Timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
       Nonce = DateTime.Now.ToString("yyyyMMddHHmmss");
       Authorization = GetAuthorization(AppId, Appkey, Timestamp, Nonce, json);
-      Km_UnionPayClass.Km_Log.WriteLog("撤销 认证返回：" + Authorization, "");
+      Km_Log.WriteLog("撤销 认证返回：" + Authorization, "");
 
       try
       {
         bodys = Post(postUrl, json, Authorization, System.Text.Encoding.UTF8);
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay_recall银行返回=====>：" + bodys, "");
+        Km_Log.WriteLog("UnionPay_recall银行返回=====>：" + bodys, "");
         JavaScriptSerializer js1 = new JavaScriptSerializer();
-        infos = js1.Deserialize<YS1RecallReslutInfo>(bodys);
+        infos = js1.Deserialize<YSSRecallReslutInfo>(bodys);
         if (infos.errCode.Trim() == "00")
         {
           _auo_param.msg = " 撤销成功！";
@@ -1015,20 +1015,20 @@ namespace talmenex.Km_UnionPayAll
           {
             _auo_param.PrintFile = path;
           }
-          Km_UnionPayClass.Km_Log.WriteLog("POS通撤销成功!", "");
+          Km_Log.WriteLog("POS通撤销成功!", "");
           return 1;
         }
         else
         {
           _auo_param.msg = "POS通撤销失败！" + infos.errInfo.Trim();
-          Km_UnionPayClass.Km_Log.WriteLog("POS通撤销失败！" + infos.errInfo.Trim(), "");
+          Km_Log.WriteLog("POS通撤销失败！" + infos.errInfo.Trim(), "");
           return -1;
         }
       }
       catch (Exception se)
       {
         string mstr = "RecallPay 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+        Km_Log.WriteLog(mstr, "");
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -1047,12 +1047,12 @@ namespace talmenex.Km_UnionPayAll
       string Authorization; //生成的认证信息
       string originalOrderId; //原商户订单号
       Dictionary<string, object> dic;
-      YS1RecallReslutInfo infos; //返回的结果字符存储
+      YSSRecallReslutInfo infos; //返回的结果字符存储
 
       //交易系统参数
       Url = Ini.ReadString("UNIONPAY", "Url", "");
       postUrl = Url + "/v2/poslink/transaction/refund";
-      Km_UnionPayClass.Km_Log.WriteLog("地址 ==> " + postUrl, "");
+      Km_Log.WriteLog("地址 ==> " + postUrl, "");
       merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
       terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
       //获取商户订单号
@@ -1090,10 +1090,10 @@ namespace talmenex.Km_UnionPayAll
         string[] ItemNameArr = _auo_param.ItemName.Split(',');
         string[] SaleQtyArr = _auo_param.SaleQty.Split(',');
         string[] SalePriceArr = _auo_param.SalePrice.Split(',');
-        GoodsList[] goodsStr = new GoodsList[ItemNoArr.Length];
+        YSSGoodsList[] goodsStr = new YSSGoodsList[ItemNoArr.Length];
         for (int i = 0; i < ItemNoArr.Length; i++)
         {
-          goodsStr[i] = new GoodsList();
+          goodsStr[i] = new YSSGoodsList();
           goodsStr[i].goodsId = ItemNoArr[i];
           goodsStr[i].goodsName = ItemNameArr[i];
           goodsStr[i].quantity = SaleQtyArr[i];  //数量
@@ -1105,20 +1105,20 @@ namespace talmenex.Km_UnionPayAll
 
       JavaScriptSerializer js = new JavaScriptSerializer();
       string json = js.Serialize(dic).ToString();
-      Km_UnionPayClass.Km_Log.WriteLog("退货 传入json：" + json, "");
+      Km_Log.WriteLog("退货 传入json：" + json, "");
 
       //生成认证信息
       Timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
       Nonce = DateTime.Now.ToString("yyyyMMddHHmmss");
       Authorization = GetAuthorization(AppId, Appkey, Timestamp, Nonce, json);
-      Km_UnionPayClass.Km_Log.WriteLog("退货 认证返回：" + Authorization, "");
+      Km_Log.WriteLog("退货 认证返回：" + Authorization, "");
 
       try
       {
         bodys = Post(postUrl, json, Authorization, System.Text.Encoding.UTF8);
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay_return银行返回=====>：" + bodys, "");
+        Km_Log.WriteLog("UnionPay_return银行返回=====>：" + bodys, "");
         JavaScriptSerializer js1 = new JavaScriptSerializer();
-        infos = js1.Deserialize<YS1RecallReslutInfo>(bodys);
+        infos = js1.Deserialize<YSSRecallReslutInfo>(bodys);
 
         if (infos.errCode.Trim() == "00")
         {
@@ -1130,20 +1130,20 @@ namespace talmenex.Km_UnionPayAll
           {
             _auo_param.PrintFile = path;
           }
-          Km_UnionPayClass.Km_Log.WriteLog("POS通退货成功!", "");
+          Km_Log.WriteLog("POS通退货成功!", "");
           return 1;
         }
         else
         {
           _auo_param.msg = "POS通退货失败！" + infos.errInfo.Trim();
-          Km_UnionPayClass.Km_Log.WriteLog("POS通退货失败！" + infos.errInfo.Trim(), "");
+          Km_Log.WriteLog("POS通退货失败！" + infos.errInfo.Trim(), "");
           return -1;
         }
       }
       catch (Exception se)
       {
         string mstr = "ReturnPay 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+        Km_Log.WriteLog(mstr, "");
         if (mstr.Contains("基础连接已经关闭: 发送时发生错误") || mstr.Contains("The underlying connection was closed: An unexpected error occurred on a send"))
         {
           Url = Ini.ReadString("UNIONPAY", "Url", "");
@@ -1175,13 +1175,13 @@ namespace talmenex.Km_UnionPayAll
       string Authorization; //生成的认证信息
 
       Dictionary<string, object> dic;
-      YS1QueryReslutInfo infos; //返回的结果字符存储
+      YSSQueryReslutInfo infos; //返回的结果字符存储
 
       //交易系统参数
       Url = Ini.ReadString("UNIONPAY", "Url", "");
       postUrl = Url + "/v2/poslink/transaction/query";
 
-      Km_UnionPayClass.Km_Log.WriteLog("地址 ==> " + postUrl, "");
+      Km_Log.WriteLog("地址 ==> " + postUrl, "");
       merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
       terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
       originalOrderId = Payinfo;
@@ -1206,7 +1206,7 @@ namespace talmenex.Km_UnionPayAll
       dic.Add("transactionAmount", (_auo_param.SaleMoney * 100).ToString());
       JavaScriptSerializer js = new JavaScriptSerializer();
       string json = js.Serialize(dic).ToString();
-      Km_UnionPayClass.Km_Log.WriteLog("查询交易 传入json：" + json, "");
+      Km_Log.WriteLog("查询交易 传入json：" + json, "");
 
       //生成认证信息
       DateTime st2 = DateTime.Now;
@@ -1216,14 +1216,14 @@ namespace talmenex.Km_UnionPayAll
       Nonce = st3.ToString("yyyyMMddHHmmss");
 
       Authorization = GetAuthorization(AppId, Appkey, Timestamp, Nonce, json);
-      Km_UnionPayClass.Km_Log.WriteLog("查询交易 认证返回：" + Authorization, "");
+      Km_Log.WriteLog("查询交易 认证返回：" + Authorization, "");
 
       try
       {
         bodys = Post(postUrl, json, Authorization, System.Text.Encoding.UTF8);
-        Km_UnionPayClass.Km_Log.WriteLog("UnionPay_Search_Sale银行返回=====>：" + bodys, "");
+        Km_Log.WriteLog("UnionPay_Search_Sale银行返回=====>：" + bodys, "");
         JavaScriptSerializer js1 = new JavaScriptSerializer();
-        infos = js1.Deserialize<YS1QueryReslutInfo>(bodys);
+        infos = js1.Deserialize<YSSQueryReslutInfo>(bodys);
         if (infos.errCode.Trim() == "00")
         {
           _auo_param.msg = "查询交易操作成功！查询状态为:" + infos.queryResCode + "，状态描述：" + infos.queryResDesc;
@@ -1234,20 +1234,20 @@ namespace talmenex.Km_UnionPayAll
           {
             _auo_param.PrintFile = path;
           }
-          Km_UnionPayClass.Km_Log.WriteLog("查询交易操作成功！查询状态为:" + infos.queryResCode + "，状态描述：" + infos.queryResDesc, "");
+          Km_Log.WriteLog("查询交易操作成功！查询状态为:" + infos.queryResCode + "，状态描述：" + infos.queryResDesc, "");
           return 1;
         }
         else
         {
           _auo_param.msg = "POS通查询交易失败！" + infos.errInfo.Trim();
-          Km_UnionPayClass.Km_Log.WriteLog("POS通查询交易失败！" + infos.errInfo.Trim(), "");
+          Km_Log.WriteLog("POS通查询交易失败！" + infos.errInfo.Trim(), "");
           return -1;
         }
       }
       catch (Exception se)
       {
         string mstr = "UnionPay_Search_Sale 返回数据：异常:" + se.Message.ToString();
-        Km_UnionPayClass.Km_Log.WriteLog(mstr, "");
+        Km_Log.WriteLog(mstr, "");
         _auo_param.msg = "提示:" + mstr;
         return -1;
       }
@@ -1349,8 +1349,8 @@ namespace talmenex.Km_UnionPayAll
         sb.Append("流水号: " + flowno + "  操作员号: " + operno + "\r\n");
         sb.Append("日期时间: " + datetime + "\r\n");
         sb.Append("金额: RMB " + money + "\r\n");
-        sb.Append("实际金额: RMB " + (Vallanor.Common.ConverHelper.ToDouble(actualMoney) / 100).ToString() + "\r\n");
-        sb.Append("优惠金额: RMB " + (Vallanor.Common.ConverHelper.ToDouble(money) - (Vallanor.Common.ConverHelper.ToDouble(actualMoney) / 100)).ToString() + "\r\n");
+        sb.Append("实际金额: RMB " + (ConverHelper.ToDouble(actualMoney) / 100).ToString() + "\r\n");
+        sb.Append("优惠金额: RMB " + (ConverHelper.ToDouble(money) - (ConverHelper.ToDouble(actualMoney) / 100)).ToString() + "\r\n");
         sb.Append("交易类型: " + trade_type + "\r\n");
         if (orgOrderNo != "")
         {

@@ -1,4 +1,5 @@
 using System;
+using talmenex.ElmeNo;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +8,6 @@ using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {
@@ -20,7 +20,7 @@ namespace talmenex.Km_UnionPayAll
     {
         private Km_UnionPayParm _auo_param;
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         public string PRIVATE_KEY = "";
 
         /// <summary>

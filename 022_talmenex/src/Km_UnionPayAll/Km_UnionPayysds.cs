@@ -1,21 +1,16 @@
 using Newtonsoft.Json.Linq;
-using NetSignAPI;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Vallanor.Pay.Lesoon;
 using System.Data;
 using System.Text;
 using System.Web;
-using Km_UnionPay;
 using System.Net;
 using System.Security.Cryptography;
-using Talmenex;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json;
 using System.Net.Security;
 using System.IO;
-using Vallanor.Common;
 using System.Collections;
 
 namespace talmenex.Km_UnionPayAll
@@ -28,7 +23,7 @@ namespace talmenex.Km_UnionPayAll
         /// Both paths depend on the current directory at construction time, not the executable's
         /// folder.
         /// </summary>
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         public string PRIVATE_KEY = "";
         public Km_UnionPayysds()
         {
@@ -933,7 +928,7 @@ namespace talmenex.Km_UnionPayAll
             sb.Append("key=" + (privatekey));
             // The log line cuts off the last privatekey.Length characters, so the key itself is
             // never written to the log, only "***". A null key counts as length zero.
-            Vallanor.Common.Km_Log.WriteLog("加密前字符串：" + sb.ToString().Substring(0, sb.Length - (privatekey ?? "").Length) + "***", "");
+            Km_Log.WriteLog("加密前字符串：" + sb.ToString().Substring(0, sb.Length - (privatekey ?? "").Length) + "***", "");
             System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
             // The gateway must hash the same bytes. Switching to UTF-8 changes the signature
             // whenever a value holds non-ASCII text.

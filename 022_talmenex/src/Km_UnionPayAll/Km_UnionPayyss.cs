@@ -1,4 +1,5 @@
 using System;
+using talmenex.ElmeNo;
 using System.Windows.Forms;
 using System.Text;
 using System.Net;
@@ -8,8 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Web.Script.Serialization;
 using System.Collections.Generic;
-using talmenex.Km_UnionCommon;
-using Km.Common;
 
 
 namespace talmenex.Km_UnionPayAll

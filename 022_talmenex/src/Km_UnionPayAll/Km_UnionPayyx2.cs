@@ -1,4 +1,3 @@
-using Km_UnionPayAll;
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;

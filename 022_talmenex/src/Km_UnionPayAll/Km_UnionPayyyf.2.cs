@@ -6,7 +6,7 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayyyf : Km_UnionPayClass
     {
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
         static public string UnionType = "YYF:邮驿付前置API*Km_UnionPayyyf";//支付类型
         private Km_UnionPayParm _auo_param;  //全局变量
         private string[] str1 = new string[] { "正式地址", "商户号", "终端号" };

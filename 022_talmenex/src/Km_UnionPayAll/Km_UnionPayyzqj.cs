@@ -6,7 +6,6 @@ using System.Xml;
 using System.Security.Cryptography;    //创建签名
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using talmenex.Km_UnionPay;
 
 
 namespace talmenex.Km_UnionPayAll
@@ -15,7 +14,7 @@ namespace talmenex.Km_UnionPayAll
     {
         private Km_UnionPayParm _auo_param;
         public  string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
         private string privatekey;
         private string prikeypath;//私钥文件地址
         private string postUrl; 
@@ -144,7 +143,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                       
                           
-                    payparm.PayType = Km_UnionPay.NumPayType.Pay;
+                    payparm.PayType = NumPayType.Pay;
                     payparm.OrderNo = outTradeId;
                     return 0;
                 }                
@@ -153,7 +152,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 Km_Log.WriteLog("UnionPay_sale 返回数据异常:" + ex.Message.ToString(), "", null);
                 string mesg1 = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + outTradeId;
-                payparm.PayType = Km_UnionPay.NumPayType.Pay;
+                payparm.PayType = NumPayType.Pay;
                 return this.CheckOrderOverTime(outTradeId, payparm, mesg1);
             }
         }
@@ -258,7 +257,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
 
-                    payparm.PayType = Km_UnionPay.NumPayType.Return;
+                    payparm.PayType = NumPayType.Return;
                     payparm.OrderNo = outTradeId;
                     return 0;
                 }   
@@ -267,7 +266,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 Km_Log.WriteLog("UnionPay_sale 返回数据异常:" + ex.Message.ToString(), "", null);
                 string mesg1 = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + outTradeId;
-                payparm.PayType = Km_UnionPay.NumPayType.Return;
+                payparm.PayType = NumPayType.Return;
                 return this.CheckOrderOverTime(outTradeId, payparm, mesg1);
             }
 

@@ -1,10 +1,8 @@
-using ccf_system_dll;
 using System;
 using System.Text;
 using Newtonsoft.Json;
 using System.IO;
 using System.Runtime.InteropServices;
-using TrustPayClient;
 
 namespace talmenex.Km_UnionPayAll
 {

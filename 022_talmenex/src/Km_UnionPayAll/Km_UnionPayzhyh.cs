@@ -1,11 +1,12 @@
 using System;
+using talmenex.Helper;
 
 namespace talmenex.Km_UnionPayAll
 {
     public class Km_UnionPayzhyh : Km_UnionPayClass
     {
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
         #region "构造函数"
         public Km_UnionPayzhyh()
@@ -200,7 +201,7 @@ namespace talmenex.Km_UnionPayAll
 
                 payparm.PayType = NumPayType.Pay;
 
-                return Km_UnionPayAll.Km_UnionPayClass.CheckOrderOverTime(out_order_id, payparm, msg_str);
+                return CheckOrderOverTime(out_order_id, payparm, msg_str);
             }
         }
 
@@ -306,7 +307,7 @@ namespace talmenex.Km_UnionPayAll
 
                 payparm.PayType = NumPayType.Pay;
 
-                return Km_UnionPayAll.Km_UnionPayClass.CheckOrderOverTime(out_order_id, payparm, msg_str);
+                return CheckOrderOverTime(out_order_id, payparm, msg_str);
             }
         }
 
@@ -446,7 +447,7 @@ namespace talmenex.Km_UnionPayAll
 
                 payparm.PayType = NumPayType.Return;
 
-                return Km_UnionPayAll.Km_UnionPayClass.CheckOrderOverTime(out_order_id, payparm, msg_str);
+                return CheckOrderOverTime(out_order_id, payparm, msg_str);
             }
         }
 
@@ -551,7 +552,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg_str = "银联交易结果获取异常，请人工确认交易结果!\n" + es.Message + "\n银联交易凭证号：" + out_order_id;
                 payparm.PayType = NumPayType.Return;
 
-                return Km_UnionPayAll.Km_UnionPayClass.CheckOrderOverTime(out_order_id, payparm, msg_str);
+                return CheckOrderOverTime(out_order_id, payparm, msg_str);
             }
         }
 

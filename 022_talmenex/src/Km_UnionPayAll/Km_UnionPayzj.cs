@@ -3,7 +3,6 @@ using System.Text;
 using System.Runtime.InteropServices;
 
 using talmenex;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

@@ -11,8 +11,6 @@ using System.Web;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Crypto.Parameters;
 using Newtonsoft.Json.Linq;
-using Vallanor;
-using Vallanor.Common;
 using talmenex.Helper;
 
 namespace talmenex.Km_UnionPayAll

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +10,6 @@ using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using System.Threading;
 
-using Vallanor.Common;
 using System.Windows.Forms;
 
 namespace talmenex.Km_UnionPayAll

@@ -8,9 +8,6 @@ using System.Data;
 using System;
 using System.Security.Cryptography;
 using System.Timers;
-using KmPubSingle;
-using DbPubSingle;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System.Management;
 
@@ -530,7 +527,7 @@ namespace talmenex.Km_UnionPayAll
 
             Km_Log.WriteLog("签名原文:" + sign.Replace("key=" + key, "key=***"));
             //调用SDK生成签名
-            string signature = Vallanor.Common.MD5Util.GetMD5(sign, "utf-8").ToUpper();
+            string signature = MD5Util.GetMD5(sign, "utf-8").ToUpper();
             parameter.Add("sign", signature);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +9,6 @@ using System.Threading;
 using System.Web;
 using System.Xml;
 using talmenex;
-using Vallanor.Common.HttpHelp;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Web.Script.Serialization;
@@ -20,7 +20,7 @@ namespace talmenex.Km_UnionPayAll
     class Km_UnionPayzx : Km_UnionPayClass
     {
         public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private  Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(IniFileStr);
+        private  Km_IniFile Ini = new Km_IniFile(IniFileStr);
         private Km_UnionPayParm _auo_param;
         string[] str1 = { "请求地址", "商户号", "私钥" };
         string[] str2 = { "url", "mch_id", "PRIVATE_KEY" };

@@ -9,7 +9,6 @@ using System.Data.OleDb;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Web;
-using Http.Library;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;

@@ -8,9 +8,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
-using Vallanor.IC_com;
-using Vallanor.JC_Interface;
-using Vallanor.Common;
 
 namespace talmenex.Km_UnionPayAll
 {

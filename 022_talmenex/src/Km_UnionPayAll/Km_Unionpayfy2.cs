@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
 using System.IO;
-using Vallanor.Common;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;

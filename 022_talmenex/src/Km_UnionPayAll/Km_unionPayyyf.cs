@@ -1,6 +1,6 @@
-using Vallanor.Common;
 using Newtonsoft.Json;
 using System;
+using talmenex.Helper;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -97,11 +97,11 @@ namespace talmenex.Km_UnionPayAll
             reqData.Add("version", "1.0.0");
             // This string is never used afterward. The body that is sent is built after the sign
             // field is added.
-            var reqData_json = Vallanor.Common.Json.ToJson(reqData);
+            var reqData_json = Json.ToJson(reqData);
             String sign = Encrypt(reqData);
 
             reqData.Add("sign", sign);
-            var postData = Vallanor.Common.Json.ToJson(reqData);
+            var postData = Json.ToJson(reqData);
             Km_Log.WriteLog("发送报文:" + postData, "", null);
             try
             {
@@ -160,7 +160,7 @@ namespace talmenex.Km_UnionPayAll
             reqData.Add("version", "1.0.0");
             String sign = Encrypt(reqData);
             reqData.Add("sign", sign);
-            var postData = Vallanor.Common.Json.ToJson(reqData);
+            var postData = Json.ToJson(reqData);
             Km_Log.WriteLog("发送报文:" + postData, "", null);
             try
             {
@@ -262,7 +262,7 @@ namespace talmenex.Km_UnionPayAll
             reqData.Add("version", "1.0.0");
             string sign = Encrypt(reqData);
             reqData.Add("sign", sign);
-            var postData = Vallanor.Common.Json.ToJson(reqData);
+            var postData = Json.ToJson(reqData);
             Km_Log.WriteLog("发送报文:" + postData, "", null);
             try
             {
@@ -325,7 +325,7 @@ namespace talmenex.Km_UnionPayAll
             reqData.Add("version", "1.0.0");
             String sign = Encrypt(reqData);
             reqData.Add("sign", sign);
-            var postData = Vallanor.Common.Json.ToJson(reqData);
+            var postData = Json.ToJson(reqData);
             Km_Log.WriteLog("发送报文:" + postData, "", null);
             try
             {
@@ -414,7 +414,7 @@ namespace talmenex.Km_UnionPayAll
             reqData.Add("agetId", agetId);
             reqData.Add("timeStamp", str_timeStamp);
             reqData.Add("version", "1.0.0");
-            var postData = Vallanor.Common.Json.ToJson(reqData);
+            var postData = Json.ToJson(reqData);
             String ret_str = SendDataByPost(postURL, postData, "application/json", "application/json");
             if (ret_str == "AuthByOper")
             {

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.Text;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Math;

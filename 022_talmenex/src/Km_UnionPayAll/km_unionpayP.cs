@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using Vallanor;
-using Vallanor.Common;
 using System.IO;
 using System.Runtime.InteropServices;
 using talmenex;

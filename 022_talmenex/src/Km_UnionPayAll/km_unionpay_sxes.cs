@@ -3,7 +3,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Text;
 using System.IO;
-using Vallanor.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 namespace talmenex.Km_UnionPayAll
@@ -447,33 +446,4 @@ namespace talmenex.Km_UnionPayAll
         }
     }   
 
-    /// <summary>
-    /// 消费应答类
-    /// </summary>
-    public class SxesPayReslutInfo
-    {
-        public string respSsn { get; set; }
-        public string respTime { get; set; }
-        public string respCode { get; set; }
-        public string respMsg { get; set; }
-    }
-    /// <summary>
-    /// 退货应答类
-    /// </summary>
-    public class SxesReturnReslutInfo
-    {
-        public string respSsn { get; set; }
-        public string respTime { get; set; }
-        public string respCode { get; set; }
-        public string respMsg { get; set; }
-    }
-    /// <summary>
-    /// 查询应答类
-    /// </summary>
-    public class SxesSearchReslutInfo
-    {
-        public string orderState { get; set; }
-        public string respCode { get; set; }
-        public string respMsg { get; set; }
-    }
 }

@@ -1,4 +1,5 @@
 using System;
+using talmenex.ElmeNo;
 using System.IO;
 using System.Text;
 using System.Net;
@@ -9,10 +10,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Web.UI;
 using Newtonsoft.Json.Linq;
-using talmenex.Km_UnionCommon;
-using Vallanor.Common;
 using System.Threading;
-using talmenex.Km_UnionPay;
 
 namespace talmenex.Km_UnionPayAll
 {
@@ -24,7 +22,7 @@ namespace talmenex.Km_UnionPayAll
 
         private string Url;
         public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Vallanor.Common.Km_IniFile Ini = new Vallanor.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
 
         public Km_UnionPayysyf()
         {

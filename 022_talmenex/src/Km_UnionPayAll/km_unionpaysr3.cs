@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Security;
 using System;
+using talmenex.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
@@ -17,14 +18,14 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "SR3:新疆农信商户支付接口5*" + "Km_UnionPaysr3";
         private Km_UnionPayParm _auo_param;
         public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Km.Common.Km_IniFile Ini;
+        Km_IniFile Ini;
         private string privatekey;
         private string prikeypath;
         private string postUrl;
 
         public Km_UnionPaysr3()
         {
-            this.Ini = new Km.Common.Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+            this.Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
             str_name = new string[] { "请求url", "open_id", "open_key", "RSA2秘钥" };
             str_ini = new string[] { "url", "open_id", "open_key", "privatekey" };
             funType = "5";
