@@ -8,10 +8,6 @@ using System.Diagnostics;
 using System.Linq;
 using PelroTor;
 using IxtaLor;
-using IxtaLor.DecrKCustomer;
-using PelroTor.LanguageEntity;
-using DorraVik.qinqinbao;
-using IxtaLor.PD500Device;
 using System.Threading;
 using BravoVo.Common;
 

@@ -1,8 +1,6 @@
-using CybeLix.Resp;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.VipManage;
-using BravoVo.VipManage.FaceCapture;
 using System;
 using System.Windows.Forms;
 

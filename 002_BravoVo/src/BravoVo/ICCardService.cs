@@ -4,7 +4,6 @@ using BravoVo.CardService.MTICFunc;
 using BravoVo.CardService.MHICFunc;
 using BravoVo.CardService;
 using Quanerel.Core;
-using BravoVo.ShoppingForm.Vip;
 using JalnoVo;
 using BravoVo.VipForm;
 using BravoVo.App_Code;

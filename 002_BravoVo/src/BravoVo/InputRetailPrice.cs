@@ -3,8 +3,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using DorraVik;
-using MiraRen.Common;
-using DorraVik.qinqinbao;
 using Quanerel.Core;
 
 namespace BravoVo

@@ -1,5 +1,3 @@
-using QuanerelShop.Core.Model;
-using KMHZH_Controls;
 using PriroVex;
 using CybeLix;
 using DorraVik;
@@ -7,10 +5,8 @@ using MiraRen;
 using VelleVel;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.Communal;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.TextBox;
-using KMVideoSuperposer;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

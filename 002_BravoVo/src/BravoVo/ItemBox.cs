@@ -1,6 +1,5 @@
 using Quanerel.Core;
 using BravoVo.App_Code;
-using BravoVo.CommonSettings;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
 using System;

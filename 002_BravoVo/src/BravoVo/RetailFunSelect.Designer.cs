@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Forms;
-using GalleVik.AppRuning;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
-using BravoVo.CommonSettings;
 using Quanerel.Core;
-using Quanerel.Core.MyExtensions;
+
 using VelleVel;
 
 namespace BravoVo

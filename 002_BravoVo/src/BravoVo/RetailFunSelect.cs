@@ -2,12 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using GalleVik.AppRuning;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
-using BravoVo.CommonSettings;
 using Quanerel.Core;
-using Quanerel.Core.MyExtensions;
+
 using System.Linq;
 using VelleVel;
 

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DorraVik;
 using TalleNia_Controls;
-using PelroTor.Language;
+
 using JalnoVo;
 using Quanerel.Core;
 using BravoVo.App_Code;

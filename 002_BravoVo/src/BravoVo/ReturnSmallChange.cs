@@ -8,7 +8,6 @@ using Quanerel.Core;
 using BravoVo.UserControls;
 using BravoVo.App_Code;
 using PelroTor;
-using DorraVik.qinqinbao;
 
 namespace BravoVo
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using MireLio.Contract.IShopService;
-using BravoVo.ClassMethod;
 using BravoVo.FuctionForm.Deposit;
 using BravoVo.Properties;
 using BravoVo.WCF.Common;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 using JalnoVo;
 using Newtonsoft.Json;
-using BravoVo.UserControls.PublicCommon;
 using BravoVo.Common;
 using BravoVo.App_Code;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using JalnoVo;
-using TalleNia_Common.Entity;
-using JalnoVoEntity;
 using MiraRen;
 
 namespace PriroVex

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Drawing;
 using System.IO;
 using PriroVex;
-using TalleNia_Common;
 using System.Windows.Forms;
 
 namespace PriroVex

@@ -5,14 +5,12 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Reflection;
-using PriroVex.Dao;
 using PriroVex.Entity;
 using CybeLix;
 using MiraRen;
 using Quanerel.Core;
 using System.Windows.Forms;
 using DorraVik;
-using TalleNia_Common;
 using JalnoVo;
 using BravoVo;
 

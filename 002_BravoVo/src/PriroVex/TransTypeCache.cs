@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using PriroVex.Entity;
-using TalleNia_Common;
 using DorraVik;
 using Quanerel.Core;
 using PriroVex;

@@ -1,10 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using BravoVo;
-using Emgu.Util;
 using Emgu.CV;
 using Emgu.CV.Structure;
-using Emgu.CV.Util;
 using BravoVo.App_Code;
 
 namespace ReadSense

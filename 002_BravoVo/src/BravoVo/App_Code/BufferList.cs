@@ -12,8 +12,6 @@ using BravoVo.CameraAI;
 using CybeLix;
 using VelleVel;
 using BarcodeLib;
-using ThoughtWorks.QRCode.Codec;
-using ThoughtWorks.QRCode.Codec.Data;
 using System.Windows.Forms;
 
 namespace BravoVo.App_Code

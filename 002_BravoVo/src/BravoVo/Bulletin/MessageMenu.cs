@@ -7,7 +7,6 @@ using BravoVo.Common;
 using BravoVo.UserControls.function;
 using BravoVo.App_Code;
 using MiraRen;
-using JalnoVo.Data;
 using BravoVo.SheetInfo;
 using JalnoVo;
 using System.Drawing.Drawing2D;

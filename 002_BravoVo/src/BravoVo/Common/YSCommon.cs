@@ -13,7 +13,6 @@ using BravoVo.RetailPos.RetailPosForm;
 using BravoVo.Common;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
-using ElleRio.UpgradeBase.Model;
 
 namespace BravoVo.Common
 {

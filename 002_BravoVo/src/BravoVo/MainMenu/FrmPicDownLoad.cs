@@ -1,10 +1,8 @@
 using Quanerel.Core;
 using CybeLix.Client;
 using BelleLin;
-using BelleLin.Compress;
 using ElleRio.BaseInfo;
 using ElleRio.Api;
-using ElleRio.Upgrade.Api;
 using ElleRio.Upgrade.BaseInfo;
 using BravoVo.FuctionForm;
 using System;

@@ -1,5 +1,3 @@
-using TalleNia_Controls.PrintDialogs;
-using BravoVo.Helpers;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.Btn;
 using BravoVo.VipManage;

@@ -16,7 +16,6 @@ using System.Text;
 using System.Windows;
 
 using System.Windows.Forms;
-using ThoughtWorks.QRCode.Codec.Reader.Detector;
 
 namespace BravoVo.MenuSetting
 {

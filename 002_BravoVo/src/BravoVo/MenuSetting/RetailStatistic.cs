@@ -1,10 +1,8 @@
 using CybeLix;
 using DorraVik;
-using KMShop_Controls;
 using BravoVo.App_Code;
 using BravoVo.Properties;
 using BravoVo.RetailPos;
-using BravoVo.UserControls.DataView;
 using Quanerel.Core;
 using System;
 using System.Collections.Generic;

@@ -14,17 +14,11 @@ using DorraVik;
 
 using BravoVo.RetailPos;
 using VelleVel;
-using BelleLin.AutoUpdate;
-using BelleLin.Framework;
-using BravoVo.PopWindows;
-using BravoVo.LogHelp;
 using PelroTor;
 using TalleNia_Controls;
 using CybeLix;
 using BravoVo.UserControls.UserControlPay;
 using BravoVo.App_Code;
-using BravoVo.PrintModels;
-using BravoVo.CmnFuters;
 using BravoVo.UserControls;
 
 

@@ -10,8 +10,6 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Timers;
 using System.Windows.Forms;
-using KMHZH.Control;
-using KMHZH.Lib;
 using BravoVo.App_Code;
 using BravoVo.Common;
 using BravoVo.FuctionForm;

@@ -1,7 +1,5 @@
 using BravoVo.App_Code;
-using BravoVo.Basic;
 using BravoVo.MenuSetting;
-using BravoVo.UserControls.DataView;
 using System;
 using System.Collections.Generic;
 using System.Data;

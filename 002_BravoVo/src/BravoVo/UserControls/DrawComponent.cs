@@ -143,7 +143,7 @@ namespace BravoVo.UserControls
         }
     }
 
-    public partial class TextBoxEx : TextBox
+    public partial class TextBoxEx : System.Windows.Forms.TextBox
     {
 
         public TextBoxEx()

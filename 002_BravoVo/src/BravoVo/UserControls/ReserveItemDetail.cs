@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Quanerel.Core;
-using BravoVo.TransForms;
 
 namespace BravoVo.UserControls
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Emgu.CV.UI;
 using Emgu.CV;
 
 using BravoVo.UserControls;

@@ -1,7 +1,6 @@
 using CybeLix;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.Dao;
 using Quanerel.Core;
 using FenveLix;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using CybeLix;
 using MiraRen;
-using Model;
 using System.Data.SQLite;
 
 

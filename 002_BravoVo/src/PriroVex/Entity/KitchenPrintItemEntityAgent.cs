@@ -10,7 +10,6 @@ using Quanerel.Core;
 using CybeLix;
 using PelroTor;
 using BravoVo;
-using BravoVo.Resource.Print;
 using System.Data.Common;
 using BravoVo.App_Code;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Data.SQLite;
-using PriroVex.Model;
 using CybeLix;
 using System.Data;
 using System.Data.SqlClient;

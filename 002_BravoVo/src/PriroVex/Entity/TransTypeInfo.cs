@@ -1,5 +1,4 @@
 using System;
-using Km.Util.Language;
 
 namespace PriroVex.Entity
 {

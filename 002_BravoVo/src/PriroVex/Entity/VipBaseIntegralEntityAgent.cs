@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 using Quanerel.Core;
 using CybeLix;
-using BravoVo.Resource.Print;
 
 namespace PriroVex.Entity
 { 

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Quanerel.Core;
 using CybeLix;
 using PelroTor;
-using BravoVo.Resource.Print;
 using System.Data.Common;
 using BravoVo.App_Code;
 

@@ -4,10 +4,8 @@ using System.Linq;
 using BravoVo;
 using BravoVo.App_Code;
 using MiraRen;
-using Jayrock.Json.Conversion;
 using PriroVex.Entity;
 using PriroVex.Util;
-using SyncEngineForDll.Entity;
 
 namespace PriroVex.Service
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using PriroVex.Entity;
-using PriroVex.WCF.Shop;
-using PriroVex.WcfClientProxy;
-using PriroVex.DAL;
 using BravoVo.MenuSetting;
 using System.Runtime.Remoting.Messaging;
 

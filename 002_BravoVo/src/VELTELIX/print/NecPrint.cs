@@ -1,4 +1,3 @@
-using OposPOSPrinter_1_11_Lib;
 using System.Xml;
 using System.Windows.Forms;
 namespace VELTELIX.print

@@ -16,7 +16,6 @@ using BravoVo;
 using BravoVo.App_Code;
 using JalnoVo;
 using System.Linq;
-using HtmlAgilityPack;
 using Microsoft.Win32;
 using System.Data.SqlClient;
 using Quanerel.Core;

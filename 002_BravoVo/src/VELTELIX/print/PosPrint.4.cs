@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Quanerel.Core;
 using System.Drawing;
-using ThoughtWorks.QRCode.Codec;
 using System.Drawing.Imaging;
 using CybeLix;
 

@@ -9,14 +9,12 @@ using System.Xml.Linq;
 
 using BravoVo;
 using BravoVo.App_Code;
-using BravoVo.Sales;
 
 using CybeLix;
 
 using Quanerel.Core;
 
 using JalnoVo;
-using JalnoVo.Gift;
 namespace VELTELIX.print
 {
   public partial class PosPrint

@@ -13,8 +13,6 @@ using FenveLix;
 using Quanerel.Core;
 using BravoVo.App_Code;
 using BravoVo.Properties;
-using ThoughtWorks.QRCode.Codec;
-using ThoughtWorks.QRCode.Codec.Data;
 
 namespace VELTELIX.print
 {

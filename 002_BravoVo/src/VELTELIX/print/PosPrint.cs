@@ -12,7 +12,6 @@ using System.IO;
 using CybeLix;
 using DorraVik;
 using BravoVo;
-using BravoVo.App_Code.Constant;
 
 namespace VELTELIX.print
 {

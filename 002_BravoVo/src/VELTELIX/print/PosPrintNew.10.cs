@@ -1,4 +1,3 @@
-using HtmlAgilityPack;
 using Newtonsoft.Json;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -14,11 +13,9 @@ using BravoVo.App_Code;
 using BravoVo.Properties;
 using Quanerel.Core;
 using ZenveVia;
-using ThoughtWorks.QRCode.Codec;
 using ZXing;
 using FenveLix;
 using BravoVo;
-using KMHZH_Controls.Print;
 using PriroVex;
 using VELTELIX.print;
 

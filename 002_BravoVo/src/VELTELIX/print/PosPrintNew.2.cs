@@ -11,14 +11,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using DorraVik;
-using DorraVik.WX;
 using Quanerel.Core;
 using ZXing;
 using ZXing.QrCode.Internal;
 using System.Drawing.Drawing2D;
 using ZXing.QrCode;
-using BravoVo.Connectivity;
-using TalleNia_Controls.Bobject;
 using MiraRen;
 using PelroTor;
 

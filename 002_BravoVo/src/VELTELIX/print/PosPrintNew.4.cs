@@ -13,11 +13,9 @@ using VelleVel;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using CybeLix;
-using HtmlAgilityPack;
-using BravoVo.PublicCashierForm;
 namespace VELTELIX.print
 {
-    public class PosPrintNew
+    public partial class PosPrintNew
     {
 
         #region 组装消费支付信息

@@ -10,12 +10,8 @@ using BarcodeLib;
 using System.Xml;
 using System.Drawing;
 using BravoVo;
-using BravoVo.Printer;
 using BravoVo.App_Code;
-using BravoVo.Service;
 using System.Xml.Linq;
-using KMShop_Controls;
-using HtmlAgilityPack;
 using System.Windows.Forms;
 
 namespace VELTELIX.print

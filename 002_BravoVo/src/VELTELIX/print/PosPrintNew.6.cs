@@ -1,5 +1,3 @@
-using VALLANOR.KeyBoardHook;
-using FenveLix.YouShu.Entity;
 using CybeLix;
 using DorraVik;
 using MiraRen;
@@ -14,12 +12,9 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using ThoughtWorks.QRCode;
 using System.Drawing;
 using System.Drawing.Imaging;
-using VALLANOR.Net;
 using Quanerel.Core;
-using BravoVo.YouShuHelper;
 
 using System.Speech.Synthesis;
 

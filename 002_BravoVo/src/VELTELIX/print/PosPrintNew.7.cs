@@ -3,14 +3,12 @@ using DorraVik;
 using TalleNia_Controls;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.UI.Report;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using VELTELIX.util;
 
 namespace VELTELIX.print
 {

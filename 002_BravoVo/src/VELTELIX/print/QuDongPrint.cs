@@ -1,4 +1,3 @@
-using HtmlAgilityPack;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -18,7 +17,6 @@ using BravoVo.App_Code;
 using BravoVo.Properties;
 using Quanerel.Core;
 using ZenveVia;
-using ThoughtWorks.QRCode.Codec;
 using BravoVo;
 using PriroVex;
 

@@ -1,5 +1,3 @@
-using ClsGetSetting;
-using TalleNia_Entity.DB;
 using BravoVo.App_Code;
 using System;
 using System.Text;

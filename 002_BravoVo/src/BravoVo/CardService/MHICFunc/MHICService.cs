@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using Quanerel.Core;
 using BravoVo.App_Code;
-using BravoVo.Service;
 
 namespace BravoVo.CardService.MHICFunc
 {

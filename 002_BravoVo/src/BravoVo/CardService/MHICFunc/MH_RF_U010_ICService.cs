@@ -1,6 +1,5 @@
 using Quanerel.Core;
 using BravoVo.App_Code;
-using BravoVo.Service;
 using System;
 using System.Collections.Generic;
 using System.Text;

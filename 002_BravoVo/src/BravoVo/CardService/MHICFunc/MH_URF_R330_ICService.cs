@@ -1,5 +1,4 @@
 using BravoVo.App_Code;
-using BravoVo.Service;
 using System;
 using System.Text;
 

@@ -12,12 +12,10 @@ using System.Windows.Forms;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {
-    public class RetailPageServer
+    public partial class RetailPageServer
     {
         #region RetailPageServer
-        public BravoVo.UserControls.RetailPos.leftList leftList1;
         
-        public RetailPageBase retailPageBase;
 
 
 

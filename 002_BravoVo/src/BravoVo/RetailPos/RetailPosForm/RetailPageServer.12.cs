@@ -1,33 +1,22 @@
 using DorraVik;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.RetailPos.RetailCommon;
-using BravoVo.RetailPos.RetailPosForm.PayForms;
 using BravoVo.UserControls.RetailPos;
 using Quanerel.Core;
-using KMHZH_Controls;
 using TalleNia_Controls;
 using MiraRen;
 using VelleVel;
-using JalnoVo.Search;
-using BravoVo.App_Code._22222;
-using BravoVo.Code;
-using BravoVo.Device;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using BravoVo.RetailPos.RetailPosForm;
-using TalleNia_WebSocket;
 using WebSocketSharp;
-using KMFactoty_PayUnionPay;
-using BravoVo.RetailPos.RetailPosForm.PayResultForm;
+using Factoty_PayUnionPay;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {
-    public class RetailPageServer
+    public partial class RetailPageServer
     {
-        public leftList leftList1;
-        public RetailPageBase retailPageBase;
 
         #region 品牌折扣
         public void BrandFavorable()

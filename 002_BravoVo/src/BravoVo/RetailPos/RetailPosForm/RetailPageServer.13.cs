@@ -7,22 +7,12 @@ using DorraVik;
 using JalnoVo;
 using MiraRen;
 using Quanerel.Core;
-using utils;
 using BravoVo.UserControls.RetailPos;
-using BravoVo.UserControls.Promotion;
-using BravoVo.Pub;
 using BravoVo.App_Code;
-using MiraRen.Desk.BaseInfo;
 using BravoVo.MenuSetting;
 using System.Data.SqlClient;
-using BravoVo.UserControls.RetailPos.card;
-using MiraRen.Desk.PosData;
 using TalleNia_Controls;
-using JalnoVo.Setting;
 using System.Net.NetworkInformation;
-using BravoVo.generalForm;
-using ThoughtWorks.QRCode.Codec.Util;
-using BravoVo.RetailPos.AssistanceMode;
 using BravoVo.RetailPos.RetailPosForm;
 
 

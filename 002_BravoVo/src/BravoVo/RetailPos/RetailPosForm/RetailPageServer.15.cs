@@ -1,7 +1,6 @@
 using DorraVik;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.Printer;
 using BravoVo.UserControls.RetailPos;
 using Quanerel.Core;
 using System;

@@ -8,17 +8,10 @@ using JalnoVo;
 using CybeLix;
 using Quanerel.Core;
 using VelleVel;
-using BravoVo.UserControls.RetailPos.RetailPage;
-using BravoVo.Certificate;
-using KMFactoty_PayUnionPay.Unionpay.Payment;
 using BravoVo.UserControls.RetailPos;
-using BravoVo.UserControls.CommonPage;
 using BravoVo.App_Code;
 using talmenex;
-using KMDAO.SqlOperate;
-using KMDAO;
 using ZenveVia;
-using BravoVo.Model;
 namespace BravoVo.RetailPos.RetailPosForm
 {
     public partial class RetailPageServer

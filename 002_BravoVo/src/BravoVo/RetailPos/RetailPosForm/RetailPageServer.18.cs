@@ -7,7 +7,6 @@ using System.Text;
 using BravoVo.App_Code;
 using System.Windows.Forms;
 using JalnoVo;
-using KMShop_Controls;
 using BravoVo.UserControls.RetailPos;
 using CybeLix;
 using BravoVo.FuctionForm;
@@ -18,11 +17,8 @@ using Quanerel.Core;
 using PriroVex;
 using System.Threading;
 using Microsoft.Win32;
-using BelleLin.Calzz;
 using BravoVo.VipForm;
 using System.ServiceModel;
-using Km.UnionPay.SDK;
-using KMPosLogic.ScaleWeightHelper;
 using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm

@@ -6,21 +6,17 @@ using PriroVex;
 using System.Windows.Forms;
 using System.Threading;
 using System.Drawing.Printing;
-using Quanerel.Tools;
 using System.IO;
 using CybeLix;
 using Quanerel.Core;
 
-using KMDevice;
 using JalnoVo;
 using DorraVik;
 using BravoVo.UserControls;
 using VelleVel;
 using BravoVo.UserControls.RetailPos;
 using PelroTor;
-using KMFactoty_PayUnionPay;
-using PriroVex.SqlQList;
-using KMTransFactory;
+using Factoty_PayUnionPay;
 using System.Windows.Forms.VisualStyles;
 using BravoVo.App_Code;
 namespace BravoVo.RetailPos.RetailPosForm

@@ -8,12 +8,8 @@ using System.Data;
 using BravoVo.App_Code;
 using Quanerel.Core;
 using System.Windows.Forms;
-using ThoughtWorks.QRCode.Codec;
-using ThoughtWorks.QRCode.Codec.Data;
 using BravoVo.WxPrint;
 using Microsoft.Win32;
-using BravoVo.RetailPos.File;
-using BravoVo.RetailPos.RetailPosForm.Display;
 using VelleVel;
 
 namespace BravoVo.RetailPos.RetailPosForm

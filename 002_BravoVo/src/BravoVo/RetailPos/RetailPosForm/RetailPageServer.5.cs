@@ -2,13 +2,10 @@ using DorraVik;
 using MiraRen;
 using BravoVo.App_Code;
 using BravoVo.Common;
-using BravoVo.CustomerDisplay;
+
 using BravoVo.DecodeItem;
 using BravoVo.MenuSetting;
-using BravoVo.RetailPos.CashierDesk;
-using BravoVo.RetailPos.memberpayment;
 using BravoVo.UserControls.RetailPos;
-using BravoVo.YouYou;
 using BelleLin;
 using Quanerel.Core;
 using System;
@@ -20,16 +17,12 @@ using System.Windows.Forms;
 using JalnoVo;
 using VelleVel;
 using System.Security.Cryptography;
-using BravoVo.MacSecurity;
 using CybeLix;
-using BravoVo.Interface.Pay;
 using BravoVo.SheetInfo;
 using BravoVo.Verification;
 using ZenveVia;
 using BravoVo.CameraAI;
-using FenveLix.ReplyBodyCls;
 using FenveLix;
-using BravoVo.UserControls.SheetPos;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using CybeLix;
 using DorraVik;
 using MiraRen;
-using MiraRen.Sql;
 using VelleVel;
 using JalnoVo;
-using BravoVo.App_Code.Payment;
-using BravoVo.UserControls.RetailPos;using System.Management;using System.Net;using System.Threading;using System.Media;using System.Xml;using System.ServiceModel;using BravoVo.RetailPos.weighinfo;using KMFactoty_PayUnionPay;using BravoVo.App_Code;using BravoVo.FuctionForm;using BravoVo.RetailPos.UMFrom;using BravoVo.UserControls;using BravoVo.RetailPos.Gift;using System.Data;using System.Linq;using KMHZH_Controls;using Quanerel.Core;using BravoVo.VipForm;using BravoVo.Common;using System.Collections;using BravoVo.Views.Logs;using JalnoVo.Temp;using BravoVo.RetailPos.RetailPosForm.VipDiscount;using System.Text.RegularExpressions;using BravoVo.RetailPos.RetailPosForm.DataBindings;using CybeLix.Bean.Response;using CybeLix.PosCusSetting;using BravoVo.RetailPos.RetailPosForm.ItemList;using BravoVo.RetailPos.RetailPosForm.CGSP;using BravoVo.FuctionForm.LogOperator;using BravoVo.RetailPos.RetailPosForm.ServiceL;using System.Linq;
+using BravoVo.UserControls.RetailPos;using System.Management;using System.Net;using System.Threading;using System.Media;using System.Xml;using System.ServiceModel;using Factoty_PayUnionPay;using BravoVo.App_Code;using BravoVo.FuctionForm;using BravoVo.UserControls;using System.Data;using System.Linq;using Quanerel.Core;using BravoVo.VipForm;using BravoVo.Common;using System.Collections;using System.Text.RegularExpressions;using System.Linq;
 using BravoVo.MenuSetting;
 
 namespace BravoVo.RetailPos.RetailPosForm

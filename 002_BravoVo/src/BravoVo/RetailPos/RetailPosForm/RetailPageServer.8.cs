@@ -7,19 +7,15 @@ using DorraVik;
 using VelleVel;
 using JalnoVo;
 using PelroTor;
-using BravoVo.RetailPos.Function.Member;
 using BravoVo.App_Code;
 using BravoVo.UserControls.RetailPos;
 using TalleNia_Controls;
 using BravoVo.FuctionForm;
 using System.Windows.Forms;
-using BravoVo.UserControls.Controls;
 using Quanerel.Core;
 using MiraRen;
 using ZenveVia;
-using MiraRen.Util;
 using BravoVo.Promotion;
-using BravoVo.RetailPos.Function.Payment;
 namespace BravoVo.RetailPos.RetailPosForm
 {
     public partial class RetailPageServer

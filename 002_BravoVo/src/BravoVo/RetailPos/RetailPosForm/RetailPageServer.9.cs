@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BravoVo.RetailPos.RetailPosModel;
 using DorraVik;
 using BravoVo.RetailPos.RetailPosForm;
-using BravoVo.RetailPos.RetailPosBLL;
 using BravoVo.App_Code;
 using BravoVo.Promotion;
 using System.Data;

@@ -7,17 +7,12 @@ using JalnoVo;
 using DorraVik;
 using BravoVo.WCF.Common;
 using VelleVel;
-using Quanerel.Core.Sheet.Enum;
 using Quanerel.Core;
 using System.Collections.Generic;
 using CybeLix;
-using KMAppApi;
-using KMModel;
 using BravoVo.FuctionForm;
-using BravoVo.RetailPos.RetailPosForm.Form;
 using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using BravoVo.UserControls.RetailPos;
-using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm.RetailHeader;
 using TalleNia_Controls;
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using Quanerel.Core;
 using BravoVo.App_Code;
-using SystemLibrary;
 using TalleNia_Controls;
 using BravoVo.Properties;
 

@@ -30,11 +30,11 @@ namespace BravoVo.UserControls.EncryptiControl
         {
             this.components = new System.ComponentModel.Container();
             this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
-            this.lableEx1 = new BravoVo.UserControls.EncryptiControl.LableEx(this.components);
-            this.lableEx2 = new BravoVo.UserControls.EncryptiControl.LableEx(this.components);
-            this.lableEx3 = new BravoVo.UserControls.EncryptiControl.LableEx(this.components);
-            this.lableEx4 = new BravoVo.UserControls.EncryptiControl.LableEx(this.components);
-            this.lableEx5 = new BravoVo.UserControls.EncryptiControl.LableEx(this.components);
+            this.lableEx1 = new BravoVo.UserControls.LableEx(this.components);
+            this.lableEx2 = new BravoVo.UserControls.LableEx(this.components);
+            this.lableEx3 = new BravoVo.UserControls.LableEx(this.components);
+            this.lableEx4 = new BravoVo.UserControls.LableEx(this.components);
+            this.lableEx5 = new BravoVo.UserControls.LableEx(this.components);
             this.tlpMain.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -144,10 +144,10 @@ namespace BravoVo.UserControls.EncryptiControl
         #endregion
 
         private System.Windows.Forms.TableLayoutPanel tlpMain;
-        private BravoVo.UserControls.EncryptiControl.LableEx lableEx1;
-        private BravoVo.UserControls.EncryptiControl.LableEx lableEx2;
-        private BravoVo.UserControls.EncryptiControl.LableEx lableEx3;
-        private BravoVo.UserControls.EncryptiControl.LableEx lableEx4;
-        private BravoVo.UserControls.EncryptiControl.LableEx lableEx5;
+        private BravoVo.UserControls.LableEx lableEx1;
+        private BravoVo.UserControls.LableEx lableEx2;
+        private BravoVo.UserControls.LableEx lableEx3;
+        private BravoVo.UserControls.LableEx lableEx4;
+        private BravoVo.UserControls.LableEx lableEx5;
     }
 }

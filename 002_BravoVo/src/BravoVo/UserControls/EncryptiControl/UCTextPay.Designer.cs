@@ -30,11 +30,11 @@ namespace BravoVo.UserControls.EncryptiControl
         {
             this.components = new System.ComponentModel.Container();
             this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
-            this.textBoxEx1 = new BravoVo.UserControls.EncryptiControl.TextBoxEx(this.components);
-            this.textBoxEx2 = new BravoVo.UserControls.EncryptiControl.TextBoxEx(this.components);
-            this.textBoxEx3 = new BravoVo.UserControls.EncryptiControl.TextBoxEx(this.components);
-            this.textBoxEx4 = new BravoVo.UserControls.EncryptiControl.TextBoxEx(this.components);
-            this.textBoxEx5 = new BravoVo.UserControls.EncryptiControl.TextBoxEx(this.components);
+            this.textBoxEx1 = new BravoVo.UserControls.TextBoxEx(this.components);
+            this.textBoxEx2 = new BravoVo.UserControls.TextBoxEx(this.components);
+            this.textBoxEx3 = new BravoVo.UserControls.TextBoxEx(this.components);
+            this.textBoxEx4 = new BravoVo.UserControls.TextBoxEx(this.components);
+            this.textBoxEx5 = new BravoVo.UserControls.TextBoxEx(this.components);
             this.tlpMain.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -155,10 +155,10 @@ namespace BravoVo.UserControls.EncryptiControl
         #endregion
 
         private System.Windows.Forms.TableLayoutPanel tlpMain;
-        private BravoVo.UserControls.EncryptiControl.TextBoxEx textBoxEx1;
-        private BravoVo.UserControls.EncryptiControl.TextBoxEx textBoxEx2;
-        private BravoVo.UserControls.EncryptiControl.TextBoxEx textBoxEx3;
-        private BravoVo.UserControls.EncryptiControl.TextBoxEx textBoxEx4;
-        private BravoVo.UserControls.EncryptiControl.TextBoxEx textBoxEx5;
+        private BravoVo.UserControls.TextBoxEx textBoxEx1;
+        private BravoVo.UserControls.TextBoxEx textBoxEx2;
+        private BravoVo.UserControls.TextBoxEx textBoxEx3;
+        private BravoVo.UserControls.TextBoxEx textBoxEx4;
+        private BravoVo.UserControls.TextBoxEx textBoxEx5;
     }
 }

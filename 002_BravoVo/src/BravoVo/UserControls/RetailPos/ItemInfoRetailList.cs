@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DorraVik;
 using MiraRen;
-using VelleVel.Enum;
 using JalnoVo;
 using BravoVo.App_Code;
 using BravoVo.UserControls.Btn;

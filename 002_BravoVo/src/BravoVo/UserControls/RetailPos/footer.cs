@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using VelleVel.Enum;
 using BravoVo.App_Code;
 
 namespace BravoVo.UserControls.RetailPos

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using BravoVo.App_Code;
 using JalnoVo;
 using System.Drawing;
-using BravoVo.Face;
 using BravoVo.MenuSetting;
 using BravoVo.FuctionForm;
 using Quanerel.Core;

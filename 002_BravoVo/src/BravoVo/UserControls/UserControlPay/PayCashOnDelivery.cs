@@ -7,7 +7,6 @@ using JalnoVo;
 using System.Drawing;
 using BravoVo.App_Code;
 using VelleVel;
-using Quanerel.UnionPayModel;
 using TalleNia_Controls;
 using System.Data;
 

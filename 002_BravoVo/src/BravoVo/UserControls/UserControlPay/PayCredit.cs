@@ -9,7 +9,6 @@ using JalnoVo;
 using Quanerel.Core;
 using BravoVo.MenuSetting;
 using BravoVo.App_Code;
-using CybeLix.Controllers;
 using FenveLix;
 
 namespace BravoVo.UserControls.UserControlPay

@@ -1,10 +1,6 @@
 using Emgu.CV.Structure;
-using Jayrock.Json;
-using Jayrock.Json.Conversion;
-using KMHZH_Controls;
 using CybeLix;
 using DorraVik;
-using KMShop_Controls;
 using MiraRen;
 using VelleVel;
 using JalnoVo;
@@ -12,7 +8,6 @@ using BravoVo.App_Code;
 using BravoVo.Common;
 using BravoVo.MainMenu;
 using BravoVo.MenuSetting;
-using BravoVo.Print;
 using System;
 using System.Collections.Generic;
 using System.Data;

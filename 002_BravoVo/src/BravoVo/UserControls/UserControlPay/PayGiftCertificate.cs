@@ -2,7 +2,6 @@ using CybeLix;
 using DorraVik;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.BasePage;
 using BravoVo.FuctionForm;
 using BravoVo.MenuSetting;
 using BravoVo.RetailPos;

@@ -3,7 +3,6 @@ using VelleVel;
 using JalnoVo;
 using BravoVo.App_Code;
 using Quanerel.Core;
-using Quanerel.UnionPayModel;
 using System;
 using System.Linq;
 using System.Drawing;

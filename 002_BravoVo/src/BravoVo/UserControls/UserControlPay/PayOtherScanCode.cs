@@ -1,7 +1,6 @@
 #region
 
 using System;
-using BravoVo.App_Code.DataFactory;
 using System.Windows.Forms;
 using JalnoVo;
 using BravoVo.App_Code;

@@ -1,4 +1,3 @@
-using BravoVo.Factoty_PayUnionPay;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using DorraVik;

@@ -1,5 +1,4 @@
 using System;
-using BravoVo.App_Code.DataFactory;
 using System.Windows.Forms;
 using JalnoVo;
 using BravoVo.App_Code;
@@ -7,9 +6,6 @@ using Factoty_PayUnionPay;
 using BravoVo.Common;
 using Newtonsoft.Json;
 using BravoVo.MenuSetting;
-using BravoVo.UserControls.UnionCard;
-using BravoVo.UserControls.UnionCard.LCUnionCard;
-using BravoVo.UserControls.UnionAisleCard;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -4,7 +4,6 @@ using VelleVel;
 using JalnoVo;
 using BravoVo.App_Code;
 using Quanerel.Core;
-using Quanerel.UnionPayModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using System.Threading;
-using Jayrock.Json.Conversion;
 
 namespace BravoVo.UserControls.UserControlPay
 {
@@ -31,7 +29,7 @@ namespace BravoVo.UserControls.UserControlPay
 
         private System.ComponentModel.IContainer components;
         private Label lblNumName;
-        private TextBox txtNum;
+        private System.Windows.Forms.TextBox txtNum;
         private BaseBtn BtnIC;
         private BaseText baseText2;
 

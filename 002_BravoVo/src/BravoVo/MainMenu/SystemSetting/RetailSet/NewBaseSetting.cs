@@ -15,7 +15,6 @@ using VelleVel;
 using BravoVo.FuctionForm;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
-using BravoVo.Public;
 
 using ElleRio.Api;
 using System.Net.NetworkInformation;

@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using BravoVo.UserControls;
 using System.Collections;
 using System.Web;
-using BravoVo.Salesman;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 

@@ -1,0 +1,40 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace BravoVo.UserControls.RetailPos
+{
+    /// <summary>销售界面右侧的会员块：会员余额和积分，点击触发 VipClick。</summary>
+    public class RetailVip : UserControl
+    {
+        private readonly PictureBox logo = new PictureBox();
+        private readonly Label labBalance = new Label();
+        private readonly Label labIntegral = new Label();
+
+        public event EventHandler VipClick;
+
+        public RetailVip()
+        {
+            this.logo.Dock = DockStyle.Left;
+            this.logo.Width = 60;
+            this.logo.SizeMode = PictureBoxSizeMode.CenterImage;
+            this.labBalance.Dock = DockStyle.Top;
+            this.labIntegral.Dock = DockStyle.Top;
+            foreach (Control c in new Control[] { this.labIntegral, this.labBalance, this.logo })
+            {
+                c.Click += (s, e) => this.OnClick(e);
+                this.Controls.Add(c);
+            }
+        }
+
+        public string BalanceAmt { get { return this.labBalance.Text; } set { this.labBalance.Text = value; } }
+        public string Integral { get { return this.labIntegral.Text; } set { this.labIntegral.Text = value; } }
+        public Image LogoBackImage { get { return this.logo.Image; } set { this.logo.Image = value; } }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (this.VipClick != null) this.VipClick(this, e);
+        }
+    }
+}
