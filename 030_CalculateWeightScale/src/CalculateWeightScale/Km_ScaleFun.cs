@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace CalculateWeightScale
+{
+    /// <summary>
+    /// 称重接口公共对象: the one Km_ScaleFun the kmunionpayc host keeps.
+    /// </summary>
+    public static class Km_ScaleCommon
+    {
+        public static Km_ScaleFun km_scalefun;
+    }
+
+    /// <summary>
+    /// 称重接口参数: the scale settings taken from the till and the result handed back to it.
+    /// </summary>
+    public class Km_ScaleParm
+    {
+        /// <summary>CS: settings and result through kmjxc.ini; BS: through the call.</summary>
+        public string SystemType { get; set; }
+        public string RunPath { get; set; }
+        public string ScaleType { get; set; }
+        /// <summary>波特率,数据位,端口,停止位,校验位,公斤转斤 (the order weightCalculateFactory.ScaleInit takes)</summary>
+        public string[] ComParams { get; set; }
+        /// <summary>1: weight read; -1: failure, see Message.</summary>
+        public int Retruns { get; set; }
+        public string Message { get; set; }
+        public string Weight { get; set; }
+        public string Tare { get; set; }
+        public string Stable { get; set; }
+        public string Zero { get; set; }
+    }
+
+    /// <summary>
+    /// 称重接口: the kmunionpayc host weighs for the till. On message 1028 it calls OpenIni, which
+    /// takes the scale settings ([SCALE] in kmjxc.ini for CS) and opens the scale through
+    /// weightCalculateFactory; its timer then calls GetWeight and SetScaleParm_Ini until GetWeight
+    /// fails, and message 1027 closes the port.
+    /// </summary>
+    public class Km_ScaleFun
+    {
+        public const string Section = "SCALE";
+
+        public Km_ScaleParm ScaleParm;
+
+        /// <summary>端口已打开</summary>
+        public bool OpenPort;
+
+        /// <summary>取重定时器应运行</summary>
+        public bool TimeStar;
+
+        public static string IniFileStr;
+
+        public Km_ScaleFun()
+        {
+            ScaleParm = new Km_ScaleParm();
+        }
+
+        /// <summary>
+        /// 读取称重参数并打开秤
+        /// </summary>
+        /// <param name="SystemType">CS or BS</param>
+        /// <param name="bsParams">BS only: scale type, then baud rate, data bits, port, stop bits, parity, kg-to-jin</param>
+        public Km_ScaleParm OpenIni(string SystemType, params string[] bsParams)
+        {
+            if (SystemType == "BS")
+            {
+                ScaleParm.SystemType = "BS";
+                ScaleParm.ScaleType = bsParams.Length > 0 ? bsParams[0] : "";
+                ScaleParm.ComParams = new string[6];
+                for (int i = 0; i < 6; i++)
+                {
+                    ScaleParm.ComParams[i] = bsParams.Length > i + 1 ? bsParams[i + 1] : "";
+                }
+            }
+            else
+            {
+                ScaleParm.RunPath = Environment.CurrentDirectory;
+                GetScaleParm_Ini();
+            }
+
+            ScaleParm.Retruns = 0;
+            ScaleParm.Message = "";
+            if (string.IsNullOrEmpty(ScaleParm.ScaleType) || ScaleParm.ScaleType == "0")
+            {
+                ScaleParm.Retruns = -1;
+                ScaleParm.Message = "没有设置称重接口，scale_type=" + ScaleParm.ScaleType;
+                TimeStar = false;
+                SetScaleParm_Ini();
+                return ScaleParm;
+            }
+
+            if (OpenPort)
+            {
+                ClosePort();
+            }
+            weightCalculateFactory.ScaleInit(ScaleParm.ScaleType, ScaleParm.ComParams);
+            CalulateWeight scale = weightCalculateFactory.GetInstance();
+            OpenPort = scale != null && scale.IsOpened;
+            TimeStar = OpenPort;
+            if (!OpenPort)
+            {
+                ScaleParm.Retruns = -1;
+                ScaleParm.Message = "打开电子秤失败：" + ScaleParm.ScaleType + " " + ScaleParm.ComParams[2];
+                ClosePort();
+                SetScaleParm_Ini();
+            }
+            Log.WriteLog("Km_ScaleFun", "OpenIni " + ScaleParm.SystemType + " " + ScaleParm.ScaleType + " 端口状态：" + OpenPort);
+            return ScaleParm;
+        }
+
+        public virtual void GetScaleParm_Ini()
+        {
+            IniFileStr = Path.Combine(ScaleParm.RunPath, "kmjxc.ini");
+            ScaleParm.SystemType = "CS";
+            ScaleParm.ScaleType = ReadIni("scale_type", "");
+            ScaleParm.ComParams = new string[]
+            {
+                ReadIni("scale_baudrate", "9600"),
+                ReadIni("scale_datalength", "8"),
+                ReadIni("scale_port", "COM1"),
+                ReadIni("scale_stoplength", "1"),
+                ReadIni("scale_oddeven", "0"),
+                ReadIni("scale_kgtog", "0")
+            };
+        }
+
+        /// <summary>
+        /// 取重
+        /// </summary>
+        /// <returns>1 when a reading was taken, -1 otherwise</returns>
+        public int GetWeight()
+        {
+            if (!OpenPort)
+            {
+                ScaleParm.Retruns = -1;
+                ScaleParm.Message = "电子秤端口未打开";
+                return ScaleParm.Retruns;
+            }
+            try
+            {
+                Dictionary<string, string> dictParams;
+                weightCalculateFactory.GetScaleReturnParams(ScaleParm.ScaleType, out dictParams);
+                ScaleParm.Weight = dictParams["Weight"];
+                ScaleParm.Tare = dictParams["TareWeight"];
+                ScaleParm.Stable = dictParams["IsStable"];
+                ScaleParm.Zero = dictParams["IsZero"];
+                ScaleParm.Message = dictParams["ErrorMessage"] ?? "";
+                ScaleParm.Retruns = 1;
+            }
+            catch (Exception ex)
+            {
+                ScaleParm.Retruns = -1;
+                ScaleParm.Message = "取重异常：" + ex.Message;
+                Log.WriteLog("Km_ScaleFun", "GetWeight", ex);
+            }
+            return ScaleParm.Retruns;
+        }
+
+        /// <summary>
+        /// 称重结果写回 kmjxc.ini (CS); scale_rtn is written last, after the values it stands for.
+        /// </summary>
+        public virtual void SetScaleParm_Ini()
+        {
+            if (ScaleParm.SystemType == "BS")
+            {
+                return;
+            }
+            if (string.IsNullOrEmpty(IniFileStr))
+            {
+                IniFileStr = Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
+            }
+            WriteIni("scale_weight", ScaleParm.Weight);
+            WriteIni("scale_tare", ScaleParm.Tare);
+            WriteIni("scale_stable", ScaleParm.Stable);
+            WriteIni("scale_zero", ScaleParm.Zero);
+            WriteIni("scale_msg", ScaleParm.Message);
+            WriteIni("scale_rtn", ScaleParm.Retruns.ToString());
+        }
+
+        public void ClosePort()
+        {
+            weightCalculateFactory.Close(ScaleParm.ScaleType);
+            OpenPort = false;
+            TimeStar = false;
+        }
+
+        private static List<string> ReadIniLines()
+        {
+            List<string> lines = new List<string>();
+            if (File.Exists(IniFileStr))
+            {
+                lines.AddRange(File.ReadAllText(IniFileStr, Encoding.Default).Replace("\r\n", "\n").Split('\n'));
+            }
+            return lines;
+        }
+
+        /// <summary>
+        /// Index of the key's line in [SCALE], or -(line to insert at) - 1 when the key is absent.
+        /// </summary>
+        private static int FindKey(List<string> lines, string key)
+        {
+            int start = lines.FindIndex(l => string.Equals(l.Trim(), "[" + Section + "]", StringComparison.OrdinalIgnoreCase));
+            if (start < 0)
+            {
+                return -lines.Count - 1;
+            }
+            int i = start + 1;
+            for (; i < lines.Count && !lines[i].Trim().StartsWith("["); i++)
+            {
+                int eq = lines[i].IndexOf('=');
+                if (eq > 0 && string.Equals(lines[i].Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return i;
+                }
+            }
+            return -i - 1;
+        }
+
+        private static string ReadIni(string key, string def)
+        {
+            List<string> lines = ReadIniLines();
+            int at = FindKey(lines, key);
+            return at >= 0 ? lines[at].Substring(lines[at].IndexOf('=') + 1).Trim() : def;
+        }
+
+        private static void WriteIni(string key, string value)
+        {
+            List<string> lines = ReadIniLines();
+            while (lines.Count > 0 && lines[lines.Count - 1].Trim() == "")
+            {
+                lines.RemoveAt(lines.Count - 1);
+            }
+            int at = FindKey(lines, key);
+            string entry = key + "=" + (value ?? "");
+            if (at >= 0)
+            {
+                lines[at] = entry;
+            }
+            else
+            {
+                if (!lines.Exists(l => string.Equals(l.Trim(), "[" + Section + "]", StringComparison.OrdinalIgnoreCase)))
+                {
+                    lines.Add("[" + Section + "]");
+                    at = -lines.Count - 1;
+                }
+                lines.Insert(-at - 1, entry);
+            }
+            File.WriteAllText(IniFileStr, string.Join("\r\n", lines.ToArray()) + "\r\n", Encoding.Default);
+        }
+    }
+}
