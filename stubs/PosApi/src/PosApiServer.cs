@@ -1,7 +1,7 @@
 // Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
-// It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings), PriroVex's
-// master-data sync lists, RetailClient's sale upload and sheet numbers, and RalneRel's Sys table
-// calls; every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+// It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
+// /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
+// numbers, and RalneRel's Sys table calls; every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -194,6 +194,12 @@ namespace PosApi
                 if (action != null)
                 {
                     (isGet ? _get : _post).TryGetValue(action, out h);
+                }
+                // NetworkSpy 的服务器检查：回复 "0" 以外即视为在线，正文为数据库版本
+                if (isGet && string.Equals(path, "/api/ServerStatus/index", StringComparison.OrdinalIgnoreCase))
+                {
+                    Write(ctx, 200, "text/plain; charset=utf-8", _seed.Value("SqlVersion") ?? "");
+                    return;
                 }
                 if (h == null)
                 {
