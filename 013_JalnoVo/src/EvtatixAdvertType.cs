@@ -13,6 +13,18 @@ namespace JalnoVo
         /// <summary>
         /// 电子价格
         /// </summary>
-        TicketPrint
+        TicketPrint,
+        /// <summary>
+        /// 登录界面图片
+        /// </summary>
+        EVTATIX_Login_Picture,
+        /// <summary>
+        /// 创大底部广告
+        /// </summary>
+        EVTATIX_Chuangda_Foot,
+        /// <summary>
+        /// 副屏订单界面
+        /// </summary>
+        order
     }
 }
