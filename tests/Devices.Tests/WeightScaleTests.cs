@@ -82,6 +82,19 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void ScaleListsFollowThePosAndFreshFlags()
+        {
+            var pos = weightCalculateFactory.GetWeightSacleTypeList();
+            Assert.Equal("0", pos.Rows[0]["ScaleType"]);
+            Assert.Single(pos.Select("ScaleType = 'ZhiQi_SMART'"));
+            Assert.Empty(pos.Select("ScaleType = 'QingSongBai_ACS_15B'"));   // IsPosPc = false
+
+            var fresh = weightCalculateFactory.GetWeightSacleTypeFreshList();
+            Assert.Single(fresh.Select("ScaleType = 'QingSongBai_ACS_15B'"));  // IsFreshPick = true
+            Assert.Empty(fresh.Select("ScaleType = 'ZhiQi_SMART'"));
+        }
+
+        [Fact]
         public void FactoryPicksTheScaleBySettingNameAndNoneForAnUnknownName()
         {
             weightCalculateFactory.Close(ScaleType);

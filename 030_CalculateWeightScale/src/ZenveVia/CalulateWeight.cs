@@ -9,6 +9,14 @@ namespace CalculateWeightScale
     public abstract class CalulateWeight : IDisposable
     {
         /// <summary>
+        /// 收银台PC秤列表默认列出各型号(型号自己声明 IsPosPc = false 的除外)
+        /// </summary>
+        public static bool IsPosPc = true;
+        /// <summary>
+        /// 生鲜秤列表默认不列出(型号自己声明 IsFreshPick = true 的才列出)
+        /// </summary>
+        public static bool IsFreshPick = false;
+        /// <summary>
         /// Starts at -1 so a reading before any frame has been parsed stands apart from a real
         /// zero.
         /// </summary>
