@@ -112,104 +112,104 @@ namespace BelleLin
             #region 备份系统数据库数据
             // Each table is dropped only after this check, because a plain DROP TABLE on a missing
             // table raises an error.
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipPhoto');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipPhoto');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipPhoto;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('SysLog');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('SysLog');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table SysLog;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('PayAndCheckAccountFlow');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('PayAndCheckAccountFlow');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table PayAndCheckAccountFlow;");
             }
 
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('UserLog');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('UserLog');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table UserLog;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('Retail');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('Retail');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table Retail;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailEntry');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailEntry');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table RetailEntry;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailPay');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailPay');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table RetailPay;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailCustomer');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailCustomer');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table RetailCustomer;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipCashFlow');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipCashFlow');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipCashFlow;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailCustomer');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('RetailCustomer');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table RetailCustomer;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ZFBRetailEntry');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ZFBRetailEntry');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table ZFBRetailEntry;");
             }
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipRecharge');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipRecharge');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipRecharge;");
             }
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipRechargeEntry');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipRechargeEntry');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipRechargeEntry;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipSettle');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipSettle');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipSettle;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipCardPay');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipCardPay');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipCardPay;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipSettlePay');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('VipSettlePay');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table VipSettlePay;");
             }
 
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ConvenienceServices');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ConvenienceServices');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table ConvenienceServices;");
             }
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ConvenienceServicesEntry');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('ConvenienceServicesEntry');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table ConvenienceServicesEntry;");
             }
 
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('EvtatixRetail');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('EvtatixRetail');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table EvtatixRetail;");
             }
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('EvtatixRetailEntry');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('EvtatixRetailEntry');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table EvtatixRetailEntry;");
             }
-            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('evtatix_t_pay_ticket_list');").Tables.Count > 0)
+            if (SQLiteHelper.ExecuteDataSet_Base("pragma table_info('evtatix_t_pay_ticket_list');").Tables[0].Rows.Count > 0)
             {
                 SQLiteHelper.ExecuteNonQuery_Base("Drop Table evtatix_t_pay_ticket_list;");
             }

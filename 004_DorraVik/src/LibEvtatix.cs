@@ -239,6 +239,12 @@ namespace DorraVik
         public static extern int food_cancel(int orderId, string reason);
 
         /// <summary>
+        /// Queries history orders with the JSON paging request; the SDK writes the result into the named file.
+        /// </summary>
+        [DllImport("EVTATIXPayControl")]
+        public static extern int food_his_query_file(string szParamJson, string fileName);
+
+        /// <summary>
         /// The JSON payload is read according to the int type.
         /// </summary>
         [DllImport("EVTATIXPayControl")]

@@ -28,32 +28,6 @@ CREATE TABLE [BranchManageScopeEntry](
     [ScopeId] varchar(100),
     [ItemId] varchar(100)
 );
-CREATE TABLE [CashAppModel](
-    [Id] varchar(100),
-    [Value] varchar(200),
-    [PlugName] varchar(100),
-    [AutoUpdateName] varchar(100),
-    [FileName1] varchar(100),
-    [FileName2] varchar(100),
-    [DeleteItem] varchar(100),
-    [Match] varchar(100),
-    [ConfigureName] varchar(100),
-    [CopyRight] varchar(100),
-    [ProductName] varchar(100),
-    [Reasons] varchar(100),
-    [WindowClassName] varchar(100),
-    [WindowTitle] varchar(100),
-    [Search] varchar(100),
-    [Strategy] varchar(100),
-    [Other] varchar(100),
-    [TriggerTime] varchar(100),
-    [PeakPeriod] varchar(100),
-    [Probability] varchar(100),
-    [XQExecuteFlag] varchar(100),
-    [FromInstanceName] varchar(100),
-    [DelRegTitle] varchar(100),
-    [CreateTime] varchar(100)
-);
 CREATE TABLE [ComboItem](
     [ItemId] varchar(100)
 );
@@ -129,73 +103,6 @@ CREATE TABLE [DictTable](
     [OptionName] varchar(100),
     [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL
 );
-CREATE TABLE [EnquiryTemplate](
-    [Id] varchar(100),
-    [Name] varchar(100),
-    [OperBranchId] varchar(100),
-    [OperDate] varchar(100),
-    [OperId] varchar(100),
-    [Memo] varchar(200)
-);
-CREATE TABLE [EnquiryTemplateEntry](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [TemplateId] varchar(100),
-    [Sequence] numeric(18,4),
-    [ItemId] varchar(100),
-    [MinActualQty] numeric(18,4),
-    [MaxActualQty] numeric(18,4),
-    [Memo] varchar(200)
-);
-CREATE TABLE [EvtatixItem](
-    [Id] varchar(100),
-    [Func] varchar(100)
-);
-CREATE TABLE [EvtatixItemMap](
-    [EvtatixItemId] varchar(100),
-    [EvtatixItemName] varchar(100),
-    [ItemId] varchar(100)
-);
-CREATE TABLE [EvtatixRetail](
-    [actPlatformFee] varchar(100),
-    [actShopFee] varchar(100),
-    [caution] varchar(100),
-    [createDate] varchar(100),
-    [distance] varchar(100),
-    [id] varchar(100),
-    [isThirdShipping] varchar(100),
-    [originalPrice] numeric(18,4),
-    [packingFee] varchar(100),
-    [packingNum] numeric(18,4),
-    [payType] varchar(100),
-    [platformServiceFee] varchar(100),
-    [recipientAddress] varchar(100),
-    [recipientName] varchar(100),
-    [recipientPhone] varchar(100),
-    [serialNumber] varchar(100),
-    [shippingFee] varchar(100),
-    [shopReceiptAmount] numeric(18,4),
-    [specifiedDeliveryTime] varchar(100),
-    [status] varchar(100),
-    [taxerId] varchar(100),
-    [thirdDaySeq] varchar(100),
-    [thirdOrderId] varchar(100),
-    [Total] varchar(100),
-    [wmCode] varchar(100),
-    [Sheet_status] varchar(100)
-);
-CREATE TABLE [EvtatixRetailEntry](
-    [Id] varchar(100),
-    [appFoodCode] varchar(100),
-    [boxNum] numeric(18,4),
-    [boxPrice] numeric(18,4),
-    [cartId] varchar(100),
-    [foodName] varchar(100),
-    [foodProperty] varchar(100),
-    [price] numeric(18,4),
-    [Quantity] varchar(100),
-    [Spec] varchar(100),
-    [unit] varchar(100)
-);
 CREATE TABLE [Item](
     [Id] varchar(100),
     [Barcode] varchar(100),
@@ -228,37 +135,6 @@ CREATE TABLE [Item](
     [ServesItemFlag] varchar(100),
     [IntegralFlag] varchar(100),
     [IntegralScore] numeric(18,4)
-);
-CREATE TABLE [ItemBarcode](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [ItemId] varchar(100),
-    [Barcode] varchar(100)
-);
-CREATE TABLE [ItemBarcodeUnit](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [ItemId] varchar(100),
-    [Barcode] varchar(100),
-    [BarcodeName] varchar(100),
-    [UnitId] varchar(100),
-    [UnitFactor] numeric(18,4),
-    [SalesPrice] numeric(18,4),
-    [RetailPrice] numeric(18,4),
-    [PurchasePrice] numeric(18,4),
-    [DeliveryPrice] numeric(18,4),
-    [MinRetailPrice] numeric(18,4),
-    [VipPrice] numeric(18,4),
-    [VipPrice2] varchar(100),
-    [VipPrice3] varchar(100),
-    [VipPrice4] varchar(100),
-    [VipPrice5] varchar(100)
-);
-CREATE TABLE [ItemBarcodeUnitBranch](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [BranchId] varchar(100),
-    [ItemId] varchar(100),
-    [RetailPrice] numeric(18,4),
-    [VipPrice] numeric(18,4),
-    [Barcode] varchar(100)
 );
 CREATE TABLE [ItemBranch](
     [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -344,14 +220,6 @@ CREATE TABLE [ItemTare](
     [Name] varchar(100),
     [Weight] numeric(18,4)
 );
-CREATE TABLE [KitchenPrintItem](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [ItemId] varchar(100),
-    [ItemBarcode] varchar(100),
-    [ItemName] varchar(100),
-    [ItemUnitName] varchar(100),
-    [Memo] varchar(200)
-);
 CREATE TABLE [NonBusinessFlow](
     [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [BranchId] varchar(100),
@@ -389,15 +257,6 @@ CREATE TABLE [Operator](
     [CashierFlag] varchar(100),
     [SalesmanFlag] varchar(100)
 );
-CREATE TABLE [OverAlllimit](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [BranchId] varchar(100),
-    [SheetId] varchar(100),
-    [ItemId] varchar(100),
-    [Barcode] varchar(100),
-    [OverAlllimitQty] numeric(18,4),
-    [ActualQty] numeric(18,4)
-);
 CREATE TABLE [PayAndCheckAccountFlow](
     [BranchId] varchar(100),
     [PayOperId] varchar(100),
@@ -427,28 +286,6 @@ CREATE TABLE [POSTemplate](
     [XML] varchar(100),
     [SysDefaultFlag] varchar(100),
     [Memo] varchar(200)
-);
-CREATE TABLE [PrizeItem](
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [Id] varchar(100),
-    [Barcode] varchar(100),
-    [ItemName] varchar(100),
-    [MnemonicCode] varchar(100),
-    [SubName] varchar(100),
-    [UnitId] varchar(100),
-    [ItemClsId] varchar(100),
-    [ItemBrandId] varchar(100),
-    [SupplierId] varchar(100),
-    [AddMoneyChange] varchar(100),
-    [PrizeAmt] numeric(18,4),
-    [ChangeItemId] varchar(100),
-    [ChangeFactor] numeric(18,4),
-    [PurchasePrice] numeric(18,4),
-    [DeliveryPrice] numeric(18,4),
-    [ItemType] varchar(100),
-    [ItemStatus] varchar(100),
-    [Memo] varchar(200),
-    [OperDate] varchar(100)
 );
 CREATE TABLE [Promotion](
     [Id] varchar(100),
@@ -695,16 +532,6 @@ CREATE TABLE [Unit](
     [Name] varchar(100),
     [Memo] varchar(200)
 );
-CREATE TABLE [userlog](
-    [funid] varchar(100),
-    [operid] varchar(100),
-    [operdate] varchar(100),
-    [loginfo] varchar(100),
-    [sum] varchar(100),
-    [Flag] varchar(100),
-    [Sole] varchar(100),
-    [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL
-);
 CREATE TABLE [Vip](
     [Id] varchar(100),
     [VipClsId] varchar(100),
@@ -856,3 +683,5 @@ CREATE TABLE [ZFBRetailEntry](
     [FundBills] VARCHAR,
     [PayType] char(1)
 );
+-- Settings the upgrade steps expect to find.
+INSERT INTO SysSetting(Id,Name,Value,ModifiableFlag,Description) VALUES('Retail_MoneyBox_Port','钱箱端口','NONE','1','');
