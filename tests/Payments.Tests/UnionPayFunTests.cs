@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using talmenex;
+using talmenex.Km_UnionPayAll;
+using Xunit;
+
+namespace Payments.Tests
+{
+    /// <summary>
+    /// The POS's way in (App_Code/UnionPayAgent): Km_UnionCommon.km_payfun.GetPayStrParm_Bs, then
+    /// OpenIni("BS", function, amount, flow no) → CallFunc → Km_UnionPayFactory → provider.
+    /// Km_UnionPaysge ("SGE") is an HTTP QR provider: HMAC-SHA256-signed JSON to {url}/Payment.
+    /// </summary>
+    [Collection("payments")]
+    public class UnionPayFunTests
+    {
+        private const string SgeIni = "[UNIONPAY]\r\nshop_id=S01\r\npos_id=P07\r\nkey=k3y\r\nurl={url}\r\n";
+        private const string AuthCode = "134567890123456789";
+
+        private static Km_UnionPayStrParm Sale(string code, string mobilePay, string func, string amount, string flowno)
+        {
+            Km_UnionPayFun fun = Km_UnionCommon.km_payfun;
+            fun.GetPayStrParm_Bs(code, "", "01*1", "001", "", "1", "NO", mobilePay);
+            return fun.OpenIni("BS", func, amount, flowno, new Km_UnionPayStrParm { CustId = "C1", BankName = "", AuthCode = AuthCode });
+        }
+
+        [Fact]
+        public void Factory_picks_the_provider_by_its_code_and_refuses_an_unknown_one()
+        {
+            using (new PaymentRun(SgeIni))
+            {
+                Km_UnionPayStrParm r = Sale("SGE:SINGLEE统一支付平台接口5", "5", "E", "0", "1");
+                Assert.IsType<Km_UnionPaysge>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal("SINGLEE统一支付平台接口5", r.GmcTypeName);
+                Assert.Equal(-1, r.Rtn);
+                Assert.Equal("接口未实现此功能!", r.msg);
+            }
+            using (new PaymentRun(SgeIni))
+            {
+                Km_UnionPayStrParm r = Sale("QQQ9", "5", "A", "1.00", "2");
+                Assert.Null(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(0, r.Rtn);
+                Assert.Equal("银联接口设定不正确", r.msg);
+            }
+        }
+
+        [Fact]
+        public void Unauthorised_interface_is_refused_before_any_provider_runs()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                Km_UnionPayStrParm r = Sale("SGE", "0", "A", "1.00", "3");
+                Assert.Equal(-1, r.Rtn);
+                Assert.Equal("银联接口未授权!", r.msg);
+                Assert.Null(run.LastBody);
+            }
+        }
+
+        [Fact]
+        public void Http_QR_sale_sends_a_signed_request_and_returns_paid()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                run.Answer = body => "{\"result_code\":\"0\",\"bank_order_no\":\"B20260001\"}";
+                Km_UnionPayStrParm r = Sale("SGE", "5", "A", "12.50", "000123");
+
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("消费成功！", r.msg);
+                Assert.Equal("B20260001", r.CardNo);
+
+                Assert.Equal("/Payment", run.LastPath);
+                JObject sent = JObject.Parse(run.LastBody);
+                Assert.Equal("1250", (string)sent["amount"]);
+                Assert.Equal("S01", (string)sent["shop_id"]);
+                Assert.Equal("P07", (string)sent["pos_id"]);
+                Assert.Equal(AuthCode, (string)sent["pay_qrcode"]);
+                Assert.Equal(Sign(sent, "k3y"), (string)sent["sign"]);
+
+                Assert.True(File.Exists(r.PrintFilename));
+                Assert.Contains("12.5", File.ReadAllText(r.PrintFilename, Encoding.Default));
+            }
+        }
+
+        [Fact]
+        public void Http_QR_sale_refused_by_the_platform_returns_its_reason()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                run.Answer = body => "{\"result_code\":\"-1\",\"err_code\":\"E51\",\"err_msg\":\"余额不足\"}";
+                Km_UnionPayStrParm r = Sale("SGE", "5", "A", "3.00", "000124");
+
+                Assert.Equal(-1, r.Rtn);
+                Assert.Equal("消费失败！返应码:E51;返回码描述:余额不足", r.msg);
+                Assert.Equal("300", (string)JObject.Parse(run.LastBody)["amount"]);
+            }
+        }
+
+        [Fact]
+        public void CS_sale_reads_its_request_from_kmjxc_ini_and_writes_the_result_back()
+        {
+            string ini = SgeIni + "gmc_type=SGE:SINGLEE统一支付平台接口5\r\ntrade_type=A\r\nunion_tradeamount=8.00\r\nunion_flowno=000777\r\n"
+                + "union_cashno=02\r\nunion_operno=1001\r\nunion_mobilePay=5\r\nunion_handlepay=0\r\nunion_authCode=" + AuthCode + "\r\n";
+            using (PaymentRun run = new PaymentRun(ini))
+            {
+                run.Answer = body => "{\"result_code\":\"0\",\"bank_order_no\":\"B777\"}";
+                Km_UnionCommon.km_payfun.OpenIni("CS", "", "", "");
+
+                Km_IniFile result = new Km_IniFile(run.IniPath);
+                Assert.Equal("800", (string)JObject.Parse(run.LastBody)["amount"]);
+                Assert.Equal("1", result.ReadString("UNIONPAY", "union_rtn", ""));
+                Assert.Equal("B777", result.ReadString("UNIONPAY", "union_cardno", ""));
+                Assert.Equal("消费成功！", result.ReadString("UNIONPAY", "union_msg", ""));
+                Assert.Equal("", result.ReadString("UNIONPAY", "union_authCode", "x"));
+                Assert.True(File.Exists(result.ReadString("UNIONPAY", "union_PrintFile", "")));
+            }
+        }
+
+        private static string Sign(JObject sent, string key)
+        {
+            string text = string.Join("&", sent.Properties().Where(p => p.Name != "sign").Select(p => p.Name)
+                .OrderBy(n => n, StringComparer.Ordinal).Select(n => n + "=" + (string)sent[n])) + "&key=" + key;
+            using (HMACSHA256 h = new HMACSHA256(Encoding.ASCII.GetBytes(key)))
+            {
+                return BitConverter.ToString(h.ComputeHash(Encoding.ASCII.GetBytes(text))).Replace("-", "");
+            }
+        }
+    }
+}
