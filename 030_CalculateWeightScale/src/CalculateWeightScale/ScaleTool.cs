@@ -75,7 +75,7 @@ namespace CalculateWeightScale
         {
             // The barcode folder must already exist, because the save in CreateImageByBarcode does
             // not create it and a failure there returns "".
-            return ApplicationBase + "\\barcode\\";
+            return System.IO.Path.Combine(ApplicationBase, "barcode") + System.IO.Path.DirectorySeparatorChar;
         }
 
         /// <summary>
