@@ -129,6 +129,23 @@ namespace VelleVel
         [System.ComponentModel.Description("礼券作废")]
         GiftTicketCancel=73,
         [System.ComponentModel.Description("合并会员")]
-        VipCardMerge=74
+        VipCardMerge=74,
+        // the names the sale screen uses for the same permissions
+        [System.ComponentModel.Description("赠送")] ItemPresent = Present,
+        [System.ComponentModel.Description("退货")] 退货 = SaleReturn,
+        [System.ComponentModel.Description("单品折扣")] Discount = SingleDiscount,
+        [System.ComponentModel.Description("整单折扣")] SaleAllInOARateSell = AllDiscount,
+        [System.ComponentModel.Description("整单取消")] RetailCancel = AllCancel,
+        [System.ComponentModel.Description("挂单")] 挂单 = HoldSheet,
+        [System.ComponentModel.Description("重打印")] 小票重打 = RePrint,
+        [System.ComponentModel.Description("修改数量")] Num = ChangeNum,
+        [System.ComponentModel.Description("议价")] Price = ChangePrc,
+        [System.ComponentModel.Description("删除商品")] Del = DelItem,
+        [System.ComponentModel.Description("退订金")] OrderSecurity = ReturnOrder,
+        [System.ComponentModel.Description("换货")] DLoss = ExChangeItem,
+        [System.ComponentModel.Description("退零钱")] ChargeBack = ReturnSmallChange,
+        [System.ComponentModel.Description("开钱箱")] 打开钱箱 = OpenMoneyBox,
+        [System.ComponentModel.Description("班结")] 班结 = CashierDaysum,
+        [System.ComponentModel.Description("礼券作废")] GIC = GiftTicketCancel
     }
 }

@@ -17,6 +17,7 @@ namespace VelleVel
         [Description("银联扫码")]
         UnionPayScanCode = 3,
         [Description("其他")]
-        Other = 9
+        Other = 9,
+        WeiXin = WeChat, ScanCodePay = AutoRecognition, ShouBei = AutoRecognition
     }
 }

@@ -62,6 +62,15 @@ namespace CoreLibs.Tests
         }
 
         [Fact]
+        public void PermissionNamedBySaleScreenShowsItsLabelAndGrantIndex()
+        {
+            // FuncGrant reads CashierGrant at the permission's number
+            Assert.Equal("礼券作废", VelleVel.CNEnum.GetEnumDescription(VelleVel.OperGrant.GIC));
+            Assert.Equal("开钱箱", VelleVel.CNEnum.GetEnumDescription(VelleVel.OperGrant.打开钱箱));
+            Assert.Equal(47, (int)VelleVel.OperGrant.打开钱箱);
+        }
+
+        [Fact]
         public void PrinterTypeListNamesEachCommandPrinterAndLineWidthFollowsPaper()
         {
             var dt = KmCommandPrinterFactory.GetCommandPrinterTypeTypeList();

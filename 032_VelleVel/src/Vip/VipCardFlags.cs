@@ -29,6 +29,7 @@ namespace VelleVel.Vip
         /// <summary>
         /// 无形卡
         /// </summary>
-        NoneMatterCard = 5
+        NoneMatterCard = 5,
+        IC = ICCard, IC卡 = ICCard
     }
 }

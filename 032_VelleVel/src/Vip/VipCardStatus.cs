@@ -29,6 +29,13 @@ namespace VelleVel.Vip
         /// <summary>
         /// 已恢复
         /// </summary>
-        Recovered = 5
+        Recovered = 5,
+        // the names the member screens use for the same states
+        NoAssign = NotMake, WeiZhi = NotMake, NotCarved = NotMake,
+        Assign = NotIssue, ZhengChang = NotIssue, NotIssued = NotIssue,
+        Common = Normal, JiHuo = Normal,
+        Cancel = Invalid, YongJiu = Invalid,
+        Lose = ReportLosed, GuaShi = ReportLosed, ReportLoss = ReportLosed,
+        Trunc = Recovered, ButieZX = Recovered, Recycled = Recovered
     }
 }

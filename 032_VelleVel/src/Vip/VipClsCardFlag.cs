@@ -16,6 +16,7 @@ namespace VelleVel.Vip
         /// <summary>
         /// 限定时段卡
         /// </summary>
-        TimeLimitCard = 2
+        TimeLimitCard = 2,
+        NoCard = UsualCard
     }
 }

@@ -12,6 +12,7 @@ namespace VelleVel.Vip
         /// <summary>
         /// 可作储值卡
         /// </summary>
-        CanDeposits = 1
+        CanDeposits = 1,
+        SavingCard = CanDeposits
     }
 }
