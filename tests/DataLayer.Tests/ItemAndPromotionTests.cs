@@ -1,0 +1,39 @@
+using System;
+using DorraVik;
+using MiraRen;
+using Xunit;
+
+namespace DataLayer.Tests
+{
+    [Collection("pos databases")]
+    public class ItemAndPromotionTests
+    {
+        public ItemAndPromotionTests(PosDatabases db)
+        {
+            MasterData.Ensure();
+            CacheInfo.LoadCacheItemList("01", 0, "");
+        }
+
+        [Fact]
+        public void ItemIsFoundByBarcodeAndByItsFreshFoodCode()
+        {
+            ItemBLL bll = new ItemBLL();
+            Assert.Contains(MasterData.ItemId, bll.SelectItemList(MasterData.Barcode, "0", true, false));
+            // Mnemonic code search limited to fresh items (the scale's fresh-food code).
+            Assert.Contains(MasterData.ItemId, bll.SelectItemList(MasterData.FreshCode, "1", true, false, "", false, true));
+            Assert.Empty(bll.SelectItemList(MasterData.FreshCode, "0", true, false, "", false, true));
+        }
+
+        [Fact]
+        public void PromotionPriceComesFromTheActiveSpecialPriceSheet()
+        {
+            TestDb.ExecBase(@"insert into Promotion(Id,PromotionFun,BranchId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
+                              values('PS01','6','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','0','1111111','0000','2359',1,1,'2024-01-01')");
+            TestDb.ExecBase("insert into PromotionEntry(SheetId,ItemId,PromotionPrice,EffectFlag) values('PS01','" + MasterData.ItemId + "',1.99,'1')");
+
+            PromotionBLL bll = new PromotionBLL();
+            Assert.Equal(1.99, bll.GetItemPS("01", MasterData.ItemId, 2.5));
+            Assert.Equal(0, bll.GetItemPS("01", "999999", 2.5));
+        }
+    }
+}

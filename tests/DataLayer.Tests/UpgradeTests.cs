@@ -1,0 +1,33 @@
+using System.Data;
+using System.Linq;
+using Xunit;
+
+namespace DataLayer.Tests
+{
+    [Collection("pos databases")]
+    public class UpgradeTests
+    {
+        private readonly PosDatabases db;
+        public UpgradeTests(PosDatabases db) { this.db = db; }
+
+        private static bool HasColumn(DataTable info, string name)
+        {
+            return info.Rows.Cast<DataRow>().Any(r => r["name"].ToString() == name);
+        }
+
+        [Fact]
+        public void StepsBringNewBaseAndSalesToCurrentVersionAndRecordIt()
+        {
+            Assert.True(db.Failures.Count == 0, string.Join("\n", db.Failures));
+            Assert.Equal(240, db.StepsRun.Count);
+            // The highest step is an odd-named one (Upgrade_V10_22_3_20220430); its version is recorded.
+            Assert.Equal("V10.22.3.20220430", db.RecordedVersion);
+            Assert.Equal(db.RecordedVersion, TestDb.Base("select Value from SysSetting where Id='System_Version_SQL'").Rows[0][0]);
+            // Split: sales tables left Base, master tables left Sales; steps added to both.
+            Assert.Empty(TestDb.Base("select 1 from sqlite_master where name='Retail'").Rows);
+            Assert.Empty(TestDb.Sale("select 1 from sqlite_master where name='Item'").Rows);
+            Assert.True(HasColumn(TestDb.Base("pragma table_info('Item')"), "FreshFlag"));
+            Assert.True(HasColumn(TestDb.Sale("pragma table_info('RetailEntry')"), "YsDiscountAmt"));
+        }
+    }
+}
