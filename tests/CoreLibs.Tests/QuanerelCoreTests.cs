@@ -26,6 +26,20 @@ namespace CoreLibs.Tests
             Assert.Equal("Data Source=.;User ID=sa;Catalog=x", BaseServ.DecryptConnString("Data Source=.;User ID={" + enc + "};Catalog=x"));
         }
 
+        private class CityServ : BaseServ
+        {
+            public static DbOpr Get(string custId) { return CityDb(custId); }
+        }
+
+        [Fact]
+        public void CityDbGivesOneCachedDbOprOnTheConfiguredStoreDatabase()
+        {
+            DbOpr db = CityServ.Get("");
+            Assert.Same(db, CityServ.Get(""));
+            Assert.Equal("Data Source=127.0.0.1;Initial Catalog=Shop;User ID=sa;Password=sa@123", db.ConnStr);
+            Assert.Equal("sqlserver", DbOpr.Kind);
+        }
+
         [Fact]
         public void ServiceSignatureAcceptsItsOwnTokenAndRejectsAnother()
         {
