@@ -1,4 +1,3 @@
-using Factoty_PayUnionPay.YLSWT.Model;
 using DorraVik;
 using JalnoVo;
 using Newtonsoft.Json;
