@@ -1,5 +1,3 @@
-using Quanerel.Core;
-
 namespace BelneFen
 {
     /// <summary>

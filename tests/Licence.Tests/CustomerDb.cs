@@ -6,8 +6,8 @@ using SqlServerStandIn;
 namespace Licence.Tests
 {
     /// <summary>
-    /// A customer database (the licence tables and what the seat count reads) served through the
-    /// SQL Server stand-in.
+    /// A SQL Server database served through the stand-in: a customer's licence tables and what the
+    /// seat count reads, and the licence server's IllegalRequest log.
     /// </summary>
     public sealed class CustomerDb : IDisposable
     {
