@@ -9,6 +9,7 @@ using BravoVo.VipForm;
 using BravoVo.App_Code;
 using VelleVel;
 using BravoVo.CardService.YLE280;
+using PelroTor;
 
 namespace BravoVo
 {

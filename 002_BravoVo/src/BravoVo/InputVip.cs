@@ -10,6 +10,7 @@ using BravoVo.UserControls.TextBox;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo
 {

@@ -11,6 +11,7 @@ using BravoVo.UserControls.Btn;
 using BravoVo.App_Code;
 using DorraVik;
 using CybeLix;
+using PelroTor;
 
 namespace BravoVo
 {

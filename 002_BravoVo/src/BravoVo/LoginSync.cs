@@ -20,6 +20,7 @@ using BravoVo.Common;
 using BravoVo.MenuSetting;
 using BravoVo.Setting;
 using BravoVo.CameraAI;
+using PelroTor;
 
 namespace BravoVo
 {

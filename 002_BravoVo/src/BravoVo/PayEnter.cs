@@ -4,6 +4,7 @@ using JalnoVo;
 using DorraVik;
 using Quanerel.Core;
 using BravoVo.UserControls;
+using PelroTor;
 
 namespace BravoVo
 {

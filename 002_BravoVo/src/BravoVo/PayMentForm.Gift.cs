@@ -6,6 +6,7 @@ namespace BravoVo {
     using CybeLix;
     using JalnoVo;
     using BravoVo.App_Code;
+using PelroTor;
 
     /// <summary>
     /// 卡券公用类

@@ -26,6 +26,7 @@ using System.Text;
 using BravoVo.EvtatixOrder;
 using BravoVo.Common;
 using BravoVo.Setting;
+using PelroTor;
 
 namespace BravoVo
 {

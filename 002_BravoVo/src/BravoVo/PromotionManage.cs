@@ -7,6 +7,7 @@ using BravoVo.Setting;
 using BravoVo.App_Code;
 using Quanerel.Core;
 using CybeLix;
+using PelroTor;
 
 namespace BravoVo
 {

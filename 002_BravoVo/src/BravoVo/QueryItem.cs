@@ -18,6 +18,7 @@ using ZXing;
 using ZXing.Common;
 using BravoVo.UserControls.function;
 using BravoVo.UserControls;
+using PelroTor;
 
 namespace BravoVo
 {

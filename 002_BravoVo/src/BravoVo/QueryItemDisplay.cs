@@ -20,6 +20,7 @@ namespace BravoVo
     using BravoVo.MenuSetting;
     using BravoVo.SheetInfo;
     using BravoVo.UserControls;
+using PelroTor;
 
     public class QueryItemDisplay : Form
     {

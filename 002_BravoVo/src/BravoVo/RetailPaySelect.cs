@@ -15,6 +15,7 @@ using BravoVo.MenuSetting;
 using BravoVo.Properties;
 using System.ServiceModel;
 using BravoVo.UserControls.Btn;
+using PelroTor;
 
 namespace BravoVo
 {

@@ -7,6 +7,7 @@ using MireLio.Contract.IShopService;
 using BravoVo.FuctionForm.Deposit;
 using BravoVo.Properties;
 using BravoVo.WCF.Common;
+using PelroTor;
 
 namespace BravoVo
 {

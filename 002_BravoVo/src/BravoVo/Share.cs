@@ -31,6 +31,12 @@ namespace BravoVo
             }
         }
 
+        /// <summary>带操作名称的日志：写作“名称：内容”。</summary>
+        public static void Log(string name, string msg, bool isWrite)
+        {
+            Log(name + "：" + msg, isWrite);
+        }
+
         /// <summary>调试日志，只在 appSetting DebugLog 打开时写入 DebugLog 目录。</summary>
         public static void DebugLog(string msg, bool isWrite = true)
         {

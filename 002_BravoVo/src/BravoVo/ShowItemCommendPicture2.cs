@@ -8,6 +8,7 @@ using JalnoVo;
 using Newtonsoft.Json;
 using BravoVo.Common;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo
 {

@@ -374,7 +374,7 @@ namespace BravoVo
             // The card class mode is loaded only when a card was found and it has a class id.
             if (vip != null && vip.VipClsId != null)
             {
-                vip.VipClsMode = new VipClsBLL().Load(vip.VipClsId, BravoVo.User.Retail_OpenYs,vip);
+                vip.VipClsMode = new VipClsBLL().Load(vip.VipClsId, PelroTor.User.Retail_OpenYs,vip);
             }
             return vip;
         }

@@ -88,7 +88,7 @@ namespace PriroVex
                     TryDownloadWcfSvc(WcfAvaliable);
                     // While no user is logged in, ConnectWCF is not updated, so the first check
                     // after login always records "登录" followed by the current status.
-                    if (ConnectWCF != WcfAvaliable.Avaliable && !string.IsNullOrEmpty(BravoVo.User.userId))//未登录时不写入数据库
+                    if (ConnectWCF != WcfAvaliable.Avaliable && !string.IsNullOrEmpty(PelroTor.User.userId))//未登录时不写入数据库
                     {
                         ConnectWCF = WcfAvaliable.Avaliable;
                         string phtml = "";
@@ -104,7 +104,7 @@ namespace PriroVex
                         }
                         phtml = dmsg + phtml;
                         UserLogBll ulbll = new UserLogBll();
-                        ulbll.InsertLog("0", BravoVo.User.userId, BravoVo.User.posId, phtml, _SysSetting.DutyTime);
+                        ulbll.InsertLog("0", PelroTor.User.userId, PelroTor.User.posId, phtml, _SysSetting.DutyTime);
                     }
                     return WcfAvaliable.Avaliable;
                 }

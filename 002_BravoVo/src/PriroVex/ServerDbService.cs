@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using DorraVik;
 using JalnoVo;
 using BravoVo;
+using PelroTor;
 
 
 

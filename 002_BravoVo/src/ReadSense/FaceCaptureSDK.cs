@@ -208,7 +208,7 @@ namespace ReadSense
             bool isshopExistence = false;
             foreach (shop_t shopItem in shopArray)
             {
-                if (shopItem.name == BravoVo.User.posBranchId)
+                if (shopItem.name == PelroTor.User.posBranchId)
                 {
                     isshopExistence = true;
                     shopId = shopItem.id;

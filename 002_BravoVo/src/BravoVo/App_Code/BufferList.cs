@@ -13,6 +13,7 @@ using CybeLix;
 using VelleVel;
 using BarcodeLib;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.App_Code
 {
@@ -310,7 +311,7 @@ namespace BravoVo.App_Code
         {
             get
             {
-                if (BravoVo.User.Retail_OpenYs)
+                if (PelroTor.User.Retail_OpenYs)
                     return false;
                 //0不启用（默认,pos上配置的）
                 //1启用云知声
@@ -337,7 +338,7 @@ namespace BravoVo.App_Code
         {
             get
             {
-                if (BravoVo.User.Retail_OpenYs)
+                if (PelroTor.User.Retail_OpenYs)
                     return false;
                 //0不启用（默认,pos上配置的）
                 //1启用云知声

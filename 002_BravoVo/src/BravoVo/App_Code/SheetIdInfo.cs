@@ -4,6 +4,7 @@ using CybeLix;
 using MiraRen;
 using JalnoVo;
 using BravoVo.UserControls.RetailPos;
+using PelroTor;
 
 namespace BravoVo.App_Code
 {

@@ -1,6 +1,7 @@
 using JalnoVo;
 using System;
 using Quanerel.Core;
+using PelroTor;
 namespace BravoVo.App_Code
 {
 

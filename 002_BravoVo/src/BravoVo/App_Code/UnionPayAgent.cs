@@ -2,6 +2,7 @@ using talmenex;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.App_Code
 {

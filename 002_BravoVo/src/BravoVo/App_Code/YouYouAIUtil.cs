@@ -9,6 +9,7 @@ using System.Threading;
 using System.Drawing;
 using CybeLix;
 using BravoVo.Setting;
+using PelroTor;
 
 namespace BravoVo.App_Code
 {

@@ -13,6 +13,7 @@ using JalnoVo;
 using DorraVik;
 using BravoVo.Setting;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 
 namespace BravoVo.App_Code

@@ -11,6 +11,7 @@ using BravoVo.SheetInfo;
 using JalnoVo;
 using System.Drawing.Drawing2D;
 using DorraVik;
+using PelroTor;
 
 namespace BravoVo.Bulletin
 {

@@ -13,6 +13,7 @@ using BravoVo.RetailPos.RetailPosForm;
 using BravoVo.Common;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
+using PelroTor;
 
 namespace BravoVo.Common
 {

@@ -4,6 +4,7 @@ using Quanerel.Core;
 using CybeLix;
 using DorraVik;
 using System.Data;
+using PelroTor;
 
 namespace BravoVo.DataUpload
 {

@@ -5,6 +5,7 @@ using BravoVo.App_Code;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PelroTor;
 
 namespace BravoVo.DecodeItem
 {

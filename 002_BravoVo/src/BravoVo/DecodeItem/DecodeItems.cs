@@ -5,6 +5,7 @@ using JalnoVo;
 using DorraVik;
 using System.Windows.Forms;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.DecodeItem
 {

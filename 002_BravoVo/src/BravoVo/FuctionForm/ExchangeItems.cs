@@ -12,6 +12,7 @@ using DorraVik;
 using JalnoVo;
 using VelleVel;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.FuctionForm
 {

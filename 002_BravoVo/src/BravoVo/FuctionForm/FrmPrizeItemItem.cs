@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using VELTELIX.print;
+using PelroTor;
 namespace BravoVo.FuctionForm
 {
     public class FrmPrizeItemItem : FrmPrizeItemBase

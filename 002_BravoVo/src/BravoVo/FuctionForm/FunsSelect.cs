@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using PelroTor;
 using static BravoVo.Common.enum_global;
 
 namespace BravoVo.FuctionForm

@@ -12,6 +12,7 @@ using BravoVo.RetailPos;
 using BravoVo.WCF.Common;
 using DorraVik;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.FuctionForm
 {

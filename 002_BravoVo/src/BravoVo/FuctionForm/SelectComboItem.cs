@@ -13,6 +13,7 @@ using DorraVik;
 using BravoVo.UserControls.RetailPos.ComboItem;
 using BravoVo.DecodeItem;
 using CybeLix.Client;
+using PelroTor;
 
 namespace BravoVo.FuctionForm
 {

@@ -10,6 +10,7 @@ using BravoVo.Common;
 using Newtonsoft.Json;
 using JalnoVo;
 using System.Linq;
+using PelroTor;
 
 namespace BravoVo.FuctionForm
 {
@@ -194,8 +195,8 @@ namespace BravoVo.FuctionForm
         private void btnBalanceQuery_Click(object sender, EventArgs e)
         {
             InPara_YL myRequest = new InPara_YL();
-            myRequest.Pos_Id = BravoVo.User.posId; //POS机号
-            myRequest.OperNo = BravoVo.User.userId; //操作员号
+            myRequest.Pos_Id = PelroTor.User.posId; //POS机号
+            myRequest.OperNo = PelroTor.User.userId; //操作员号
             // "03" selects the balance query transaction. All amount and original-transaction
             // fields stay empty.
             myRequest.TranType = "03";

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading;
+using PelroTor;
 namespace BravoVo.FuctionForm
 {
     public partial class UploadLocalFile : Pageborder

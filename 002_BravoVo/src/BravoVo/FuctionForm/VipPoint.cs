@@ -7,6 +7,7 @@ using ElleRio;
 using Quanerel.Core;
 using BravoVo.UserControls.mainMenu;
 using BravoVo.RetailPos;
+using PelroTor;
 
 namespace BravoVo.FuctionForm
 {

@@ -89,7 +89,7 @@ namespace BravoVo.ManagerForm
             }
             // Always queries today's date, formatted as "yyyy-MM-dd", for the logged-in user and
             // till branch. A call on 5 March 2024 sends "2024-03-05".
-            dt = new CybeLix.RetailClient().GetManagerLogList(BravoVo.User.userId, BravoVo.User.posBranchId, "", DateTime.Today.ToString("yyyy-MM-dd"), "1");
+            dt = new CybeLix.RetailClient().GetManagerLogList(PelroTor.User.userId, PelroTor.User.posBranchId, "", DateTime.Today.ToString("yyyy-MM-dd"), "1");
 
             // On a null result the grid keeps its previous rows, and dt is now null, so a later
             // print gets null instead of the last shown table.

@@ -14,6 +14,7 @@ using System.Text;
 using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.UserControls;
+using PelroTor;
 
 namespace BravoVo.MenuSetting
 {

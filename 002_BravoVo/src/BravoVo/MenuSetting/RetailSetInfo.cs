@@ -10,6 +10,7 @@ using System.Drawing.Text;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using PelroTor;
 namespace BravoVo.MenuSetting
 {
 	/// <summary>

@@ -10,6 +10,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Linq;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.MenuSetting
 {

@@ -11,6 +11,7 @@ using System.Diagnostics;
 using BravoVo.App_Code;
 using JalnoVo;
 using Quanerel.Core;
+using PelroTor;
 namespace BravoVo.MenuSetting
 {
     public partial class SendScaleForm : Form

@@ -6,7 +6,7 @@ namespace BravoVo.MessageQueue
     /// <summary>
     /// 零售订单提交程序
     /// </summary>
-    public class OrderProcessQueueInstance: BaseMessageQueue<RetailPosForm.OrderProcessModel>
+    public class OrderProcessQueueInstance: BaseMessageQueue<RetailPos.RetailPosForm.OrderProcessModel>
     {
         private static OrderProcessQueueInstance fInstance;
         public OrderProcessQueueInstance()

@@ -6,7 +6,7 @@ namespace BravoVo.MessageQueue
     /// <summary>
     /// 打印队列程序
     /// </summary>
-    public class PrintQueueInstance : BaseMessageQueue<RetailPosForm.OrderProcessModel>
+    public class PrintQueueInstance : BaseMessageQueue<RetailPos.RetailPosForm.OrderProcessModel>
     {
         private static PrintQueueInstance fInstance;
 

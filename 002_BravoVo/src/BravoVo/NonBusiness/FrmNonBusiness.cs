@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using DorraVik;
+using PelroTor;
 
 namespace BravoVo.NonBusiness
 {

@@ -21,6 +21,7 @@ using System.Text.RegularExpressions;
 using Quanerel.Core;
 using BravoVo.UserControls;
 using BravoVo.Properties;
+using PelroTor;
 
 namespace BravoVo.OnlineOrder
 {

@@ -18,6 +18,7 @@ using BravoVo.Verification;
 using VelleVel;
 using Newtonsoft.Json;
 using BravoVo.UserControls;
+using PelroTor;
 
 namespace BravoVo.OnlineOrder
 {

@@ -19,6 +19,7 @@ namespace BravoVo.OnlineOrder
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
+using PelroTor;
 
     public class RetailIndentOrder : UserControl, keyToOrder
     {

@@ -8,7 +8,7 @@ using BravoVo.App_Code;
 
 namespace BravoVo.RetailPos
 {
-    partial class CommisionOper : BravoVo.RetailPos.BaseInputForm
+    partial class CommisionOper : BravoVo.BaseInputForm
     {
         private System.ComponentModel.IContainer components = null;
 

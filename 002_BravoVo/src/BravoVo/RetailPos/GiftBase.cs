@@ -3,6 +3,7 @@ using Quanerel.Core;
 using JalnoVo;
 using System;
 using System.Linq;
+using PelroTor;
 
 namespace BravoVo.RetailPos
 {

@@ -102,7 +102,7 @@ namespace BravoVo.RetailPos
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             this.panel6 = new System.Windows.Forms.Panel();
             this.retailLeftPan = new System.Windows.Forms.TableLayoutPanel();
-            this.retailFunSelect1 = new BravoVo.RetailPos.RetailFunSelect();
+            this.retailFunSelect1 = new BravoVo.RetailFunSelect();
             this.leftList1 = new BravoVo.UserControls.RetailPos.leftList();
             this.tabRightCon = new System.Windows.Forms.TableLayoutPanel();
             this.tabKeyCon = new System.Windows.Forms.TableLayoutPanel();
@@ -111,8 +111,8 @@ namespace BravoVo.RetailPos
             this.panel8 = new System.Windows.Forms.Panel();
             this.panel9 = new System.Windows.Forms.Panel();
             this.InputItemTxt = new System.Windows.Forms.TextBox();
-            this.retailPaySelect1 = new BravoVo.RetailPos.RetailPaySelect();
-            this.itemBox1 = new BravoVo.RetailPos.ItemBox();
+            this.retailPaySelect1 = new BravoVo.RetailPaySelect();
+            this.itemBox1 = new BravoVo.ItemBox();
             this.panel1.SuspendLayout();
             this.tableLayoutPanel2.SuspendLayout();
             this.retailLeftPan.SuspendLayout();
@@ -341,6 +341,6 @@ namespace BravoVo.RetailPos
         private Panel panel9;
         private TextBox InputItemTxt;
         private RetailPaySelect retailPaySelect1;
-        private RetailPos.ItemBox itemBox1;
+        private BravoVo.ItemBox itemBox1;
     }
 }

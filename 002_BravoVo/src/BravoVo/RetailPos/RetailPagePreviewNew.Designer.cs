@@ -34,7 +34,7 @@ namespace BravoVo.RetailPos {
         /// 使用代码编辑器修改此方法的内容。
         /// </summary>
         private void InitializeComponent() {
-            this.retailFunSelect1 = new BravoVo.RetailPos.RetailFunSelect();
+            this.retailFunSelect1 = new BravoVo.RetailFunSelect();
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             this.retailLeftPan = new System.Windows.Forms.TableLayoutPanel();
             this.leftList1 = new BravoVo.UserControls.RetailPos.leftList();
@@ -43,7 +43,7 @@ namespace BravoVo.RetailPos {
             this.panel4 = new System.Windows.Forms.Panel();
             this.panKey = new System.Windows.Forms.Panel();
             this.InputItemTxt = new System.Windows.Forms.TextBox();
-            this.retailPaySelect1 = new BravoVo.RetailPos.RetailPaySelect();
+            this.retailPaySelect1 = new BravoVo.RetailPaySelect();
             this.itemBox1 = new BravoVo.UserControls.ItemBox();
             this.panel1.SuspendLayout();
             this.panel27.SuspendLayout();

@@ -31,7 +31,7 @@ namespace BravoVo.RetailPos
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RetailPages));
             this.retailLeftPan = new System.Windows.Forms.TableLayoutPanel();
             this.leftList1 = new BravoVo.UserControls.RetailPos.leftList();
-            this.retailFunSelect1 = new BravoVo.RetailPos.RetailFunSelect();
+            this.retailFunSelect1 = new BravoVo.RetailFunSelect();
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             this.tabRightCon = new System.Windows.Forms.TableLayoutPanel();
             this.tabKeyCon = new System.Windows.Forms.TableLayoutPanel();
@@ -41,8 +41,8 @@ namespace BravoVo.RetailPos
             this.panel9 = new System.Windows.Forms.Panel();
             this.InputItemTxt = new System.Windows.Forms.TextBox();
             this.panel7 = new System.Windows.Forms.Panel();
-            this.retailPaySelect1 = new BravoVo.RetailPos.RetailPaySelect();
-            this.itemBox1 = new BravoVo.RetailPos.ItemBox();
+            this.retailPaySelect1 = new BravoVo.RetailPaySelect();
+            this.itemBox1 = new BravoVo.ItemBox();
             this.retailVip1 = new BravoVo.UserControls.RetailPos.RetailVip();
             this.panel10 = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();

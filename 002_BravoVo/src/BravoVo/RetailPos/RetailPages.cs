@@ -25,6 +25,7 @@ using BravoVo.UserControls.RetailPos;
 using Newtonsoft.Json;
 using RentaRex;
 using BravoVo.CameraAI;
+using PelroTor;
 
 namespace BravoVo.RetailPos
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.ServiceItem
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 using PriroVex.Util;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.Setting
 {

@@ -21,6 +21,7 @@ using PriroVex;
 using MiraRen;
 using DorraVik;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

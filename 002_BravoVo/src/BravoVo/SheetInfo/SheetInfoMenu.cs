@@ -7,6 +7,7 @@ using BravoVo.App_Code;
 using DorraVik;
 using BravoVo.FuctionForm;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

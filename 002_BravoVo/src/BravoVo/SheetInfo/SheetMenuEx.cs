@@ -10,6 +10,7 @@ using DorraVik;
 using JalnoVo.Settings;
 using BravoVo.App_Code;
 using TalleNia_Controls.CustomControls;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -13,6 +13,7 @@ using Quanerel.Core;
 using ZenveVia.Implementation;
 using ZenveVia.Interface;
 using PriroVex;
+using PelroTor;
 namespace BravoVo.SheetInfo
 {
     public partial class Sheet_BriefStocktakingInfo : SheetItemBasePage

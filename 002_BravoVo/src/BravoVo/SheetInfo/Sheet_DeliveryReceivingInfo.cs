@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using CybeLix;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {
@@ -345,7 +346,7 @@ namespace BravoVo.SheetInfo
 
                 dr.ApproveFlag = "1";
                 dr.StageId = "";
-                dr.Memo = "[" + BravoVo.User.posBranchName + "]门店POS生成配送收货单";
+                dr.Memo = "[" + PelroTor.User.posBranchName + "]门店POS生成配送收货单";
 
                 List<SheetDetail> detaiList = new List<SheetDetail>();
 
@@ -425,7 +426,7 @@ namespace BravoVo.SheetInfo
 
                 dr.ApproveFlag = "1";
                 dr.StageId = "";
-                dr.Memo = "[" + BravoVo.User.posBranchName + "]门店POS生成配送收货单";
+                dr.Memo = "[" + PelroTor.User.posBranchName + "]门店POS生成配送收货单";
 
                 List<SheetDetail> detaiList = new List<SheetDetail>();
 

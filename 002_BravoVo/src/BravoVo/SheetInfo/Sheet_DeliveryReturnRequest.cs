@@ -15,6 +15,7 @@ using BravoVo.WCF.Common;
 using ElleRio.Sheet;
 using MireLio.Contract.IShopService;
 using System.Drawing.Drawing2D;
+using PelroTor;
 namespace BravoVo.SheetInfo
 {
     /// <summary>

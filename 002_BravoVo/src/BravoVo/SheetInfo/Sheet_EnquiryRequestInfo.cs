@@ -17,6 +17,7 @@ using System.Linq;
 using System.Text;
 using VELTELIX.print;
 using PriroVex;
+using PelroTor;
 
 
 namespace BravoVo.SheetInfo

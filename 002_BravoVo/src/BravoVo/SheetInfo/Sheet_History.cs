@@ -9,6 +9,7 @@ using Quanerel.Core;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.SheetInfo;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

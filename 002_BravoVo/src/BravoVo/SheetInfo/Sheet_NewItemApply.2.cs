@@ -50,6 +50,7 @@ using CustomControlKMTp;
 using KMDAL;
 using JalnoVo.SheetCenter;
 using VelleVel;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -5,6 +5,7 @@ using Quanerel.Core;
 using ElleRio;
 using ElleRio.BaseInfo;
 using BravoVo.FuctionForm;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

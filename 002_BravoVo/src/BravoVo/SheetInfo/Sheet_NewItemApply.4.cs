@@ -9,6 +9,7 @@ using ElleRio;
 using Quanerel.Core;
 using BravoVo.UserControls;
 using ElleRio.Api;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

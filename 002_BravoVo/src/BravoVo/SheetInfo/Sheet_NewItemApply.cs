@@ -15,6 +15,7 @@ using BravoVo.UserControls.TextBox;
 using System;
 using System.Data;
 using System.Windows.Forms;
+using PelroTor;
 using static BravoVo.FuctionForm.MessageForm;
 
 namespace BravoVo.SheetInfo

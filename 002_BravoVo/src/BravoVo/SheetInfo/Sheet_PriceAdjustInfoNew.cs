@@ -21,6 +21,7 @@ using BravoVo.MenuSetting;
 using BravoVo.KMPosPataerns.builder;
 using BravoVo.SheetInfo.SheetInfoForm;
 using PriroVex.BLL;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

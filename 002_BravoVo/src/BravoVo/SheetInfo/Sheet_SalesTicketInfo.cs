@@ -8,6 +8,7 @@ using BravoVo.SheetInfo.SheetInfoForm;
 using JalnoVo;
 using CybeLix;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {
@@ -258,7 +259,7 @@ namespace BravoVo.SheetInfo
                     lstdetail.Add(detail);
                 }
                 BranchItemCost itemCost = new BranchItemCost();
-                itemCost.BranchId = BravoVo.App_Code.User.posBranchId;
+                itemCost.BranchId = PelroTor.User.posBranchId;
                 itemCost.List = lstdetail;
                 // Only ItemId, SalesPrice and UnitFactor are sent, so the server judges loss
                 // against book cost per unit factor; an empty or null reply means no loss-making

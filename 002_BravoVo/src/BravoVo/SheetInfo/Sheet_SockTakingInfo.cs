@@ -12,6 +12,7 @@ using BravoVo.App_Code;
 using JalnoVo;
 using CalculateWeightScale;
 using System.Threading.Tasks;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

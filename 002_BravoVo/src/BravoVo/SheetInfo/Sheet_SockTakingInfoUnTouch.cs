@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using CybeLix;
 using BravoVo.App_Code;
 using BravoVo.UserControls;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -12,6 +12,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

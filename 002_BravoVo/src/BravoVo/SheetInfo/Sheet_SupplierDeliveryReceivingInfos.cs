@@ -11,6 +11,7 @@ using ElleRio.Sheet;
 using JalnoVo;
 using BravoVo.App_Code;
 using Newtonsoft.Json;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -14,6 +14,7 @@ using BravoVo.SheetInfo.SheetInfoForm;
 using BravoVo.UserControls;
 using JalnoVo;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

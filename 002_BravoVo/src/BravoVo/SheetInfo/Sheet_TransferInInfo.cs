@@ -9,6 +9,7 @@ using VELTELIX.print;
 using VelleVel;
 using JalnoVo;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {
@@ -44,14 +45,14 @@ namespace BravoVo.SheetInfo
         /// The branch and operator are part of the file name, so each operator on each branch keeps
         /// a separate draft.
         /// </summary>
-        public string DraftfileName = "\\transferInInfo_" + JalnoVo.User.posBranchId + "_" + JalnoVo.User.oper.Id + ".xml"; //草稿文件名
-        public string DraftfileName2 = "\\transferInInfo2_" + JalnoVo.User.posBranchId + "_" + JalnoVo.User.oper.Id + ".xml"; //草稿文件名
+        public string DraftfileName = "\\transferInInfo_" + PelroTor.User.posBranchId + "_" + PelroTor.User.oper.Id + ".xml"; //草稿文件名
+        public string DraftfileName2 = "\\transferInInfo2_" + PelroTor.User.posBranchId + "_" + PelroTor.User.oper.Id + ".xml"; //草稿文件名
 
         /// <summary>
         /// This starts as the POS branch. It is replaced when a voucher is picked or a saved sheet
         /// is loaded.
         /// </summary>
-        public string InBranch = JalnoVo.User.posBranchId;
+        public string InBranch = PelroTor.User.posBranchId;
 
         public Sheet_TransferInInfo()
         {

@@ -9,6 +9,7 @@ using Quanerel.Core;
 using PriroVex;
 using CybeLix;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

@@ -17,6 +17,7 @@ using VELTELIX.print;
 using PriroVex;
 using Quanerel.Core;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 
 namespace BravoVo.SheetInfo

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using PelroTor;
 namespace BravoVo.SheetInfo
 {
     public class Sheet_TransferRequest : SheetItemBasePage

@@ -17,6 +17,7 @@ using ElleRio.Sheet;
 using ZenveVia;
 using VelleVel;
 using Microsoft.Win32;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {

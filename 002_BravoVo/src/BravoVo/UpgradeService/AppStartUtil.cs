@@ -17,6 +17,7 @@ namespace BravoVo.UpgradeService
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
+using PelroTor;
 
     public class AppStartUtil
     {

@@ -7,6 +7,7 @@ using Quanerel.Core;
 using System;
 using System.Data;
 using System.Linq;
+using PelroTor;
 
 namespace BravoVo.Verification
 {

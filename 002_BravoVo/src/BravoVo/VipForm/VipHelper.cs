@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.VipForm {
     public static class VipHelper {

@@ -18,6 +18,7 @@ using JalnoVo.Base;
 using CybeLix;
 using BravoVo.App_Code;
 using BravoVo.UserControls.VipManage;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -13,6 +13,7 @@ using BravoVo.FuctionForm;
 using BravoVo.MenuSetting;
 using BravoVo.VipForm;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

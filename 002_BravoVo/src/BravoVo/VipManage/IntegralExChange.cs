@@ -14,6 +14,7 @@ using JalnoVo;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -11,6 +11,7 @@ using VelleVel;
 using BravoVo.MenuSetting;
 using System.Linq;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -16,6 +16,7 @@ using System.Windows.Forms;
 using BravoVo.MenuSetting;
 using CybeLix;
 using PriroVex;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CybeLix;
 using BravoVo.Common;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -21,6 +21,7 @@ using System.Linq;
 using System.Threading;
 using VipHelper = BravoVo.VipForm.VipHelper;
 using JalnoVo.ApiClient;
+using PelroTor;
 
 namespace BravoVo.VipManage
 {

@@ -13,6 +13,7 @@ using System.Net;
 using System.Linq;
 using System.Threading;
 using DorraVik;
+using PelroTor;
 
 namespace BravoVo.YSOrderYsApiHelper
 {

@@ -9,6 +9,7 @@ using MiraRen;
 using CybeLix;
 using System.Diagnostics;
 using Newtonsoft.Json;
+using PelroTor;
 
 namespace PriroVex.Entity
 {

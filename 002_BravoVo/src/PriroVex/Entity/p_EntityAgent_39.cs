@@ -10,6 +10,7 @@ using System.Data;
 using JalnoVo;
 using DorraVik;
 using BravoVo;
+using PelroTor;
 
 namespace PriroVex.Entity
 {

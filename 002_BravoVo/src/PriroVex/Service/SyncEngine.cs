@@ -6,6 +6,7 @@ using BravoVo.App_Code;
 using MiraRen;
 using PriroVex.Entity;
 using PriroVex.Util;
+using PelroTor;
 
 namespace PriroVex.Service
 {
@@ -383,7 +384,7 @@ namespace PriroVex.Service
                 }
                 // Member data is not downloaded here when the Ys member mode is on, matching the
                 // full-sync branch.
-                if (SyncContent == "GetVip"&&!BravoVo.User.Retail_OpenYs)
+                if (SyncContent == "GetVip"&&!PelroTor.User.Retail_OpenYs)
                 {
                     BatchEntityService entity = new BatchEntityService(new VipEntityAgent(new CybeLix.VipEntity()));
                     SetBatchServiceTransDate(entity);
@@ -447,7 +448,7 @@ namespace PriroVex.Service
                     SetBatchServiceTransDate(entity);
                 }
                 
-                if (!BravoVo.User.Retail_OpenYs)
+                if (!PelroTor.User.Retail_OpenYs)
                 {
                     BatchEntityService entity = new BatchEntityService(new VipEntityAgent(new CybeLix.VipEntity()));
                     SetBatchServiceTransDate(entity);
@@ -467,7 +468,7 @@ namespace PriroVex.Service
                     BatchEntityService entity = new BatchEntityService(new LogoPicEntityAgent(new CybeLix.LogoPicEntity()));
                     SetBatchServiceTransDate(entity);
                 }
-                if (!BravoVo.User.Retail_OpenYs)
+                if (!PelroTor.User.Retail_OpenYs)
                 {
                     BatchEntityService entity = new BatchEntityService(new VipClsEntityAgent(new CybeLix.VipClsEntity()));
                     SetBatchServiceTransDate(entity);
@@ -481,7 +482,7 @@ namespace PriroVex.Service
                     SetBatchServiceTransDate(entity);
                 }
                 
-                if (!BravoVo.User.Retail_OpenYs)
+                if (!PelroTor.User.Retail_OpenYs)
                 {
                     BatchEntityService entity = new BatchEntityService(new VipCashFlowEntityAgent(new CybeLix.VipCashFlowEntity()));
                     SetBatchServiceTransDate(entity);

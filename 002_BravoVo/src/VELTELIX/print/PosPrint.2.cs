@@ -14,6 +14,7 @@ namespace VELTELIX.print
     using BravoVo.App_Code;
     using DorraVik;
     using Quanerel.Core;
+using PelroTor;
 
     public partial class PosPrint
     {

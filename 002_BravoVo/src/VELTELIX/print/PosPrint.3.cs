@@ -20,6 +20,7 @@ using Microsoft.Win32;
 using System.Data.SqlClient;
 using Quanerel.Core;
 using FenveLix;
+using PelroTor;
 
 namespace VELTELIX.print
 {

@@ -137,7 +137,7 @@ namespace VELTELIX.print
                 root.Add(CreatNewNode(txtAll, font));
             }
 
-            string branchName = BravoVo.User.posBranchName;
+            string branchName = PelroTor.User.posBranchName;
             CreateTopTextXml(root, topTexts, branchName, isRepeatPrint);
             // Rows in the template start at 0, so -1 makes sure the first field always opens a new
             // row element.
@@ -169,16 +169,16 @@ namespace VELTELIX.print
                         txtAll += FormatStr(name + RetailEntry.SheetId, valign, width);
                         break;
                     case "OperId":
-                        txtAll += FormatStr(name + BravoVo.User.userId, valign, width);
+                        txtAll += FormatStr(name + PelroTor.User.userId, valign, width);
                         break;
                     case "OperName":
-                        txtAll += FormatStr(name + BravoVo.User.userName, valign, width);
+                        txtAll += FormatStr(name + PelroTor.User.userName, valign, width);
                         break;
                     case "OperDate":
                         txtAll += FormatStr(name + OperDate, valign, width);
                         break;
                     case "PosId":
-                        txtAll += FormatStr(name + BravoVo.User.posId, valign, width);
+                        txtAll += FormatStr(name + PelroTor.User.posId, valign, width);
                         break;
                 }
                 // SetValue replaces the whole text, which is why txtAll keeps everything gathered
@@ -211,7 +211,7 @@ namespace VELTELIX.print
 
             ItemBLL itemBll = new ItemBLL();
             // First() throws if the item is not found for this branch.
-            Item item = itemBll.SelectItem(BravoVo.User.posBranchId, RetailEntry.ItemId, "", false, "", "", false, false).First();
+            Item item = itemBll.SelectItem(PelroTor.User.posBranchId, RetailEntry.ItemId, "", false, "", "", false, false).First();
             // For barcode-unit sales, name, barcode, unit and VIP price come from the sold entry
             // rather than the item record. This is so the slip matches what was scanned.
             if (RetailEntry.IsItemBarcodeUnit)
@@ -417,7 +417,7 @@ namespace VELTELIX.print
 
             //小票列表
             //线上订单小票标题
-            string branchName = BravoVo.User.posBranchName + "（线上订单）";
+            string branchName = PelroTor.User.posBranchName + "（线上订单）";
             CreateTopTextXml(root, topTexts, branchName, false);
             // These fields are taken in document order, not sorted by row, and each one gets a
             // line of its own at width 0.
@@ -439,10 +439,10 @@ namespace VELTELIX.print
                         txtAll = order.Id;
                         break;
                     case "OperId":
-                        txtAll = BravoVo.User.userId;
+                        txtAll = PelroTor.User.userId;
                         break;
                     case "OperName":
-                        txtAll = BravoVo.User.userName;
+                        txtAll = PelroTor.User.userName;
                         break;
                     case "OperDate":
                         txtAll = order.CreateDate.ToString("yyyy-MM-dd HH:mm:ss");
@@ -498,7 +498,7 @@ namespace VELTELIX.print
                 }
                 ItemBLL itemBll = new ItemBLL();
                 // First() throws if the item and barcode are not found for this branch.
-                Item item = itemBll.SelectItem(BravoVo.User.posBranchId, entry.ItemId.Trim(), entry.Barcode, false, "", "", false, false).First();
+                Item item = itemBll.SelectItem(PelroTor.User.posBranchId, entry.ItemId.Trim(), entry.Barcode, false, "", "", false, false).First();
                 RowNum = "-1";
                 tmpEle = null;
                 foreach (XmlNode g in topXiao)

@@ -86,7 +86,7 @@ namespace VELTELIX.print
 
             #region 打印标题类
 
-            string title1 = BravoVo.User.posBranchName;
+            string title1 = PelroTor.User.posBranchName;
             title1 += "（提货单）";
             CreateTopTextXml(root, topTextList, title1, isRepeatPrint);
 
@@ -109,10 +109,10 @@ namespace VELTELIX.print
                             print_str = order.Id;
                             break;
                         case "OperId":
-                            print_str = BravoVo.User.userId;
+                            print_str = PelroTor.User.userId;
                             break;
                         case "OperName":
-                            print_str = BravoVo.User.userName;
+                            print_str = PelroTor.User.userName;
                             break;
                         case "OperDate":
                             print_str = order.OperDate;
@@ -158,7 +158,7 @@ namespace VELTELIX.print
 
             foreach (var entry in order.OnLRetailIndentList)
             {
-                var repeat_items = new DorraVik.ItemBLL().SelectItem(BravoVo.User.posBranchId, entry.ItemId.Trim(), "", false, "", "", false, false);
+                var repeat_items = new DorraVik.ItemBLL().SelectItem(PelroTor.User.posBranchId, entry.ItemId.Trim(), "", false, "", "", false, false);
                 if (repeat_items == null || repeat_items.Count <= 0)
                 {
                     continue;
@@ -492,8 +492,8 @@ namespace VELTELIX.print
             #endregion
             #region 二维码功能
             BranchBLL bll = new BranchBLL();
-            bll.Load(BravoVo.User.posBranchId);
-            var url2 = new BranchBLL().Load(BravoVo.User.posBranchId).EInvoiceUrl;
+            bll.Load(PelroTor.User.posBranchId);
+            var url2 = new BranchBLL().Load(PelroTor.User.posBranchId).EInvoiceUrl;
             if (!String.IsNullOrWhiteSpace(url2))
             {
                 //获取最后一个“/”的下标
@@ -503,7 +503,7 @@ namespace VELTELIX.print
                     string enKey = url2.Substring(index + 1, url2.Length - index - 1);
                     url2 = url2.Substring(0, index + 1);
                     //单号，金额，日期，操作员
-                    string deEncryCode = order.Id + "," + (order.OrderAmt * 100).ToString() + "," + order.SendDate + "," + BravoVo.User.oper.Name;
+                    string deEncryCode = order.Id + "," + (order.OrderAmt * 100).ToString() + "," + order.SendDate + "," + PelroTor.User.oper.Name;
                     deEncryCode = BravoVo.StreamUtil.Des3EncodeECB(deEncryCode, enKey, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
 
                     var url = url2 + deEncryCode;
@@ -558,7 +558,7 @@ namespace VELTELIX.print
             print_str = FormatStr("收银情况统计", "center", 0, false);
             root.Add(CreatNewNode(print_str, defalut, null));
 
-            print_str = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            print_str = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             root.Add(CreatNewNode(print_str, defalut, null));
 
             print_str = "销售日期:" + startTime + "至" + endTime;

@@ -15,6 +15,7 @@ using CybeLix;
 using Quanerel.Core;
 
 using JalnoVo;
+using PelroTor;
 namespace VELTELIX.print
 {
   public partial class PosPrint

@@ -32,10 +32,10 @@ namespace VELTELIX.print
             string newLine = string.Empty;
             string _font = "8";
             newXml.Add(CreatNewNode("", _font, new XAttribute("row", "br")));
-            newLine = FormatStr(BravoVo.User.posBranchName + "领取单", "center", 0, false);
+            newLine = FormatStr(PelroTor.User.posBranchName + "领取单", "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
             //收银员姓名
-            newXml.Add(CreatNewNode("收银员:" + BravoVo.User.userName, _font, null));
+            newXml.Add(CreatNewNode("收银员:" + PelroTor.User.userName, _font, null));
             newXml.Add(CreatNewNode("会  员:" + vipId, _font, null));
             newXml.Add(CreatNewNode("日  期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), _font, null));
             newXml.Add(CreatNewNode(new string('-', charWidth), _font, null));
@@ -108,12 +108,12 @@ namespace VELTELIX.print
             }
             newLine = FormatStr(title, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
-            newLine = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            newLine = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
             if (!string.IsNullOrEmpty(OperId)) newXml.Add(CreatNewNode("收银员：[" + OperId + "]" + OperName, _font, null));
             // The till number is printed only for the shift, day and store settlement titles.
             if (title == "班结" || title == "日结" || title == "店结")
-                newXml.Add(CreatNewNode("收银机号:" + BravoVo.User.posId, _font, null));
+                newXml.Add(CreatNewNode("收银机号:" + PelroTor.User.posId, _font, null));
             newXml.Add(CreatNewNode("销售日期:" + DutyTime, _font, null));
             if (title == "班结")
             {
@@ -344,7 +344,7 @@ namespace VELTELIX.print
 
             newLine = FormatStr(title, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
-            newLine = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            newLine = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
             newLine = "盘点单号:" + sheetId;
             newXml.Add(CreatNewNode(newLine, _font, null));
@@ -355,7 +355,7 @@ namespace VELTELIX.print
                 newLine = key + value;
                 newXml.Add(CreatNewNode(newLine, _font, null));
             }
-            newXml.Add(CreatNewNode("操 作 人:" + BravoVo.User.userName, _font, null));
+            newXml.Add(CreatNewNode("操 作 人:" + PelroTor.User.userName, _font, null));
             newXml.Add(CreatNewNode("审核日期:" + approveDate, _font, null));
 
             // Columns are a third of the paper width, e.g. 48 characters gives 16-character
@@ -439,7 +439,7 @@ namespace VELTELIX.print
 
             newLine = FormatStr(title, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
-            newLine = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            newLine = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
             newLine = "单据编号:" + sheetId;
             newXml.Add(CreatNewNode(newLine, _font, null));
@@ -448,7 +448,7 @@ namespace VELTELIX.print
                 newLine = key + value;
                 newXml.Add(CreatNewNode(newLine, _font, null));
             }
-            newXml.Add(CreatNewNode("操 作 人:" + BravoVo.User.userName, _font, null));
+            newXml.Add(CreatNewNode("操 作 人:" + PelroTor.User.userName, _font, null));
             newXml.Add(CreatNewNode("打印日期:" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), _font, null));
 
             int columnWidth = charWidth / 3;
@@ -648,10 +648,10 @@ namespace VELTELIX.print
             string _font = "8";
 
             newXml.Add(CreatNewNode("", _font, new XAttribute("row", "br")));
-            newLine = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            newLine = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             newXml.Add(CreatNewNode(newLine, _font, null));
             newXml.Add(CreatNewNode("单  号:" + entity.Id, _font, null));
-            newXml.Add(CreatNewNode("收银员:" + BravoVo.User.userName, _font, null));
+            newXml.Add(CreatNewNode("收银员:" + PelroTor.User.userName, _font, null));
             newXml.Add(CreatNewNode("日  期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), _font, null));
             newXml.Add(CreatNewNode(new string('-', charWidth), _font, null));
             newXml.Add(CreatNewNode("", _font, new XAttribute("row", "br")));

@@ -313,7 +313,7 @@ namespace VELTELIX.print
                 }
                     request.imageType = "jpg";
                 request.shopAdminId = BufferList.GetSysSettingById("zt_shopid").Value;//zt_shopid
-                request.storeId = BravoVo.User.posBranchId;
+                request.storeId = PelroTor.User.posBranchId;
                 request.thirdOrderId = PosRetail.UniquenessStr;
                 //调用APi
                 YsApiBusiness YsBiz = new YsApiBusiness();

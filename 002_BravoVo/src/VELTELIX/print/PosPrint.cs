@@ -12,6 +12,7 @@ using System.IO;
 using CybeLix;
 using DorraVik;
 using BravoVo;
+using PelroTor;
 
 namespace VELTELIX.print
 {

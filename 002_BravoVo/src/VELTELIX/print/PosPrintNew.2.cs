@@ -92,7 +92,7 @@ namespace VELTELIX.print
                 var itemIds = PosRetail.RecommendList.Select(s => s.ItemId).ToList();
                 var itemIdStr = string.Join(",", itemIds.Select(x => "'" + x + "'"));
 
-                var items = new ItemBLL().SelectItem(BravoVo.User.posBranchId, "", "", false, "", itemIdStr);
+                var items = new ItemBLL().SelectItem(PelroTor.User.posBranchId, "", "", false, "", itemIdStr);
                 foreach (var item in PosRetail.RecommendList.Take(5))
                 {
 
@@ -215,7 +215,7 @@ namespace VELTELIX.print
                 bitmap.Save(path, ImageFormat.Bmp);
             }
 
-            string InvoiceUrl = new BranchBLL().Load(BravoVo.User.posBranchId).EInvoiceUrl;
+            string InvoiceUrl = new BranchBLL().Load(PelroTor.User.posBranchId).EInvoiceUrl;
 
             if (!string.IsNullOrWhiteSpace(InvoiceUrl))
             {
@@ -230,7 +230,7 @@ namespace VELTELIX.print
                     // Payload is Id, Amount in cents, BusinessDate and operator name joined by
                     // commas; Amount 12.5 becomes 1250.
                     string strr = PosRetail.Id + "," + (PosRetail.Amount * 100).ToString()
-                        + "," + PosRetail.BusinessDate + "," + BravoVo.User.oper.Name;
+                        + "," + PosRetail.BusinessDate + "," + PelroTor.User.oper.Name;
                     // The text after the last '/' of EInvoiceUrl serves as the key; the Base64
                     // output has '/', '+' and '=' replaced by "_a", "_b", "_c" so it can sit in a
                     // URL path segment.
@@ -310,10 +310,10 @@ namespace VELTELIX.print
                         dicXml[row] += new string('-', charWidth);
                         break;
                     case "BranchName":
-                        dicXml[row] += FormatStr(BravoVo.User.posBranchName, valign, charWidth);
+                        dicXml[row] += FormatStr(PelroTor.User.posBranchName, valign, charWidth);
                         break;
                     case "BranchID":
-                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, BravoVo.User.posBranchId), valign, charWidth);
+                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PelroTor.User.posBranchId), valign, charWidth);
                         break;
                     case "PayDate":
                         dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PosRetail.OperDate), valign, charWidth);
@@ -322,13 +322,13 @@ namespace VELTELIX.print
                         dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PosRetail.Id), valign, charWidth);
                         break;
                     case "PosId":
-                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, BravoVo.User.posId), valign, charWidth);
+                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PelroTor.User.posId), valign, charWidth);
                         break;
                     case "Operator":
-                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, BravoVo.User.oper.Name), valign, charWidth);
+                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PelroTor.User.oper.Name), valign, charWidth);
                         break;
                     case "OperatorId":
-                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, BravoVo.User.oper.Id), valign, charWidth);
+                        dicXml[row] += FormatStr(string.Format("{0}:{1}", name, PelroTor.User.oper.Id), valign, charWidth);
                         break;
                     case "Wm":
                         string wmXml = CreateWmXml(PosRetail, newXml, font);
@@ -472,7 +472,7 @@ namespace VELTELIX.print
             var itemIds = PosRetail.RetailEntryList.Where(s => !s.ItemId.StartsWith("DJ")).Select(s => s.ItemId).ToList();
             var itemIdStr = string.Join(",", itemIds.Select(x => "'" + x + "'"));
 
-            var allitems = new ItemBLL().SelectItem(BravoVo.User.posBranchId, "", "", false, "", itemIdStr);
+            var allitems = new ItemBLL().SelectItem(PelroTor.User.posBranchId, "", "", false, "", itemIdStr);
             var codeItems = new List<Item>();
             //商品换算条码
             var barcodeunitentrys = PosRetail.RetailEntryList.Where(s => s.IsItemBarcodeUnit);
@@ -551,7 +551,7 @@ namespace VELTELIX.print
                 }
 
 
-                if (item.Integral != 0 && !BravoVo.User.Retail_OpenYs)
+                if (item.Integral != 0 && !PelroTor.User.Retail_OpenYs)
                 {
                     // Points accumulate as |Integral| × ActualQty, so a negative per-line integral
                     // (e.g. -3 on qty 2) still adds 6; skipped entirely when Retail_OpenYs is set,

@@ -219,7 +219,7 @@ namespace VELTELIX.print
                         }
                         // Points from the promotion are only printed when Retail_OpenYs is off.
                         // With it on, VipIntegral prints printIntegral instead.
-                        if (promIntegral != 0 && !BravoVo.User.Retail_OpenYs)
+                        if (promIntegral != 0 && !PelroTor.User.Retail_OpenYs)
                         {
                             newList[line] += FormatStr("消费积分:", "left", width / 4 * 3) + FormatStr(promIntegral.ToString("f2"), "right", width / 4);
                             newList[line] += FormatStr(lang.GetData("xiaofeijifen", "消费积分") + ":", "left", width / 4 * 3) + FormatStr(promIntegral.ToString("f2"), "right", width / 4);
@@ -277,7 +277,7 @@ namespace VELTELIX.print
                             }
                             else
                             {
-                                var VipCard = new VipClient().GetVipAssetsById(item.CardId, BravoVo.User.loginKey);
+                                var VipCard = new VipClient().GetVipAssetsById(item.CardId, PelroTor.User.loginKey);
                                 if (VipCard != null)
                                 {
                                     newList[line] += FormatStr(lang.GetData("kayue", "") + "卡余额：" + Quanerel.Core.BaseUtil.VarToFloat(VipCard.Balance).ToString("f2"), align, wlen);
@@ -311,7 +311,7 @@ namespace VELTELIX.print
                                 newList[line] += FormatStr(lang.GetData("dianzilingqian", "") + "电子零钱：" + SmallChangeAmt.ToString("f2"), align, wlen);
                             }
                         }
-                        if(!BravoVo.User.Retail_OpenYs)
+                        if(!PelroTor.User.Retail_OpenYs)
                         {
                             double PresentBalance = PosRetail.RetailPayList == null ? 0 : PosRetail.RetailPayList.Sum(p => p.PresentBalance);
                             // This is true whenever vip.PresentBalance is not negative, so the
@@ -370,7 +370,7 @@ namespace VELTELIX.print
                             continue;
                         }
                         BravoVo.Share.Log("打印积分判断是否是有数版本", true);
-                        if (BravoVo.User.Retail_OpenYs)
+                        if (PelroTor.User.Retail_OpenYs)
                         {
                             BravoVo.Share.Log("生成积分打印文件", true);
                             newList[line] += FormatStr(lang.GetData("bencijifen", "") + "本次积分：" + PosRetail.printIntegral.ToString("f2"), align, wlen);

@@ -13,6 +13,7 @@ using BravoVo;
 using BravoVo.App_Code;
 using System.Xml.Linq;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace VELTELIX.print
 {
@@ -275,7 +276,7 @@ namespace VELTELIX.print
             }
 
 
-            string storeName = BravoVo.User.posBranchName;
+            string storeName = PelroTor.User.posBranchName;
             //头部区
             CreateTopTextXml(newXml, topTextList, storeName, isRepeatPrint);
             tempIndex = "-1";
@@ -362,7 +363,7 @@ namespace VELTELIX.print
 
             // First() throws if the item lookup finds no item. A barcode-unit entry uses the name
             // from the sale line for both the full name and the short name.
-            Item tempItem = new ItemBLL().SelectItem(BravoVo.User.posBranchId, RetailEntry.ItemId, "", false, "", "").First();
+            Item tempItem = new ItemBLL().SelectItem(PelroTor.User.posBranchId, RetailEntry.ItemId, "", false, "", "").First();
             if (RetailEntry.IsItemBarcodeUnit)
             {
                 tempItem.IsItemBarcodeUnit = true;
@@ -564,7 +565,7 @@ namespace VELTELIX.print
 
             // The store name carries an online-order marker so this ticket can be told apart from
             // an in-store receipt.
-            string storeName = BravoVo.User.posBranchName + "（线上订单）";
+            string storeName = PelroTor.User.posBranchName + "（线上订单）";
             //头部区
             CreateTopTextXml(newXml, topTextList, storeName, false);
 
@@ -655,7 +656,7 @@ namespace VELTELIX.print
                 {
 
                     // First() throws if the order line's item is not found at this branch.
-                    Item tempItem = new ItemBLL().SelectItem(BravoVo.User.posBranchId, orderlineEntry.ItemId.Trim(), orderlineEntry.Barcode).First();
+                    Item tempItem = new ItemBLL().SelectItem(PelroTor.User.posBranchId, orderlineEntry.ItemId.Trim(), orderlineEntry.Barcode).First();
                     tempIndex = "-1";
                     xElementVal = null;
                     foreach (XmlNode TemList in RetailEntryList)

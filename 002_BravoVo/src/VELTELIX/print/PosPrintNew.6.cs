@@ -17,6 +17,7 @@ using System.Drawing.Imaging;
 using Quanerel.Core;
 
 using System.Speech.Synthesis;
+using PelroTor;
 
 namespace VELTELIX.print
 {

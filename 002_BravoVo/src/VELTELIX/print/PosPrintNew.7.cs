@@ -80,7 +80,7 @@ namespace VELTELIX.print
             }
 
             //2.表头
-            string strInvoiceInfo = BravoVo.User.posBranchName;
+            string strInvoiceInfo = PelroTor.User.posBranchName;
 
             strInvoiceInfo += "（提货单）";
             CreateTopTextXml(xelRoot, xmlDoc.DocumentElement.GetElementsByTagName("top_text"), strInvoiceInfo, isRepeatPrint);
@@ -102,10 +102,10 @@ namespace VELTELIX.print
                         value = order.Id;//订单号
                         break;
                     case "OperId":
-                        value = BravoVo.User.userId;
+                        value = PelroTor.User.userId;
                         break;
                     case "OperName":
-                        value = BravoVo.User.userName;
+                        value = PelroTor.User.userName;
                         break;
                     case "OperDate":
                         value = order.OperDate;
@@ -155,7 +155,7 @@ namespace VELTELIX.print
 
             foreach (var entry in order.OnLRetailIndentList)
             {
-                Item item = new ItemBLL().SelectItem(BravoVo.User.posBranchId, entry.ItemId.Trim(), "", false, "", "", false, false).First();
+                Item item = new ItemBLL().SelectItem(PelroTor.User.posBranchId, entry.ItemId.Trim(), "", false, "", "", false, false).First();
 
                 row = "-1";
                 newElement = null;
@@ -506,8 +506,8 @@ namespace VELTELIX.print
             //处理发票链接
             {
                 BranchBLL branchBLL = new BranchBLL();
-                branchBLL.Load(BravoVo.User.posBranchId);
-                var EInvoiceUrl = branchBLL.Load(BravoVo.User.posBranchId).EInvoiceUrl;
+                branchBLL.Load(PelroTor.User.posBranchId);
+                var EInvoiceUrl = branchBLL.Load(PelroTor.User.posBranchId).EInvoiceUrl;
 
                 if (!string.IsNullOrWhiteSpace(EInvoiceUrl))
                 {
@@ -519,7 +519,7 @@ namespace VELTELIX.print
 
                         //单号,实缴金额（分为单位）,提货日期,导购员姓名
                         {
-                            string qrStr = $"{order.Id},{(order.OrderAmt * 100).ToString()},{order.SendDate},{BravoVo.User.oper.Name}";
+                            string qrStr = $"{order.Id},{(order.OrderAmt * 100).ToString()},{order.SendDate},{PelroTor.User.oper.Name}";
                             qrStr = BravoVo.StreamUtil.Des3EncodeECB(qrStr, desceKey, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
                             qrStr = EInvoiceUrl + qrStr;
 
@@ -584,7 +584,7 @@ namespace VELTELIX.print
             value = FormatStr("收银情况统计", "center", 0, false);
             xelRoot.Add(CreatNewNode(value, printFlag, null));
 
-            value = FormatStr(BravoVo.User.posBranchName, "center", 0, false);
+            value = FormatStr(PelroTor.User.posBranchName, "center", 0, false);
             xelRoot.Add(CreatNewNode(value, printFlag, null));
 
             value = "销售日期:" + startTime + "至" + endTime;

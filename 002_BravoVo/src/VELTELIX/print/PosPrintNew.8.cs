@@ -11,6 +11,7 @@ using System.Linq;
 using System.Xml.Linq;
 using BravoVo.MenuSetting;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace VELTELIX.print
 {

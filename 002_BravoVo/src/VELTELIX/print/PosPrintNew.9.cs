@@ -14,6 +14,7 @@ using System.Xml.Linq;
 using ZXing;
 using ZXing.QrCode;
 using JalnoVo;
+using PelroTor;
 
 namespace VELTELIX.print
 {

@@ -64,7 +64,7 @@ namespace VELTELIX.print
             {
                 header.Add(CreatNewNode(pTitle,txtLine,null));
             }
-            string topTxt = BravoVo.User.posBranchName;
+            string topTxt = PelroTor.User.posBranchName;
             topTxt += "（送货单）";
             //小票标题赋值
             CreateTopTextXml(header, xTop_text,topTxt, isRepeatPrint);
@@ -84,10 +84,10 @@ namespace VELTELIX.print
                             strContent = order.O2oOrderno;
                             break;
                         case "OperId":
-                            strContent = BravoVo.User.userId;
+                            strContent = PelroTor.User.userId;
                             break;
                         case "OperName":
-                            strContent = BravoVo.User.userName;
+                            strContent = PelroTor.User.userName;
                             break;
                         case "OperDate":
                             strContent = order.OperDate;
@@ -135,7 +135,7 @@ namespace VELTELIX.print
             foreach (var onWnoteEntry in order.OnLDeliveryNoteList)
             {
                 JalnoVo.Item itemEntity = null;
-                List<JalnoVo.Item> items = new DorraVik.ItemBLL().SelectItem(BravoVo.User.posBranchId, onWnoteEntry.ItemId.Trim(), "", false, "", "", false, false).ToList();
+                List<JalnoVo.Item> items = new DorraVik.ItemBLL().SelectItem(PelroTor.User.posBranchId, onWnoteEntry.ItemId.Trim(), "", false, "", "", false, false).ToList();
                 if (items == null || items.Count < 1)
                 {
                     itemEntity = new JalnoVo.Item()
@@ -454,8 +454,8 @@ namespace VELTELIX.print
 
                 header.Add(CreatNewNode("支付宝付款码有效时间2小时,请注意",txtLine,null));
             }
-            new DorraVik.BranchBLL().Load(BravoVo.User.posBranchId);
-            string url = new DorraVik.BranchBLL().Load(BravoVo.User.posBranchId).EInvoiceUrl;//获取门店电子发票URL
+            new DorraVik.BranchBLL().Load(PelroTor.User.posBranchId);
+            string url = new DorraVik.BranchBLL().Load(PelroTor.User.posBranchId).EInvoiceUrl;//获取门店电子发票URL
             if (!string.IsNullOrWhiteSpace(url))
             {
                 int urlIndex = url.LastIndexOf('/');
@@ -463,7 +463,7 @@ namespace VELTELIX.print
                 {
                     string previous = url.Substring(urlIndex + 1, url.Length - urlIndex - 1);
                     url = url.Substring(0, urlIndex + 1);
-                    string value = order.Id + "," + (order.OrderAmt * 100).ToString() + "," + order.SendDate + "," + BravoVo.User.oper.Name;
+                    string value = order.Id + "," + (order.OrderAmt * 100).ToString() + "," + order.SendDate + "," + PelroTor.User.oper.Name;
                     value = BravoVo.StreamUtil.Des3EncodeECB(value, previous, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
                     string barCode = url + value;
                     header.Add(CreatNewNode("电子发票二维码：", txtLine, null));

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Quanerel.Core;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.FuctionForm.Deposit
 {

@@ -11,6 +11,7 @@ using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
 using VELTELIX.print;
+using PelroTor;
 
 namespace BravoVo.FuctionForm.Deposit
 {

@@ -10,6 +10,7 @@ using ElleRio;
 using ElleRio.BaseInfo;
 using CybeLix.Client;
 using Quanerel.Core;
+using PelroTor;
 namespace BravoVo.MenuSetting.SystemSetting
 {
     public partial class NewEvtatixSetInfo : Form
@@ -285,7 +286,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                     {
                         if (mainMenuForms != null && mainMenuForms.Count() > 0)
                         {
-                            var mainMenu = mainMenuForms[0] as MainMenu.MainMenuForm;
+                            var mainMenu = mainMenuForms[0] as MenuSetting.MainMenuForm;
                             if (mainMenu != null)
                             {
                                 mainMenu.RefreshForm();
@@ -296,7 +297,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                     {
                         if (mainMenuForms != null && mainMenuForms.Count() > 0)
                         {
-                            var mainMenu = mainMenuForms[0] as MainMenu.MainMenuForm;
+                            var mainMenu = mainMenuForms[0] as MenuSetting.MainMenuForm;
                             if (mainMenu != null)
                             {
                                 mainMenu.Exit();

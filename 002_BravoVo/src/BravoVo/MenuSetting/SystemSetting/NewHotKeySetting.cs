@@ -9,6 +9,7 @@ using BravoVo.App_Code;
 using CybeLix.Client;
 using ElleRio.Api;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.MenuSetting.SystemSetting
 {

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
+using PelroTor;
 
 namespace BravoVo.MenuSetting.SystemSetting
 {

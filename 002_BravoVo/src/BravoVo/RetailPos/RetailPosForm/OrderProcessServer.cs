@@ -7,6 +7,7 @@ using JalnoVo;
 using System.IO;
 using BravoVo.App_Code;
 using TalleNia_Controls;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -8,6 +8,7 @@ using System.Data;
 using JalnoVo;
 using BravoVo.App_Code;
 using Quanerel.Core;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using BravoVo.RetailPos.RetailPosForm;
 using WebSocketSharp;
 using Factoty_PayUnionPay;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

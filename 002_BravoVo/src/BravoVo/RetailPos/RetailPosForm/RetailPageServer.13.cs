@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using TalleNia_Controls;
 using System.Net.NetworkInformation;
 using BravoVo.RetailPos.RetailPosForm;
+using PelroTor;
 
 
 /// <summary>

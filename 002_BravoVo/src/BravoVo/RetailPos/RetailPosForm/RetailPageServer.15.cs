@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

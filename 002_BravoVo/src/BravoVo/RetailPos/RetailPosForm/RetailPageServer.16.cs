@@ -12,6 +12,7 @@ using BravoVo.UserControls.RetailPos;
 using BravoVo.App_Code;
 using talmenex;
 using ZenveVia;
+using PelroTor;
 namespace BravoVo.RetailPos.RetailPosForm
 {
     public partial class RetailPageServer

@@ -23,6 +23,7 @@ using System.Speech.Synthesis;
 using BravoVo.WCF.Common;
 using ZenveVia;
 using System.Web;
+using PelroTor;
 
 
 

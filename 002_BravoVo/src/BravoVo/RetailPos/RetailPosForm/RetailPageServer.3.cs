@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using BravoVo.WxPrint;
 using Microsoft.Win32;
 using VelleVel;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

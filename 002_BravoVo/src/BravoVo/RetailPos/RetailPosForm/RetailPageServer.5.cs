@@ -23,6 +23,7 @@ using BravoVo.Verification;
 using ZenveVia;
 using BravoVo.CameraAI;
 using FenveLix;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -7,6 +7,7 @@ using VelleVel;
 using JalnoVo;
 using BravoVo.UserControls.RetailPos;using System.Management;using System.Net;using System.Threading;using System.Media;using System.Xml;using System.ServiceModel;using Factoty_PayUnionPay;using BravoVo.App_Code;using BravoVo.FuctionForm;using BravoVo.UserControls;using System.Data;using System.Linq;using Quanerel.Core;using BravoVo.VipForm;using BravoVo.Common;using System.Collections;using System.Text.RegularExpressions;using System.Linq;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -22,6 +22,7 @@ using System.Data;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -9,6 +9,7 @@ using System.Data;
 using Quanerel.Core;
 using BravoVo.UserControls.RetailPos;
 using JalnoVo;
+using PelroTor;
 
 namespace BravoVo.RetailPos.RetailPosForm
 {

@@ -16,6 +16,7 @@ using BravoVo.VipForm;
 using BravoVo.YSOrderYsApiHelper;
 using Quanerel.Core;
 using Newtonsoft.Json;
+using PelroTor;
 using SysSettingEnum = BravoVo.App_Code.SysSettingEnum;
 
 namespace BravoVo.RetailPos.RetailPosForm

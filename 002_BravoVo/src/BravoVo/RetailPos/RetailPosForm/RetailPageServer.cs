@@ -14,6 +14,7 @@ using BravoVo.FuctionForm;
 using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using BravoVo.UserControls.RetailPos;
 using TalleNia_Controls;
+using PelroTor;
 namespace BravoVo.RetailPos.RetailPosForm
 {
     /// <summary>

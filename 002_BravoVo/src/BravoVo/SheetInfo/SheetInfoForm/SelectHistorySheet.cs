@@ -6,6 +6,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 namespace BravoVo.SheetInfo.SheetInfoForm
 {

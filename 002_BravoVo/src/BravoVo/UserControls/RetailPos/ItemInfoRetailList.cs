@@ -8,6 +8,7 @@ using MiraRen;
 using JalnoVo;
 using BravoVo.App_Code;
 using BravoVo.UserControls.Btn;
+using PelroTor;
 
 namespace BravoVo.UserControls.RetailPos
 {

@@ -13,6 +13,7 @@ using BravoVo.FuctionForm;
 using Quanerel.Core;
 using CybeLix;
 using BravoVo.RetailPos;
+using PelroTor;
 
 namespace BravoVo.UserControls.RetailPos
 {

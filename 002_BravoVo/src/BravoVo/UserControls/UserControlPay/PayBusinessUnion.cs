@@ -4,6 +4,7 @@ using BravoVo.App_Code;
 using System;
 using System.Windows.Forms;
 using Quanerel.Core;
+using PelroTor;
 
 // ReSharper disable LocalizableElement
 

@@ -10,6 +10,7 @@ using Quanerel.Core;
 using BravoVo.MenuSetting;
 using BravoVo.App_Code;
 using FenveLix;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -21,6 +21,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using ZXing;
 using ZXing.Common;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {
@@ -593,7 +594,7 @@ namespace BravoVo.UserControls.UserControlPay
                             YhAmount = Quanerel.Core.BaseUtil.VarToFloat(yhAmt - amt);
                             Money = amt.ToString("0.00");
                             TgqNo = ticketResult.couponCode;
-                            ticketResult.operid = this.User.oper.Id;
+                            ticketResult.operid = User.oper.Id;
 
                             InsertAndPayTgq(ticketResult);
                         }
@@ -761,8 +762,8 @@ namespace BravoVo.UserControls.UserControlPay
                 }
                 else
                 {
-                    evtatixResult = EvtatixPayBLL.PaymentByShop_s(CustID, EvtatixBranchId, this.User.posBranchName, "", this.User.userName, "", this.User.userId, this.User.userName,
-                    "", this.User.posId, "0", Convert.ToDouble(Money), offLineTradeNo, CustKey, evtatixProductType, BarCode, _SysSetting.EvtatixProductType, "V20.29.15.20220930", ref evtatixPayResult);
+                    evtatixResult = EvtatixPayBLL.PaymentByShop_s(CustID, EvtatixBranchId, User.posBranchName, "", User.userName, "", User.userId, User.userName,
+                    "", User.posId, "0", Convert.ToDouble(Money), offLineTradeNo, CustKey, evtatixProductType, BarCode, _SysSetting.EvtatixProductType, "V20.29.15.20220930", ref evtatixPayResult);
                 }
 
 
@@ -1183,7 +1184,7 @@ namespace BravoVo.UserControls.UserControlPay
         private void InsertAndPayTgq(EvtatixTgqReault result)
         {
             //获取主销售单ID
-            this.Share.Log("插入前台团购券支付", true);
+            Share.Log("插入前台团购券支付", true);
 
 
             // The coupon record is saved under the current sale id before the payment is
@@ -1192,9 +1193,9 @@ namespace BravoVo.UserControls.UserControlPay
 
             this.thePaymentForm.IsCanExit = false;
 
-            this.Share.Log("团购券计算付款", true);
+            Share.Log("团购券计算付款", true);
             this.thePaymentForm.OnEnterPayKeyAction();
-            this.Share.Log("团购券计算付款end", true);
+            Share.Log("团购券计算付款end", true);
 
 
 
@@ -1210,7 +1211,7 @@ namespace BravoVo.UserControls.UserControlPay
         private void InsertAndPay(string offLineTradeNo, string OnLineTradeNo, string RealPayName, double ShopCouponAmt = 0, string ShopCouponAmtMemo = "", string AddStr = "", string realyPayer = "", string pay_scence = "")
         {
             //获取主销售单ID
-            this.Share.Log("插入前台享钱支付", true);
+            Share.Log("插入前台享钱支付", true);
 
             //机构编号
             string channelId = BufferList.GetSysSettingById("EvtatixCustID").Value;
@@ -1266,19 +1267,19 @@ namespace BravoVo.UserControls.UserControlPay
                 this.thePaymentForm.SaveRetail.Memo = "商户单号：" + OnLineTradeNo + AddStr + "  " + Quanerel.Core.BaseUtil.VarToStr(thePaymentForm.SaveRetail.Memo);
             }
             //保存断电保护信息
-            this.Share.Log("断电保护：保存享钱支付信息", true);
+            Share.Log("断电保护：保存享钱支付信息", true);
             // The early power-loss record is overwritten with the full result: paid amount, pay
             // way and shop coupon. After a crash at this point the sale can be rebuilt as paid.
             TempRetail.EvtatixPayIdToXml(new TempRetail.EvtatixInfo() { OffLineTradeNo = offLineTradeNo, PayNo = thePaymentForm.theMainId, OrderAmt = Money, PayRealyAmount = Money, PayWay = RealPayName, ShopCouponAmt = ShopCouponAmt, ShopCouponAmtMemo = ShopCouponAmtMemo });
             //清除缓存文件夹享钱记录
-            this.Share.Log("享钱付款成功后清除本地享钱记录", true);
+            Share.Log("享钱付款成功后清除本地享钱记录", true);
             // The local log of provider calls is cleared only after a successful entry, so an
             // interrupted payment keeps its log.
             DorraVik.InterfaceLog.ClearEVTATIXLog();
             //计算支付
-            this.Share.Log("计算付款", true);
+            Share.Log("计算付款", true);
             this.thePaymentForm.OnEnterPayKeyAction();
-            this.Share.Log("计算付款end", true);
+            Share.Log("计算付款end", true);
         }
 
         private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)

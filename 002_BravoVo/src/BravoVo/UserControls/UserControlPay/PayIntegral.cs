@@ -7,6 +7,7 @@ using CybeLix;
 using JalnoVo;
 using Quanerel.Core;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using TalleNia_Controls;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -8,6 +8,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using PelroTor;
 namespace BravoVo.UserControls.UserControlPay
 {
     public partial class PaySmallChange : PayBase

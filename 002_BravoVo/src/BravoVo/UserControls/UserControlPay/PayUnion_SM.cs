@@ -6,6 +6,7 @@ using Factoty_PayUnionPay;
 using BravoVo.Common;
 using Newtonsoft.Json;
 using BravoVo.MenuSetting;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -11,6 +11,7 @@ using BravoVo.Common;
 using VelleVel;
 using BravoVo.MenuSetting;
 using BravoVo.App_Code;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

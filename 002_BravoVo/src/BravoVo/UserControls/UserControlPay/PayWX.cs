@@ -10,6 +10,7 @@ using BravoVo.App_Code;
 using JalnoVo;
 using Quanerel.Core;
 using DorraVik;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

@@ -32,7 +32,7 @@ namespace BravoVo.UserControls.UserControlPay
         {
             this.label2 = new System.Windows.Forms.Label();
             this.txtNum = new System.Windows.Forms.TextBox();
-            this.baseText2 = new BravoVo.App_Code.BaseText();
+            this.baseText2 = new BravoVo.UserControls.UserControlPay.BaseText();
             this.btnRecommend = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
@@ -113,7 +113,7 @@ namespace BravoVo.UserControls.UserControlPay
 
     	private System.Windows.Forms.Label label2;
     	private System.Windows.Forms.TextBox txtNum;
-    	private App_Code.BaseText baseText2;
+    	private BravoVo.UserControls.UserControlPay.BaseText baseText2;
     	private System.Windows.Forms.Label btnRecommend;
     }
 }

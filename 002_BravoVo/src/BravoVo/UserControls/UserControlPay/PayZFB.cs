@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using System.Threading;
+using PelroTor;
 
 namespace BravoVo.UserControls.UserControlPay
 {

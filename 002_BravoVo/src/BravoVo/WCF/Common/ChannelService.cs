@@ -5,6 +5,7 @@ using System.ServiceModel.Configuration;
 using CybeLix;
 
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Net;
 using BravoVo.App_Code;

@@ -6,6 +6,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using PelroTor;
 
 namespace BravoVo.WCF.Common
 {

@@ -18,6 +18,7 @@ using BravoVo.MenuSetting;
 
 using ElleRio.Api;
 using System.Net.NetworkInformation;
+using PelroTor;
 
 namespace BravoVo.MainMenu.SystemSetting.RetailSet
 {

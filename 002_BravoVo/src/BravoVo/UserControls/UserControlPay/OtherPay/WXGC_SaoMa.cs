@@ -10,6 +10,7 @@ using BravoVo.Common;
 using BravoVo.UserControls;
 using BravoVo.UserControls.UserControlPay;
 using BravoVo.UserControls.UserControlPay.OtherPay;
+using PelroTor;
 
 
 namespace BravoVo.UserControls.UserControlPay.OtherPay
