@@ -12,6 +12,7 @@ namespace talmenex
     public class Km_IniFile
     {
         private readonly string _path;
+        private bool _bom;
 
         public Km_IniFile(string path)
         {
@@ -85,7 +86,16 @@ namespace talmenex
                     lines.Insert(at, entry);
                 }
             }
-            File.WriteAllText(_path, string.Join("\r\n", lines.ToArray()) + "\r\n", enc);
+            byte[] mark = enc.GetPreamble();
+            byte[] body = enc.GetBytes(string.Join("\r\n", lines.ToArray()) + "\r\n");
+            if (!_bom)
+            {
+                mark = new byte[0];
+            }
+            byte[] data = new byte[mark.Length + body.Length];
+            mark.CopyTo(data, 0);
+            body.CopyTo(data, mark.Length);
+            File.WriteAllBytes(_path, data);
         }
 
         public void WriteInt(string section, string key, int value)
@@ -102,6 +112,7 @@ namespace talmenex
         {
             lines = new List<string>();
             enc = Encoding.Default;
+            _bom = false;
             if (!File.Exists(_path))
             {
                 return;
@@ -111,6 +122,7 @@ namespace talmenex
             if (data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF)
             {
                 enc = new UTF8Encoding(true);
+                _bom = true;
                 text = Encoding.UTF8.GetString(data, 3, data.Length - 3);
             }
             else

@@ -47,7 +47,7 @@ namespace km_unionpay_c
             this.ShowInTaskbar = false;
             SetVisibleCore(false);
 
-            Km.Common.Km_IniFile H_ini = new Km.Common.Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+            talmenex.Km_IniFile H_ini = new talmenex.Km_IniFile(System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
             // Reading Handle creates the window handle. The till program looks up union_handleC in
             // kmjxc.ini, resolved against the current directory at start-up, and posts its
             // messages to that handle.

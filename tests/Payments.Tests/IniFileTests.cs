@@ -12,7 +12,7 @@ namespace Payments.Tests
         public void Reads_and_writes_keys_of_one_section_leaving_the_others()
         {
             string path = Path.Combine(Path.GetTempPath(), "ini_" + Guid.NewGuid().ToString("N") + ".ini");
-            File.WriteAllText(path, "[pos]\r\nbranchno=01\r\n\r\n[UNIONPAY]\r\ngmc_type=SGE\r\n; note\r\nup_com=3\r\n\r\n[other]\r\nup_com=9\r\n", Encoding.UTF8);
+            File.WriteAllText(path, "[pos]\r\nbranchno=01\r\n\r\n[UNIONPAY]\r\ngmc_type=SGE\r\n; note\r\nup_com=3\r\n\r\n[other]\r\nup_com=9\r\n", new UTF8Encoding(false));
             Km_IniFile ini = new Km_IniFile(path);
 
             Assert.Equal("SGE", ini.ReadString("unionpay", "GMC_TYPE", ""));
@@ -31,6 +31,7 @@ namespace Payments.Tests
             Assert.Equal(7, again.ReadInt("new", "n", 0));
             string text = File.ReadAllText(path);
             Assert.True(text.IndexOf("union_rtn=1") < text.IndexOf("[other]"));
+            Assert.Equal((byte)'[', File.ReadAllBytes(path)[0]);
         }
     }
 }
