@@ -15,7 +15,7 @@ namespace RalneRel
             // args[0] is required; running with no arguments throws before any logging or process
             // check happens.
             CybeLix.ClientGlobal.BaseAddress = args[0];
-            string LogPath = "\\Log\\后台数据备份";
+            string LogPath = System.IO.Path.Combine("Log", "后台数据备份");
             bool IsExistance = false;
             Process[] processArr = Process.GetProcessesByName("RalneRel");
             // The current process is itself counted, so more than one match means another copy is

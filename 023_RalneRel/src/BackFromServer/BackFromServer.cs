@@ -23,12 +23,12 @@ namespace RalneRel.BackFromServer
             try
             {
                 string currentPath = LogRecorder.GetCurDirectory();
-                string backfromserverDir = currentPath + "\\BackData";
+                string backfromserverDir = Path.Combine(currentPath, "BackData");
                 if (!Directory.Exists(backfromserverDir))
                 {
                     Directory.CreateDirectory(backfromserverDir);
                 }
-                string backfromserverDb = backfromserverDir + "\\TalleNia_ERP_Back_Data";
+                string backfromserverDb = Path.Combine(backfromserverDir, "TalleNia_ERP_Back_Data");
 
                 backfromserver_bll = new TranstypeInfoBLL(backfromserverDb);
                 // Init runs only when the database file is missing, so an existing backup is

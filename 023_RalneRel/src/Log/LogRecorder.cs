@@ -80,15 +80,14 @@ namespace RalneRel.Log
 
         /// <summary>
         /// The file name changes at midnight, so each day gets its own file, e.g. log20240501.txt;
-        /// path is joined with a backslash, so a leading backslash yields a double separator that
-        /// Windows tolerates.
+        /// path is joined with Path.Combine, so it must be relative (e.g. Log\后台数据备份).
         /// </summary>
         static string RetrieveTodaysLogFileName(string path = "")
         {
             string p_filePath = LogDir;
             if (!string.IsNullOrEmpty(path))
             {
-                p_filePath = p_filePath + "\\" + path;
+                p_filePath = Path.Combine(p_filePath, path);
             }
             return Path.Combine(p_filePath, "log" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
         }
@@ -101,7 +100,7 @@ namespace RalneRel.Log
             string p_dir = LogDir;
             if (!string.IsNullOrEmpty(path))
             {
-                p_dir = p_dir + "\\" + path;
+                p_dir = Path.Combine(p_dir, path);
             }
             // Permissions are granted only when the directory is created here; an existing
             // directory keeps its rights.
@@ -127,6 +126,8 @@ namespace RalneRel.Log
             {
                 dInfo.Attributes = System.IO.FileAttributes.Normal;
             }
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             DirectorySecurity dSecurity = dInfo.GetAccessControl();
             // Only the four listed power names add a rule; any other value leaves the ACL
             // unchanged.
@@ -166,7 +167,7 @@ namespace RalneRel.Log
         public static string GetCurDirectory()
         {
             string currentDirectory = Assembly.GetExecutingAssembly().CodeBase;
-            currentDirectory = currentDirectory.Substring(8, currentDirectory.Length - 8);
+            currentDirectory = new Uri(currentDirectory).LocalPath;
             return Path.GetDirectoryName(currentDirectory);
         }
     }
