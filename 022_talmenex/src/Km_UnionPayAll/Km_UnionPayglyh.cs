@@ -1121,7 +1121,7 @@ namespace talmenex.Km_UnionPayAll
             //添加银联签名证书
             privateKeyPath = Ini.ReadString("UNIONPAY", "privateKeyPath", "");
             pfxPassword = Ini.ReadString("UNIONPAY", "pfxPassword", "");
-            Cert signCert = CertHelper.getCertInfo(privateKeyPath, pfxPassword);
+            Km_UnionPaynsh2.Cert signCert = Km_UnionPaynsh2.CertHelper.getCertInfo(privateKeyPath, pfxPassword);
             certid = signCert.certId;
 
             parameter.Add("certId", certid);
@@ -1147,7 +1147,7 @@ namespace talmenex.Km_UnionPayAll
             string characterSet = str.ToString().TrimEnd('&');
             Km_Log.WriteLog("签名前字符串：" + characterSet, "");
 
-            return SecureHelper.Sign(signCert, characterSet);
+            return Km_UnionPaynsh2.SecureHelper.Sign(signCert, characterSet);
 
 
 

@@ -1,4 +1,5 @@
 using System;
+using talmenex.Helper;
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;

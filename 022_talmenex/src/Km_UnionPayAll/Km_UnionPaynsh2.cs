@@ -595,7 +595,7 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// 证书加密及签名处理类
         /// </summary>
-        static class SecureHelper
+        internal static class SecureHelper
         {
             ///   <summary>
             ///   计算hash值再转成16进制小写
@@ -884,7 +884,7 @@ namespace talmenex.Km_UnionPayAll
                 }
             }
         }
-        class Cert
+        internal class Cert
         {
             public X509Certificate2 cert;
             public string certId;
@@ -893,7 +893,7 @@ namespace talmenex.Km_UnionPayAll
         /**
         * System.Security.Cryptography.X509Certificates.X509Certificate2
         */
-        static class CertHelper
+        internal static class CertHelper
         {
             /// <summary>
             /// 获取证书

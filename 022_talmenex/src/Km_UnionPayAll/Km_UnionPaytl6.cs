@@ -136,9 +136,9 @@ namespace talmenex.Km_UnionPayAll
                         // This applies the same padding as the request number: "000000"+"1234567"
                         // keeps its last six characters, giving "234567". An empty FlowNo gives
                         // "000000".
-                        string order_no = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                        string sale_order_no = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                         Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "", null);
-                        WritePrintFile(strSalefile, order_no, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", trxid, un_reqno, "");
+                        WritePrintFile(strSalefile, sale_order_no, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", trxid, un_reqno, "");
                         if (File.Exists(strSalefile))
                         {
                             _auo_param.PrintFile = strSalefile;

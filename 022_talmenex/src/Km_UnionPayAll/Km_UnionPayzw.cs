@@ -72,7 +72,7 @@ namespace talmenex.Km_UnionPayAll
             map.Add("shop_code", shop_code);
             map.Add("shop_name", shop_name);
             createSign(map);
-            string json=Encryptjson.Json.ToJson(map);
+            string json=Json.ToJson(map);
             Km_Log.WriteLog("请求交易号:" + json);
             string strret = SendDataByPost(url_getno, json,"application/json;charset=utf-8", "application/json");
             Km_Log.WriteLog("返回:" + strret);
@@ -142,7 +142,7 @@ namespace talmenex.Km_UnionPayAll
             map.Add("total_fee", Convert.ToInt32(UnionPayParm.SaleMoney * 100));
             map.Add("device_ip", IP);
             createSign(map);
-            string json = Encryptjson.Json.ToJson(map);
+            string json = Json.ToJson(map);
             Km_Log.WriteLog("发起支付请求:" + json);
             string strret = SendDataByPost(url_pay, json, "application/json", "application/json");
             Km_Log.WriteLog("返回:" + strret);
@@ -202,7 +202,7 @@ namespace talmenex.Km_UnionPayAll
                 map.Add("shop_name", shop_name);
                 map.Add("trade_no", trade_no);
                 createSign(map);
-                string json = Encryptjson.Json.ToJson(map);
+                string json = Json.ToJson(map);
                 Km_Log.WriteLog("查询交易结果:" + json);
                 string strret = SendDataByPost(url_paysearch, json, "application/json", "application/json");
                 Km_Log.WriteLog("返回:" + strret);
@@ -276,7 +276,7 @@ namespace talmenex.Km_UnionPayAll
             map.Add("order_no", order_no);
             map.Add("refund_amount", Convert.ToInt32(UnionPayParm.SaleMoney*100));
             createSign(map);
-            string json = Encryptjson.Json.ToJson(map);
+            string json = Json.ToJson(map);
             Km_Log.WriteLog("发起退款:" + json);
             string strret = SendDataByPost(url_refund, json, "application/json", "application/json");
             Km_Log.WriteLog("返回:" + strret);
@@ -334,7 +334,7 @@ namespace talmenex.Km_UnionPayAll
                 map.Add("shop_name", shop_name);
                 map.Add("order_no", trade_no);
                 createSign(map);
-                string json = Encryptjson.Json.ToJson(map);
+                string json = Json.ToJson(map);
                 Km_Log.WriteLog("查询退款结果:" + json);
                 string strret = SendDataByPost(url_refundsearch, json, "application/json", "application/json");
                 Km_Log.WriteLog("返回:" + strret);
