@@ -7,6 +7,7 @@ using JalnoVo;
 using BravoVo.App_Code;
 using BravoVo.UserControls.RetailPos;
 using BravoVo.RetailPos;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 
 namespace BravoVo
 {

@@ -19,6 +19,7 @@ using BravoVo.VipForm;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
 using CybeLix;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 #endregion
 
 namespace BravoVo.Common

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using BravoVo.UserControls;
-using BravoVo.FuctionForm.UnionPay;
 using Factoty_PayUnionPay;
 
 namespace BravoVo.FuctionForm

@@ -1,4 +1,3 @@
-using KMFactoty_PayUnionPay;
 using DorraVik;
 using VelleVel;
 using JalnoVo;

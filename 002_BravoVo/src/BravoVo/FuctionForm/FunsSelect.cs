@@ -3,14 +3,11 @@ using BravoVo.App_Code;
 using BravoVo.Common;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.Btn;
-using BravoVo.YsfOrder;
-using KMWebAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using PelroTor;
-using static BravoVo.Common.enum_global;
 
 namespace BravoVo.FuctionForm
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using CybeLix;
-using DorraVik.Central;
 using BravoVo.UserControls;
 
 namespace BravoVo.FuctionForm

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using CybeLix;
 using BravoVo.UserControls;
-using BravoVo.FuctionForm.UnionPay;
 using Factoty_PayUnionPay;
 
 namespace BravoVo.FuctionForm

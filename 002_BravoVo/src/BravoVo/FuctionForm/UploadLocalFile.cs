@@ -1,6 +1,5 @@
 using ICSharpCode.SharpZipLib.Zip;
 using CybeLix;
-using DorraVik.Central;
 using BravoVo.MenuSetting;
 using System;
 using System.Linq;

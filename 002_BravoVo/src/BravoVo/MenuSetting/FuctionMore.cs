@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.UserControls;
 using PelroTor;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 
 namespace BravoVo.MenuSetting
 {

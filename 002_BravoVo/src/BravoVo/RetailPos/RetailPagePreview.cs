@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BravoVo.App_Code;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 
 namespace BravoVo.RetailPos
 {

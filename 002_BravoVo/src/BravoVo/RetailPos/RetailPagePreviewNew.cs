@@ -5,6 +5,7 @@ using BravoVo.App_Code;
 using BravoVo.UserControls;
 using BravoVo.UserControls.RetailPos;
 using Quanerel.Core;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 
 namespace BravoVo.RetailPos {
     /// <summary>

@@ -26,6 +26,7 @@ using Newtonsoft.Json;
 using RentaRex;
 using BravoVo.CameraAI;
 using PelroTor;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 
 namespace BravoVo.RetailPos
 {

@@ -11,7 +11,6 @@ using CybeLix;
 using Newtonsoft.Json;
 using System.Data;
 using BravoVo.UserControls.SheetInfo;
-using BravoVo.UserControls.CollectMethodManage;
 using BravoVo.FuctionForm;
 using BravoVo.MenuSetting;
 using BravoVo.App_Code;

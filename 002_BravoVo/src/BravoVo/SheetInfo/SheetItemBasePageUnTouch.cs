@@ -1,6 +1,4 @@
-using TalleNia_Controls.BaseForm;
 using BravoVo.App_Code;
-using BravoVo.Buffer;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.function;
 using Quanerel.Core;
@@ -8,10 +6,7 @@ using CybeLix;
 using TalleNia_Controls.CustomControls;
 using VelleVel;
 using JalnoVo;
-using JalnoVo.upagreement.out_bond;
-using JalnoVo.upagreement.reporting;
 using BravoVo.UserControls.Btn;
-using BelleLin.Model.SysPy;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -7,7 +7,6 @@ using TalleNia_Controls;
 using BravoVo.WCF.Common;
 using JalnoVo;
 using DorraVik;
-using JalnoVo.Settings;
 using BravoVo.App_Code;
 using TalleNia_Controls.CustomControls;
 using PelroTor;

@@ -5,13 +5,9 @@ using System.Windows.Forms;
 using CybeLix;
 using JalnoVo;
 using BravoVo.App_Code;
-using BravoVo.FormPanel;
-using BravoVo.WX.print;
 using System.Threading;
 using ZenveVia;
 using Quanerel.Core;
-using ZenveVia.Implementation;
-using ZenveVia.Interface;
 using PriroVex;
 using PelroTor;
 namespace BravoVo.SheetInfo

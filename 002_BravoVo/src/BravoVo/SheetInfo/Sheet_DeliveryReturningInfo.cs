@@ -13,7 +13,6 @@ using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls; 
 using Quanerel.Core;
-using BravoVo.SheetBalance;
 using PelroTor;
 using CalculateWeightScale;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using BravoVo.SheetInfo.SheetInfoForm;
-using BravoVo.CommonDs;
 using ElleRio.BaseInfo;
 using CybeLix.Client;
 using ElleRio;

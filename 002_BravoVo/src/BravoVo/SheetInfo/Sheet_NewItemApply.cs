@@ -1,22 +1,12 @@
 using Quanerel.Core;
 using DorraVik;
 using BravoVo.App_Code;
-using BravoVo.Entity;
-using BravoVo.Methods;
-using BravoVo.MethodSheetInfo;
-using BravoVo.MethodSheetQuery;
-using BravoVo.PublicClass;
-using BravoVo.PublicClass.PageHelper;
-using BravoVo.SheetAccessory;
-using BravoVo.SheetQuery;
 using BravoVo.UserControls;
-using BravoVo.UserControls.DataGridView;
 using BravoVo.UserControls.TextBox;
 using System;
 using System.Data;
 using System.Windows.Forms;
 using PelroTor;
-using static BravoVo.FuctionForm.MessageForm;
 
 namespace BravoVo.SheetInfo
 {

@@ -7,20 +7,15 @@ using ElleRio.Sheet;
 using PriroVex;
 using JalnoVo;
 using CybeLix.Client;
-using ElleRio.Base;
 using System.Collections.Generic;
-using BravoVo.VendedorSystemSetting;
 using BravoVo.UserControls.SheetInfo;
-using BravoVo.Trans.CodeColsName;
 using Quanerel.Core;
 using System.Data;
 using BravoVo.Trans.Service;
 using System.Linq;
 using BravoVo.DecodeItem;
 using BravoVo.MenuSetting;
-using BravoVo.KMPosPataerns.builder;
 using BravoVo.SheetInfo.SheetInfoForm;
-using PriroVex.BLL;
 using PelroTor;
 
 namespace BravoVo.SheetInfo

@@ -14,7 +14,6 @@ using VelleVel;
 using VelleVel.Vip;
 using DorraVik;
 using Quanerel.Core;
-using JalnoVo.Base;
 using CybeLix;
 using BravoVo.App_Code;
 using BravoVo.UserControls.VipManage;

@@ -1,19 +1,6 @@
-using DorraVik.SheetManage;
-using DorraVik.VipManage;
-using MiraRen.SheetManage;
-using MiraRen.VipManage;
 using MiraRen;
-using JalnoVo.SheetManage;
-using JalnoVo.VipManage;
-using JalnoVo.ComMan;
 using VelleVel;
-using BravoVo.ComMan;
 using JalnoVo;
-using MiraRen.SystemManage;
-using UnionPay.Service;
-using BravoVo.SemiFinishSale;
-using KMHZH_Controls.Control.Form;
-using BravoVo.FromLoginAndTLps;
 namespace BravoVo.VipManage
 {
     /// <summary>

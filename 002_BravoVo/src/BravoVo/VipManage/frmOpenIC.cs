@@ -1,4 +1,3 @@
-using Farmework;
 using CybeLix;
 using DorraVik;
 using MiraRen;
@@ -20,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using VipHelper = BravoVo.VipForm.VipHelper;
-using JalnoVo.ApiClient;
 using PelroTor;
 
 namespace BravoVo.VipManage

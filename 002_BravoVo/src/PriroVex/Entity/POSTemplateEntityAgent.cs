@@ -10,7 +10,7 @@ namespace PriroVex.Entity
     /// POSTemplateEntity的代理类型
     /// </summary>
     [ApiClientType(typeof(RetailClient))]
-    public class POSTemplateEntityAgent : PriroVex.Entity.EntityAgent<POSTemplateEntity>
+    public class POSTemplateEntityAgent : PriroVex.EntityAgent<POSTemplateEntity>
     {
 
 

@@ -1,7 +1,6 @@
 using CybeLix;
 using JalnoVo;
 using BravoVo.UserControls.function;
-using BravoVo.Util;
 using System;
 using System.Windows.Forms;
 using System.Data;

@@ -1,5 +1,4 @@
 using CalculateWeightScale;
-using KMHZH_Controls;
 using Quanerel.Core;
 using PriroVex;
 using BravoVo.SheetInfo;

@@ -1,4 +1,3 @@
-using Emgu.CV.Structure;
 using CybeLix;
 using DorraVik;
 using MiraRen;

@@ -1,0 +1,174 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using BravoVo.App_Code;
+using JalnoVo;
+
+namespace BravoVo.UserControls.RetailPos
+{
+    /// <summary>
+    /// 销售列表中的一行商品：序号、名称、条码、数量、售价、金额。行上保存该商品在本单中的
+    /// 价格状态（ItemPriceStatus）、促销、会员价、导购员等，结算和打印读取这些值。
+    /// 点击行触发 Click，点击“管理”区触发 ItemManageClick。
+    /// </summary>
+    public class ItemSellDetailEntry : UserControl
+    {
+        public static Font AllFont = new Font("微软雅黑", 12F);
+
+        public Label labSeqNum = new Label();
+        public Label labItemName = new Label();
+        public Label labItemBarcode = new Label();
+        public Label labQuantity = new Label();
+        public Label labSellprice = new Label();
+        public Label labPriceSum = new Label();
+        public Label labAssisent = new Label();
+        public Label labManage = new Label();
+
+        public event EventHandler ItemManageClick;
+
+        private int seqNum;
+        private double itemQuantity;
+        private double itemSellprice;
+        private double itemPriceSum;
+        private bool isHighLight;
+        private string itemName = "";
+
+        public string ItemId { get; set; }
+        public string PromotionFlag { get; set; }
+        public string PickUpType { get; set; }
+        public double RetailPrice { get; set; }
+        public string AllPromotionSheet { get; set; }
+        public string ValuationFlag { get; set; }
+        public string ItemClsId { get; set; }
+        public string ItemBrandId { get; set; }
+        public double UnitFactor { get; set; }
+        public string IsOnlineGiftItem { get; set; }
+        public double SubAmt { get; set; }
+        public string FreshFlag { get; set; }
+        public string UnitName { get; set; }
+        public double PromotionIntegral { get; set; }
+        public string CommisionOper { get; set; }
+        public string SellWay { get; set; }
+        public double ItemBoxWeight { get; set; }
+        public string DiscountCode { get; set; }
+        public string SubName { get; set; }
+        public bool IsItemBarcodeUnit { get; set; }
+        public string Memo { get; set; }
+        public double YsDiscountAmt { get; set; }
+        public double YsDiscountReturnAmt { get; set; }
+        public string SerialNumberFlag { get; set; }
+        public string PromotionModel { get; set; }
+        public string AssistantId { get; set; }
+        public double ActualQty { get; set; }
+        public double OriginalPrice { get; set; }
+        public string VoucherSequence { get; set; }
+        public bool IsPrefProduct { get; set; }
+        public string UnitId { get; set; }
+        public bool IsFreshDiscountCode { get; set; }
+        public string DiscountItemId { get; set; }
+        public string DiscountItemClsId { get; set; }
+        public double ActualPrice { get; set; }
+        public double CommissionAmt { get; set; }
+        public string ItemSize { get; set; }
+        public string PromotionSheet { get; set; }
+        public double TaxRate { get; set; }
+        public double PromotionPrice { get; set; }
+        public string PromotionFun { get; set; }
+        public string YsCashGiftNo { get; set; }
+        public string AssistantName { get; set; }
+        public string InvoiceFlag { get; set; }
+        public double Integral { get; set; }
+        public string ItemBarcode { get; set; }
+        public string PromotionHidden { get; set; }
+        public string ItemGuid { get; set; }
+        public bool IsItemBarodeUnit { get; set; }
+        public bool IsFresh { get; set; }
+        public string ItemAssisentId { get; set; }
+        public double DiscountValue { get; set; }
+        public double MinRetailPrice { get; set; }
+        public bool IsVipPrice { get; set; }
+        public string GiftNo { get; set; }
+        public bool ChangeItem { get; set; }
+        public string DiscountFlag { get; set; }
+        public string PresentFlag { get; set; }
+        public string ParentId { get; set; }
+        public double NoDealRetailPrice { get; set; }
+        public string DeliveryBranchId { get; set; }
+        public double PresentQty { get; set; }
+        public string ItemInfo { get; set; }
+        public bool IsHasManage { get; set; }
+        public string PromotionAmtFlag { get; set; }
+        public double ShresholdAmt { get; set; }
+        public string AllowPromotionFlag { get; set; }
+        public string ItemPromotionId { get; set; }
+
+        public ItemElePriceStatus ItemPriceStatus { get; set; }
+
+        public ItemSellDetailEntry()
+        {
+            this.ItemGuid = Guid.NewGuid().ToString();
+            this.ItemPriceStatus = ItemElePriceStatus.N;
+            this.PromotionFlag = "0";
+            this.PresentFlag = "0";
+            this.Height = 60;
+            Label[] cols = { this.labSeqNum, this.labItemName, this.labQuantity, this.labSellprice, this.labPriceSum, this.labManage };
+            int[] widths = { 40, 0, 80, 90, 100, 40 };
+            for (int i = cols.Length - 1; i >= 0; i--)
+            {
+                cols[i].Dock = widths[i] == 0 ? DockStyle.Fill : (i == 0 ? DockStyle.Left : DockStyle.Right);
+                if (widths[i] > 0) cols[i].Width = widths[i];
+                cols[i].TextAlign = i == 1 ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
+                cols[i].Font = AllFont;
+                cols[i].BackColor = Color.Transparent;
+                if (cols[i] != this.labManage) cols[i].Click += (s, e) => this.OnClick(e);
+                this.Controls.Add(cols[i]);
+            }
+            this.labManage.Text = "…";
+            this.labManage.Click += (s, e) => { if (this.ItemManageClick != null) this.ItemManageClick(this, e); };
+            this.labItemBarcode.Dock = DockStyle.Bottom;
+            this.labItemBarcode.Height = 18;
+            this.labItemBarcode.ForeColor = Color.Gray;
+            this.labAssisent.Dock = DockStyle.Bottom;
+            this.labAssisent.Height = 0;
+            this.labItemName.Controls.Add(this.labItemBarcode);
+        }
+
+        /// <summary>由商品建一行；index 为行在列表中的位置（序号为 index + 1）。</summary>
+        public ItemSellDetailEntry(Item item, int index) : this()
+        {
+            this.SeqNum = index + 1;
+            this.ItemName = item.Name;
+            this.ItemBarcode = item.BarCode;
+            this.RetailPrice = item.RetailPrice;
+            this.ItemQuantity = item.ItemQty;
+            this.ItemSellprice = item.RetailPrice;
+            this.ItemPriceSum = Math.Round(this.ItemQuantity * this.ItemSellprice, 2);
+            this.IsFresh = item.IsFresh;
+            this.IsItemBarodeUnit = item.IsItemBarcodeUnit;
+            this.MinRetailPrice = item.MinRetailPrice;
+            this.AllPromotionSheet = item.AllPromotionSheet;
+            this.UnitFactor = item.UnitFactor;
+            this.SubAmt = item.SubAmt;
+            this.FreshFlag = item.FreshFlag;
+            this.PromotionIntegral = item.PromotionIntegral;
+            this.ItemBoxWeight = item.ItemBoxWeight;
+            this.IsItemBarcodeUnit = item.IsItemBarcodeUnit;
+            this.SerialNumberFlag = item.SerialNumberFlag;
+            this.OriginalPrice = item.OriginalPrice;
+            this.VoucherSequence = item.VoucherSequence;
+            this.PromotionPrice = item.PromotionPrice;
+        }
+
+        public int SeqNum { get { return this.seqNum; } set { this.seqNum = value; this.labSeqNum.Text = value.ToString(); } }
+        public string ItemName { get { return this.itemName; } set { this.itemName = value ?? ""; this.labItemName.Text = this.itemName; } }
+        public double ItemQuantity { get { return this.itemQuantity; } set { this.itemQuantity = value; this.labQuantity.Text = value.ToString("0.###"); } }
+        public double ItemSellprice { get { return this.itemSellprice; } set { this.itemSellprice = value; this.labSellprice.Text = value.ToString("f2"); } }
+        public double ItemPriceSum { get { return this.itemPriceSum; } set { this.itemPriceSum = value; this.labPriceSum.Text = value.ToString("f2"); } }
+
+        public bool IsHighLight
+        {
+            get { return this.isHighLight; }
+            set { this.isHighLight = value; this.BackColor = value ? Color.FromArgb(219, 238, 255) : Color.White; }
+        }
+    }
+}
