@@ -1,6 +1,5 @@
 using System;
 using Quanerel.Core;
-using Quanerel.Entity;
 using System.Data;
 
 namespace MireLio.BLL.SAP

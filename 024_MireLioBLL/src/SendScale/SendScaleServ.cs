@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Quanerel.Core;
-using Quanerel.Entity;
 using System.Data;
 
 namespace MireLio.BLL.SendScale

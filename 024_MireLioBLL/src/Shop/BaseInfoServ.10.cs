@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Collections;
 using BelneFen;
 using Quanerel.Core;
-using Quanerel.Core.Plugin;
 using MireLio.Common;
 using System.Xml.Linq;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Quanerel.Core;
-using MireLio.BLL.Common;
 using ElleRio;
 using System.IO;
 using System.Text;

@@ -3,11 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using ElleRio.BaseInfo;
-using ElleRio.Config;
-using ElleRio.Ret;
-using FuncProvider;
 using Quanerel.Core;
-using Shop.Util;
 using ElleRio.Sheet;
 using MireLio.Common;
 
@@ -18,16 +14,6 @@ namespace MireLio.BLL.Shop
     /// </summary>
     public partial class BaseInfoServ : BaseServ
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         //POS端客户在Items中新增商品
         public static bool SavePosItemApplyEntity(PosItemEntity newItem, ref string errMsg)
         {

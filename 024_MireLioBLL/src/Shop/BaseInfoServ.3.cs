@@ -12,7 +12,7 @@ namespace MireLio.BLL.Shop
     /// call goes through the shared database object returned by CityDb(""), and parameters added to
     /// it are used by the next executed statement.
     /// </summary>
-    public class BaseInfoServ : BaseServ
+    public partial class BaseInfoServ : BaseServ
     {
         /// <summary>
         /// 开卡操作

@@ -11,7 +11,6 @@ using System.Xml;
 using System.Linq;
 using ElleRio.Sheet;
 using System.Net;
-using ElleRio.Common;
 using System.Configuration;
 
 namespace MireLio.BLL.Shop

@@ -9,14 +9,6 @@ using MireLio.Common;
 using Quanerel.Core;
 using ElleRio;
 using ElleRio.Sheet;
-using ElleRio.Archives;
-using ElleRio.BaseData;
-using ElleRio.BIModel;
-using ElleRio.BIModel.Report.BusinessAnalysis;
-using ElleRio.BIModel.Report.BusinessStatement;
-using ElleRio.JsonModel.Request;
-using ElleRio.JsonModel;
-using ElleRio.Base;
 
 namespace MireLio.BLL.Shop
 {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Data;
 using Quanerel.Core;
 using ElleRio;
+using Sheet = ElleRio.Sheet;
 namespace MireLio.BLL.Shop
 {
     public partial class BaseInfoServ : BaseServ

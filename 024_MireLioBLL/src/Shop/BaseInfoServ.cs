@@ -11,7 +11,7 @@ namespace MireLio.BLL.Shop
     /// Static methods that read incremental master data and settings for stores from the city
     /// database, look up and swap member cards, and upload categories and units.
     /// </summary>
-    public class BaseInfoServ : BaseServ
+    public partial class BaseInfoServ : BaseServ
     {
         public static void ConnectionTest()
         {

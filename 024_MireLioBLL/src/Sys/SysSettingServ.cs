@@ -5,7 +5,6 @@ using Quanerel.Core;
 
 using MireLio.Common;
 using ElleRio;
-using ElleRio.RegLogin;
 
 
 namespace MireLio.BLL.Sys

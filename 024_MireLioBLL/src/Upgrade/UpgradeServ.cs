@@ -4,7 +4,6 @@ using System.Data;
 
 using MireLio.Common;
 using ElleRio;
-using ElleRio.RegLogin;
 using Quanerel.Core;
 using MireLio.BLL.Sys ;
 

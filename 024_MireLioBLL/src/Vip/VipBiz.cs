@@ -10,7 +10,6 @@ using Quanerel.Core;
  
 using ElleRio; 
 using ElleRio.BaseInfo;
-using Quanerel.Core.Page;
  
 
 namespace MireLio.BLL.Vip
