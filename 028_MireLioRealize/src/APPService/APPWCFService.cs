@@ -22,6 +22,7 @@ using System.IO.Compression;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.ServiceModel;
+using BaseUtil = Quanerel.Core.BaseUtil;
 
 namespace MireLio.Realize.APPService
 {

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using ElleRio.Erp.Sale;
-using ElleRio.Erp.Shop;
-using MireLio.BLL.OnMobine;
 using MireLio.BLL.Shop;
 using Newtonsoft.Json;
 using Quanerel.Core;
@@ -47,7 +44,7 @@ namespace MireLio.Realize.OnMobine
                 if (Pwd == pwd)
                 {
                     string StrError = "";
-                    string Grant = BaseInfoServ.GetIsHasGrant(Id, ref StrError);
+                    string Grant = BaseInfoServ.GetIsHasGrant(Id, out StrError);
                     if (Grant == "-1")
                     {
                         result.resultBool = false;
@@ -369,7 +366,7 @@ namespace MireLio.Realize.OnMobine
                 return JsonConvert.SerializeObject(result);
             }
             List<string> List = ItemList.Split(new char[] { '|' }).ToList();
-            bool IsSaveEnquiryRequest=BaseInfoServ.SaveEnquiryRequest(List,result.Message, ref Message);
+            bool IsSaveEnquiryRequest=BaseInfoServ.SaveEnquiryRequest(List,result.Message, out Message);
             if (!IsSaveEnquiryRequest)
             {
                 result.resultBool = false;

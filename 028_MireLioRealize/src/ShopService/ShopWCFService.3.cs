@@ -6,14 +6,7 @@ using ApkUtil;
 using Quanerel.Core;
 using ElleRio;
 using ElleRio.BaseInfo;
-using ElleRio.Permissions;
-using ElleRio.Sale;
-using ElleRio.Sale.Upgrade;
 using ElleRio.Sheet;
-using ElleRio.Sheet.Upgrade;
-using MireLio.BLL.Shop.Upgrade;
-using MireLio.BLL.Statistics.Upgrade;
-using MireLio.Common.Upgrade;
 using MireLio.Contract.Upgrade;
 using ElleRio.Stock;
 using MireLio.BLL.Shop;
@@ -449,7 +442,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                string md5pwd = CipherHelper.ServiceDecrypt(key, rndSeed, "SERVICE_KEY_PLACEHOLDER");
+                bool md5pwd = CipherHelper.ServiceDecrypt(key, rndSeed, "SERVICE_KEY_PLACEHOLDER");
             }
             catch (Exception ex)
             {
@@ -708,7 +701,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                string md5pwd = CipherHelper.ServiceDecrypt(key, branchId + "," + posId, "SERVICE_KEY_PLACEHOLDER");
+                bool md5pwd = CipherHelper.ServiceDecrypt(key, branchId + "," + posId, "SERVICE_KEY_PLACEHOLDER");
             }
             catch (Exception ex)
             {

@@ -17,9 +17,7 @@ namespace MireLio.Realize.ShopService
     /// WCF service facade over BaseInfoServ. Most methods pass straight through; the rest turn a
     /// DataTable into a single entity or log the failing input before rethrowing.
     /// </summary>
-    [ExceptionBehaviour(typeof(ExceptionHandler))]
-    [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    public class ShopWCFService:IShopWCFService
+    public partial class ShopWCFService:IShopWCFService
     {
         
         /// <summary>

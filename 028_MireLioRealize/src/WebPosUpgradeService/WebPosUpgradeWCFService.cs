@@ -46,7 +46,7 @@ namespace MireLio.Realize.WebPosUpgradeService
                     if (null != client.HashTable && client.HashTable.Count > 0 && serInfo.Files.Any())
                     {
 
-                        string file = serInfo.Files.Where(a => Path.GetFileName(a).StartsWith("TalleNiaOnLine_Setup")).OrderByDescending(
+                        string file = serInfo.Files.Where(a => Path.GetFileName(a).StartsWith("KMShopOnLine_Setup")).OrderByDescending(
                             t => t).FirstOrDefault();
                         //获取更新包，进行文件对比
                         FileInfo zipFile = new FileInfo(file);
