@@ -26,7 +26,7 @@ namespace MireLio.Hosting
      public static void Init()
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(AppDomain.CurrentDomain.BaseDirectory +"/"+ "Web.Config");
+            doc.Load(AppDomain.CurrentDomain.BaseDirectory +"/"+ "Web.config");
             XmlElement root=doc.DocumentElement;
             ConnectionString = ConfigurationManager.AppSettings["ConnectionString"];
             string s = "";

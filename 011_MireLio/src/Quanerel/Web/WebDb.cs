@@ -6,6 +6,7 @@ using Quanerel.Core;
 using System.Configuration;
 using ZalvoRa.Core;
 using TellaVan.Model;
+using BaseUtil = Quanerel.Core.BaseUtil;
 
 namespace Quanerel.Web
 {
