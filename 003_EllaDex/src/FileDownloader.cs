@@ -4,7 +4,6 @@ using System.IO;
 
 using EllaDex;
 using CybeLix;
-using EllaDex.Logging;
 using EllaDex.Util;
 using EllaDex.Global;
 

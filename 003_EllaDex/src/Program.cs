@@ -77,7 +77,7 @@ namespace EllaDex
                 string startPath = Path.GetDirectoryName(Application.ExecutablePath);
                 string path = Path.Combine(Directory.
                                                GetParent(startPath).FullName, 
-                               @"BravoVo\BravoVo.exe");
+                               Path.Combine("BravoVo", "BravoVo.exe"));
                 if (File.Exists(path))
                 {
                     args = new string[] { path };
@@ -89,7 +89,7 @@ namespace EllaDex
                 {
                     path = Path.Combine(Directory.
                                          GetParent(startPath).FullName,
-                                     @"Debug\BravoVo.exe");
+                                     Path.Combine("Debug", "BravoVo.exe"));
                     if (File.Exists(path))
                     {
                         args = new string[] { path };

@@ -396,7 +396,7 @@ namespace EllaDex
             foreach (string childDir in childDirs)
             {
                 if (!childDir.EndsWith("print"))
-                    FileUtil.CopyFolder(childDir, Path.Combine(backupDir, childDir.Substring(childDir.LastIndexOf('\\') + 1)), FileLogRecorder.Instance, true);
+                    FileUtil.CopyFolder(childDir, Path.Combine(backupDir, Path.GetFileName(childDir)), FileLogRecorder.Instance, true);
             }
 
             OnProgressChanged("备份程序", 1.0f, UpgradeOperType.BackupPosFiles);
