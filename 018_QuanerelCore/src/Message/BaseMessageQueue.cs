@@ -16,14 +16,6 @@ namespace Quanerel.Core.Message
         private volatile bool fRunning;
 
         /// <summary>
-        /// 队列中等待处理的数量
-        /// </summary>
-        public int Count
-        {
-            get { lock (fQueue) { return fQueue.Count; } }
-        }
-
-        /// <summary>
         /// 加入队列
         /// </summary>
         public void Enqueue(T data)
