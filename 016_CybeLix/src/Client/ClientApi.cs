@@ -22,7 +22,7 @@ namespace CybeLix.Client
         /// </summary>
         public string SearchPos(string branchId, string loginIp)
         {
-            return Get<string>("Branch/SearchPos", string.Format("branchId={0}&loginIp={1}", branchId, loginIp));
+            return new BranchClient().SearchPos(branchId, loginIp);
         }
 
         /// <summary>
