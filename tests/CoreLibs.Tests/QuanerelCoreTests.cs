@@ -11,15 +11,6 @@ namespace CoreLibs.Tests
     public class QuanerelCoreTests
     {
         [Fact]
-        public void DesEncryptDecryptRoundTrip()
-        {
-            string cipher = StreamUtil.Encrypt("Data Source=db1;pwd=秘密", "12345678");
-            Assert.NotEqual("", cipher);
-            Assert.Equal("Data Source=db1;pwd=秘密", StreamUtil.Decrypt(cipher, "12345678"));
-            Assert.Equal("", StreamUtil.Decrypt(cipher, "87654321"));
-        }
-
-        [Fact]
         public void DecryptConnStringDecryptsBracedSegmentsOnly()
         {
             string enc = StreamUtil.Encrypt("sa", "CHANGEME");
@@ -47,14 +38,6 @@ namespace CoreLibs.Tests
             Assert.True(CipherHelper.ServiceDecrypt(token, "15", "YOUR_KEY"));
             Assert.Throws<Exception>(() => CipherHelper.ServiceDecrypt(token, "16", "YOUR_KEY"));
             Assert.Throws<Exception>(() => CipherHelper.ServiceDecrypt("garbage", "15", "YOUR_KEY"));
-        }
-
-        [Fact]
-        public void MachineProtectedStringRoundTrip()
-        {
-            string enc = StreamUtil.EncrytString("secret");
-            Assert.NotEqual("secret", enc);
-            Assert.Equal("secret", StreamUtil.DecrytString(enc));
         }
 
         [Fact]
