@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using DorraVik;
 using MiraRen;
 using Xunit;
@@ -29,7 +30,8 @@ namespace DataLayer.Tests
         {
             TestDb.ExecBase(@"insert into Promotion(Id,PromotionFun,BranchId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
                               values('PS01','6','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','0','1111111','0000','2359',1,1,'2024-01-01')");
-            TestDb.ExecBase("insert into PromotionEntry(SheetId,ItemId,PromotionPrice,EffectFlag) values('PS01','" + MasterData.ItemId + "',1.99,'1')");
+            TestDb.ExecBase("insert into PromotionEntry(SheetId,ItemId,PromotionPrice,EffectFlag) values('PS01',@ItemId,1.99,'1')",
+                new SQLiteParameter("@ItemId", MasterData.ItemId));
 
             PromotionBLL bll = new PromotionBLL();
             Assert.Equal(1.99, bll.GetItemPS("01", MasterData.ItemId, 2.5));
