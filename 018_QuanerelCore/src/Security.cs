@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.IO;
 using System.Security.Cryptography;
@@ -52,6 +53,40 @@ namespace Quanerel.Core
 
                 return "";
             }
+        }
+
+        /// <summary>
+        /// PB字符串解密：每个字符减去flag
+        /// </summary>
+        public static string DeCrypt(string source, int flag)
+        {
+            if (string.IsNullOrEmpty(source)) return "";
+            return new string(source.Select(c => (char)(c - flag)).ToArray());
+        }
+
+        /// <summary>
+        /// PB加密解密（同一函数，两次调用还原）
+        /// </summary>
+        public static string PBPBPBRRTTDPB(string source)
+        {
+            return XorByPos(source, 1);
+        }
+
+        /// <summary>
+        /// PB会员密码加密解密（同一函数，两次调用还原）
+        /// </summary>
+        public static string PBVip(string source)
+        {
+            return XorByPos(source, 7);
+        }
+
+        private static string XorByPos(string source, int start)
+        {
+            if (string.IsNullOrEmpty(source)) return "";
+            char[] chars = source.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+                chars[i] = (char)(chars[i] ^ ((start + i) % 8 + 1));
+            return new string(chars);
         }
     }
 }

@@ -79,6 +79,27 @@ namespace Quanerel.Core {
             return DataProtection.f_xor(source_str, count_str);
         }
 
+        public static string DecryptPB(string source_str, int flag)
+        {
+            return Security.DeCrypt(source_str, flag);
+        }
+
+        public static string EncryptDecryptPB(string source_str)
+        {
+            return Security.PBPBPBRRTTDPB(source_str);
+        }
+
+        /// <summary>
+        /// 加密解密VIP密码
+        /// </summary>
+        /// <param name="source_str"></param>
+        /// <returns></returns>
+        public static string EncryptDecryptPBVip(string source_str)
+        {
+            return Security.PBVip(source_str);
+        }
+
+
         public static string GetServicePass(string CustomerId)
         {
             string year = System.DateTime.Now.Year.ToString().Substring(1, 3);
