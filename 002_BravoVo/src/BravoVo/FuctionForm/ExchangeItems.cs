@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using BravoVo.RetailPos;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using BravoVo.App_Code;
 
 using BravoVo.UserControls;

@@ -155,5 +155,15 @@ namespace BravoVo.SheetInfo
         public double HidActualPrice {get;set;}
 
         public string FreshFlag {get;set;}
+
+        /// <summary>
+        /// 调价单：原价与新价
+        /// </summary>
+        public PriceAdjustItemInfo PriceAdjustItem { get; set; }
+
+        /// <summary>
+        /// 是单位条码
+        /// </summary>
+        public bool ItemBarcodeUnitFlag { get; set; }
     }
 }

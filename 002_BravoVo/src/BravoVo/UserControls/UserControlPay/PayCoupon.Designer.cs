@@ -37,7 +37,7 @@ namespace BravoVo.UserControls.UserControlPay
         {
             this.label2 = new System.Windows.Forms.Label();
             this.txtNum = new System.Windows.Forms.TextBox();
-            this.baseText2 = new KMHZH_Controls.Common.BaseText();
+            this.baseText2 = new BravoVo.UserControls.UserControlPay.BaseText();
             this.SuspendLayout();
             // 
             // baseText1
@@ -104,6 +104,6 @@ namespace BravoVo.UserControls.UserControlPay
 
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox txtNum;
-        private KMHZH_Controls.Common.BaseText baseText2;
+        private BravoVo.UserControls.UserControlPay.BaseText baseText2;
     }
 }

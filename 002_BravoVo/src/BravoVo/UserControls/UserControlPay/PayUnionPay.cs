@@ -1,12 +1,14 @@
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using DorraVik;
+using Factoty_PayUnionPay;
 using JalnoVo;
 using Quanerel.Core;
 using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using Factoty_PayUnionPay;
 namespace BravoVo.UserControls.UserControlPay
 {
     public partial class PayUnionPay : PayBase
