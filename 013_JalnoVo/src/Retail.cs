@@ -388,6 +388,14 @@ namespace JalnoVo
     /// </summary>
     public class RetailEntry
     {
+        /// <summary>原价金额、税前金额、税额（新版小票模板的合计项）</summary>
+        public double OriginalAmt { get; set; }
+        public double PreTaxAmt { get; set; }
+        public double TaxAmt { get; set; }
+        /// <summary>数量类型（"00" 为找零行）与实际数量、销售总值（新版小票模板读取）</summary>
+        public string QtyType { get; set; }
+        public double QtyActual { get; set; }
+        public double SaleTotalValue { get; set; }
         /// <summary>序号
         /// </summary>
         public double FlowId { get; set; }
@@ -602,6 +610,10 @@ namespace JalnoVo
     /// </summary>
     public class RetailPay
     {
+        /// <summary>付款方式类型（"H" 的付款不列在小票上）</summary>
+        public string PayWayType { get; set; }
+        /// <summary>赠送余额</summary>
+        public double PresentBalance { get; set; }
         /// <summary>序号
         /// </summary>
         public double FlowId { get; set; }
