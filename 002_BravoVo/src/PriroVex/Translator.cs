@@ -17,18 +17,18 @@ namespace PriroVex
             {
                 dict = new Dictionary<string, Dictionary<int, string>>();
                 Dictionary<int, string> tempDict = new Dictionary<int, string>();
-                tempDict.Add((int)OperType.DownLoadData, "下载数据");
-                tempDict.Add((int)OperType.WriteDataToLocal, "写入本地");
-                tempDict.Add((int)OperType.UploadDataToServer, "上传数据");
-                tempDict.Add((int)OperType.AllFinished, "全部完成");
+                tempDict.Add((int)OperType.RETRIEVE_FROM_SERVER, "下载数据");
+                tempDict.Add((int)OperType.WRITE_TO_LOCAL, "写入本地");
+                tempDict.Add((int)OperType.UPLOAD_TO_SERVER, "上传数据");
+                tempDict.Add((int)OperType.ALL_FINISH, "全部完成");
                 dict.Add(typeof(OperType).Name, tempDict);
 
                 tempDict = new Dictionary<int, string>();
                 // -10 is not a member of OperProgressType; it labels a task that is still waiting
                 // in the queue.
                 tempDict.Add(-10, "排队中");
-                tempDict.Add((int)OperProgressType.START, "开始执行");
-                tempDict.Add((int)OperProgressType.FINISH, "已完成");
+                tempDict.Add((int)OperProgressType.IN_PROGRESS, "开始执行");
+                tempDict.Add((int)OperProgressType.FINISHED, "已完成");
                 dict.Add(typeof(OperProgressType).Name, tempDict);
 
                 tempDict = new Dictionary<int, string>();
@@ -36,7 +36,7 @@ namespace PriroVex
                 tempDict.Add((int)OperFinishType.ALREADY_LATEST, "已经最新");
                 tempDict.Add((int)OperFinishType.CONN_FAILURE, "网络连接失败");
                 tempDict.Add((int)OperFinishType.PART_FINISH, "部分成功");
-                tempDict.Add((int)OperFinishType.EXECUTING, "执行中");
+                tempDict.Add((int)OperFinishType.IS_RUNNING, "执行中");
                 dict.Add(typeof(OperFinishType).Name, tempDict);
             }
             

@@ -8,13 +8,13 @@ namespace PriroVex.Entity
     /// <summary>
     /// 客户
     /// </summary>
-    public class CustomerEntityAgent : EntityAgent<ElleRio.BaseInfo.CustomerEntity>
+    public class CustomerEntityAgent : EntityAgent<CustomerEntity>
     {
         /// <summary>
         /// Maps one customer record onto commands against the local Customer and Temp_Deleted
         /// tables. Each command is created on first access and reused after that.
         /// </summary>
-        public CustomerEntityAgent(ElleRio.BaseInfo.CustomerEntity entity)
+        public CustomerEntityAgent(CustomerEntity entity)
         : base(entity)
         {
         }

@@ -259,7 +259,7 @@ namespace PriroVex.Entity
             #endregion
             Share.Log("-----S请求服务器" + StartRow + "===" + endrow, true);
             var webClient = new ItemClient();
-            sql = StreamUtil.Encrypt(sql, "YOUR_KEY");
+            sql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             var respose = webClient.GetFirstTranToJson(new GetFirstTranToJsonRequest() { Sql = sql });
             sw.Stop();
             Share.Log(string.Format("结束获取数据时间：{0}", sw.Elapsed), true);
@@ -373,7 +373,7 @@ namespace PriroVex.Entity
                                         ;", RowCount, StartRow);
             strInfo.Add("-----S请求服务器" + StartRow);
             var webClient = new ItemClient();
-            sql = StreamUtil.Encrypt(sql, "YOUR_KEY");
+            sql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             var respose = webClient.GetFirstTranToJson(new GetFirstTranToJsonRequest() { Sql = sql });
             sw.Stop();
             strInfo.Add(string.Format("结束获取数据时间：{0}   开始解压", sw.Elapsed));

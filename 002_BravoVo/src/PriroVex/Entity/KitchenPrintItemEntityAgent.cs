@@ -183,7 +183,7 @@ namespace PriroVex.Entity
                                         ) as T where RowId>{0} and RowId<={1}
                                         for xml path('KitchenPrintItemEntity');", StartRow, enRow);
             Share.Log("-----S请求服务器" + StartRow + "===" + enRow, true);
-            sql = StreamUtil.Encrypt(sql, "YOUR_KEY");
+            sql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
 
             DataSet ds = new ItemClient().GetFirstTranToXml(new GetFirstTranToXmlRequest { Sql = sql });
 
@@ -248,7 +248,7 @@ namespace PriroVex.Entity
 			                            for xml path('KitchenPrintItemEntity');", RowCount, StartRow);
             Share.Log("-----S请求服务器" + StartRow, true);
             ItemClient client = new ItemClient();
-            string newSql = StreamUtil.Encrypt(sql, "YOUR_KEY");
+            string newSql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             DataSet ds = client.GetFirstTranToXml(new GetFirstTranToXmlRequest { Sql = newSql });
             Share.Log("-----E请求服务器", true);
             Share.Log("-----S转化字符串", true);

@@ -90,6 +90,67 @@ namespace PriroVex.Entity
     public class NonBusinessFlowEntity
     {
         [DataMember] public string FlowId { get; set; }
+        [DataMember] public string BusinessItemId { get; set; }
+        [DataMember] public double Amount { get; set; }
+        [DataMember] public int IOFlag { get; set; }
+        [DataMember] public string PayWay { get; set; }
+        [DataMember] public string CoinId { get; set; }
+        [DataMember] public string Memo { get; set; }
+        [DataMember] public string OperId { get; set; }
+        [DataMember] public string OperDate { get; set; }
+        [DataMember] public string BranchId { get; set; }
+        [DataMember] public string DutyTime { get; set; }
+    }
+
+    /// <summary>
+    /// 批发客户（ElleRio.BaseInfo.CustomerEntity 是另一种客户：软件注册客户）
+    /// </summary>
+    [DataContract]
+    public class CustomerEntity
+    {
+        [DataMember] public string Id { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string MnemonicCode { get; set; }
+        [DataMember] public string CustomerRegionId { get; set; }
+        [DataMember] public string CustomerTradeId { get; set; }
+        [DataMember] public string GradeId { get; set; }
+        [DataMember] public string BranchId { get; set; }
+        [DataMember] public string Linkman { get; set; }
+        [DataMember] public string Tel { get; set; }
+        [DataMember] public string Tel1 { get; set; }
+        [DataMember] public string Mobile { get; set; }
+        [DataMember] public string Fax { get; set; }
+        [DataMember] public string Email { get; set; }
+        [DataMember] public string Zip { get; set; }
+        [DataMember] public string Addr { get; set; }
+        [DataMember] public string Addr1 { get; set; }
+        [DataMember] public string Bank { get; set; }
+        [DataMember] public string AccountNo { get; set; }
+        [DataMember] public string TaxNo { get; set; }
+        [DataMember] public string BusinessLicenseNo { get; set; }
+        [DataMember] public string CashBank { get; set; }
+        [DataMember] public string CashBankAcctNo { get; set; }
+        [DataMember] public string CashBankHolder { get; set; }
+        [DataMember] public decimal CreditLine { get; set; }
+        [DataMember] public string SalesMan { get; set; }
+        [DataMember] public string SettleFlag { get; set; }
+        [DataMember] public int SettleDays { get; set; }
+        [DataMember] public int SettlePeriod { get; set; }
+        [DataMember] public string LeagueFlag { get; set; }
+        [DataMember] public string AcceptMessageFlag { get; set; }
+        [DataMember] public string Status { get; set; }
+        [DataMember] public decimal Num1 { get; set; }
+        [DataMember] public decimal Num2 { get; set; }
+        [DataMember] public decimal Num3 { get; set; }
+        [DataMember] public string Other1 { get; set; }
+        [DataMember] public string Other2 { get; set; }
+        [DataMember] public string Other3 { get; set; }
+        [DataMember] public string Memo { get; set; }
+        [DataMember] public string OperId { get; set; }
+        [DataMember] public DateTime? OperDate { get; set; }
+        [DataMember] public string ModifyOper { get; set; }
+        [DataMember] public DateTime? ModifyDate { get; set; }
+        [DataMember] public string Func { get; set; }
     }
 
     /// <summary>

@@ -217,7 +217,7 @@ namespace PriroVex.Service
             if ("2,3".Contains(SyncEngineKey.ToString())&&User.Retail_OpenYs)
             {
                 Share.Log("获取有数卡权益", true);
-                YSOrderYsApiHelper.YsApiHelper.GetCardProperties();
+                BravoVo.YSOrderYsApiHelper.YsApiHelper.GetCardProperties();
                 Share.Log("获取有数卡权益完成", true);
             }
             // The AI push runs only for login and manual syncs, and only when a YouYou IP is set.
@@ -901,7 +901,7 @@ namespace PriroVex.Service
         /// </summary>
         public static bool ABatchItemToEVTATIX(List<JalnoVo.EVTATIXItemNewEntry> EVTATIXItemEntrys)
         {
-            string datajson = JsonConvert.ExportToString(EVTATIXItemEntrys);
+            string datajson = Newtonsoft.Json.JsonConvert.SerializeObject(EVTATIXItemEntrys);
             if (!string.IsNullOrWhiteSpace(datajson))
             {
                 IntPtr reStr;

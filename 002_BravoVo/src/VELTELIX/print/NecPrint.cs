@@ -1,3 +1,4 @@
+using OposPOSPrinter_1_11_Lib;
 using System.Xml;
 using System.Windows.Forms;
 namespace VELTELIX.print

@@ -76,7 +76,7 @@ using PelroTor;
                     }
 
                     string value = PosRetail.Id + "," + PosRetail.BusinessDate + "," + (PosRetail.Amount * 100).ToString() + "," + PosRetail.BranchId + "," + ysMid;
-                    value = StreamUtil.Des3EncodeECB(value, key, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
+                    value = BravoVo.StreamUtil.Des3EncodeECB(value, key, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
                     PosRetail.EleReceiptTDCode = EleReceiptTDCodeAdress.Replace(key, value);
                     #endregion
                 }

@@ -6,7 +6,6 @@ using System.Xml.XPath;
 using System.Xml;
 using System.Windows.Forms;
 using System.Text;
-using IxtaLor;
 using CybeLix;
 using DorraVik;
 using TalleNia_Controls;
@@ -16,6 +15,7 @@ using BravoVo;
 using BravoVo.App_Code;
 using JalnoVo;
 using System.Linq;
+using HtmlAgilityPack;
 using Microsoft.Win32;
 using System.Data.SqlClient;
 using Quanerel.Core;
@@ -738,7 +738,7 @@ namespace VELTELIX.print
 												   }).ToList())
 							{
 								root.Add(CreatNewNode("会员储值卡：" + VagueVipId(card.cardId), fieldFont));
-								if (!MenuSetting.MainMenuForm.isInternet || isRepeatPrint)
+								if (!BravoVo.MenuSetting.MainMenuForm.isInternet || isRepeatPrint)
 								{
 									root.Add(CreatNewNode("卡余额(本金)：" + BaseUtil.VarToFloat(card.balanceAmt).ToString("f2"), fieldFont));
 								}
@@ -820,10 +820,10 @@ namespace VELTELIX.print
 					case "VipIntegral":
 						if (vip != null)
 						{
-							Share.Log("打印积分判断是否是有数版本", isWriteTxt: true);
+							Share.Log("打印积分判断是否是有数版本", isWrite: true);
 							if (User.Retail_OpenYs)
 							{
-								Share.Log("生成积分打印文件", isWriteTxt: true);
+								Share.Log("生成积分打印文件", isWrite: true);
 								if (PosRetail.overIntegralLimit == 1.0)
 								{
 									root.Add(CreatNewNode("本次积分：" + PosRetail.printIntegral.ToString("f2") + "(已达积分限额，应得" + PosRetail.deservedIntegral.ToString("f2") + ")", fieldFont));
@@ -1117,7 +1117,7 @@ namespace VELTELIX.print
 						string iv = eInvoiceUrl.Substring(slashIndex + 1, eInvoiceUrl.Length - slashIndex - 1);
 						eInvoiceUrl = eInvoiceUrl.Substring(0, slashIndex + 1);
 						string invoiceData = PosRetail.Id + "," + (PosRetail.Amount * 100.0) + "," + PosRetail.BusinessDate + "," + User.oper.Name;
-						invoiceData = StreamUtil.Des3EncodeECB(invoiceData, iv).Replace("/", "_a").Replace("+", "_b")
+						invoiceData = BravoVo.StreamUtil.Des3EncodeECB(invoiceData, iv).Replace("/", "_a").Replace("+", "_b")
 							.Replace("=", "_c");
 						receiptCode = eInvoiceUrl + invoiceData;
 					}

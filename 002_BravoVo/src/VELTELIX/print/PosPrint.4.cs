@@ -51,7 +51,7 @@ namespace VELTELIX.print
             }
         }
 
-        private string printPriceAndNum(string freshFlag, string priceOrNum, string valign, int strWidth, bool isBr)
+        private string printPriceAndNum(string freshFlag, string priceOrNum, string valign, int strWidth, bool isBr = true)
         {
             // Same rule as on the kitchen slip. A fresh flag of "1" hides the value behind "-"
             // unless freshNotPrintPriceAndNum is "0".

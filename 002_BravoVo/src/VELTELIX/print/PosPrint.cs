@@ -45,7 +45,7 @@ namespace VELTELIX.print
             root.Add(CreatNewNode("收银员：" + User.userName, rowPadRight));
             root.Add(CreatNewNode("日期：" + dt.ToString("yyyy-MM-dd HH:mm:ss"), rowPadRight));
 
-            root.Add(CreatNewNode("会员卡号：" + this.VagueVipId(vipId), rowPadRight));
+            root.Add(CreatNewNode("会员卡号：" + VagueVipId(vipId), rowPadRight));
             root.Add(CreatNewNode("会员姓名：" + this.HideVipName(vipName), rowPadRight));
             root.Add(CreatNewNode("转出积分：" + integralOut.ToString(), rowPadRight));
             root.Add(CreatNewNode("剩余积分：" + integralLeft.ToString(), rowPadRight));
@@ -85,7 +85,7 @@ namespace VELTELIX.print
                 {
                     string vipId = item.Item1, vipName = item.Item2;
                     double integralOut = item.Item3, integralLeft = item.Item4, amtIn = item.Item5, vipAmt = item.Item6;
-                    root.Add(CreatNewNode("会员卡号：" + this.VagueVipId(vipId), rowPadRight));
+                    root.Add(CreatNewNode("会员卡号：" + VagueVipId(vipId), rowPadRight));
                     root.Add(CreatNewNode("会员姓名：" + this.HideVipName(vipName), rowPadRight));
                     root.Add(CreatNewNode("转出积分：" + integralOut.ToString(), rowPadRight));
                     root.Add(CreatNewNode("剩余积分：" + integralLeft.ToString(), rowPadRight));

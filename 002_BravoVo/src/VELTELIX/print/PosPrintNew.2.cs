@@ -523,7 +523,7 @@ namespace VELTELIX.print
                 // Each entry is matched to its row by Id; if neither the item query nor the prize
                 // query returned that Id, FirstOrDefault yields null and the mapping and TaxRate
                 // read below depend on it.
-                var rentry = BravoVo.Common.Util.DataMapper<Item>(allitems.Where(s => s.Id == item.ItemId).FirstOrDefault());
+                var rentry = BravoVo.YSOrderYsApiHelper.YsApiHelper.DataMapper<Item>(allitems.Where(s => s.Id == item.ItemId).FirstOrDefault());
                 item.TaxRate = rentry.SalesTaxRate;
                 //商品换算条码的商品名称显示更换
                 var codeitem = codeItems.Find(s => s.Id.Equals(item.ItemId.Trim()) && s.BarCode.Equals(item.BarCode.Trim()));

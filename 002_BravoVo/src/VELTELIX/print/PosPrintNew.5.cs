@@ -93,7 +93,7 @@ namespace VELTELIX.print
                     // The memo is wrapped in <p> so that plain text with no tags still yields one
                     // paragraph to print.
                     formatStr = "<p>" + gift.Memo + "</p>";
-                    HtmlDocument html = new HtmlDocument();
+                    HtmlAgilityPack.HtmlDocument html = new HtmlAgilityPack.HtmlDocument();
                     html.LoadHtml(formatStr);
                     foreach (var ptag in html.DocumentNode.Descendants().Where(a => a.Name == "p").ToList())
                     {

@@ -476,7 +476,7 @@ namespace VELTELIX.print
                     url = url.Substring(0, indexOfKey + 1);
                     string content = order.Id + "," + (order.OrderAmt * 100).ToString() + "," + order.SendDate + "," + User.oper.Name;
 
-                    content = StreamUtil.Des3EncodeECB(content, key, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
+                    content = BravoVo.StreamUtil.Des3EncodeECB(content, key, "utf-8").Replace("/", "_a").Replace("+", "_b").Replace("=", "_c");
 
                     string urlCode = url + content;
 

@@ -121,7 +121,7 @@ namespace VELTELIX.print
                             // because the scale prints from a file path. The driver receipt path
                             // also reads a file with this name.
                             qrCode.Save(path, ImageFormat.Bmp);
-                            CalculateWeightScale.ToledoISmartEvo.PrintBitmapFile(path);
+                            CalculateWeightScale.ToledoISmartEvo.PrintBitmapFile(path, 0);
                         }
                     }
                 }

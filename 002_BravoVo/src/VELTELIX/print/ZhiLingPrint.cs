@@ -294,10 +294,10 @@ namespace VELTELIX.print
                                     text = ((XmlElement)item).InnerText;
                                     if (string.IsNullOrWhiteSpace(text)) break;
                                     Zg.Write("\n\r");
-                                    Image barcode = PosPrint.CreateBarcodeImage(text, false);
-                                    if (barcode != null)
+                                    Image barcodeImg = PosPrint.CreateBarcodeImage(text, false);
+                                    if (barcodeImg != null)
                                     {
-                                        Bitmap map = new Bitmap(barcode);
+                                        Bitmap map = new Bitmap(barcodeImg);
                                         Zg.WriteBitmap(map);
                                     }
                                     text = FormatStr(text, "center", charWidth, true);
