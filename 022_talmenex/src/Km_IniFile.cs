@@ -19,11 +19,6 @@ namespace talmenex
             _path = path;
         }
 
-        public string FileName
-        {
-            get { return _path; }
-        }
-
         public string ReadString(string section, string key, string def)
         {
             List<string> lines;

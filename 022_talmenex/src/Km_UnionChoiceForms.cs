@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using talmenex.Km_UnionPayAll;
@@ -24,7 +23,6 @@ namespace talmenex
             lbl.Size = new Size(320, 28);
             form.Controls.Add(lbl);
             int y = 45;
-            List<Button> buttons = new List<Button>();
             foreach (string choice in choices)
             {
                 Button b = new Button();
@@ -35,7 +33,6 @@ namespace talmenex
                 string c = choice;
                 b.Click += (s, e) => pick(c);
                 form.Controls.Add(b);
-                buttons.Add(b);
                 y += 42;
             }
             Button cancel = new Button();
@@ -297,26 +294,6 @@ namespace talmenex
     }
 
     /// <summary>
-    /// 选择交易类型 (银行卡 / 聚合支付 / 分期 ...)
-    /// </summary>
-    public class Km_UnionPayway2 : Km_UnionBaseForm
-    {
-        public string Returns { get; set; }
-
-        public Km_UnionPayway2(Km_UnionPayParm auo_param)
-        {
-            Returns = "";
-            Km_UnionFormLayout.Choices(this, "请选择交易类型", new string[] { "银行卡(F1)", "聚合支付(F2)", "商场分期(F3)", "分期撤销(F4)", "分期退货(F5)", "分期额度查询(F6)", "银行卡优惠立减交易(F7)", "云闪付优惠立减交易(F8)", "商场分期优惠立减交易(F9)", "聚合支付扫码优惠立减交易(F10)" }, c => { Returns = c; FunOk(); });
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            base.FunCan();
-        }
-    }
-
-    /// <summary>
     /// 选择扫码方向
     /// </summary>
     public class Km_UnionPayChooseSao : Km_UnionBaseForm
@@ -332,33 +309,6 @@ namespace talmenex
         public override void FunCan()
         {
             Returns = "";
-            base.FunCan();
-        }
-    }
-
-    /// <summary>
-    /// 选择查询类型: strReturn is the terminal's code (64/66/72), Returns the text
-    /// </summary>
-    public class Km_UnionSearchSaleSelect : Km_UnionBaseForm
-    {
-        public string Returns { get; set; }
-        public string strReturn { get; set; }
-
-        public Km_UnionSearchSaleSelect()
-        {
-            Returns = "";
-            strReturn = "";
-            Dictionary<string, string> codes = new Dictionary<string, string>();
-            codes.Add("单笔聚合支付异常订单查询(F1)", "64");
-            codes.Add("单笔银行卡交易查询(F2)", "66");
-            codes.Add("聚合支付交易查询(F3)", "72");
-            Km_UnionFormLayout.Choices(this, "请选择查询类型", new List<string>(codes.Keys).ToArray(), c => { Returns = c; strReturn = codes[c]; FunOk(); });
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            strReturn = "";
             base.FunCan();
         }
     }

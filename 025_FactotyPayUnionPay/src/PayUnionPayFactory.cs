@@ -12,17 +12,15 @@ namespace Factoty_PayUnionPay
     public static class PayUnionPayFactory
     {
         /// <summary>
-        /// 银联类型列表: columns UnionPayType (class name) and UnionPayName (display name)
+        /// 银联类型列表: column UnionPayType (class name)
         /// </summary>
         public static DataTable GetUnionPayTypeList()
         {
             DataTable table = new DataTable("UnionPayType");
             table.Columns.Add("UnionPayType", typeof(string));
-            table.Columns.Add("UnionPayName", typeof(string));
             foreach (Type t in Providers())
             {
-                string[] parts = Registration(t).Split('*');
-                table.Rows.Add(parts.Length > 1 ? parts[1] : t.Name, parts[0]);
+                table.Rows.Add(t.Name);
             }
             return table;
         }

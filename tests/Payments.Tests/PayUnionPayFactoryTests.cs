@@ -17,7 +17,6 @@ namespace Payments.Tests
         {
             DataTable list = PayUnionPayFactory.GetUnionPayTypeList();
             Assert.Equal(new[] { "UnionPay_HFST", "UnionPay_YLSWT" }, list.AsEnumerable().Select(r => r.Field<string>("UnionPayType")).ToArray());
-            Assert.Equal("银联商务通POS分账支付", list.Rows[1]["UnionPayName"]);
 
             PayUnionPayClass ppc = PayUnionPayFactory.GetInstance("unionpay_ylswt");
             Assert.IsType<UnionPay_YLSWT>(ppc);

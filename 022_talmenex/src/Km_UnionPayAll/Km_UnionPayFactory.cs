@@ -133,7 +133,6 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("GetInstance 获取银联接口对象异常:", err.Message.ToString());
             }
 
-            // Returns is 1 only when a provider was found, so callers can check Returns.
             Returns = unionpay == null ? -1 : 1;
             return unionpay;
             #endregion
