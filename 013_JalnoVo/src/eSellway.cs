@@ -45,7 +45,48 @@ namespace JalnoVo
         /// to the enum gives one name for both, so a value-to-name lookup cannot tell them apart.
         /// </summary>
         [Description("换卡手续费")]
-        M = 14
+        M = 14,
+
+        // The names the POS screens use. An alias shares the code of its letter, so a sale read back
+        // from SellWay "A" compares equal to 零售; the others are ways of their own.
+        零售 = A,
+        RetailSell = A,
+        退货 = B,
+        零售退货 = B,
+        售货退货 = B,
+        Return = B,
+        Change = D,
+        充值 = G,
+        会员充值 = G,
+        VipDeposit = G,
+        充值退货 = H,
+        储值退款 = H,
+        VipReverseDeposit = H,
+        手工回款核销 = L,
+        请货 = Y,
+        exchange = P,
+        ExchangeSell = P,
+        会员消费 = 101,
+        Returned = 102,
+        积分换卡 = 103,
+        盘盈盘亏 = 104,
+        Batch = 105,
+        收银确认 = 106,
+        公司内购 = 107,
+        任意确认 = 108,
+        混合付款 = 109,
+        门票 = 110,
+        预收 = 111,
+        销售嗨付 = 112,
+        采购退货 = 113,
+        抵扣退货单 = 114,
+        账户往来 = 115,
+        退货单确认 = 116,
+        离店兑换 = 117,
+        OnlineOrder = 118,
+        Vip_Retail = 119,
+        ConvenienceService = 120,
+        ConvenienceServiceReturn = 121
 
     }
 }

@@ -9,6 +9,10 @@ namespace MiraRen
         Brand = 1,
         Supplier = 2,
         Unit = 3,
-        VipCls = 4
+        VipCls = 4,
+        /// <summary>Cls under the name the POS search box uses.</summary>
+        Category = Cls,
+        /// <summary>VipCls under the name the POS search box uses.</summary>
+        VipCategory = VipCls
     }
 }

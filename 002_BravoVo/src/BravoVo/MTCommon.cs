@@ -136,5 +136,21 @@ namespace BravoVo
         [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
         public static extern Int16 lib_ver([MarshalAs(UnmanagedType.LPArray)] byte[] ver);
 
+    
+        // card select, authentication and block access, used by MTICService
+        [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+       public static extern Int16 rf_card(Int32 icdev, Int32 mode, Byte[] snr);
+
+        [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+       public static extern Int16 rf_authentication(Int32 icdev, Int32 mode, Int32 secnr);
+
+        [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+       public static extern Int16 rf_read(Int32 icdev, Int32 blocknr, Byte[] databuff);
+
+        [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+       public static extern Int16 rf_write(Int32 icdev, Int32 blocknr, Byte[] databuff);
+
+        [DllImport("mwrf32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+       public static extern Int16 rf_changeb3(Int32 icdev, Int32 sector, Byte[] keya, Int32 B0, Int32 B1, Int32 B2, Int32 B3, Int32 Bk, Byte[] keyb);
     }
 }

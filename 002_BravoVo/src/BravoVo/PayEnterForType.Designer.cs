@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.UserControls;
 using BravoVo.Properties;
+using UserControlPay = BravoVo.UserControls.UserControlPay;
 
 namespace BravoVo
 {

@@ -1036,7 +1036,8 @@ namespace BravoVo
                 ShowMessage("请输入付款金额...");
                 return;
             }
-            var sellWayStr = Enum.GetName(typeof(eSellway), theSellway);
+            // the pay line keeps the way's letter code; the screens' names share those codes
+            var sellWayStr = Enum.GetNames(typeof(eSellway)).FirstOrDefault(n => n.Length == 1 && Enum.Parse(typeof(eSellway), n).Equals(theSellway)) ?? Enum.GetName(typeof(eSellway), theSellway);
             Payment pm = BufferList.GetCachedPaymentById(PayId);
             RetailPay newRetailPay = new RetailPay();
 

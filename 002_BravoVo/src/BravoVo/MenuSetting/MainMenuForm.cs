@@ -9,6 +9,7 @@ using BravoVo.MessageQueue;
 using BravoVo.RetailPos;
 using BravoVo.RetailPos.RetailPosForm;
 using DorraVik;
+using Factoty_PayUnionPay;
 using JalnoVo;
 using PelroTor;
 
@@ -35,7 +36,8 @@ namespace BravoVo.MenuSetting
         public static string UnionPayFlag = "0";
         /// <summary>系统设置 Pay_UnionPay_Type。</summary>
         public static string System_UnionPayType = "0";
-        public static PosPayConfig ppc = new PosPayConfig();
+        /// <summary>银联支付对象（系统设置 Pay_UnionPay_Type 选定的提供方；未选时 UnionPay_Type 为 null）。</summary>
+        public static PayUnionPayClass ppc = new PayUnionPayClass();
         /// <summary>占用客显端口的旧收银程序（系统设置 OldCashApp，逗号分隔）。</summary>
         public static Dictionary<string, string> OldCashAppList = new Dictionary<string, string>();
         /// <summary>无操作自动退出的分钟数，0 为不退出。</summary>
@@ -58,8 +60,7 @@ namespace BravoVo.MenuSetting
         public static void LoadSettings()
         {
             System_UnionPayType = BufferList.GetSysSettingById("Pay_UnionPay_Type").Value ?? "0";
-            ppc.UnionPay_Type = BufferList.GetSysSettingById("Pay_UnionPay_Type").Value;
-            ppc.UnionPay_Port = BufferList.GetSysSettingById("Pay_UnionPay_Port").Value;
+            ppc = PayUnionPayFactory.GetInstance(BufferList.GetSysSettingById("Pay_UnionPay_Type").Value) ?? new PayUnionPayClass();
             string oldApps = BufferList.GetSysSettingById("OldCashApp").Value;
             OldCashAppList = new Dictionary<string, string>();
             if (!string.IsNullOrEmpty(oldApps))
@@ -132,12 +133,5 @@ namespace BravoVo.MenuSetting
             PrintQueueInstance.Instance().Stop();
             Application.Exit();
         }
-    }
-
-    /// <summary>银联支付配置（系统设置 Pay_UnionPay_Type / Pay_UnionPay_Port）。</summary>
-    public class PosPayConfig
-    {
-        public string UnionPay_Type { get; set; }
-        public string UnionPay_Port { get; set; }
     }
 }

@@ -161,3 +161,13 @@ namespace TalleNia_Controls.UserControls
         }
     }
 }
+
+namespace KMShop_Controls.CustomControls
+{
+    /// <summary>
+    /// 同一键盘控件在另一控件库命名空间下的名称（RetailStatistic 使用）。
+    /// </summary>
+    public class UFullBoardNum : TalleNia_Controls.CustomControls.UFullBoardNum
+    {
+    }
+}

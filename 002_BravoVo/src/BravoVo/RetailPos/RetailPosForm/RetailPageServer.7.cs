@@ -11,7 +11,6 @@ using BravoVo.FuctionForm.Deposit;
 using BravoVo.MenuSetting;
 using BravoVo.MenuSetting.SystemSetting;
 using BravoVo.OnlineOrder;
-using BravoVo.ServiceItem;
 using BravoVo.Trans;
 using BravoVo.UserControls.RetailPos;
 using Newtonsoft.Json;
