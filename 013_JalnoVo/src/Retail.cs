@@ -396,6 +396,8 @@ namespace JalnoVo
         public string QtyType { get; set; }
         public double QtyActual { get; set; }
         public double SaleTotalValue { get; set; }
+        /// <summary>找零行（QtyType "00"）的金额</summary>
+        public double SumAmt { get; set; }
         /// <summary>序号
         /// </summary>
         public double FlowId { get; set; }
