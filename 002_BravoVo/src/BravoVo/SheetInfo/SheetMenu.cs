@@ -239,7 +239,7 @@ namespace BravoVo.SheetInfo
                     }
                     else
                     {
-                        new Sheet_PriceAdjustInfo().ShowDialog();
+                        new Sheet_PriceAdjustInfoNew().ShowDialog();
                     }
                     break;
                 case 4://调拨申请单

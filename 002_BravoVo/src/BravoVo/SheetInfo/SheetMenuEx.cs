@@ -238,7 +238,7 @@ namespace BravoVo.SheetInfo
                     else
                     {
                         //打开调价单
-                        new Sheet_PriceAdjustInfo().ShowDialog();
+                        new Sheet_PriceAdjustInfoNew().ShowDialog();
                     }
 
                     break;

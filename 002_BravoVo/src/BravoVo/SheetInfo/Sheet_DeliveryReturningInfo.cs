@@ -637,7 +637,7 @@ namespace BravoVo.SheetInfo
                 return;
             }
 
-            new VELTELIX.print.PosPrint().WriteCommonSheet("配退单", this.SheetAgent.SheetId, "", "", printSheet);
+            new VELTELIX.print.PosPrint().WriteCommonSheet("配退单", SheetAgent.SheetId, "", "", printSheet);
             VELTELIX.print.PrintMoudle prot = VELTELIX.print.FactoryPrint.GetPrintObj("");
             prot.ExecPrint(true, false);
         }

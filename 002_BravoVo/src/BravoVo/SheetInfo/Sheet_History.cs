@@ -274,7 +274,7 @@ namespace BravoVo.SheetInfo
                     case "YH": new Sheet_EnquiryRequestInfo().ShowDialog(); break;
                     case "DI": new Sheet_DeliveryReceivingInfo().ShowDialog(); break;
                     case "DR": new Sheet_DeliveryReturningInfo().ShowDialog(); break;
-                    case "PA": new Sheet_PriceAdjustInfo().ShowDialog(); break;
+                    case "PA": new Sheet_PriceAdjustInfoNew().ShowDialog(); break;
                     case "TA": new Sheet_TransferRequest().ShowDialog(); break;
                     case "TB": new Sheet_TransferOutInfo().ShowDialog(); break;
                     case "TR": new Sheet_TransferInInfo().ShowDialog(); break;

@@ -52,7 +52,7 @@ namespace BravoVo.SheetInfo
         {
             title = "报损";
             Share.Log("进入报损单Info_Load", true);
-            this.SheetAgent.sheetType = "OO"; //类型为报损单
+            SheetAgent.sheetType = "OO"; //类型为报损单
             SheetAgent.FuncId = "04003"; //功能编码
             SheetAgent.isShowGrade = false;
             itemBox1.LoadItemBox(true, false, false, "");

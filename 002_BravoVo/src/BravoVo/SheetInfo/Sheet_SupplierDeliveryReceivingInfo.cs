@@ -70,7 +70,7 @@ namespace BravoVo.SheetInfo
         {
             // Selection is allowed only on a new sheet. A loaded historical sheet keeps its
             // voucher.
-            if (!this.SheetAgent.IsNewEntity) return;
+            if (!SheetAgent.IsNewEntity) return;
             var frm = new BravoVo.SheetInfo.SheetInfoForm.SelectVoucher(SheetAgent.sheetType);
             if (frm.ShowDialog() == DialogResult.OK)
             {
@@ -118,7 +118,7 @@ namespace BravoVo.SheetInfo
                     lb_f5.Visible = leftItemEnable;
                     itemBox1.Enabled = leftItemEnable;
                 }
-                this.SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "GC");
+                SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "GC");
                 this.Focus();
             }
         }
@@ -131,7 +131,7 @@ namespace BravoVo.SheetInfo
                 return;
             }
 
-            if (!this.SheetAgent.IsNewEntity) return;
+            if (!SheetAgent.IsNewEntity) return;
             var frm = new BravoVo.SheetInfo.SheetInfoForm.SelectDCBranch(SheetAgent.sheetType);
             if (frm.ShowDialog() == DialogResult.OK)
             {
@@ -431,9 +431,9 @@ namespace BravoVo.SheetInfo
                 return false;
             }
             // A sheet without a branch is assigned to this terminal's branch.
-            if (this.SheetAgent.BranchId == "")
+            if (SheetAgent.BranchId == "")
             {
-                this.SheetAgent.BranchId = "" + User.posBranchId;
+                SheetAgent.BranchId = "" + User.posBranchId;
             }
             // A true result from RemoveItemList aborts validation.
             if (SheetAgent.RemoveItemList()) return false;
@@ -621,7 +621,7 @@ namespace BravoVo.SheetInfo
                         BatchNumber = BatchNumber
                     };
                     var sheetDetails = new List<CybeLix.SheetDetail>();
-                    foreach (var item in this.SheetAgent.ItemListAll)
+                    foreach (var item in SheetAgent.ItemListAll)
                     {
                         var sheetDetail = new CybeLix.SheetDetail();
                         sheetDetail.FlowId = item.FlowId;
@@ -693,7 +693,7 @@ namespace BravoVo.SheetInfo
         /// </summary>
         protected override void SetPageData()
         {
-            if (this.SheetAgent.IsNewEntity)
+            if (SheetAgent.IsNewEntity)
                 return;
             var condition = @"";
 
@@ -714,14 +714,14 @@ namespace BravoVo.SheetInfo
             }
             string tables = @" ReceivingNote a left join Supplier on a.SupplierId = Supplier.Id inner join ReceivingNoteEntry b on a.Id = b.SheetId left join Item c on b.ItemId = c.Id  left join ItemBarcodeUnit e on e.ItemId=b.ItemId and e.Barcode=b.Barcode";
             CybeLix.SheetClient client = new CybeLix.SheetClient();
-            condition = "and a.Id='" + (this.SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
+            condition = "and a.Id='" + (SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
 
             DataTable dt = client.GetTableBySql(columns, tables, condition);
             // A sheet missing on the server closes the screen and clears its id.
             if (dt == null || dt.Rows.Count < 1)
             {
                 MessageHelper.ShowInfo("单据已被删除");
-                this.SheetAgent.SheetId = string.Empty;
+                SheetAgent.SheetId = string.Empty;
                 this.Close();
                 return;
             }
@@ -759,7 +759,7 @@ namespace BravoVo.SheetInfo
                 itemBox1.Enabled = leftItemEnable;
             }
             this.Focus();
-            this.SheetAgent.ShowHistorySheet(dt);
+            SheetAgent.ShowHistorySheet(dt);
         }
 
         protected override void Print()
@@ -845,7 +845,7 @@ namespace BravoVo.SheetInfo
                         BatchNumber = BatchNumber
                     };
                     var sheetDetails = new List<CybeLix.SheetDetail>();
-                    foreach (var item in this.SheetAgent.ItemListAll)
+                    foreach (var item in SheetAgent.ItemListAll)
                     {
                         var sheetDetail = new CybeLix.SheetDetail();
                         sheetDetail.FlowId = item.FlowId;
@@ -915,7 +915,7 @@ namespace BravoVo.SheetInfo
         {
             this.txt_VoucherId.Text = "";
             this.txt_SupplierId.Text = "";
-            if (this.SheetAgent.IsNewEntity)
+            if (SheetAgent.IsNewEntity)
             {
                 leftItemList1.ReSetItemList(true);
                 InputItemTxt.Visible = true;

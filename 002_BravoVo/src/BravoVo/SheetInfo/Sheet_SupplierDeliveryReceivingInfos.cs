@@ -190,7 +190,7 @@ namespace BravoVo.SheetInfo
                 SheetAgent.isUseBalance = true;
                 try
                 {
-                    ZenveVia.weightCalculateFactory.UIControl(Retail_WeighScale_Type, controlParams);
+                    CalculateWeightScale.weightCalculateFactory.UIControl(Retail_WeighScale_Type, controlParams);
                     WeightTimer = new Timer();
                     WeightTimer.Interval = controlParams["Interval"].VarToInt();
                     WeightTimer.Enabled = true;
@@ -667,7 +667,7 @@ namespace BravoVo.SheetInfo
             bool isBelowLoad = false;
             try
             {
-                ZenveVia.weightCalculateFactory.GetScaleReturnParams(Retail_WeighScale_Type, out DictSacleParams);
+                CalculateWeightScale.weightCalculateFactory.GetScaleReturnParams(Retail_WeighScale_Type, out DictSacleParams);
 
                 bool isStable = DictSacleParams["IsStable"].VarToBool();
                 bool isZero = DictSacleParams["IsZero"].VarToBool();

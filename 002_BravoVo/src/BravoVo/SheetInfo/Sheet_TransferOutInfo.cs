@@ -269,10 +269,10 @@ namespace BravoVo.SheetInfo
             if (string.IsNullOrEmpty(txt_VoucherId.Text) && string.IsNullOrEmpty(txt_DestBranchId.Text))
             { MessageHelper.ShowInfo("请选择单据或机构"); return false; }
             // A new sheet has no branch yet, so it defaults to the POS branch.
-            if (this.SheetAgent.BranchId == "")
-                this.SheetAgent.BranchId = User.posBranchId;
+            if (SheetAgent.BranchId == "")
+                SheetAgent.BranchId = User.posBranchId;
             // The box holds "[id]name"; only the key part is sent as the destination.
-            this.SheetAgent.DestBranchId = BaseUtil.DecodeKeyAsStr(txt_DestBranchId.Text);
+            SheetAgent.DestBranchId = BaseUtil.DecodeKeyAsStr(txt_DestBranchId.Text);
             // A true result from RemoveItemList stops validation at once, before base validation
             // and the stock check.
             if (SheetAgent.RemoveItemList()) return false;
@@ -512,7 +512,7 @@ namespace BravoVo.SheetInfo
             #region
             // Only an existing sheet is loaded from the server; a new sheet keeps whatever the
             // draft or the user entered.
-            if (this.SheetAgent.IsNewEntity)
+            if (SheetAgent.IsNewEntity)
                 return;
             string table = "b.FlowId,a.Id,a.VoucherId,a.Type,a.BranchId,a.DestBranchId,Branch.Name DestBranchName,a.Amount,a.OperId," +
                             "a.OperBranchId,a.ApproveOper,a.ApproveFlag,a.StageId,a.Memo as Memo,b.Sequence SeqNum,"
@@ -527,7 +527,7 @@ namespace BravoVo.SheetInfo
             "  and ib.ItemId = b.ItemId  ";
 
             // Single quotes are doubled because the id is placed inside a quoted SQL literal.
-            string filter = "and a.Id='" + (this.SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
+            string filter = "and a.Id='" + (SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
 
             SheetClient client = new SheetClient();
             DataTable dt = client.GetTableBySql(table, from, filter);
@@ -536,7 +536,7 @@ namespace BravoVo.SheetInfo
             if (dt == null || dt.Rows.Count < 1)
             {
                 MessageHelper.ShowInfo("单据已被删除");
-                this.SheetAgent.SheetId = string.Empty;
+                SheetAgent.SheetId = string.Empty;
                 Close();
                 return;
             }
@@ -564,7 +564,7 @@ namespace BravoVo.SheetInfo
         protected override void Print()
         {
             #region
-            List<SheetDetail> goods = this.SheetAgent.GetPrintSheet();
+            List<SheetDetail> goods = SheetAgent.GetPrintSheet();
             if (goods.Count == 0)
             {
                 MessageHelper.ShowInfo("没有可打印的数据");

@@ -77,13 +77,13 @@ namespace BravoVo.SheetInfo
             {
                 return;
             }
-            SheetInfoForm.SelectDCBranch selectDCBranch = new SheetInfoForm.SelectDCBranch(this.SheetAgent.sheetType);
+            SheetInfoForm.SelectDCBranch selectDCBranch = new SheetInfoForm.SelectDCBranch(SheetAgent.sheetType);
             if (selectDCBranch.ShowDialog() == DialogResult.OK)
             {
                 this.txt_DestBranchId.Text = selectDCBranch._BranchIdAndName;
                 // Marks the draft as changed so the new branch is written out with the next draft
                 // save.
-                this.SheetAgent.isUpdateDraft = true;
+                SheetAgent.isUpdateDraft = true;
             }
         }
 
@@ -91,24 +91,24 @@ namespace BravoVo.SheetInfo
         {
             this.title = "调拨申请";
             Share.Log("进入调拨申请单Info_Load", true);
-            this.SheetAgent.sheetType = "TA";
-            this.SheetAgent.FuncId = "04034";
-            this.SheetAgent.isShowGrade = false;
+            SheetAgent.sheetType = "TA";
+            SheetAgent.FuncId = "04034";
+            SheetAgent.isShowGrade = false;
             this.itemBox1.LoadItemBox(true, false, false, "");
         }
 
         protected override void LoadDraft()
         {
-            base.SheetAgent.LoadDraft(this.panel2, this.DraftfileName);
+            SheetAgent.LoadDraft(this.panel2, this.DraftfileName);
         }
 
         protected override void SaveDraft()
         {
             // Nothing is written when there is neither a branch nor any item. The message is
             // suppressed while the screen is being left, so closing an empty screen is silent.
-            if (string.IsNullOrEmpty(this.txt_DestBranchId.Text) && base.SheetAgent.ItemListAll.Count == 0)
+            if (string.IsNullOrEmpty(this.txt_DestBranchId.Text) && SheetAgent.ItemListAll.Count == 0)
             {
-                if (!base.SheetAgent.isLeave)
+                if (!SheetAgent.isLeave)
                 {
                     MessageHelper.ShowInfo("没有信息,无法保存", null);
                 }
@@ -120,7 +120,7 @@ namespace BravoVo.SheetInfo
             {
                 new SheetMasterTable("txt_DestBranchId", this.txt_DestBranchId.Text)
             };
-            this.SheetAgent.SaveDraft(masterlist, this.DraftfileName);
+            SheetAgent.SaveDraft(masterlist, this.DraftfileName);
         }
 
         protected override bool Validation()
@@ -133,17 +133,17 @@ namespace BravoVo.SheetInfo
             }
             // A new request takes the POS branch as its own branch. A reopened one keeps the
             // branch read back in SetPageData.
-            if (this.SheetAgent.BranchId == "")
+            if (SheetAgent.BranchId == "")
             {
-                this.SheetAgent.BranchId = User.posBranchId;
+                SheetAgent.BranchId = User.posBranchId;
             }
-            this.SheetAgent.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
+            SheetAgent.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
             // A true result here stops validation, so the request is not saved.
-            if (base.SheetAgent.RemoveItemList())
+            if (SheetAgent.RemoveItemList())
             {
                 return false;
             }
-            if (!base.SheetAgent.Validation())
+            if (!SheetAgent.Validation())
             {
                 return false;
             }
@@ -165,7 +165,7 @@ namespace BravoVo.SheetInfo
                 CybeLix.TransferRequest transferRequest = new CybeLix.TransferRequest();
                 // A new sheet number is requested only when none exists yet. A reopened request is
                 // resubmitted under its existing id.
-                string text = this.SheetAgent.SheetId;
+                string text = SheetAgent.SheetId;
                 if (Quanerel.Core.BaseUtil.IsEmpty(text))
                 {
                     text = sheetClient.GetSheetNo("TA", User.oper.BranchId);
@@ -176,7 +176,7 @@ namespace BravoVo.SheetInfo
                 transferRequest.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
                 // The header amount is summed from leftItemList, while the detail lines below are
                 // built from ItemListAll.
-                transferRequest.Amount = base.SheetAgent.leftItemList.SumAmt();
+                transferRequest.Amount = SheetAgent.leftItemList.SumAmt();
                 DateTime now = DateTime.Now;
                 // The validity date is today plus the Delivery_TransferRequest_ValidDays setting.
                 // For example, a setting of "7" gives the date seven days from today, formatted
@@ -190,7 +190,7 @@ namespace BravoVo.SheetInfo
                 transferRequest.EffectFlag = "0";
                 transferRequest.Memo = "[" + User.posBranchName + "]门店POS生成调拨申请单";
                 List<SheetDetail> sheetDetailList = new List<SheetDetail>();
-                foreach (SheetDetailItem current in base.SheetAgent.ItemListAll)
+                foreach (SheetDetailItem current in SheetAgent.ItemListAll)
                 {
                     sheetDetailList.Add(new SheetDetail
                     {
@@ -214,7 +214,7 @@ namespace BravoVo.SheetInfo
                     Share.Log("保存审核成功,调拨申请单SaveAndApprove_" + text, true);
                     MessageHelper.ShowInfo("保存审核成功", null);
                     this.ClearHeader();
-                    this.SheetAgent.ClearFile(this.DraftfileName);
+                    SheetAgent.ClearFile(this.DraftfileName);
                 }
                 else
                 {
@@ -244,7 +244,7 @@ namespace BravoVo.SheetInfo
                 string value = BufferList.GetSysSettingById("Delivery_TransferRequest_ValidDays").Value;
                 CybeLix.TransferRequest transferRequest = new CybeLix.TransferRequest();
                 SheetClient sheetClient = new SheetClient();
-                string text = this.SheetAgent.SheetId;
+                string text = SheetAgent.SheetId;
                 if (Quanerel.Core.BaseUtil.IsEmpty(text))
                 {
                     text = sheetClient.GetSheetNo("TA", User.oper.BranchId);
@@ -253,7 +253,7 @@ namespace BravoVo.SheetInfo
                 transferRequest.Type = "TA";
                 transferRequest.BranchId = User.posBranchId;
                 transferRequest.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
-                transferRequest.Amount = base.SheetAgent.leftItemList.SumAmt();
+                transferRequest.Amount = SheetAgent.leftItemList.SumAmt();
                 DateTime now = DateTime.Now;
                 transferRequest.ValidityDate = now.AddDays(Quanerel.Core.BaseUtil.VarToInt(value)).ToString("yyyy-MM-dd");
                 transferRequest.OperId = User.oper.Id;
@@ -264,7 +264,7 @@ namespace BravoVo.SheetInfo
                 transferRequest.EffectFlag = "0";
                 transferRequest.Memo = "[" + User.posBranchName + "]门店POS生成调拨申请单";
                 List<SheetDetail> sheetDetailList = new List<SheetDetail>();
-                foreach (SheetDetailItem current in base.SheetAgent.ItemListAll)
+                foreach (SheetDetailItem current in SheetAgent.ItemListAll)
                 {
                     sheetDetailList.Add(new SheetDetail
                     {
@@ -286,7 +286,7 @@ namespace BravoVo.SheetInfo
                     Share.Log("保存成功,调拨申请单Save_" + text, true);
                     MessageHelper.ShowInfo("保存成功", null);
                     this.ClearHeader();
-                    this.SheetAgent.ClearFile(this.DraftfileName);
+                    SheetAgent.ClearFile(this.DraftfileName);
                 }
                 else
                 {
@@ -305,7 +305,7 @@ namespace BravoVo.SheetInfo
 
         protected override void SetPageData()
         {
-            if (this.SheetAgent.IsNewEntity)
+            if (SheetAgent.IsNewEntity)
             {
                 return;
             }
@@ -316,7 +316,7 @@ namespace BravoVo.SheetInfo
             string tableList = " TransferRequest a inner join Branch on a.DestBranchId =Branch.Id inner join TransferRequestEntry b on a.Id = b.SheetId left join Item c on b.ItemId = c.Id left join ItemBarcodeUnit e on e.ItemId=b.ItemId and e.Barcode=b.Barcode left join ItemBranch ib on ib.BranchId = a.BranchId and ib.ItemId = b.ItemId ";
             // Single quotes in the sheet id are doubled before being placed inside the quoted SQL
             // literal.
-            string conditions = "and a.Id='" + (this.SheetAgent.SheetId ?? string.Empty).Replace("'", "''") + "'";
+            string conditions = "and a.Id='" + (SheetAgent.SheetId ?? string.Empty).Replace("'", "''") + "'";
             SheetClient sheetClient = new SheetClient();
             DataTable tableBySql = sheetClient.GetTableBySql(fieldList, tableList, conditions);
             // If no rows come back, the sheet id is cleared and the screen closes, so nothing is
@@ -324,7 +324,7 @@ namespace BravoVo.SheetInfo
             if (tableBySql == null || tableBySql.Rows.Count < 1)
             {
                 MessageHelper.ShowInfo("单据已被删除", null);
-                this.SheetAgent.SheetId = string.Empty;
+                SheetAgent.SheetId = string.Empty;
                 base.Close();
                 return;
             }
@@ -332,29 +332,29 @@ namespace BravoVo.SheetInfo
             // elsewhere.
             this.txt_DestBranchId.Text = "[" + Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["DestBranchId"]) + "]" + Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["DestBranchName"]);
             this.btn_DestBranchId.Enabled = false;
-            this.SheetAgent.BranchId = Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["BranchId"]);
-            this.SheetAgent.ApproveFlag = ((Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["ApproveFlag"]) == "1") ? true : false);
+            SheetAgent.BranchId = Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["BranchId"]);
+            SheetAgent.ApproveFlag = ((Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["ApproveFlag"]) == "1") ? true : false);
             // An approved request is shown read-only. Item entry, the item box and the
             // save-and-approve action are all disabled.
-            bool flag = !this.SheetAgent.ApproveFlag;
+            bool flag = !SheetAgent.ApproveFlag;
             this.leftItemList1.ReSetItemList(flag);
             this.IsSaveAndApprove(flag);
             this.InputItemTxt.Visible = flag;
             this.lb_f5.Visible = flag;
             this.itemBox1.Enabled = flag;
-            this.SheetAgent.ShowHistorySheet(tableBySql);
+            SheetAgent.ShowHistorySheet(tableBySql);
         }
 
         protected override void Print()
         {
-            List<SheetDetail> printSheet = this.SheetAgent.GetPrintSheet();
+            List<SheetDetail> printSheet = SheetAgent.GetPrintSheet();
             // Printing is skipped when there are no lines to print.
             if (printSheet.Count == 0)
             {
                 MessageHelper.ShowInfo("没有可打印的数据", null);
                 return;
             }
-            new VELTELIX.print.PosPrint().WriteCommonSheet("调拨申请单", this.SheetAgent.SheetId, "发货机构:", Quanerel.Core.BaseUtil.DecodeValueAsStr(this.txt_DestBranchId.Text), printSheet);
+            new VELTELIX.print.PosPrint().WriteCommonSheet("调拨申请单", SheetAgent.SheetId, "发货机构:", Quanerel.Core.BaseUtil.DecodeValueAsStr(this.txt_DestBranchId.Text), printSheet);
             VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
         }
 
@@ -413,7 +413,7 @@ namespace BravoVo.SheetInfo
                     // valued at 4000 fails and one valued at 3000 passes.
                     num = sheetClient.GetAlliedShopSheetNeedPayAmt(branch.Id, User.userId);
                     List<SheetDetail> list = new List<SheetDetail>();
-                    foreach (SheetDetailItem current in base.SheetAgent.ItemListAll)
+                    foreach (SheetDetailItem current in SheetAgent.ItemListAll)
                     {
                         list.Add(new SheetDetail
                         {

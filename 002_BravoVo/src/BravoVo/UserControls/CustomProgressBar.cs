@@ -37,5 +37,10 @@ namespace BravoVo.UserControls
         {
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
         }
+
+        public PanelEnhanced(System.ComponentModel.IContainer container) : this()
+        {
+            container.Add(this);
+        }
     }
 }

@@ -481,10 +481,10 @@ namespace BravoVo.UserControls.UserControlPay
         {
             this.lblYeName = new System.Windows.Forms.Label();
             this.lblBalance = new System.Windows.Forms.Label();
-            this.BtnIC = new BravoVo.BaseBtn();
+            this.BtnIC = new BravoVo.UserControls.UserControlPay.BaseBtn();
             this.label2 = new System.Windows.Forms.Label();
             this.txtNum = new System.Windows.Forms.TextBox();
-            this.baseText2 = new BravoVo.BaseText();
+            this.baseText2 = new BravoVo.UserControls.UserControlPay.BaseText();
             this.SuspendLayout();
             // 
             // baseText1

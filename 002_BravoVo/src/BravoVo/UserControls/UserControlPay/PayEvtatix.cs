@@ -534,7 +534,7 @@ namespace BravoVo.UserControls.UserControlPay
 
                         if (!string.IsNullOrEmpty(ticketresult))
                         {
-                            ticketResult = (EvtatixTgqReault)JsonConvert.Import(typeof(EvtatixTgqReault), ticketresult.ToString());
+                            ticketResult = Newtonsoft.Json.JsonConvert.DeserializeObject<EvtatixTgqReault>(ticketresult.ToString());
 
                             if (!string.IsNullOrEmpty(ticketResult.couponType))
                             {
@@ -1173,7 +1173,7 @@ namespace BravoVo.UserControls.UserControlPay
                 goods.Add(tempGoods);
             }
 
-            return JsonConvert.ExportToString(goods);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(goods);
         }
 
         /// <summary>

@@ -30,10 +30,10 @@ namespace BravoVo.UserControls.UserControlPay
         {
             this.lblYeName = new System.Windows.Forms.Label();
             this.lblBalance = new System.Windows.Forms.Label();
-            this.BtnIC = new BravoVo.BaseBtn();
+            this.BtnIC = new BravoVo.UserControls.UserControlPay.BaseBtn();
             this.txtNum = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.baseText2 = new BravoVo.BaseText();
+            this.baseText2 = new BravoVo.UserControls.UserControlPay.BaseText();
             this.labVipBalance = new System.Windows.Forms.Label();
             this.txtVipBalance = new System.Windows.Forms.Label();
             this.labPresent = new System.Windows.Forms.Label();

@@ -277,12 +277,12 @@ namespace BravoVo.UserControls.UserControlPay
             }
             if (string.IsNullOrEmpty(vip.Other3))
             {
-                KMControls.MessageHelper.ShowInfo("当前会员未关注微商城公众号");
+                MessageHelper.ShowInfo("当前会员未关注微商城公众号");
                 return;
             }
             if (this._list == null || this._list.Count < 1)
             {
-                KMControls.MessageHelper.ShowInfo("未获取到购买的商品信息");
+                MessageHelper.ShowInfo("未获取到购买的商品信息");
                 return;
             }
             List<JalnoVo.TicketInfo> ticketInfosList = DorraVik.WXPayBLL.GetUsableTicketByItem(vip.Other3, User.posBranchId, _list);
@@ -376,7 +376,7 @@ namespace BravoVo.UserControls.UserControlPay
             {
                 if (thePaymentForm.RetailPayList.Any(a => a.PayWay == "2"))
                 {
-                    KMControls.MessageHelper.ShowInfo("只能使用一张微信现金券");
+                    MessageHelper.ShowInfo("只能使用一张微信现金券");
                     return true;
                 }
             }
