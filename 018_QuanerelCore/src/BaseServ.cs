@@ -73,7 +73,7 @@ namespace Quanerel.Core
         /// <summary>
         /// 根据客户ID获取对应数据库实例对象
         /// </summary>
-        public static DbOpr CityDb(string custId)
+        public static DbOpr CityDb(string custId = "")
         {
             custId = custId ?? "";
             lock (_Lock)
