@@ -19,7 +19,11 @@ namespace JalnoVo
         /// <summary>
         /// 全部
         /// </summary>
-        All = 2
+        All = 2,
+        /// <summary>ItemClsId under the name the POS uses.</summary>
+        Cls = ItemClsId,
+        /// <summary>ItemId under the name the POS uses.</summary>
+        Item = ItemId
 
     }
     /// <summary>

@@ -24,6 +24,8 @@ namespace ElleRio.Upgrade.Enums
         PackageMissingInUpgradeFolder = NotFoundFiles,
         VersionInfoError = Exception,
         Error = Exception,
-        SystemUpgrade = HasUpgrade
+        SystemUpgrade = HasUpgrade,
+        /// <summary>the POS has upgrade files (99), as the POS names it</summary>
+        POS = HasUpgrade
     }
 }

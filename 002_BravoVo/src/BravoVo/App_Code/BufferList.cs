@@ -541,7 +541,7 @@ namespace BravoVo.App_Code
                 if (PaymentList != null)
                 {
                     ERPSwitchDtoData erpSitchDto = null;
-                    PaymentList = EvtatixPayBLL.GetERPPayWay(PaymentList, out erpSitchDto);
+                    PaymentList = EvtatixPayBLL.GetERPPayWay(PaymentList, ref erpSitchDto);
                     ErpSwitchTdo = erpSitchDto;
                     // Keeps ErpSwitchTdo non-null for readers when the ERP call yields no switch
                     // data.
@@ -753,7 +753,7 @@ namespace BravoVo.App_Code
                         {
                             Id = BaseUtil.VarToStr(dr["Id"]),
                             Name = BaseUtil.VarToStr(dr["Name"]),
-                            Value = BaseUtil.VarToStr(dr["Description"]) == "1" ? StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), new string(BaseUtil.VarToStr(dr["Name"]).ToCharArray().Reverse().ToArray())) : StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), BaseUtil.VarToStr(dr["Name"])),
+                            Value = BaseUtil.VarToStr(dr["Description"]) == "1" ? StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), new string(BaseUtil.VarToStr(dr["Name"]).Reverse().ToArray())) : StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), BaseUtil.VarToStr(dr["Name"])),
                             Description = BaseUtil.VarToStr(dr["Description"])
                         });
                     }

@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using PriroVex.Util;
+using KMUpgradetType = ElleRio.Upgrade.Enums.UpgradeType;
 
 namespace BravoVo.UpgradeService
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Diagnostics;
 using CybeLix;
 using PriroVex;
+using Util = PriroVex.Util;
 namespace BravoVo.UpgradeService
 {
     /// <summary>

@@ -17,7 +17,6 @@ using BravoVo.YSOrder;
 using BravoVo.YSOrder.YsCoupon;
 using BravoVo.YSOrderYsApiHelper;
 using BelleLin;
-using Microsoft.Reporting.WinForms;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using BravoVo.FuctionForm;
 using BravoVo.FuctionForm.Deposit;
 using BravoVo.MenuSetting;
 using BravoVo.MenuSetting.SystemSetting;
-using BravoVo.OnlineOrder;
 using BravoVo.Trans;
 using BravoVo.UserControls.RetailPos;
 using Newtonsoft.Json;
