@@ -753,7 +753,7 @@ namespace BravoVo.App_Code
                         {
                             Id = BaseUtil.VarToStr(dr["Id"]),
                             Name = BaseUtil.VarToStr(dr["Name"]),
-                            Value = BaseUtil.VarToStr(dr["Description"]) == "1" ? StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), new string(BaseUtil.VarToStr(dr["Name"]).Reverse().ToArray())) : StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), BaseUtil.VarToStr(dr["Name"])),
+                            Value = BaseUtil.VarToStr(dr["Description"]) == "1" ? StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), new string(BaseUtil.VarToStr(dr["Name"]).ToCharArray().Reverse().ToArray())) : StreamUtil.Decrypt(BaseUtil.VarToStr(dr["Value"]), BaseUtil.VarToStr(dr["Name"])),
                             Description = BaseUtil.VarToStr(dr["Description"])
                         });
                     }
