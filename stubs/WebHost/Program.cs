@@ -24,7 +24,6 @@ namespace WebHost
             string siteDir = Path.GetFullPath(args[0]);
             int port = int.Parse(args[1]);
             string vdir = args.Length > 2 ? "/" + args[2].Trim('/') : "/";
-            if (vdir != "/" && vdir.EndsWith("/")) vdir = vdir.TrimEnd('/');
 
             // The host type must be loadable from the site's bin folder.
             string binDir = Path.Combine(siteDir, "bin");
@@ -68,8 +67,7 @@ namespace WebHost
                     headers.Add(req.Headers[name]);
                 }
                 string query = req.Url.Query.Length > 0 ? req.Url.Query.Substring(1) : "";
-                SiteResponse r = host.Process(req.HttpMethod, req.Url.AbsolutePath, query, headers.ToArray(), body,
-                    req.RemoteEndPoint.Address.ToString(), req.RemoteEndPoint.Port, req.LocalEndPoint.Port);
+                SiteResponse r = host.Process(req.HttpMethod, req.Url.AbsolutePath, query, headers.ToArray(), body, req.LocalEndPoint.Port);
 
                 resp.StatusCode = r.Status;
                 if (!string.IsNullOrEmpty(r.StatusText)) resp.StatusDescription = r.StatusText;
@@ -118,10 +116,9 @@ namespace WebHost
             return null;
         }
 
-        public SiteResponse Process(string verb, string path, string query, string[] headers, byte[] body,
-            string remoteAddress, int remotePort, int localPort)
+        public SiteResponse Process(string verb, string path, string query, string[] headers, byte[] body, int localPort)
         {
-            Request wr = new Request(verb, path, query, headers, body, remoteAddress, remotePort, localPort);
+            Request wr = new Request(verb, path, query, headers, body, localPort);
             System.Web.HttpRuntime.ProcessRequest(wr);
             wr.Done.WaitOne();
             return wr.Result();

@@ -10,8 +10,8 @@ namespace WebHost
 {
     public class Request : SimpleWorkerRequest
     {
-        private readonly string _verb, _path, _query, _filePath, _pathInfo, _remoteAddress;
-        private readonly int _remotePort, _localPort;
+        private readonly string _verb, _path, _query, _filePath, _pathInfo;
+        private readonly int _localPort;
         private readonly byte[] _body;
         private readonly string[] _known = new string[RequestHeaderMaximum];
         private readonly List<string[]> _unknown = new List<string[]>();
@@ -22,16 +22,13 @@ namespace WebHost
         private string _statusText = "OK";
         public readonly ManualResetEvent Done = new ManualResetEvent(false);
 
-        public Request(string verb, string path, string query, string[] headers, byte[] body,
-            string remoteAddress, int remotePort, int localPort)
+        public Request(string verb, string path, string query, string[] headers, byte[] body, int localPort)
             : base("", query, TextWriter.Null)
         {
             _verb = verb;
             _path = path;
             _query = query;
             _body = body;
-            _remoteAddress = remoteAddress;
-            _remotePort = remotePort;
             _localPort = localPort;
             for (int i = 0; i + 1 < headers.Length; i += 2)
             {
@@ -73,11 +70,7 @@ namespace WebHost
         public override string GetRawUrl() { return string.IsNullOrEmpty(_query) ? _path : _path + "?" + _query; }
         public override string GetQueryString() { return _query; }
         public override string GetHttpVerbName() { return _verb; }
-        public override string GetRemoteAddress() { return _remoteAddress; }
-        public override int GetRemotePort() { return _remotePort; }
-        public override string GetLocalAddress() { return "127.0.0.1"; }
         public override int GetLocalPort() { return _localPort; }
-        public override string GetServerName() { return "127.0.0.1"; }
 
         public override string GetKnownRequestHeader(int index) { return _known[index]; }
 
@@ -116,39 +109,6 @@ namespace WebHost
         }
 
         public override void SendResponseFromMemory(byte[] data, int length) { _out.Write(data, 0, length); }
-
-        public override void SendResponseFromMemory(IntPtr data, int length)
-        {
-            byte[] bytes = new byte[length];
-            System.Runtime.InteropServices.Marshal.Copy(data, bytes, 0, length);
-            _out.Write(bytes, 0, length);
-        }
-
-        public override void SendResponseFromFile(string filename, long offset, long length)
-        {
-            using (FileStream fs = File.OpenRead(filename))
-                SendFromStream(fs, offset, length);
-        }
-
-        public override void SendResponseFromFile(IntPtr handle, long offset, long length)
-        {
-            using (FileStream fs = new FileStream(new Microsoft.Win32.SafeHandles.SafeFileHandle(handle, false), FileAccess.Read))
-                SendFromStream(fs, offset, length);
-        }
-
-        private void SendFromStream(Stream s, long offset, long length)
-        {
-            if (length < 0) length = s.Length - offset;
-            s.Seek(offset, SeekOrigin.Begin);
-            byte[] buffer = new byte[64 * 1024];
-            while (length > 0)
-            {
-                int n = s.Read(buffer, 0, (int)Math.Min(buffer.Length, length));
-                if (n <= 0) break;
-                _out.Write(buffer, 0, n);
-                length -= n;
-            }
-        }
 
         public override void FlushResponse(bool finalFlush) { }
 
