@@ -1,5 +1,5 @@
 // Stand-in for the third-party ApkUtil.dll (an APK manifest reader): only the members that
-// 028 APPWCFService calls. It reads AndroidManifest.xml (Android binary XML) out of the APK.
+// 028 APPWCFService calls (GetApkInfo, VersionCode). It reads AndroidManifest.xml (Android binary XML) out of the APK.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -9,15 +9,12 @@ namespace ApkUtil
 {
     public class ApkInfo
     {
-        public string PackageName { get; set; }
         public string VersionCode { get; set; }
-        public string VersionName { get; set; }
     }
 
     public class Reader
     {
         private const int ResVersionCode = 0x0101021b;
-        private const int ResVersionName = 0x0101021c;
 
         public ApkInfo GetApkInfo(string apkPath)
         {
@@ -38,7 +35,7 @@ namespace ApkUtil
         /// <summary>
         /// Reads the attributes of the first start tag named "manifest" of a binary XML document.
         /// </summary>
-        public static ApkInfo ParseManifest(byte[] axml)
+        private static ApkInfo ParseManifest(byte[] axml)
         {
             ApkInfo info = new ApkInfo();
             string[] strings = new string[0];
@@ -82,8 +79,6 @@ namespace ApkUtil
                             string name = attrName >= 0 && attrName < strings.Length ? strings[attrName] : "";
                             int resId = attrName >= 0 && attrName < resIds.Length ? resIds[attrName] : 0;
                             if (name == "versionCode" || resId == ResVersionCode) info.VersionCode = value;
-                            else if (name == "versionName" || resId == ResVersionName) info.VersionName = value;
-                            else if (name == "package") info.PackageName = value;
                         }
                         return info;
                     }
