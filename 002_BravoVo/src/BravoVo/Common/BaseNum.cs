@@ -25,6 +25,7 @@ namespace BravoVo.Common
 
         public string KeyName { get { return this.lab.Text; } set { this.lab.Text = value; } }
         public string Key { get; set; }
+        public Label lblNum { get { return this.lab; } }
         public override Font Font { get { return base.Font; } set { base.Font = value; this.lab.Font = value; } }
 
         protected override void OnClick(EventArgs e)

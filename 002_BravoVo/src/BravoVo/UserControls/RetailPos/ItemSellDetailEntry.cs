@@ -84,6 +84,9 @@ namespace BravoVo.UserControls.RetailPos
         public bool IsItemBarodeUnit { get; set; }
         public bool IsFresh { get; set; }
         public string ItemAssisentId { get; set; }
+        public double PurchasePrice { get; set; }
+        public bool ReturnByPrimary { get; set; }
+        public string ReuseFlag { get; set; }
         public double DiscountValue { get; set; }
         public double MinRetailPrice { get; set; }
         public bool IsVipPrice { get; set; }
@@ -137,7 +140,7 @@ namespace BravoVo.UserControls.RetailPos
         public ItemSellDetailEntry(Item item, int index) : this()
         {
             this.SeqNum = index + 1;
-            this.ItemName = item.Name;
+            this.ItemName = item.ItemName;
             this.ItemBarcode = item.BarCode;
             this.RetailPrice = item.RetailPrice;
             this.ItemQuantity = item.ItemQty;
@@ -157,6 +160,8 @@ namespace BravoVo.UserControls.RetailPos
             this.OriginalPrice = item.OriginalPrice;
             this.VoucherSequence = item.VoucherSequence;
             this.PromotionPrice = item.PromotionPrice;
+            this.PurchasePrice = item.PurchasePrice;
+            this.ReturnByPrimary = item.ReturnByPrimary;
         }
 
         public int SeqNum { get { return this.seqNum; } set { this.seqNum = value; this.labSeqNum.Text = value.ToString(); } }

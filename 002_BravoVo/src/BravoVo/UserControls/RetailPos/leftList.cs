@@ -14,6 +14,8 @@ using Quanerel.Core;
 using CybeLix;
 using BravoVo.RetailPos;
 using PelroTor;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
+using RetailPosForm = BravoVo.RetailPos.RetailPosForm;
 
 namespace BravoVo.UserControls.RetailPos
 {

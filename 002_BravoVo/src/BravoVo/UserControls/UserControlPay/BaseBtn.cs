@@ -11,6 +11,9 @@ namespace BravoVo.UserControls.UserControlPay
 
         public Action KeyClick;
 
+        /// <summary>点击时执行，参数为按钮的文字标签（其 ImageKey 为 Key）。</summary>
+        public Action<object> KeyClickOne;
+
         public BaseBtn()
         {
             this.lab.Dock = DockStyle.Fill;
@@ -21,7 +24,7 @@ namespace BravoVo.UserControls.UserControlPay
         }
 
         public string KeyName { get { return this.lab.Text; } set { this.lab.Text = value; } }
-        public string Key { get; set; }
+        public string Key { get { return this.lab.ImageKey; } set { this.lab.ImageKey = value; } }
         public Color NewBackColor { get { return this.BackColor; } set { this.BackColor = value; } }
         public Font NewFont { get { return this.lab.Font; } set { this.lab.Font = value; } }
 
@@ -29,6 +32,7 @@ namespace BravoVo.UserControls.UserControlPay
         {
             base.OnClick(e);
             if (this.KeyClick != null) this.KeyClick();
+            if (this.KeyClickOne != null) this.KeyClickOne(this.lab);
         }
     }
 }

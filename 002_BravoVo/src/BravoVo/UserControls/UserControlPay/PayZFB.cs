@@ -353,7 +353,7 @@ namespace BravoVo.UserControls.UserControlPay
                 goodsDetailList.Add(goodsDetail);
             }
 
-            return JsonConvert.ExportToString(goodsDetailList);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(goodsDetailList);
         }
 
         /// <summary>

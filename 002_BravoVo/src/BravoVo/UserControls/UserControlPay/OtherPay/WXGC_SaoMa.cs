@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using VelleVel;
 using JalnoVo;
+using Factoty_PayUnionPay;
 using BravoVo.App_Code;
 using BravoVo.Common;
 using BravoVo.UserControls;
