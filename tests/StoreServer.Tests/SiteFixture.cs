@@ -14,6 +14,8 @@ namespace StoreServer.Tests
     /// </summary>
     public class SiteFixture : IDisposable
     {
+        public string Root { get; private set; }
+        public string Configuration { get; private set; }
         public string SiteDir { get; private set; }
         public string BaseUrl { get; private set; }
         private readonly Process _host;
@@ -22,10 +24,10 @@ namespace StoreServer.Tests
         {
             // tests/StoreServer.Tests/bin/<Configuration>/net48
             DirectoryInfo outDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-            string configuration = outDir.Parent.Name;
-            string root = outDir.Parent.Parent.Parent.Parent.Parent.FullName;
-            string builtSite = Path.Combine(root, "011_MireLio", "bin", configuration, "net48", "site");
-            string hostExe = Path.Combine(root, "stubs", "WebHost", "bin", configuration, "net48", "WebHost.exe");
+            Configuration = outDir.Parent.Name;
+            Root = outDir.Parent.Parent.Parent.Parent.Parent.FullName;
+            string builtSite = Path.Combine(Root, "011_MireLio", "bin", Configuration, "net48", "site");
+            string hostExe = Path.Combine(Root, "stubs", "WebHost", "bin", Configuration, "net48", "WebHost.exe");
 
             SiteDir = Path.Combine(Path.GetTempPath(), "StoreServerSite_" + Guid.NewGuid().ToString("N"));
             CopyDir(builtSite, SiteDir);
@@ -78,7 +80,7 @@ namespace StoreServer.Tests
             return text;
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -87,11 +89,11 @@ namespace StoreServer.Tests
             return port;
         }
 
-        private static void CopyDir(string from, string to)
+        internal static void CopyDir(string from, string to)
         {
             Directory.CreateDirectory(to);
             foreach (string f in Directory.GetFiles(from))
-                File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+                File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
             foreach (string d in Directory.GetDirectories(from))
                 CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
         }

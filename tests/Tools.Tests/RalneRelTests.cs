@@ -31,7 +31,7 @@ namespace Tools.Tests
             string db = Path.Combine(exeDir, "BackData", "TalleNia_ERP_Back_Data");
             if (File.Exists(db)) File.Delete(db);
 
-            int port = FreePort();
+            int port = StoreServer.Tests.SiteFixture.FreePort();
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/posapi/", port));
             listener.Start();
@@ -116,15 +116,6 @@ namespace Tools.Tests
                 using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true)) zip.Write(bytes, 0, bytes.Length);
                 return Convert.ToBase64String(ms.ToArray());
             }
-        }
-
-        internal static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }
