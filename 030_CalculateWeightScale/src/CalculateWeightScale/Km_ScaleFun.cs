@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using talmenex;
 
 namespace CalculateWeightScale
 {
@@ -18,7 +18,7 @@ namespace CalculateWeightScale
     /// </summary>
     public class Km_ScaleParm
     {
-        /// <summary>CS: settings and result through kmjxc.ini; BS: through the call.</summary>
+        /// <summary>CS: settings and result through kmjxc.ini.</summary>
         public string SystemType { get; set; }
         public string RunPath { get; set; }
         public string ScaleType { get; set; }
@@ -59,27 +59,12 @@ namespace CalculateWeightScale
         }
 
         /// <summary>
-        /// 读取称重参数并打开秤
+        /// 读取称重参数([SCALE] in kmjxc.ini)并打开秤
         /// </summary>
-        /// <param name="SystemType">CS or BS</param>
-        /// <param name="bsParams">BS only: scale type, then baud rate, data bits, port, stop bits, parity, kg-to-jin</param>
-        public Km_ScaleParm OpenIni(string SystemType, params string[] bsParams)
+        public Km_ScaleParm OpenIni(string SystemType, params string[] args)
         {
-            if (SystemType == "BS")
-            {
-                ScaleParm.SystemType = "BS";
-                ScaleParm.ScaleType = bsParams.Length > 0 ? bsParams[0] : "";
-                ScaleParm.ComParams = new string[6];
-                for (int i = 0; i < 6; i++)
-                {
-                    ScaleParm.ComParams[i] = bsParams.Length > i + 1 ? bsParams[i + 1] : "";
-                }
-            }
-            else
-            {
-                ScaleParm.RunPath = Environment.CurrentDirectory;
-                GetScaleParm_Ini();
-            }
+            ScaleParm.RunPath = Environment.CurrentDirectory;
+            GetScaleParm_Ini();
 
             ScaleParm.Retruns = 0;
             ScaleParm.Message = "";
@@ -164,10 +149,6 @@ namespace CalculateWeightScale
         /// </summary>
         public virtual void SetScaleParm_Ini()
         {
-            if (ScaleParm.SystemType == "BS")
-            {
-                return;
-            }
             if (string.IsNullOrEmpty(IniFileStr))
             {
                 IniFileStr = Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
@@ -187,68 +168,14 @@ namespace CalculateWeightScale
             TimeStar = false;
         }
 
-        private static List<string> ReadIniLines()
-        {
-            List<string> lines = new List<string>();
-            if (File.Exists(IniFileStr))
-            {
-                lines.AddRange(File.ReadAllText(IniFileStr, Encoding.Default).Replace("\r\n", "\n").Split('\n'));
-            }
-            return lines;
-        }
-
-        /// <summary>
-        /// Index of the key's line in [SCALE], or -(line to insert at) - 1 when the key is absent.
-        /// </summary>
-        private static int FindKey(List<string> lines, string key)
-        {
-            int start = lines.FindIndex(l => string.Equals(l.Trim(), "[" + Section + "]", StringComparison.OrdinalIgnoreCase));
-            if (start < 0)
-            {
-                return -lines.Count - 1;
-            }
-            int i = start + 1;
-            for (; i < lines.Count && !lines[i].Trim().StartsWith("["); i++)
-            {
-                int eq = lines[i].IndexOf('=');
-                if (eq > 0 && string.Equals(lines[i].Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
-                {
-                    return i;
-                }
-            }
-            return -i - 1;
-        }
-
         private static string ReadIni(string key, string def)
         {
-            List<string> lines = ReadIniLines();
-            int at = FindKey(lines, key);
-            return at >= 0 ? lines[at].Substring(lines[at].IndexOf('=') + 1).Trim() : def;
+            return new Km_IniFile(IniFileStr).ReadString(Section, key, def);
         }
 
         private static void WriteIni(string key, string value)
         {
-            List<string> lines = ReadIniLines();
-            while (lines.Count > 0 && lines[lines.Count - 1].Trim() == "")
-            {
-                lines.RemoveAt(lines.Count - 1);
-            }
-            int at = FindKey(lines, key);
-            string entry = key + "=" + (value ?? "");
-            if (at >= 0)
-            {
-                lines[at] = entry;
-            }
-            else
-            {
-                if (!lines.Exists(l => string.Equals(l.Trim(), "[" + Section + "]", StringComparison.OrdinalIgnoreCase)))
-                {
-                    lines.Add("[" + Section + "]");
-                    at = -lines.Count - 1;
-                }
-                lines.Insert(-at - 1, entry);
-            }
-            File.WriteAllText(IniFileStr, string.Join("\r\n", lines.ToArray()) + "\r\n", Encoding.Default);
+            new Km_IniFile(IniFileStr).WriteString(Section, key, value);
         }
     }
 }
