@@ -11,23 +11,11 @@ namespace BarcodeLib
 
     public enum LabelPositions
     {
-        TOPLEFT,
-        TOPCENTER,
-        TOPRIGHT,
-        BOTTOMLEFT,
-        BOTTOMCENTER,
-        BOTTOMRIGHT
+        BOTTOMCENTER
     }
 
     public class Barcode
     {
-        public Barcode()
-        {
-            IncludeLabel = false;
-            LabelPosition = LabelPositions.BOTTOMCENTER;
-            RotateFlipType = RotateFlipType.RotateNoneFlipNone;
-        }
-
         /// <summary>
         /// Draws the text under the bars (ZXing places it bottom centre).
         /// </summary>
