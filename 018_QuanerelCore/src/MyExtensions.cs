@@ -17,5 +17,10 @@ namespace Quanerel.Core
         public static bool VarToBool(this object o) { return BaseUtil.VarToBool(o); }
         public static DateTime VarToDate(this object o) { return BaseUtil.VarToDate(o); }
         public static DateTime VarToDate(this object o, DateTime? defVal) { return BaseUtil.VarToDate(o, defVal); }
+        public static bool IsEmpty(this string s) { return StrUtil.IsEmpty(s); }
+        public static string DecodeKeyAsStr(this string s) { return BaseUtil.DecodeKeyAsStr(s); }
+        public static string DecodeValueAsStr(this string s) { return BaseUtil.DecodeValueAsStr(s); }
+        public static string GetFirstWord(this string s, char splitChar) { return StrUtil.GetFirstWord(s, splitChar); }
+        public static string GetLastWord(this string s, char splitChar) { return StrUtil.GetLastWord(s, splitChar); }
     }
 }

@@ -531,6 +531,14 @@ namespace BravoVo.SheetInfo
             EnterAtion();
         }
 
+        /// <summary>
+        /// 不允许修改数量时隐藏数量/重量输入键盘
+        /// </summary>
+        protected void HideWeightButton()
+        {
+            this.uFullBoardNum1.Visible = false;
+        }
+
         void uFullBoardNum1_eleNumClick(object sender, EventArgs e)
         {
             // ShowType "0" widens the pad to 498 pixels, any other value gives 308.

@@ -343,7 +343,7 @@ namespace BravoVo.SheetInfo
         private void btnExit_Click(object sender, EventArgs e)
         {
             // The exit is reported to the server before the form closes.
-            ServiceOpertion.UploadPosOpertion(OpertionType.业务单据, "退出业务单据");//退出业务单据
+            ServiceOpertion.UploadPosOpertion(OpertionType.Sheet, "退出业务单据");//退出业务单据
             this.Close();
         }
 

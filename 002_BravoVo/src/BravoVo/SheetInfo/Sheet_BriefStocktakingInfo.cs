@@ -10,6 +10,7 @@ using ZenveVia;
 using Quanerel.Core;
 using PriroVex;
 using PelroTor;
+using VELTELIX.print;
 namespace BravoVo.SheetInfo
 {
     public partial class Sheet_BriefStocktakingInfo : SheetItemBasePage

@@ -23,12 +23,12 @@ namespace VELTELIX.print
 
         public string PrintXmlName
         {
-            get { return System.Windows.Forms.Application.StartupPath + "\\PrintXml.xml"; }
+            get { return Path.Combine(System.Windows.Forms.Application.StartupPath, "PrintXml.xml"); }
         }
 
         public string PrintXmlNameCook
         {
-            get { return System.Windows.Forms.Application.StartupPath + "\\CookPrintXml.xml"; }
+            get { return Path.Combine(System.Windows.Forms.Application.StartupPath, "CookPrintXml.xml"); }
         }
 
         #region 2016.09.14新增积分转储单

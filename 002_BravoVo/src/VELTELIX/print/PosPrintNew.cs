@@ -26,7 +26,7 @@ namespace VELTELIX.print
             {
                 // The till's receipt printer reads its layout from this file, so every layout
                 // method overwrites it and only the most recent receipt is kept there.
-                return Application.StartupPath + @"\PrintXml.xml";
+                return Path.Combine(Application.StartupPath, "PrintXml.xml");
             }
         }
         /// <summary>
@@ -37,7 +37,7 @@ namespace VELTELIX.print
             get
             {
                 // Kitchen tickets are written here, separately from the till receipt file.
-                return Application.StartupPath + @"\CookPrintXml.xml";
+                return Path.Combine(Application.StartupPath, "CookPrintXml.xml");
             }
         }
         /// <summary>

@@ -211,15 +211,16 @@ namespace BravoVo.UserControls.SheetInfo
         }
 
         /// <summary>
-        /// 合计数量和金额
+        /// 合计数量和金额；返回合计金额
         /// </summary>
-        public void SumAmt()
+        public double SumAmt()
         {
             List<SheetDetailItem> all = SheetAgent.ItemListAll;
             double qty = all.Sum(x => BaseUtil.VarToFloat(x.InputNum));
             double amt = all.Sum(x => BaseUtil.VarToFloat(x.InputNum) * (SheetAgent.sheetType == "SI" ? x.SalesPrice : x.RetailPrice));
             this.labSum.Text = string.Format("合计：{0}种  数量 {1}  金额 {2}", all.Count, qty.ToString("0.###"), amt.ToString("f2"));
             this.ShowPage();
+            return amt;
         }
 
         /// <summary>
