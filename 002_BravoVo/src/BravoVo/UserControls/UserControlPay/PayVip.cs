@@ -274,7 +274,7 @@ namespace BravoVo.UserControls.UserControlPay
                     bool avoidPayPwd = false;
                     YsCardExVoByCardId cardExVo = null;
                     Share.Log("获取有数设置，看是否需要免密等相关设置", true);
-                    if (YSOrderYsApiHelper.YsApiHelper.GetCardExVoByCardId(out cardExVo, out msg))
+                    if (YSOrderYsApiHelper.YsApiHelper.GetCardExVoByCardId(ref cardExVo, ref msg))
                     {
                         // Money is compared in cents against maxMoney. For example, 12.34 becomes
                         // 1234, and only a value strictly below maxMoney skips the password.
@@ -300,7 +300,7 @@ namespace BravoVo.UserControls.UserControlPay
                     if ((PayCard.CardType == "2" && !PayCard.isPwd) || avoidPayPwd || PayCard.CardType != "2" && string.IsNullOrEmpty(PayCard.Password))
                     {
                         Share.Log("开始调用有数预付款接口", true);
-                        bolRes = YSOrderYsApiHelper.YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, ysvipId, PayCard.userId, sourceType, PayCard.CardId, thePaymentForm.SaveRetail.Amount, this.Money.VarToFloat(), this.PayPresentAmt, "", 0, (PayCard.IsSwipe ? 2 : 1), out vipPayResult, out msg);
+                        bolRes = YSOrderYsApiHelper.YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, ysvipId, PayCard.userId, sourceType, PayCard.CardId, thePaymentForm.SaveRetail.Amount, this.Money.VarToFloat(), this.PayPresentAmt, "", 0, (PayCard.IsSwipe ? 2 : 1), ref vipPayResult, ref msg);
                         Share.Log("预付款调用完成", true);
                     }
                     else
@@ -309,7 +309,7 @@ namespace BravoVo.UserControls.UserControlPay
                         if (passWordForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
                             Share.Log("开始调用有数预付款接口", true);
-                            bolRes = YSOrderYsApiHelper.YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, ysvipId, PayCard.userId, sourceType, PayCard.CardId, thePaymentForm.SaveRetail.Amount, this.Money.VarToFloat(), this.PayPresentAmt, passWordForm.PassWord, 0, 1, out vipPayResult, out msg);
+                            bolRes = YSOrderYsApiHelper.YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, ysvipId, PayCard.userId, sourceType, PayCard.CardId, thePaymentForm.SaveRetail.Amount, this.Money.VarToFloat(), this.PayPresentAmt, passWordForm.PassWord, 0, 1, ref vipPayResult, ref msg);
                             Share.Log("预付款调用完成", true);
                         }
                         else
