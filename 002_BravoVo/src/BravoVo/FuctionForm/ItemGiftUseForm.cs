@@ -8,6 +8,8 @@ using System.Linq;
 using System.Windows.Forms;
 using PelroTor;
 
+using BravoVo.UserControls.UserControlPay;
+
 namespace BravoVo.FuctionForm
 {
     public partial class ItemGiftUseForm : Pageborder 
