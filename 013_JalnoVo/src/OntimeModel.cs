@@ -42,7 +42,13 @@ namespace JalnoVo
         Refund, [Description("赠送模式")]
         Give, [Description("练习模式")]
         Practice, [Description("其他模式")]
-        Other, 
+        Other,
+        [Description("进入")]
+        进入,
+        [Description("退出")]
+        退出,
+        [Description("二级功能")]
+        二级功能,
  
     }
    /// <summary>
@@ -72,8 +78,11 @@ namespace JalnoVo
        [Description("其他")]
        Other,
        [Description("店长日志")]
-       ManagerMain
+       ManagerMain,
+       [Description("点击功能按钮")]
+       点击功能按钮
     }
+
     /// <summary>
     /// Members have implicit values from 0, so SUMMARY is 0 and also the default for an unassigned
     /// field. Append new sources at the end to keep the existing numbers stable.

@@ -7,6 +7,10 @@ namespace JalnoVo
     /// </summary>
     public enum ePrizeType
     {
+        [Description("零售")]
+        零售 = 0,
+
+
         /// <summary>
         /// The values start at 1, so a field of this type that was never assigned holds 0, which
         /// matches neither member.

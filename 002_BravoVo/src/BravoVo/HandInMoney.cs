@@ -260,7 +260,7 @@ namespace BravoVo
                 string message = "";
                 // The local copy is written after the server accepts the rows. If this write
                 // fails, the server already holds the figures.
-                if (!new DorraVik.HandInMoneyBll().AddPayAndCheckAccountFlow(Entities, User.posBranchId, User.userId, Date.Text, uploadIs, ref message))
+                if (!new DorraVik.HandInMoneyBll().AddPayAndCheckAccountFlow(Entities, User.posBranchId, User.userId, Date.Text, uploadIs, out message))
                 {
                     Share.Log("缴款写本地数据失败" + message + "。", true);
                     MessageHelper.ShowInfo("缴款写本地数据失败" + message + "。");

@@ -274,7 +274,7 @@ namespace BravoVo
                     }
                     if (Pos_CardWriterType == "2")//华视美达
                     {
-                        flag = MHICFunc.MHICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        flag = MHICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "3")//卡鑫
                     {

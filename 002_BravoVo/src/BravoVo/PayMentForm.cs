@@ -13,6 +13,7 @@ using BravoVo.YSOrderYsApiHelper;
 using BravoVo.MenuSetting;
 using BravoVo.VipForm;
 using BravoVo.RetailPos;
+using RetailPosForm = BravoVo.RetailPos.RetailPosForm;
 using Newtonsoft.Json;
 using System.Drawing;
 using BravoVo.UserControls;
@@ -336,7 +337,7 @@ namespace BravoVo
                             }
                             if (rp.PayWay == "E" && rp.CardId != "")
                             {
-                                LocalCardInfo l = VipHelper.GetLocalCardInfo(rp.CardId, true);
+                                JalnoVo.Vip l = VipHelper.GetLocalCardInfo(rp.CardId, true);
                                 if (l.CardFlag == "2") IsCanExit = false;
                             }
                         }
@@ -529,7 +530,7 @@ namespace BravoVo
                         }
                         if (rp.PayWay == "E" && rp.CardId != "")
                         {
-                            LocalCardInfo l = VipHelper.GetLocalCardInfo(rp.CardId, true);
+                            JalnoVo.Vip l = VipHelper.GetLocalCardInfo(rp.CardId, true);
                             if (l.CardFlag == "2") IsCanExit = false;
                         }
                     }

@@ -231,7 +231,7 @@ namespace BravoVo
                         // take the redemption. Rows already marked for points redemption are
                         // passed over. The bound cou is read before the loop, so split rows
                         // appended below are not revisited for this item.
-                        if (ItemListTemp[i].ItemId == mainItem.Id && ItemListTemp[i].ItemBarcode == mainItem.BarCode && ItemListTemp[i].ItemPriceStatus != ItemElePriceStatus.促销积分换购 && ItemListTemp[i].ItemPriceStatus == ItemElePriceStatus.正常价)
+                        if (ItemListTemp[i].ItemId == mainItem.Id && ItemListTemp[i].ItemBarcode == mainItem.BarCode && ItemListTemp[i].ItemPriceStatus != ItemElePriceStatus.V && ItemListTemp[i].ItemPriceStatus == ItemElePriceStatus.N)
                         {
                             //强行退出循环
                             if (allItemQty == 0)
@@ -244,7 +244,7 @@ namespace BravoVo
                                 ItemListTemp[i].ItemSellprice = mainItem.ItemSellprice;
                                 ItemListTemp[i].PromotionIntegral = mainItem.PromotionIntegral;
                                 ItemListTemp[i].ItemQuantity = ItemList[i].ItemQuantity;
-                                ItemListTemp[i].ItemPriceStatus = ItemElePriceStatus.促销积分换购;
+                                ItemListTemp[i].ItemPriceStatus = ItemElePriceStatus.V;
                                 ItemListTemp[i].PromotionHidden = mainItem.promotionsheet;
                                 ItemListTemp[i].AllPromotionSheet = mainItem.AllPromotionSheet;
                                 ItemListTemp[i].PromotionFlag = "1";
@@ -259,10 +259,10 @@ namespace BravoVo
                                 ItemSellDetailEntry selitem = new ItemSellDetailEntry();
                                 //商品数量
                                 double ItemQuantity = ItemList[i].ItemQuantity - allItemQty;
-                                double ItemSellprice = ItemList[i].ItemSellprice;
+                                double selItemSellprice = ItemList[i].ItemSellprice;
 
                                 selitem.ItemQuantity = ItemQuantity;
-                                selitem.ItemSellprice = ItemSellprice;
+                                selitem.ItemSellprice = selItemSellprice;
                                 selitem.ItemId = ItemList[i].ItemId;
                                 selitem.ItemBarcode = ItemList[i].ItemBarcode;
                                 selitem.ItemName = ItemList[i].ItemName;
@@ -312,7 +312,7 @@ namespace BravoVo
                                 ItemListTemp[i].ItemSellprice = mainItem.ItemSellprice;
                                 ItemListTemp[i].PromotionIntegral = mainItem.PromotionIntegral;
                                 ItemListTemp[i].ItemQuantity = allItemQty;
-                                ItemListTemp[i].ItemPriceStatus = ItemElePriceStatus.促销积分换购;
+                                ItemListTemp[i].ItemPriceStatus = ItemElePriceStatus.V;
                                 ItemListTemp[i].PromotionHidden = mainItem.promotionsheet;
                                 ItemListTemp[i].AllPromotionSheet = mainItem.AllPromotionSheet;
                                 ItemListTemp[i].PromotionFlag = "1";
@@ -334,7 +334,7 @@ namespace BravoVo
             }
             // Points needed are points per unit times quantity, summed over all redeemed rows.
             // Example: 3 units at 50 points plus 1 unit at 20 points makes 170.
-            double PromotionIntegralSum = ItemListTemp.Where(w => w.ItemPriceStatus == ItemElePriceStatus.促销积分换购).Sum(s => s.PromotionIntegral * s.ItemQuantity);
+            double PromotionIntegralSum = ItemListTemp.Where(w => w.ItemPriceStatus == ItemElePriceStatus.V).Sum(s => s.PromotionIntegral * s.ItemQuantity);
             // When the member cannot cover the points, the dialog stays open and DialogResult
             // stays unset. ItemListTemp still holds this attempt until the next Ok call replaces
             // it.

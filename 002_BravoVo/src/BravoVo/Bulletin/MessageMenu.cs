@@ -252,7 +252,7 @@ namespace BravoVo.Bulletin
                     }
                     else
                     {
-                        Sheet_PriceAdjustInfo frm = new Sheet_PriceAdjustInfo();
+                        Sheet_PriceAdjustInfoNew frm = new Sheet_PriceAdjustInfoNew();
                         frm.ShowDialog();
                     }
                     break;

@@ -252,7 +252,7 @@ namespace BravoVo.Common
         /// discounts. Returns null when the face data is missing, the terminal is offline or no
         /// member matches.
         /// </summary>
-        public static VipMEntity StartWcFace(FaceInfo faceInfo)
+        public static Vip StartWcFace(FaceInfo faceInfo)
         {
             VipMEntity vipM = null;
             Vip vip = null;
@@ -283,7 +283,7 @@ namespace BravoVo.Common
             if (vip != null && leftList1 != null)
             {
                 //进行商品折扣重新计算
-                var itemqyt = (from a in leftList1.ItemListPanel.Controls.Cast<BravoVo.UserControls.RetailPos.ItemSellDetailEntry>().Where(a => a.ItemPriceStatus == BravoVo.App_Code.ItemElePriceStatus.Normal || a.ItemPriceStatus == BravoVo.App_Code.ItemElePriceStatus.B)
+                var itemqyt = (from a in leftList1.ItemListPanel.Controls.Cast<BravoVo.UserControls.RetailPos.ItemSellDetailEntry>().Where(a => a.ItemPriceStatus == BravoVo.App_Code.ItemElePriceStatus.N || a.ItemPriceStatus == BravoVo.App_Code.ItemElePriceStatus.B)
                                group a by new { a.ItemId, Barcode = a.ItemBarcode, IsItemBarcodeUnit = a.IsItemBarodeUnit, a.RetailPrice } into t
                                select new
                                {

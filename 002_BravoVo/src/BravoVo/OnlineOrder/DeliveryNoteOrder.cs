@@ -508,7 +508,7 @@ namespace BravoVo.OnlineOrder
 
                 goodsDetail.Add(goods);
             }
-            return Jayrock.Json.Conversion.JsonConvert.ExportToString(goodsDetail);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(goodsDetail);
         }
 
         //取消送货

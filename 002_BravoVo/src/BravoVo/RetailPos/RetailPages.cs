@@ -22,6 +22,7 @@ using JalnoVo;
 using BravoVo.MenuSetting;
 using BravoVo.SheetInfo;
 using BravoVo.UserControls.RetailPos;
+using BravoVo.UserControls.Btn;
 using Newtonsoft.Json;
 using RentaRex;
 using BravoVo.CameraAI;
@@ -93,7 +94,7 @@ namespace BravoVo.RetailPos
             if (BufferList.GetSysSettingById("Pos_FaceType").Value == "2" && !_SysSetting.IsPracticeModel) {
                 string port = BufferList.GetSysSettingById("Pos_FrogFace_Port").Value;
                 string msg = string.Empty;
-                if (KmQwCommBLL.OpenForeFaceCom(port, ref msg)) {
+                if (KmQwCommBLL.OpenForeFaceCom(port, out msg)) {
                     BravoVo.MenuSetting.MainMenuForm.OpenFrogFaceCom = true;
                     BravoVo.MenuSetting.MainMenuForm.FroeVip = null;
                     KmQwCommBLL.ForeFaceRegisterNotify(this.Handle);
@@ -1297,7 +1298,7 @@ namespace BravoVo.RetailPos
 
                 if (MainMenuForm.isInternet && !_SysSetting.IsPracticeModel) {
                     var a = UploadSheet.RetailExec(retail, null);
-                    if (a.retailUploadStatu.ToString() == ReturnStatuEnum.Success.ToString()) {
+                    if (a.retailUploadStatu.ToString() == ResultStatus.Success.ToString()) {
                         new EvtatixRetailBLL().UpdateSheetStatus(retail.UniquenessStr.ToString(), "2");
                         PriroVex.Service.SyncEngine engin = new PriroVex.Service.SyncEngine(null, false, false, 4, "InsertEvtatixRetailEntity");//享钱单上传
                         engin.StartSync();

@@ -52,6 +52,12 @@ namespace BravoVo.RetailPos
         public string RetailAmt { get; set; }
 
         /// <summary>
+        /// 单价
+        /// </summary>
+        public string RetailPrice { get; set; }
+
+
+        /// <summary>
         /// 备注
         /// </summary>
         public string Memo { get; set; }

@@ -16,25 +16,25 @@ namespace TalleNia_Controls
             else a();
         }
 
-        public static void SetLableText(Label lab, string text) { Run(lab, () => lab.Text = text); }
-        public static void SetText(Control c, string text) { Run(c, () => c.Text = text); }
-        public static void SetControlVisible(Control c, bool visible) { Run(c, () => c.Visible = visible); }
-        public static void SetControlBackgroundImage(Control c, Image img) { Run(c, () => c.BackgroundImage = img); }
-        public static void SetBackgroundImageLayout(Control c, ImageLayout layout) { Run(c, () => c.BackgroundImageLayout = layout); }
-        public static void SetForeColor(Control c, Color color) { Run(c, () => c.ForeColor = color); }
-        public static void SetBackColor(Control c, Color color) { Run(c, () => c.BackColor = color); }
-        public static void SetFont(Control c, Font font) { Run(c, () => c.Font = font); }
-        public static void SetMargin(Control c, Padding margin) { Run(c, () => c.Margin = margin); }
-        public static void SetTextAlign(Label lab, ContentAlignment align) { Run(lab, () => lab.TextAlign = align); }
-        public static void CtrlFocus(Control c) { Run(c, () => c.Focus()); }
-        public static void AddChildCtrl(Control parent, Control child) { Run(parent, () => parent.Controls.Add(child)); }
+        public static void SetLableText(this Label lab, string text) { Run(lab, () => lab.Text = text); }
+        public static void SetText(this Control c, string text) { Run(c, () => c.Text = text); }
+        public static void SetControlVisible(this Control c, bool visible) { Run(c, () => c.Visible = visible); }
+        public static void SetControlBackgroundImage(this Control c, Image img) { Run(c, () => c.BackgroundImage = img); }
+        public static void SetBackgroundImageLayout(this Control c, ImageLayout layout) { Run(c, () => c.BackgroundImageLayout = layout); }
+        public static void SetForeColor(this Control c, Color color) { Run(c, () => c.ForeColor = color); }
+        public static void SetBackColor(this Control c, Color color) { Run(c, () => c.BackColor = color); }
+        public static void SetFont(this Control c, Font font) { Run(c, () => c.Font = font); }
+        public static void SetMargin(this Control c, Padding margin) { Run(c, () => c.Margin = margin); }
+        public static void SetTextAlign(this Label lab, ContentAlignment align) { Run(lab, () => lab.TextAlign = align); }
+        public static void CtrlFocus(this Control c) { Run(c, () => c.Focus()); }
+        public static void AddChildCtrl(this Control parent, Control child) { Run(parent, () => parent.Controls.Add(child)); }
 
-        public static void AddTableLayoutChildCtrl(TableLayoutPanel table, Control child, int column, int row)
+        public static void AddTableLayoutChildCtrl(this TableLayoutPanel table, Control child, int column, int row)
         {
             Run(table, () => table.Controls.Add(child, column, row));
         }
 
-        public static void SetTableLayoutRowStyle(TableLayoutPanel table, int index, RowStyle style)
+        public static void SetTableLayoutRowStyle(this TableLayoutPanel table, int index, RowStyle style)
         {
             Run(table, () =>
             {
@@ -43,7 +43,7 @@ namespace TalleNia_Controls
             });
         }
 
-        public static void SetTableLayoutCoumnStyle(TableLayoutPanel table, int index, ColumnStyle style)
+        public static void SetTableLayoutCoumnStyle(this TableLayoutPanel table, int index, ColumnStyle style)
         {
             Run(table, () =>
             {

@@ -59,7 +59,7 @@ namespace BravoVo.UpgradeService
             // Missing server version, missing upgrade folder or a type other than POS all mean
             // there is no upgrade.
             if (string.IsNullOrEmpty(serverInfo.ServerVersion)
-                || string.IsNullOrEmpty(serverInfo.UpgradeFoder) || serverInfo.UpgradeType != KMUpgradetType.POS)
+                || string.IsNullOrEmpty(serverInfo.UpgradeFoder) || serverInfo.UpgradeType != (int)KMUpgradetType.POS)
             {
                 return false;
             }
@@ -83,7 +83,7 @@ namespace BravoVo.UpgradeService
                 posUpdaterClientVersion = VersionRetriever.GetPosUpdateVersion();
                 posUpdaterServerVersion = VersionRetriever.GetPosUpdateServerVersion(posUpdaterClientVersion);
                 if (string.IsNullOrEmpty(posUpdaterServerVersion.ServerVersion)
-                    || string.IsNullOrEmpty(posUpdaterServerVersion.UpgradeFoder) || posUpdaterServerVersion.UpgradeType != KMUpgradetType.POS)
+                    || string.IsNullOrEmpty(posUpdaterServerVersion.UpgradeFoder) || posUpdaterServerVersion.UpgradeType != (int)KMUpgradetType.POS)
                 {
                     return false;
                 }

@@ -5,6 +5,7 @@ using BravoVo.RetailPos;
 using BravoVo.UserControls.RetailPos;
 using Quanerel.Core;
 using System;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using System.Data;
 using System.Linq;
 using PelroTor;

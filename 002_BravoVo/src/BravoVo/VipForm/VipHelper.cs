@@ -434,7 +434,7 @@ namespace BravoVo.VipForm {
                 }
                 // The key is the last 8 characters of the trimmed string. If trimming leaves fewer
                 // than 8 characters, Substring throws ArgumentOutOfRangeException.
-                RandomSn = MiraRen.StreamUtil.f_encrypt_str(RandomSn, RandomSn.Substring(RandomSn.Length - 8, 8));
+                RandomSn = Quanerel.Core.StreamUtil.f_encrypt_str(RandomSn, RandomSn.Substring(RandomSn.Length - 8, 8));
             }
             return RandomSn;
         }

@@ -14,6 +14,8 @@ using System.Linq;
 using System.Threading;
 using DorraVik;
 using PelroTor;
+using YsException = CybeLix.YsException;
+
 
 namespace BravoVo.YSOrderYsApiHelper
 {

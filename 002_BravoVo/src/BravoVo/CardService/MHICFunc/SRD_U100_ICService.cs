@@ -118,7 +118,7 @@ namespace BravoVo.CardService.MHICFunc
                         }
                     }
                     //自动模式下调用嘟嘟音
-                    if (BravoVo.CardService.ICCardService.IsAuto)
+                    if (BravoVo.ICCardService.IsAuto)
                     {
                         SRD_U100_Common.dv_beep(icdev, 30);
                     }

@@ -21,7 +21,7 @@ namespace BravoVo.CardService.MTICFunc
         public static extern Int16 dv_beep(Int32 icdev, Int16 time);
 
         [DllImport("Mwic_32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        public static extern Int16 get_status(Int32 icdev, ref Int16 number);
+        public static extern Int16 get_status(Int32 icdev, [MarshalAs(UnmanagedType.LPArray)] byte[] state);
 
         [DllImport("Mwic_32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
         public static extern short ic_exit(Int32 icdev);
@@ -30,7 +30,8 @@ namespace BravoVo.CardService.MTICFunc
         public static extern int ic_init(Int16 poud, Int32 baud);
 
         [DllImport("Mwic_32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-        public static extern Int16 rsct_4442(Int32 icdev, ref Int16 counter);
+        public static extern Int16 rsct_4442(Int32 icdev, out byte counter);
+
 
         [DllImport("Mwic_32", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
         public static extern Int16 srd_4442(Int32 icdev, Int16 offset, Int16 len, Byte[] r_string);

@@ -301,7 +301,7 @@ namespace BravoVo.CardService.MTICFunc
                     {
                         if (!WriteBlock(encrypted))
                         {
-                            App_Code.MessageHelper.ShowInfo("写数据错误");
+                            MessageHelper.ShowInfo("写数据错误");
                             ExitIC();
                             return false;
                         }
@@ -453,7 +453,7 @@ namespace BravoVo.CardService.MTICFunc
             {
                 if (!WriteBlock(""))
                 {
-                    App_Code.MessageHelper.ShowInfo("清空卡数据错误");
+                    MessageHelper.ShowInfo("清空卡数据错误");
                     ExitIC();
                     return false;
                 }
@@ -483,7 +483,7 @@ namespace BravoVo.CardService.MTICFunc
             {
                 if (!WriteBlock(""))
                 {
-                    App_Code.MessageHelper.ShowInfo("清空卡数据错误");
+                    MessageHelper.ShowInfo("清空卡数据错误");
                     ExitIC();
                     return false;
                 }

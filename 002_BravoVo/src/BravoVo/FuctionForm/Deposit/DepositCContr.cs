@@ -278,7 +278,7 @@ namespace BravoVo.FuctionForm.Deposit
 
                 DataTable dtPrint = dgCon.DataSource as DataTable;
                 // The member's per-item deposit totals are read after the upload, for the slip.
-                DataTable dtDepositQty = FuctionForm.DepositQ.DepositQContr.SelectDepositGroupByItemId(this.VipId);
+                DataTable dtDepositQty = FuctionForm.Deposit.DepositQContr.SelectDepositGroupByItemId(this.VipId);
 
                 VELTELIX.print.PosPrint posPrint = new VELTELIX.print.PosPrint();
                 posPrint.WriteDepositC(retailId, dtPrint, dtDepositQty, this.VipId);

@@ -76,7 +76,7 @@ namespace BravoVo.PosShowDoubleScreen.UserCtrl
                 // OcxState comes from ScreenForm's resources under
                 // "axWindowsMediaPlayer1.OcxState" and is assigned between BeginInit and EndInit,
                 // so the ActiveX is created with that state.
-                System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScreenForm));
+                System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScreenForm2));
                 ((System.ComponentModel.ISupportInitialize)(WMPlayer)).BeginInit();
                 this.SuspendLayout();
                 this.Controls.Add(WMPlayer);

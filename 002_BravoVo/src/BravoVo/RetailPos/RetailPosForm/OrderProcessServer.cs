@@ -253,7 +253,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 return;
             }
             Share.Log("打印开始 ", true);
-            VELTELIX.print.FactoryPrint printxml;
+            VELTELIX.print.PosPrint printxml;
             int PrintPageNum;
             PrintPageNum = Quanerel.Core.BaseUtil.VarToInt(BufferList.GetSysSettingById("Pos_PrintPageNum").Value);
             // A payment way flagged for repeats forces two copies, overriding the setting, which
@@ -303,7 +303,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 {
                     if (cn.PayWay == "SM" || cn.PayWay == "C")
                     {
-                        FuctionForm.UnionPay.UnionPayPrint.Print(cn.PayWay);
+                        BravoVo.UnionPay.UnionPayPrint.Print(cn.PayWay);
                         break;
                     }
                 }
@@ -317,7 +317,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     {
                         if (File.Exists(RetailPageServer.UnionPayPrintFilename))
                         {
-                            FuctionForm.UnionPay.UnionPayPrint.UnionPayToolPrint(RetailPageServer.UnionPayPrintFilename);
+                            BravoVo.UnionPay.UnionPayPrint.UnionPayToolPrint(RetailPageServer.UnionPayPrintFilename);
                         }
                         else
                         {

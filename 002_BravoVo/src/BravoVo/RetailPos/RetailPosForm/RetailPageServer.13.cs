@@ -484,7 +484,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             {
                 // All spend-based sheets are offered together in one dialog, unlike the per-sheet
                 // dialogs above, so each picked row carries its own sheet id.
-                ShowPGPick_New f = new ShowPGPick_New(newdt);
+                ShowPGPick f = new ShowPGPick(newdt);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     List<PosReturnTable> list = new List<PosReturnTable>();

@@ -92,7 +92,7 @@ namespace BravoVo.RetailPos.RetailPosForm
 
                                 foreach (PosReturnTable item3 in positemlist)
                                 {
-                                    JalnoVo.Item item4 = item2.SelectItem(User.posBranchId, item3.Id, "", is_combin: true).First();
+                                    JalnoVo.Item item4 = item2.SelectItem(User.posBranchId, item3.Id, "", ContainChildItem: true).First();
                                     if (item3.IsItemBarcodeUnit)
                                     {
                                         item2.ItemPackage(ref item4, item3.Barcode, User.posBranchId);
@@ -103,7 +103,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                     item4.ItemSellprice = 0.0;
                                     item4.promotionsheet = str;
                                     item4.AllPromotionSheet = str;
-                                    leftList1.AddItem(item4, "销售", updateprice: true).ItemPriceStatus=ItemElePriceStatus.G;
+                                    leftList1.AddItem(item4, "销售", true).ItemPriceStatus=ItemElePriceStatus.G;
                                 }
                                 // Totals are recomputed once after all chosen gifts are added
                                 // rather than per item.
@@ -224,7 +224,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                             ItemBLL item3 = new ItemBLL();
                             foreach (PosReturnTable item4 in positemlist)
                             {
-                                JalnoVo.Item item5 = item3.SelectItem(User.posBranchId, item4.Id, "", is_combin: true).First();
+                                JalnoVo.Item item5 = item3.SelectItem(User.posBranchId, item4.Id, "", ContainChildItem: true).First();
                                 if (item4.IsItemBarcodeUnit)
                                 {
                                     item3.ItemPackage(ref item5, item4.Barcode, User.posBranchId);
@@ -233,7 +233,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                 item5.ItemSellprice = 0.0;
                                 item5.promotionsheet = item2;
                                 item5.AllPromotionSheet = item2;
-                                leftList1.AddItem(item5, TempRetail.Sellwaystr, updateprice: true).ItemPriceStatus=ItemElePriceStatus.G;
+                                leftList1.AddItem(item5, TempRetail.Sellwaystr, true).ItemPriceStatus=ItemElePriceStatus.G;
                             }
                         }
                     }
@@ -383,7 +383,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     ItemBLL item = new ItemBLL();
                     foreach (PosReturnTable item2 in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", is_combin: true).First();
+                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
                         if (item2.IsItemBarcodeUnit)
                         {
                             item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
@@ -392,7 +392,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                         item3.AllPromotionSheet = item2.ItemPromotionId;
                         // Quantity, price and total are set after AddItem so they replace whatever
                         // the add computed; the total is recomputed from them by hand.
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", updateprice: true);
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
                         itemSellDetailEntry.ItemQuantity = item2.ItemQty;
                         itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;
@@ -448,14 +448,14 @@ namespace BravoVo.RetailPos.RetailPosForm
                     ItemBLL item = new ItemBLL();
                     foreach (PosReturnTable item2 in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", is_combin: true).First();
+                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
                         if (item2.IsItemBarcodeUnit)
                         {
                             item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
                         }
                         item3.promotionsheet = item2.ItemPromotionId;
                         item3.AllPromotionSheet = item2.ItemPromotionId;
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", updateprice: true);
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
                         itemSellDetailEntry.ItemQuantity = item2.ItemQty;
                         itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;
@@ -508,14 +508,14 @@ namespace BravoVo.RetailPos.RetailPosForm
                     ItemBLL item = new ItemBLL();
                     foreach (PosReturnTable item2 in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", is_combin: true).First();
+                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
                         if (item2.IsItemBarcodeUnit)
                         {
                             item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
                         }
                         item3.promotionsheet = item2.ItemPromotionId;
                         item3.AllPromotionSheet = item2.ItemPromotionId;
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", updateprice: true);
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
                         itemSellDetailEntry.ItemQuantity = item2.ItemQty;
                         itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;

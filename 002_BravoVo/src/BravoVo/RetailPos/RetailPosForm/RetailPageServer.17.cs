@@ -539,7 +539,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     double temp1 = BaseUtil.VarToFloat(ReturnRetail.retailEntrydt.Rows[0]["IntegralFlow"]);
                     if (temp1 == 0)
                     {
-                        DataTable dr = new DorraVik.RetailBLL().searchReturnRetail(RetailMaster.VoucherId);
+                        DataTable dr = new DorraVik.RetailBLL().searchReturnRetail(RetailMaster.VoucherId, BravoVo.MenuSetting.MainMenuForm.isInternet);
                         if (dr != null && dr.Rows.Count > 0)
                         {
                             temp1 = BaseUtil.VarToFloat(dr.Rows[0]["IntegralFlow"]);

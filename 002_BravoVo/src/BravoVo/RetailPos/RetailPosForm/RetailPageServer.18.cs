@@ -1,4 +1,6 @@
 using System;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
+using TalleNia_Controls;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -753,7 +755,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // The face item and face payment state are cleared before the member reference is
                 // dropped.
                 KmQwCommBLL.ClearFaceItem(MainMenuForm.FroeVip);
-                KmQwCommBLL.ForeFacePayment(true);
+                KmQwCommBLL.ForeFacePayment(true, null);
                 MainMenuForm.FroeVip = null;
             }
         }

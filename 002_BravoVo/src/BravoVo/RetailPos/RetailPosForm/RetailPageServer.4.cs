@@ -41,7 +41,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 string msg = string.Empty;
                 // Card type "2" members get no coupon offer at all; a failed coupon list call also
                 // returns null with error left untouched.
-                if (retailPageBase.vipMain.CardType != "2" && YsApiHelper.ListCanUseCoupon(PosRetail, retailPageBase.vipMain.userId, out cards, out msg))
+                if (retailPageBase.vipMain.CardType != "2" && YsApiHelper.ListCanUseCoupon(PosRetail, retailPageBase.vipMain.userId, ref cards, ref msg))
                 {
                     // Only coupon types 0 and 1 are offered; other types returned by the service
                     // are dropped before the picker opens.
@@ -67,7 +67,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     // A missing couponId is sent to the lock call as 0, but a few lines later
                     // couponId.Value is read without that fallback, so the lock must only succeed
                     // for coupons that have an id.
-                    if(YsApiHelper.LockCoupon(PosRetail, retailPageBase.vipMain.userId, (usecoupon.couponId.HasValue ? usecoupon.couponId.Value : 0), out result, out msg))
+                    if(YsApiHelper.LockCoupon(PosRetail, retailPageBase.vipMain.userId, (usecoupon.couponId.HasValue ? usecoupon.couponId.Value : 0), ref result, ref msg))
                     {
                         // The basket total is the sum of line SubAmt values in currency units,
                         // while the service returns deductions in cents.
@@ -179,7 +179,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 var cards = yh.coupon.Select(s => s.couponId.Value).ToList();
                 // Mode 1 confirms consumption. The output and message are not checked, so a
                 // rejected confirmation goes unnoticed by the caller.
-                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 1, out confirm, out msg);
+                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 1, ref confirm, ref msg);
             }
             catch (Exception ex)
             {
@@ -202,7 +202,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 string msg = string.Empty;
                 var cards = yh.coupon.Select(s => s.couponId.Value).ToList();
                 // Mode 0 releases the lock through the same call that write-off uses with mode 1.
-                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 0, out confirm, out msg);
+                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 0, ref confirm, ref msg);
             }
             catch (Exception ex)
             {

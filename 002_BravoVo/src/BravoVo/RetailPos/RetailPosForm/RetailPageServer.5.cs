@@ -76,7 +76,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 {
                     // In practice mode these calls are skipped, because the face-pay port is never
                     // opened there.
-                    KmQwCommBLL.ForeFacePayment(true);
+                    KmQwCommBLL.ForeFacePayment(true, null);
                     KmQwCommBLL.ForeFaceUnRegisterNotify();
                     KmQwCommBLL.CloseForeFaceCom();
                     MainMenuForm.FroeVip = null;
@@ -366,7 +366,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 //包装盒去皮
                 if (!isYsOnlineGiftItem && !itemObj.IsFresh && itemObj.ValuationFlag == "1" && BaseUtil.IsEmpty(GiftNo))
                 {
-                    List<ItemBox> itemBox = new ItemBoxBll().SelectItemBoxById(User.posBranchId);
+                    List<JalnoVo.ItemBox> itemBox = new ItemBoxBll().SelectItemBoxById(User.posBranchId);
                     if (itemObj.OpenBoxState && itemBox.Count > 0)
                     {
                         SelectPackingBoxForm sbf = new SelectPackingBoxForm(itemBox);

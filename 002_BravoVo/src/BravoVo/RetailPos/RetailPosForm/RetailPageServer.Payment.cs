@@ -1,4 +1,5 @@
 using System;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -34,11 +34,24 @@ namespace BravoVo.UserControls.Btn
         public override string Text { get { return this.label1.Text; } set { this.label1.Text = value; } }
         public bool PaintBorder { get; set; }
         public Color BorderColor { get { return this._borderColor; } set { this._borderColor = value; this.Invalidate(); } }
-        public bool hideName { get { return !this.label1.Visible; } set { this.label1.Visible = !value; } }
+        /// <summary>按钮上不显示的附带值（如所代表项目的名称）。</summary>
+        public string hideName { get; set; }
         public Font LabFont { get { return this.label1.Font; } set { this.label1.Font = value; } }
         public Color LabFontColor { get { return this.label1.ForeColor; } set { this.label1.ForeColor = value; } }
         public Image LogoImage { get { return this.pic.Image; } set { this.pic.Image = value; this.pic.Visible = value != null; } }
-        public PictureBoxSizeMode LogoImageLayout { get { return this.pic.SizeMode; } set { this.pic.SizeMode = value; } }
+        private ImageLayout _logoImageLayout = ImageLayout.None;
+        public ImageLayout LogoImageLayout
+        {
+            get { return this._logoImageLayout; }
+            set
+            {
+                this._logoImageLayout = value;
+                this.pic.SizeMode = value == ImageLayout.Center ? PictureBoxSizeMode.CenterImage
+                    : value == ImageLayout.Stretch ? PictureBoxSizeMode.StretchImage
+                    : value == ImageLayout.Zoom ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.Normal;
+            }
+        }
+
 
         protected override void OnClick(EventArgs e)
         {

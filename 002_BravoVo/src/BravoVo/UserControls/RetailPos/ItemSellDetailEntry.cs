@@ -97,7 +97,37 @@ namespace BravoVo.UserControls.RetailPos
         public string ParentId { get; set; }
         public double NoDealRetailPrice { get; set; }
         public string DeliveryBranchId { get; set; }
-        public double PresentQty { get; set; }
+        public decimal PresentQty { get; set; }
+        /// <summary>买赠分配赠品时的排序值：计重商品为行金额，其余为单价。</summary>
+        public double PresentSort { get; set; }
+        public string PosPrintFlag { get; set; }
+        public string ShelfLife { get; set; }
+        public string ItemBrandName { get; set; }
+        public string ItemClsName { get; set; }
+        /// <summary>品牌促销按此值（商品的品牌编号）匹配。</summary>
+        public string BrandGuids { get; set; }
+        /// <summary>类别促销按此值（商品的类别编号）匹配。</summary>
+        public string ItemClsGuid { get; set; }
+        /// <summary>价签条码（计重标签为重量码，否则为数量码）。</summary>
+        public string ResultCode13 { get; set; }
+
+        private Item sourceItem;
+
+        /// <summary>建行时的商品资料（拆分行时据此再加一行）。</summary>
+        public Item GetItemInfo()
+        {
+            return this.sourceItem;
+        }
+
+        /// <summary>行恢复到列表时（如取单）按当前字体重设各列。</summary>
+        public void SetKeyAndTouchStyle()
+        {
+            foreach (Control c in this.Controls)
+            {
+                c.Font = AllFont;
+            }
+            this.labItemBarcode.Font = new Font(AllFont.FontFamily, 9F);
+        }
         public string ItemInfo { get; set; }
         public bool IsHasManage { get; set; }
         public string PromotionAmtFlag { get; set; }
@@ -140,6 +170,23 @@ namespace BravoVo.UserControls.RetailPos
         public ItemSellDetailEntry(Item item, int index) : this()
         {
             this.SeqNum = index + 1;
+            this.sourceItem = item;
+            this.ItemId = item.Id;
+            this.ItemClsId = item.ItemClsId;
+            this.ItemClsName = item.ItemClsName;
+            this.ItemClsGuid = item.ItemClsId;
+            this.ItemBrandId = item.ItemBrandId;
+            this.ItemBrandName = item.ItemBrandName;
+            this.BrandGuids = item.ItemBrandId;
+            this.ValuationFlag = item.ValuationFlag;
+            this.UnitId = item.UnitId;
+            this.UnitName = item.UnitName;
+            this.SubName = item.SubName;
+            this.ItemSize = item.ItemSize;
+            this.PosPrintFlag = item.PosPrintFlag;
+            this.ShelfLife = item.ShelfLife;
+            this.Memo = item.Memo;
+
             this.ItemName = item.ItemName;
             this.ItemBarcode = item.BarCode;
             this.RetailPrice = item.RetailPrice;

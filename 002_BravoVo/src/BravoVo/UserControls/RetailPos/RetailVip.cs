@@ -10,6 +10,7 @@ namespace BravoVo.UserControls.RetailPos
         private readonly PictureBox logo = new PictureBox();
         private readonly Label labBalance = new Label();
         private readonly Label labIntegral = new Label();
+        private readonly Label labNoVip = new Label();
 
         public event EventHandler VipClick;
 
@@ -20,7 +21,10 @@ namespace BravoVo.UserControls.RetailPos
             this.logo.SizeMode = PictureBoxSizeMode.CenterImage;
             this.labBalance.Dock = DockStyle.Top;
             this.labIntegral.Dock = DockStyle.Top;
-            foreach (Control c in new Control[] { this.labIntegral, this.labBalance, this.logo })
+            this.labNoVip.Dock = DockStyle.Fill;
+            this.labNoVip.Text = "未登录会员";
+            this.labNoVip.TextAlign = ContentAlignment.MiddleLeft;
+            foreach (Control c in new Control[] { this.labNoVip, this.labIntegral, this.labBalance, this.logo })
             {
                 c.Click += (s, e) => this.OnClick(e);
                 this.Controls.Add(c);
@@ -29,7 +33,14 @@ namespace BravoVo.UserControls.RetailPos
 
         public string BalanceAmt { get { return this.labBalance.Text; } set { this.labBalance.Text = value; } }
         public string Integral { get { return this.labIntegral.Text; } set { this.labIntegral.Text = value; } }
-        public Image LogoBackImage { get { return this.logo.Image; } set { this.logo.Image = value; } }
+        /// <summary>无会员时显示“未登录会员”，隐藏余额和积分。</summary>
+        public bool ShowNoVipDesc
+        {
+            get { return this.labNoVip.Visible; }
+            set { this.labNoVip.Visible = value; this.labBalance.Visible = !value; this.labIntegral.Visible = !value; }
+        }
+        public Image LogoBackImage
+ { get { return this.logo.Image; } set { this.logo.Image = value; } }
 
         protected override void OnClick(EventArgs e)
         {

@@ -5,14 +5,14 @@ using System.Windows.Forms;
 namespace BravoVo.UserControls.TextBox
 {
     /// <summary>
-    /// 带提示文字的输入框：为空且未获得焦点时显示 DefaultText（灰色）。FormatNum 为 true 时只收数字和小数点。
+    /// 带提示文字的输入框：为空且未获得焦点时显示 DefaultText（灰色）。FormatNum 为小数位数（0 为整数，-1 不限）时只收数字和小数点。
     /// </summary>
     public class TextBox_Watermark : System.Windows.Forms.TextBox
     {
         private string _defaultText = "";
         private Color _foreColor = Color.Black;
 
-        public bool FormatNum { get; set; }
+        public int FormatNum { get; set; } = -1;
 
         public string DefaultText { get { return this._defaultText; } set { this._defaultText = value ?? ""; this.SetColor(); } }
         public string defaultText { get { return this._defaultText; } }
@@ -45,7 +45,7 @@ namespace BravoVo.UserControls.TextBox
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (this.FormatNum && !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != '.')
+            if (this.FormatNum >= 0 && !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && (e.KeyChar != '.' || this.FormatNum == 0))
             {
                 e.Handled = true;
             }

@@ -41,6 +41,9 @@ namespace BravoVo.UserControls.function
         }
 
         public string labStrText { get { return this.lab.Text; } set { this.lab.Text = value; } }
+        /// <summary>标题文字标签。</summary>
+        public Label labtit { get { return this.lab; } }
+
         public Color TitleBackColor { get { return this.BackColor; } set { this.BackColor = value; } }
         public bool ShowClose { get { return this.labClose.Visible; } set { this.labClose.Visible = value; } }
 

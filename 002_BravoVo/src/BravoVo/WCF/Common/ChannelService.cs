@@ -74,7 +74,20 @@ namespace BravoVo.WCF.Common
             return default(TService);
         }
 
+        /// <summary>
+        /// 建立WCF通道；newChannel 为 true 时丢弃缓存的通道对象，另建新通道
+        /// </summary>
+        public static TService BuilderService<TService>(bool newChannel) where TService : class
+        {
+            if (newChannel)
+            {
+                RemoveCasheService<TService>();
+            }
+            return BuilderService<TService>();
+        }
+
         public static TService BuilderService<TService>(string key) where TService : class
+
         {
             //1、通道工厂的创建缓存
             if (FactoryCache.ContainsKey(key)

@@ -24,9 +24,9 @@ namespace BravoVo.WCF.Common
         public static bool UploadPosOpertion(OpertionType opertionType, string opertionContent, OpertionPattern opertionPattern = OpertionPattern.None)
         {
             //退出登录和注销登录时将本地缓存的登录操作人信息注销
-            if ((opertionType == OpertionType.Login && opertionContent.Contains("退出"))
+            if ((opertionType == OpertionType.LoginView && opertionContent.Contains("退出"))
                 ||
-                opertionType == OpertionType.ExitLogin
+                opertionType == OpertionType.LoginOutView
                 )
             {
                 ConfigUtil.RemoveOperLoginInfo();

@@ -24,6 +24,8 @@ namespace BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm
         public Panel FloatPan;
         public BravoVo.UserControls.FullBoardNum fullBoardNum;
         public System.Windows.Forms.TextBox textBox1;
+        /// <summary>表头下方的主体面板，具体界面把内容放在这里。</summary>
+        public Panel panel1;
 
         public Retail PosRetail;
         public Vip vipMain;
@@ -48,6 +50,8 @@ namespace BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm
             this.FloatPan = new Panel();
             this.fullBoardNum = new BravoVo.UserControls.FullBoardNum();
             this.textBox1 = new System.Windows.Forms.TextBox();
+            this.panel1 = new Panel();
+            this.panel1.Dock = DockStyle.Fill;
             this.FloatPan.Visible = false;
             this.FloatPan.Size = new Size(703, 253);
             this.FloatPan.Controls.Add(this.fullBoardNum);
@@ -56,6 +60,8 @@ namespace BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm
             this.textBox1.TabIndex = 1;
             this.Controls.Add(this.FloatPan);
             this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.panel1);
+
             this.Controls.Add(this.retailLogo1);
             this.FormBorderStyle = FormBorderStyle.None;
             this.WindowState = FormWindowState.Maximized;
