@@ -351,6 +351,21 @@ namespace DorraVik
         }
 
         /// <summary>
+        /// 商品的本机构售价与会员价（机构价优先）写入 item；取不到价格时返回 false。
+        /// </summary>
+        public bool SetItemPriceInfo(ref Item item, string branchId)
+        {
+            DataTable dt = GetItemPrice(item.Id, branchId);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return false;
+            }
+            item.RetailPrice = BaseUtil.VarToFloat(dt.Rows[0]["RetailPrice"]);
+            item.ViplPrice = BaseUtil.VarToFloat(dt.Rows[0]["VipPrice"]);
+            return true;
+        }
+
+        /// <summary>
         /// 根据输入的，返回一个ID，（可能有母ID，也可能有子ID）
         /// </summary>
         /// <param name="input">母ID，可以为空</param>

@@ -51,5 +51,10 @@ namespace ElleRio.Sheet
         public string StageId { get; set; }
         [DataMember]
         public string Memo { get; set; }
+        /// <summary>
+        /// "1" when the sheet was made at a POS (the store's own price change).
+        /// </summary>
+        [DataMember]
+        public string IsPosCreate { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using BravoVo.UserControls;
 using Factoty_PayUnionPay;
+using BravoVo.UnionPay;
 
 namespace BravoVo.FuctionForm
 {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using CybeLix;
 using BravoVo.UserControls;
 using Factoty_PayUnionPay;
+using BravoVo.UnionPay;
 
 namespace BravoVo.FuctionForm
 {

@@ -7,6 +7,7 @@ using CybeLix;
 using Factoty_PayUnionPay;
 using BravoVo.UserControls;
 using BravoVo.Common;
+using Requesttype = Factoty_PayUnionPay.Requesttype;
 using Newtonsoft.Json;
 using JalnoVo;
 using System.Linq;

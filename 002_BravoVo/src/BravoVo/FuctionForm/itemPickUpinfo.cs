@@ -7,6 +7,7 @@ using BravoVo.UserControls.RetailPos;
 using DorraVik;
 using BravoVo.App_Code;
 using BravoVo.RetailPos;
+using BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm;
 using PelroTor;
 
 namespace BravoVo.FuctionForm

@@ -1536,6 +1536,52 @@ namespace BravoVo.SheetInfo
             return power;
         }
 
+        /// <summary>
+        /// 当前操作员对 FuncId 的保存、审核、打印、删除、修改权限（FuncCaption 与 OperGrant 逐位对应）
+        /// </summary>
+        public static void GetPower(ref bool isSave, ref bool isApprove, ref bool isPrint, ref bool isDelete, ref bool isEdit)
+        {
+            DataTable dt = new SysClient().GetFunPower(FuncId, User.userId);
+            if (dt == null)
+            {
+                return;
+            }
+            foreach (DataRow dr in dt.Rows)
+            {
+                string[] Captions = dr["FuncCaption"].ToString().Split(',');
+                char[] Grants = dr["OperGrant"].ToString().ToArray();
+                if (Captions.Length != Grants.Length)
+                {
+                    continue;
+                }
+                for (int i = 0; i < Captions.Length; i++)
+                {
+                    bool granted = Grants[i] == '1';
+                    switch (Captions[i])
+                    {
+                        case "保存": isSave = isSave || granted; break;
+                        case "审核": isApprove = isApprove || granted; break;
+                        case "打印": isPrint = isPrint || granted; break;
+                        case "删除": isDelete = isDelete || granted; break;
+                        case "修改": isEdit = isEdit || granted; break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 单据删除检验：删除在服务器上进行，断网不能删除
+        /// </summary>
+        public static bool DeleteValidation()
+        {
+            if (!MenuSetting.MainMenuForm.isInternet)
+            {
+                MessageHelper.ShowInfo("断网不可以删除单据");
+                return false;
+            }
+            return true;
+        }
+
         public static List<SheetDetail> GetPrintSheet() //来自各单据
         {
             List<SheetDetail> details = new List<SheetDetail>();

@@ -90,7 +90,7 @@ namespace BravoVo.SheetInfo
             Share.Log("进入批发销售单Info_Load", true);
             // The function id must be set before GetPower, which reads it to look up this
             // operator's rights.
-            SheetAgent.SysFuncId = "0111";
+            SheetAgent.FuncId = "0111";
             itemBox1.LoadItemBox(true, false, false, "");
             // The keypad sits just below the input row. For example, a list height of 294 and a
             // row height of 35 give y = 70 + 294 + 35 = 399.
@@ -101,7 +101,7 @@ namespace BravoVo.SheetInfo
             btnApprove.Visible = true;
             // Permissions are only read when online. Offline, the buttons keep their designer
             // state, and Validation blocks saving and approving anyway.
-            if (!string.IsNullOrEmpty(SheetAgent.SysFuncId) && MainMenuForm.isInternet)
+            if (!string.IsNullOrEmpty(SheetAgent.FuncId) && MainMenuForm.isInternet)
             {
                 bool isSave = false, isApprove = false, isPrint = false, isDelete = false, isEdit = false;
                 SheetAgent.GetPower(ref isSave, ref isApprove, ref isPrint, ref isDelete, ref isEdit);
@@ -740,20 +740,20 @@ namespace BravoVo.SheetInfo
                 }
                 else if (InputItemTxt.Text.Trim().Length == 2 && (DateTime.Now - dt).TotalMilliseconds > 100)
                 {
-                    itemBox1.searchItemByCode(InputItemTxt.Text, false);
+                    itemBox1.searchItemByCode(InputItemTxt.Text);
                 }
                 else if (InputItemTxt.Text.Trim().Length == 3 && (DateTime.Now - dt).TotalMilliseconds > 200)
                 {
-                    itemBox1.searchItemByCode(InputItemTxt.Text, false);
+                    itemBox1.searchItemByCode(InputItemTxt.Text);
                 }
                 else if (InputItemTxt.Text.Trim().Length == 4 && (DateTime.Now - dt).TotalMilliseconds > 300)
                 {
-                    itemBox1.searchItemByCode(InputItemTxt.Text, false);
+                    itemBox1.searchItemByCode(InputItemTxt.Text);
                 }
                 else if ((DateTime.Now - dt).TotalMilliseconds > 900)
                 {
                     //按时间向列表查找
-                    itemBox1.searchItemByCode(InputItemTxt.Text, false);
+                    itemBox1.searchItemByCode(InputItemTxt.Text);
                 }
 
             }
@@ -839,7 +839,7 @@ namespace BravoVo.SheetInfo
                 // item. A missing item or failed price lookup stops the add before the list
                 // changes.
                 DecodeItems decoder = ItemFactory.CreateDecodeItem(inputStr, isUseBalance);
-                JalnoVo.Item itemInfo = decoder.GetItemInfo(isIdsearch, true,"PA");
+                JalnoVo.Item itemInfo = decoder.GetItemInfo(isIdsearch, true, Func: "PA");
                 if (itemInfo == null)
                 {
                     throw new ExceptionInfo("此商品不存在");
@@ -1251,8 +1251,6 @@ namespace BravoVo.SheetInfo
             // 
             this.itemBox1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(244)))), ((int)(((byte)(245)))), ((int)(((byte)(246)))));
             this.itemBox1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.itemBox1.IsSelectBarcodeUnit = false;
-            this.itemBox1.IsSheet = false;
             this.itemBox1.Location = new System.Drawing.Point(321, 0);
             this.itemBox1.Margin = new System.Windows.Forms.Padding(0);
             this.itemBox1.Name = "itemBox1";
