@@ -82,8 +82,14 @@ namespace BravoVo.MenuSetting
         private void MainMenuForm_Load(object sender, EventArgs e)
         {
             LoadSettings();
+            if (new Logins(this).ShowDialog() != DialogResult.OK)
+            {
+                this.Exit();
+                return;
+            }
             StartQueues();
             this.OpenRetailPage();
+
         }
 
         /// <summary>打开销售界面；销售界面关闭时主窗口随之退出。</summary>

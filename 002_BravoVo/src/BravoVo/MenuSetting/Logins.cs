@@ -1,0 +1,112 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using BravoVo.App_Code;
+using CybeLix;
+using DorraVik;
+using JalnoVo;
+using PelroTor;
+
+namespace BravoVo.MenuSetting
+{
+    /// <summary>
+    /// 收银员登录：输入收银员编号和密码，与本地操作员资料核对（密码一致、已启用）。成功后设置登录信息
+    /// （User.oper、userId、userName、passWord、Retail_OpenYs、本店属性与系统号、登录机号），联网时向总部登记登录，
+    /// 记一条登录操作记录，返回 OK。取消返回 Cancel。
+    /// </summary>
+    public class Logins : Form
+    {
+        private readonly Form owner;
+        private readonly System.Windows.Forms.TextBox txtOperId = new System.Windows.Forms.TextBox();
+        private readonly System.Windows.Forms.TextBox txtPwd = new System.Windows.Forms.TextBox();
+        private readonly Label labMsg = new Label();
+
+        public Logins(Form owner)
+        {
+            this.owner = owner;
+            this.Text = "收银员登录";
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.MinimizeBox = false;
+            this.MaximizeBox = false;
+            this.ClientSize = new Size(360, 200);
+            this.Controls.Add(new Label { Text = "收银员：", Location = new Point(30, 29), AutoSize = true });
+            this.txtOperId.Location = new Point(110, 25);
+            this.txtOperId.Size = new Size(220, 26);
+            this.Controls.Add(new Label { Text = "密  码：", Location = new Point(30, 69), AutoSize = true });
+            this.txtPwd.Location = new Point(110, 65);
+            this.txtPwd.Size = new Size(220, 26);
+            this.txtPwd.PasswordChar = '*';
+            this.labMsg.Location = new Point(30, 105);
+            this.labMsg.Size = new Size(300, 22);
+            this.labMsg.ForeColor = Color.Red;
+            Button btnOk = new Button { Text = "登录", Location = new Point(150, 145) };
+            btnOk.Click += new EventHandler(this.btnOk_Click);
+            Button btnCancel = new Button { Text = "退出", Location = new Point(250, 145), DialogResult = DialogResult.Cancel };
+            this.AcceptButton = btnOk;
+            this.CancelButton = btnCancel;
+            this.Controls.AddRange(new Control[] { this.txtOperId, this.txtPwd, this.labMsg, btnOk, btnCancel });
+        }
+
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            string error = Login(this.txtOperId.Text.Trim(), this.txtPwd.Text.Trim());
+            if (error != null)
+            {
+                this.labMsg.Text = error;
+                this.txtPwd.Text = "";
+                this.txtPwd.Focus();
+                return;
+            }
+            this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>核对并登录；成功返回 null，否则返回提示。</summary>
+        public static string Login(string operId, string password)
+        {
+            if (operId.Length == 0)
+            {
+                return "请输入收银员编号！";
+            }
+            Operator oper = new OperatorBLL().Load(operId);
+            if (oper == null || string.IsNullOrEmpty(oper.Id))
+            {
+                return "用户不存在！";
+            }
+            if (oper.Password == null || !oper.Password.Equals(password))
+            {
+                return "密码不对！";
+            }
+            if (oper.Status != "1")
+            {
+                return "该用户已停用！";
+            }
+            User.oper = oper;
+            User.userId = oper.Id;
+            User.userName = oper.Name;
+            User.passWord = password;
+            User.Retail_OpenYs = BufferList.GetSysSettingById("Retail_OpenYs").Value == "1";
+            Branch branch = new BranchBLL().Load(User.posBranchId);
+            if (branch != null)
+            {
+                User.posBranchProperty = branch.Property;
+                User.SystemId = branch.SystemId;
+            }
+            User.beforePosId = User.posId;
+            if (MainMenuForm.isInternet)
+            {
+                try
+                {
+                    new SysClient().GetOperLoginInfo(User.posBranchId, User.posBranchName, oper.Id, oper.Name, User.posId);
+                }
+                catch (Exception ex)
+                {
+                    Share.Log("登记登录信息失败：" + ex.Message, false);
+                }
+            }
+            Share.Log("收银员" + oper.Id + "登录", true);
+            WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.LoginView, "登录");
+            return null;
+        }
+    }
+}
