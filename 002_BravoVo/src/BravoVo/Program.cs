@@ -94,7 +94,8 @@ namespace BravoVo
             {
                 Share.Log("Sqlite分库，写配置文件2222", true);
                 string key = "SQLiteDataSales";
-                string value = @"Data\BravoVo_Data_Sales";
+                string value = System.IO.Path.Combine("Data", "BravoVo_Data_Sales");
+
                 string xmlFile = string.Empty;
                 xmlFile = Application.ExecutablePath + ".config";
 
@@ -157,8 +158,8 @@ namespace BravoVo
                 // 没有Base库时按内置表结构新建
                 MiraRen.SQLiteHelper.CreateBaseDatabase();
                 var asm = System.Reflection.Assembly.GetExecutingAssembly();
-                string baseFile = new System.IO.FileInfo(asm.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDatabase"];
-                string saleFile = new System.IO.FileInfo(asm.Location).Directory.FullName + @"\" + ConfigurationManager.AppSettings["SQLiteDataSales"];
+                string baseFile = System.IO.Path.Combine(new System.IO.FileInfo(asm.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDatabase"]);
+                string saleFile = System.IO.Path.Combine(new System.IO.FileInfo(asm.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDataSales"]);
                 System.IO.FileInfo fiBase = new System.IO.FileInfo(baseFile);
                 System.IO.FileInfo fiSale = new System.IO.FileInfo(saleFile);
                 Share.Log("复制业务库开始111:" + baseFile, true);
@@ -171,8 +172,8 @@ namespace BravoVo
                     // For example, base "C:\Pos\Data\base.db" gives bakFile
                     // "C:\Pos\Data\<yyyy-MM-dd>\base.db" and bakPath "C:\Pos\Data\<yyyy-MM-dd>".
                     // The folder must exist before CopyTo.
-                    string bakFile = baseFile.Insert(baseFile.LastIndexOf(@"\") + 1, DateTime.Now.ToString("yyyy-MM-dd") + "\\");
-                    string bakPath = baseFile.Substring(0, baseFile.LastIndexOf(@"\") + 1) + DateTime.Now.ToString("yyyy-MM-dd");
+                    string bakPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(baseFile), DateTime.Now.ToString("yyyy-MM-dd"));
+                    string bakFile = System.IO.Path.Combine(bakPath, System.IO.Path.GetFileName(baseFile));
 
                     System.IO.FileInfo fi = new System.IO.FileInfo(baseFile);
                     if (fi.Exists)
