@@ -31,6 +31,10 @@ namespace JalnoVo
         public string WeixinId { get; set; }
         public string WeixinPhoto { get; set; }
         public string HideCostPriceFlag { get; set; }
+        public string HideSalesPriceFlag { get; set; }
+        public string PurchasePriceFlag { get; set; }
+        public string PurchasePriceRaiseRateFlag { get; set; }
+        public double PurchasePriceRaiseRate { get; set; }
 
         /// <summary>
         /// Shallow copy; every member is a string or double, so changes to the copy do not affect

@@ -85,6 +85,10 @@ namespace MiraRen
             entity.WeixinId = Col(dr, "WeixinId");
             entity.WeixinPhoto = Col(dr, "WeixinPhoto");
             entity.HideCostPriceFlag = Col(dr, "HideCostPriceFlag");
+            entity.HideSalesPriceFlag = Col(dr, "HideSalesPriceFlag");
+            entity.PurchasePriceFlag = Col(dr, "PurchasePriceFlag");
+            entity.PurchasePriceRaiseRateFlag = Col(dr, "PurchasePriceRaiseRateFlag");
+            entity.PurchasePriceRaiseRate = GetDouble(Col(dr, "PurchasePriceRaiseRate"));
             return entity;
         }
 

@@ -185,5 +185,6 @@ namespace BravoVo.Properties
         internal static Bitmap xa_selected { get { return Blank("xa_selected"); } }
         internal static Bitmap xn { get { return Blank("xn"); } }
         internal static Bitmap xn_selected { get { return Blank("xn_selected"); } }
+        internal static Bitmap 删格 { get { return Blank("删格"); } }
     }
 }

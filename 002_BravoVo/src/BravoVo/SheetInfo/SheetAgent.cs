@@ -1076,6 +1076,37 @@ namespace BravoVo.SheetInfo
         }
 
         //删除草稿文件
+        /// <summary>
+        /// 草稿文件是否存在
+        /// </summary>
+        public static bool CheckExistsDraft(string DraftfileName)
+        {
+            return File.Exists(xmlDirPath + DraftfileName);
+        }
+
+        /// <summary>
+        /// 交给门店服务（IShopWCFService）保存的单据明细：数量取录入数量，金额为零售价×数量
+        /// </summary>
+        public static List<ElleRio.Sheet.SheetDetail> GetDetail()
+        {
+            List<ElleRio.Sheet.SheetDetail> details = new List<ElleRio.Sheet.SheetDetail>();
+            foreach (SheetDetailItem item in ItemListAll)
+            {
+                ElleRio.Sheet.SheetDetail detail = new ElleRio.Sheet.SheetDetail();
+                detail.ItemId = item.ItemId;
+                detail.ItemName = item.ItemName;
+                detail.Barcode = item.ItemBarcode;
+                detail.ItemQty = BaseUtil.VarToFloat(item.InputNum);
+                detail.UnitFactor = item.UnitFactor;
+                detail.RetailPrice = item.RetailPrice;
+                detail.RetailSubAmt = Math.Round(item.RetailPrice * detail.ItemQty, 2);
+                detail.Sequence = BaseUtil.VarToStr(item.SeqNum);
+                detail.Memo = item.Memo;
+                details.Add(detail);
+            }
+            return details;
+        }
+
         public static void ClearFile(string DraftfileName)
         {
 
@@ -1091,9 +1122,9 @@ namespace BravoVo.SheetInfo
         /// 单据检验
         /// </summary>
         /// <returns></returns>
-        public static bool Validation()
+        public static bool Validation(bool isCheckInternet = true)
         {
-            if (!MenuSetting.MainMenuForm.isInternet)
+            if (isCheckInternet && !MenuSetting.MainMenuForm.isInternet)
             {
                 MessageHelper.ShowInfo("断网不可以保存并审核");
                 return false;

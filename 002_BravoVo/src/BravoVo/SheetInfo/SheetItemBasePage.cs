@@ -1,4 +1,6 @@
 using System;
+using System.Windows.Forms;
+using PelroTor;
 
 namespace BravoVo.SheetInfo
 {
@@ -8,6 +10,42 @@ namespace BravoVo.SheetInfo
     /// </summary>
     public class SheetItemBasePage : SheetItemBasePageUnTouch
     {
+        /// <summary>
+        /// 从历史单打开的单据编号（新单为空）
+        /// </summary>
+        protected string SelectSheetId = string.Empty;
+
+        /// <summary>
+        /// 打开的单据已审核
+        /// </summary>
+        protected bool ApproveFlag = false;
+
+        /// <summary>
+        /// 整单备注（随草稿保存，历史单打开时带出）
+        /// </summary>
+        protected Label lbl_SheetMemo;
+
+        public SheetItemBasePage()
+        {
+            this.lbl_SheetMemo = new Label();
+            this.lbl_SheetMemo.Name = "lbl_SheetMemo";
+            this.lbl_SheetMemo.AutoSize = true;
+            this.lbl_SheetMemo.Dock = DockStyle.Bottom;
+            this.panel2.Controls.Add(this.lbl_SheetMemo);
+        }
+
+        /// <summary>
+        /// 单据备注：给出单据名称时为 "[门店]门店POS生成" + 单据名称 + 整单备注，否则只是整单备注
+        /// </summary>
+        protected string GetSheetMemo(string sheetName = "")
+        {
+            if (string.IsNullOrEmpty(sheetName))
+            {
+                return this.lbl_SheetMemo.Text;
+            }
+            return "[" + User.posBranchName + "]门店POS生成" + sheetName + this.lbl_SheetMemo.Text;
+        }
+
         /// <summary>
         /// 删除草稿
         /// </summary>

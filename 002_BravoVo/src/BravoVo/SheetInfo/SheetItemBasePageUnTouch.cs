@@ -605,8 +605,8 @@ namespace BravoVo.SheetInfo
         #region 窗体设计器生成的代码
         private System.ComponentModel.IContainer components = null;
         private pageBorder pageBorder1;
-        private TableLayoutPanel tableLayoutPanel1;
-        private TableLayoutPanel tableLayoutPanel2;
+        protected TableLayoutPanel tableLayoutPanel1;
+        protected TableLayoutPanel tableLayoutPanel2;
         private Panel panel3;
         private Panel panel4;
         private TableLayoutPanel tableLayoutPanel3;
@@ -625,9 +625,9 @@ namespace BravoVo.SheetInfo
         public LeftItemList leftItemList1;
         public TextBox InputItemTxt;
         protected Label lb_f5;
-        private UFullBoardNum uFullBoardNum1;
+        protected UFullBoardNum uFullBoardNum1;
         private KMFlowLayoutPanel btnPanel;
-        private KMButton btnSaveAndApprove;
+        protected KMButton btnSaveAndApprove;
         private KMButton btnSave;
         private KMButton btnSaveDraft;
         private KMButton btnPrint;

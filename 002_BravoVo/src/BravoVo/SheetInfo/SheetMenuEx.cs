@@ -165,7 +165,7 @@ namespace BravoVo.SheetInfo
 
             // The grant string is loaded and cut before the offline check, so a short CashierGrant
             // throws here even when the till is offline.
-            OperatorInfo operatorinfo = new OperatorBLL().Load(User.userId);
+            JalnoVo.Operator operatorinfo = new OperatorBLL().Load(User.userId);
             string strGrant = operatorinfo.CashierGrant;
             // CashierGrant must hold at least 70 characters, because later cases read position 69
             // of the full string. strGrantEx covers positions 33 to 45, so strGrantEx position k
@@ -412,7 +412,7 @@ namespace BravoVo.SheetInfo
         public override void CloseClick()
         {
             // The exit is reported before the form closes.
-            ServiceOpertion.UploadPosOpertion(OpertionType.ExitDialog, "退出业务单据", OpertionPattern.Official);
+            ServiceOpertion.UploadPosOpertion(OpertionType.Sheet, "退出业务单据", OpertionPattern.None);
             base.Close();
         }
 

@@ -638,7 +638,7 @@ namespace BravoVo.SheetInfo
             }
 
             new VELTELIX.print.PosPrint().WriteCommonSheet("配退单", SheetAgent.SheetId, "", "", printSheet);
-            VELTELIX.print.PrintMoudle prot = VELTELIX.print.FactoryPrint.GetPrintObj("");
+            VELTELIX.print.PosPrint prot = VELTELIX.print.FactoryPrint.GetPrintObj("");
             prot.ExecPrint(true, false);
         }
         protected override bool Save()

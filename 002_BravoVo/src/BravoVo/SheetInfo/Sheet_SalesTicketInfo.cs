@@ -88,9 +88,9 @@ namespace BravoVo.SheetInfo
         protected override void ShowSelectOne()
         {
             // 如果是历史单禁止选择
-            if (!SheetItemBasePage.SheetAgent.IsNewEntity) return;
+            if (!SheetAgent.IsNewEntity) return;
 
-            SelectVoucher selectCus = new SelectVoucher(SheetItemBasePage.SheetAgent.sheetType);
+            SelectVoucher selectCus = new SelectVoucher(SheetAgent.sheetType);
             if (selectCus.ShowDialog() == DialogResult.OK)
             {
                 // Controls are cleared before the voucher lines load, so lines from an earlier
@@ -136,7 +136,7 @@ namespace BravoVo.SheetInfo
         }
         protected override void ShowSelectThree()
         {
-            SelectCustomer selectCus = new SelectCustomer(SheetItemBasePage.SheetAgent.sheetType);
+            SelectCustomer selectCus = new SelectCustomer(SheetAgent.sheetType);
             if (selectCus.ShowDialog() == DialogResult.OK)
             {
                 // The item list is cleared only when a different customer is picked, because
@@ -182,15 +182,15 @@ namespace BravoVo.SheetInfo
 
         protected override void LoadDraft()
         {
-            SheetItemBasePage.SheetAgent.LoadDraft(panel2,DraftfileName);
+            SheetAgent.LoadDraft(panel2,DraftfileName);
         }
 
         protected override void SaveDraft()
         {
             // 单据号，客户，业务员不够
-            if (string.IsNullOrEmpty(txt_CustomerId.Text) && SheetItemBasePage.SheetAgent.ItemListAll.Count == 0)
+            if (string.IsNullOrEmpty(txt_CustomerId.Text) && SheetAgent.ItemListAll.Count == 0)
             {
-                if (SheetItemBasePage.SheetAgent.isLeave)
+                if (SheetAgent.isLeave)
                 {
                     SheetAgent.ClearFile(DraftfileName);
                     return;
@@ -202,7 +202,7 @@ namespace BravoVo.SheetInfo
                 }
             }
 
-            SheetItemBasePage.SheetAgent.SaveDraft(new List<SheetMasterTable>() {
+            SheetAgent.SaveDraft(new List<SheetMasterTable>() {
                 new SheetMasterTable("txt_VoucherId", txt_VoucherId.Text),
                 new SheetMasterTable("txt_CustomerId", txt_CustomerId.Text),
                 new SheetMasterTable("txt_SalesManId", txt_SalesManId.Text)
@@ -224,17 +224,17 @@ namespace BravoVo.SheetInfo
             }
             // An empty branch is filled with the till's own branch, so a new ticket is always
             // booked to the branch the till belongs to.
-            if (SheetItemBasePage.SheetAgent.BranchId == "")
+            if (SheetAgent.BranchId == "")
             {
-                SheetItemBasePage.SheetAgent.BranchId = User.posBranchId;
+                SheetAgent.BranchId = User.posBranchId;
             }
             // A true result here stops validation, so any lines removed from the list must be
             // reviewed before the save can go on.
-            if (SheetItemBasePage.SheetAgent.RemoveItemList())
+            if (SheetAgent.RemoveItemList())
             {
                 return false;
             }
-            if (!SheetItemBasePage.SheetAgent.Validation())
+            if (!SheetAgent.Validation())
             {
                 return false;
             }
@@ -283,9 +283,9 @@ namespace BravoVo.SheetInfo
             }
             #endregion
             //检查每个商品的库存，如果负库存，给出提示问是否允许继续保存，如果允许继续保存返回True，不允许继续返回FALSE
-            if (SheetItemBasePage.SheetAgent.ItemListAll.Count > 0)
+            if (SheetAgent.ItemListAll.Count > 0)
             {
-                if (!SheetItemBasePage.SheetAgent.NoStockFlag(true))
+                if (!SheetAgent.NoStockFlag(true))
                 {
                     return false;
                 }
@@ -313,7 +313,7 @@ namespace BravoVo.SheetInfo
                 Share.Log("进入批发销售单SaveAndApprove",true);
                 SalesTicket sheet = new SalesTicket();
                 SheetClient client = new SheetClient();
-                string sheetNo = SheetItemBasePage.SheetAgent.SheetId;
+                string sheetNo = SheetAgent.SheetId;
                 // A new sheet number is fetched only for a new ticket, so saving a history sheet
                 // again updates it under its existing id.
                 if (Quanerel.Core.BaseUtil.IsEmpty(sheetNo))
@@ -331,7 +331,7 @@ namespace BravoVo.SheetInfo
                 sheet.PayDate = System.DateTime.Now.ToString("yyyy-MM-dd");
                 // The amount is the sum of the on-screen list, not recomputed from the detail
                 // lines built below.
-                sheet.Amount = SheetItemBasePage.SheetAgent.leftItemList.SumAmt();
+                sheet.Amount = SheetAgent.leftItemList.SumAmt();
                 sheet.OperId = User.oper.Id;
                 sheet.OperBranchId = User.oper.BranchId;
                 sheet.ApproveOper = "";
@@ -341,7 +341,7 @@ namespace BravoVo.SheetInfo
                 sheet.Memo = "[" + User.posBranchName + "]门店POS生成批发销售单" + lbl_SheetMemo.Text;
 
                 List<SheetDetail> list = new List<SheetDetail>();
-                foreach (SheetDetailItem sheetDetailItem in SheetItemBasePage.SheetAgent.ItemListAll)
+                foreach (SheetDetailItem sheetDetailItem in SheetAgent.ItemListAll)
                 {
                     SheetDetail detail = new SheetDetail();
                     detail.FlowId = sheetDetailItem.FlowId;
@@ -391,7 +391,7 @@ namespace BravoVo.SheetInfo
 
         protected override void SetPageData()
         {
-            if (SheetItemBasePage.SheetAgent.IsNewEntity)
+            if (SheetAgent.IsNewEntity)
             {
                 return;
             }
@@ -406,7 +406,7 @@ namespace BravoVo.SheetInfo
                             + "left join Customer cus on cus.Id=a.CustomerId ";
             // Single quotes in the sheet id are doubled so the id stays inside the quoted literal;
             // a null SheetId becomes an empty literal, which matches no row.
-            string wherestr = "and a.Id='" + (SheetItemBasePage.SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
+            string wherestr = "and a.Id='" + (SheetAgent.SheetId ?? "").Replace("'", "''") + "'";
             SheetClient client = new SheetClient();
             DataTable dt = client.GetTableBySql(selectstr, fromstr, wherestr);
             // A sheet no longer found on the server clears the id and closes the screen, so
@@ -414,21 +414,21 @@ namespace BravoVo.SheetInfo
             if (dt == null || dt.Rows.Count < 1)
             {
                 MessageHelper.ShowInfo("单据已被删除");
-                SheetItemBasePage.SheetAgent.SheetId = string.Empty;
+                SheetAgent.SheetId = string.Empty;
                 this.Close();
                 return;
             }
 
             txt_VoucherId.Text = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["VoucherId"]);
             btn_VoucherId.Enabled = false;
-            SheetItemBasePage.SheetAgent.BranchId = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["BranchId"]);
+            SheetAgent.BranchId = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["BranchId"]);
             // Only "1" counts as approved; any other value, including empty, leaves the sheet
             // editable.
-            SheetItemBasePage.SheetAgent.ApproveFlag = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["ApproveFlag"]) == "1";
+            SheetAgent.ApproveFlag = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["ApproveFlag"]) == "1";
 
             // An approved sheet is read-only: the item list, approve button, item input and item
             // box are all turned off.
-            bool isEdit = !SheetItemBasePage.SheetAgent.ApproveFlag;
+            bool isEdit = !SheetAgent.ApproveFlag;
 
             this.leftItemList1.ReSetItemList(isEdit);
 
@@ -450,12 +450,12 @@ namespace BravoVo.SheetInfo
                         + Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["SalesManName"]);
             lbl_SheetMemo.Text = Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["Memo"], "").Trim();
 
-            SheetItemBasePage.SheetAgent.ShowHistorySheet(dt);
+            SheetAgent.ShowHistorySheet(dt);
 
         }
         protected override void Print()
         {
-            List<SheetDetail> list = SheetItemBasePage.SheetAgent.GetPrintSheet();
+            List<SheetDetail> list = SheetAgent.GetPrintSheet();
             // Printing is refused when there are no lines, so an empty sheet is never sent to the
             // printer.
             if (list.Count == 0)
@@ -465,7 +465,7 @@ namespace BravoVo.SheetInfo
             }
 
             VELTELIX.print.IPosPrint a = new VELTELIX.print.PosPrint();
-            a.WriteCommonSheet("批发销售单", SheetItemBasePage.SheetAgent.SheetId, "", "",list);//点击打印按钮调用通用打印
+            a.WriteCommonSheet("批发销售单", SheetAgent.SheetId, "", "",list);//点击打印按钮调用通用打印
             VELTELIX.print.IPrintAction b = VELTELIX.print.FactoryPrint.GetPrintObj();
             b.ExecPrint(true,false);
         }
@@ -476,7 +476,7 @@ namespace BravoVo.SheetInfo
                 Share.Log("进入批发销售单Save",true);                
                 SalesTicket sheet = new SalesTicket();
                 SheetClient client = new SheetClient();
-                string sheetNo = SheetItemBasePage.SheetAgent.SheetId;
+                string sheetNo = SheetAgent.SheetId;
                 if ( Quanerel.Core.BaseUtil.IsEmpty(sheetNo) )
                 {
                     sheetNo = client.GetSheetNo("SI", User.oper.BranchId); //销售单号
@@ -488,7 +488,7 @@ namespace BravoVo.SheetInfo
                 sheet.VoucherId = txt_VoucherId.Text;
                 sheet.CustomerId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_CustomerId.Text);
                 sheet.SalesMan = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_SalesManId.Text);
-                sheet.Amount = SheetItemBasePage.SheetAgent.leftItemList.SumAmt();
+                sheet.Amount = SheetAgent.leftItemList.SumAmt();
                 sheet.PayWay = "A";
                 sheet.PayDate = System.DateTime.Now.ToString("yyyy-MM-dd");
                 sheet.OperId = User.oper.Id;
@@ -499,7 +499,7 @@ namespace BravoVo.SheetInfo
                 sheet.StageId = "";
                 sheet.Memo = "[" + User.posBranchName + "]门店POS生成批发销售单" + lbl_SheetMemo.Text;
                 List<SheetDetail> list = new List<SheetDetail>();
-                foreach (SheetDetailItem sheetDetailItem in SheetItemBasePage.SheetAgent.ItemListAll)
+                foreach (SheetDetailItem sheetDetailItem in SheetAgent.ItemListAll)
                 {
                     SheetDetail detail = new SheetDetail();
                     detail.FlowId = sheetDetailItem.FlowId;

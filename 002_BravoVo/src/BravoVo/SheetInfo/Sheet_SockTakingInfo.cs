@@ -308,7 +308,7 @@ namespace BravoVo.SheetInfo
                             string posId = BufferList.GetSysSettingById("Retail_PosId").Value;
                             PosPrint ps = new PosPrint();
                             ps.WriteStockTakingApproveSheet("盘点单", shtId, "", "", ItemAndItemQtyList, stockTaking.BatchId, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), posId);
-                            FactoryPrint print = FactoryPrint.GetPrintObj("");
+                            PosPrint print = FactoryPrint.GetPrintObj("");
                             print.ExecPrint(true, false);
                         });
                     } Share.Log("保存审核成功,盘点录入单SaveAndApprove_" + shtId);
@@ -391,7 +391,7 @@ namespace BravoVo.SheetInfo
             }
             PosPrint ps = new PosPrint();
             ps.WriteCommonSheet("盘点录入单", SheetAgent.SheetId, "", "", list);
-            FactoryPrint print = FactoryPrint.GetPrintObj("");
+            PosPrint print = FactoryPrint.GetPrintObj("");
             print.ExecPrint(true, false);
         }
 

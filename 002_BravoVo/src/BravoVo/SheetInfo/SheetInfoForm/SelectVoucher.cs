@@ -17,6 +17,10 @@ namespace BravoVo.SheetInfo.SheetInfoForm
         public string VoucherId = "";
         public string DCBranch = "";
         public string TargetBranch = "";
+        /// <summary>批发订单的客户 "[客户号]客户名"</summary>
+        public string SalesCustomer = "";
+        /// <summary>批发订单的业务员 "[业务员号]业务员名"</summary>
+        public string SalesSaleMan = "";
 
         private readonly string sheetType;
         private readonly System.Windows.Forms.TextBox txtVoucherId = new System.Windows.Forms.TextBox();
@@ -88,6 +92,10 @@ namespace BravoVo.SheetInfo.SheetInfoForm
             string branchName = Col(row, "BranchName", "DBranchName", "SupplierName");
             this.DCBranch = string.IsNullOrEmpty(branchId) ? "" : "[" + branchId + "]" + branchName;
             this.TargetBranch = Col(row, "TargetBranch", "TargetBranchId", "InBranch");
+            string customerId = Col(row, "CustomerId");
+            this.SalesCustomer = string.IsNullOrEmpty(customerId) ? "" : "[" + customerId + "]" + Col(row, "CustomerName");
+            string saleManId = Col(row, "SalesManId", "SalesMan");
+            this.SalesSaleMan = string.IsNullOrEmpty(saleManId) ? "" : "[" + saleManId + "]" + Col(row, "SalesManName");
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
