@@ -42,6 +42,18 @@ namespace ElleRio.BaseInfo
         [DataMember]
         public string EvtatixShowUnCheap { set; get; }
 
+        /// <summary>
+        /// 上传设置的收银机号
+        /// </summary>
+        [DataMember]
+        public string POSId { set; get; }
+
+        /// <summary>
+        /// 外卖开关（设置项 EvtatixTakeOut 的值）
+        /// </summary>
+        [DataMember]
+        public string EvtatixTakeOut { set; get; }
+
         #endregion Model
 
     }

@@ -38,6 +38,11 @@ namespace ElleRio.BaseInfo
         /// </summary>
         [DataMember] 
         public string Func { get; set; }
+        /// <summary>
+        /// 图片在服务器上的路径（分段下载用）
+        /// </summary>
+        [DataMember]
+        public string PicturePath { get; set; }
 
     }
 }
