@@ -351,6 +351,14 @@ namespace DorraVik
         }
 
         /// <summary>
+        /// 套餐的成分与可替换商品
+        /// </summary>
+        public DataTable GetComboItem(string comboItemId)
+        {
+            return new ItemDAO().GetComboItem(comboItemId);
+        }
+
+        /// <summary>
         /// 商品的本机构售价与会员价（机构价优先）写入 item；取不到价格时返回 false。
         /// </summary>
         public bool SetItemPriceInfo(ref Item item, string branchId)

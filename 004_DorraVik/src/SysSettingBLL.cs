@@ -14,6 +14,26 @@ namespace DorraVik
         {
             return new SysSettingDao().Load(id);
         }
+
+        /// <summary>
+        /// 负库存处理方式：系统设置 System_Stock_NegativeAlert，门店（Branch.Other2）和商品类别（ItemCls.StockNegative）
+        /// 设了值（"3" 表示按上级）时依次取代它。"0" 不检查，"1" 提示，"2" 禁止。
+        /// </summary>
+        public string GetStockNegative(string itemClsId, string branchId)
+        {
+            string value = Load("System_Stock_NegativeAlert").Value ?? "";
+            Branch branch = new BranchBLL().Load(branchId);
+            if (branch != null && !string.IsNullOrEmpty(branch.Other2) && branch.Other2 != "3")
+            {
+                value = branch.Other2;
+            }
+            string clsValue = new SysSettingDao().GetItemClsStockNegative(itemClsId);
+            if (clsValue != "" && clsValue != "3")
+            {
+                value = clsValue;
+            }
+            return value;
+        }
         /// <summary>
         /// Name, ModifiableFlag and Description are passed through even when left at their
         /// defaults.

@@ -662,6 +662,9 @@ namespace JalnoVo
         /// agreement.
         /// </summary>
         public double CardBalance { get; set; }
+        /// <summary>积分比率
+        /// </summary>
+        public double IntegralRate { get; set; }
         /// <summary>赠卷
         /// </summary>
         public double PayPresentAmt { get; set; }

@@ -101,6 +101,16 @@ namespace JalnoVo
             /// 是否是正常结算卡
             /// </summary>
             public string DutyTime { get; set; }
+
+            /// <summary>
+            /// 计次卡：流水后的剩余次数
+            /// </summary>
+            public int RemainCounter { get; set; }
+
+            /// <summary>
+            /// 支付标志（计次退货为 "2"）
+            /// </summary>
+            public string PayFlag { get; set; }
      }
 
      /// <summary>

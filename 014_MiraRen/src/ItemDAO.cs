@@ -1268,6 +1268,24 @@ namespace MiraRen
 
         #region 取得商业零售条码打印机的打印数据
         /// <summary>
+        /// 套餐的组成：每个成分一行（ReplaceItemId 为空），每个可替换商品一行（ItemId 为它替换的成分）
+        /// </summary>
+        public DataTable GetComboItem(string comboItemId)
+        {
+            return ExecuteDataTable_Base(@"select e.Sequence, e.ItemId, i.Name as ItemName, e.ActualQty, '' as ReplaceItemId, '' as ReplaceItemName
+                                             from ComboItemEntry e
+                                        left join Item i on i.Id = e.ItemId
+                                            where e.ComboItemId = @ComboItemId
+                                        union all
+                                           select r.Sequence, r.ItemId, i.Name as ItemName, 0 as ActualQty, r.ReplaceItemId, ri.Name as ReplaceItemName
+                                             from ComboItemEntryReplace r
+                                        left join Item i on i.Id = r.ItemId
+                                        left join Item ri on ri.Id = r.ReplaceItemId
+                                            where r.ComboItemId = @ComboItemId",
+                new SQLiteParameter[] { new SQLiteParameter("@ComboItemId", comboItemId ?? "") });
+        }
+
+        /// <summary>
         /// 取得商业零售条码打印机的打印数据
         /// </summary>
         public string GetBarcodePrintData(string itemIdList, string branchId, Dictionary<string, double> dict)

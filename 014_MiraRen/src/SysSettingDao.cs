@@ -16,6 +16,15 @@ namespace MiraRen
         }
 
         /// <summary>
+        /// 类别的负库存设置（ItemCls.StockNegative），没有时为空串
+        /// </summary>
+        public string GetItemClsStockNegative(string itemClsId)
+        {
+            object value = ExecuteScalar_Base("select StockNegative from ItemCls where Id=@Id", new SQLiteParameter[] { new SQLiteParameter("@Id", itemClsId ?? "") });
+            return value == null || value == DBNull.Value ? "" : value.ToString().Trim();
+        }
+
+        /// <summary>
         /// When no row matches, an empty SysSetting is returned rather than null; if several rows
         /// matched, the last one read would win.
         /// </summary>

@@ -257,7 +257,7 @@ namespace BravoVo.FuctionForm
             List<VipCashFlow> flowList = new List<VipCashFlow>();
             string idRandom = BufferList.GetSysSettingById("Retail_Retail_IdRandom").Value;
             // The id is set before the loop because every entry and pay line copies it.
-            model.Id = idRandom == "1" ? RetailPosForm.RetailPageServer.GetUniqueSerial() : SheetIdInfo.getNewSheetId();
+            model.Id = idRandom == "1" ? RetailPos.RetailPosForm.RetailPageServer.GetUniqueSerial() : SheetIdInfo.getNewSheetId();
             // The member is always taken from the first row, so all rows are assumed to belong to
             // one card. A null result makes BalanceAmt 0 below.
             Vip vipInf = VipForm.VipHelper.GetLocalCardInfo(BaseUtil.VarToStr(temp.Rows[0]["VipId"]).Trim());
@@ -362,7 +362,7 @@ namespace BravoVo.FuctionForm
             model.BranchId = User.posStorageId;//门店
             model.BusinessDate = DateTime.Now.ToString("yyyy-MM-dd");//营业日期
             model.CrmReceiptNo = null;//关联CRM单据
-            model.DutyTime = BaseUtil.VarToDate(_SysSetting.DutyTime);//交班时间
+            model.DutyTime = _SysSetting.DutyTime;//交班时间
             model.EarnedReward = 0;//累计非折让积分数
             model.IntegralFlow = 0;//交易积分金额
             model.OperBranchId = User.oper.BranchId;//操作员门店

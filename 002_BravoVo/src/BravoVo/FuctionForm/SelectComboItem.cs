@@ -60,8 +60,8 @@ namespace BravoVo.FuctionForm
 			    {
                     ComboItemEntry ele = new ComboItemEntry();
                     ele.Click += ele_Click;
-                    ele.defaultColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBGColor);
-                    ele.defaultLabColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemFontColor);
+                    ele.defaultColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBackGround);
+                    ele.defaultLabColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemLabColor);
                     ele.selectColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.PosSkinColor);
                     ele.selectLabColor = Color.White;
                     ele.Margin = new Padding(2);
@@ -81,8 +81,8 @@ namespace BravoVo.FuctionForm
                         {
                             ComboItemEntry ele2 = new ComboItemEntry();
                             ele2.Click += ele_Click;
-                            ele2.defaultColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBGColor);
-                            ele2.defaultLabColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemFontColor);
+                            ele2.defaultColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBackGround);
+                            ele2.defaultLabColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemLabColor);
                             ele2.selectColor = ColorTranslator.FromHtml(_SysSetting.RetailStyle.PosSkinColor);
                             ele2.selectLabColor = Color.White;
                             ele2.Margin = new Padding(2);
@@ -169,7 +169,7 @@ namespace BravoVo.FuctionForm
                 {
                     ComboItemEntry ele = comboItem[i];
                     // One item that cannot be found stops the whole confirm.
-                    Item itemObj = ItemFactory.CreateDecodeItem(BaseUtil.VarToStr(ele.I_Id), false).GetItemInfo(true, false, "套餐");
+                    Item itemObj = ItemFactory.CreateDecodeItem(BaseUtil.VarToStr(ele.I_Id), false).GetItemInfo(true, false, Func: "套餐");
                     if (itemObj == null)
                     {
                         MessageHelper.ShowInfo(BaseUtil.VarToStr(ele.I_Id) + "此商品不存在。");

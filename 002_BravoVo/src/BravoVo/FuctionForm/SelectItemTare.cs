@@ -75,8 +75,8 @@ namespace BravoVo.FuctionForm
                 ele.FlowId = itemList[i].FlowId;
                 ele.ItemId = itemList[i].ItemId;
                 ///商品背景色
-                ele.defaultColor = System.Drawing.ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBGColor);
-                ele.defaultLabColor = System.Drawing.ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemFontColor);
+                ele.defaultColor = System.Drawing.ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemBackGround);
+                ele.defaultLabColor = System.Drawing.ColorTranslator.FromHtml(_SysSetting.RetailStyle.ItemLabColor);
                 ele.Margin = new System.Windows.Forms.Padding(2);
                 ele.Dock = System.Windows.Forms.DockStyle.Fill;
                 ele.SetStr(itemList[i].Name,itemList[i].Weight);
@@ -253,7 +253,7 @@ namespace BravoVo.FuctionForm
                 }
                 if (moved)
                 {
-                    var item = ItemBlockPanel.Controls.Cast<labItemSelect>().Where(a => a.ControlIndex == nextIndex).ToList();
+                    var item = ItemBlockPanel.Controls.Cast<labItemTareSelect>().Where(a => a.ControlIndex == nextIndex).ToList();
                     //选中的商品个数
                     if (item != null && item.Count == 1)//如果有选择其他任何一个 清掉上次的选择
                     {

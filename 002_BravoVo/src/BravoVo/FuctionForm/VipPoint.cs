@@ -380,7 +380,7 @@ namespace BravoVo.FuctionForm
                 // the two records match.
                 string UniqueId = App_Code.BufferList.GetSysSettingById("Retail_Retail_IdRandom").Value;
                 if (UniqueId == "1")
-                    RTSheetId = RetailPosForm.RetailPageServer.GetUniqueSerial();
+                    RTSheetId = RetailPos.RetailPosForm.RetailPageServer.GetUniqueSerial();
                 else
                     RTSheetId = App_Code.SheetIdInfo.getNewSheetId();
 
