@@ -719,8 +719,8 @@ namespace BravoVo.SheetInfo
                          ));
                     }
                 }
-                xEleRoot.Save(xmlDirPath + DraftfileName);//存储草稿路径
-                Share.Log("创建草稿："+xmlDirPath + DraftfileName);
+                xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')));//存储草稿路径
+                Share.Log("创建草稿："+Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')));
                 result = true;
             }
             catch (Exception ex)
@@ -738,8 +738,8 @@ namespace BravoVo.SheetInfo
             string[] SheetTypeArr = new string[]{"DI","DR"};
             string[] sheetArr = new string[] { "EnquiryRequest", "DeliveryReturning", "DeliveryReceiving" };
             //生成目录            
-            int indexMarker = (xmlDirPath + DraftfileName2).LastIndexOf("\\");  //获取最后一个斜杠index
-            string dirPath = (xmlDirPath + DraftfileName2).Substring(0, indexMarker); //截取没有文件名的路径(保存草稿)
+            int indexMarker = Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')).LastIndexOf(Path.DirectorySeparatorChar);  //获取最后一个斜杠index
+            string dirPath = Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')).Substring(0, indexMarker); //截取没有文件名的路径(保存草稿)
 
             if (!Directory.Exists(dirPath))
             {
@@ -787,7 +787,7 @@ namespace BravoVo.SheetInfo
                           , new XAttribute("HidActualPrice", hidActualPrice)
                           , new XAttribute("FreshFlag", freshFlag)
                          ));
-                    xEleRoot.Save(xmlDirPath + DraftfileName2);
+                    xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));
                 }
                 else if (sheetName == "DR")
                 {
@@ -818,7 +818,7 @@ namespace BravoVo.SheetInfo
                          , new XAttribute("ApplyReturnQty", ApplyReturnQty)
                         ));
 
-                     xEleRoot.Save(xmlDirPath + DraftfileName2);
+                     xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));
                 }
                 else if (sheetName == "TB" || sheetName == "TR")
                 {
@@ -840,7 +840,7 @@ namespace BravoVo.SheetInfo
                          , new XAttribute("UnitId", item["UnitId"].ToString().Trim())
                          , new XAttribute("ActualPrice", item["ActualPrice"].ToString().Trim())
                         ));
-                    xEleRoot.Save(xmlDirPath + DraftfileName2);
+                    xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));
                 }
                 else if(sheetName == "SalesTicketInfo")
                 {
@@ -858,7 +858,7 @@ namespace BravoVo.SheetInfo
                        , new XAttribute("UnitId", item["UnitId"].ToString().Trim())
                        , new XAttribute("SalesPrice", item["ActualPrice"].ToString().Trim())
                         ));
-                    xEleRoot.Save(xmlDirPath + DraftfileName2);
+                    xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));
                 }
                 else 
                 {
@@ -930,7 +930,7 @@ namespace BravoVo.SheetInfo
                                  , new XAttribute("ValuationFlag", itemInfo.ValuationFlag)
                                  ));
                         }
-                        xEleRoot.Save(xmlDirPath + DraftfileName2);
+                        xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));
                     }
                     else
                     {
@@ -977,7 +977,7 @@ namespace BravoVo.SheetInfo
                               , new XAttribute("ValuationFlag", itemInfo.ValuationFlag)
                              ));
                         }
-                        xEleRoot.Save(xmlDirPath + DraftfileName2);//存储草稿路径
+                        xEleRoot.Save(Path.Combine(xmlDirPath, DraftfileName2.TrimStart('\\')));//存储草稿路径
                     }
                 }
             }
@@ -1042,8 +1042,8 @@ namespace BravoVo.SheetInfo
                     return;
                 }
                 //生成目录
-                int indexMarker = (xmlDirPath + DraftfileName).LastIndexOf("\\");  //获取最后一个斜杠index
-                string dirPath = (xmlDirPath + DraftfileName).Substring(0, indexMarker); //截取没有文件名的路径
+                int indexMarker = Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')).LastIndexOf(Path.DirectorySeparatorChar);  //获取最后一个斜杠index
+                string dirPath = Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')).Substring(0, indexMarker); //截取没有文件名的路径
 
                 if (!Directory.Exists(dirPath))
                 {
@@ -1081,7 +1081,7 @@ namespace BravoVo.SheetInfo
         /// </summary>
         public static bool CheckExistsDraft(string DraftfileName)
         {
-            return File.Exists(xmlDirPath + DraftfileName);
+            return File.Exists(Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')));
         }
 
         /// <summary>
@@ -1111,7 +1111,7 @@ namespace BravoVo.SheetInfo
         {
 
             Share.Log("删除草稿_" + DraftfileName);
-            FileInfo file = new FileInfo(xmlDirPath + DraftfileName);
+            FileInfo file = new FileInfo(Path.Combine(xmlDirPath, DraftfileName.TrimStart('\\')));
             if (file.Exists)
             {
                 file.Delete();

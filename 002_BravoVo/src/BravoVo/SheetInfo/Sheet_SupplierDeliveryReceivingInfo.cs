@@ -350,7 +350,7 @@ namespace BravoVo.SheetInfo
             // supplier-delivery mode before the draft rows are loaded into it.
             if (SupplierDeliveryFlag)
             {
-                var originalFileInfo = new System.IO.FileInfo(SheetAgent.xmlDirPath + DraftfileName);
+                var originalFileInfo = new System.IO.FileInfo(System.IO.Path.Combine(SheetAgent.xmlDirPath, DraftfileName.TrimStart('\\')));
                 if (originalFileInfo.Exists)
                 {
                     var u = new System.Xml.XmlDocument();
