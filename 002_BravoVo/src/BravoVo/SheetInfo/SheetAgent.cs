@@ -1107,6 +1107,30 @@ namespace BravoVo.SheetInfo
             return details;
         }
 
+        /// <summary>
+        /// 单据保存后自动打印（设置 SheetAutoPrint 为 "1" 时）：通用单据格式，表头取 headers 的第一项
+        /// </summary>
+        public static void AutoPrint(string title, string sheetId, List<ElleRio.Sheet.SheetDetail> details, Dictionary<string, string> headers)
+        {
+            if (BufferList.GetSysSettingById("SheetAutoPrint").Value.Trim() != "1")
+            {
+                return;
+            }
+            List<SheetDetail> printList = details.Select(d => new SheetDetail
+            {
+                ItemId = d.ItemId,
+                ItemName = d.ItemName,
+                Barcode = d.Barcode,
+                ItemQty = d.ItemQty,
+                RetailPrice = d.RetailPrice,
+                Memo = d.Memo
+            }).ToList();
+            KeyValuePair<string, string> header = headers == null ? new KeyValuePair<string, string>() : headers.FirstOrDefault();
+            VELTELIX.print.PosPrint print = new VELTELIX.print.PosPrint();
+            print.WriteCommonSheet(title, sheetId, header.Key ?? "", header.Value ?? "", printList);
+            VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, true);
+        }
+
         public static void ClearFile(string DraftfileName)
         {
 

@@ -162,6 +162,12 @@ namespace BravoVo.SheetInfo
         public PriceAdjustItemInfo PriceAdjustItem { get; set; }
 
         /// <summary>
+        /// 款码商品的颜色、尺码（来源单按颜色尺码核对数量）
+        /// </summary>
+        public string ColorId { get; set; }
+        public string SizeId { get; set; }
+
+        /// <summary>
         /// 是单位条码
         /// </summary>
         public bool ItemBarcodeUnitFlag { get; set; }

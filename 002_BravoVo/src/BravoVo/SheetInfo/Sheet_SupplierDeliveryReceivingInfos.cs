@@ -170,7 +170,7 @@ namespace BravoVo.SheetInfo
 
             Share.Log("进入采购收货Info_Load", true);
             SheetAgent.sheetType = "CG";
-            SheetAgent.SysFuncId = "0835";
+            SheetAgent.FuncId = "0835";
             Purchase_ReceivingNote_CheckOrder = BufferList.GetSysSettingById("Purchase_ReceivingNote_CheckOrder").Value;
             Purchase_ReceivingNote_CheckOrderQty = BufferList.GetSysSettingById("Purchase_ReceivingNote_CheckOrderQty").Value;
             Purchase_ReceivingNote_PayDays = BufferList.GetSysSettingById("Purchase_ReceivingNote_PayDays").Value;     
@@ -415,7 +415,7 @@ namespace BravoVo.SheetInfo
             {
                 IShopWCFService wcfClient = BravoVo.WCF.Common.ChannelService.BuilderService<IShopWCFService>(true);
                 double purchasePrice = wcfClient.GetItemPurchasePrice("CG", txt_SupplierId.Text.DecodeKeyAsStr(), User.posBranchId, item.ItemId, item.ItemBarcode);//该供应商对应的进价
-                double inputPrice = (item.InputPrice).VarToFloat();
+                double inputPrice = item.PurchasePrice;
                 double PurchasePriceRaiseRate = User.oper.PurchasePriceRaiseRate;
                 if (User.oper.PurchasePriceRaiseRateFlag == "1" && inputPrice > purchasePrice && purchasePrice > 0)
                 {
@@ -559,7 +559,7 @@ namespace BravoVo.SheetInfo
                 {
                     IShopWCFService wcfClient = BravoVo.WCF.Common.ChannelService.BuilderService<IShopWCFService>(true);
                     double purchasePrice = wcfClient.GetItemPurchasePrice("CG", txt_SupplierId.Text.DecodeKeyAsStr(), User.posBranchId, item.ItemId, item.ItemBarcode);//该供应商对应的进价
-                    double inputPrice = (item.InputPrice).VarToFloat();
+                    double inputPrice = item.PurchasePrice;
                     double PurchasePriceRaiseRate = User.oper.PurchasePriceRaiseRate;
 
                     if (User.oper.PurchasePriceRaiseRateFlag == "1" && inputPrice > purchasePrice && purchasePrice > 0)
