@@ -22,7 +22,8 @@ namespace BravoVo
             // The file sits beside the executable, so every till install has one temp file and all
             // sections (lines, card, customer, payments, held orders, mini-program payment) share
             // it.
-            get { return Application.StartupPath + @"\TempRetailXml.xml"; }
+            get { return System.IO.Path.Combine(Application.StartupPath, "TempRetailXml.xml"); }
+
         }
         /// <summary>
         /// 暂存的销售方式名称

@@ -59,6 +59,11 @@ namespace BravoVo.MenuSetting
 
         public static void LoadSettings()
         {
+            // The log-in sync skips the item cache (SyncEngine.CompleteSync) and an offline start
+            // runs no sync: the sale screen's item and promotion caches are loaded here.
+            MiraRen.CacheInfo.LoadCacheItemList(User.posBranchId, _SysSetting.RetailStyle.ItemsOrder, _SysSetting.Managescope);
+            PromotionCommon.LoadPromotionList();
+
             System_UnionPayType = BufferList.GetSysSettingById("Pay_UnionPay_Type").Value ?? "0";
             ppc = PayUnionPayFactory.GetInstance(BufferList.GetSysSettingById("Pay_UnionPay_Type").Value) ?? new PayUnionPayClass();
             string oldApps = BufferList.GetSysSettingById("OldCashApp").Value;

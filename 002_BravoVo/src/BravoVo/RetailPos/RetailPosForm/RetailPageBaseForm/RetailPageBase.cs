@@ -97,11 +97,15 @@ namespace BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm
             this.KeySet();
         }
 
-        /// <summary>按会员自动带出会员（扫码/人脸已识别的会员）。</summary>
+        /// <summary>设置“前台销售自动弹出刷会员卡窗口”（Retail_AutoSetVip_Flag 为 "1"）时，开单即弹出录入会员。</summary>
         public void RetailAutoSetVip()
         {
-            this.AutoSetVip();
+            if (BufferList.GetSysSettingById("Retail_AutoSetVip_Flag").Value == "1")
+            {
+                this.AutoSetVip();
+            }
         }
+
 
         /// <summary>“其他”功能：显示或隐藏浮动键盘面板。</summary>
         public virtual void RetailOther()

@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BravoVo.RetailPos;
+using BravoVo.UserControls;
+using BravoVo.UserControls.RetailPos;
+using Xunit;
+
+namespace Pos.Tests
+{
+    /// <summary>
+    /// The sale screen as the main window opens it after the log-in (MainMenuForm.OpenRetailPage),
+    /// fed codes through its input box as the scanner types them (text, then Enter).
+    /// </summary>
+    [Collection("pos")]
+    public class SaleScreenTests
+    {
+        /// <summary>Runs the steps on a UI thread with the screen shown; any program message box is closed and its text kept.</summary>
+        public static void OnScreen(Action<RetailPages> steps)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                RetailPages page = null;
+                System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Name == "MessageBoxWin").ToList())
+                    {
+                        f.DialogResult = DialogResult.OK;
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    page = new RetailPages();
+                    try
+                    {
+                        page.Show();
+                    }
+                    catch (EntryPointNotFoundException)
+                    {
+                        // Shown ends by taking the focus through user32 (SetForegroundWindow), which
+                        // Mono does not have; in the program that lands in Application.ThreadException.
+                    }
+                    for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                    steps(page);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                finally
+                {
+                    closer.Stop();
+                    if (page != null) page.Dispose();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the sale screen did not finish");
+            if (error != null) throw new Exception("on the sale screen: " + error, error);
+        }
+
+        public static void Scan(RetailPages page, string code)
+        {
+            System.Windows.Forms.TextBox box = (System.Windows.Forms.TextBox)typeof(RetailPages).GetField("InputItemTxt", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(page);
+            box.Text = code;
+            typeof(RetailPages).GetMethod("InputItemTxt_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { box, new KeyPressEventArgs((char)13) });
+            Application.DoEvents();
+        }
+
+        public static ItemSellDetailEntry[] Lines(RetailPages page)
+        {
+            return page.leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().ToArray();
+        }
+
+        [Fact]
+        public void ScannedBarcode_AddsALinePricedFromTheDatabase()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.Barcode);
+                ItemSellDetailEntry line = Assert.Single(Lines(page));
+                Assert.Equal("100001", line.ItemId);
+                Assert.Equal("矿泉水", line.ItemName);
+                Assert.Equal(5.00, line.ItemSellprice);
+                Assert.Equal(1, line.ItemQuantity);
+                Assert.Equal(5.00, line.ItemPriceSum);
+            });
+        }
+    }
+}
