@@ -49,6 +49,9 @@ namespace Pos.Tests
             upgrade.GetMethod("UpdateSqlite").Invoke(null, null);
 
             Exec("insert into SysSetting(Id,Name,Value) values('Retail_POSBanchId','POS门店','0101'),('Retail_POSStorageId','POS仓库','0101'),('Retail_PosId','POS机号','01')");
+            // The scale labels: 13 digits, "22" + 5-digit item code + 5-digit weight in grams (two
+            // integer places) + check digit; amounts with two decimals.
+            Exec("insert into SysSetting(Id,Name,Value) values('Fresh_BarCode_Mark','生鲜条码标识','22'),('Fresh_13ScalesCode_Flag','13位码类型','1'),('Fresh_Weight_Int','重量整数位','2'),('Fresh_Money_Decimal','金额小数位','2')");
             Exec("insert into Branch(Id,Name,ParentId,Property,SystemId) values('0101','一号店','01','6','01')");
             Exec("insert into Unit(Id,Name) values('U1','个'),('U2','kg')");
             Exec("insert into ItemCls(Id,Name) values('01','食品')");
@@ -57,9 +60,9 @@ namespace Pos.Tests
                          ('100002',@B2,'苹果','U2',20.00,20.00,'0','1','1','1','1','0','','01'),
                          ('100003',@B3,'饼干','U1',8.00,8.00,'0','1','0','0','1','0','','01')",
                 new SQLiteParameter("@B1", Barcode), new SQLiteParameter("@B2", FreshItem), new SQLiteParameter("@B3", PromotionBarcode));
-            Exec(@"insert into Promotion(Id,PromotionFun,BranchId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
-                   values('PS01','6','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','0','1111111','0000','2359',1,1,'2024-01-01')");
-            Exec("insert into PromotionEntry(SheetId,ItemId,PromotionPrice,EffectFlag) values('PS01','100003',6.50,'1')");
+            Exec(@"insert into Promotion(Id,PromotionFun,PromotionModel,BranchId,VipClsId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
+                   values('PS01','6','2','','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','0','1111111','0000','2359',1,1,'2024-01-01')");
+            Exec("insert into PromotionEntry(SheetId,ItemId,Barcode,PromotionFlag,PromotionPrice,Discount,limitQty,OverAlllimitQty,EffectFlag) values('PS01','100003',@B3,'0',6.50,0,99,0,'1')", new SQLiteParameter("@B3", PromotionBarcode));
             Exec(@"insert into Operator(Id,Name,Password,Status,BranchId,CashierGrant,CashierFlag,DiscountRate)
                    values(@Id,'收银员一',@Pwd,'1','0101',@Grant,'1',100)",
                 new SQLiteParameter("@Id", OperId), new SQLiteParameter("@Pwd", Password), new SQLiteParameter("@Grant", new string('1', 120)));

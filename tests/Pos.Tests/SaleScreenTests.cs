@@ -92,5 +92,48 @@ namespace Pos.Tests
                 Assert.Equal(5.00, line.ItemPriceSum);
             });
         }
+
+        [Fact]
+        public void FreshFoodLabel_DecodesToItsItemWeightAndAmount()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                // 22 | 10002 | 01234 (1.234 kg) | check digit
+                Scan(page, "2210002012347");
+                ItemSellDetailEntry line = Assert.Single(Lines(page));
+                Assert.Equal("100002", line.ItemId);
+                Assert.Equal(1.234, line.ItemQuantity);
+                Assert.Equal(20.00, line.ItemSellprice);
+                Assert.Equal(24.68, line.ItemPriceSum);
+            });
+        }
+
+        [Fact]
+        public void ItemOnASpecialPriceSheet_IsSoldAtThePromotionPrice()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.PromotionBarcode);
+                ItemSellDetailEntry line = Assert.Single(Lines(page));
+                Assert.Equal("100003", line.ItemId);
+                Assert.Equal(8.00, line.RetailPrice);
+                Assert.Equal(6.50, line.ItemSellprice);
+                Assert.Equal("1", line.PromotionFlag);
+            });
+        }
+
+        [Fact]
+        public void UnknownBarcode_IsRefusedWithTheProgramsMessage()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, "6909999999999");
+                Assert.Empty(Lines(page));
+                Assert.Equal("此商品不存在。", MessageBoxWin.LastText);
+            });
+        }
     }
 }
