@@ -301,7 +301,8 @@ namespace BravoVo.Setting
             RemoveOperLoginInfo();
             // The executable is looked up next to this assembly; "U" is passed as an argument to
             // the new instance.
-            var fileInfo = new FileInfo(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName + "\\BravoVo.exe");
+            var fileInfo = new FileInfo(Path.Combine(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName, "BravoVo.exe"));
+
             if (fileInfo.Exists)
             {
                 Process.Start(fileInfo.FullName, "U");
