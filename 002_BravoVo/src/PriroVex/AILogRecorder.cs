@@ -138,6 +138,8 @@ namespace PriroVex
                 // ReadOnly.
                 info.Attributes = FileAttributes.Normal;
             }
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             DirectorySecurity dSecurity = info.GetAccessControl();
             switch (power)
             {

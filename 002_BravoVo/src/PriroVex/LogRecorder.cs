@@ -295,6 +295,8 @@ namespace PriroVex
             // Assigning Normal clears every attribute, not only ReadOnly.
             if ((dInfo.Attributes & FileAttributes.ReadOnly) != 0)
                 dInfo.Attributes = FileAttributes.Normal;
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             System.Security.AccessControl.DirectorySecurity dSecurity = dInfo.GetAccessControl();
             if (power == "FullControl")
                 dSecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(username,
