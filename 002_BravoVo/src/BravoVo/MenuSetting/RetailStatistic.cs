@@ -11,6 +11,8 @@ using System.Windows.Forms;
 using System.Linq;
 using VELTELIX.print;
 using PelroTor;
+using RetailPosForm = BravoVo.RetailPos.RetailPosForm;
+using BravoVo.UserControls.DataView;
 
 namespace BravoVo.MenuSetting
 {
