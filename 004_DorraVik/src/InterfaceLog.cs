@@ -138,6 +138,8 @@ namespace DorraVik
             {
                 directory.Attributes = FileAttributes.Normal;
             }
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             DirectorySecurity directorySecurity = directory.GetAccessControl();
 
             // A power value other than the four listed adds no rule.

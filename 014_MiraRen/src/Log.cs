@@ -70,6 +70,8 @@ namespace MiraRen
                 di.Attributes = FileAttributes.Normal;
             }
 
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             System.Security.AccessControl.DirectorySecurity FolderSecurity = di.GetAccessControl();
             switch (power)
             {

@@ -178,6 +178,8 @@ namespace FenveLix
                 path.Attributes = FileAttributes.Normal;
             }
             //获取该路径的访问控制列表(ACL)信息
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             DirectorySecurity dSecurity = path.GetAccessControl();
             switch (power)
             {
