@@ -67,6 +67,7 @@ namespace Pos.Tests
                    values(@Id,'收银员一',@Pwd,'1','0101',@Grant,'1',100)",
                 new SQLiteParameter("@Id", OperId), new SQLiteParameter("@Pwd", Password), new SQLiteParameter("@Grant", new string('1', 120)));
             Exec("insert into Payment(Id,Name,PosFlag) values('A','现金','1')");
+            Exec("insert into Currency(Id,Name,ExchangeRate,MaxMoney) values('RMB','人民币',1,0)");
             BufferList.ResetBufferList();
 
             // LoginSync's last stage, offline: the POS, store and caches from the local database.

@@ -1,0 +1,68 @@
+using System.Collections;
+using System.Data;
+using System.Data.SQLite;
+using System.Linq;
+using System.Reflection;
+using BravoVo;
+using BravoVo.MessageQueue;
+using BravoVo.RetailPos;
+using BravoVo.RetailPos.RetailPosForm;
+using BravoVo.UserControls.UserControlPay;
+using DorraVik;
+using JalnoVo;
+using PelroTor;
+using Xunit;
+
+namespace Pos.Tests
+{
+    /// <summary>
+    /// Checkout as RetailPageServer.Payment runs it around the payment form. The form's Load starts
+    /// with the km_enc.dll check (AntiPlug), which stays in force and ends the process here; the
+    /// test begins behind it: the form is created but not shown, and its post-check steps run as
+    /// Load and the Enter key would run them (tender list, cash tender, amount booked). The sale
+    /// is then saved and queued for printing as Payment does once the form returns OK.
+    /// </summary>
+    [Collection("pos")]
+    public class CashPaymentTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        [Fact]
+        public void CashPaymentWithChange_SavesTheSaleAndItsPayLineAndQueuesItForPrinting()
+        {
+            SaleScreenTests.OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                SaleScreenTests.Scan(page, PosDatabase.Barcode);
+                RetailPageServer server = (RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", Any).GetValue(page);
+                Retail retail = new Retail { PosId = User.posId };
+                server.RetailSale(retail);
+                Assert.Equal(5.00, retail.Amount);
+
+                using (PayMentForm form = new PayMentForm { SaveRetail = retail, FirstPayId = "A" })
+                {
+                    form.TotalMoney = retail.Amount.ToString("f2");
+                    typeof(PayMentForm).GetMethod("InitPayMent", Any).Invoke(form, null);
+                    form.UpdateRealPay("A");
+                    PayBase cash = (PayBase)typeof(PayMentForm).GetField("theRealPayControl", Any).GetValue(form);
+                    cash.Money = "20";
+                    form.OnEnterPayKeyAction();
+                    Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                }
+
+                Assert.True(new RetailBLL().InsertRetail(retail, null));
+                OrderProcessServer.BuidOrder(retail, null, null, null, TempRetail.Sellwaystr, 0);
+
+                DataTable sale = PosDatabase.Sale("select Amount,SellWay from Retail where Id=@Id", new SQLiteParameter("@Id", retail.Id));
+                Assert.Equal(5.00, System.Convert.ToDouble(((DataRow)Assert.Single(sale.Rows))["Amount"]));
+                DataTable pays = PosDatabase.Sale("select PayWay,SellWay,PayAmt from RetailPay where SheetId=@Id order by Sequence", new SQLiteParameter("@Id", retail.Id));
+                Assert.Equal(2, pays.Rows.Count);
+                Assert.Equal(new object[] { "A", "A", 20.00 }, new object[] { pays.Rows[0]["PayWay"], pays.Rows[0]["SellWay"], System.Convert.ToDouble(pays.Rows[0]["PayAmt"]) });
+                Assert.Equal(new object[] { "A", "D", 15.00 }, new object[] { pays.Rows[1]["PayWay"], pays.Rows[1]["SellWay"], System.Convert.ToDouble(pays.Rows[1]["PayAmt"]) });
+
+                IEnumerable queued = (IEnumerable)typeof(PrintQueueInstance).BaseType.GetField("fQueue", Any).GetValue(PrintQueueInstance.Instance());
+                Assert.Contains(queued.Cast<OrderProcessModel>(), m => m.temretail.Id == retail.Id);
+            });
+        }
+    }
+}
