@@ -18,15 +18,23 @@ namespace BravoVo
         public RetailFunSelect()
         {
             InitializeComponent();
+            ReFreshFun();
+        }
 
+        /// <summary>
+        /// Fills the function buttons from RetailStyle.FunList; the hot-function setting screen
+        /// calls it again after saving.
+        /// </summary>
+        public void ReFreshFun()
+        {
             // With no configured function list the four designer defaults stay as they are.
             if (_SysSetting.RetailStyle.FunList != null)
             {
                 // Buttons are taken in panel control order, so entry i of the function list lands
-                // on the i-th hotKeyButton; the list must not have more entries than the four
-                // buttons.
+                // on the i-th hotKeyButton; entries past the four buttons (the setting screen's
+                // second row) have no button here.
                 var lists = panCon.Controls.Cast<Control>().Where(a => a.Name.Contains("hotKeyButton")).ToList();
-                for (int i = 0; i < _SysSetting.RetailStyle.FunList.Count(); i++)
+                for (int i = 0; i < _SysSetting.RetailStyle.FunList.Count() && i < lists.Count; i++)
                 {
                     var tempBtn = lists[i] as BravoVo.UserControls.Btn.HotKeyButton;
                     // Each entry is "id,label" and needs at least two comma-separated parts.

@@ -133,7 +133,7 @@ namespace BravoVo.App_Code
         {
             // If RetailStyle.xml exists, it wins completely. No screen-size defaults are applied
             // and the function list comes from the file.
-            string xmlpath = Application.StartupPath + "\\RetailStyle.xml";
+            string xmlpath = Path.Combine(Application.StartupPath, "RetailStyle.xml");
             if (File.Exists(xmlpath))
             {
                 RetailStyle = XmlUtil.Deserialize(typeof(RetailPageStyle), File.ReadAllText(xmlpath)) as RetailPageStyle;
@@ -209,7 +209,7 @@ namespace BravoVo.App_Code
             // loadStyle reads.
             if (RetailStyle != null)
             {
-                string xmlpath = Application.StartupPath + "\\RetailStyle.xml";
+                string xmlpath = Path.Combine(Application.StartupPath, "RetailStyle.xml");
                 string commandStr = XmlUtil.Serializer(typeof(RetailPageStyle), RetailStyle);
                 File.WriteAllText(xmlpath, commandStr);
 

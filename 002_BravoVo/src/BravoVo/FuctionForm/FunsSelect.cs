@@ -31,9 +31,14 @@ namespace BravoVo.FuctionForm
             }
         }
 
-        public FunsSelect(List<string> listStr = null)
+        private bool IsNoWeight = false;
+
+        // isNoWeight leaves the weighing functions out; isSetting (the hot-function setting screen)
+        // lists every function, as that screen refuses a function it already holds.
+        public FunsSelect(List<string> listStr = null, bool isNoWeight = false, bool isSetting = false)
         {
             InitializeComponent();
+            IsNoWeight = isNoWeight;
 
             string payType = MainMenuForm.System_UnionPayType;
 
@@ -62,7 +67,7 @@ namespace BravoVo.FuctionForm
             }
             else
             {
-            if ( _SysSetting.RetailStyle.FunList != null)
+            if (!isSetting && _SysSetting.RetailStyle.FunList != null)
             {
                     // seek button contain equal Id == elem[0]  and set visible is false
                     foreach (var ele in  _SysSetting.RetailStyle.FunList)//隐藏不需要显示的快捷键按钮
@@ -123,7 +128,7 @@ namespace BravoVo.FuctionForm
                 this.hotKeyButton29DepositReceive.Parent.Controls.Remove(this.hotKeyButton29DepositReceive);
             }
 
-            if (_SysSetting.VersionType == "A" || _SysSetting.VersionType == "C")
+            if (_SysSetting.VersionType == "A" || _SysSetting.VersionType == "C" || IsNoWeight)
             {
                 //不是标准版  把称重的按钮移除
                 var hotKeyButtonWeights = PanConInfo.Controls.Cast<HotKeyButton>().Where(a => a.Name.Contains("Weight")).ToList();
