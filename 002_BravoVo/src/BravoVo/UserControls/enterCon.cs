@@ -36,7 +36,6 @@ namespace BravoVo.UserControls
         public Font labFont { get { return this.lab.Font; } set { this.lab.Font = value; } }
         public Color labColor { get { return this.lab.ForeColor; } set { this.lab.ForeColor = value; } }
         public ImageLayout labImageLayout { get { return this.BackgroundImageLayout; } set { this.BackgroundImageLayout = value; } }
-        public ContentAlignment labTextAlign { get { return this.lab.TextAlign; } set { this.lab.TextAlign = value; } }
         public Image MouseClickImage { get; set; }
         public Label labStr { get { return this.lab; } }
 

@@ -14,7 +14,6 @@ namespace BravoVo.SheetInfo.SheetInfoForm
     public class SelectEnquiryTemplate : Form
     {
         public string _Id = "";
-        public string _Name = "";
 
         private readonly string branchId;
         private readonly System.Windows.Forms.TextBox txtSearch = new System.Windows.Forms.TextBox();
@@ -66,7 +65,6 @@ namespace BravoVo.SheetInfo.SheetInfoForm
             }
             DataRow row = ((DataRowView)this.grid.CurrentRow.DataBoundItem).Row;
             this._Id = Convert.ToString(row.Table.Columns.Contains("TemplateId") ? row["TemplateId"] : row["Id"]).Trim();
-            this._Name = row.Table.Columns.Contains("Name") ? Convert.ToString(row["Name"]).Trim() : "";
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

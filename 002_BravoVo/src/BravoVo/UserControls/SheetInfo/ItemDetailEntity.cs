@@ -12,7 +12,6 @@ namespace BravoVo.UserControls.SheetInfo
     {
         public event EventHandler InputChanged;
         public event EventHandler DeleteClick;
-        public event EventHandler BatchClick;
 
         protected readonly Label labSeq = new Label();
         protected readonly Label labName = new Label();
@@ -45,7 +44,6 @@ namespace BravoVo.UserControls.SheetInfo
             this.btnBatch.Dock = DockStyle.Right;
             this.btnBatch.Width = 80;
             this.btnBatch.Visible = false;
-            this.btnBatch.Click += (s, e) => { if (this.BatchClick != null) this.BatchClick(this, e); };
             this.txtInput.Dock = DockStyle.Right;
             this.txtInput.Width = 90;
             this.txtInput.TextAlign = HorizontalAlignment.Right;
@@ -82,15 +80,13 @@ namespace BravoVo.UserControls.SheetInfo
         public bool IsFresh { get; set; }
 
         /// <summary>
-        /// 单价（隐藏价格时显示 ***）
+        /// 单价
         /// </summary>
         public double RetailPrice
         {
             get { return this._retailPrice; }
-            set { this._retailPrice = value; this.labPrice.Text = this.HidePrice ? "***" : value.ToString("f2"); }
+            set { this._retailPrice = value; this.labPrice.Text = value.ToString("f2"); }
         }
-
-        public bool HidePrice { get; set; }
 
         /// <summary>
         /// 录入数量（设置时不触发 InputChanged）

@@ -52,11 +52,6 @@ namespace BravoVo.UserControls.RetailPos.ComboItem
         /// </summary>
         public string I_Id { get; private set; }
 
-        /// <summary>
-        /// 商品名称
-        /// </summary>
-        public string I_Name { get; private set; }
-
         public double CurrentQty
         {
             get { return this._currentQty; }
@@ -78,7 +73,6 @@ namespace BravoVo.UserControls.RetailPos.ComboItem
         public void SetStr(string itemId, string itemName)
         {
             this.I_Id = itemId;
-            this.I_Name = itemName;
             this.labName.Text = itemName;
         }
     }
