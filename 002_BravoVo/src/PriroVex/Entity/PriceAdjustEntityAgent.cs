@@ -42,7 +42,7 @@ namespace BravoVo.Trans.Entity
                 {
                     if (client.SaveAndApprovePriceAdjust(new SaveAndApprovePriceAdjustRequest { PriceAdjust = master }))
                     {
-                        sqlbll.RunSql("update PriceAdjust set TransFlag='1' where Id='" + BaseUtil.VarToStr(master.Id).Replace("'", "''") + "'");
+                        MiraRen.SQLiteHelper.ExecuteNonQuery_Sale("update PriceAdjust set TransFlag='1' where Id=@Id", new System.Data.SQLite.SQLiteParameter[] { new System.Data.SQLite.SQLiteParameter("@Id", BaseUtil.VarToStr(master.Id)) });
                     }
                 }
                 catch (Exception ex)

@@ -25,6 +25,9 @@ namespace BravoVo.Trans.Entity
     [ApiClientType(typeof(VipClient))]
     public class YSUploadOrderEntityAgent : EntityAgent<YSUploadOrderRequst>
     {
+        /// <summary>本单在销售库 Retail 中的 Id（上传成功后按它置 YsTransFlag）。</summary>
+        private string sheetId;
+
         public YSUploadOrderEntityAgent(YSUploadOrderRequst entity) : base(entity) { }
 
         public override string Name { get { return "有数销售订单"; } }
@@ -71,7 +74,7 @@ namespace BravoVo.Trans.Entity
                                 });
                             }
                         }
-                        list.Add(new YSUploadOrderEntityAgent(request));
+                        list.Add(new YSUploadOrderEntityAgent(request) { sheetId = BaseUtil.VarToStr(dr["Id"]) });
                     }
                 }
             }
@@ -97,9 +100,9 @@ namespace BravoVo.Trans.Entity
 
         public override void ResetUploadTransFlag()
         {
-            if (!string.IsNullOrEmpty(this.Entity.thirdOrderId))
+            if (!string.IsNullOrEmpty(this.sheetId))
             {
-                new SaleSQLBLL().RunSql(string.Format("update Retail set YsTransFlag = '1' where UniquenessStr='{0}'", this.Entity.thirdOrderId.Replace("'", "''")));
+                new RetailBLL().UpLoadYsRetailStatus(this.sheetId, "1");
             }
         }
 
