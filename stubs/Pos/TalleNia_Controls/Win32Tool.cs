@@ -1,3 +1,5 @@
+// Stand-in for the vendor control library TalleNia_Controls (not in the tree, no package): its Win32 helpers
+// (on-screen keyboard key sending, top-most forms).
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -1,3 +1,5 @@
+// Stand-in for the vendor control library TalleNia_Controls (not in the tree, no package): its CtrlTool,
+// the thread-safe control setters the screens call.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

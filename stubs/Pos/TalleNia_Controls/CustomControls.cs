@@ -1,3 +1,5 @@
+// Stand-in for the vendor control library TalleNia_Controls (not in the tree, no package): the custom
+// controls the screens place (KMLabel, KMPanel, KMButton, KMImageButton, UFullBoardNum ...), as plain WinForms controls.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
