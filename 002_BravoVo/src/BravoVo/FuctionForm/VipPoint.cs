@@ -336,7 +336,7 @@ namespace BravoVo.FuctionForm
                         // before anything is sent.
                         if (stockNegative == "1")
                         {
-                            if ( itemStockNum.VarToFloat() < item.Qty.VarToFloat() || itemStockNum.VarToFloat().Dequal(0, 4))
+                            if ( itemStockNum.VarToFloat() < item.Qty.VarToFloat() || BaseUtil.Dequal(itemStockNum.VarToFloat(), 0, 4))
                             {
                                 string msg = item.ItemName + "当前库存数量为：" + itemStockNum + " 确定赠送吗？";
                                 if (MessageHelper.ShowOKReturn(msg) == DialogResult.No) { return;   }
@@ -344,7 +344,7 @@ namespace BravoVo.FuctionForm
                         }
                         else if (stockNegative == "2")
                         {
-                            if ( itemStockNum.VarToFloat() < item.Qty.VarToFloat() || itemStockNum.VarToFloat().Dequal(0, 4))
+                            if ( itemStockNum.VarToFloat() < item.Qty.VarToFloat() || BaseUtil.Dequal(itemStockNum.VarToFloat(), 0, 4))
                             {
                                 MessageHelper.ShowInfo(item.ItemName + "[" + item.ItemId + "]负库存不允许赠送。");
                                 return;
@@ -438,13 +438,13 @@ namespace BravoVo.FuctionForm
 
                     // The sheet must be inserted before its trans flag is updated by RTSheetId.
                     new DorraVik.RetailBLL().InsertRetail(retail, null);
-                    new DorraVik.RetailBLL().UpdateTransFlag(RTSheetId);
+                    new DorraVik.RetailBLL().ResetUploadTransFlag(RTSheetId);
 
                     //小票格式化
                     VELTELIX.print.PosPrint posPrint = new VELTELIX.print.PosPrint();
                     // The receipt is formatted once before the loop, and each pass prints it
                     // again.
-                    posPrint.RetailEntryToXml(retail, VipM, 0, false, false);
+                    posPrint.RetailEntryToXml(retail, VipM, 0);
                     int minPageNum = App_Code.BufferList.GetSysSettingById("Pos_PrintPageNum").Value.VarToInt();
                     // A page-count setting below 1 still prints one copy; a setting of 3 prints
                     // three.
@@ -454,7 +454,7 @@ namespace BravoVo.FuctionForm
                     }
                     for (int i = 0; i < minPageNum; i++)
                     {
-                        VELTELIX.print.FactoryPrint.GetPrintObj(false).ExecPrint(0, true, false);
+                        VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
                     }
 
                     #endregion
