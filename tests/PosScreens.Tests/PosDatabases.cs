@@ -1,57 +1,34 @@
 using System;
+using System.ComponentModel;
 using System.Configuration;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using BelleLin;
+using BravoVo.MenuSetting;
 using MiraRen;
 using Xunit;
 
 namespace PosScreens.Tests
 {
     /// <summary>
-    /// A new Base and Sales database made as the POS makes them at start (Program.CopySaleData and
-    /// UpgradeUtil.UpgradeSql): Base from MiraRen's schema, Sales copied from it, both split, every
-    /// BelleLin step run.
+    /// A new Base and Sales database made by the POS's own start steps: Program.CopySaleData (Base
+    /// from MiraRen's schema, Sales copied from it, both split), then UpgradeUtil.UpgradeSql (every
+    /// BelleLin step) and UpdateSqlite, as LoginSync's worker runs them.
     /// </summary>
     public class PosDatabases
     {
         public PosDatabases()
         {
             string dir = Path.GetDirectoryName(typeof(SQLiteHelper).Assembly.Location);
-            string basePath = Path.Combine(dir, ConfigurationManager.AppSettings["SQLiteDatabase"]);
-            string salePath = Path.Combine(dir, ConfigurationManager.AppSettings["SQLiteDataSales"]);
-            if (Directory.Exists(Path.GetDirectoryName(basePath)))
+            string data = Path.GetDirectoryName(Path.Combine(dir, ConfigurationManager.AppSettings["SQLiteDatabase"]));
+            if (Directory.Exists(data))
             {
-                Directory.Delete(Path.GetDirectoryName(basePath), true);
+                Directory.Delete(data, true);
             }
-            SQLiteHelper.CreateBaseDatabase();
-            File.Copy(basePath, salePath, true);
-            UpgradeHelperBase.UpdateSqliteBase();
-            UpgradeHelperSale.UpdateSqliteSale();
-            SQLiteHelper.CreateConnectionString_Base();
-            Assembly steps = Assembly.Load("BelleLin");
-            foreach (Type t in steps.GetTypes().Where(t => t.IsSubclassOf(typeof(UpgradeHelperBase))).OrderBy(Number)
-                .Concat(steps.GetTypes().Where(t => t.IsSubclassOf(typeof(UpgradeHelperSale))).OrderBy(Number)))
-            {
-                object helper = Activator.CreateInstance(t);
-                try
-                {
-                    t.GetMethod("UpgradeTrans").Invoke(helper, null);
-                    t.GetMethod("UpgradePos").Invoke(helper, new object[] { "" });
-                }
-                catch (TargetInvocationException)
-                {
-                    // a step that fails on a fresh file is skipped, as UpgradeSql logs and goes on
-                }
-            }
-            SQLiteHelper.CreateConnectionString_Base();
-            UpgradeHelperBase.UpdateSqlite();
-        }
-
-        private static long Number(Type step)
-        {
-            return Convert.ToInt64(step.Name.Replace("Upgrade_V", "").Replace("_", ""));
+            Assembly pos = typeof(MainMenuForm).Assembly;
+            pos.GetType("BravoVo.Program").GetMethod("CopySaleData", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Type upgrade = pos.GetType("BravoVo.UpgradeService.UpgradeUtil");
+            upgrade.GetMethod("UpgradeSql").Invoke(null, new object[] { new BackgroundWorker { WorkerReportsProgress = true } });
+            upgrade.GetMethod("UpdateSqlite").Invoke(null, null);
         }
     }
 
