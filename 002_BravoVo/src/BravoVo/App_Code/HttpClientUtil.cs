@@ -7,14 +7,19 @@ using Newtonsoft.Json;
 namespace BravoVo.App_Code
 {
     /// <summary>
-    /// AI 识别盒子等局域网 HTTP 接口的调用：GET、JSON POST、图片上传（multipart/form-data），
-    /// 应答按 JSON 反序列化。timeout 以秒计；超时抛出“操作超时”。isLog 为真时记录请求和应答。
+    /// AI 识别盒子等局域网 HTTP 接口的调用：GET、JSON POST（经 CybeLix.HttpUtility）、图片上传（multipart/form-data），
+    /// 应答按 JSON 反序列化。timeout 以秒计；上传超时抛出“操作超时”。isLog 为真时记录请求和应答。
     /// </summary>
     public static class HttpClientUtil
     {
+        private static string Address(string url)
+        {
+            return url.StartsWith("http") ? url : "http://" + url;
+        }
+
         private static HttpWebRequest Create(string url, string method, int timeout)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url.StartsWith("http") ? url : "http://" + url);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Address(url));
             request.Method = method;
             request.Timeout = timeout * 1000;
             request.ReadWriteTimeout = timeout * 1000;
@@ -51,7 +56,7 @@ namespace BravoVo.App_Code
 
         public static string Get(string url, int timeout)
         {
-            return Read(Create(url, "GET", timeout));
+            return CybeLix.HttpUtility.Get(Address(url), timeout * 1000);
         }
 
         public static T Get<T>(string url, bool isLog, int timeout)
@@ -64,14 +69,7 @@ namespace BravoVo.App_Code
         public static T Post<T>(string url, object data, bool isLog, int timeout)
         {
             string body = JsonConvert.SerializeObject(data);
-            HttpWebRequest request = Create(url, "POST", timeout);
-            request.ContentType = "application/json;charset=utf-8";
-            byte[] bytes = Encoding.UTF8.GetBytes(body);
-            using (Stream stream = request.GetRequestStream())
-            {
-                stream.Write(bytes, 0, bytes.Length);
-            }
-            string result = Read(request);
+            string result = CybeLix.HttpUtility.Post(Address(url), body, timeout * 1000);
             Log(isLog, url, body, result);
             return JsonConvert.DeserializeObject<T>(result);
         }
