@@ -538,5 +538,22 @@ namespace DorraVik
             return new ItemDAO().GetItemMemo(Id);
         }
         #endregion
+        /// <summary>
+        /// 选货方式列表
+        /// </summary>
+        /// <param name="values">选货方式设置值，格式:'1','2'</param>
+        public DataTable GetPickUpTypeList(string values)
+        {
+            List<string> list = (values ?? "").Split(',').Select(v => v.Trim().Trim('\'')).Where(v => v.Length > 0).ToList();
+            return new ItemDAO().GetPickUpTypeList(list);
+        }
+
+        /// <summary>
+        /// 字典表中某一类型的选项（OptionId, OptionName）
+        /// </summary>
+        public DataTable GetDictTableList(string dictType)
+        {
+            return new ItemDAO().GetDictTableList(dictType);
+        }
     }
 }

@@ -27,5 +27,12 @@ namespace DorraVik
         {
             return new ItemBrandDAO().GetItemBrandById(itemBrandId);
         }
+        /// <summary>
+        /// 品牌表（Id, Name），按编号、名称查找，空则不限
+        /// </summary>
+        public System.Data.DataTable GetItemBrand(string id, string name)
+        {
+            return new ItemBrandDAO().GetItemBrand(id, name);
+        }
     }
 }

@@ -55,5 +55,25 @@ namespace MiraRen
             }
             return null;
         }
+        /// <summary>
+        /// 品牌表（Id, Name）：id 非空时按编号，name 非空时按名称模糊查找
+        /// </summary>
+        public DataTable GetItemBrand(string id, string name)
+        {
+            string sql = " Select Id,Name From ItemBrand where 1=1 ";
+            var parms = new List<System.Data.SQLite.SQLiteParameter>();
+            if (!string.IsNullOrEmpty(id))
+            {
+                sql += " and Id=@Id ";
+                parms.Add(new System.Data.SQLite.SQLiteParameter("@Id", id));
+            }
+            if (!string.IsNullOrEmpty(name))
+            {
+                sql += " and Name like '%' || @Name || '%' ";
+                parms.Add(new System.Data.SQLite.SQLiteParameter("@Name", name));
+            }
+            sql += " order by Id";
+            return ExecuteDataTable_Base(sql, parms.Count > 0 ? parms.ToArray() : null);
+        }
     }
 }

@@ -1799,5 +1799,39 @@ namespace MiraRen
         {
             return value == null ? null : value.Replace("'", "''");
         }
+        /// <summary>
+        /// 选货方式列表：SysSetting 中 Retail_PickUpType_* 各项，其值在 values 中的（如 1 启用、2 默认），按选货方式码排序
+        /// </summary>
+        public DataTable GetPickUpTypeList(IList<string> values)
+        {
+            var parms = new List<SQLiteParameter>();
+            var names = new List<string>();
+            for (int i = 0; i < values.Count; i++)
+            {
+                names.Add("@Value" + i);
+                parms.Add(new SQLiteParameter("@Value" + i, values[i]));
+            }
+            if (names.Count == 0)
+            {
+                names.Add("NULL");
+            }
+            string sql = @"select Id,(case Id when 'Retail_PickUpType_Now' then '0'
+                                      when 'Retail_PickUpType_SelfTake' then '1'
+                                      when 'Retail_PickUpType_Send' then '2'
+                                      when 'Retail_PickUpType_OurSelfSend' then '3' end) as PickUpType,
+                                      Name,
+                                      Value from SysSetting
+                                      where Id in('Retail_PickUpType_Now','Retail_PickUpType_SelfTake','Retail_PickUpType_Send','Retail_PickUpType_OurSelfSend') and Value in(" + string.Join(",", names) + ") order by PickUpType";
+            return SQLiteHelper.ExecuteDataTable_Base(sql, parms.ToArray());
+        }
+
+        /// <summary>
+        /// 字典表中某一类型的选项（OptionId, OptionName）
+        /// </summary>
+        public DataTable GetDictTableList(string dictType)
+        {
+            return SQLiteHelper.ExecuteDataTable_Base("select OptionId,OptionName from DictTable where DictType=@DictType order by OptionId",
+                new SQLiteParameter[] { new SQLiteParameter("@DictType", dictType ?? "") });
+        }
     }
 }

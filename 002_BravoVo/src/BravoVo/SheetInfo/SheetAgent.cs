@@ -104,6 +104,10 @@ namespace BravoVo.SheetInfo
 
         public static List<string> listWeightScaleType = new List<string> { "AcsAB", "Acs1SAB", "AclasPS1XScale" };//指示牌类型的电子秤
         public static string FuncId = "";//权限Id
+        /// <summary>
+        /// 权限Id（新品申请单等页面用此名设置，同 FuncId）
+        /// </summary>
+        public static string SysFuncId { get { return FuncId; } set { FuncId = value; } }
 
         public static string SupplierId = "";//供应商
         public static string BranchId = "";

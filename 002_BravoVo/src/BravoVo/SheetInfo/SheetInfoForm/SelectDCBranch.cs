@@ -15,6 +15,10 @@ namespace BravoVo.SheetInfo.SheetInfoForm
     public class SelectDCBranch : Form
     {
         public string _BranchIdAndName = "";
+        /// <summary>
+        /// 选中机构的经营方式（行里有 SellWay 列时），"[经营方式] 名称"；没有则为空
+        /// </summary>
+        public string _OtherInfo = "";
 
         private readonly string sheetType;
         private readonly System.Windows.Forms.TextBox txtSearch = new System.Windows.Forms.TextBox();
@@ -73,6 +77,7 @@ namespace BravoVo.SheetInfo.SheetInfoForm
             string id = Convert.ToString(row.Table.Columns.Contains("BranchId") ? row["BranchId"] : row["Id"]).Trim();
             string name = row.Table.Columns.Contains("Name") ? Convert.ToString(row["Name"]).Trim() : "";
             this._BranchIdAndName = "[" + id + "]" + name;
+            this._OtherInfo = row.Table.Columns.Contains("SellWay") ? Quanerel.Core.BaseUtil.EncodeKey(row["SellWay"], row.Table.Columns.Contains("SellWayName") ? Convert.ToString(row["SellWayName"]) : "") : "";
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
