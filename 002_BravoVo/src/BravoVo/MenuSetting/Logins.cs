@@ -81,6 +81,28 @@ namespace BravoVo.MenuSetting
             {
                 return "该用户已停用！";
             }
+            // 启用登录时 MAC 地址验证的操作员：本机须在总部审核通过的机器（SysMacAddr）中；否则联网时提交授权申请
+            if (!string.IsNullOrEmpty(oper.RequireValidateMacAddr) && oper.RequireValidateMacAddr != "0"
+                && !new SysMacAddrBLL().MacAddrExists(_SysSetting.GetMacAddressStr))
+            {
+                string message = "本机未经授权，请等待管理员审核通过后再次登录。";
+                if (MainMenuForm.isInternet)
+                {
+                    try
+                    {
+                        string ret = new UtilClient().AddMacAddReq(new AddMacAddReqRequest { MacAddress = _SysSetting.GetMacAddressStr, OperId = oper.Id, BranchId = User.posBranchId, BranchName = User.posBranchName });
+                        if (!string.IsNullOrEmpty(ret))
+                        {
+                            message = ret;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Share.Log("提交MAC授权申请失败：" + ex.Message, false);
+                    }
+                }
+                return message;
+            }
             User.oper = oper;
             User.userId = oper.Id;
             User.userName = oper.Name;
