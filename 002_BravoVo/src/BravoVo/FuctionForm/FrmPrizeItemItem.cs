@@ -298,7 +298,7 @@ namespace BravoVo.FuctionForm
                 // but the drawer and the receipt are skipped.
                 RetailUploadInfo result = UploadSheet.RetailExec(PosRetail, null);
 
-                if (result.retailUploadStatu != RetailUploadStatu.finish)
+                if (result.retailUploadStatu != ResultStatus.Success)
                 {
                     Share.Log("兑换商品上传失败，单号：" + PosRetail.Id + "。原因：" + result.message, true);
                     MessageHelper.ShowInfo("兑换商品失败。");
