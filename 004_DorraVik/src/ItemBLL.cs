@@ -437,6 +437,21 @@ namespace DorraVik
             return new ItemDAO().GetBarcodePrintData(itemIdList, branchId, dict);
         }
 
+        /// <summary>
+        /// 单据条码打印的数据，多一列 CodeResult 放单据生成的条码
+        /// </summary>
+        public DataTable GetSheetBarcodePrintData(string itemIdList, string branchId)
+        {
+            DataTable dt = new ItemDAO().GetSheetBarcodePrintData(itemIdList, branchId);
+            dt.Columns.Add("CodeResult");
+            return dt;
+        }
+
+        public string GetSheetBarcodePrintStr(DataTable dt, Dictionary<string, double> dict)
+        {
+            return new ItemDAO().GetSheetBarcodePrintStr(dt, dict);
+        }
+
         public DataTable GetItemInPrizeItem(string ItemId, string Barcode, string BranchId)
         {
             return new ItemDAO().GetItemInPrizeItem(ItemId, Barcode, BranchId);

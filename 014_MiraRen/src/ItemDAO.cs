@@ -1290,8 +1290,18 @@ namespace MiraRen
         /// </summary>
         public string GetBarcodePrintData(string itemIdList, string branchId, Dictionary<string, double> dict)
         {
-            StringBuilder backValue = new StringBuilder();
-            using (DataTable Dt = SQLiteHelper.ExecuteDataTable_Base(String.Format(@"select rtrim(Item.Id) as item_no ,
+            using (DataTable Dt = GetSheetBarcodePrintData(itemIdList, branchId))
+            {
+                return GetSheetBarcodePrintStr(Dt, dict);
+            }
+        }
+
+        /// <summary>
+        /// 条码打印数据（商品、价格、会员价、促销价），每个商品一行
+        /// </summary>
+        public DataTable GetSheetBarcodePrintData(string itemIdList, string branchId)
+        {
+            return SQLiteHelper.ExecuteDataTable_Base(String.Format(@"select rtrim(Item.Id) as item_no ,
                                             Item.Barcode as item_subno ,
                                             substr(Item.Name, 1, 20) as item_name ,
                                             ifnull(case when ( ( Unit.Name like '千克'
@@ -1501,7 +1511,15 @@ namespace MiraRen
                                             where Item.ItemStatus in ('0','1','3')
                                             and Item.Id in ({1})", Quanerel.Core.SqlUtil.GetSQLValue(branchId), itemIdList, Quanerel.Core.SqlUtil.GetSQLValue(branchId),
                                             Quanerel.Core.SqlUtil.GetSQLValue(branchId), Quanerel.Core.SqlUtil.GetSQLValue(branchId), Quanerel.Core.SqlUtil.GetSQLValue(branchId)
-                                            )))
+                                            ));
+        }
+
+        /// <summary>
+        /// 条码打印机读取的文本：每个商品一行，Tab 分隔；数量取 dict 中该商品的合计，条码取 CodeResult（单据生成的电子秤条码），没有则取商品条码
+        /// </summary>
+        public string GetSheetBarcodePrintStr(DataTable Dt, Dictionary<string, double> dict)
+        {
+            StringBuilder backValue = new StringBuilder();
             {
 
                 if (Dt != null && Dt.Rows.Count > 0)
@@ -1514,7 +1532,7 @@ namespace MiraRen
                             + "\t" + Quanerel.Core.BaseUtil.VarToStr(dict.Where(x => x.Key.Trim() == Quanerel.Core.BaseUtil.VarToStr(dr["item_no"]).Trim())
                                                                             .Sum(x => x.Value))
                             + "\t" + Quanerel.Core.BaseUtil.VarToStr(dr["item_no"])
-                            + "\t" + Quanerel.Core.BaseUtil.VarToStr(dr["item_subno"])
+                            + "\t" + Quanerel.Core.BaseUtil.VarToStr(Dt.Columns.Contains("CodeResult") && !string.IsNullOrEmpty(Quanerel.Core.BaseUtil.VarToStr(dr["CodeResult"])) ? dr["CodeResult"] : dr["item_subno"])
                             + "\t" + Quanerel.Core.BaseUtil.VarToStr(dr["item_name"])
                             + "\t" + Quanerel.Core.BaseUtil.VarToStr(dr["unit_no"])
                             + "\t" + Quanerel.Core.BaseUtil.VarToStr(Quanerel.Core.BaseUtil.VarToFloat(dr["spec_price"], 2))

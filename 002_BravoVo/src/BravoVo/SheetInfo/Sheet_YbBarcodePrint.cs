@@ -74,7 +74,7 @@ namespace BravoVo.SheetInfo
             }
             #endregion
 
-            btnSaveAndApprove.labStrText = "标签打印";
+            btnSaveAndApprove.Text = "标签打印";
 
             /*-----单据打印生成条码初始化-----*/
 
