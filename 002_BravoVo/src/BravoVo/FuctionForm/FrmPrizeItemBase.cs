@@ -44,6 +44,7 @@ namespace BravoVo.FuctionForm
 
             RetailEntry re = new RetailEntry();
             re.SheetId = PosRetail.Id;
+            re.Sequence = 1;
             re.ItemId = ItemTable.Id;
             re.ItemName = ItemTable.ItemName;
             re.BarCode = ItemTable.BarCode;
@@ -54,6 +55,7 @@ namespace BravoVo.FuctionForm
             re.PrintActualQty = qty.ToString();
             re.SubAmt = PosRetail.Amount;
             re.ActualPrice = qty > 0 ? Math.Round(PosRetail.Amount / qty, 2) : 0;
+            re.PromotionFlag = "0";
             re.InvoiceFlag = "0";
             re.PickUpType = "0";
             PosRetail.RetailEntryList = new List<RetailEntry> { re };

@@ -14,6 +14,12 @@ namespace BravoVo.UserControls.TextBox
 
         public int FormatNum { get; set; } = -1;
 
+        public TextBox_Watermark()
+        {
+            // the forms' designers give it a transparent background
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         public string DefaultText { get { return this._defaultText; } set { this._defaultText = value ?? ""; this.SetColor(); } }
         public string defaultText { get { return this._defaultText; } }
 

@@ -1,0 +1,61 @@
+using System;
+using System.Data.SQLite;
+using System.Windows.Forms;
+using BravoVo.FuctionForm;
+using BravoVo.MenuSetting;
+using BravoVo.UserControls;
+using MiraRen;
+using PelroTor;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>Prize exchange (FrmPrizeItemItem): a scanned prize code finds the prize and the item it gives out.</summary>
+    [Collection("pos")]
+    public class PrizeExchangeTests : SQLiteHelper
+    {
+        /// <summary>The prize window with the cashier's Enter key (search).</summary>
+        private class PrizeScreen : FrmPrizeItemItem
+        {
+            public void Press(Keys key)
+            {
+                Message m = Message.Create(Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+                ProcessCmdKey(ref m, key);
+            }
+
+            public void Scan(string code)
+            {
+                Controls.Find("QuantityTxt", true)[0].Text = code;
+            }
+        }
+
+        [Fact]
+        public void ScannedPrizeCode_ShowsItsItemAndTheQuantityGivenOut()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from PrizeItem");
+            ExecuteNonQuery_Base("delete from Item where Id='200001'");
+            ExecuteNonQuery_Base("insert or ignore into Unit(Id,Name) values('U1','个')");
+            ExecuteNonQuery_Base(@"insert into Item(Id,Barcode,Name,UnitId,RetailPrice,VipPrice,ItemStatus,StockFlag,FreshFlag,ValuationFlag,POSSalesFlag,DisplayObsoleteFlag,ParentId,ItemClsId)
+                                   values('200001','6900000002001','保温杯','U1',30.00,30.00,'0','1','0','0','1','0','','01')");
+            ExecuteNonQuery_Base(@"insert into PrizeItem(Id,Barcode,ItemName,AddMoneyChange,ChangeItemId,ChangeFactor,ItemType,ItemStatus)
+                                   values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0')");
+            MainMenuForm.isInternet = false;
+            User.posBranchId = "0101";
+            MessageBoxWin.IsAutos = true;
+
+            using (var screen = new PrizeScreen())
+            {
+                screen.Show();
+                screen.Scan("6900000002001");
+                screen.Press(Keys.Enter);
+
+                Assert.Equal("200001", screen.Controls.Find("labItemId", true)[0].Text);
+                Assert.Equal("保温杯", screen.Controls.Find("labItemName", true)[0].Text);
+                Assert.Equal("1", screen.Controls.Find("txtQty", true)[0].Text);
+                // one exchange gives out the prize's change factor of its item
+                Assert.Equal(2m, decimal.Parse(screen.Controls.Find("labSum", true)[0].Text));
+            }
+        }
+    }
+}
