@@ -111,13 +111,15 @@ namespace PosApi
             _post["Util/AddMacAddReq"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
+                // As the server's AddMacAddReq: a machine asks once, then waits for approval.
+                if (_store.List("SysMacAddr").Any(m => (string)m["MacAddr"] == (string)r["MacAddress"])) return "";
                 int id = _store.Next("SysMacAddr");
                 _store.Add("SysMacAddr", new JObject
                 {
                     ["FlowId"] = id, ["Id"] = id.ToString(), ["MacAddr"] = r["MacAddress"], ["OperId"] = r["OperId"],
                     ["OperBranchId"] = r["BranchId"], ["OperDate"] = DateTime.Now, ["ApproveFlag"] = "0"
                 });
-                return id.ToString();
+                return "您已经提交授权申请，请等待管理员审核通过后再次登录。";
             };
             _get["Util/GetSysMacAddrEntityList"] = (q, b) => SyncList(_store.List("SysMacAddr"), q);
 
