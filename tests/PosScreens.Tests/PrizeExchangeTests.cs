@@ -14,7 +14,7 @@ namespace PosScreens.Tests
     [Collection("pos")]
     public class PrizeExchangeTests : SQLiteHelper
     {
-        /// <summary>The prize window with the cashier's Enter key (search).</summary>
+        /// <summary>The prize window with the cashier's keys (Enter searches, F3 confirms).</summary>
         private class PrizeScreen : FrmPrizeItemItem
         {
             public void Press(Keys key)
@@ -30,7 +30,7 @@ namespace PosScreens.Tests
         }
 
         [Fact]
-        public void ScannedPrizeCode_ShowsItsItemAndTheQuantityGivenOut()
+        public void ScannedPrizeCode_ShowsItsItemAndSavesTheExchangeSale()
         {
             CreateConnectionString_Base();
             ExecuteNonQuery_Base("delete from PrizeItem");
@@ -41,7 +41,9 @@ namespace PosScreens.Tests
             ExecuteNonQuery_Base(@"insert into PrizeItem(Id,Barcode,ItemName,AddMoneyChange,ChangeItemId,ChangeFactor,ItemType,ItemStatus)
                                    values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0')");
             MainMenuForm.isInternet = false;
-            User.posBranchId = "0101";
+            User.posBranchId = User.posStorageId = "0101";
+            User.userId = "1001";
+            User.oper = new JalnoVo.Operator { Id = "1001", Name = "收银员", BranchId = "0101" };
             MessageBoxWin.IsAutos = true;
 
             using (var screen = new PrizeScreen())
@@ -55,6 +57,12 @@ namespace PosScreens.Tests
                 Assert.Equal("1", screen.Controls.Find("txtQty", true)[0].Text);
                 // one exchange gives out the prize's change factor of its item
                 Assert.Equal(2m, decimal.Parse(screen.Controls.Find("labSum", true)[0].Text));
+
+                // confirming saves the exchange sale offline: the prize item line, nothing to pay
+                CreateConnectionString_Sale();
+                ExecuteNonQuery_Sale("delete from RetailEntry where ItemId='200001'");
+                screen.Press(Keys.F3);
+                Assert.Equal(2.0, Convert.ToDouble(ExecuteScalar_Sale("select ActualQty from RetailEntry e join Retail r on r.Id=e.SheetId where e.ItemId='200001' and r.Memo='兑换商品'")));
             }
         }
     }
