@@ -684,27 +684,27 @@ namespace MiraRen
             List<SQLiteParameter> Param = new List<SQLiteParameter>();
             for (int i = 0; i < VipCashFlowList.Count; i++)
             {
-                string.Format(@"insert into VipCashFlow(VipId,AcqtualAmt,PayAmt,
+                result += string.Format(@"insert into VipCashFlow(VipId,AcqtualAmt,PayAmt,
                                                                              BalanceAmt,Type,OperId,
                                                                              OperDate,BranchId,Memo,
                                                                              RechargeSchemeId,ItemId,UseCounter,YSUserId)
                                                                       values(@VipId{0},@AcqtualAmt{0},@PayAmt{0},
                                                                              @BalanceAmt{0},@Type{0},@OperId{0},
                                                                              @OperDate{0},@BranchId{0},@Memo{0},
-                                                                             @RechargeSchemeId{0},@ItemId{0},@UseCounter{0},@YSUserId{0})", i);
-                Param.Add(new SQLiteParameter("@VipId", VipCashFlowList[i].VipId));
-                Param.Add(new SQLiteParameter("@AcqtualAmt", VipCashFlowList[i].AcqtualAmt));
-                Param.Add(new SQLiteParameter("@PayAmt", VipCashFlowList[i].PayAmt));
-                Param.Add(new SQLiteParameter("@BalanceAmt", VipCashFlowList[i].BalanceAmt));
-                Param.Add(new SQLiteParameter("@Type", VipCashFlowList[i].Type));
-                Param.Add(new SQLiteParameter("@OperId", VipCashFlowList[i].OperId));
-                Param.Add(new SQLiteParameter("@OperDate", DateTime.Now));
-                Param.Add(new SQLiteParameter("@BranchId", VipCashFlowList[i].BranchId));
-                Param.Add(new SQLiteParameter("@Memo", "POS系统支付流水"));
-                Param.Add(new SQLiteParameter("@RechargeSchemeId", retailId));
-                Param.Add(new SQLiteParameter("@ItemId", VipCashFlowList[i].ItemId));
-                Param.Add(new SQLiteParameter("@UseCounter", VipCashFlowList[i].UseCounter));
-                Param.Add(new SQLiteParameter("@YSUserId", ysUserID));
+                                                                             @RechargeSchemeId{0},@ItemId{0},@UseCounter{0},@YSUserId{0});", i);
+                Param.Add(new SQLiteParameter(string.Format("@VipId{0}", i), VipCashFlowList[i].VipId));
+                Param.Add(new SQLiteParameter(string.Format("@AcqtualAmt{0}", i), VipCashFlowList[i].AcqtualAmt));
+                Param.Add(new SQLiteParameter(string.Format("@PayAmt{0}", i), VipCashFlowList[i].PayAmt));
+                Param.Add(new SQLiteParameter(string.Format("@BalanceAmt{0}", i), VipCashFlowList[i].BalanceAmt));
+                Param.Add(new SQLiteParameter(string.Format("@Type{0}", i), VipCashFlowList[i].Type));
+                Param.Add(new SQLiteParameter(string.Format("@OperId{0}", i), VipCashFlowList[i].OperId));
+                Param.Add(new SQLiteParameter(string.Format("@OperDate{0}", i), DateTime.Now));
+                Param.Add(new SQLiteParameter(string.Format("@BranchId{0}", i), VipCashFlowList[i].BranchId));
+                Param.Add(new SQLiteParameter(string.Format("@Memo{0}", i), "POS系统支付流水"));
+                Param.Add(new SQLiteParameter(string.Format("@RechargeSchemeId{0}", i), retailId));
+                Param.Add(new SQLiteParameter(string.Format("@ItemId{0}", i), VipCashFlowList[i].ItemId));
+                Param.Add(new SQLiteParameter(string.Format("@UseCounter{0}", i), VipCashFlowList[i].UseCounter));
+                Param.Add(new SQLiteParameter(string.Format("@YSUserId{0}", i), ysUserID));
             }
             return Param;
         }

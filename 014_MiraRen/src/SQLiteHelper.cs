@@ -987,6 +987,8 @@ namespace MiraRen
         public static int ExecuteNonQuery_Sale(string sql, SQLiteTransaction transaction, SQLiteParameter[] parameters = null)
         {
             int result = 0;   //受影响的行数
+            // A list with no rows gives an empty statement: System.Data.SQLite 2.x fails on one, 1.0.x ran nothing.
+            if (string.IsNullOrEmpty(sql)) return result;
             using (SQLiteCommand cmd = new SQLiteCommand(_SaleConnection))
             {
                 cmd.Transaction = transaction;

@@ -50,7 +50,7 @@ namespace Pos.Tests
                     Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
                 }
 
-                Assert.True(new RetailBLL().InsertRetail(retail, null));
+                Assert.True(new RetailBLL().InsertRetail(retail, page.vipCashFlowList));
                 OrderProcessServer.BuidOrder(retail, null, null, null, TempRetail.Sellwaystr, 0);
 
                 DataTable sale = PosDatabase.Sale("select Amount,SellWay from Retail where Id=@Id", new SQLiteParameter("@Id", retail.Id));

@@ -248,12 +248,12 @@ namespace BravoVo.FuctionForm
                 // redemption and quantity × AddMoneyChange for the pay-extra kind, e.g. 3 × 10 =
                 // 30.
                 double VipBalance = BaseUtil.VarToFloat(labPrice.Text);
-                List<RetailPay> RetailPayList = null;
+                List<RetailPay> RetailPayList = new List<RetailPay>();
                 //生成POS零售数据
                 Retail PosRetail = new Retail();
                 PosRetail.Amount = VipBalance;
                 RetailExchange(PosRetail, ItemType,BaseUtil.VarToFloat(labItemPrice.Text), BaseUtil.VarToFloat(labSum.Text));
-                // Only "加钱兑换" opens PayMentForm. A plain redemption saves with no
+                // Only "加钱兑换" opens PayMentForm. A plain redemption saves with an empty
                 // RetailPayList.
                 if (ItemType == "加钱兑换")
                 {
