@@ -1,9 +1,6 @@
 using CybeLix;
 using System;
 using System.Data;
-using System.Drawing;
-using System.Windows.Forms;
-using BravoVo.MenuSetting;
 using PelroTor;
 
 namespace BravoVo.SheetInfo.SheetInfoForm
@@ -12,7 +9,7 @@ namespace BravoVo.SheetInfo.SheetInfoForm
     /// 选择源单：按单据类型从服务器取可引用的单据（SheetClient.GetVoucherListByParam，可按单号筛选），
     /// 双击或回车选中：VoucherId 为单号，DCBranch 为 "[机构号]机构名"，TargetBranch 为目标机构号。
     /// </summary>
-    public class SelectVoucher : Form
+    public class SelectVoucher : SelectListForm
     {
         public string VoucherId = "";
         public string DCBranch = "";
@@ -23,49 +20,16 @@ namespace BravoVo.SheetInfo.SheetInfoForm
         public string SalesSaleMan = "";
 
         private readonly string sheetType;
-        private readonly System.Windows.Forms.TextBox txtVoucherId = new System.Windows.Forms.TextBox();
-        private readonly DataGridView grid = new DataGridView();
 
         public SelectVoucher(string sheetType)
+            : base("选择单据", 700, true, "断网，无法查询单据")
         {
             this.sheetType = sheetType;
-            this.Text = "选择单据";
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.ShowInTaskbar = false;
-            this.Size = new Size(700, 480);
-            this.txtVoucherId.Dock = DockStyle.Top;
-            this.txtVoucherId.Font = new Font("微软雅黑", 12F);
-            this.grid.Dock = DockStyle.Fill;
-            this.grid.ReadOnly = true;
-            this.grid.AllowUserToAddRows = false;
-            this.grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.grid.MultiSelect = false;
-            this.grid.CellDoubleClick += (s, e) => this.Choose();
-            this.Controls.Add(this.grid);
-            this.Controls.Add(this.txtVoucherId);
         }
 
-        protected override void OnLoad(EventArgs e)
+        protected override object GetList(string key)
         {
-            base.OnLoad(e);
-            if (!MainMenuForm.isInternet)
-            {
-                MessageHelper.ShowInfo("断网，无法查询单据");
-                return;
-            }
-            this.Query();
-        }
-
-        private void Query()
-        {
-            try
-            {
-                this.grid.DataSource = new SheetClient().GetVoucherListByParam(sheetType, User.oper.Id, User.oper.BranchId, User.posBranchId, this.txtVoucherId.Text.Trim(), "");
-            }
-            catch (Exception ex)
-            {
-                MessageHelper.ShowInfo(ex.Message);
-            }
+            return new SheetClient().GetVoucherListByParam(sheetType, User.oper.Id, User.oper.BranchId, User.posBranchId, key, "");
         }
 
         private static string Col(DataRow row, params string[] names)
@@ -80,13 +44,8 @@ namespace BravoVo.SheetInfo.SheetInfoForm
             return "";
         }
 
-        private void Choose()
+        protected override void Pick(DataRow row)
         {
-            if (this.grid.CurrentRow == null || !(this.grid.CurrentRow.DataBoundItem is DataRowView))
-            {
-                return;
-            }
-            DataRow row = ((DataRowView)this.grid.CurrentRow.DataBoundItem).Row;
             this.VoucherId = Col(row, "Id", "SheetId", "VoucherId");
             string branchId = Col(row, "BranchId", "DBranchId", "SupplierId");
             string branchName = Col(row, "BranchName", "DBranchName", "SupplierName");
@@ -96,30 +55,6 @@ namespace BravoVo.SheetInfo.SheetInfoForm
             this.SalesCustomer = string.IsNullOrEmpty(customerId) ? "" : "[" + customerId + "]" + Col(row, "CustomerName");
             string saleManId = Col(row, "SalesManId", "SalesMan");
             this.SalesSaleMan = string.IsNullOrEmpty(saleManId) ? "" : "[" + saleManId + "]" + Col(row, "SalesManName");
-            this.DialogResult = DialogResult.OK;
-            this.Close();
-        }
-
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            switch (keyData)
-            {
-                case Keys.Enter:
-                    if (this.txtVoucherId.Focused)
-                    {
-                        this.Query();
-                    }
-                    else
-                    {
-                        this.Choose();
-                    }
-                    return true;
-                case Keys.Escape:
-                    this.DialogResult = DialogResult.Cancel;
-                    this.Close();
-                    return true;
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
         }
     }
 }
