@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace BravoVo.CardService.MHICFunc
 {
     /// <summary>
-    /// Bindings for the SRD_U100 reader library (Mwic_32).
+    /// Bindings for the Mwic_32 reader library, shared by the SRD_U100 and MH_URF_R330 readers.
     /// </summary>
     public class SRD_U100_Common
     {
