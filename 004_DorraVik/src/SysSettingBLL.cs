@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MiraRen;
 using JalnoVo;
 using System.Data;
+using Quanerel.Core;
 
 namespace DorraVik
 {
@@ -106,6 +107,50 @@ namespace DorraVik
         {
             return new SysSettingDao().GetSysSoftWareAuth();
         }
+
+        #region 设置上传与下载
+        public void SetUpLoadSysSetting(string Id)
+        {
+            new SysSettingDao().SetUpLoadSysSetting(Id);
+        }
+
+        public DataTable GetUpLoadSysSetting()
+        {
+            return new SysSettingDao().GetUpLoadSysSetting();
+        }
+
+        /// <summary>
+        /// 把服务器下载的配置项写入本机（有则改值，无则新增）
+        /// </summary>
+        public bool DownLoadSyssetting(DataTable syssetting)
+        {
+            SysSettingDao dao = new SysSettingDao();
+            foreach (DataRow row in syssetting.Rows)
+            {
+                string id = BaseUtil.VarToStr(row["Id"]).Trim();
+                if (string.IsNullOrEmpty(id))
+                    continue;
+                dao.UpdateSysSetting(id, BaseUtil.VarToStr(row["Value"]), BaseUtil.VarToStr(row["Name"]), BaseUtil.VarToStr(row["ModifiableFlag"]), BaseUtil.VarToStr(row["Description"]));
+                dao.SetUpLoadSysSetting(id);
+            }
+            return true;
+        }
+
+        public DataTable GetItemOrClsDisplayALL()
+        {
+            return new SysSettingDao().GetItemOrClsDisplayALL();
+        }
+
+        public bool InsertItemOrClsDisplayALL(DataTable dt)
+        {
+            return new SysSettingDao().InsertItemOrClsDisplayALL(dt);
+        }
+
+        public void ClearAllItemOrClsDisplay()
+        {
+            new SysSettingDao().ClearAllItemOrClsDisplay();
+        }
+        #endregion
 
         #region 商品和分类显示方式
         /// <summary>

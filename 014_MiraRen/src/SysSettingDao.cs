@@ -250,6 +250,63 @@ namespace MiraRen
 
 
         /// <summary>
+        /// 记下随设置上传到服务器的配置项（UpdateSessting 的 ISServer 为 true 时）
+        /// </summary>
+        public void SetUpLoadSysSetting(string Id)
+        {
+            ExecuteNonQuery_Base("create table if not exists SysSettingUpLoad(Id varchar(100) primary key not null)", null);
+            ExecuteNonQuery_Base("insert or ignore into SysSettingUpLoad(Id) values(@Id)", new SQLiteParameter[] { new SQLiteParameter("@Id", Id) });
+        }
+
+        /// <summary>
+        /// 要上传的配置项
+        /// </summary>
+        public DataTable GetUpLoadSysSetting()
+        {
+            ExecuteNonQuery_Base("create table if not exists SysSettingUpLoad(Id varchar(100) primary key not null)", null);
+            return ExecuteDataTable_Base("select a.Id,a.Name,a.Value,a.ModifiableFlag,a.Description from SysSetting a inner join SysSettingUpLoad b on a.Id=b.Id", null);
+        }
+
+        /// <summary>
+        /// 本机的屏蔽范围（本地只有一种显示类型 "0"）
+        /// </summary>
+        public DataTable GetItemOrClsDisplayALL()
+        {
+            return ExecuteDataTable_Base("select '0' as DispalyType,OrginType,Id,Barcode from ItemOrClsDisplay", null);
+        }
+
+        /// <summary>
+        /// 用下载的屏蔽范围替换本地的
+        /// </summary>
+        public bool InsertItemOrClsDisplayALL(DataTable dt)
+        {
+            SQLiteTransaction tran = GetTransaction_Base();
+            try
+            {
+                ExecuteNonQuery_Base("delete from ItemOrClsDisplay", tran, null);
+                foreach (DataRow row in dt.Rows)
+                {
+                    ExecuteNonQuery_Base("insert into ItemOrClsDisplay(OrginType,Id,Barcode) values(@OrginType,@Id,@Barcode)", tran, new SQLiteParameter[] {
+                        new SQLiteParameter("@OrginType", BaseUtil.VarToStr(row["OrginType"])),
+                        new SQLiteParameter("@Id", BaseUtil.VarToStr(row["Id"])),
+                        new SQLiteParameter("@Barcode", BaseUtil.VarToStr(row["Barcode"])) });
+                }
+                CommitTransaction_Base();
+                return true;
+            }
+            catch (Exception)
+            {
+                RollbackTransaction_Base();
+                throw;
+            }
+        }
+
+        public void ClearAllItemOrClsDisplay()
+        {
+            ExecuteNonQuery_Base("delete from ItemOrClsDisplay", null);
+        }
+
+        /// <summary>
         /// 新增要显示的品类或商品
         /// </summary>
         /// <param name="regionType"></param>

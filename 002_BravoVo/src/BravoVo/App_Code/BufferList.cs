@@ -426,8 +426,11 @@ namespace BravoVo.App_Code
         /// </summary>
         /// <param name="Id">配置名称</param>
         /// <param name="val">配置值</param>
-        public static bool UpdateSessting(string Id, string val, bool IsSaveLog = true, string Name = "", string ModifiableFlag = "", string Description = "")
+        /// <param name="ISServer">随设置上传到服务器的配置项</param>
+        public static bool UpdateSessting(string Id, string val, bool IsSaveLog = true, string Name = "", string ModifiableFlag = "", string Description = "", bool ISServer = false)
         {
+            if (ISServer)
+                new SysSettingBLL().SetUpLoadSysSetting(Id);
             // Returns true only when the cached value already equals val; after a real write isOk
             // is never set, so the result is false. The BLL update runs whether or not the Id was
             // cached.

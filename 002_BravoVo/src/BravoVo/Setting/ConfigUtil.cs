@@ -298,14 +298,23 @@ namespace BravoVo.Setting
         /// </summary>
         public static void ReStartApp()
         {
-            RemoveOperLoginInfo();
-            // The executable is looked up next to this assembly; "U" is passed as an argument to
-            // the new instance.
+            ReStartApp("U", true);
+        }
+
+        /// <summary>
+        /// 重启程序：args 传给新进程，removeLoginInfo 时先移除登录信息
+        /// </summary>
+        public static void ReStartApp(string args, bool removeLoginInfo)
+        {
+            if (removeLoginInfo)
+                RemoveOperLoginInfo();
+            // The executable is looked up next to this assembly; args (callers pass "U") go to the
+            // new instance.
             var fileInfo = new FileInfo(Path.Combine(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName, "BravoVo.exe"));
 
             if (fileInfo.Exists)
             {
-                Process.Start(fileInfo.FullName, "U");
+                Process.Start(fileInfo.FullName, args);
             }
             // The current process is killed even when no new instance was started, so the app can
             // close without restarting.

@@ -70,6 +70,11 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// </summary>
         public int ItemeleHeight;
 
+        /// <summary>
+        /// 设置已保存，关闭设置页面时重启生效
+        /// </summary>
+        public bool IsUpdateStyle = false;
+
 
        
 #endregion
