@@ -1,6 +1,7 @@
 using MiraRen;
 using JalnoVo;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DorraVik
 {
@@ -19,6 +20,18 @@ namespace DorraVik
         public List<SysHotKeyConfig> LoadAll()
         {
             return new SysHotKeyConfigDao().LoadAll();
+        }
+
+        /// <summary>
+        /// 查询本版本可用功能的热键配置：与功能选择（FunsSelect）相同，非 C 版无定金收取（10027），
+        /// A、C 版无称重功能（去皮 10025、归零 10028、开启称重 10045）
+        /// </summary>
+        public List<SysHotKeyConfig> LoadAll(string versionType)
+        {
+            List<int> hidden = new List<int>();
+            if (versionType != "C") hidden.Add(10027);
+            if (versionType == "A" || versionType == "C") hidden.AddRange(new int[] { 10025, 10028, 10045 });
+            return LoadAll().Where(a => !hidden.Contains(a.FuncId)).ToList();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace BravoVo.MenuSetting.SystemSetting
             foreach (SysHotKeyConfig config in hotKeyConfigs)
             {
                 FuncBtn button = new FuncBtn(config, null);
-                button.OnFuncBtn_Enter = OnFuncBtn_Enter;
+                button.OnFuncBtnEnter = OnFuncBtn_Enter;
                 button.TabIndex = index;
                 button.Width = 90;
                 button.Height = 65;
