@@ -84,7 +84,7 @@ namespace BravoVo.MenuSetting.SystemSetting
 
         protected override void OnClick(EventArgs e)
         {
-            this.Focus();
+            this.Select();
             base.OnClick(e);
         }
 
