@@ -107,6 +107,10 @@ namespace JalnoVo
         /// <summary>累积消费金额
         /// </summary>
         public double TotalConsAmt { get; set; }
+        /// <summary>
+        /// 已付累计消费金额
+        /// </summary>
+        public double PaidTotalConsAmt { get; set; }
         /// <summary>累积积分
         /// </summary>
         public double TotalIntegral { get; set; }

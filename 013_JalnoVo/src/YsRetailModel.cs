@@ -282,7 +282,28 @@ namespace JalnoVo
         /// <summary>
         /// 是否plus会员
         /// </summary>
-        public bool plusMemberFlag { get; set; }
+        public bool plusMemberFlag { get; set; }        /// <summary>
+        /// 会员卡号
+        /// </summary>
+        public string cardNo { get; set; }
+        public string expireTime { get; set; }
+        public double currentIntegral { get; set; }
+        public string tel { get; set; }
+        /// <summary>
+        /// 累计消费、储值余额、赠送电子零钱（分）
+        /// </summary>
+        public double consumBalance { get; set; }
+        public double rechargeBalance { get; set; }
+        public double giveElectronRechargeBalance { get; set; }
+        /// <summary>
+        /// ERP会员类别编码
+        /// </summary>
+        public string erpCode { get; set; }
+        /// <summary>
+        /// 是否设置密码（"1"为已设置）
+        /// </summary>
+        public string isPwd { get; set; }
+        public string userId { get; set; }
     }
     [Serializable]
     public class YsVipEntityCards

@@ -211,5 +211,9 @@ namespace CybeLix
         /// 配送方式(1-到店 送货 2-到店 自提)
         /// </summary>
         public int shippingType { set; get; }
+        /// <summary>
+        /// 退款单集合
+        /// </summary>
+        public List<YSReturnOrderEntity> orderRefundVo { set; get; }
     }
 }

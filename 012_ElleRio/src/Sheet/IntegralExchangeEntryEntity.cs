@@ -20,5 +20,9 @@ namespace ElleRio.Sheet
         public double ItemQty { get; set; }
         [DataMember]
         public double ItemTotalIntegral { get; set; }
+        [DataMember]
+        public string Barcode { get; set; }
+        [DataMember]
+        public double LimitQty { get; set; }
     }
 }

@@ -17,6 +17,11 @@ using PelroTor;
 
 namespace BravoVo.Common
 {
+    // The platform's order and refund messages are the CybeLix order entities; the aliases sit
+    // inside the namespace so they win over the BravoVo.YSOrder namespace of the coupon screens.
+    using YSOrder = CybeLix.YSOrderEntity;
+    using YSReturnOrder = CybeLix.YSReturnOrderEntity;
+
     /// <summary>
     /// Bridge from the membership and delivery platform's messages to the till. It handles member
     /// cards, printing, point and ticket redemption, and turning platform orders and refunds into
@@ -166,7 +171,7 @@ namespace BravoVo.Common
                         var itemCode=orifinalTicketInfo.productCode;
                         var itemUpcCode=orifinalTicketInfo.goodsUpc;
                         // The item is looked up by UPC only, and the first match is used.
-                        List<Item> itemlist= new ItemBLL().SelectItem(User.posBranchId, "", orifinalTicketInfo.goodsUpc, true, false, false, "", true);
+                        List<Item> itemlist= new ItemBLL().SelectItem(User.posBranchId, "", orifinalTicketInfo.goodsUpc, true, "", "", false, true);
                         if(itemlist.Count>0)
                         {
                             originalItem = itemlist[0];
@@ -256,7 +261,7 @@ namespace BravoVo.Common
                 var itemintegral = BaseUtil.VarToFloat(items.goodsintegral);
                 var itemunitId = "";
                 Item item = null;
-                var items1 = new ItemBLL().SelectItem(User.posBranchId, itemid, barcode, false, false, true, "", false);
+                var items1 = new ItemBLL().SelectItem(User.posBranchId, itemid, barcode, false, "", "", true, false);
                 if (items1.Count > 0)
                 {
                     item = items1[0];
@@ -352,7 +357,7 @@ namespace BravoVo.Common
                     vip.PaidTotalConsAmt = 0;
 
                     vip.userId = vipModel.userId;
-                    vip.isPwd = vipModel.isPwd;
+                    vip.isPwd = vipModel.isPwd == "1";
                     vip.SmallChange = BaseUtil.VarToFloat(vipModel.giveElectronRechargeBalance / 100d);//电子零钱
                     vip.YsVipModel = vipModel;
                 }
@@ -422,7 +427,7 @@ namespace BravoVo.Common
                     returnVip.EncryptBalance = returnVip.Balance;
                     returnVip.PaidTotalConsAmt = 0;
                     returnVip.userId = vipModel.userId;
-                    returnVip.isPwd = vipModel.isPwd;
+                    returnVip.isPwd = vipModel.isPwd == "1";
                     returnVip.SmallChange = BaseUtil.VarToFloat(vipModel.giveElectronRechargeBalance / 100d);
                     returnVip.YsVipModel = vipModel;
                 }
@@ -599,8 +604,8 @@ namespace BravoVo.Common
                     // back after the print.
                     var isPosPrint = BufferList.isPosPrint;
                     BufferList.isPosPrint = true;
-                    var printObj = VELTELIX.print.FactoryPrint.GetPrintObj(false);
-                    printObj.ExecPrint(0, true, false);
+                    var printObj = VELTELIX.print.FactoryPrint.GetPrintObj("");
+                    printObj.ExecPrint(true, false);
                     BufferList.isPosPrint = isPosPrint;
                     Share.Log("打印有数小票号：" + retail.Id + " (RetailPrint)");
                 }
@@ -747,14 +752,14 @@ namespace BravoVo.Common
                 {
                     itemCode = itembarcode = Guid.NewGuid().ToString();
                 }
-                var items = itembll.SelectItem(User.posBranchId, itemCode, itembarcode, true, false, false, ysorderentry.productName);
+                var items = itembll.SelectItem(User.posBranchId, itemCode, itembarcode, true, ysorderentry.productName);
                 if (items == null || items.Count == 0)
                 {
                     //找不到商品时，走商品映射里找
                     var map = new EvtatixRetailBLL().GetEvtatixItemMap(ysorderentry.productCode);
                     if (map != null && map.Count > 0)
                     {
-                        items = itembll.SelectItem(User.posBranchId, map[0].ItemId, "", true, false, false, "");
+                        items = itembll.SelectItem(User.posBranchId, map[0].ItemId, "", true, "");
                         lsActivationKey = "关联映射商品:有数商品:[" + ysorderentry.productCode + "] " + ysorderentry.productName + ",门店商品:[" + map[0].ItemId + "] " + map[0].ItemName;
                         InterfaceLog.AddEventRec("查找关联映射", lsActivationKey, true, "有数订单");
                     }
@@ -959,14 +964,14 @@ namespace BravoVo.Common
                 {
                     itemCode = itembarcode = Guid.NewGuid().ToString();
                 }
-                var items = itembll.SelectItem(User.posBranchId, itemCode, itembarcode, true, false, false, ysreturnorderentry.productName);
+                var items = itembll.SelectItem(User.posBranchId, itemCode, itembarcode, true, ysreturnorderentry.productName);
                 if (items == null || items.Count == 0)
                 {
                     //找不到商品时，走商品映射里找
                     var map = new EvtatixRetailBLL().GetEvtatixItemMap(ysreturnorderentry.productCode);
                     if (map != null && map.Count > 0)
                     {
-                        items = itembll.SelectItem(User.posBranchId, map[0].ItemId, "", true, false, false, "");
+                        items = itembll.SelectItem(User.posBranchId, map[0].ItemId, "", true, "");
                         lsActivationKey = "关联映射商品:有数商品:[" + ysreturnorderentry.productCode + "] " + ysreturnorderentry.productName + ",门店商品:[" + map[0].ItemId + "] " + map[0].ItemName;
                         InterfaceLog.AddEventRec("查找关联映射", lsActivationKey, true, "有数订单");
                     }
@@ -1039,9 +1044,9 @@ namespace BravoVo.Common
         /// </summary>
         public static void SaveAndUploadRetail(Retail retail)
         {
-            Share.Log("有数订单转成零售单成功2【", "retailId:" + retail.Id.ToString() + ",orderId:" + retail.UniquenessStr.ToString());
+            Share.Log("有数订单转成零售单成功2【", "retailId:" + retail.Id.ToString() + ",orderId:" + retail.UniquenessStr.ToString(), true);
 
-            var issucess = new RetailBLL().InsertRetail(retail);
+            var issucess = new RetailBLL().InsertRetail(retail, null);
             // When the insert fails, the status is left untouched and nothing is printed or
             // uploaded.
             if (!issucess)
@@ -1059,7 +1064,7 @@ namespace BravoVo.Common
                 // An XML write failure is only logged and does not stop the upload.
                 try
                 {
-                    new VELTELIX.print.PosPrint().RetailEntryToXml(retail);
+                    new VELTELIX.print.PosPrint().RetailEntryToXml(retail, retail.vip);
                     Share.Log("有数订单写入XML成功3【retailId:" + retail.Id.ToString() + ",orderId:" + retail.UniquenessStr.ToString());
                 }
                 catch (Exception e)
@@ -1071,7 +1076,7 @@ namespace BravoVo.Common
                 // status stays "1".
                 if (MainMenuForm.isInternet && !_SysSetting.IsPracticeModel)/*1是有网，0 是无网正常模式*/
                 {
-                    var uoloadData = BravoVo.App_Code.UploadSheet.RetailExec(retail);
+                    var uoloadData = BravoVo.App_Code.UploadSheet.RetailExec(retail, null);
                     if (uoloadData.retailUploadStatu == ResultStatus.Success)
                     {
                         if (retail.SellWay == "B")
