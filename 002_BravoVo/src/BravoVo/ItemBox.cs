@@ -25,6 +25,11 @@ namespace BravoVo
 
         private string codeStr;
 
+        /// <summary>
+        /// 用于单据录入（而非收银）时为 true
+        /// </summary>
+        public bool IsSheet { get; set; }
+
         private bool _IsServerFlag = true;
         private bool _IsJointOperation = true;
         private string _func = "";

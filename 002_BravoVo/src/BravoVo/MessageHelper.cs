@@ -70,6 +70,14 @@ namespace BravoVo
             UserControls.MessageBoxWin.ShowAlert(text, null, confirmText);
         }
 
+        /// <summary>
+        /// 清除提示框的一次性状态（自动关闭标记），不影响下一次提示
+        /// </summary>
+        public static void Clear()
+        {
+            UserControls.MessageBoxWin.IsAutos = false;
+        }
+
         public static DialogResult ShowYesNo(string text)
         {
             return UserControls.MessageBoxWin.ShowYesNo(text);

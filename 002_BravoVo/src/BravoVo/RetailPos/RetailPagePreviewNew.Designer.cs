@@ -15,6 +15,10 @@ namespace BravoVo.RetailPos {
         private System.Windows.Forms.TextBox InputItemTxt;
         private RetailPaySelect retailPaySelect1;
         private ItemBox itemBox1;
+        private System.Windows.Forms.TableLayoutPanel tlpCenter;
+        private BravoVo.UserControls.RetailPos.RetailVip headerVipInfo1;
+        private System.Windows.Forms.Panel panel27;
+        private BravoVo.UserControls.RetailPos.headers.Header header1;
 
         /// <summary> 
         /// 清理所有正在使用的资源。
@@ -44,7 +48,12 @@ namespace BravoVo.RetailPos {
             this.panKey = new System.Windows.Forms.Panel();
             this.InputItemTxt = new System.Windows.Forms.TextBox();
             this.retailPaySelect1 = new BravoVo.RetailPaySelect();
-            this.itemBox1 = new BravoVo.UserControls.ItemBox();
+            this.itemBox1 = new BravoVo.ItemBox();
+            this.tlpCenter = new System.Windows.Forms.TableLayoutPanel();
+            this.headerVipInfo1 = new BravoVo.UserControls.RetailPos.RetailVip();
+            this.panel27 = new System.Windows.Forms.Panel();
+            this.header1 = new BravoVo.UserControls.RetailPos.headers.Header();
+            this.tlpCenter.SuspendLayout();
             this.panel1.SuspendLayout();
             this.panel27.SuspendLayout();
             this.tableLayoutPanel2.SuspendLayout();
@@ -53,6 +62,31 @@ namespace BravoVo.RetailPos {
             this.tabKeyCon.SuspendLayout();
             this.panel4.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // tlpCenter: member header, the body (panel1), the mixed-payment row, the function bar (panel27)
+            // 
+            this.tlpCenter.ColumnCount = 1;
+            this.tlpCenter.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpCenter.Controls.Add(this.headerVipInfo1, 0, 0);
+            this.tlpCenter.Controls.Add(this.panel1, 0, 1);
+            this.tlpCenter.Controls.Add(this.panel27, 0, 3);
+            this.tlpCenter.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tlpCenter.Margin = new System.Windows.Forms.Padding(0);
+            this.tlpCenter.Name = "tlpCenter";
+            this.tlpCenter.RowCount = 4;
+            this.tlpCenter.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tlpCenter.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpCenter.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.tlpCenter.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 80F));
+            this.tlpCenter.TabIndex = 0;
+            this.headerVipInfo1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.headerVipInfo1.Margin = new System.Windows.Forms.Padding(0);
+            this.headerVipInfo1.Name = "headerVipInfo1";
+            this.panel1.Margin = new System.Windows.Forms.Padding(0);
+            this.panel27.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel27.Margin = new System.Windows.Forms.Padding(0);
+            this.panel27.Name = "panel27";
+            this.header1.Name = "header1";
             // 
             // panel1
             // 
@@ -223,6 +257,9 @@ namespace BravoVo.RetailPos {
             this.Name = "RetailPagePreviewNew";
             this.Text = "RetailPagePreviewNew";
             this.Load += new System.EventHandler(this.RetailPagePreviewNew_Load);
+            this.Controls.Add(this.tlpCenter);
+            this.Controls.SetChildIndex(this.tlpCenter, 0);
+            this.tlpCenter.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             this.panel27.ResumeLayout(false);
             this.tableLayoutPanel2.ResumeLayout(false);

@@ -565,8 +565,7 @@ namespace BravoVo.MainMenu.NewSetting
                 // after it closes.
                 BufferList.LoadCanShowCls();
                 BufferList.LoadCanRetailCls();
-                BufferList.LoadPosSettingNotShowItem();
-                BufferList.LoadPosSettingNotRetailItem();
+                BufferList.LoadPosSettingDisplayItem();
                 // Set last, so the flag is raised only when every write above has succeeded.
                 _SysSetting.RetailStyle.IsUpdateStyle = true;
 
@@ -921,8 +920,7 @@ namespace BravoVo.MainMenu.NewSetting
             // The lists are reloaded however the dialog was closed.
             BufferList.LoadCanShowCls();
             BufferList.LoadCanRetailCls();
-            BufferList.LoadPosSettingNotShowItem();
-            BufferList.LoadPosSettingNotRetailItem();
+            BufferList.LoadPosSettingDisplayItem();
         }
 
         private void btnPicDownLoad_Click(object sender, EventArgs e)

@@ -292,6 +292,52 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// </summary>
         public string NewItemLabColor = ColorTranslator.ToHtml(Color.FromArgb(246, 248, 249));
 
+        #region 收银设置页（NewRetailSetInfo）设置的样式
+        /// <summary>
+        /// 商品排序为按销量时的销量统计范围（cb_SaleQtyQuery 的序号）
+        /// </summary>
+        public int SaleQtyQueryType = 0;
+
+        /// <summary>
+        /// 品牌区的列数、行数
+        /// </summary>
+        public int BrandCount_X = 8;
+        public int BrandCount_Y = 1;
+
+        /// <summary>
+        /// 品牌、大类、小类、商品按钮的背景色和字色；空串表示未自定义（跟随黑白背景）
+        /// </summary>
+        public string BrandBGColor = "";
+        public string BrandFontColor = "";
+        public string MaxClsBGColor = "";
+        public string MaxClsFontColor = "";
+        public string MinClsBGColor = "";
+        public string MinClsFontColor = "";
+        public string ItemBGColor = "";
+        public string ItemFontColor = "";
+
+        /// <summary>
+        /// 品牌按钮、左侧商品列表的字号（磅）
+        /// </summary>
+        public float BrandSize = 9.75f;
+        public float LeftItemSize = 8.75f;
+
+        /// <summary>
+        /// 各区文字是否加粗："1" 加粗
+        /// </summary>
+        public string BrandFontBold = "0";
+        public string MaxClsFontBold = "0";
+        public string MinClsFontBold = "0";
+        public string ItemFontBold = "0";
+        public string LeftItemFontBold = "0";
+
+        /// <summary>
+        /// 品牌按钮、左侧商品列表的字体（由字号和加粗生成）
+        /// </summary>
+        public string BrandLabFont = new FontConverter().ConvertToInvariantString(new Font("微软雅黑", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 134));
+        public string LeftItemLabFont = new FontConverter().ConvertToInvariantString(new Font("微软雅黑", 8.75f, FontStyle.Regular, GraphicsUnit.Point, 134));
+        #endregion
+
 
         /// <summary>
         /// 收银界面的背景

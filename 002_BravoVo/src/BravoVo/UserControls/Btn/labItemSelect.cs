@@ -57,6 +57,51 @@ namespace BravoVo.UserControls.Btn
             this.Disposed += new EventHandler(labItemSelect_Disposed);
         }
 
+        /// <summary>
+        /// 按钮在所在区域中的序号
+        /// </summary>
+        public int ControlIndex { get; set; }
+
+        /// <summary>
+        /// 各文字的颜色
+        /// </summary>
+        public Color LabForeColor
+        {
+            get { return labStr2.ForeColor; }
+            set
+            {
+                CtrlTool.SetForeColor(labStr1, value);
+                CtrlTool.SetForeColor(labStr21, value);
+                CtrlTool.SetForeColor(labStr2, value);
+                CtrlTool.SetForeColor(labStr3, value);
+            }
+        }
+
+        private Label labQty;
+        private bool isShowQty;
+        /// <summary>
+        /// 是否在按钮右上角显示库存数量
+        /// </summary>
+        public bool IsShowQty
+        {
+            get { return isShowQty; }
+            set
+            {
+                isShowQty = value;
+                if (labQty == null)
+                {
+                    labQty = new Label();
+                    labQty.AutoSize = true;
+                    labQty.Margin = new Padding(0);
+                    labQty.Font = labStr1.Font;
+                    labQty.Text = "库存";
+                    labQty.Click += new EventHandler(ele_Click);
+                    flowLayoutPanel1.Controls.Add(labQty);
+                }
+                CtrlTool.SetControlVisible(labQty, value);
+            }
+        }
+
         public string labstr
         {
             get { return labStr1.Text; }

@@ -42,6 +42,14 @@ namespace BravoVo.UserControls.RetailPos
         public Image LogoBackImage
  { get { return this.logo.Image; } set { this.logo.Image = value; } }
 
+        /// <summary>清空会员信息，显示“未登录会员”。</summary>
+        public void Clear()
+        {
+            this.BalanceAmt = string.Empty;
+            this.Integral = string.Empty;
+            this.ShowNoVipDesc = true;
+        }
+
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);

@@ -33,6 +33,14 @@ namespace BravoVo.UserControls.RetailPos
             set { this.retailReturnFlag = value; }
         }
 
+        /// <summary>
+        /// 列表下方的实收金额区
+        /// </summary>
+        public Panel panReceive
+        {
+            get { return this.panel7; }
+        }
+
         public leftList()
         {
             InitializeComponent();

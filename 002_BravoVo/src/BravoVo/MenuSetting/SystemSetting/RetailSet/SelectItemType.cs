@@ -79,6 +79,17 @@ namespace BravoVo.MenuSetting.SystemSetting.RetailSet
         }
 
         /// <summary>
+        /// 各样式按“显示库存”设置预览
+        /// </summary>
+        public SelectItemType(bool isShowQty) : this()
+        {
+            foreach (labItemSelect lab in tableLayoutPane.Controls.OfType<labItemSelect>())
+            {
+                lab.IsShowQty = isShowQty;
+            }
+        }
+
+        /// <summary>
         /// Escape and Enter act here, and the key still goes on to the base handler afterwards.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
