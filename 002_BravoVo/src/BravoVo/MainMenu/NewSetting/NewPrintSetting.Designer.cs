@@ -20,9 +20,12 @@ namespace BravoVo.MainMenu.NewSetting
             this.SuspendLayout();
             this.panMain = new Panel();
             this.panMain.AutoScroll = true;
-            this.panMain.Location = new System.Drawing.Point(0, 0);
-            this.panMain.Size = new System.Drawing.Size(640, 480);
+            this.panMain.Dock = DockStyle.Fill;
             this.Controls.Add(this.panMain);
+            this.panBottom = new Panel();
+            this.panBottom.Dock = DockStyle.Bottom;
+            this.panBottom.Height = 50;
+            this.Controls.Add(this.panBottom);
 
             GroupBox gDriver = SettingPageTool.AddGroup(this.panMain, "驱动打印", 5, 2);
             this.cbRetailPrinter = SettingPageTool.Add(gDriver, "小票打印机", SettingPageTool.Pick(), 0, 0);
@@ -58,18 +61,15 @@ namespace BravoVo.MainMenu.NewSetting
             this.txtFooter3 = SettingPageTool.Add(gContent, "页脚3", new TextBox(), 4, 1);
             this.chkPrintUnionPay = SettingPageTool.Add(gContent, "", SettingPageTool.Check("打印银联签购单"), 5, 0);
 
-            this.btnSave = SettingPageTool.Button(this, "保存(Enter)", true, 120, 495);
+            this.btnSave = SettingPageTool.Button(this.panBottom, "保存(Enter)", true, 120, 7);
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
-            this.btnYBPrint = SettingPageTool.Button(this, "预包装打印(F2)", false, 250, 495);
+            this.btnYBPrint = SettingPageTool.Button(this.panBottom, "预包装打印(F2)", false, 250, 7);
             this.btnYBPrint.Click += new System.EventHandler(this.btnYBPrint_Click);
-            this.btnExit = SettingPageTool.Button(this, "退出(Esc)", false, 410, 495);
+            this.btnExit = SettingPageTool.Button(this.panBottom, "退出(Esc)", false, 410, 7);
             this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(640, 540);
-            this.Font = new System.Drawing.Font("微软雅黑", 9F);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "NewPrintSetting";
             this.ShowInTaskbar = false;
@@ -79,6 +79,7 @@ namespace BravoVo.MainMenu.NewSetting
         }
 
         private Panel panMain;
+        private Panel panBottom;
         private ComboBox cbRetailPrinter;
         private ComboBox cbCookPrinter;
         private ComboBox cbInvoicePrinter;

@@ -21,9 +21,12 @@ namespace BravoVo.MenuSetting.SystemSetting
             this.SuspendLayout();
             this.panMain = new Panel();
             this.panMain.AutoScroll = true;
-            this.panMain.Location = new System.Drawing.Point(0, 0);
-            this.panMain.Size = new System.Drawing.Size(640, 480);
+            this.panMain.Dock = DockStyle.Fill;
             this.Controls.Add(this.panMain);
+            this.panBottom = new Panel();
+            this.panBottom.Dock = DockStyle.Bottom;
+            this.panBottom.Height = 50;
+            this.Controls.Add(this.panBottom);
 
             GroupBox gDouble = SettingPageTool.AddGroup(this.panMain, "副屏", 5, 1);
             this.chkDoubleScreen = SettingPageTool.Add(gDouble, "", SettingPageTool.Check("启用双屏"), 0, 0);
@@ -63,16 +66,13 @@ namespace BravoVo.MenuSetting.SystemSetting
             this.cbUnionPayType = SettingPageTool.Add(gOther, "银联类型", SettingPageTool.Pick(), 0, 0);
             this.cbFaceType = SettingPageTool.Add(gOther, "人脸识别", SettingPageTool.Pick(), 0, 1);
 
-            this.btnSave = SettingPageTool.Button(this, "保存(Enter)", true, 200, 495);
+            this.btnSave = SettingPageTool.Button(this.panBottom, "保存(Enter)", true, 200, 7);
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
-            this.btnExit = SettingPageTool.Button(this, "退出(Esc)", false, 330, 495);
+            this.btnExit = SettingPageTool.Button(this.panBottom, "退出(Esc)", false, 330, 7);
             this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(640, 540);
-            this.Font = new System.Drawing.Font("微软雅黑", 9F);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "NewOutterSetting";
             this.ShowInTaskbar = false;
@@ -82,6 +82,7 @@ namespace BravoVo.MenuSetting.SystemSetting
         }
 
         private Panel panMain;
+        private Panel panBottom;
         private CheckBox chkDoubleScreen;
         private CheckBox chkEnableWMP;
         private ComboBox cbMoneyBoxPort;
