@@ -253,6 +253,23 @@ namespace DorraVik
         }
 
         /// <summary>
+        /// 修改享钱设置：记录品牌编码、门店编码的原值和新值
+        /// </summary>
+        public bool InsertUpdateEvtatixLog(string FunId, string OperId, string DutyTime, string OldCustId, string NewCustId, string OldBranchId, string NewBranchId)
+        {
+            UserLogModel model = new UserLogModel()
+            {
+                FunId = FunId,
+                operId = OperId,
+                LogInfo = "修改享钱设置：品牌编码由[" + OldCustId + "]改为[" + NewCustId + "]，门店编码由[" + OldBranchId + "]改为[" + NewBranchId + "]",
+                Sum = 0,
+                DutyTime = DutyTime,
+                PosId = ""
+            };
+            return new UserLogDao().Insert(model);
+        }
+
+        /// <summary>
         /// 查询操作次数
         /// </summary>
         /// <param name="searchTypeList"></param>

@@ -456,6 +456,14 @@ namespace BravoVo.App_Code
             return isOk;
         }
 
+        /// <summary>
+        /// 按系统设置 System_PosAutoStart 登记或撤销开机自启动（同登录结束时的登记）
+        /// </summary>
+        public static void RegPOSSystem(string regName, string startUpPath)
+        {
+            new UpgradeService.AppStartUtil().RegPOSSystem(regName, startUpPath);
+        }
+
         #endregion
 
         #region 汇率

@@ -74,6 +74,10 @@ namespace BravoVo.App_Code
         SetItemSort = 10044,
         UnionPayRePrint = 10046,
         UnionPaySettle = 10047,
-        GiftTicketCancel = 22206
+        GiftTicketCancel = 22206,
+        /// <summary>
+        /// 修改享钱设置（操作日志）
+        /// </summary>
+        UpdateEvtatix = 30001
     }
 }

@@ -111,6 +111,16 @@ namespace BravoVo.MenuSetting
             this.retailPages.Show(this);
         }
 
+        /// <summary>设置修改并重新登录后：重新载入主窗口的设置，销售界面重新载入付款方式。</summary>
+        public void RefreshForm()
+        {
+            LoadSettings();
+            if (this.retailPages != null && !this.retailPages.IsDisposed)
+            {
+                this.retailPages.LoadPay();
+            }
+        }
+
         /// <summary>会员管理权限：与功能菜单“会员”按钮的判断相同。</summary>
         public static bool CheckVipMain()
         {

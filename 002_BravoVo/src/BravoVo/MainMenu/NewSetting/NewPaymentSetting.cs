@@ -33,7 +33,7 @@ namespace BravoVo.MainMenu.NewSetting
                 JalnoVo.ERPSwitchDtoData mode = null;
                 // When a list was loaded, the shared switch data is replaced with an empty object
                 // instead of being left null.
-                AllPayMent = DorraVik.EvtatixPayBLL.GetERPPayWay(AllPayMent, out mode);
+                AllPayMent = DorraVik.EvtatixPayBLL.GetERPPayWay(AllPayMent, ref mode);
                 BufferList.ErpSwitchTdo = mode;
                 if (BufferList.ErpSwitchTdo == null)
                     BufferList.ErpSwitchTdo = new ERPSwitchDtoData();
