@@ -107,11 +107,10 @@ namespace BravoVo.RetailPos.RetailPosForm.RetailPageBaseForm
         }
 
 
-        /// <summary>“其他”功能：显示或隐藏浮动键盘面板。</summary>
+        /// <summary>更多功能页面（功能菜单）。</summary>
         public virtual void RetailOther()
         {
-            this.FloatPan.Visible = !this.FloatPan.Visible;
-            if (this.FloatPan.Visible) this.FloatPan.BringToFront();
+            new MenuSetting.FuctionMore(this).ShowDialog();
         }
 
         /// <summary>重新设置快捷键。</summary>
