@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using BravoVo.Base;
+using BravoVo.MenuSetting;
+using BravoVo.UserControls;
+using BravoVo.UserControls.VipManage;
+using BravoVo.VipForm;
+using CybeLix;
+using ElleRio.BaseInfo;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>The member attribute dialog (VipProInfo), the member photo window (VipCamera, CameraCapture)
+    /// and the face SDK wrapper's reading of the lists the SDK fills (ReadSense.TypeConver).</summary>
+    [Collection("pos")]
+    public class MemberPhotoAndAttributeTests
+    {
+        private static List<CustomerPropertyEntity> Attributes()
+        {
+            return new List<CustomerPropertyEntity>
+            {
+                new CustomerPropertyEntity { Id = "P1", Name = "爱好", DataType = "文本" },
+                new CustomerPropertyEntity { Id = "P2", Name = "积分值", DataType = "数字" },
+                new CustomerPropertyEntity { Id = "P3", Name = "尺码", DataType = "单选框", DefaultValue = "S;M;" },
+            };
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        [Fact]
+        public void Attributes_ShowTheMembersStoredValues_AndSaveTheEditedOnes()
+        {
+            var requests = new List<KeyValuePair<string, string>>();
+            var listener = new HttpListener();
+            int port = SheetTests.FreePort();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            var thread = new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = listener.GetContext(); } catch { return; }
+                    string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                    lock (requests) requests.Add(new KeyValuePair<string, string>(ctx.Request.Url.AbsolutePath, body));
+                    JToken data = ctx.Request.Url.AbsolutePath.EndsWith("GetVipProInfoData")
+                        ? (JToken)new JArray(new JObject { ["VipId"] = "V01", ["P1"] = "读书", ["P2"] = "12.5", ["P3"] = "M" })
+                        : new JValue(true);
+                    byte[] answer = Encoding.UTF8.GetBytes(new JObject { ["Code"] = 10, ["Message"] = "", ["Data"] = data }.ToString());
+                    ctx.Response.ContentType = "application/json; charset=utf-8";
+                    ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+                    ctx.Response.OutputStream.Close();
+                }
+            }) { IsBackground = true };
+            thread.Start();
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
+                MainMenuForm.isInternet = true;
+                using (var dialog = new VipProInfo(Attributes(), "V01"))
+                {
+                    var rows = Field<TableLayoutPanel>(dialog, "VipInfos");
+                    var hobby = (TextBoxFlower)rows.Controls["P1"];
+                    Assert.Equal("读书", hobby.Text);
+                    Assert.Equal("12.5", rows.Controls["P2"].Text);
+                    Assert.True(rows.Controls["P3"].Controls.OfType<RadioButton>().Single(r => r.Text == "M").Checked);
+
+                    hobby.Text = "跑步";
+                    dialog.saveVipProInfo();
+                }
+
+                Assert.Equal("保存成功", MessageBoxWin.LastText);
+                var sent = JObject.Parse(requests.Single(r => r.Key == "/posapi/Vip/SaveVipProEntityInfo").Value);
+                Assert.Equal("V01", (string)sent["VipId"]);
+                Assert.Equal("跑步", (string)sent["Param"]["P1"]);
+                Assert.Equal("12.5", (string)sent["Param"]["P2"]);
+                Assert.Equal("M", (string)sent["Param"]["P3"]);
+            }
+            finally
+            {
+                answerer.Dispose();
+                MainMenuForm.isInternet = false;
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void AttributeNumber_OutOfFormat_IsRefusedBeforeSaving()
+        {
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                MainMenuForm.isInternet = false;
+                using (var dialog = new VipProInfo(Attributes(), "V01"))
+                {
+                    Field<TableLayoutPanel>(dialog, "VipInfos").Controls["P2"].Text = "12345678";
+                    dialog.saveVipProInfo();
+                }
+
+                Assert.Equal("数字类型自定义属性积分值输入错误", MessageBoxWin.LastText);
+            }
+            finally
+            {
+                answerer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PhotoWindow_WithoutACamera_ShowsTheCameraUnavailablePicture_AndCapturesNothing()
+        {
+            // Text, not a picture, on the clipboard: Mono gives no clipboard object at all while nothing is
+            // held, where Windows gives an empty one.
+            Clipboard.SetText("x");
+            using (var window = new CameraCapture())
+            {
+                window.Show();
+                Application.DoEvents();
+
+                Assert.False(Field<Control>(window, "panelCamera").Visible);
+                Assert.Same(window.CameraAreaDefImage, Field<PictureBox>(window, "picBoxCapture").Image);
+
+                typeof(CameraCapture).GetMethod("btnCapture_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(window, new object[] { null, EventArgs.Empty });
+                Assert.False(window.HasCapturedImage);
+            }
+        }
+
+        [Fact]
+        public void MemberPhoto_Enter_KeepsThePhotoShown()
+        {
+            var photo = new Bitmap(8, 8);
+            using (var window = new VipCamera { VipImage = photo })
+            {
+                window.Show();
+                Application.DoEvents();
+                typeof(VipCamera).GetMethod("btnEnter_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(window, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(DialogResult.OK, window.DialogResult);
+                Assert.Same(photo, window.VipImage);
+            }
+        }
+
+        [Fact]
+        public void FaceSdkShopList_IsReadFromTheSdksBuffer()
+        {
+            var shops = new[]
+            {
+                new ReadSense.shop_t { id = 7, name = "0001" },
+                new ReadSense.shop_t { id = 9, name = "0002" },
+            };
+            int size = Marshal.SizeOf(typeof(ReadSense.shop_t));
+            IntPtr buffer = Marshal.AllocHGlobal(size * shops.Length);
+            try
+            {
+                for (int i = 0; i < shops.Length; i++)
+                    Marshal.StructureToPtr(shops[i], (IntPtr)((long)buffer + i * size), false);
+
+                ReadSense.shop_t[] read = ReadSense.TypeConver.ToRSShopArray(buffer, shops.Length);
+
+                Assert.Equal(new[] { 7, 9 }, read.Select(s => s.id));
+                Assert.Equal(new[] { "0001", "0002" }, read.Select(s => s.name));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
+    }
+}
