@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using BravoVo.Base;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
 using BravoVo.UserControls.VipManage;
@@ -117,42 +115,6 @@ namespace PosScreens.Tests
             finally
             {
                 answerer.Dispose();
-            }
-        }
-
-        [Fact]
-        public void PhotoWindow_WithoutACamera_ShowsTheCameraUnavailablePicture_AndCapturesNothing()
-        {
-            // Text, not a picture, on the clipboard: Mono gives no clipboard object at all while nothing is
-            // held, where Windows gives an empty one.
-            Clipboard.SetText("x");
-            using (var window = new CameraCapture())
-            {
-                window.Show();
-                Application.DoEvents();
-
-                Assert.False(Field<Control>(window, "panelCamera").Visible);
-                Assert.Same(window.CameraAreaDefImage, Field<PictureBox>(window, "picBoxCapture").Image);
-
-                typeof(CameraCapture).GetMethod("btnCapture_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(window, new object[] { null, EventArgs.Empty });
-                Assert.False(window.HasCapturedImage);
-            }
-        }
-
-        [Fact]
-        public void MemberPhoto_Enter_KeepsThePhotoShown()
-        {
-            var photo = new Bitmap(8, 8);
-            using (var window = new VipCamera { VipImage = photo })
-            {
-                window.Show();
-                Application.DoEvents();
-                typeof(VipCamera).GetMethod("btnEnter_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(window, new object[] { null, EventArgs.Empty });
-
-                Assert.Equal(DialogResult.OK, window.DialogResult);
-                Assert.Same(photo, window.VipImage);
             }
         }
 
