@@ -583,12 +583,12 @@ namespace BravoVo.MenuSetting
 
 		private void enterPicDownLoad_Click(object sender, EventArgs e)
 		{
-			new ItemPicDownLoadSetting().ShowDialog();
+			new MainMenu.FrmPicDownLoad().ShowDialog();
 		}
 
 		private void enterItemOrClsDisplay_Click(object sender, EventArgs e)
 		{
-			new ItemOrClsDisplaySetting().ShowDialog();
+			new MainMenu.SystemSetting.FrmItemOrClsDisplay("0").ShowDialog();
 		}
 
 		protected override void Dispose(bool disposing)

@@ -82,7 +82,7 @@ namespace BravoVo.NonBusiness
                 if (count < 1) { count = 1; }
                 for (int i = 0; i < count; i++)
                 {
-                    VELTELIX.print.FactoryPrint.GetPrintObj(false).ExecPrint(0, true, false);
+                    VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
                 }
                 // When offline, no sync is started here.
                 if (MenuSetting.MainMenuForm.isInternet)

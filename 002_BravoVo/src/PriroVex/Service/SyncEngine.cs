@@ -356,6 +356,11 @@ namespace PriroVex.Service
                     BatchEntityService entity = new BatchEntityService(new EvtatixRetailEntityAgent(new CybeLix.EvtatixRetailEntity()));
                     SetBatchServiceTransDate(entity);
                 }
+                if (SyncContent == "InsertNonBusinessFlowEntity")
+                {
+                    BatchEntityService entity = new BatchEntityService(new NonBusinessFlowEntityAgent(new NonBusinessFlowEntity()));
+                    SetBatchServiceTransDate(entity);
+                }
                 // The Ys upload entities exist only when User.Retail_OpenYs is on; otherwise these
                 // SyncContent values add nothing.
                 if (User.Retail_OpenYs)
@@ -479,6 +484,10 @@ namespace PriroVex.Service
                 }
                 {
                     BatchEntityService entity = new BatchEntityService(new ConvenienceServicesEntityAgent(new CybeLix.ConvenienceServicesEntity()));
+                    SetBatchServiceTransDate(entity);
+                }
+                {
+                    BatchEntityService entity = new BatchEntityService(new NonBusinessFlowEntityAgent(new NonBusinessFlowEntity()));
                     SetBatchServiceTransDate(entity);
                 }
                 

@@ -426,6 +426,35 @@ namespace VELTELIX.print
             Kblistxml.Save(PrintXmlName);
         }
         /// <summary>
+        /// 非营业收支单
+        /// </summary>
+        public void WriteNonBusinessPrint(JalnoVo.NonBusinessFlow model)
+        {
+            XElement Kblistxml = new XElement("root");
+            string printWdithS = string.Empty;
+            string SFontSize = "10";
+            printWdithS = FormatStr("非营业收支", "center");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            printWdithS = FormatStr("日  期:" + model.OperDate, "left");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            printWdithS = FormatStr("门  店:" + User.posBranchName, "left");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            printWdithS = FormatStr("收银员:" + User.userName, "left");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            printWdithS = FormatStr("项  目:" + model.BusinessItemName, "left");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            printWdithS = FormatStr((model.IOFlag == 1 ? "收  入:" : "支  出:") + model.Amount.ToString(), "left");
+            Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            if (!string.IsNullOrEmpty(model.Memo))
+            {
+                printWdithS = FormatStr("备  注:" + model.Memo, "left");
+                Kblistxml.Add(new XElement("ele", printWdithS, new XAttribute("font", SFontSize)));
+            }
+            Kblistxml.Add(CreatNewNode("", SFontSize, new XAttribute("row", "br")));
+            Kblistxml.Add(CreatNewNode("", SFontSize, new XAttribute("row", "br")));
+            Kblistxml.Save(PrintXmlName);
+        }
+        /// <summary>
         /// 寄存
         /// </summary>
         public void WriteDepositC(string retailId, DataTable dt, DataTable balanceDt, string vipId)

@@ -40,7 +40,7 @@ namespace BravoVo.MainMenu.SystemSetting
         {
             // Clearing the panel first keeps exactly one embedded page in ControlPanel at a time.
             ControlPanel.Controls.Clear();
-            EvtatixSetting frm = new EvtatixSetting
+            NewEvtatixSetInfo frm = new NewEvtatixSetInfo
             {
                 TopLevel = false,
                 Parent = ControlPanel,
@@ -55,7 +55,7 @@ namespace BravoVo.MainMenu.SystemSetting
         private void ShowAliPaySetting()
         {
             ControlPanel.Controls.Clear();
-            AlipaySetting frm = new AlipaySetting
+            NewAlipaySetting frm = new NewAlipaySetting
             {
                 TopLevel = false,
                 Parent = ControlPanel,

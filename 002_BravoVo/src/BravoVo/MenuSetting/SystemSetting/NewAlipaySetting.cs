@@ -18,6 +18,12 @@ namespace BravoVo.MenuSetting.SystemSetting
         private readonly System.Windows.Forms.TextBox txtCustId = new System.Windows.Forms.TextBox();
         private readonly System.Windows.Forms.TextBox txtCustKey = new System.Windows.Forms.TextBox();
 
+        /// <summary>
+        /// Raised by Cancel when the page sits inside a settings menu; opened as a dialog it has no
+        /// listener and Cancel just closes the dialog.
+        /// </summary>
+        public event MainMenu.SettingMenuNew.ChildClose CloseFather;
+
         public NewAlipaySetting()
         {
             this.Text = "支付宝激活设置";
@@ -39,6 +45,7 @@ namespace BravoVo.MenuSetting.SystemSetting
             Button btnCancel = new Button { Text = "取消", Location = new Point(270, 115), DialogResult = DialogResult.Cancel };
             this.AcceptButton = btnOk;
             this.CancelButton = btnCancel;
+            btnCancel.Click += (s, e) => { if (CloseFather != null) CloseFather(); };
             this.Controls.AddRange(new Control[] { this.txtCustId, this.txtCustKey, btnOk, btnCancel });
             this.txtCustId.Text = BufferList.GetSysSettingById("ZFBCustID").Value;
         }

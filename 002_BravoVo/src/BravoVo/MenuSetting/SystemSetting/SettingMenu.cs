@@ -126,7 +126,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                     // throwing on a short string. Any character other than "0" grants access.
                     if (User.oper.CashierGrant.Length>50&&User.oper.CashierGrant.Substring(50, 1) != "0")
                     {
-                        BaseSetting baseSetting = new BaseSetting
+                        MainMenu.SystemSetting.RetailSet.NewBaseSetting baseSetting = new MainMenu.SystemSetting.RetailSet.NewBaseSetting
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -145,7 +145,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 case "1"://外接设置
                     if (User.oper.CashierGrant.Length > 51 && User.oper.CashierGrant.Substring(51, 1) != "0")
                     {
-                        OutterSetting baseSetting1 = new OutterSetting()
+                        NewOutterSetting baseSetting1 = new NewOutterSetting()
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -163,7 +163,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 case "2":
                     if (User.oper.CashierGrant.Length > 52 && User.oper.CashierGrant.Substring(52, 1) != "0")
                     {
-                        PrintSetting baseSetting2 = new PrintSetting()
+                        MainMenu.NewSetting.NewPrintSetting baseSetting2 = new MainMenu.NewSetting.NewPrintSetting()
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -181,7 +181,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 case "3"://快捷键
                     if (User.oper.CashierGrant.Length > 53 && User.oper.CashierGrant.Substring(53, 1) != "0")
                     {
-                        HotKeySetting baseSetting3 = new HotKeySetting()
+                        NewHotKeySetting baseSetting3 = new NewHotKeySetting()
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -199,7 +199,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 case "4"://支付宝设置
                     if (User.oper.CashierGrant.Length > 54 && User.oper.CashierGrant.Substring(54, 1) != "0")
                     {
-                        AlipaySetting baseSetting4 = new AlipaySetting()
+                        NewAlipaySetting baseSetting4 = new NewAlipaySetting()
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -234,7 +234,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 case "6"://付款设置
                     if (User.oper.CashierGrant.Length > 56 && User.oper.CashierGrant.Substring(56, 1) != "0")
                     {
-                        PaymentSetting child = new PaymentSetting
+                        MainMenu.NewSetting.NewPaymentSetting child = new MainMenu.NewSetting.NewPaymentSetting
                         {
                             TopLevel = false,
                             Parent = ContenBox,
@@ -268,8 +268,9 @@ namespace BravoVo.MenuSetting.SystemSetting
                     }
                     break;
                 case "8"://厨打设置
-                    // Kitchen printing opens without any CashierGrant check.
-                    KitchenSetting baseSetting8 = new KitchenSetting()
+                    // Kitchen printing opens without any CashierGrant check. Its settings (kitchen
+                    // printer, template, port, width) are on the print settings page.
+                    MainMenu.NewSetting.NewPrintSetting baseSetting8 = new MainMenu.NewSetting.NewPrintSetting()
                     {
                         TopLevel = false,
                         Parent = ContenBox,

@@ -43,11 +43,11 @@ namespace BravoVo.MenuSetting.SystemSetting
             this.AllPayMent = new PaymentBLL().LoadPosPayMent();//服务器返回的可配置付款方式
             if (this.AllPayMent != null)
             {
-                int seq = 0;
-                // seq is an out value from GetERPPayWay and is stored in
-                // BufferList.EvtatixHitTheTarget.
+                ERPSwitchDtoData seq = null;
+                // seq is the switch data returned by GetERPPayWay; it is kept in
+                // BufferList.ErpSwitchTdo, never null for its readers.
                 AllPayMent = EvtatixPayBLL.GetERPPayWay(AllPayMent, ref seq);
-                BufferList.EvtatixHitTheTarget = seq;
+                BufferList.ErpSwitchTdo = seq ?? new ERPSwitchDtoData();
             }
             // Methods already set up (PosFlag "1") are shown in the order the server returned
             // them.
@@ -170,7 +170,7 @@ namespace BravoVo.MenuSetting.SystemSetting
                 List<string> ServicePayIds = service.GetPosPayMentList();
                 //需要添加的付款方式列表
                 List<Payment> PayMents = AllPayMent.Where(a => ServicePayIds.Contains(a.Id) && !LoadPayIds.Contains(a.Id)).ToList<Payment>(); 
-                SelectPayment sp = new SelectPayment(PayMents);
+                MainMenu.NewSetting.frmSelectPayment sp = new MainMenu.NewSetting.frmSelectPayment(PayMents);
                 DialogResult dg = sp.ShowDialog();
                 if (dg == DialogResult.OK)
                 {
