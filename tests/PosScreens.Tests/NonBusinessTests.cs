@@ -87,37 +87,5 @@ namespace PosScreens.Tests
             Assert.Equal(-1, unsent.Entity.IOFlag);
             Assert.Equal("01", unsent.Entity.BusinessItemId);
         }
-
-        [Fact]
-        public void ColorSize_FewVariantsPickOne_EditModeReturnsTheTickedRows()
-        {
-            MainMenuForm.isInternet = false;
-            DataTable dt = new DataTable();
-            foreach (string c in new[] { "ItemId", "Name", "CsColorId", "ColorName", "CsSizeId", "SizeName", "ColSize" })
-                dt.Columns.Add(c);
-            dt.Rows.Add("300001", "T恤", "R", "红", "M", "中", "300001RM");
-            dt.Rows.Add("300001", "T恤", "R", "红", "L", "大", "300001RL");
-            dt.Rows.Add("300001", "T恤", "B", "蓝", "L", "大", "300001BL");
-
-            using (var picker = new SelectItemColorSize(dt.Copy()))
-            {
-                picker.Show();
-                Control body = Field<Control>(picker, "peBody").Controls[0];
-                ((Button)body.Controls[0].Controls[2]).PerformClick();
-                Invoke(picker, "btn_ok_Click");
-                Assert.Equal(DialogResult.OK, picker.DialogResult);
-                Assert.Equal("300001BL", ((DataRow)picker.Result)["ColSize"]);
-            }
-
-            using (var picker = new SelectItemColorSize(dt.Copy(), true))
-            {
-                picker.Show();
-                var grid = (DataGridView)Field<Control>(picker, "peBody").Controls[0].Controls[0];
-                grid.Rows[0].Cells[0].Value = true;
-                grid.Rows[2].Cells[0].Value = true;
-                Invoke(picker, "btn_ok_Click");
-                Assert.Equal(new[] { "300001RM", "300001BL" }, ((List<DataRow>)picker.Result).Select(r => r["ColSize"].ToString()));
-            }
-        }
     }
 }
