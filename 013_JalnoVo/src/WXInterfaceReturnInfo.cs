@@ -27,5 +27,10 @@ namespace JalnoVo
         /// 返回值
         /// </summary>
         public string Message { get; set; }
+
+        /// <summary>
+        /// 线上订单当前状态（如 "9" 已完成）
+        /// </summary>
+        public string OnlineStatus { get; set; }
     }
 }

@@ -128,6 +128,8 @@ namespace ElleRio.Sheet
         /// </summary>
         [DataMember]
         public string ExpressSheetId { get; set; }
+        [DataMember]
+        public string DeliveryMode { get; set; }
 
         /// <summary>
         /// 出货单列表

@@ -74,6 +74,12 @@ namespace ElleRio.Sheet
         public string VipMobile { get; set; }
         [DataMember]
         public string SendDate { get; set; }
+        /// <summary>配送方式："1" 送货，其他为自提</summary>
+        [DataMember]
+        public string DeliveryMode { get; set; }
+        /// <summary>"1" 为须核销提货码的订单</summary>
+        [DataMember]
+        public string OrderFlag { get; set; }
 
         /// <summary>
         /// Goods lines of the note. The list name differs from the entry class name, and that name

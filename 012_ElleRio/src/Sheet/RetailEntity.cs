@@ -148,6 +148,9 @@ namespace ElleRio.Sheet
         }
 
         [DataMember]
+        public string PosId { get; set; }
+
+        [DataMember]
         public string Memo
         {
             get;

@@ -102,5 +102,11 @@ namespace ElleRio.Sheet
             get; set; 
         }
 
+        [DataMember]
+        public string PayDate { get; set; }
+
+        [DataMember]
+        public string DutyTime { get; set; }
+
     }
 }

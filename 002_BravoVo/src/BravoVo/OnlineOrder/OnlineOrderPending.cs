@@ -9,6 +9,7 @@ using JalnoVo;
 using DorraVik;
 using  BravoVo.App_Code;
 using ElleRio.Sheet;
+using ElleRio.Api;
 using System.Linq;
 using Quanerel.Core;
 using VELTELIX.print;
@@ -75,7 +76,7 @@ namespace BravoVo.OnlineOrder
             lblPayStatus.Text = "";
             btnReturnOrder.Visible = true;
 
-            AssistantList = new AssistantBLL().LoadAll(User.posBranchId, false);
+            AssistantList = new AssistantBLL().LoadAll(User.posBranchId);
             // The operator list is bound only when assistants exist. Otherwise SelectedItem stays
             // null and start delivery refuses to run.
             if (AssistantList != null && AssistantList.Count > 0)
@@ -384,7 +385,7 @@ namespace BravoVo.OnlineOrder
                     }
                     for (int i = 0; i < printPageNum; i++)
                     {
-                        FactoryPrint.GetPrintObj(false).ExecPrint(i);
+                        FactoryPrint.GetPrintObj("").ExecPrint();
                     }
                 }
                 else
@@ -510,7 +511,7 @@ namespace BravoVo.OnlineOrder
                 {
                     foreach (var detail in onEle.OnLDeliveryNoteList)
                     {
-                        var itemList = new ItemBLL().SelectItem(User.posBranchId, detail.ItemId, detail.Barcode, true, false, false, "", false);
+                        var itemList = new ItemBLL().SelectItem(User.posBranchId, detail.ItemId, detail.Barcode, true, "", "", false, false);
                         // Stock is checked only when the lookup returns exactly one item, and the
                         // fee line named 配送费 is skipped. If the check fails, the method returns
                         // before any payment or remote call.
@@ -821,7 +822,7 @@ namespace BravoVo.OnlineOrder
                                         }
                                         for (int i = 0; i < printPageNum; i++)
                                         {
-                                            FactoryPrint.GetPrintObj(false).ExecPrint(i);
+                                            FactoryPrint.GetPrintObj("").ExecPrint();
                                         }
                                     }
                                     catch (Exception ex)
@@ -958,7 +959,7 @@ namespace BravoVo.OnlineOrder
             }
             for (int i = 0; i < printPageNum; i++)
             {
-                FactoryPrint.GetPrintObj(false).ExecPrint(0);
+                FactoryPrint.GetPrintObj("").ExecPrint();
             }
         }
 

@@ -225,6 +225,25 @@ namespace BravoVo.Verification
         }
 
         /// <summary>
+        /// 线上订单出货前的库存检查：outQty 已是基本单位数量。门店不允许负库存（"2"）且库存不足时提示并返回 false。
+        /// </summary>
+        public static bool OrderCheckStock(JalnoVo.Item itemObj, double outQty)
+        {
+            if (itemObj.ServesItemFlag == "1" || itemObj.StockFlag == "0" || !MainMenuForm.isInternet)
+                return true;
+            var itemClientFlag = BufferList.GetSysSettingById("System_Auto_CombineSplit").Value == "1" ? "0" : "1";
+            if (new SheetClient().GetStockNegative(itemObj.Id, User.posBranchId, "1") != "2")
+                return true;
+            double stockNum = new ItemClient().GetBranchStockNum(itemObj.Id, User.posStorageId, itemClientFlag);
+            if (stockNum < outQty)
+            {
+                MessageHelper.ShowInfo("商品[" + itemObj.ItemName + "]库存不足：需出货" + (outQty / itemObj.UnitFactor).ToString("0.###") + itemObj.UnitName + "，当前库存" + (stockNum / itemObj.UnitFactor).ToString("0.###") + itemObj.UnitName + "。");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// 计算数量
         /// </summary>
         /// <param name="itemListNum"></param>
