@@ -142,6 +142,14 @@ namespace BravoVo.MainMenu.SystemSetting
             string code = this.txtItemCode.Text.Trim();
             if (code == "")
             {
+                // 没有输入编码时打开商品选择（陈列设置模式），勾选的商品一并加入
+                QueryItemDisplay frm = new QueryItemDisplay(null, null, null, 0.0, "DisplaySet");
+                if (frm.ShowDialog() == DialogResult.OK && frm.ItemDisplayList != null)
+                {
+                    List<ItemDisplay> adds = frm.ItemDisplayList.Where(d => !Contains(this.dgvItem, "ItemId", BaseUtil.VarToStr(d.Id).Trim())).ToList();
+                    if (adds.Count > 0) new SysSettingBLL().InsertItemOrClsDisplay(ItemDisplayEnum.Item, adds);
+                    this.LoadData();
+                }
                 return;
             }
             ItemDAO dao = new ItemDAO();
