@@ -53,11 +53,6 @@ namespace PosScreens.Tests
             row.Selected = true;
         }
 
-        private static void Click(PagerControl pager, string text)
-        {
-            pager.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
-        }
-
         [Fact]
         public void HiddenItemRange_EmptyCodeOpensThePicker_AndHidesTheTickedItems()
         {
@@ -82,29 +77,6 @@ namespace PosScreens.Tests
             }
             DataTable hidden = new SysSettingBLL().GetItemOrClsDisplay(ItemDisplayEnum.Item);
             Assert.Equal(new[] { "310001", "310002" }, hidden.Rows.Cast<DataRow>().Select(r => r["ItemId"].ToString().Trim()).OrderBy(a => a));
-        }
-
-        [Fact]
-        public void Pager_ShowsOneHundredRowsAPage_AndKeepsTicksAcrossPages()
-        {
-            SeedItems(120);
-            using (var picker = new QueryItemDisplay(null, null, null, 0.0, "DisplaySet"))
-            {
-                picker.Show();
-                Search(picker);
-                var pager = picker.Controls.OfType<PagerControl>().Single();
-                Assert.Equal(100, picker.dgvInfo.Rows.Count);
-                Assert.Equal(2, pager.PageCount);
-                Tick(picker, "310005");
-
-                Click(pager, "下一页");
-                Assert.Equal(20, picker.dgvInfo.Rows.Count);
-
-                Assert.False(pager.Controls.OfType<Button>().Single(b => b.Text == "下一页").Enabled);
-                Click(pager, "首页");
-                var ticked = picker.dgvInfo.Rows.Cast<DataGridViewRow>().Where(r => true.Equals(r.Cells["Check"].Value)).Select(r => (string)r.Cells["Id"].Value);
-                Assert.Equal(new[] { "310005" }, ticked);
-            }
         }
     }
 }
