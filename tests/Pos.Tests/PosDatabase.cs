@@ -52,9 +52,9 @@ namespace Pos.Tests
             // The scale labels: 13 digits, "22" + 5-digit item code + 5-digit weight in grams (two
             // integer places) + check digit; amounts with two decimals.
             Exec("insert into SysSetting(Id,Name,Value) values('Fresh_BarCode_Mark','生鲜条码标识','22'),('Fresh_13ScalesCode_Flag','13位码类型','1'),('Fresh_Weight_Int','重量整数位','2'),('Fresh_Money_Decimal','金额小数位','2')");
-            Exec("insert into Branch(Id,Name,ParentId,Property,SystemId) values('0101','一号店','01','6','01')");
+            Exec("insert into Branch(Id,Name,ParentId,Property,SystemId,ManageScope) values('0101','一号店','01','6','01','')");
             Exec("insert into Unit(Id,Name) values('U1','个'),('U2','kg')");
-            Exec("insert into ItemCls(Id,Name) values('01','食品')");
+            Exec("insert into ItemCls(Id,Name,PosSale) values('01','食品','0')");
             Exec(@"insert into Item(Id,Barcode,Name,UnitId,RetailPrice,VipPrice,ItemStatus,StockFlag,FreshFlag,ValuationFlag,POSSalesFlag,DisplayObsoleteFlag,ParentId,ItemClsId)
                    values('100001',@B1,'矿泉水','U1',5.00,4.80,'0','1','0','0','1','0','','01'),
                          ('100002',@B2,'苹果','U2',20.00,20.00,'0','1','1','1','1','0','','01'),

@@ -94,6 +94,32 @@ namespace Pos.Tests
         }
 
         [Fact]
+        public void ItemSearch_FindsTheItemByName_AndItsPickAddsTheLine()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                var picker = new System.Windows.Forms.Timer { Interval = 300 };
+                picker.Tick += (s, e) =>
+                {
+                    BravoVo.QueryItem query = Application.OpenForms.OfType<BravoVo.QueryItem>().FirstOrDefault();
+                    if (query == null) return;
+                    picker.Stop();
+                    query.Controls.Find("txtFilter", true)[0].Text = "矿泉水";
+                    query.QueryList("RetailPos");
+                    DataGridView grid = (DataGridView)query.Controls.Find("dgvInfo", true)[0];
+                    grid.Rows[0].Selected = true;
+                    query.GetSelectItem();
+                };
+                picker.Start();
+                typeof(RetailPages).GetMethod("retailFunSelect1_eleFunsClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(page, new object[] { new BravoVo.UserControls.Btn.HotKeyButton { labId = "10013" }, EventArgs.Empty });
+                picker.Dispose();
+                Assert.Equal("100001", Assert.Single(Lines(page)).ItemId);
+            });
+        }
+
+        [Fact]
         public void FreshFoodLabel_DecodesToItsItemWeightAndAmount()
         {
             OnScreen(page =>

@@ -6,7 +6,7 @@ using BravoVo.RetailPos.RetailPosForm;
 namespace BravoVo.OnlineOrder
 {
     /// <summary>
-    /// 订单处理：分页放送货单、预订单、享钱异常订单；每页的 CurrentParent 为本窗口（处理完一单后关闭）。
+    /// 订单处理：分页放送货单、预订单、享钱异常订单、待处理订单；每页的 CurrentParent 为本窗口（处理完一单后关闭）。
     /// 按键先交给当前页（keyOnOrder），Esc 关闭。
     /// </summary>
     public class OrderMain : Form
@@ -28,10 +28,12 @@ namespace BravoVo.OnlineOrder
             DeliveryNoteOrder delivery = new DeliveryNoteOrder { CurrentParent = this };
             RetailIndentOrder indent = new RetailIndentOrder { CurrentParent = this };
             ErrorEvtatixOnlineOrder error = new ErrorEvtatixOnlineOrder { CurrentParent = this };
+            OnlineOrderPending pending = new OnlineOrderPending { CurrentParent = this };
 
             this.AddPage("送货单", delivery);
             this.AddPage("预订单", indent);
             this.AddPage("享钱异常订单", error);
+            this.AddPage("待处理订单", pending);
             this.Controls.Add(this.tabOrder);
             this.KeyDown += new KeyEventHandler(this.OrderMain_KeyDown);
         }
