@@ -26,7 +26,7 @@ namespace BravoVo
 
         public PaymentDeatil(int seq, string payId, string payName)
         {
-            this.Height = 36;
+            this.Size = new Size(550, 36);
             this.Dock = DockStyle.Top;
             this.labSeq.Dock = DockStyle.Left;
             this.labSeq.Width = 40;
