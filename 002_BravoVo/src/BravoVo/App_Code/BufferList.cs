@@ -775,6 +775,24 @@ namespace BravoVo.App_Code
 
 
 
+        /// <summary>
+        /// 软件到期验证：由门店服务端核对授权状态、到期日与机器数，未通过或连不上时返回 false，message 带回原因
+        /// </summary>
+        public static bool ExpireVerify(ref string message)
+        {
+            string expireData = string.Empty;
+            try
+            {
+                MireLio.Contract.IShopService.IShopWCFService client = WCF.Common.ChannelService.BuilderService<MireLio.Contract.IShopService.IShopWCFService>(true);
+                return client.GetSysSoftWareAuthInfo(ref message, ref expireData);
+            }
+            catch (Exception ex)
+            {
+                message = "软件授权验证失败：" + ex.Message;
+                return false;
+            }
+        }
+
         //银联专用
         public static string gs_dog_id = string.Empty;
         public static string gs_bank_errtext = string.Empty;

@@ -13,6 +13,7 @@ namespace BravoVo.ItemManager
     {
         public AfterSelectItemManager AfterSelectItemManager;
         private List<JalnoVo.ItemCls> _itemClsList;
+        private TreeNode tnAll;
         public bool isTouch;
 
         List<JalnoVo.Item> itemList = new List<JalnoVo.Item>();
@@ -159,8 +160,8 @@ namespace BravoVo.ItemManager
             }
             else
             {
-                itemList = new DorraVik.ItemBLL().GetItemList(filter, SelectedItemClsId, User.posBranchId,
-                  txtBeginPrice.Text, txtEndPrice.Text);
+                itemList = new DorraVik.ItemBLL().GetItemList(filter, "", SelectedItemClsId,
+                  txtBeginPrice.Text, txtEndPrice.Text, User.posBranchId);
                 List<TempEntutyItem> tempItemList = new List<TempEntutyItem>();
                 tempItemList = TempList(itemList);
                 dgvInfo.DataSource = tempItemList;
@@ -212,7 +213,7 @@ namespace BravoVo.ItemManager
             }
             else
             {
-                AddItems addForms = new AddItems("");
+                SheetInfo.Sheet_NewItemApply addForms = new SheetInfo.Sheet_NewItemApply();
                 addForms.ShowDialog();
             }
         }
@@ -235,7 +236,7 @@ namespace BravoVo.ItemManager
             allItemCls.Id = "";
             allItemCls.ItemClsName = "";
 
-            TreeNode tnAll = new TreeNode();
+            tnAll = new TreeNode();
             tnAll.Tag = allItemCls;
             tnAll.Text = "所有类别";
 
@@ -413,7 +414,7 @@ namespace BravoVo.ItemManager
                             }
                             else
                             {
-                                AddItems addForms = new AddItems("");
+                                SheetInfo.Sheet_NewItemApply addForms = new SheetInfo.Sheet_NewItemApply();
                                 addForms.ShowDialog();
                             }
                             break;

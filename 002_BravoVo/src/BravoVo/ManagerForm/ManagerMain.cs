@@ -49,7 +49,7 @@ namespace BravoVo.ManagerForm
                 }
             }
             Share.Log("退出店长日志管理", true);
-            ServiceOpertion.UploadPosOpertion(OpertionType.店長日誌管理視窗, "退出店长日志管理", OpertionPattern.進入視窗);
+            ServiceOpertion.UploadPosOpertion(OpertionType.ManagerMain, "退出店长日志管理", OpertionPattern.进入);
 
             this.Close();
         }
@@ -77,7 +77,7 @@ namespace BravoVo.ManagerForm
             _SysSetting.CheckTime();
 
             Share.Log("进入店长日志管理", true);
-            ServiceOpertion.UploadPosOpertion(OpertionType.店長日誌管理視窗, "进入店长日志管理", OpertionPattern.進入視窗);
+            ServiceOpertion.UploadPosOpertion(OpertionType.ManagerMain, "进入店长日志管理", OpertionPattern.进入);
 
             label_branch.Text = User.posBranchName;
             label_date.Text = DateTime.Today.ToString("yyyy-MM-dd");
