@@ -4,40 +4,21 @@ namespace BravoVo.MainMenu.NewSetting
 {
     partial class NewPrintSetting
     {
-        private System.ComponentModel.IContainer components = null;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.panMain = new Panel();
-            this.panMain.AutoScroll = true;
-            this.panMain.Dock = DockStyle.Fill;
-            this.Controls.Add(this.panMain);
-            this.panBottom = new Panel();
-            this.panBottom.Dock = DockStyle.Bottom;
-            this.panBottom.Height = 50;
-            this.Controls.Add(this.panBottom);
-
-            GroupBox gDriver = SettingPageTool.AddGroup(this.panMain, "驱动打印", 5, 2);
+            Control main = this.Frame(true, 120, 410);
+            GroupBox gDriver = SettingPageTool.AddGroup(main, "驱动打印", 5, 2);
             this.cbRetailPrinter = SettingPageTool.Add(gDriver, "小票打印机", SettingPageTool.Pick(), 0, 0);
             this.cbCookPrinter = SettingPageTool.Add(gDriver, "厨打打印机", SettingPageTool.Pick(), 0, 1);
             this.cbInvoicePrinter = SettingPageTool.Add(gDriver, "发票打印机", SettingPageTool.Pick(), 1, 0);
             this.chkOtherPrint = SettingPageTool.Add(gDriver, "", SettingPageTool.Check("串口其他打印机"), 1, 1);
 
-            GroupBox gTemplate = SettingPageTool.AddGroup(this.panMain, "打印模板", 102, 1);
+            GroupBox gTemplate = SettingPageTool.AddGroup(main, "打印模板", 102, 1);
             this.cbPrintType = SettingPageTool.Add(gTemplate, "小票模板", SettingPageTool.Pick(), 0, 0);
             this.cbCookPrintType = SettingPageTool.Add(gTemplate, "厨打模板", SettingPageTool.Pick(), 0, 1);
 
-            GroupBox gCmd = SettingPageTool.AddGroup(this.panMain, "指令打印", 167, 4);
+            GroupBox gCmd = SettingPageTool.AddGroup(main, "指令打印", 167, 4);
             this.chkCmdPrint = SettingPageTool.Add(gCmd, "", SettingPageTool.Check("启用指令打印"), 0, 0);
             this.chkPrintCut = SettingPageTool.Add(gCmd, "", SettingPageTool.Check("打印后切纸"), 0, 1);
             this.cbCmdType = SettingPageTool.Add(gCmd, "打印机型号", SettingPageTool.Pick(), 1, 0);
@@ -48,7 +29,7 @@ namespace BravoVo.MainMenu.NewSetting
             this.cbPrintPort2.Items.AddRange(SettingPageTool.ComPorts);
             this.numCookPrintWidth = SettingPageTool.Add(gCmd, "厨打宽度", SettingPageTool.Number(200), 3, 0);
 
-            GroupBox gContent = SettingPageTool.AddGroup(this.panMain, "打印内容", 328, 6);
+            GroupBox gContent = SettingPageTool.AddGroup(main, "打印内容", 328, 6);
             this.numPrintPageNum = SettingPageTool.Add(gContent, "小票份数", SettingPageTool.Number(10), 0, 0);
             this.numVipPrintPageNum = SettingPageTool.Add(gContent, "会员单份数", SettingPageTool.Number(10), 0, 1);
             this.txtNumTopBlank = SettingPageTool.Add(gContent, "顶部空行", SettingPageTool.Number(20), 1, 0);
@@ -61,25 +42,14 @@ namespace BravoVo.MainMenu.NewSetting
             this.txtFooter3 = SettingPageTool.Add(gContent, "页脚3", new TextBox(), 4, 1);
             this.chkPrintUnionPay = SettingPageTool.Add(gContent, "", SettingPageTool.Check("打印银联签购单"), 5, 0);
 
-            this.btnSave = SettingPageTool.Button(this.panBottom, "保存(Enter)", true, 120, 7);
-            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             this.btnYBPrint = SettingPageTool.Button(this.panBottom, "预包装打印(F2)", false, 250, 7);
             this.btnYBPrint.Click += new System.EventHandler(this.btnYBPrint_Click);
-            this.btnExit = SettingPageTool.Button(this.panBottom, "退出(Esc)", false, 410, 7);
-            this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
-
-            this.BackColor = System.Drawing.Color.White;
-            this.ClientSize = new System.Drawing.Size(640, 540);
-            this.FormBorderStyle = FormBorderStyle.None;
-            this.Name = "NewPrintSetting";
-            this.ShowInTaskbar = false;
-            this.Text = "NewPrintSetting";
+            // Tab order: Save, pre-packed print, Exit.
+            this.panBottom.Controls.SetChildIndex(this.btnYBPrint, 1);
             this.Load += new System.EventHandler(this.NewPrintSetting_Load);
             this.ResumeLayout(false);
         }
 
-        private Panel panMain;
-        private Panel panBottom;
         private ComboBox cbRetailPrinter;
         private ComboBox cbCookPrinter;
         private ComboBox cbInvoicePrinter;
@@ -104,8 +74,6 @@ namespace BravoVo.MainMenu.NewSetting
         private TextBox txtFooter2;
         private TextBox txtFooter3;
         private CheckBox chkPrintUnionPay;
-        private UserControls.UButton btnSave;
         private UserControls.UButton btnYBPrint;
-        private UserControls.UButton btnExit;
     }
 }

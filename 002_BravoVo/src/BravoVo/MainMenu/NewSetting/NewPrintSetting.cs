@@ -9,13 +9,8 @@ namespace BravoVo.MainMenu.NewSetting
     /// <summary>
     /// 打印设置：驱动打印机、打印模板、指令打印端口和型号、打印份数、小票标题和页脚；预包装标签打印在子页设置。
     /// </summary>
-    public partial class NewPrintSetting : Form
+    public partial class NewPrintSetting : SettingPage
     {
-        /// <summary>
-        /// Raised by Exit so the parent menu can close this form.
-        /// </summary>
-        public event SettingMenuNew.ChildClose CloseFather;
-
         /// <summary>
         /// 加载时显示的值，保存时只写入修改过的项
         /// </summary>
@@ -119,9 +114,9 @@ namespace BravoVo.MainMenu.NewSetting
             };
         }
 
-        private void btnSave_Click(object sender, EventArgs e)
+        protected override void btnSave_Click(object sender, EventArgs e)
         {
-            try
+            Save("打印设置", () =>
             {
                 Dictionary<string, string> current = Current();
                 bool changed = SettingPageTool.SaveChanged(loaded, current);
@@ -131,18 +126,8 @@ namespace BravoVo.MainMenu.NewSetting
                     _SysSetting.RetailStyle.IsUpdateStyle = true;
                 }
                 loaded = current;
-                BufferList.ResetBufferList();
-                if (changed)
-                {
-                    Share.Log("打印设置保存成功。", true);
-                }
-                MessageHelper.ShowInfo("保存成功。");
-            }
-            catch (Exception ex)
-            {
-                MessageHelper.ShowInfo("保存失败。");
-                Share.Log("打印设置保存失败。" + ex.Message, true);
-            }
+                return changed;
+            });
         }
 
         /// <summary>
@@ -156,34 +141,12 @@ namespace BravoVo.MainMenu.NewSetting
             }
         }
 
-        private void btnExit_Click(object sender, EventArgs e)
+        protected override void PageKey(Keys keyData)
         {
-            if (CloseFather != null)
+            if (keyData == Keys.F2)
             {
-                CloseFather();
+                btnYBPrint_Click(null, null);
             }
-        }
-
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            const int WM_KEYDOWN = 0x100;
-            const int WM_SYSKEYDOWN = 0x104;
-            if ((msg.Msg == WM_KEYDOWN) || (msg.Msg == WM_SYSKEYDOWN))
-            {
-                switch (keyData)
-                {
-                    case Keys.Escape:
-                        btnExit_Click(null, null);
-                        break;
-                    case Keys.Enter:
-                        btnSave_Click(null, null);
-                        break;
-                    case Keys.F2:
-                        btnYBPrint_Click(null, null);
-                        break;
-                }
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
         }
     }
 }

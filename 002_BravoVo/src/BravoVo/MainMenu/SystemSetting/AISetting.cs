@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.MainMenu.NewSetting;
 
@@ -9,13 +8,8 @@ namespace BravoVo.MainMenu.SystemSetting
     /// 慧眼AI秤设置：开关 Km_AIScale_V20。与同步时的自动开启相同，只有已授权（IsAiAuthorization）且有摄像头时才能开启；
     /// AI秤在登录时初始化，保存过修改后关闭设置时重启 POS。
     /// </summary>
-    public partial class AISetting : Form
+    public partial class AISetting : SettingPage
     {
-        /// <summary>
-        /// Raised by Exit so the parent menu can close this form.
-        /// </summary>
-        public event SettingMenuNew.ChildClose CloseFather;
-
         private bool isAiAuthorization;
         private bool hasCamera;
         private bool loadedAIScale;
@@ -37,7 +31,7 @@ namespace BravoVo.MainMenu.SystemSetting
             chkAIScale.Enabled = isAiAuthorization || loadedAIScale;
         }
 
-        private void btnSave_Click(object sender, EventArgs e)
+        protected override void btnSave_Click(object sender, EventArgs e)
         {
             if (chkAIScale.Checked && !loadedAIScale)
             {
@@ -61,33 +55,6 @@ namespace BravoVo.MainMenu.SystemSetting
                 Share.Log("慧眼AI设置保存成功：" + SettingPageTool.Flag(loadedAIScale), true);
             }
             MessageHelper.ShowInfo("保存成功。");
-        }
-
-        private void btnExit_Click(object sender, EventArgs e)
-        {
-            if (CloseFather != null)
-            {
-                CloseFather();
-            }
-        }
-
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            const int WM_KEYDOWN = 0x100;
-            const int WM_SYSKEYDOWN = 0x104;
-            if ((msg.Msg == WM_KEYDOWN) || (msg.Msg == WM_SYSKEYDOWN))
-            {
-                switch (keyData)
-                {
-                    case Keys.Escape:
-                        btnExit_Click(null, null);
-                        break;
-                    case Keys.Enter:
-                        btnSave_Click(null, null);
-                        break;
-                }
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
         }
     }
 }

@@ -5,41 +5,22 @@ namespace BravoVo.MenuSetting.SystemSetting
 {
     partial class NewOutterSetting
     {
-        private System.ComponentModel.IContainer components = null;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.panMain = new Panel();
-            this.panMain.AutoScroll = true;
-            this.panMain.Dock = DockStyle.Fill;
-            this.Controls.Add(this.panMain);
-            this.panBottom = new Panel();
-            this.panBottom.Dock = DockStyle.Bottom;
-            this.panBottom.Height = 50;
-            this.Controls.Add(this.panBottom);
-
-            GroupBox gDouble = SettingPageTool.AddGroup(this.panMain, "副屏", 5, 1);
+            Control main = this.Frame(true, 200, 330);
+            GroupBox gDouble = SettingPageTool.AddGroup(main, "副屏", 5, 1);
             this.chkDoubleScreen = SettingPageTool.Add(gDouble, "", SettingPageTool.Check("启用双屏"), 0, 0);
             this.chkEnableWMP = SettingPageTool.Add(gDouble, "", SettingPageTool.Check("启用WMP播放"), 0, 1);
 
-            GroupBox gBox = SettingPageTool.AddGroup(this.panMain, "钱箱", 70, 2);
+            GroupBox gBox = SettingPageTool.AddGroup(main, "钱箱", 70, 2);
             this.cbMoneyBoxPort = SettingPageTool.Add(gBox, "钱箱端口", SettingPageTool.Edit("NONE", "LPT1"), 0, 0);
             this.cbMoneyBoxPort.Items.AddRange(SettingPageTool.ComPorts);
             this.cbQxBaudRate = SettingPageTool.Add(gBox, "波特率", SettingPageTool.Edit(SettingPageTool.BaudRates), 0, 1);
             this.txtMoneyBoxDictate = SettingPageTool.Add(gBox, "钱箱指令", new TextBox(), 1, 0);
             this.txtMoneyBoxProgram = SettingPageTool.Add(gBox, "开钱箱程序", new TextBox(), 1, 1);
 
-            GroupBox gDisplay = SettingPageTool.AddGroup(this.panMain, "客显", 167, 4);
+            GroupBox gDisplay = SettingPageTool.AddGroup(main, "客显", 167, 4);
             this.chkCustomerDisplay = SettingPageTool.Add(gDisplay, "", SettingPageTool.Check("启用客显"), 0, 0);
             this.chkDynamicPrice = SettingPageTool.Add(gDisplay, "", SettingPageTool.Check("动态显示单价"), 0, 1);
             this.cbDisplayType = SettingPageTool.Add(gDisplay, "客显类型", SettingPageTool.Pick(), 1, 0);
@@ -48,11 +29,11 @@ namespace BravoVo.MenuSetting.SystemSetting
             this.chkOpenCurrencyBox = SettingPageTool.Add(gDisplay, "", SettingPageTool.Check("客显开钱箱"), 2, 1);
             this.chkUseSpeak = SettingPageTool.Add(gDisplay, "", SettingPageTool.Check("启用语音播报"), 3, 0);
 
-            GroupBox gCard = SettingPageTool.AddGroup(this.panMain, "读写卡器", 328, 1);
+            GroupBox gCard = SettingPageTool.AddGroup(main, "读写卡器", 328, 1);
             this.cbCardWriterType = SettingPageTool.Add(gCard, "读卡器类型", SettingPageTool.Pick(), 0, 0);
             this.cbCardPort = SettingPageTool.Add(gCard, "读卡器端口", SettingPageTool.Edit(SettingPageTool.ComPorts), 0, 1);
 
-            GroupBox gScale = SettingPageTool.AddGroup(this.panMain, "电子秤", 393, 4);
+            GroupBox gScale = SettingPageTool.AddGroup(main, "电子秤", 393, 4);
             this.cbScaleType = SettingPageTool.Add(gScale, "称重类型", SettingPageTool.Pick(), 0, 0);
             this.cbScalePort = SettingPageTool.Add(gScale, "称重端口", SettingPageTool.Edit(SettingPageTool.ComPorts), 0, 1);
             this.cbBaudRate = SettingPageTool.Add(gScale, "波特率", SettingPageTool.Edit(SettingPageTool.BaudRates), 1, 0);
@@ -62,27 +43,13 @@ namespace BravoVo.MenuSetting.SystemSetting
             this.chkSuccessionWeight = SettingPageTool.Add(gScale, "", SettingPageTool.Check("连续称重"), 3, 0);
             this.chkKGtoG = SettingPageTool.Add(gScale, "", SettingPageTool.Check("千克转斤"), 3, 1);
 
-            GroupBox gOther = SettingPageTool.AddGroup(this.panMain, "其他", 554, 1);
+            GroupBox gOther = SettingPageTool.AddGroup(main, "其他", 554, 1);
             this.cbUnionPayType = SettingPageTool.Add(gOther, "银联类型", SettingPageTool.Pick(), 0, 0);
             this.cbFaceType = SettingPageTool.Add(gOther, "人脸识别", SettingPageTool.Pick(), 0, 1);
-
-            this.btnSave = SettingPageTool.Button(this.panBottom, "保存(Enter)", true, 200, 7);
-            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
-            this.btnExit = SettingPageTool.Button(this.panBottom, "退出(Esc)", false, 330, 7);
-            this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
-
-            this.BackColor = System.Drawing.Color.White;
-            this.ClientSize = new System.Drawing.Size(640, 540);
-            this.FormBorderStyle = FormBorderStyle.None;
-            this.Name = "NewOutterSetting";
-            this.ShowInTaskbar = false;
-            this.Text = "NewOutterSetting";
             this.Load += new System.EventHandler(this.NewOutterSetting_Load);
             this.ResumeLayout(false);
         }
 
-        private Panel panMain;
-        private Panel panBottom;
         private CheckBox chkDoubleScreen;
         private CheckBox chkEnableWMP;
         private ComboBox cbMoneyBoxPort;
@@ -108,7 +75,5 @@ namespace BravoVo.MenuSetting.SystemSetting
         private CheckBox chkKGtoG;
         private ComboBox cbUnionPayType;
         private ComboBox cbFaceType;
-        private UserControls.UButton btnSave;
-        private UserControls.UButton btnExit;
     }
 }

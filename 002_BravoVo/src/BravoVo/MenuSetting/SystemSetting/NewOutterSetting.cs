@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using BravoVo.App_Code;
-using BravoVo.MainMenu;
 using BravoVo.MainMenu.NewSetting;
 
 namespace BravoVo.MenuSetting.SystemSetting
@@ -11,13 +9,8 @@ namespace BravoVo.MenuSetting.SystemSetting
     /// 外设设置：副屏、钱箱、客显、读写卡器、电子秤、银联类型、人脸识别。
     /// 设备在启动时初始化，保存过修改后关闭设置时重启 POS。
     /// </summary>
-    public partial class NewOutterSetting : Form
+    public partial class NewOutterSetting : SettingPage
     {
-        /// <summary>
-        /// Raised by Exit so the parent menu can close this form.
-        /// </summary>
-        public event SettingMenuNew.ChildClose CloseFather;
-
         /// <summary>
         /// 加载时的设置值，保存时比较，只写入修改过的项
         /// </summary>
@@ -225,54 +218,20 @@ namespace BravoVo.MenuSetting.SystemSetting
             return view;
         }
 
-        private void btnSave_Click(object sender, EventArgs e)
+        protected override void btnSave_Click(object sender, EventArgs e)
         {
-            try
+            Save("外接设备设置", () =>
             {
                 SysOutterSettingView view = ReadControls();
                 bool changed = SettingPageTool.SaveChanged(ToSettings(SysOutterSettingView), ToSettings(view));
                 SysOutterSettingView = view;
-                BufferList.ResetBufferList();
                 if (changed)
                 {
                     // Scale, customer display, second screen and card reader are set up at start.
                     _SysSetting.RetailStyle.IsUpdateStyle = true;
-                    Share.Log("外接设备设置保存成功。", true);
                 }
-                MessageHelper.ShowInfo("保存成功。");
-            }
-            catch (Exception ex)
-            {
-                MessageHelper.ShowInfo("保存失败。");
-                Share.Log("外接设备设置保存失败。" + ex.Message, true);
-            }
-        }
-
-        private void btnExit_Click(object sender, EventArgs e)
-        {
-            if (CloseFather != null)
-            {
-                CloseFather();
-            }
-        }
-
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            const int WM_KEYDOWN = 0x100;
-            const int WM_SYSKEYDOWN = 0x104;
-            if ((msg.Msg == WM_KEYDOWN) || (msg.Msg == WM_SYSKEYDOWN))
-            {
-                switch (keyData)
-                {
-                    case Keys.Escape:
-                        btnExit_Click(null, null);
-                        break;
-                    case Keys.Enter:
-                        btnSave_Click(null, null);
-                        break;
-                }
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
+                return changed;
+            });
         }
     }
 }
