@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.FuctionForm;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
-using CybeLix;
 using Newtonsoft.Json.Linq;
 using PelroTor;
 using Xunit;
@@ -72,34 +68,11 @@ namespace PosScreens.Tests
         [Fact]
         public void VipPoint_CouponPromotion_IsRedeemedOnlineForTheMember()
         {
-            var requests = new List<KeyValuePair<string, string>>();
-            var listener = new HttpListener();
-            int port = SheetTests.FreePort();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            var thread = new Thread(() =>
+            using (var office = new HeadOffice(path => path.EndsWith("/GetVipPointList")
+                ? JArray.Parse("[{Id:'P01',Name:'积点换券',EndDate:'2026-12-31',PresentFlag:'1',GiftItemFlag:'1',IsConvertible:true,"
+                    + "GiftItems:[{ItemId:'Q01',Barcode:'Q01',ItemName:'十元券',Qty:'1'}]}]")
+                : (JToken)true))
             {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch { return; }
-                    string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (requests) requests.Add(new KeyValuePair<string, string>(ctx.Request.Url.AbsolutePath, body));
-                    JToken data = ctx.Request.Url.AbsolutePath.EndsWith("/GetVipPointList")
-                        ? JArray.Parse("[{Id:'P01',Name:'积点换券',EndDate:'2026-12-31',PresentFlag:'1',GiftItemFlag:'1',IsConvertible:true,"
-                            + "GiftItems:[{ItemId:'Q01',Barcode:'Q01',ItemName:'十元券',Qty:'1'}]}]")
-                        : (JToken)true;
-                    byte[] answer = Encoding.UTF8.GetBytes(new JObject { ["Code"] = 10, ["Message"] = "", ["Data"] = data }.ToString());
-                    ctx.Response.ContentType = "application/json; charset=utf-8";
-                    ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                    ctx.Response.OutputStream.Close();
-                }
-            });
-            thread.IsBackground = true;
-            thread.Start();
-            try
-            {
-                ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
                 MainMenuForm.isInternet = true;
                 User.posBranchId = "0101";
                 User.oper = new JalnoVo.Operator { Id = "1001", BranchId = "0101" };
@@ -113,16 +86,12 @@ namespace PosScreens.Tests
                     Assert.True(screen.VipGiftItemFlag);
                 }
 
-                Assert.Equal("/posapi/Vip/VipPointExchange", requests[1].Key);
-                JObject sent = JObject.Parse(requests[1].Value);
+                Assert.Equal("/posapi/Vip/VipPointExchange", office.Requests[1].Key);
+                JObject sent = JObject.Parse(office.Requests[1].Value);
                 Assert.Equal("88000001", (string)sent["VipId"]);
                 Assert.Equal("0101", (string)sent["BranchId"]);
                 Assert.Equal("P01", (string)sent["PromotionObj"]["Id"]);
                 Assert.Equal("赠券成功", MessageBoxWin.LastText);
-            }
-            finally
-            {
-                listener.Stop();
             }
         }
     }

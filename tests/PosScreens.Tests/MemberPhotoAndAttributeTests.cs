@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
 using BravoVo.UserControls.VipManage;
 using BravoVo.VipForm;
-using CybeLix;
 using ElleRio.BaseInfo;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -42,33 +37,12 @@ namespace PosScreens.Tests
         [Fact]
         public void Attributes_ShowTheMembersStoredValues_AndSaveTheEditedOnes()
         {
-            var requests = new List<KeyValuePair<string, string>>();
-            var listener = new HttpListener();
-            int port = SheetTests.FreePort();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            var thread = new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch { return; }
-                    string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (requests) requests.Add(new KeyValuePair<string, string>(ctx.Request.Url.AbsolutePath, body));
-                    JToken data = ctx.Request.Url.AbsolutePath.EndsWith("GetVipProInfoData")
-                        ? (JToken)new JArray(new JObject { ["VipId"] = "V01", ["P1"] = "读书", ["P2"] = "12.5", ["P3"] = "M" })
-                        : new JValue(true);
-                    byte[] answer = Encoding.UTF8.GetBytes(new JObject { ["Code"] = 10, ["Message"] = "", ["Data"] = data }.ToString());
-                    ctx.Response.ContentType = "application/json; charset=utf-8";
-                    ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                    ctx.Response.OutputStream.Close();
-                }
-            }) { IsBackground = true };
-            thread.Start();
+            var office = new HeadOffice(path => path.EndsWith("GetVipProInfoData")
+                ? (JToken)new JArray(new JObject { ["VipId"] = "V01", ["P1"] = "读书", ["P2"] = "12.5", ["P3"] = "M" })
+                : new JValue(true));
             var answerer = SettingsTests.Answerer();
             try
             {
-                ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
                 MainMenuForm.isInternet = true;
                 using (var dialog = new VipProInfo(Attributes(), "V01"))
                 {
@@ -83,7 +57,7 @@ namespace PosScreens.Tests
                 }
 
                 Assert.Equal("保存成功", MessageBoxWin.LastText);
-                var sent = JObject.Parse(requests.Single(r => r.Key == "/posapi/Vip/SaveVipProEntityInfo").Value);
+                var sent = JObject.Parse(office.Requests.Single(r => r.Key == "/posapi/Vip/SaveVipProEntityInfo").Value);
                 Assert.Equal("V01", (string)sent["VipId"]);
                 Assert.Equal("跑步", (string)sent["Param"]["P1"]);
                 Assert.Equal("12.5", (string)sent["Param"]["P2"]);
@@ -93,7 +67,7 @@ namespace PosScreens.Tests
             {
                 answerer.Dispose();
                 MainMenuForm.isInternet = false;
-                listener.Stop();
+                office.Dispose();
             }
         }
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.Common;
@@ -17,7 +14,6 @@ using BravoVo.MainMenu.SystemSetting.RetailSet;
 using BravoVo.MenuSetting;
 using BravoVo.MenuSetting.SystemSetting;
 using BravoVo.UserControls;
-using CybeLix;
 using MiraRen;
 using Newtonsoft.Json.Linq;
 using PelroTor;
@@ -30,7 +26,7 @@ namespace PosScreens.Tests
     public class SettingsPagesTests : SQLiteHelper, IDisposable
     {
         private static readonly string StyleXml = Path.Combine(Application.StartupPath, "RetailStyle.xml");
-        private HttpListener listener;
+        private HeadOffice headOffice;
 
         public SettingsPagesTests()
         {
@@ -52,7 +48,7 @@ namespace PosScreens.Tests
         /// <summary>Puts back what other tests print or read; the cashier-screen page turns practice mode on while open.</summary>
         public void Dispose()
         {
-            if (listener != null) listener.Stop();
+            if (headOffice != null) headOffice.Dispose();
             File.Delete(StyleXml);
             _SysSetting.IsPracticeModel = false;
             foreach (string id in new[] { "PrinterTitle1", "IsDoubleScreen", "Pos_Skin" })
@@ -87,14 +83,7 @@ namespace PosScreens.Tests
         /// <summary>Shows the page and runs <paramref name="work"/> with every question answered Yes and the login dialog cancelled.</summary>
         private static void OnPage<T>(T page, Action<T> work) where T : Form
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Name == "MessageBoxWin") f.DialogResult = DialogResult.Yes;
-                    else if (f is Logins) f.DialogResult = DialogResult.Cancel;
-            };
-            timer.Start();
+            var timer = SettingsTests.Answerer();
             try
             {
                 page.Show();
@@ -107,30 +96,10 @@ namespace PosScreens.Tests
             }
         }
 
-        /// <summary>A head-office stand-in on 127.0.0.1 answering every path with <paramref name="data"/>; returns the requests (path, body).</summary>
+        /// <summary>A head office answering every path with <paramref name="data"/>, stopped in Dispose; returns the requests (path, body).</summary>
         private List<KeyValuePair<string, string>> Server(JToken data)
         {
-            var requests = new List<KeyValuePair<string, string>>();
-            var server = listener = new HttpListener();
-            int port = SheetTests.FreePort();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
-            new Thread(() =>
-            {
-                while (server.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = server.GetContext(); } catch { return; }
-                    string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (requests) requests.Add(new KeyValuePair<string, string>(ctx.Request.Url.AbsolutePath, body));
-                    byte[] answer = Encoding.UTF8.GetBytes(new JObject { ["Code"] = 10, ["Message"] = "", ["Data"] = data }.ToString());
-                    ctx.Response.ContentType = "application/json; charset=utf-8";
-                    ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                    ctx.Response.OutputStream.Close();
-                }
-            }) { IsBackground = true }.Start();
-            ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
-            return requests;
+            return (headOffice = new HeadOffice(data)).Requests;
         }
 
         [Fact]

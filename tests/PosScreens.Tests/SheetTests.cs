@@ -1,14 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using BravoVo.MenuSetting;
 using BravoVo.SheetInfo;
 using BravoVo.UserControls;
-using CybeLix;
 using JalnoVo;
 using Newtonsoft.Json.Linq;
 using PelroTor;
@@ -54,31 +47,10 @@ namespace PosScreens.Tests
         [Fact]
         public void StockAdjustSave_SendsTheSheetWithANewNumberAndItsLines()
         {
-            var requests = new List<KeyValuePair<string, string>>();
-            int port = FreePort();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            var thread = new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch { return; }
-                    string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (requests) requests.Add(new KeyValuePair<string, string>(ctx.Request.Url.AbsolutePath, body));
-                    object data = ctx.Request.Url.AbsolutePath.EndsWith("/GetSheetNo") ? (object)"OO010100001" : true;
-                    byte[] answer = Encoding.UTF8.GetBytes(new JObject { ["Code"] = 10, ["Message"] = "", ["Data"] = JToken.FromObject(data) }.ToString());
-                    ctx.Response.ContentType = "application/json; charset=utf-8";
-                    ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-                    ctx.Response.OutputStream.Close();
-                }
-            });
-            thread.IsBackground = true;
-            thread.Start();
+            var office = new HeadOffice(path => path.EndsWith("/GetSheetNo") ? (JToken)"OO010100001" : true);
+            var requests = office.Requests;
             try
             {
-                ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
                 User.posBranchId = "0101";
                 User.posBranchName = "一号门店";
                 User.oper = new Operator { Id = "1001", BranchId = "0101" };
@@ -108,18 +80,9 @@ namespace PosScreens.Tests
             }
             finally
             {
-                listener.Stop();
+                office.Dispose();
                 SheetAgent.ItemListAll.Clear();
             }
-        }
-
-        internal static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace PosScreens.Tests
             File.WriteAllText(seed, "{\"Tables\":{\"OverAlllimit\":["
                 + "{\"FlowId\":4,\"BranchId\":\"0101\",\"SheetId\":\"PX0001\",\"ItemId\":\"100001\",\"Barcode\":\"6900000000017\",\"OverAlllimitQty\":5,\"ActualQty\":1,\"Func\":\"A\"},"
                 + "{\"FlowId\":9,\"BranchId\":\"0101\",\"SheetId\":\"PX0001\",\"ItemId\":\"100002\",\"Barcode\":\"6900000000024\",\"OverAlllimitQty\":2,\"ActualQty\":0,\"Func\":\"A\"}]}}");
-            int port = SheetTests.FreePort();
+            int port = HeadOffice.FreePort();
             _server = new PosApiServer(new Seed(seed), new Store(Path.Combine(_dir, "store.json")), "", "");
             _server.Start("http://127.0.0.1:" + port + "/");
             ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
