@@ -685,3 +685,33 @@ CREATE TABLE [ZFBRetailEntry](
 );
 -- Settings the upgrade steps expect to find.
 INSERT INTO SysSetting(Id,Name,Value,ModifiableFlag,Description) VALUES('Retail_MoneyBox_Port','钱箱端口','NONE','1','');
+-- The sync markers of the master data and uploads the sync engine keeps (the upgrade steps add the later ones).
+INSERT INTO ts_t_transtype_info(name,funname,laststatus,lastcount,lastdate,lasttime,maxFlowId) VALUES
+('门店信息','BranchEntity',0,0,'','',-1),
+('门店经营范围','BranchManageScopeEntity',0,0,'','',-1),
+('门店经营范围明细','BranchManageScopeEntryEntity',0,0,'','',-1),
+('币种信息','CurrencyEntity',0,0,'','',-1),
+('字典信息','DictTableEntity',0,0,'','',-1),
+('商品信息','ItemEntity',0,0,'','',-1),
+('一品多价','ItemBranchEntity',0,0,'','',-1),
+('商品品牌','ItemBrandEntity',0,0,'','',-1),
+('商品类别','ItemClsEntity',0,0,'','',-1),
+('非营业收支流水','NonBusinessFlowEntity',0,0,'','',-1),
+('收银员信息','OperatorEntity',0,0,'','',-1),
+('小票模板','POSTemplateEntity',0,0,'','',-1),
+('付款方式','PaymentEntity',0,0,'','',-1),
+('促销单','PromotionEntity',0,0,'','',-1),
+('充值方案','RechargeSchemeManageEntity',0,0,'','',-1),
+('零售单','RetailEntity',0,0,'','',-1),
+('安全登录信息','SysMacAddrEntity',0,0,'','',-1),
+('系统设置','SysSettingEntity',0,0,'','',-1),
+('包装单位','UnitEntity',0,0,'','',-1),
+('会员信息','VipEntity',0,0,'','',-1),
+('基础积分设置','VipBaseIntegralEntity',0,0,'','',-1),
+('会员充值流水','VipCashFlowEntity',0,0,'','',-1),
+('会员类别','VipClsEntity',0,0,'','',-1),
+('会员卡授权机构','VipClsBranchGrantEntity',0,0,'','',-1),
+('会员卡挂账授权机构','VipCreditBranchGrantEntity',0,0,'','',-1),
+('多倍积分设置','VipMultipleIntegralEntity',0,0,'','',-1),
+('会员充值单','VipRechargeEntity',0,0,'','',-1),
+('积分提成设置','VipReferComSettingEntity',0,0,'','',-1);

@@ -220,7 +220,8 @@ namespace BravoVo
             // running.
             Exception error = e.Exception;
             string sSource = error.Source;
-            string sFunction = error.TargetSite.Name;
+            // A failed native call (a Windows DLL entry that is not there) comes without a target site.
+            string sFunction = error.TargetSite?.Name;
             string sStackTrace = error.StackTrace;
             string sAppVer = new AppVersion().CurrentVersion;
             string sExceptionMsg = error.Message;
@@ -239,7 +240,7 @@ namespace BravoVo
             // processes with this name.
             Exception er = e.ExceptionObject as Exception;
             string sSource = er.Source;
-            string sFunction = er.TargetSite.Name;
+            string sFunction = er.TargetSite?.Name;
             string sStackTrace = er.StackTrace;
             string sAppVer = new AppVersion().CurrentVersion;
             string sExceptionMsg = er.Message;

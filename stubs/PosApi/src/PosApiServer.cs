@@ -137,6 +137,22 @@ namespace PosApi
                 return pos == null ? "" : (string)pos["POSId"];
             };
             _post["Branch/SavePos"] = (q, b) => SavePos(JObject.Parse(b));
+            // 收银员登录登记（在线用户）与 POS 操作日志
+            _get["Sys/GetOperLoginInfo"] = (q, b) =>
+            {
+                var r = new JObject
+                {
+                    ["OperId"] = Arg(q, "operId"), ["OperName"] = Arg(q, "operName"), ["BranchId"] = Arg(q, "branchId"),
+                    ["BranchName"] = Arg(q, "branchName"), ["PosId"] = Arg(q, "posId"), ["LoginTime"] = DateTime.Now, ["IsOnline"] = true
+                };
+                _store.Put("PosOnLineUser", o => Same(o, r, "BranchId") && Same(o, r, "PosId"), r);
+                return r;
+            };
+            _post["Branch/UploadPosOpertion"] = (q, b) =>
+            {
+                _store.Add("PosOpertion", JObject.Parse(b));
+                return 1;
+            };
 
             // 门店设置下载、上传
             _get["Shoubei/GetShoubeiBranchSet"] = (q, b) => BranchSet("ShoubeiBranchSet", Arg(q, "branchId"));
@@ -149,8 +165,9 @@ namespace PosApi
                 return true;
             };
 
-            // 升级检查、下载
+            // 升级检查（POS 启动时的 CheckVersion 与升级工具的 CheckUpgradeVersion 同看 Upgrade/ 下的包）、下载
             _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
+            _post["Upgrade/CheckVersion"] = _post["Upgrade/CheckUpgradeVersion"];
             _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
 
             // 销售上传、单号
