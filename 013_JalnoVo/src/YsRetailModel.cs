@@ -54,6 +54,10 @@ namespace JalnoVo
         public string wmName { get; set; }
         //订单类型 ：0：普通订单（有餐盒费），1：送礼订单（无餐盒费），3：一口价
         public string type { get; set; }
+        //离线备注
+        public string OfflineMemo { get; set; }
+        //退款单（外卖平台历史订单查询带回）
+        public EVTATIXRefund orderRefundVo { get; set; }
     }
 
     public class EVTATIXRetailEntry

@@ -119,11 +119,11 @@ namespace BravoVo.OnlineOrder
         private bool runEvtatixRetail(JalnoVo.EVTATIXRetail xddretail)
         {
             bool update_v = false;
-            if (xddretail != null && !string.IsNullOrEmpty(xddretail.id))
+            if (xddretail != null && xddretail.id != 0)
             {
                 string orderID = xddretail.id.ToString();
                 //检测是否存在
-                List<JalnoVo.EVTATIXRetail> listEvtatixRetail = new DorraVik.EvtatixRetailBLL().GetEvtatixRetailList("", orderID, "", "", "");
+                List<JalnoVo.EVTATIXRetail> listEvtatixRetail = new DorraVik.EvtatixRetailBLL().GetEvtatixRetailList("", orderID);
                 if (listEvtatixRetail == null || listEvtatixRetail.Count == 0)
                 {
                     bool blEsit = false;
@@ -145,7 +145,7 @@ namespace BravoVo.OnlineOrder
                         try
                         {
                             BravoVo.RetailPos.RetailPages.SaveAndUploadRetail(
-                              BravoVo.RetailPos.RetailPages.EVTATIXToRetail(xddretail, false), false);
+                              BravoVo.RetailPos.RetailPages.EVTATIXToRetail(xddretail));
                         }
                         catch (Exception ex)
                         {
@@ -162,7 +162,7 @@ namespace BravoVo.OnlineOrder
         private bool runEvtatixReturnRetail(JalnoVo.EVTATIXRetail xddretail)
         {
             bool update_v = false;
-            if (xddretail != null && xddretail.id != null && (xddretail.status == "9" || xddretail.status == "11" || (xddretail.orderRefundVo != null && xddretail.orderRefundVo.id != null)))
+            if (xddretail != null && xddretail.id != null && (xddretail.status == 9 || xddretail.status == 11 || (xddretail.orderRefundVo != null && xddretail.orderRefundVo.id != null)))
             {
                 string sellid = "";
                 JalnoVo.Retail retail = new JalnoVo.Retail();
@@ -186,7 +186,7 @@ namespace BravoVo.OnlineOrder
                 if (BravoVo.MenuSetting.MainMenuForm.isInternet)
                 {
                     CybeLix.Client.ClientApi clientApi = new CybeLix.Client.ClientApi();
-                    string returnStatus = clientApi.GetEvtatixReturnFlag(xddretail.id);
+                    string returnStatus = clientApi.GetEvtatixReturnFlag(xddretail.id.ToString());
                     if (returnStatus == "2")
                     {
                         return update_v;
@@ -198,9 +198,9 @@ namespace BravoVo.OnlineOrder
                 {
                     retail = BravoVo.RetailPos.RetailPages.GetReturnRetail_Part1(xddretail, out sellid);
                 }
-                else if (xddretail.status == "9" || xddretail.status == "11" || (xddretail.orderRefundVo != null && xddretail.orderRefundVo.type == "2"))
+                else if (xddretail.status == 9 || xddretail.status == 11 || (xddretail.orderRefundVo != null && xddretail.orderRefundVo.type == "2"))
                 {
-                    retail = BravoVo.RetailPos.RetailPages.GetReturnRetailEntity(xddretail.id, out sellid);
+                    retail = BravoVo.RetailPos.RetailPages.GetReturnRetailEntity(xddretail.id.ToString(), out sellid);
                 }
                 try
                 {
@@ -227,7 +227,7 @@ namespace BravoVo.OnlineOrder
                     CybeLix.Client.ClientApi clientApi = new CybeLix.Client.ClientApi();
                     // The return flag is reported before anything is saved locally. If reporting
                     // throws, the return is neither saved nor counted.
-                    clientApi.UpdateEvtatixReturnFlag(xddretail.id, returnFlag, evtatixReturnMoney);
+                    clientApi.UpdateEvtatixReturnFlag(xddretail.id.ToString(), returnFlag, evtatixReturnMoney);
                 }
                 catch (Exception ex)
                 {
@@ -271,7 +271,7 @@ namespace BravoVo.OnlineOrder
                         // This is set before saving, so the order counts as handled even if the
                         // save below throws.
                         update_v = true;
-                        BravoVo.RetailPos.RetailPages.SaveAndUploadRetail(retail, false);
+                        BravoVo.RetailPos.RetailPages.SaveAndUploadRetail(retail);
                     }
                     catch (Exception ex)
                     {
