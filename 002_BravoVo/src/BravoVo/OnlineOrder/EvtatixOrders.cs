@@ -317,7 +317,7 @@ namespace BravoVo.OnlineOrder
                     // pageIndex was already advanced by the post-increment in the request above,
                     // so the file for page 1 ends in _2, page 2 in _3, and so on. The file name
                     // also includes both dates so that different windows never share a file.
-                    var fileName = OrderQueryPath + string.Format("\\Hisdata_{0}_{1}_{2}.txt", dtBegin.ToString("yyyyMMdd"), dtEnd.ToString("yyyyMMdd"), pageIndex);
+                    var fileName = Path.Combine(OrderQueryPath, string.Format("Hisdata_{0}_{1}_{2}.txt", dtBegin.ToString("yyyyMMdd"), dtEnd.ToString("yyyyMMdd"), pageIndex));
                     var queryResult = DorraVik.LibEvtatixAPI.food_his_query_file(JsonConvert.SerializeObject(request), fileName);
                     if (queryResult != 0)
                     {
@@ -371,7 +371,7 @@ namespace BravoVo.OnlineOrder
         /// Page files are written to this folder under the application directory, which
         /// QueryHisOrders creates if it is missing.
         /// </summary>
-        public static string OrderQueryPath = Application.StartupPath + "\\xddorderHis";
+        public static string OrderQueryPath = Path.Combine(Application.StartupPath, "xddorderHis");
 
     }
 }
