@@ -58,5 +58,25 @@ namespace PosScreens.Tests
             Assert.Equal("100002", rows.Rows[1]["ItemId"].ToString());
             Assert.Equal(9L, Convert.ToInt64(Base("select maxFlowId from ts_t_transtype_info where funname='OverAlllimitEntity'").Rows[0][0]));
         }
+
+        [Fact]
+        public void ItemSync_OnTheShippedDatabase_BringsTheHeadOfficesItems()
+        {
+            Directory.CreateDirectory(_dir);
+            string seed = Path.Combine(_dir, "seed.json");
+            File.WriteAllText(seed, "{\"Tables\":{\"Item\":[{\"FlowId\":7,\"Id\":\"260001\",\"Name\":\"同步商品\",\"Barcode\":\"6926000000017\",\"ItemClsId\":\"01\",\"UnitId\":\"U1\",\"RetailPrice\":3.5,\"Func\":\"A\"}]}}");
+            int port = HeadOffice.FreePort();
+            _server = new PosApiServer(new Seed(seed), new Store(Path.Combine(_dir, "store.json")), "", "");
+            _server.Start("http://127.0.0.1:" + port + "/");
+            ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
+            MainMenuForm.isInternet = true;
+            User.posBranchId = "0101";
+            User.Retail_OpenYs = false;
+
+            new SyncEngine(null, true, false, 4, "GetItem").SetServiceReady();
+
+            Assert.Equal("同步商品", Base("select Name from Item where Id='260001'").Rows[0][0].ToString());
+            Assert.Equal(7L, Convert.ToInt64(Base("select maxFlowId from ts_t_transtype_info where funname='ItemEntity'").Rows[0][0]));
+        }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
 // It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
 // /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
-// numbers, and RalneRel's Sys table calls; every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs);
+// every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -36,7 +37,7 @@ namespace PosApi
         /// </summary>
         private static readonly Dictionary<string, string[]> SyncLists = new Dictionary<string, string[]>
         {
-            { "Branch", new[] { "Branch", "BranchManageScopeEntry" } },
+            { "Branch", new[] { "Branch", "BranchManageScope", "BranchManageScopeEntry" } },
             { "Item", new[] { "Item", "ItemBarcode", "ItemBarcodeUnit", "ItemBarcodeUnitBranch", "ItemBranch", "ItemBrand", "ItemCls", "ItemPic", "Unit", "ItemBox", "BranchItemBox", "KitchenPrintItem", "BulkItemEntry" } },
             { "Operator", new[] { "Operator" } },
             { "Payment", new[] { "Payment" } },
@@ -183,6 +184,10 @@ namespace PosApi
             // RalneRel 后台档案备份
             _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
             _get["Sys/GetBaseData"] = (q, b) => BaseData(q);
+
+            // PriroVex 同步代理的全量/增量下载：POS 发来加密的查询，在种子表上执行，结果 gzip 后 base64
+            _post["Item/GetFirstTranToJson"] = (q, b) =>
+                Zip(FirstTranSql.Run(_seed, Quanerel.Core.StreamUtil.Decrypt((string)JObject.Parse(b)["Sql"] ?? "", FirstTranSql.Key)).ToString(Formatting.None));
 
             foreach (var c in SyncLists)
             {
@@ -550,7 +555,15 @@ namespace PosApi
                 row["MaxFlowId"] = r["FlowId"] == null ? 0 : (int)r["FlowId"];
                 rows.Add(row);
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(rows.ToString(Formatting.None));
+            return Zip(rows.ToString(Formatting.None));
+        }
+
+        /// <summary>
+        /// UTF-8 文本 gzip 压缩后 base64（客户端 GetBaseData、GetFirstTranToJson 按此解压）
+        /// </summary>
+        private static string Zip(string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
             using (var ms = new MemoryStream())
             {
                 using (var zip = new GZipStream(ms, CompressionMode.Compress, true))

@@ -411,7 +411,7 @@ namespace PriroVex.Entity
             Share.Log("-----S请求服务器" + StartRow.ToString() + "===" + NextStartRow.ToString(), true);
             ItemClient iface = new ItemClient();
             //字符串加密
-            sql = BravoVo.StreamUtil.Encrypt(sql, "<ENCRYPTION_KEY>");
+            sql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             string json = iface.GetFirstTranToJson(new GetFirstTranToJsonRequest { Sql = sql });
             sw.Stop();
             Share.Log(string.Format("结束获取数据时间：{0}",sw.Elapsed), true);
@@ -576,7 +576,7 @@ namespace PriroVex.Entity
             transSql.Add("-----S请求服务器" + StartRow.ToString());
             ItemClient iface = new ItemClient();
 
-            string sqlBase64 = BravoVo.StreamUtil.Encrypt(sql, "<ENCRYPTION_KEY>");
+            string sqlBase64 = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             string json = iface.GetFirstTranToJson(new GetFirstTranToJsonRequest { Sql = sqlBase64 });
             sw.Stop();
             transSql.Add(string.Format("结束获取数据时间：{0}   开始解压", sw.Elapsed));

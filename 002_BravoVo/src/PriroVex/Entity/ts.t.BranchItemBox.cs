@@ -214,7 +214,7 @@ namespace PriroVex.Entity
                 + "===" + EndRow.ToString(), true);
 
             ItemClient proxy = new ItemClient();
-            sql = BravoVo.StreamUtil.Encrypt(sql, "<sql-encryption-key>");
+            sql = BravoVo.StreamUtil.Encrypt(sql, "YOUR_KEY");
             string result = proxy.GetFirstTranToJson(new GetFirstTranToJsonRequest() { Sql = sql });
             sw.Stop();
             BravoVo.Share.Log(string.Format("结束获取数据时间：{0}", sw.Elapsed), true);
@@ -335,7 +335,7 @@ namespace PriroVex.Entity
             comments.Add("-----S请求服务器" + StartRow.ToString());
 
             ItemClient proxy = new ItemClient();
-            ql = BravoVo.StreamUtil.Encrypt(ql, "<sql-encryption-key>");
+            ql = BravoVo.StreamUtil.Encrypt(ql, "YOUR_KEY");
             string result = proxy.GetFirstTranToJson(new GetFirstTranToJsonRequest() { Sql = ql });
 
             sw.Stop();
