@@ -86,7 +86,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 表的列：种子行按列名或实体字段名存放，表的 Id 列也可写作 {表名}Id（如 Item.Id 即 ItemId）
+        /// 表的列：种子行按列名或实体字段名存放，表的 Id 列与 {表名}Id 互通（Item.Id 即 ItemId，跟踪表的 ItemId 即 Item.Id）
         /// </summary>
         private static JToken Value(JObject row, string column, string table)
         {
@@ -94,6 +94,10 @@ namespace PosApi
             if (t == null && string.Equals(column, "Id", StringComparison.OrdinalIgnoreCase))
             {
                 t = row.GetValue(table + "Id", StringComparison.OrdinalIgnoreCase);
+            }
+            else if (t == null && string.Equals(column, table + "Id", StringComparison.OrdinalIgnoreCase))
+            {
+                t = row.GetValue("Id", StringComparison.OrdinalIgnoreCase);
             }
             return t == null || t.Type == JTokenType.Null ? null : t;
         }

@@ -42,7 +42,7 @@ namespace PosApi
             { "Operator", new[] { "Operator" } },
             { "Payment", new[] { "Payment" } },
             { "Sys", new[] { "SysSetting", "LogoPic", "DictTable", "SysHotKeyConfig" } },
-            { "Retail", new[] { "Currency", "POSTemplatePic", "InvoicePrintTemplate", "PrizeItem", "ServiceItems", "DoubleScreenFile" } },
+            { "Retail", new[] { "Currency", "POSTemplate", "POSTemplatePic", "InvoicePrintTemplate", "PrizeItem", "ServiceItems", "DoubleScreenFile" } },
             { "Vip", new[] { "Vip", "VipCls", "VipClsBranchGrant", "VipCreditBranchGrant", "VipMultipleIntegral", "VipBaseIntegral", "VipReferComSetting", "VipPhoto", "RechargeSchemeManage" } },
             { "Promotion", new[] { "Promotion", "OverAlllimit" } },
             { "GiftTicket", new[] { "GiftTicketCls" } },
@@ -227,6 +227,7 @@ namespace PosApi
                 }
                 if (h == null)
                 {
+                    Console.Error.WriteLine("404 {0} {1}", ctx.Request.HttpMethod, path);
                     Write(ctx, 404, "text/plain", "Not Found");
                     return;
                 }
