@@ -19,6 +19,7 @@ namespace BravoVo.Trans.Entity
             SaleSQLBLL sqlbll = new SaleSQLBLL();
             try
             {
+                if (sqlbll.Search("select name from sqlite_master where type='table' and name='PriceAdjust'").Rows.Count == 0) return;
                 dt = sqlbll.Search("select * from PriceAdjust where ifnull(TransFlag,'0')='0'");
             }
             catch (Exception ex)
