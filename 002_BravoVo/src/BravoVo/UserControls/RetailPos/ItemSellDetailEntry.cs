@@ -144,9 +144,12 @@ namespace BravoVo.UserControls.RetailPos
             this.PromotionFlag = "0";
             this.PresentFlag = "0";
             this.Height = 60;
+            // Docking runs from the last added control to the first: the sequence number (left), then the right-hand
+            // columns from the outside in, and the name fills what is left, so a row reads like the list's header
+            // (name, quantity, price, subtotal).
             Label[] cols = { this.labSeqNum, this.labItemName, this.labQuantity, this.labSellprice, this.labPriceSum, this.labManage };
-            int[] widths = { 40, 0, 80, 90, 100, 40 };
-            for (int i = cols.Length - 1; i >= 0; i--)
+            int[] widths = { 30, 0, 55, 75, 75, 25 };
+            foreach (int i in new[] { 1, 2, 3, 4, 5, 0 })
             {
                 cols[i].Dock = widths[i] == 0 ? DockStyle.Fill : (i == 0 ? DockStyle.Left : DockStyle.Right);
                 if (widths[i] > 0) cols[i].Width = widths[i];
