@@ -103,17 +103,16 @@ namespace talmenex
     }
 
     /// <summary>
-    /// 银联功能菜单: Returns is the chosen function's name (as Km_UnionPayFun.OpenIni maps it)
+    /// 选一项: Returns is the choice ("" when cancelled)
     /// </summary>
-    public class Km_UnionCheckBankForm : Km_UnionBaseForm
+    public class Km_UnionChoiceForm : Km_UnionBaseForm
     {
         public string Returns { get; set; }
 
-        public Km_UnionCheckBankForm()
+        protected Km_UnionChoiceForm(string title, string[] choices)
         {
             Returns = "";
-            Km_UnionFormLayout.Choices(this, "通用银联接口 " + Km_UnionPayFun.ToolVer, new string[] { "签到", "查询余额", "结算", "重打印", "撤消交易", "前台查询流水交易", "下载密钥", "下载AID", "参数设置", "重打印某一笔交易", "第三方支付参数配置" },
-                c => { Returns = c; FunOk(); });
+            Km_UnionFormLayout.Choices(this, title, choices, c => { Returns = c; FunOk(); });
         }
 
         public override void FunCan()
@@ -124,37 +123,17 @@ namespace talmenex
     }
 
     /// <summary>
-    /// 银行卡 or 数字人民币: Returns "银行卡交易", "数字人民币交易", or "" when cancelled
+    /// 输入一项: Returns is the entry ("" when cancelled)
     /// </summary>
-    public class FrmIsDC : Km_UnionBaseForm
-    {
-        public string Returns { get; set; }
-
-        public FrmIsDC()
-        {
-            Returns = "";
-            Km_UnionFormLayout.Choices(this, "请选择交易方式", new string[] { "银行卡交易", "数字人民币交易" }, c => { Returns = c; FunOk(); });
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            base.FunCan();
-        }
-    }
-
-    /// <summary>
-    /// 输入要重打印的流水号
-    /// </summary>
-    public class Km_UnionFlownoForm : Km_UnionBaseForm
+    public class Km_UnionEntryForm : Km_UnionBaseForm
     {
         private TextBox txt_info;
         public string Returns { get; set; }
 
-        public Km_UnionFlownoForm()
+        protected Km_UnionEntryForm(string prompt)
         {
             Returns = "";
-            txt_info = Km_UnionFormLayout.Entry(this, "请输入要重打印的交易流水号:", false);
+            txt_info = Km_UnionFormLayout.Entry(this, prompt, false);
         }
 
         public override void FunOk()
@@ -168,6 +147,32 @@ namespace talmenex
             Returns = "";
             base.FunCan();
         }
+    }
+
+    /// <summary>
+    /// 银联功能菜单: Returns is the chosen function's name (as Km_UnionPayFun.OpenIni maps it)
+    /// </summary>
+    public class Km_UnionCheckBankForm : Km_UnionChoiceForm
+    {
+        public Km_UnionCheckBankForm()
+            : base("通用银联接口 " + Km_UnionPayFun.ToolVer, new string[] { "签到", "查询余额", "结算", "重打印", "撤消交易", "前台查询流水交易", "下载密钥", "下载AID", "参数设置", "重打印某一笔交易", "第三方支付参数配置" }) { }
+    }
+
+    /// <summary>
+    /// 银行卡 or 数字人民币: Returns "银行卡交易", "数字人民币交易", or "" when cancelled
+    /// </summary>
+    public class FrmIsDC : Km_UnionChoiceForm
+    {
+        public FrmIsDC()
+            : base("请选择交易方式", new string[] { "银行卡交易", "数字人民币交易" }) { }
+    }
+
+    /// <summary>
+    /// 输入要重打印的流水号
+    /// </summary>
+    public class Km_UnionFlownoForm : Km_UnionEntryForm
+    {
+        public Km_UnionFlownoForm() : base("请输入要重打印的交易流水号:") { }
     }
 
     /// <summary>
@@ -249,68 +254,27 @@ namespace talmenex
     /// <summary>
     /// 输入优惠券信息: Returns the entry ("" when cancelled)
     /// </summary>
-    public class Km_YhqInfo : Km_UnionBaseForm
+    public class Km_YhqInfo : Km_UnionEntryForm
     {
-        private TextBox txt_info;
-        public string Returns { get; set; }
-
-        public Km_YhqInfo()
-        {
-            Returns = "";
-            txt_info = Km_UnionFormLayout.Entry(this, "请扫描或输入优惠券信息:", false);
-        }
-
-        public override void FunOk()
-        {
-            Returns = txt_info.Text.Trim();
-            base.FunOk();
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            base.FunCan();
-        }
+        public Km_YhqInfo() : base("请扫描或输入优惠券信息:") { }
     }
 
     /// <summary>
     /// 选择交易渠道 (POS通)
     /// </summary>
-    public class Km_UnionPayway1 : Km_UnionBaseForm
+    public class Km_UnionPayway1 : Km_UnionChoiceForm
     {
-        public string Returns { get; set; }
-
         public Km_UnionPayway1(Km_UnionPayParm auo_param)
-        {
-            Returns = "";
-            Km_UnionFormLayout.Choices(this, "请选择交易方式", new string[] { "银行卡(F1)", "无硬件POS通(F2)", "有硬件POS通(F3)" }, c => { Returns = c; FunOk(); });
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            base.FunCan();
-        }
+            : base("请选择交易方式", new string[] { "银行卡(F1)", "无硬件POS通(F2)", "有硬件POS通(F3)" }) { }
     }
 
     /// <summary>
     /// 选择扫码方向
     /// </summary>
-    public class Km_UnionPayChooseSao : Km_UnionBaseForm
+    public class Km_UnionPayChooseSao : Km_UnionChoiceForm
     {
-        public string Returns { get; set; }
-
         public Km_UnionPayChooseSao(Km_UnionPayParm auo_param)
-        {
-            Returns = "";
-            Km_UnionFormLayout.Choices(this, "请选择扫码方式", new string[] { "终端扫手机(F1)", "手机扫终端(F2)" }, c => { Returns = c; FunOk(); });
-        }
-
-        public override void FunCan()
-        {
-            Returns = "";
-            base.FunCan();
-        }
+            : base("请选择扫码方式", new string[] { "终端扫手机(F1)", "手机扫终端(F2)" }) { }
     }
 
     /// <summary>
