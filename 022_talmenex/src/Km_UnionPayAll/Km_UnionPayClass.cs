@@ -167,6 +167,19 @@ namespace talmenex.Km_UnionPayAll
         }
 
         /// <summary>
+        /// 交易成功的返回值
+        /// </summary>
+        protected const int iret_ok = 1;
+
+        /// <summary>
+        /// 中止交易: the reason is already in msg; returns the failure value
+        /// </summary>
+        protected int func_uf_stop()
+        {
+            return -1;
+        }
+
+        /// <summary>
         /// 截取分隔字符串
         /// </summary>
         /// <param name="s">待截取的字符串</param>
