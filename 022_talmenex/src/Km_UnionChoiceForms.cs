@@ -269,6 +269,42 @@ namespace talmenex
     }
 
     /// <summary>
+    /// 选择交易类型 (银行卡 / 聚合支付 / 分期 ...)
+    /// </summary>
+    public class Km_UnionPayway2 : Km_UnionChoiceForm
+    {
+        public Km_UnionPayway2(Km_UnionPayParm auo_param)
+            : base("请选择交易类型", new string[] { "银行卡(F1)", "聚合支付(F2)", "商场分期(F3)", "分期撤销(F4)", "分期退货(F5)", "分期额度查询(F6)", "银行卡优惠立减交易(F7)", "云闪付优惠立减交易(F8)", "商场分期优惠立减交易(F9)", "聚合支付扫码优惠立减交易(F10)" }) { }
+    }
+
+    /// <summary>
+    /// 选择查询类型: strReturn is the terminal's code (64/66/72, "" when cancelled)
+    /// </summary>
+    public class Km_UnionSearchSaleSelect : Km_UnionChoiceForm
+    {
+        private static readonly string[] Choices = { "单笔聚合支付异常订单查询(F1)", "聚合支付当日订单查询(F2)", "聚合支付历史订单查询(F3)" };
+        private static readonly string[] Codes = { "64", "66", "72" };
+
+        public string strReturn
+        {
+            get { int i = Array.IndexOf(Choices, Returns); return i < 0 ? "" : Codes[i]; }
+        }
+
+        public Km_UnionSearchSaleSelect() : base("请选择查询类型", Choices) { }
+    }
+
+    /// <summary>
+    /// 商场分期参数: 分期期数 and 商品编号 (Returns "1" when entered, "" when cancelled)
+    /// </summary>
+    public class Km_UnionPay_FenQi_Parm : Km_UnionRetMemoBankForm_new
+    {
+        public Km_UnionPay_FenQi_Parm(Km_UnionPayParm auo_param) : base(auo_param, "分期期数_2/商品编号_12/") { }
+
+        public string Orgfq { get { return OrgSerialNo; } }
+        public string Orgitemno { get { return OrgAuthId; } }
+    }
+
+    /// <summary>
     /// 选择扫码方向
     /// </summary>
     public class Km_UnionPayChooseSao : Km_UnionChoiceForm
