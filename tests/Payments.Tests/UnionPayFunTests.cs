@@ -50,6 +50,18 @@ namespace Payments.Tests
         }
 
         [Fact]
+        public void Card_terminal_provider_without_its_vendor_DLL_ends_in_its_own_message()
+        {
+            using (new PaymentRun(SgeIni))
+            {
+                Km_UnionPayStrParm r = Sale("CS3:创识BMP_ChaseTrans支付", "1", "A", "5.00", "10");
+                Assert.IsType<Km_UnionPaycs3>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(-1, r.Rtn);
+                Assert.Equal(Environment.CurrentDirectory + "目录下未找到动态库文件ChaseTrans.dll!", r.msg);
+            }
+        }
+
+        [Fact]
         public void Unauthorised_interface_is_refused_before_any_provider_runs()
         {
             using (PaymentRun run = new PaymentRun(SgeIni))
