@@ -6,7 +6,7 @@ using System.Text;
 namespace talmenex
 {
     /// <summary>
-    /// ini 文件读写 (kmjxc.ini): sections and keys are matched without case, as GetPrivateProfileString does.
+    /// ini 文件读写 (kmjxc.ini): sections and keys are matched without case or surrounding blanks, as GetPrivateProfileString does.
     /// A file without a UTF-8 mark is read and written in the system code page.
     /// </summary>
     public class Km_IniFile
@@ -32,7 +32,7 @@ namespace talmenex
             for (int i = start + 1; i < end; i++)
             {
                 string k, v;
-                if (SplitLine(lines[i], out k, out v) && string.Equals(k, key, StringComparison.OrdinalIgnoreCase))
+                if (SplitLine(lines[i], out k, out v) && string.Equals(k, key.Trim(), StringComparison.OrdinalIgnoreCase))
                 {
                     return v;
                 }
