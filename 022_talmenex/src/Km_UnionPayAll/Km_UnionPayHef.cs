@@ -25,7 +25,7 @@ namespace talmenex.Km_UnionPayAll
         /// The static initializer captures the working directory once, when the type is first used.
         /// Changing the directory later does not move the INI file.
         /// </summary>
-        public static string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
+        public static string IniFileStr = System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
 
         #region 动态库方法
         [DllImport("IcbcMis.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]

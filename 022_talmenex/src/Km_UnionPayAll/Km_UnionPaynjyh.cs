@@ -22,11 +22,11 @@ namespace talmenex.Km_UnionPayAll
 		/// These paths come from Environment.CurrentDirectory, so they follow the process working
 		/// directory, which may differ from the program folder.
 		/// </summary>
-		public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
+		public static string IniFileStr = System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
 
 		private Km_IniFile Ini = new Km_IniFile(Km_UnionPaynjyh.IniFileStr);
 
-		public static string inifile = Environment.CurrentDirectory + "\\km_unionpay.ini";
+		public static string inifile = System.IO.Path.Combine(Environment.CurrentDirectory, "km_unionpay.ini");
 
 		private Km_IniFile _Ini = new Km_IniFile(Km_UnionPaynjyh.inifile);
 
@@ -183,7 +183,7 @@ namespace talmenex.Km_UnionPayAll
 					this._auo_param.msg = " 消费成功！";
 					// The receipt path is fixed, and PrintFile is set only if the file exists
 					// after writing.
-					string printPath = Km_Log.AppDir + "\\kmprintfile.txt";
+					string printPath = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
 					string flowNo = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
 					this.WritePrintFile(printPath, flowNo, this._auo_param.OperNo, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), this._auo_param.SaleMoney.ToString(), "消费 / SALE", tranNo);
 					if (File.Exists(printPath))
@@ -318,7 +318,7 @@ namespace talmenex.Km_UnionPayAll
 				if (status.Trim() == "SUCCESS")
 				{
 					this._auo_param.msg = " 消费成功！";
-					string printPath = Km_Log.AppDir + "\\kmprintfile.txt";
+					string printPath = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
 					string flowNo = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
 					this.WritePrintFile(printPath, flowNo, this._auo_param.OperNo, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), this._auo_param.SaleMoney.ToString(), "消费 / SALE", oriTranNo);
 					if (File.Exists(printPath))
@@ -454,7 +454,7 @@ namespace talmenex.Km_UnionPayAll
 				if (status.Trim() == "SUCCESS")
 				{
 					this._auo_param.msg = "退货成功！";
-					string printPath = Km_Log.AppDir + "\\kmprintfile.txt";
+					string printPath = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
 					// A successful refund writes no new receipt. Whatever kmprintfile.txt already
 					// exists is attached.
 					if (File.Exists(printPath))
@@ -751,7 +751,7 @@ namespace talmenex.Km_UnionPayAll
 				this._auo_param.msg = "交易失败:人工确认交易结果失败！";
 				return -1;
 			}
-			string printPath = Km_Log.AppDir + "\\kmprintfile.txt";
+			string printPath = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
 			string flowNo = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
 			// The receipt uses the order number the cashier typed, not the tranNo that was polled.
 			this.WritePrintFile(printPath, flowNo, this._auo_param.OperNo, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), this._auo_param.SaleMoney.ToString(), trade_type, frmEndOrderByCasher.Union_OrderNo);

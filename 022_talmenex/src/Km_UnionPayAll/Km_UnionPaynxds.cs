@@ -18,9 +18,9 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPaynxds : Km_UnionPayClass
     {
         #region 全局变量
-        public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
-        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
-        string path = Km_Log.AppDir + "\\kmprintfile.txt";
+        public string IniFileStr = System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
+        string path = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
         private string POSTURL = "";  //POS服务器
         private string MCHTID = "";
         private string POSID = "";

@@ -31,8 +31,8 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// 初始化文件
         /// </summary>
-        public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        public string IniFileStr = System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini"));
 
         #region 标准接口参数
         string urlpay = "https://vsp.allinpay.com/apiweb/unitorder/scanqrpay";   //标准消费
@@ -665,7 +665,7 @@ namespace talmenex.Km_UnionPayAll
                 if (trxstatus == "0000")
                 {
                     //下面的信息是打印凭证中根据需要要打印出来的
-                    String pfile = Km_Log.AppDir + "\\" + " kmprintfile.txt";
+                    String pfile = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                     String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "", null);
                     //根据需要打印小票
@@ -759,7 +759,7 @@ namespace talmenex.Km_UnionPayAll
                     if (trxstatus == "0000")
                     {
                         //下面的信息是打印凭证中根据需要要打印出来的
-                        String pfile = Km_Log.AppDir + "\\" + " kmprintfile.txt";
+                        String pfile = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                         String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                         Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "", null);
                         //根据需要打印小票
@@ -970,7 +970,7 @@ namespace talmenex.Km_UnionPayAll
                 if (trxstatus == "0000")
                 {
                     //下面的信息是打印凭证中根据需要要打印出来的
-                    String pfile = Km_Log.AppDir + "\\" + " kmprintfile.txt";
+                    String pfile = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                     String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     //根据需要打印小票
                     WritePrintFile(pfile, orderno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"),
@@ -1197,7 +1197,7 @@ namespace talmenex.Km_UnionPayAll
                 if (trxstatus == "0000")
                 {
                     //下面的信息是打印凭证中根据需要要打印出来的
-                    String pfile = Km_Log.AppDir + "\\" + " kmprintfile.txt";
+                    String pfile = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                     String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     //根据需要打印小票
                     WritePrintFile(pfile, orderno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"),
@@ -1354,7 +1354,7 @@ namespace talmenex.Km_UnionPayAll
             Form.ShowDialog();
             if (Form.Union_Result == true)
             {
-                string path = Km_Log.AppDir + "\\" + " kmprintfile.txt";
+                string path = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                 _auo_param.msg = "交易成功（人工确认）";
                 Km_Log.WriteLog("交易成功（人工确认）！", "", null);
                 // The receipt carries the platform id that was passed in, and it may be empty. No

@@ -30,9 +30,9 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "TL7:通联收银宝(RSA签名)含刷卡*Km_UnionPaytl7";
 
         //定义要操作的INI文件
-        public string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
+        public string IniFileStr = System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini");
         //实例化一个类
-        private Km_IniFile Ini = new Km_IniFile(Environment.CurrentDirectory + "\\kmjxc.ini");
+        private Km_IniFile Ini = new Km_IniFile(System.IO.Path.Combine(Environment.CurrentDirectory, "kmjxc.ini"));
 
         /// <summary>
         /// Shared per instance and overwritten by every entry point; CheckOrder reads it, so calls
@@ -577,7 +577,7 @@ namespace talmenex.Km_UnionPayAll
                         {
                             _auo_param.msg = " 消费成功！";
                             //过滤F2无法连接CPOS的问题
-                            string printFile = Km_Log.AppDir + "\\kmprintfile.txt";
+                            string printFile = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                             string order_no1 = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                             Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "");
 
@@ -707,7 +707,7 @@ namespace talmenex.Km_UnionPayAll
                     if (trxstatus.Trim() == "0000")//交易成功
                     {
                         _auo_param.msg = "消费成功！";
-                       string printFile = Km_Log.AppDir + "\\kmprintfile.txt";
+                       string printFile = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                             string order_no = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                             Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "");
 
@@ -935,7 +935,7 @@ namespace talmenex.Km_UnionPayAll
                           {
                               _auo_param.msg = " 撤销成功！";
                               //过滤F2无法连接CPOS的问题
-                              string printFile = Km_Log.AppDir + "\\kmprintfile.txt";
+                              string printFile = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                               string order_no1 = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                               WritePrintFile(printFile, order_no1, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "撤销 / RECALL", trxid, reqsn, "");
 
@@ -1179,7 +1179,7 @@ namespace talmenex.Km_UnionPayAll
                           {
                               _auo_param.msg = " 退货成功！";
                               //过滤F2无法连接CPOS的问题
-                              string printFile = Km_Log.AppDir + "\\kmprintfile.txt";
+                              string printFile = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                               string order_no1 = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                               WritePrintFile(printFile, order_no1, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货 / RETURN", trxid, reqsn, "");
 
@@ -1392,9 +1392,9 @@ namespace talmenex.Km_UnionPayAll
             CasherForm.ShowDialog();
             if (CasherForm.Union_Result == true)
             {
-                // This path contains a space after the backslash, so it is a different file from
-                // the kmprintfile.txt written on automatic success.
-                string printFile = Km_Log.AppDir + "\\ kmprintfile.txt";
+                // This file name starts with a space, so it is a different file from the
+                // kmprintfile.txt written on automatic success.
+                string printFile = System.IO.Path.Combine(Km_Log.AppDir, " kmprintfile.txt");
                 _auo_param.msg = "交易成功（人工确认）";
                 Km_Log.WriteLog("交易成功（人工确认）！", "");
                 WritePrintFile(printFile, order_no, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), trade_type, out_trade_no, "", "");

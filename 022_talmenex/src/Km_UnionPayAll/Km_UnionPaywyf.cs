@@ -24,8 +24,8 @@ namespace talmenex.Km_UnionPayAll
 
         public static string UnionType = "WYF:微邮付5*Km_UnionPaywyf";
 
-        public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
-        Km_IniFile Ini = new Km_IniFile( System.Environment.CurrentDirectory  + "\\kmjxc.ini");
+        public string IniFileStr = System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile( System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini"));
 
         public Km_UnionPaywyf()
         {
@@ -323,9 +323,9 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // The cached PEM file is read on every call, so it overrides any key held in memory.
-            if (System.IO.File.Exists(Application.StartupPath + "\\pay498_key.pem"))
+            if (System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "pay498_key.pem")))
             {
-                string getk = System.IO.File.ReadAllText(Application.StartupPath + "\\pay498_key.pem", Encoding.UTF8);
+                string getk = System.IO.File.ReadAllText(System.IO.Path.Combine(Application.StartupPath, "pay498_key.pem"), Encoding.UTF8);
                 // The trailing newline after the END marker is removed before decoding.
                 wyf_key = opensslkey.DecodePEMKey(getk.Replace("-----END PUBLIC KEY-----\n", "-----END PUBLIC KEY-----"));
             }
@@ -364,7 +364,7 @@ namespace talmenex.Km_UnionPayAll
                 string key = ((IDictionary<string, object>)strResult["d"])["k"].ToString() ;
 
                 // Overwrites the cache file with the PEM text as received from the gateway.
-                StreamWriter sw = new StreamWriter( Application.StartupPath + "\\pay498_key.pem", false, Encoding.UTF8);
+                StreamWriter sw = new StreamWriter( System.IO.Path.Combine(Application.StartupPath, "pay498_key.pem"), false, Encoding.UTF8);
                 sw.Write(key);
                 sw.Flush();
                 sw.Close();

@@ -18,12 +18,12 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayysds : Km_UnionPayClass
     {
         Km_UnionPayParm _auo_param;
-        public string IniFileStr = System.Environment.CurrentDirectory + "\\kmjxc.ini";
+        public string IniFileStr = System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini");
         /// <summary>
         /// Both paths depend on the current directory at construction time, not the executable's
         /// folder.
         /// </summary>
-        Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
+        Km_IniFile Ini = new Km_IniFile(System.IO.Path.Combine(System.Environment.CurrentDirectory, "kmjxc.ini"));
         public string PRIVATE_KEY = "";
         public Km_UnionPayysds()
         {
@@ -142,7 +142,7 @@ namespace talmenex.Km_UnionPayAll
                         string billNo;
                         // The slip always goes to the same file, which is overwritten, so
                         // PrintFile points at the latest transaction only.
-                        file = Km_Log.AppDir + "\\kmprintfile.txt";
+                        file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                         billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                         WritePrintFile(file, billNo, _auo_param.OperNo,
                             DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE",
@@ -168,7 +168,7 @@ namespace talmenex.Km_UnionPayAll
                                 Km_Log.WriteLog("UnionPay_sale 消费成功！", "");
                                 string file;
                                 string billNo;
-                                file = Km_Log.AppDir + "\\kmprintfile.txt";
+                                file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                                 billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                                 WritePrintFile(file, billNo, _auo_param.OperNo,
                                     DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE",
@@ -314,7 +314,7 @@ namespace talmenex.Km_UnionPayAll
                         Km_Log.WriteLog("UnionPay_Return 退货成功！", "");
                         string file;
                         string billNo;
-                        file = Km_Log.AppDir + "\\kmprintfile.txt";
+                        file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                         billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                         WritePrintFile(file, billNo, _auo_param.OperNo,
                             DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货 / RETURN",
@@ -339,7 +339,7 @@ namespace talmenex.Km_UnionPayAll
                                 Km_Log.WriteLog("UnionPay_Return 退货成功！", "");
                                 string file;
                                 string billNo;
-                                file = Km_Log.AppDir + "\\kmprintfile.txt";
+                                file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                                 billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                                 WritePrintFile(file, billNo, _auo_param.OperNo,
                                     DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货 / RETURN",
@@ -477,7 +477,7 @@ namespace talmenex.Km_UnionPayAll
                         Km_Log.WriteLog("UnionPay_Recall 撤销成功！", "");
                         string file;
                         string billNo;
-                        file = Km_Log.AppDir + "\\kmprintfile.txt";
+                        file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                         billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                         WritePrintFile(file, billNo, _auo_param.OperNo,
                             DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "撤销 / RECall",
@@ -502,7 +502,7 @@ namespace talmenex.Km_UnionPayAll
                                 Km_Log.WriteLog("UnionPay_Recall 撤销成功！", "");
                                 string file;
                                 string billNo;
-                                file = Km_Log.AppDir + "\\kmprintfile.txt";
+                                file = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
                                 billNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                                 WritePrintFile(file, billNo, _auo_param.OperNo,
                                     DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "撤销 / RECall",
