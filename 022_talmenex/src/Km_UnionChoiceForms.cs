@@ -298,7 +298,10 @@ namespace talmenex
     /// </summary>
     public class Km_UnionPay_FenQi_Parm : Km_UnionRetMemoBankForm_new
     {
-        public Km_UnionPay_FenQi_Parm(Km_UnionPayParm auo_param) : base(auo_param, "分期期数_2/商品编号_12/") { }
+        public Km_UnionPay_FenQi_Parm(Km_UnionPayParm auo_param) : base(auo_param, "分期期数_2/商品编号_12/")
+        {
+            Controls["lb_title"].Text = "商场分期";
+        }
 
         public string Orgfq { get { return OrgSerialNo; } }
         public string Orgitemno { get { return OrgAuthId; } }
