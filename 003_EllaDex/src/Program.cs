@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -27,6 +29,20 @@ namespace EllaDex
             Application.SetCompatibleTextRenderingDefault(false);
             // When valid, args[0] always exists, either passed in or filled in by EnsureParms.
             GlobalAsset.PosAppExePath = args[0];
+            // The POS exe is loaded into this process to read its version; its own references are
+            // in the POS folder, so they are loaded from there (from bytes, like the exe, so that
+            // the upgrade can still replace them).
+            Dictionary<string, Assembly> posAssemblies = new Dictionary<string, Assembly>();
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                string file = Path.Combine(GlobalAsset.PosAppRootPath, new AssemblyName(e.Name).Name + ".dll");
+                lock (posAssemblies)
+                {
+                    if (!posAssemblies.ContainsKey(file))
+                        posAssemblies[file] = File.Exists(file) ? Assembly.Load(File.ReadAllBytes(file)) : null;
+                    return posAssemblies[file];
+                }
+            };
             Application.Run(new MainFrom());
         }
 

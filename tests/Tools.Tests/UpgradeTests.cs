@@ -151,16 +151,22 @@ namespace Tools.Tests
             zs.Write(data, 0, data.Length);
         }
 
-        /// <summary>A stand-in POS exe: BravoVo.UpgradeService.AppVersion, and a Main that notes its start.</summary>
+        /// <summary>
+        /// A stand-in POS exe: BravoVo.UpgradeService.AppVersion, a Main that notes its start, and a
+        /// form whose base is in PosLib.dll beside it (the POS's own reference, not beside EllaDex).
+        /// </summary>
         private static void BuildPos(string version, string path)
         {
             string code = @"
 namespace BravoVo.UpgradeService { public class AppVersion { public string CurrentVersion { get { return """ + version + @"""; } } } }
-namespace BravoVo { static class Program { static void Main() {
+namespace BravoVo { class SaleForm : PosLib.Form { } static class Program { static void Main() {
     System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, ""started.txt""), new BravoVo.UpgradeService.AppVersion().CurrentVersion); } } }";
+            string lib = Path.Combine(Path.GetDirectoryName(path), "PosLib.dll");
             using (CSharpCodeProvider provider = new CSharpCodeProvider())
             {
-                CompilerResults r = provider.CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true, OutputAssembly = path }, code);
+                CompilerResults r = provider.CompileAssemblyFromSource(new CompilerParameters { OutputAssembly = lib }, "namespace PosLib { public class Form { } }");
+                Assert.False(r.Errors.HasErrors, string.Join("\n", r.Output.Cast<string>()));
+                r = provider.CompileAssemblyFromSource(new CompilerParameters(new[] { lib }) { GenerateExecutable = true, OutputAssembly = path }, code);
                 Assert.False(r.Errors.HasErrors, string.Join("\n", r.Output.Cast<string>()));
             }
         }
