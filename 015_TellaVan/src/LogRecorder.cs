@@ -126,6 +126,8 @@ namespace TellaVan
             {
                 dirInfo.Attributes = FileAttributes.Normal;
             }
+            // Windows ACLs only: elsewhere the folder keeps the rights it was created with.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             //访问控制
             DirectorySecurity dirSecu = dirInfo.GetAccessControl();
             //判断授予权限的类型

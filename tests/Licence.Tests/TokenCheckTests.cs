@@ -39,5 +39,20 @@ namespace Licence.Tests
                 Assert.Equal("Test", db.Scalar("select MethodName from IllegalRequest where CustId = 'cust-1'"));
             }
         }
+
+        [Fact]
+        public void BraroMexGetCustSNLogsTheDatabaseRefusal()
+        {
+            using (var db = new CustomerDb("TellaVan", ""))
+            {
+                TellaVan.DataS.DbUtil.SetConnString("AuthConnectionString", db.ConnectionString);
+                var service = (BraroMex)Activator.CreateInstance(typeof(BraroMex), true);
+
+                Assert.Null(service.GetCustSN("cust-2", AccessToken.GenToken("cust-2", "Demo Store", "", "pos_store", "", "", "10.0.0.8", "1001")));
+
+                string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "log" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
+                Assert.Contains("custId:cust-2", File.ReadAllText(log));
+            }
+        }
     }
 }
