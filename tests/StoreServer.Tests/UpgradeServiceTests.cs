@@ -118,6 +118,20 @@ namespace StoreServer.Tests
             Assert.Null(file);
         }
 
+        [Fact]
+        public void PictureInTheUploadFolder_IsHandedOut()
+        {
+            byte[] picture = { 0x89, 0x50, 0x4E, 0x47, 7 };
+            Directory.CreateDirectory(Path.Combine(_site.SiteDir, "Upload", "items"));
+            File.WriteAllBytes(Path.Combine(_site.SiteDir, "Upload", "items", "1001.png"), picture);
+            string errmsg = "";
+
+            KMFile file = Upgrade().DownLoadPictureFile(new KMFile { FielPath = "/Upload/items/1001.png", FileName = "1001.png", OffSet = 102400 }, false, ref errmsg);
+
+            Assert.True(file != null, errmsg);
+            Assert.Equal(picture, file.FileData);
+        }
+
         private static string Hash(byte[] data)
         {
             using (HashAlgorithm hash = HashAlgorithm.Create())

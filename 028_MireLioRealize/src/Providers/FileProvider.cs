@@ -158,9 +158,7 @@ namespace MireLio.Realize.Providers
                 if (file.FielPath.IndexOf(@"/Upload/") >= 0)
                     file.FielPath = file.FielPath.Substring(file.FielPath.IndexOf(@"/Upload/") + 8);
 
-                // This needs HttpContext.Current, so it only works within an ASP.NET request. This
-                // is why AspNetCompatibility is allowed.
-                string path = Path.Combine(HttpContext.Current.Server.MapPath("~/"), "Upload");
+                string path = Path.Combine(HttpRuntime.AppDomainAppPath, "Upload");
                 file.FielPath = Path.Combine(path, file.FielPath);
                 // The containment check runs after Path.Combine, so "..\" segments or a rooted
                 // path that leaves Upload are refused.
