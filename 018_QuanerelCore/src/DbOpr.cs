@@ -671,15 +671,25 @@ namespace Quanerel.Core
         ///<param name="procName">存储过程名</param>
         public DataSet GetDateSetBySql(string procName)
         {
-            Command.CommandText = procName;
-            Command.CommandType = CommandType.StoredProcedure;
-            Command.Connection = Connection;
-            Command.Transaction = _ActiveTrans;
-            DataSet aDs = new DataSet();
-            SqlDataAdapter aDa = new SqlDataAdapter((SqlCommand)Command);
-            aDa.Fill(aDs);
-            aDa.Dispose();
-            return aDs;
+            try
+            {
+                Command.CommandText = procName;
+                Command.CommandType = CommandType.StoredProcedure;
+                Command.Connection = Connection;
+                Command.Transaction = _ActiveTrans;
+                DataSet aDs = new DataSet();
+                SqlDataAdapter aDa = new SqlDataAdapter((SqlCommand)Command);
+                aDa.Fill(aDs);
+                aDa.Dispose();
+                return aDs;
+            }
+            catch
+            {
+                // The output parameters are read after a call that succeeds; a failed call leaves
+                // none on the shared command for the next one.
+                Command.Parameters.Clear();
+                throw;
+            }
         }
         #endregion AddDatePOut函数
         #region GetDateSetByText 获取数据集合
@@ -883,6 +893,7 @@ namespace Quanerel.Core
             {
                 BeginTrans();
             }
+            Command.CommandType = CommandType.Text;
             Command.CommandText = sqlStr;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
@@ -931,6 +942,7 @@ namespace Quanerel.Core
             {
                 BeginTrans();
             }
+            Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
             Command.CommandText = aSQL;

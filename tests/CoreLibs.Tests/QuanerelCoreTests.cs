@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
 using System.Threading;
 using Quanerel.Core;
 using Quanerel.Core.Message;
+using SqlServerStandIn;
 using Xunit;
 
 namespace CoreLibs.Tests
@@ -68,6 +71,22 @@ namespace CoreLibs.Tests
             ps["Where"] = "1=1; drop table Item";
             Exception ex = Assert.Throws<Exception>(() => db.GetTable(ps, "Bi_st_Test"));
             Assert.Equal("条件输入存在攻击性关键字！", ex.Message);
+        }
+
+        [Fact]
+        public void AFailedStoredProcedureCallLeavesNothingOnTheSharedCommandForTheNextQuery()
+        {
+            string file = Path.GetTempFileName();
+            using (TdsServer server = new TdsServer(file, "Shop"))
+            {
+                DbOpr db = new DbOpr(server.ConnectionString, "sqlserver");
+                db.AddIntP("FlowId", 7);
+                db.AddIntPOut("MaxFlowId");
+                Assert.Throws<SqlException>(() => db.GetDateSetBySql("WCF_Pr_Get_Branch"));
+
+                Assert.Equal(1, BaseUtil.VarToInt(db.GetScalar("select 1")));
+            }
+            File.Delete(file);
         }
 
         private class TestQueue : BaseMessageQueue<string> { }
