@@ -11,7 +11,7 @@ namespace BravoVo.MenuSetting
 {
     /// <summary>
     /// 收银员登录：输入收银员编号和密码，与本地操作员资料核对（密码一致、已启用）。成功后设置登录信息
-    /// （User.oper、userId、userName、passWord、Retail_OpenYs、本店属性与系统号、登录机号），联网时向总部登记登录，
+    /// （User.oper、userId、userName、passWord、Retail_OpenYs、本店属性与系统号、当班日期、登录机号），联网时向总部登记登录，
     /// 记一条登录操作记录，返回 OK。取消返回 Cancel。
     /// </summary>
     public class Logins : Form
@@ -113,7 +113,13 @@ namespace BravoVo.MenuSetting
             {
                 User.posBranchProperty = branch.Property;
                 User.SystemId = branch.SystemId;
+                _SysSetting.DutyTimeFlag = branch.DutyTimeFlag;
+                _SysSetting.ShiftDutyTime = branch.DutyTime;
             }
+            // 当班日期：本店启用班表（DutyTimeFlag 为 "1"）时按交班时间推算并记一条系统日志，否则为当天
+            _SysSetting.DutyTime = _SysSetting.DutyTimeFlag == "1"
+                ? SysLogUtil.InsertDutyTimeSysLog("登录", "收银员登录", "收银员" + oper.Id + "登录").DutyTime
+                : DateTime.Now.ToString("yyyy-MM-dd");
             User.beforePosId = User.posId;
             if (MainMenuForm.isInternet)
             {

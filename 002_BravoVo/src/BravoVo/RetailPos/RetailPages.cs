@@ -348,6 +348,11 @@ namespace BravoVo.RetailPos
         public override void AutoSetVip() {
             retailPageServer.SetVip();
         }
+
+        /// <summary>练习模式进入或退出后（更多功能的练习、收银）：重新载入销售界面。</summary>
+        public override void ReLoadPracticeModel() {
+            PosItemLoad();
+        }
         private void PosTimer_Tick(object sender, EventArgs e)
         {
             // The timer is used once to defer loading until the form is shown.

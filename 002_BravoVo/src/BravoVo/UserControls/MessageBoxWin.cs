@@ -136,13 +136,13 @@ namespace BravoVo.UserControls
             }
         }
 
-        /// <summary>确定/返回：返回为 Cancel。</summary>
+        /// <summary>确定/返回：调用方按是/否读，确定为 Yes，返回为 No。</summary>
         public static DialogResult ShowOKReturn(string text)
         {
             using (MessageBoxWin box = new MessageBoxWin(text, "提示", Color.Black))
             {
-                Button back = box.AddButton("返回", DialogResult.Cancel);
-                Button ok = box.AddButton("确定", DialogResult.OK);
+                Button back = box.AddButton("返回", DialogResult.No);
+                Button ok = box.AddButton("确定", DialogResult.Yes);
                 box.AcceptButton = ok;
                 box.CancelButton = back;
                 return box.ShowBox(null);

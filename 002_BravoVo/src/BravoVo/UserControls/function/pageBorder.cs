@@ -5,10 +5,12 @@ using System.Windows.Forms;
 namespace BravoVo.UserControls.function
 {
     /// <summary>
-    /// 窗口标题栏：标题文字和关闭按钮（ShowClose），按住可拖动所在窗口。
+    /// 页面边框：顶部标题栏（标题文字、关闭按钮 ShowClose，颜色 TitleBackColor，按住可拖动所在窗口），
+    /// 其余为页面主体（BackColor）。
     /// </summary>
     public class pageBorder : UserControl
     {
+        private readonly Panel panTitle = new Panel();
         private readonly Label lab = new Label();
         private readonly Label labClose = new Label();
         private Point downPoint;
@@ -35,16 +37,19 @@ namespace BravoVo.UserControls.function
                 if (e.Button == MouseButtons.Left && form != null)
                     form.Location = new Point(form.Left + e.X - this.downPoint.X, form.Top + e.Y - this.downPoint.Y);
             };
-            this.Controls.Add(this.lab);
-            this.Controls.Add(this.labClose);
-            this.BackColor = Color.FromArgb(56, 137, 255);
+            this.panTitle.Dock = DockStyle.Top;
+            this.panTitle.Height = 31;
+            this.panTitle.BackColor = Color.FromArgb(56, 137, 255);
+            this.panTitle.Controls.Add(this.lab);
+            this.panTitle.Controls.Add(this.labClose);
+            this.Controls.Add(this.panTitle);
         }
 
         public string labStrText { get { return this.lab.Text; } set { this.lab.Text = value; } }
         /// <summary>标题文字标签。</summary>
         public Label labtit { get { return this.lab; } }
 
-        public Color TitleBackColor { get { return this.BackColor; } set { this.BackColor = value; } }
+        public Color TitleBackColor { get { return this.panTitle.BackColor; } set { this.panTitle.BackColor = value; } }
         public bool ShowClose { get { return this.labClose.Visible; } set { this.labClose.Visible = value; } }
 
         private void OnClose()
