@@ -35,7 +35,7 @@ namespace Pos.Tests
                 page.leftList1.ItemListPanel.Controls.Clear();
                 SaleScreenTests.Scan(page, PosDatabase.Barcode);
                 RetailPageServer server = (RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", Any).GetValue(page);
-                Retail retail = new Retail { PosId = User.posId };
+                Retail retail = new Retail { DutyTime = BravoVo.App_Code._SysSetting.DutyTime, PosId = User.posId };
                 server.RetailSale(retail);
                 Assert.Equal(5.00, retail.Amount);
 
@@ -53,8 +53,10 @@ namespace Pos.Tests
                 Assert.True(new RetailBLL().InsertRetail(retail, page.vipCashFlowList));
                 OrderProcessServer.BuidOrder(retail, null, null, null, TempRetail.Sellwaystr, 0);
 
-                DataTable sale = PosDatabase.Sale("select Amount,SellWay from Retail where Id=@Id", new SQLiteParameter("@Id", retail.Id));
+                DataTable sale = PosDatabase.Sale("select Amount,SellWay,DutyTime from Retail where Id=@Id", new SQLiteParameter("@Id", retail.Id));
                 Assert.Equal(5.00, System.Convert.ToDouble(((DataRow)Assert.Single(sale.Rows))["Amount"]));
+                // the duty date the log-in set
+                Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), sale.Rows[0]["DutyTime"]);
                 DataTable pays = PosDatabase.Sale("select PayWay,SellWay,PayAmt from RetailPay where SheetId=@Id order by Sequence", new SQLiteParameter("@Id", retail.Id));
                 Assert.Equal(2, pays.Rows.Count);
                 Assert.Equal(new object[] { "A", "A", 20.00 }, new object[] { pays.Rows[0]["PayWay"], pays.Rows[0]["SellWay"], System.Convert.ToDouble(pays.Rows[0]["PayAmt"]) });

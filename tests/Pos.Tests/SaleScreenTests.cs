@@ -17,6 +17,9 @@ namespace Pos.Tests
     [Collection("pos")]
     public class SaleScreenTests
     {
+        /// <summary>The button a program message box is answered with (its text); none: the box is closed with OK.</summary>
+        public static string Press;
+
         /// <summary>Runs the steps on a UI thread with the screen shown; any program message box is closed and its text kept.</summary>
         public static void OnScreen(Action<RetailPages> steps)
         {
@@ -29,7 +32,9 @@ namespace Pos.Tests
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Name == "MessageBoxWin").ToList())
                     {
-                        f.DialogResult = DialogResult.OK;
+                        Button button = f.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == Press);
+                        if (button != null) button.PerformClick();
+                        else f.DialogResult = DialogResult.OK;
                     }
                 };
                 try
@@ -90,6 +95,32 @@ namespace Pos.Tests
                 Assert.Equal(5.00, line.ItemSellprice);
                 Assert.Equal(1, line.ItemQuantity);
                 Assert.Equal(5.00, line.ItemPriceSum);
+            });
+        }
+
+        [Fact]
+        public void WholeSaleCancel_ReturnKeepsTheSale_ConfirmClearsIt()
+        {
+            OnScreen(page =>
+            {
+                // no unknown codes scanned before (those ask for a grant first)
+                BravoVo.App_Code.BufferList.SheetErrorCount = 0;
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.Barcode);
+                var server = (BravoVo.RetailPos.RetailPosForm.RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+                try
+                {
+                    Press = "返回";
+                    server.RetailCancel();
+                    Assert.Single(Lines(page));
+                    Press = "确定";
+                    server.RetailCancel();
+                    Assert.Empty(Lines(page));
+                }
+                finally
+                {
+                    Press = null;
+                }
             });
         }
 

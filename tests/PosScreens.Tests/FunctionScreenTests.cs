@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.FuctionForm;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls;
+using MiraRen;
 using Newtonsoft.Json.Linq;
 using PelroTor;
 using Xunit;
@@ -14,7 +18,7 @@ namespace PosScreens.Tests
 {
     /// <summary>Function screens of the sale screen's function menu.</summary>
     [Collection("pos")]
-    public class FunctionScreenTests
+    public class FunctionScreenTests : SQLiteHelper
     {
         /// <summary>The hot-function setting screen with its F5 (save) key pressed, as the cashier does.</summary>
         private class HotSettingScreen : FunsHotSetting
@@ -93,6 +97,50 @@ namespace PosScreens.Tests
                 Assert.Equal("P01", (string)sent["PromotionObj"]["Id"]);
                 Assert.Equal("赠券成功", MessageBoxWin.LastText);
             }
+        }
+
+        [Fact]
+        public void HandIn_ShowsThePaymentGridInItsFrame_AndSavesTheHandedInAmount()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from Payment; insert into Payment(Id,Name,PosFlag) values('A','现金','1')");
+            CreateConnectionString_Sale();
+            ExecuteNonQuery_Sale("delete from PayAndCheckAccountFlow");
+            User.posBranchId = "0101";
+            User.userId = "1001";
+            _SysSetting.DutyTime = "2026-12-14";
+            var answerer = SettingsTests.Answerer();
+            MainMenuForm.isInternet = true;
+            try
+            {
+                using (new HeadOffice(path => path.EndsWith("/GetCheckAccountFlag") ? true : (JToken)new JArray()))
+                using (var form = new BravoVo.HandInMoney())
+                {
+                    form.Show();
+                    var frame = (BravoVo.UserControls.function.pageBorder)form.Controls.Find("HINpageBorder", false)[0];
+                    Assert.Equal(Color.White.ToArgb(), frame.BackColor.ToArgb());
+                    Assert.Equal(Color.FromArgb(97, 116, 140).ToArgb(), frame.TitleBackColor.ToArgb());
+                    var grid = (DataGridView)form.Controls.Find("HandInMoneyTable", false)[0];
+                    Control handIn = form.Controls.Find("HandIn", false)[0];
+                    // the grid and the buttons stand in the frame's body, below its title strip
+                    Assert.True(frame.Bounds.Contains(grid.Bounds) && grid.Top > frame.Controls[0].Bottom && handIn.Visible && handIn.Enabled);
+
+                    // typed into the cash row's amount, as the cashier does
+                    grid.CurrentCell = grid.Rows[0].Cells["PayAmt"];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "100";
+                    typeof(BravoVo.HandInMoney).GetMethod("HandIn_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { handIn, EventArgs.Empty });
+                }
+            }
+            finally
+            {
+                answerer.Dispose();
+                MainMenuForm.isInternet = false;
+            }
+
+            var row = ExecuteDataTable_Sale("select PayWay,PayAmt,DutyTime from PayAndCheckAccountFlow").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(new object[] { "A", 100.0, "2026-12-14" }, new object[] { row["PayWay"], Convert.ToDouble(row["PayAmt"]), row["DutyTime"] });
+            Assert.Equal("缴款成功", MessageBoxWin.LastText);
         }
     }
 }

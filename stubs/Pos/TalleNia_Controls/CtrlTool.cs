@@ -31,9 +31,15 @@ namespace TalleNia_Controls
         public static void CtrlFocus(this Control c) { Run(c, () => c.Focus()); }
         public static void AddChildCtrl(this Control parent, Control child) { Run(parent, () => parent.Controls.Add(child)); }
 
+        /// <summary>把控件放入表格的一格，替换该格原有的控件（界面重新载入时）。</summary>
         public static void AddTableLayoutChildCtrl(this TableLayoutPanel table, Control child, int column, int row)
         {
-            Run(table, () => table.Controls.Add(child, column, row));
+            Run(table, () =>
+            {
+                Control old = table.GetControlFromPosition(column, row);
+                if (old != null) table.Controls.Remove(old);
+                table.Controls.Add(child, column, row);
+            });
         }
 
         public static void SetTableLayoutRowStyle(this TableLayoutPanel table, int index, RowStyle style)
