@@ -11,7 +11,7 @@ namespace DorraVik
         /// <summary>
         /// All interface logs share this folder under the application start path.
         /// </summary>
-        static string LogDir = Path.Combine(Application.StartupPath, "Log\\会员接口日志");
+        static string LogDir = Path.Combine(Application.StartupPath, "Log", "会员接口日志");
         
         //清零售支付结果反馈和二维码生成日志
         static string ClearEVTATIXPayLogDir = Path.Combine(Application.StartupPath, "evtatix_data\\pay_result.txt");

@@ -11,7 +11,7 @@ namespace BravoVo
     /// <summary>
     /// 选择零售单：按单号和日期查本机的零售单。isPrint 为 true 时可勾选“打印发票”；allOper 为 true 时列出所有收银员的单，
     /// 否则只列当前收银员的；payTypeFlag（"YL"、"SM"、"YLSM"）只列含银联/扫码付款的单；IsHasReturnRetail 为 false 时不列退货单。
-    /// 确定后 retailId、retailDate（yyyy-MM-dd HH:mm:ss）、sheetType、InvoicePrint 为所选结果。
+    /// 确定后 retailId、retailDate（单据日期 yyyyMMdd，小票副本所在的日期文件夹）、sheetType、InvoicePrint 为所选结果。
     /// </summary>
     public class QuerySheet : Form
     {
@@ -87,7 +87,7 @@ namespace BravoVo
             }
             DataRowView row = this.dgvSheet.CurrentRow.DataBoundItem as DataRowView;
             this.retailId = BaseUtil.VarToStr(row["Id"]);
-            this.retailDate = BaseUtil.VarToStr(row["OperDate"]);
+            this.retailDate = BaseUtil.VarToDate(row["OperDate"]).ToString("yyyyMMdd");
             this.sheetType = BaseUtil.VarToStr(row["Type"]);
             this.InvoicePrint = this.chkInvoice.Checked;
             this.DialogResult = DialogResult.OK;

@@ -139,7 +139,7 @@ namespace PriroVex
                 var pathDir = System.Windows.Forms.Application.StartupPath;
                 if (!string.IsNullOrEmpty(path))
                 {
-                    pathDir = pathDir + "\\" + path;
+                    pathDir = Path.Combine(pathDir, path);
                 }
 
                 if (!Directory.Exists(pathDir))
@@ -266,7 +266,7 @@ namespace PriroVex
             string pathDir = LogDir;
             if (!string.IsNullOrEmpty(path))
             {
-                pathDir = pathDir + "\\" + path;
+                pathDir = Path.Combine(pathDir, path);
             }
             return Path.Combine(pathDir, "log" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
         }
@@ -278,7 +278,7 @@ namespace PriroVex
             string pathDir = LogDir;
             if (!string.IsNullOrEmpty(path))
             {
-                pathDir = pathDir + "\\" + path;
+                pathDir = Path.Combine(pathDir, path);
             }
             if (!Directory.Exists(pathDir))
             {

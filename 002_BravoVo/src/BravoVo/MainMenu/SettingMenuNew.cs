@@ -420,7 +420,7 @@ namespace BravoVo.MainMenu
                         string RetailStyle_XML = Quanerel.Core.BaseUtil.VarToStr(ldtrow[0]["Value"]);
                         if (!string.IsNullOrEmpty(RetailStyle_XML))
                         {
-                            string SavePath = Application.StartupPath + "\\RetailStyle.xml";
+                            string SavePath = System.IO.Path.Combine(Application.StartupPath, "RetailStyle.xml");
                             System.IO.File.WriteAllText(SavePath, RetailStyle_XML);
                         }
                     }

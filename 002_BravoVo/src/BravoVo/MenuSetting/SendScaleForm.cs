@@ -219,7 +219,7 @@ namespace BravoVo.MenuSetting
         private void ExecuteScaleCodeTool(DataTable dt)
         {
             string path = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            string fileName = path + "\\balance.txt";
+            string fileName = Path.Combine(path, "balance.txt");
             if (File.Exists(fileName))
             {
                 File.Delete(fileName);//删除
@@ -312,7 +312,7 @@ namespace BravoVo.MenuSetting
             // held open when the external program reads it.
             sw.Close();
             fs.Close();
-            string exeStringName = path + "\\km_balance.exe";
+            string exeStringName = Path.Combine(path, "km_balance.exe");
             if (File.Exists(exeStringName))
             {
                 // The loader is started with the argument "BLD:POS" and is not waited on; this

@@ -55,7 +55,7 @@ namespace BravoVo.OnlineOrder
             EvtatixRetailBLL evtatixRetailBLL = new EvtatixRetailBLL();
             List<EVTATIXRetail> evtatixList = evtatixRetailBLL.GetEvtatixRetailList("'0'", "");
 
-            string path = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "evtatix_transferdata\\invented\\");
+            string path = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "evtatix_transferdata", "invented");
             if (!System.IO.Directory.Exists(path))
             {
                 DirectoryInfo folder = new DirectoryInfo(path);
@@ -70,7 +70,7 @@ namespace BravoVo.OnlineOrder
             }
             foreach (var evtatixRetail in evtatixList)
             {
-                StreamWriter sw = new StreamWriter(new FileStream(path + evtatixRetail.id.ToString() + ".txt", FileMode.OpenOrCreate));
+                StreamWriter sw = new StreamWriter(new FileStream(System.IO.Path.Combine(path, evtatixRetail.id.ToString() + ".txt"), FileMode.OpenOrCreate));
                 sw.WriteLine("{\"thirdDaySeq\":-1}");
                 sw.Close();
             }

@@ -891,7 +891,7 @@ namespace BravoVo.MainMenu.NewSetting
                 // On confirm, the saved style file beside the executable is deleted at once,
                 // before any save, and then the style is reloaded. Only the style is reset.
                 // BufferList settings such as Pos_Back and Pos_Skin are read back unchanged.
-                string path = Application.StartupPath + "\\RetailStyle.xml";
+                string path = Path.Combine(Application.StartupPath, "RetailStyle.xml");
                 if (File.Exists(path))
                 {
                     File.Delete(path);

@@ -401,7 +401,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // still fails.
                 if (invoicePrint)
                 {
-                    xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                    xmlFile = Path.Combine(Application.StartupPath, "print", "Retail", "Retail" + dt, sheetid + ".xml");
                     if (!System.IO.File.Exists(xmlFile))
                     {
                         CreateRetailXmlById(sheetid);
@@ -428,7 +428,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     //小票
                     if (sheettype == "1")
                     {
-                        xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                        xmlFile = Path.Combine(Application.StartupPath, "print", "Retail", "Retail" + dt, sheetid + ".xml");
                         if (!System.IO.File.Exists(xmlFile))
                         {
                             CreateRetailXmlById(sheetid);
@@ -438,7 +438,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     }
                     else if (sheettype == "2")
                     {
-                        xmlFile = Application.StartupPath + "/print/vipDeposit/Recharge" + dt + "\\" + sheetid + ".xml";
+                        xmlFile = Path.Combine(Application.StartupPath, "print", "vipDeposit", "Recharge" + dt, sheetid + ".xml");
                         if (!System.IO.File.Exists(xmlFile))
                         {
                             MessageHelper.ShowInfo("单据信息不存在。");
@@ -455,7 +455,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     }
                     else if (sheettype == "3")
                     {
-                        xmlFile = Application.StartupPath + "\\print\\RetailIndent\\RetailIndent" + dt + "\\" + sheetid + ".xml";
+                        xmlFile = Path.Combine(Application.StartupPath, "print", "RetailIndent", "RetailIndent" + dt, sheetid + ".xml");
                         if (!System.IO.File.Exists(xmlFile))
                         {
                             MessageHelper.ShowInfo("单据信息不存在。");
