@@ -230,7 +230,8 @@ namespace BravoVo.MainMenu
                 MessageHelper.ShowInfo("由于保存过系统设置，需要自动重启POS生效。");
                 Setting.ConfigUtil.ReStartApp("U", true);
             }
-            base.Dispose();
+            // Only closed: the function menu shows this screen with ShowDialog, and under Mono a form
+            // disposed inside its own modal loop leaves the menu disabled for good.
             this.Close();
         }
 

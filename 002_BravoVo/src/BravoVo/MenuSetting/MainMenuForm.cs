@@ -153,6 +153,9 @@ namespace BravoVo.MenuSetting
             OrderProcessQueueInstance.Instance().Stop();
             PrintQueueInstance.Instance().Stop();
             Application.Exit();
+            // Called from the function menu, a dialog: under Mono the quit that Application.Exit posts ends only
+            // that dialog's loop and Application.Run never returns, so the process ends here, as it does on Windows.
+            Environment.Exit(0);
         }
     }
 }
