@@ -225,6 +225,19 @@ namespace PosScreens.Tests
         }
 
         [Fact]
+        public void RetailSetInfo_RestoreDefaults_RemovesTheSavedLayout_SoTheSaleScreenReadsTheDefaults()
+        {
+            OnPage(new NewRetailSetInfo(), page =>
+            {
+                Field<Control>(page, "txtRetailLeftWeight").Text = "500";
+                Call(page, "enterCon1_Click");
+                Call(page, "enterConRestore_Click");
+            });
+            Assert.False(File.Exists(StyleXml));
+            Assert.Equal(365, _SysSetting.RetailStyle.RetailLeftWeight);
+        }
+
+        [Fact]
         public void RetailSetInfo_SaleAreaWidthBelow300_IsRefusedBeforeAnythingIsWritten()
         {
             File.Delete(StyleXml);
