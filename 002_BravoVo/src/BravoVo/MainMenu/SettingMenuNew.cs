@@ -230,7 +230,8 @@ namespace BravoVo.MainMenu
                 MessageHelper.ShowInfo("由于保存过系统设置，需要自动重启POS生效。");
                 Setting.ConfigUtil.ReStartApp("U", true);
             }
-            base.Dispose();
+            // Only closed: the function menu shows this screen with ShowDialog, and under Mono a form
+            // disposed inside its own modal loop leaves the menu disabled for good.
             this.Close();
         }
 
@@ -420,7 +421,7 @@ namespace BravoVo.MainMenu
                         string RetailStyle_XML = Quanerel.Core.BaseUtil.VarToStr(ldtrow[0]["Value"]);
                         if (!string.IsNullOrEmpty(RetailStyle_XML))
                         {
-                            string SavePath = Application.StartupPath + "\\RetailStyle.xml";
+                            string SavePath = System.IO.Path.Combine(Application.StartupPath, "RetailStyle.xml");
                             System.IO.File.WriteAllText(SavePath, RetailStyle_XML);
                         }
                     }
