@@ -685,6 +685,43 @@ CREATE TABLE [ZFBRetailEntry](
 );
 -- Settings the upgrade steps expect to find.
 INSERT INTO SysSetting(Id,Name,Value,ModifiableFlag,Description) VALUES('Retail_MoneyBox_Port','钱箱端口','NONE','1','');
+-- The hot-key functions (keys unset: the head office's keys are downloaded while none is set; the upgrade steps rename and add the later ones).
+INSERT INTO SysHotKeyConfig(FuncId,FuncName) VALUES
+('10001','数量'),
+('10002','折扣'),
+('10003','改价'),
+('10004','挂单'),
+('10005','删除'),
+('10006','会员'),
+('10007','营业员'),
+('10008','退货'),
+('10009','赠送'),
+('10011','钱箱'),
+('10013','商品查询'),
+('10014','重打印'),
+('10015','库存查询'),
+('10017','班中离机'),
+('10018','整单折扣'),
+('10019','整单取消'),
+('10020','开单备注'),
+('10021','其他'),
+('10022','换货'),
+('10023','预设商品'),
+('10024','交款'),
+('10025','去皮'),
+('10026','退零钱'),
+('10027','寄存/领取'),
+('10028','置零'),
+('10030','销售键盘'),
+('10031','切换出货仓'),
+('10032','上传日志'),
+('10036','银联支付'),
+('10040','银联功能'),
+('10043','积分换商品'),
+('10045','连称开关'),
+('20001','订单管理'),
+('22206','礼券作废'),
+('90001','清皮');
 -- The sync markers of the master data and uploads the sync engine keeps (the upgrade steps add the later ones).
 INSERT INTO ts_t_transtype_info(name,funname,laststatus,lastcount,lastdate,lasttime,maxFlowId) VALUES
 ('门店信息','BranchEntity',0,0,'','',-1),

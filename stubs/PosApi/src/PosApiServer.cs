@@ -18,7 +18,7 @@ using Newtonsoft.Json.Linq;
 
 namespace PosApi
 {
-    public class PosApiServer
+    public partial class PosApiServer
     {
         private readonly Seed _seed;
         private readonly Store _store;
@@ -188,6 +188,8 @@ namespace PosApi
             // PriroVex 同步代理的全量/增量下载：POS 发来加密的查询，在种子表上执行，结果 gzip 后 base64
             _post["Item/GetFirstTranToJson"] = (q, b) =>
                 Zip(FirstTranSql.Run(_seed, Quanerel.Core.StreamUtil.Decrypt((string)JObject.Parse(b)["Sql"] ?? "", FirstTranSql.Key)).ToString(Formatting.None));
+
+            BulletinRoutes();
 
             foreach (var c in SyncLists)
             {

@@ -52,7 +52,6 @@ namespace BravoVo.App_Code
             }
             this.InternetCode = code;
             this.checkTime = DateTime.Now;
-            MenuSetting.MainMenuForm.isInternetOld = MenuSetting.MainMenuForm.isInternet;
             MenuSetting.MainMenuForm.isInternet = code == "1";
             MenuSetting.MainMenuForm.InternetStatic = code;
         }

@@ -12,6 +12,9 @@ using DorraVik;
 using Factoty_PayUnionPay;
 using JalnoVo;
 using PelroTor;
+using PriroVex;
+using PriroVex.Service;
+using PriroVex.Util;
 
 namespace BravoVo.MenuSetting
 {
@@ -45,6 +48,8 @@ namespace BravoVo.MenuSetting
 
         private static Thread deleteThread;
         private RetailPages retailPages;
+        private System.Threading.Timer networkTimer;
+        private System.Threading.Timer syncTimer;
 
         public MainMenuForm()
         {
@@ -93,6 +98,16 @@ namespace BravoVo.MenuSetting
                 return;
             }
             StartQueues();
+            this.networkTimer = new System.Threading.Timer(o => CheckNetwork(), null, 0, 10000);
+            AppConfigValue acv = AppConfigChecker.RetrieveAppConfigValue();
+            if (acv.IsValid)
+            {
+                this.syncTimer = new System.Threading.Timer(o => AutoSync(), null, TimeSpan.FromMinutes(acv.RefreshInterval), TimeSpan.FromMinutes(acv.RefreshInterval));
+            }
+            else
+            {
+                Share.Log(acv.ErrMessage, true);
+            }
             this.OpenRetailPage();
 
         }
@@ -109,6 +124,35 @@ namespace BravoVo.MenuSetting
             this.retailPages = new RetailPages();
             this.retailPages.FormClosed += (s, e) => this.Close();
             this.retailPages.Show(this);
+        }
+
+        /// <summary>网络状态：NetworkTool 检查服务器（每 30 秒，写入 isInternet），isInternetOld 为主窗口最近看到的状态。</summary>
+        public static void CheckNetwork()
+        {
+            bool online = NetworkTool.Instance().Internet;
+            if (online != isInternetOld)
+            {
+                Share.Log(online ? "网络连接" : "网络断开", true);
+            }
+            isInternetOld = online;
+        }
+
+        /// <summary>自动同步（SYNC_INTERVAL 分钟一次）：联网且上一次自动同步已结束时，下载总部的新资料并上传未传的单据。</summary>
+        public static void AutoSync()
+        {
+            if (GlobalAsset.IsRunningSync || !NetworkTool.Instance().Internet)
+            {
+                return;
+            }
+            GlobalAsset.IsRunningSync = true;
+            try
+            {
+                new SyncEngine(null, false, false, 3).StartSync();
+            }
+            catch (Exception ex)
+            {
+                Share.Log("自动同步出现异常：" + ex.Message, true);
+            }
         }
 
         /// <summary>设置修改并重新登录后：重新载入主窗口的设置，销售界面重新载入付款方式。</summary>

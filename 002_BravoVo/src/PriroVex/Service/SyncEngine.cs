@@ -210,6 +210,10 @@ namespace PriroVex.Service
             }
             // Runs after entity sync, so the licence result and scale setting reflect this run.
             this.UpdateAiAuth();
+            if (SyncEngineKey != 4)
+            {
+                this.DownloadBulletinContent();
+            }
             //更新缓存
             BufferList.LoadAIItemData();
             // The "2,3".Contains test is a substring test: it is true for keys 2 and 3, and also
@@ -870,6 +874,37 @@ namespace PriroVex.Service
             catch
             {
 
+            }
+        }
+
+        /// <summary>
+        /// 下载总部发给本门店的公告（本地最大流水之后的），写入 BulletinContent 并记下最大流水。
+        /// </summary>
+        private void DownloadBulletinContent()
+        {
+            try
+            {
+                DateTime start = DateTime.Now;
+                DorraVik.BulletinContentBLL bll = new DorraVik.BulletinContentBLL();
+                int maxFlowId = bll.GetBulletinContentMaxFlowId();
+                System.Data.DataTable dt = new CybeLix.SysClient().GetBulletinContent(User.posBranchId, maxFlowId);
+                if (dt == null || dt.Rows.Count == 0)
+                {
+                    return;
+                }
+                foreach (System.Data.DataRow dr in dt.Rows)
+                {
+                    int flowId = Quanerel.Core.BaseUtil.VarToInt(dr["FlowId"]);
+                    bll.InsertBulletinContent(flowId, Quanerel.Core.BaseUtil.VarToStr(dr["Ttitle"]), Quanerel.Core.BaseUtil.VarToStr(dr["Content"]),
+                        Quanerel.Core.BaseUtil.VarToStr(dr["Oper"]), Quanerel.Core.BaseUtil.VarToStr(dr["OperDate"]), Quanerel.Core.BaseUtil.VarToStr(dr["ExpiryDate"]));
+                    maxFlowId = Math.Max(maxFlowId, flowId);
+                }
+                bll.UpdateBulletinContentMaxFlowId(maxFlowId, start, dt.Rows.Count);
+                WriteLogMessage("下载公告" + dt.Rows.Count + "条");
+            }
+            catch (Exception e)
+            {
+                LogRecorder.AddExceptionRec(GetType().Name, "DownloadBulletinContent", "", "下载公告出现异常", e, "");
             }
         }
 

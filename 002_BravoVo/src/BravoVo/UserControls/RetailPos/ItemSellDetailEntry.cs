@@ -9,7 +9,7 @@ namespace BravoVo.UserControls.RetailPos
     /// <summary>
     /// 销售列表中的一行商品：序号、名称、条码、数量、售价、金额。行上保存该商品在本单中的
     /// 价格状态（ItemPriceStatus）、促销、会员价、导购员等，结算和打印读取这些值。
-    /// 点击行触发 Click，点击“管理”区触发 ItemManageClick。
+    /// 点击行或“…”触发 Click（选中行并打开管理面板），点击管理面板上的功能按钮触发 ItemManageClick（sender 为该按钮）。
     /// </summary>
     public class ItemSellDetailEntry : UserControl
     {
@@ -23,6 +23,7 @@ namespace BravoVo.UserControls.RetailPos
         public Label labPriceSum = new Label();
         public Label labAssisent = new Label();
         public Label labManage = new Label();
+        public FlowLayoutPanel panManage = new FlowLayoutPanel();
 
         public event EventHandler ItemManageClick;
 
@@ -31,6 +32,7 @@ namespace BravoVo.UserControls.RetailPos
         private double itemSellprice;
         private double itemPriceSum;
         private bool isHighLight;
+        private bool isHasManage;
         private string itemName = "";
 
         public string ItemId { get; set; }
@@ -129,7 +131,17 @@ namespace BravoVo.UserControls.RetailPos
             this.labItemBarcode.Font = new Font(AllFont.FontFamily, 9F);
         }
         public string ItemInfo { get; set; }
-        public bool IsHasManage { get; set; }
+        public bool IsHasManage
+        {
+            get { return this.isHasManage; }
+            set
+            {
+                this.isHasManage = value;
+                this.panManage.Bounds = new Rectangle(this.Width - this.panManage.Width, 0, this.panManage.Width, this.Height);
+                this.panManage.Visible = value;
+                this.panManage.BringToFront();
+            }
+        }
         public string PromotionAmtFlag { get; set; }
         public double ShresholdAmt { get; set; }
         public string AllowPromotionFlag { get; set; }
@@ -160,7 +172,19 @@ namespace BravoVo.UserControls.RetailPos
                 this.Controls.Add(cols[i]);
             }
             this.labManage.Text = "…";
-            this.labManage.Click += (s, e) => { if (this.ItemManageClick != null) this.ItemManageClick(this, e); };
+            this.labManage.Click += (s, e) => this.OnClick(e);
+            // 管理面板：本行的商品功能，按钮名为一个字母加功能编号（RetailFun），销售界面据此调用；选中行时（IsHasManage）显示
+            this.panManage.Visible = false;
+            this.panManage.Size = new Size(4 * 52, this.Height);
+            foreach (string fun in new[] { "10001,数量", "10003,改价", "10002,折扣", "10005,删除" })
+            {
+                labButton btn = new labButton { Name = "m" + fun.Split(',')[0], labText = fun.Split(',')[1], labFont = AllFont, Size = new Size(48, this.Height - 6) };
+                btn.BackColor = Color.FromArgb(100, 170, 255);
+                btn.labForeColor = Color.White;
+                btn.Click += (s, e) => { this.IsHasManage = false; if (this.ItemManageClick != null) this.ItemManageClick(s, e); };
+                this.panManage.Controls.Add(btn);
+            }
+            this.Controls.Add(this.panManage);
             this.labItemBarcode.Dock = DockStyle.Bottom;
             this.labItemBarcode.Height = 18;
             this.labItemBarcode.ForeColor = Color.Gray;
