@@ -175,7 +175,7 @@ namespace BravoVo.UserControls.RetailPos
             this.labManage.Click += (s, e) => this.OnClick(e);
             // 管理面板：本行的商品功能，按钮名为一个字母加功能编号（RetailFun），销售界面据此调用；选中行时（IsHasManage）显示
             this.panManage.Visible = false;
-            this.panManage.Size = new Size(4 * 52, this.Height);
+            this.panManage.Size = new Size(4 * 54, this.Height);
             foreach (string fun in new[] { "10001,数量", "10003,改价", "10002,折扣", "10005,删除" })
             {
                 labButton btn = new labButton { Name = "m" + fun.Split(',')[0], labText = fun.Split(',')[1], labFont = AllFont, Size = new Size(48, this.Height - 6) };
