@@ -29,5 +29,17 @@ namespace DataLayer.Tests
             Assert.True(HasColumn(TestDb.Base("pragma table_info('Item')"), "FreshFlag"));
             Assert.True(HasColumn(TestDb.Sale("pragma table_info('RetailEntry')"), "YsDiscountAmt"));
         }
+
+        [Fact]
+        public void ShippedHotKeyRows_AreRenamedByTheSteps_AndKeepNoKey_SoTheHeadOfficesKeysDownload()
+        {
+            string name(string funcId) => TestDb.Base("select FuncName from SysHotKeyConfig where FuncId='" + funcId + "'").Rows.Cast<DataRow>().Single()[0].ToString();
+            Assert.Equal("整单备注", name("10020"));
+            Assert.Equal("更多", name("10021"));
+            Assert.Equal("缴款", name("10024"));
+            Assert.Equal("凑整", name("10029"));
+            // the sync's download condition (SysHotKeyConfigEntityAgent.FullfillTransCond): no row with a key yet
+            Assert.Empty(TestDb.Base("select 1 from syshotkeyconfig where KeyCode is not null and keyName is not null").Rows);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -43,6 +44,43 @@ namespace Pos.Tests
                     _SysSetting.IsPracticeModel = false;
                 }
             });
+        }
+
+        [Fact]
+        public void ShippedLayout_PutsTheFunctionMenuOnASaleScreenButton()
+        {
+            // RetailStyle.xml as the build puts it beside BravoVo.exe, where the sale screen's loadStyle reads it (here the test host's folder)
+            string shipped = Path.Combine(Path.GetDirectoryName(typeof(RetailPages).Assembly.Location), "RetailStyle.xml");
+            string beside = Path.Combine(Application.StartupPath, "RetailStyle.xml");
+            string before = File.Exists(beside) ? File.ReadAllText(beside) : null;
+            File.Copy(shipped, beside, true);
+            string opened = null;
+            try
+            {
+                SaleScreenTests.OnScreen(page =>
+                {
+                    var closer = new Timer { Interval = 300 };
+                    closer.Tick += (s, e) =>
+                    {
+                        Form menu = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "FuctionMore");
+                        if (menu == null) return;
+                        closer.Stop();
+                        opened = menu.Text;
+                        menu.Close();
+                    };
+                    closer.Start();
+                    // the fourth button is always 更多 (the function list); 更多功能 is one of the three function buttons
+                    Control button = page.Controls.Find("retailFunSelect1", true)[0].Controls.Find("panCon", true)[0].Controls.Cast<HotKeyButton>().Take(3).Single(b => b.labId == "10021");
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+                    closer.Dispose();
+                });
+            }
+            finally
+            {
+                if (before == null) File.Delete(beside); else File.WriteAllText(beside, before);
+                _SysSetting.loadStyle();
+            }
+            Assert.Equal("更多功能", opened);
         }
     }
 }

@@ -94,6 +94,22 @@ namespace Pos.Tests
         }
 
         [Fact]
+        public void LineMoreButton_OpensTheLinesFunctions_WhoseDeleteRemovesTheLine()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.Barcode);
+                ItemSellDetailEntry line = Assert.Single(Lines(page));
+                MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                click.Invoke(line.labManage, new object[] { EventArgs.Empty });
+                Assert.True(line.panManage.Visible);
+                click.Invoke(line.panManage.Controls.Find("m10005", false).Single(), new object[] { EventArgs.Empty });
+                Assert.Empty(Lines(page));
+            });
+        }
+
+        [Fact]
         public void ItemSearch_FindsTheItemByName_AndItsPickAddsTheLine()
         {
             OnScreen(page =>

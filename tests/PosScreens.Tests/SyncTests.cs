@@ -1,8 +1,13 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Threading;
+using BravoVo.Setting;
+using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using CybeLix;
+using DorraVik;
+using JalnoVo;
 using MiraRen;
 using PelroTor;
 using PosApi;
@@ -33,20 +38,24 @@ namespace PosScreens.Tests
             return ExecuteDataTable_Base(sql);
         }
 
-        /// <summary>The targeted sync named <paramref name="content"/> from the /posapi stand-in seeded with <paramref name="seedJson"/>.</summary>
-        private void Sync(string seedJson, string content)
+        /// <summary>The /posapi stand-in seeded with <paramref name="seedJson"/> on <paramref name="port"/>, the POS pointed at it and online.</summary>
+        private void Start(string seedJson, int port)
         {
             Directory.CreateDirectory(_dir);
             string seed = Path.Combine(_dir, "seed.json");
             File.WriteAllText(seed, seedJson);
-            int port = HeadOffice.FreePort();
             _server = new PosApiServer(new Seed(seed), new Store(Path.Combine(_dir, "store.json")), "", "");
             _server.Start("http://127.0.0.1:" + port + "/");
             ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
             MainMenuForm.isInternet = true;
             User.posBranchId = "0101";
             User.Retail_OpenYs = false;
+        }
 
+        /// <summary>The targeted sync named <paramref name="content"/> from the /posapi stand-in seeded with <paramref name="seedJson"/>.</summary>
+        private void Sync(string seedJson, string content)
+        {
+            Start(seedJson, HeadOffice.FreePort());
             new SyncEngine(null, true, false, 4, content).SetServiceReady();
         }
 
@@ -72,6 +81,46 @@ namespace PosScreens.Tests
 
             Assert.Equal("同步商品", Base("select Name from Item where Id='260001'").Rows[0][0].ToString());
             Assert.Equal(7L, Convert.ToInt64(Base("select maxFlowId from ts_t_transtype_info where funname='ItemEntity'").Rows[0][0]));
+        }
+
+        [Fact]
+        public void AutoSync_BringsAnItemTheHeadOfficeGotAfterTheLogIn()
+        {
+            // a flow id above the POS's item marker; the server the POS is set to (IShopWCFService in the config), whose status page NetworkTool checks
+            int flowId = Math.Max(1, Convert.ToInt32(Base("select maxFlowId from ts_t_transtype_info where funname='ItemEntity'").Rows[0][0]) + 1);
+            Start("{\"Tables\":{\"Item\":[{\"FlowId\":" + flowId + ",\"Id\":\"260002\",\"Name\":\"自动同步商品\",\"Barcode\":\"6926000000024\",\"ItemClsId\":\"01\",\"UnitId\":\"U1\",\"RetailPrice\":4.5,\"Func\":\"A\"}]}}",
+                new Uri(ConfigUtil.GetClickNodeAttr("IShopWCFService")).Port);
+            for (int i = 0; i < 40 && !NetworkTool.Instance().Internet; i++) Thread.Sleep(1000);
+
+            MainMenuForm.AutoSync();
+
+            Assert.Equal("自动同步商品", Base("select Name from Item where Id='260002'").Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void NetworkCheck_WithTheServerUp_LetsTheScreensThatNeedTheServerSave()
+        {
+            Start("{}", new Uri(ConfigUtil.GetClickNodeAttr("IShopWCFService")).Port);
+            MainMenuForm.isInternetOld = false;
+            for (int i = 0; i < 40 && !NetworkTool.Instance().Internet; i++) Thread.Sleep(1000);
+
+            MainMenuForm.CheckNetwork();
+
+            Assert.True(MainMenuForm.isInternetOld);
+        }
+
+        [Fact]
+        public void Sync_DownloadsTheHeadOfficesBulletins_AndKeepsTheHighestFlowId()
+        {
+            Start("{\"Tables\":{\"BulletinContent\":[{\"FlowId\":5,\"Ttitle\":\"盘点通知\",\"Content\":\"<p>周日盘点</p>\",\"Oper\":\"0001\",\"OperDate\":\"2026-01-02 08:00:00\",\"ExpiryDate\":\"2099-12-31\",\"BranchFlag\":\"0\"}]}}",
+                HeadOffice.FreePort());
+
+            new SyncEngine(null, false, false, 3).SetServiceReady();
+
+            BulletinContent bulletin = Assert.Single(new BulletinContentBLL().LoadAll());
+            Assert.Equal("盘点通知", bulletin.Ttitle);
+            Assert.Equal("<p>周日盘点</p>", bulletin.Content);
+            Assert.Equal(5, new BulletinContentBLL().GetBulletinContentMaxFlowId());
         }
     }
 }

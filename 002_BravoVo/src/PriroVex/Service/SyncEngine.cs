@@ -210,10 +210,6 @@ namespace PriroVex.Service
             }
             // Runs after entity sync, so the licence result and scale setting reflect this run.
             this.UpdateAiAuth();
-            if (SyncEngineKey != 4)
-            {
-                this.DownloadBulletinContent();
-            }
             //更新缓存
             BufferList.LoadAIItemData();
             // The "2,3".Contains test is a substring test: it is true for keys 2 and 3, and also
@@ -813,6 +809,7 @@ namespace PriroVex.Service
             if (SyncEngineKey != 4)
             {
                 BufferList.ResetBufferList();
+                this.DownloadBulletinContent();
             }
             WriteLogMessage("同步完成");
             BufferList.LoadReserveItem();//加载物资
