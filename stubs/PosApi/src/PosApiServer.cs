@@ -1,8 +1,9 @@
 // Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
 // It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
 // /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
-// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs);
-// every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs),
+// the store sheets (PosApiServer.Sheets.cs), the hand-in, settlements, settings upload and online orders
+// (PosApiServer.Shop.cs); every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +19,7 @@ using Newtonsoft.Json.Linq;
 
 namespace PosApi
 {
-    public class PosApiServer
+    public partial class PosApiServer
     {
         private readonly Seed _seed;
         private readonly Store _store;
@@ -188,6 +189,8 @@ namespace PosApi
             // PriroVex 同步代理的全量/增量下载：POS 发来加密的查询，在种子表上执行，结果 gzip 后 base64
             _post["Item/GetFirstTranToJson"] = (q, b) =>
                 Zip(FirstTranSql.Run(_seed, Quanerel.Core.StreamUtil.Decrypt((string)JObject.Parse(b)["Sql"] ?? "", FirstTranSql.Key)).ToString(Formatting.None));
+
+            SheetRoutes();
 
             foreach (var c in SyncLists)
             {

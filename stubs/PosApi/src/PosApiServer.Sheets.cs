@@ -1,0 +1,259 @@
+// Stand-in for the head-office /posapi HTTP server (not in the tree): the calls of the store sheets
+// (业务单据, SheetClient): the operator's function grants, branch stock, the items' status, the source
+// deliveries of a receipt, and each sheet's save-and-approve, kept in the store with its lines.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace PosApi
+{
+    public partial class PosApiServer
+    {
+        /// <summary>
+        /// SheetClient.SaveAndApprove{单据}：请求里同名（清场盘点为 BriefStockTaking，加工为整个请求）的表头与明细
+        /// </summary>
+        private static readonly string[] SheetKinds =
+        {
+            "StockTaking", "BriefStockTaking", "ClearOutStockTaking", "EnquiryRequest", "DeliveryReceiving",
+            "SupplierDeliveryReceiving", "SupplierDeliveryReturning", "DeliveryReturning", "TransferOut", "TransferIn",
+            "TransferInternal", "TransferRequest", "StockAdjust", "PriceAdjust", "SalesTicket"
+        };
+
+        private void SheetRoutes()
+        {
+            // 单据界面的保存、审核、打印权限
+            _get["Sys/GetFunPower"] = (q, b) => FunPower(Arg(q, "funcId"), Arg(q, "operId"));
+
+            // 单据保存（IsApprove 时同时审核），单据种类即存储分类
+            foreach (string kind in SheetKinds)
+            {
+                string k = kind;
+                _post["Sheet/SaveAndApprove" + k] = (q, b) => SaveSheet(k, JObject.Parse(b));
+            }
+            _post["Sheet/SaveAndApproveProcessing"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                SaveSheet("Processing", new JObject { ["Processing"] = r, ["IsApprove"] = Eq(r["ApproveFlag"], "1") });
+                return "";
+            };
+            _get["Sheet/IsApproveStockTaking"] = (q, b) => Sheets("StockTaking").Any(s => Eq(s["Id"], Arg(q, "id")) && Eq(s["ApproveFlag"], "1"));
+
+            // 库存：种子库存行加已审核单据的出入库
+            _get["Item/GetBranchStockNum"] = (q, b) => Stock(Arg(q, "itemId"), Arg(q, "branchId")).Sum(s => (double)s["StockQty"]);
+            _get["Sheet/GetItemStockInfo"] = (q, b) => Stock(Arg(q, "itemId"), Arg(q, "branchId"));
+            // 负库存控制："0" 不控制（库存行允许负库存），"2" 不允许出库
+            _get["Sheet/GetStockNegative"] = (q, b) => Stock(Arg(q, "ItemId"), Arg(q, "BranchId")).Any(s => Eq(s["StockNegative"], "1")) ? "0" : "2";
+
+            // 保存前剔除总部已淘汰或已删除的商品：返回提示，空为都可用
+            _post["Sheet/RemoveItemList"] = (q, b) =>
+            {
+                var bad = (JObject.Parse(b)["ItemList"] as JArray ?? new JArray()).OfType<JObject>()
+                    .Where(i => { JObject item = SeedItem((string)i["Id"]); return item == null || Eq(item["ItemStatus"], "2"); })
+                    .Select(i => "[" + (string)i["Id"] + "]" + (string)i["Name"]).ToList();
+                return bad.Count == 0 ? "" : "商品" + string.Join("、", bad) + "在总部已淘汰或不存在，请删除后再保存。";
+            };
+
+            // 配送收货的来源配送单
+            _get["Sheet/GetVoucherListByParam"] = (q, b) => Vouchers(Arg(q, "sheetType"), Arg(q, "branchId"), Arg(q, "voucherId"));
+            _post["Sheet/GetVoucherTable"] = (q, b) => VoucherLines((string)JObject.Parse(b)["Param"]);
+            _get["Sheet/ExistsApproveReceiving"] = (q, b) => Received(Arg(q, "deliveryId"));
+            _get["Sheet/VoucherIsCancelState"] = (q, b) => Deliveries().Any(d => Eq(d["Id"], Arg(q, "voucherId")) && !Eq(d["CancelState"], "0"));
+            _get["Sheet/GetDeliveryList"] = (q, b) => Deliveries()
+                .Where(d => Blank(Arg(q, "DCBranchId")) || Eq(d["DCBranchId"], Arg(q, "DCBranchId")))
+                .Where(d => Blank(Arg(q, "BranchId")) || Eq(d["BranchId"], Arg(q, "BranchId")))
+                .Where(d => Blank(Arg(q, "ApproveFlag")) || Eq(d["ApproveFlag"], Arg(q, "ApproveFlag")))
+                .Where(d => Blank(Arg(q, "PickFlag")) || Eq(d["PickFlag"], Arg(q, "PickFlag")))
+                .Where(d => Blank(Arg(q, "OperDate")) || ((string)d["OperDate"] ?? "").StartsWith(Arg(q, "OperDate")))
+                .ToList();
+
+            ShopRoutes();
+        }
+
+        private static bool Blank(string s)
+        {
+            return string.IsNullOrWhiteSpace(s);
+        }
+
+        /// <summary>
+        /// 功能的按钮（SysFunc.FuncCaption，逗号分隔）与操作员对它的授权（OperFuncGrant.OperGrant，逐位 1/0）
+        /// </summary>
+        private JArray FunPower(string funcId, string operId)
+        {
+            JArray rows = new JArray();
+            foreach (JObject f in _seed.Table("SysFunc").Where(f => Eq(f["FuncId"], funcId)))
+            {
+                foreach (JObject g in _seed.Table("OperFuncGrant").Where(g => Eq(g["FuncId"], funcId) && Eq(g["OperatorId"], operId)))
+                {
+                    rows.Add(new JObject
+                    {
+                        ["FuncId"] = f["FuncId"], ["FuncName"] = f["Name"], ["FuncCaption"] = f["FuncCaption"],
+                        ["OperId"] = g["OperatorId"], ["OperGrant"] = g["OperGrant"]
+                    });
+                }
+            }
+            return rows;
+        }
+
+        private List<JObject> Sheets(string kind)
+        {
+            return _store.List("Sheet." + kind);
+        }
+
+        /// <summary>
+        /// 存单据：表头加明细与其余附带内容，审核时 ApproveFlag 为 1；已审核的单据不能再存
+        /// </summary>
+        private bool SaveSheet(string kind, JObject request)
+        {
+            JProperty head = request.Properties().FirstOrDefault(p => p.Name == kind && p.Value is JObject)
+                ?? request.Properties().First(p => p.Value is JObject);
+            JObject sheet = (JObject)head.Value.DeepClone();
+            string id = (string)sheet["Id"];
+            if (Blank(id))
+            {
+                throw new ArgumentException("单号为空");
+            }
+            if (Sheets(kind).Any(s => Eq(s["Id"], id) && Eq(s["ApproveFlag"], "1")))
+            {
+                throw new InvalidOperationException("单据" + id + "已审核");
+            }
+            bool approve = (bool?)request["IsApprove"] ?? false;
+            sheet["ApproveFlag"] = approve ? "1" : "0";
+            sheet["OperDate"] = sheet["OperDate"] ?? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            if (approve)
+            {
+                sheet["ApproveDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+            foreach (JProperty p in request.Properties().Where(p => p != head && p.Name != "IsApprove"))
+            {
+                sheet[p.Name] = p.Value.DeepClone();
+            }
+            _store.Put("Sheet." + kind, s => Eq(s["Id"], id), sheet);
+            return true;
+        }
+
+        private JObject SeedItem(string idOrBarcode)
+        {
+            JObject item = _seed.Table("Item").FirstOrDefault(i => Eq(i["ItemId"] ?? i["Id"], idOrBarcode) || Eq(i["Barcode"], idOrBarcode));
+            if (item == null)
+            {
+                JObject code = _seed.Table("ItemBarcode").FirstOrDefault(i => Eq(i["Barcode"], idOrBarcode));
+                item = code == null ? null : _seed.Table("Item").FirstOrDefault(i => Eq(i["ItemId"] ?? i["Id"], (string)code["ItemId"]));
+            }
+            return item;
+        }
+
+        private string BranchName(string branchId)
+        {
+            JObject b = _seed.Table("Branch").FirstOrDefault(r => Eq(r["BranchId"], branchId));
+            return b == null ? "" : (string)b["Name"];
+        }
+
+        /// <summary>
+        /// 门店库存（StockEntity 各列）：种子 Stock 行，加已审核、带出入库标志（IOFlag）的单据明细，
+        /// 数量乘包装因子；branchId 为空时列出各门店
+        /// </summary>
+        private List<JObject> Stock(string itemIdOrBarcode, string branchId)
+        {
+            JObject item = SeedItem(itemIdOrBarcode);
+            if (item == null)
+            {
+                return new List<JObject>();
+            }
+            string itemId = (string)(item["ItemId"] ?? item["Id"]);
+            var qty = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
+            var negative = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (JObject s in _seed.Table("Stock").Where(s => Eq(s["ItemId"], itemId)))
+            {
+                string b = ((string)s["BranchId"]).Trim();
+                qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) + (double)s["StockQty"];
+                negative[b] = (string)s["StockNegative"] ?? "0";
+            }
+            foreach (string kind in SheetKinds)
+            {
+                foreach (JObject sheet in Sheets(kind).Where(s => Eq(s["ApproveFlag"], "1") && s["IOFlag"] != null))
+                {
+                    string b = ((string)sheet["BranchId"] ?? "").Trim();
+                    int io = int.Parse((string)sheet["IOFlag"]);
+                    foreach (JObject line in (sheet["SheetDetailList"] as JArray ?? new JArray()).OfType<JObject>().Where(l => Eq(l["ItemId"], itemId)))
+                    {
+                        double factor = (double?)line["UnitFactor"] ?? 0;
+                        qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) + io * ((double?)line["ItemQty"] ?? 0) * (factor > 0 ? factor : 1);
+                    }
+                }
+            }
+            return qty.Where(p => Blank(branchId) || Eq(p.Key, branchId)).Select(p => new JObject
+            {
+                ["BranchId"] = p.Key, ["BranchName"] = BranchName(p.Key), ["ItemId"] = itemId, ["MnemonicCode"] = item["MnemonicCode"],
+                ["ItemName"] = item["Name"], ["ItemBarcode"] = item["Barcode"], ["StockQty"] = Math.Round(p.Value, 4),
+                ["StockNegative"] = negative.ContainsKey(p.Key) ? negative[p.Key] : "0"
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 配送单：种子 Delivery 表（明细在 DeliveryEntry，SheetId 为配送单号）
+        /// </summary>
+        private List<JObject> Deliveries()
+        {
+            return _seed.Table("Delivery");
+        }
+
+        /// <summary>
+        /// 配送单已有审核的配送收货
+        /// </summary>
+        private bool Received(string deliveryId)
+        {
+            return Sheets("DeliveryReceiving").Any(s => Eq(s["VoucherId"], deliveryId) && Eq(s["ApproveFlag"], "1"));
+        }
+
+        /// <summary>
+        /// 可引用的来源单：配送收货（DI）为发往本门店、已审核、未作废、还没收货的配送单；BranchId/BranchName 为配出机构
+        /// </summary>
+        private JArray Vouchers(string sheetType, string branchId, string voucherId)
+        {
+            JArray rows = new JArray();
+            if (sheetType != "DI")
+            {
+                return rows;
+            }
+            foreach (JObject d in Deliveries().Where(d => Eq(d["BranchId"], branchId) && Eq(d["ApproveFlag"], "1") && Eq(d["CancelState"], "0")
+                && !Received((string)d["Id"]) && (Blank(voucherId) || ((string)d["Id"]).Contains(voucherId))))
+            {
+                rows.Add(new JObject
+                {
+                    ["Id"] = d["Id"], ["BranchId"] = d["DCBranchId"], ["BranchName"] = BranchName((string)d["DCBranchId"]),
+                    ["Amount"] = (double?)d["Amount"] ?? 0, ["OperDate"] = d["OperDate"], ["Memo"] = d["Memo"] ?? ""
+                });
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// 来源单明细（GetVoucherTable 的 Param 为单号）：明细行加商品名称、规格、计价方式，表头的收货门店与作废标志
+        /// </summary>
+        private JArray VoucherLines(string voucherId)
+        {
+            JArray rows = new JArray();
+            JObject d = Deliveries().FirstOrDefault(r => Eq(r["Id"], voucherId));
+            if (d == null)
+            {
+                return rows;
+            }
+            foreach (JObject e in _seed.Table("DeliveryEntry").Where(r => Eq(r["SheetId"], voucherId)).OrderBy(r => (int)r["Sequence"]))
+            {
+                JObject item = SeedItem((string)e["ItemId"]) ?? new JObject();
+                rows.Add(new JObject
+                {
+                    ["Sequence"] = e["Sequence"], ["ItemId"] = e["ItemId"], ["Qty"] = (double)e["DeliveryQty"],
+                    ["ActualQty"] = (double?)e["ActualQty"] ?? (double)e["DeliveryQty"], ["SheetId"] = voucherId,
+                    ["ActualPrice"] = (double?)e["ActualPrice"] ?? 0, ["RetailPrice"] = (double?)e["RetailPrice"] ?? (double?)item["RetailPrice"] ?? 0,
+                    ["Barcode"] = e["Barcode"] ?? item["Barcode"], ["ItemName"] = item["Name"], ["UnitFactor"] = (double?)e["UnitFactor"] ?? 1,
+                    ["Size"] = item["Size"] ?? "", ["ValuationFlag"] = item["ValuationFlag"] ?? "0",
+                    ["DeliveryFactor"] = (double?)e["DeliveryFactor"] ?? 1, ["DeliveryPackages"] = (double?)e["DeliveryPackages"] ?? 0,
+                    ["BranchId"] = d["BranchId"], ["CancelState"] = d["CancelState"] ?? "0"
+                });
+            }
+            return rows;
+        }
+    }
+}
