@@ -71,10 +71,14 @@ namespace PosApi
             };
 
             // 订单管理：送货单、待处理订单（送货与自提）、预订单
-            _get["Online/GetOnlineDeliveryLst"] = (q, b) => DeliveryNotes(Arg(q, "branchId")).Where(n => Eq(n["DeliveryMode"] ?? "1", "1")).ToList();
-            _get["Online/GetOnLineDeliveryLst"] = (q, b) => DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3")
-                && (Blank(Arg(q, "key")) || new[] { "Id", "O2oOrderno", "ConMobile", "VipMobile" }.Any(f => ((string)n[f] ?? "").Contains(Arg(q, "key"))))).ToList();
+            // 送货单页（OnlineClient，只带 branchId）列出门店的全部送货单；待处理页（带 key、isNew）列出未完成的，可按单号、电话查
+            _get["Online/GetOnLineDeliveryLst"] = (q, b) => Arg(q, "isNew") == null
+                ? DeliveryNotes(Arg(q, "branchId"))
+                : DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3") && (Blank(Arg(q, "key"))
+                    || new[] { "Id", "O2oOrderno", "ConMobile", "VipMobile" }.Any(f => ((string)n[f] ?? "").Contains(Arg(q, "key"))))).ToList();
             _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Overlay("OnLineRetailIndent").Where(n => Eq(n["BranchId"], Arg(q, "branchId")) && n["ReturnFlag"] == null).ToList();
+            // 订单原单的付款：上传的零售单的付款行，没有时取线上订单带的付款
+            _get["Payment/GetRetailPayEntity"] = (q, b) => RetailPays(Arg(q, "id"));
             _post["Retail/UpdateOnDeliveryStatus"] = (q, b) => DeliveryStatus(JObject.Parse(b));
             _post["Online/UpdateOnDeliveryStatus"] = (q, b) =>
             {
@@ -137,6 +141,19 @@ namespace PosApi
                 _store.Put("OnLineDeliveryNote", n => Same(n, note, "Id"), note);
             }
             return "1";
+        }
+
+        private JArray RetailPays(string retailId)
+        {
+            JObject retail = _store.List("Retail").FirstOrDefault(r => Eq(r["Id"], retailId));
+            IEnumerable<JObject> pays = retail != null ? (retail["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>()
+                : Overlay("OnLineDeliveryNote").Concat(Overlay("OnLineRetailIndent")).Where(o => Eq(o["VoucherId"], retailId))
+                    .SelectMany(o => (o["OnLinePayList"] as JArray ?? new JArray()).OfType<JObject>());
+            return new JArray(pays.Select(p => new JObject
+            {
+                ["SheetId"] = retailId, ["SellWay"] = p["SellWay"] ?? "A", ["PayWay"] = p["PayWay"], ["PayWayName"] = p["PayWayName"] ?? PaymentName((string)p["PayWay"], null),
+                ["CardId"] = p["CardId"] ?? "", ["CoinId"] = p["CoinId"] ?? "", ["PayAmt"] = Num(p["PayAmt"])
+            }));
         }
 
         /// <summary>
