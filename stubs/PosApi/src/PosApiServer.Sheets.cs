@@ -41,6 +41,23 @@ namespace PosApi
 
             // 库存：种子库存行加已审核单据的出入库
             _get["Item/GetBranchStockNum"] = (q, b) => Stock(Arg(q, "itemId"), Arg(q, "branchId")).Sum(s => (double)s["StockQty"]);
+            // 组合商品：Flag 1 为出库 ItemNum 个所需的各子商品数量（种子 ItemCombine：ItemId、ChildItemId、Qty），Flag 0 为该商品的库存
+            _get["Item/GetChildItemStockNum"] = (q, b) => Arg(q, "Flag") == "1"
+                ? _seed.Table("ItemCombine").Where(c => Eq(c["ItemId"], Arg(q, "ItemId"))).Select(c => new JObject
+                {
+                    ["BranchId"] = Arg(q, "BranchId"), ["ItemId"] = c["ChildItemId"], ["ItemName"] = SeedItem((string)c["ChildItemId"])?["Name"],
+                    ["StockQty"] = (double)c["Qty"] * double.Parse(Arg(q, "ItemNum") ?? "0")
+                }).ToList()
+                : Stock(Arg(q, "ItemId"), Arg(q, "BranchId"));
+            // 生鲜商品（种子 Item.FreshFlag 为 1）中门店库存不够出库数量的
+            _post["Sheet/CheckFreshQty"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                return (r["DetailList"] as JArray ?? new JArray()).OfType<JObject>()
+                    .Where(d => Eq(SeedItem((string)d["ItemId"])?["FreshFlag"], "1")
+                        && Stock((string)d["ItemId"], (string)r["BranchId"]).Sum(s => (double)s["StockQty"]) < ((double?)d["ActualQty"] ?? 0))
+                    .ToList();
+            };
             _get["Sheet/GetItemStockInfo"] = (q, b) => Stock(Arg(q, "itemId"), Arg(q, "branchId"));
             // 负库存控制："0" 不控制（库存行允许负库存），"2" 不允许出库
             _get["Sheet/GetStockNegative"] = (q, b) => Stock(Arg(q, "ItemId"), Arg(q, "BranchId")).Any(s => Eq(s["StockNegative"], "1")) ? "0" : "2";
@@ -119,7 +136,10 @@ namespace PosApi
             }
             bool approve = (bool?)request["IsApprove"] ?? false;
             sheet["ApproveFlag"] = approve ? "1" : "0";
-            sheet["OperDate"] = sheet["OperDate"] ?? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            if (Blank((string)sheet["OperDate"]))
+            {
+                sheet["OperDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
             if (approve)
             {
                 sheet["ApproveDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
