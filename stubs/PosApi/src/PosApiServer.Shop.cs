@@ -26,7 +26,14 @@ namespace PosApi
             {
                 foreach (JObject flow in (JObject.Parse(b)["List"] as JArray ?? new JArray()).OfType<JObject>())
                 {
-                    flow["CheckAccountFlag"] = flow["CheckAccountFlag"] ?? "0";
+                    if (Blank((string)flow["CheckAccountFlag"]))
+                    {
+                        flow["CheckAccountFlag"] = "0";
+                    }
+                    if (((int?)flow["FlowId"] ?? 0) == 0)
+                    {
+                        flow["FlowId"] = _store.Next("PayAndCheckAccountFlow");
+                    }
                     _store.Put("PayAndCheckAccountFlow", o => Same(o, flow, "BranchId") && Same(o, flow, "PayOperId") && Same(o, flow, "DutyTime")
                         && Same(o, flow, "PayWay") && Same(o, flow, "CoinId"), flow);
                 }
