@@ -31,12 +31,19 @@ namespace PosApi
                 string k = kind;
                 _post["Sheet/SaveAndApprove" + k] = (q, b) => SaveSheet(k, JObject.Parse(b));
             }
+            // 加工单：单号由总部给，返回单号
             _post["Sheet/SaveAndApproveProcessing"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
+                string branchId = (string)r["BranchId"], day = DateTime.Now.ToString("yyMMdd");
+                r["Id"] = "JG" + branchId + day + _store.Next("SheetNo:JG" + branchId + day).ToString().PadLeft(4, '0');
                 SaveSheet("Processing", new JObject { ["Processing"] = r, ["IsApprove"] = Eq(r["ApproveFlag"], "1") });
-                return "";
+                return (string)r["Id"];
             };
+            // 加工 BOM（种子 BOM：Id、BOMName、BranchId 空为各店通用；BOMEntry：BOMId、Sequence、ItemId、BOMQty、Flag）
+            _get["Sheet/GetBOM"] = (q, b) => _seed.Table("BOM").Where(m => (Blank(Arg(q, "Id")) || Eq(m["Id"], Arg(q, "Id")))
+                && (Blank((string)m["BranchId"]) || Blank(Arg(q, "BranchId")) || Eq(m["BranchId"], Arg(q, "BranchId")))).ToList();
+            _get["Sheet/GetBOMEntry"] = (q, b) => _seed.Table("BOMEntry").Where(e => Eq(e["BOMId"], Arg(q, "Id"))).OrderBy(e => (int)e["Sequence"]).ToList();
             _get["Sheet/IsApproveStockTaking"] = (q, b) => Sheets("StockTaking").Any(s => Eq(s["Id"], Arg(q, "id")) && Eq(s["ApproveFlag"], "1"));
 
             // 库存：种子库存行加已审核单据的出入库
