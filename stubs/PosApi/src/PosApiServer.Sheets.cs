@@ -78,7 +78,18 @@ namespace PosApi
                 return bad.Count == 0 ? "" : "商品" + string.Join("、", bad) + "在总部已淘汰或不存在，请删除后再保存。";
             };
 
-            // 配送收货的来源配送单
+            // 单据可选的机构：调拨类（TA、TB、TR）为其他门店，其余为本店的配送中心（Branch.DeliveryBranchId）；可按编号或名称查
+            _get["Branch/GetDCBranchListByParam"] = (q, b) =>
+            {
+                string own = Arg(q, "branchId"), id = Arg(q, "searchBranchId"), name = Arg(q, "searchBranchName");
+                JObject self = _seed.Table("Branch").FirstOrDefault(r => Eq(r["BranchId"], own));
+                bool transfer = new[] { "TA", "TB", "TR" }.Contains(Arg(q, "sheetType"));
+                return _seed.Table("Branch").Where(r => transfer ? !Eq(r["BranchId"], own) : self != null && Eq(r["BranchId"], (string)self["DeliveryBranchId"]))
+                    .Where(r => (Blank(id) && Blank(name)) || (!Blank(id) && ((string)r["BranchId"]).Contains(id)) || (!Blank(name) && ((string)r["Name"]).Contains(name)))
+                    .Select(r => new JObject { ["BranchId"] = r["BranchId"], ["Name"] = r["Name"] }).ToList();
+            };
+
+            // 配送收货、调拨入库的来源单
             _get["Sheet/GetVoucherListByParam"] = (q, b) => Vouchers(Arg(q, "sheetType"), Arg(q, "branchId"), Arg(q, "voucherId"));
             _post["Sheet/GetVoucherTable"] = (q, b) => VoucherLines((string)JObject.Parse(b)["Param"]);
             _get["Sheet/ExistsApproveReceiving"] = (q, b) => Received(Arg(q, "deliveryId"));
@@ -234,51 +245,71 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 可引用的来源单：配送收货（DI）为发往本门店、已审核、未作废、还没收货的配送单；BranchId/BranchName 为配出机构
+        /// 可引用的来源单：配送收货（DI）为发往本门店、已审核、未作废、还没收货的配送单（BranchId/BranchName 为配出机构）；
+        /// 调拨入库（TR）为调往本门店、已审核、还没调入的调拨出库单（TargetBranch 为调入门店）
         /// </summary>
         private JArray Vouchers(string sheetType, string branchId, string voucherId)
         {
-            JArray rows = new JArray();
-            if (sheetType != "DI")
+            IEnumerable<JObject> rows = Enumerable.Empty<JObject>();
+            if (sheetType == "DI")
             {
-                return rows;
+                rows = Deliveries().Where(d => Eq(d["BranchId"], branchId) && Eq(d["ApproveFlag"], "1") && Eq(d["CancelState"], "0") && !Received((string)d["Id"]))
+                    .Select(d => new JObject
+                    {
+                        ["Id"] = d["Id"], ["BranchId"] = d["DCBranchId"], ["BranchName"] = BranchName((string)d["DCBranchId"]),
+                        ["Amount"] = (double?)d["Amount"] ?? 0, ["OperDate"] = d["OperDate"], ["Memo"] = d["Memo"] ?? ""
+                    });
             }
-            foreach (JObject d in Deliveries().Where(d => Eq(d["BranchId"], branchId) && Eq(d["ApproveFlag"], "1") && Eq(d["CancelState"], "0")
-                && !Received((string)d["Id"]) && (Blank(voucherId) || ((string)d["Id"]).Contains(voucherId))))
+            else if (sheetType == "TR")
             {
-                rows.Add(new JObject
-                {
-                    ["Id"] = d["Id"], ["BranchId"] = d["DCBranchId"], ["BranchName"] = BranchName((string)d["DCBranchId"]),
-                    ["Amount"] = (double?)d["Amount"] ?? 0, ["OperDate"] = d["OperDate"], ["Memo"] = d["Memo"] ?? ""
-                });
+                rows = Sheets("TransferOut").Where(t => Eq(t["DestBranchId"], branchId) && Eq(t["ApproveFlag"], "1")
+                    && !Sheets("TransferIn").Any(i => Eq(i["VoucherId"], (string)t["Id"]) && Eq(i["ApproveFlag"], "1")))
+                    .Select(t => new JObject
+                    {
+                        ["Id"] = t["Id"], ["BranchId"] = t["BranchId"], ["BranchName"] = BranchName((string)t["BranchId"]), ["TargetBranch"] = t["DestBranchId"],
+                        ["Amount"] = (double?)t["Amount"] ?? 0, ["OperDate"] = t["OperDate"], ["Memo"] = t["Memo"] ?? ""
+                    });
             }
-            return rows;
+            return new JArray(rows.Where(r => Blank(voucherId) || ((string)r["Id"]).Contains(voucherId)));
         }
 
         /// <summary>
-        /// 来源单明细（GetVoucherTable 的 Param 为单号）：明细行加商品名称、规格、计价方式，表头的收货门店与作废标志
+        /// 来源单明细（GetVoucherTable 的 Param 为单号）：配送单或调拨出库单的明细行，加商品名称、规格、计价方式，
+        /// 配送单另带收货门店与作废标志
         /// </summary>
         private JArray VoucherLines(string voucherId)
         {
             JArray rows = new JArray();
             JObject d = Deliveries().FirstOrDefault(r => Eq(r["Id"], voucherId));
-            if (d == null)
+            JObject t = d == null ? Sheets("TransferOut").FirstOrDefault(r => Eq(r["Id"], voucherId)) : null;
+            List<JObject> lines = d != null ? _seed.Table("DeliveryEntry").Where(r => Eq(r["SheetId"], voucherId)).OrderBy(r => (int)r["Sequence"]).ToList()
+                : t != null ? (t["SheetDetailList"] as JArray ?? new JArray()).OfType<JObject>().ToList() : new List<JObject>();
+            int seq = 0;
+            foreach (JObject e in lines)
             {
-                return rows;
-            }
-            foreach (JObject e in _seed.Table("DeliveryEntry").Where(r => Eq(r["SheetId"], voucherId)).OrderBy(r => (int)r["Sequence"]))
-            {
+                seq++;
                 JObject item = SeedItem((string)e["ItemId"]) ?? new JObject();
-                rows.Add(new JObject
+                double qty = (double?)e["DeliveryQty"] ?? (double?)e["ItemQty"] ?? 0;
+                JObject row = new JObject
                 {
-                    ["Sequence"] = e["Sequence"], ["ItemId"] = e["ItemId"], ["Qty"] = (double)e["DeliveryQty"],
-                    ["ActualQty"] = (double?)e["ActualQty"] ?? (double)e["DeliveryQty"], ["SheetId"] = voucherId,
-                    ["ActualPrice"] = (double?)e["ActualPrice"] ?? 0, ["RetailPrice"] = (double?)e["RetailPrice"] ?? (double?)item["RetailPrice"] ?? 0,
+                    ["Sequence"] = d != null ? (int)e["Sequence"] : seq, ["ItemId"] = e["ItemId"], ["Qty"] = qty, ["ActualQty"] = (double?)e["ActualQty"] ?? qty,
+                    ["SheetId"] = voucherId, ["ActualPrice"] = (double?)e["ActualPrice"] ?? 0, ["RetailPrice"] = (double?)item["RetailPrice"] ?? 0,
                     ["Barcode"] = e["Barcode"] ?? item["Barcode"], ["ItemName"] = item["Name"], ["UnitFactor"] = (double?)e["UnitFactor"] ?? 1,
-                    ["Size"] = item["Size"] ?? "", ["ValuationFlag"] = item["ValuationFlag"] ?? "0",
-                    ["DeliveryFactor"] = (double?)e["DeliveryFactor"] ?? 1, ["DeliveryPackages"] = (double?)e["DeliveryPackages"] ?? 0,
-                    ["BranchId"] = d["BranchId"], ["CancelState"] = d["CancelState"] ?? "0"
-                });
+                    ["Size"] = item["Size"] ?? "", ["ValuationFlag"] = item["ValuationFlag"] ?? "0", ["UnitId"] = e["UnitId"] ?? item["UnitId"]
+                };
+                if (d != null)
+                {
+                    row["RetailPrice"] = (double?)e["RetailPrice"] ?? (double)row["RetailPrice"];
+                    row["DeliveryFactor"] = (double?)e["DeliveryFactor"] ?? 1;
+                    row["DeliveryPackages"] = (double?)e["DeliveryPackages"] ?? 0;
+                    row["BranchId"] = d["BranchId"];
+                    row["CancelState"] = d["CancelState"] ?? "0";
+                }
+                else
+                {
+                    row["TransferQty"] = qty;
+                }
+                rows.Add(row);
             }
             return rows;
         }
