@@ -46,6 +46,16 @@ namespace PosApi
             _get["Sheet/GetBOMEntry"] = (q, b) => _seed.Table("BOMEntry").Where(e => Eq(e["BOMId"], Arg(q, "Id"))).OrderBy(e => (int)e["Sequence"]).ToList();
             _get["Sheet/IsApproveStockTaking"] = (q, b) => Sheets("StockTaking").Any(s => Eq(s["Id"], Arg(q, "id")) && Eq(s["ApproveFlag"], "1"));
 
+            // 盘点批次（种子 StockTakingBatch：BatchId、BranchId、SheetType、BeginDate、EndDate、CloseFlag，ItemIds 空为全场）
+            _get["Sheet/GetBatchListByParam"] = (q, b) => Batches().Where(t => Eq(t["BranchId"], Arg(q, "branchId"))
+                && (Blank(Arg(q, "sheetType")) || Eq(t["SheetType"] ?? "PD", Arg(q, "sheetType")))
+                && string.CompareOrdinal((string)t["BeginDate"] ?? "", Arg(q, "endDate") ?? "") <= 0
+                && string.CompareOrdinal((string)t["EndDate"] ?? "9999", Arg(q, "beginDate") ?? "") >= 0)
+                .Select(t => new JObject { ["BatchId"] = t["BatchId"], ["BatchName"] = t["BatchName"], ["BeginDate"] = t["BeginDate"], ["EndDate"] = t["EndDate"] }).ToList();
+            _get["Sheet/IsEffectiveBatch"] = (q, b) => Batches().Any(t => Eq(t["BatchId"], Arg(q, "batchId")));
+            _get["Sheet/OnAddItemValidationeBatch"] = (q, b) => Batches().Any(t => Eq(t["BatchId"], Arg(q, "batchId"))
+                && ((t["ItemIds"] as JArray ?? new JArray()).Count == 0 || t["ItemIds"].Any(i => Eq(i, Arg(q, "ItemId")))));
+
             // 库存：种子库存行加已审核单据的出入库
             _get["Item/GetBranchStockNum"] = (q, b) => Stock(Arg(q, "itemId"), Arg(q, "branchId")).Sum(s => (double)s["StockQty"]);
             // 组合商品：Flag 1 为出库 ItemNum 个所需的各子商品数量（种子 ItemCombine：ItemId、ChildItemId、Qty），Flag 0 为该商品的库存
@@ -103,6 +113,14 @@ namespace PosApi
                 .ToList();
 
             ShopRoutes();
+        }
+
+        /// <summary>
+        /// 未结束的盘点批次
+        /// </summary>
+        private IEnumerable<JObject> Batches()
+        {
+            return _seed.Table("StockTakingBatch").Where(t => !Eq(t["CloseFlag"], "1"));
         }
 
         private static bool Blank(string s)
