@@ -83,7 +83,35 @@ namespace PosApi
                 ? DeliveryNotes(Arg(q, "branchId"))
                 : DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3") && (Blank(Arg(q, "key"))
                     || new[] { "Id", "O2oOrderno", "ConMobile", "VipMobile" }.Any(f => ((string)n[f] ?? "").Contains(Arg(q, "key"))))).ToList();
-            _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Overlay("OnLineRetailIndent").Where(n => Eq(n["BranchId"], Arg(q, "branchId")) && n["ReturnFlag"] == null).ToList();
+            _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Overlay("OnLineRetailIndent").Where(n => Eq(n["BranchId"], Arg(q, "branchId"))
+                && n["ReturnFlag"] == null && !Eq(n["State"], "1")).ToList();
+            // 确认提货：各明细（按 FlowId）减去提走的数量，全部提完时预订单为已提货；成功返回 "1"
+            _post["Retail/InsertRetailPayInfoByPick"] = (q, b) =>
+            {
+                JObject pick = JObject.Parse(b)["Entity"] as JObject ?? new JObject();
+                JObject indent = Overlay("OnLineRetailIndent").FirstOrDefault(n => Same(n, pick, "Id"));
+                if (indent == null)
+                {
+                    return "预订单" + (string)pick["Id"] + "不存在";
+                }
+                foreach (JObject d in (pick["Details"] as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    JObject line = (indent["OnLRetailIndentList"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(l => Num(l["FlowId"]) == Num(d["FlowId"]));
+                    if (line == null || Num(d["ActualQty"]) > Num(line["ActualQty"]))
+                    {
+                        return "提货数量超过预订数量";
+                    }
+                    line["PickedQty"] = Num(line["PickedQty"]) + Num(d["ActualQty"]);
+                    line["ActualQty"] = Num(line["ActualQty"]) - Num(d["ActualQty"]);
+                }
+                if ((indent["OnLRetailIndentList"] as JArray ?? new JArray()).All(l => Num(l["ActualQty"]) <= 0))
+                {
+                    indent["State"] = "1";
+                    indent["StatusName"] = "已提货";
+                }
+                _store.Put("OnLineRetailIndent", n => Same(n, indent, "Id"), indent);
+                return "1";
+            };
             // 订单原单的付款：上传的零售单的付款行，没有时取线上订单带的付款
             _get["Payment/GetRetailPayEntity"] = (q, b) => RetailPays(Arg(q, "id"));
             _post["Retail/UpdateOnDeliveryStatus"] = (q, b) => DeliveryStatus(JObject.Parse(b));
