@@ -104,13 +104,24 @@ namespace PosApi
             _post["Sheet/GetVoucherTable"] = (q, b) => VoucherLines((string)JObject.Parse(b)["Param"]);
             _get["Sheet/ExistsApproveReceiving"] = (q, b) => Received(Arg(q, "deliveryId"));
             _get["Sheet/VoucherIsCancelState"] = (q, b) => Deliveries().Any(d => Eq(d["Id"], Arg(q, "voucherId")) && !Eq(d["CancelState"], "0"));
+            // 配送单列表（DeliveryEntity：SheetId 为单号，明细带商品名称与金额），各条件为空时不限
             _get["Sheet/GetDeliveryList"] = (q, b) => Deliveries()
                 .Where(d => Blank(Arg(q, "DCBranchId")) || Eq(d["DCBranchId"], Arg(q, "DCBranchId")))
                 .Where(d => Blank(Arg(q, "BranchId")) || Eq(d["BranchId"], Arg(q, "BranchId")))
                 .Where(d => Blank(Arg(q, "ApproveFlag")) || Eq(d["ApproveFlag"], Arg(q, "ApproveFlag")))
                 .Where(d => Blank(Arg(q, "PickFlag")) || Eq(d["PickFlag"], Arg(q, "PickFlag")))
                 .Where(d => Blank(Arg(q, "OperDate")) || ((string)d["OperDate"] ?? "").StartsWith(Arg(q, "OperDate")))
-                .ToList();
+                .Select(d => new JObject
+                {
+                    ["SheetId"] = d["Id"], ["Type"] = d["Type"] ?? "DO", ["DCBranchId"] = d["DCBranchId"], ["BranchId"] = d["BranchId"],
+                    ["BranchName"] = BranchName((string)d["BranchId"]), ["Amount"] = d["Amount"], ["OperDate"] = d["OperDate"],
+                    ["ApproveFlag"] = d["ApproveFlag"], ["PickFlag"] = d["PickFlag"], ["Memo"] = d["Memo"],
+                    ["Details"] = new JArray(VoucherLines((string)d["Id"]).OfType<JObject>().Select(l => new JObject
+                    {
+                        ["SheetId"] = d["Id"], ["ItemId"] = l["ItemId"], ["Barcode"] = l["Barcode"], ["ItemName"] = l["ItemName"], ["ActualQty"] = l["Qty"],
+                        ["ActualPrice"] = l["ActualPrice"], ["Factor"] = l["UnitFactor"], ["SubAmt"] = Math.Round((double)l["Qty"] * (double)l["ActualPrice"], 2)
+                    }))
+                }).ToList();
 
             ShopRoutes();
         }
