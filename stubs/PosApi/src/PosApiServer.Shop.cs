@@ -120,12 +120,12 @@ namespace PosApi
                 JObject r = JObject.Parse(b);
                 return new JObject { ["Info"] = DeliveryStatus(r), ["OutPrintRetailId"] = r["Retail"]?["Id"] };
             };
-            // 退单：按网单号标记，之后不再列出
-            _post["Online/UpdateOnlineStatus"] = (q, b) => ReturnOrders(JObject.Parse(b)) > 0;
-            _post["Online/UpdateOnLineStatus"] = (q, b) =>
+            // 退单：按网单号标记，之后不再列出。送货单页（OnlineClient）要 bool，待处理页（ClientApi，请求带 IsNew）要 {Result, RetailId}
+            _post["Online/UpdateOnlineStatus"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
-                return new JObject { ["Result"] = ReturnOrders(r) > 0, ["RetailId"] = "" };
+                bool done = ReturnOrders(r) > 0;
+                return r["IsNew"] == null ? (object)done : new JObject { ["Result"] = done, ["RetailId"] = "" };
             };
         }
 
