@@ -1,8 +1,9 @@
 // Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
 // It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
 // /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
-// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs);
-// every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs),
+// the store sheets (PosApiServer.Sheets.cs), the hand-in, settlements, settings upload and online orders
+// (PosApiServer.Shop.cs); every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -190,6 +191,7 @@ namespace PosApi
                 Zip(FirstTranSql.Run(_seed, Quanerel.Core.StreamUtil.Decrypt((string)JObject.Parse(b)["Sql"] ?? "", FirstTranSql.Key)).ToString(Formatting.None));
 
             BulletinRoutes();
+            SheetRoutes();
 
             foreach (var c in SyncLists)
             {
