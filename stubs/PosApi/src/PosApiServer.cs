@@ -1,8 +1,9 @@
 // Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
 // It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
 // /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
-// numbers, RalneRel's Sys table calls and the sync agents' GetFirstTranToJson queries (FirstTranSql.cs);
-// every other path gets 404. GET signs are checked as CybeLix.SignHelper makes them.
+// numbers, RalneRel's Sys table calls, the sync agents' GetFirstTranToJson queries (FirstTranSql.cs) and the
+// member service with the sale screen's other calls (PosApiServer.Vip.cs); every other path gets 404.
+// GET signs are checked as CybeLix.SignHelper makes them.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +19,7 @@ using Newtonsoft.Json.Linq;
 
 namespace PosApi
 {
-    public class PosApiServer
+    public partial class PosApiServer
     {
         private readonly Seed _seed;
         private readonly Store _store;
@@ -185,6 +186,8 @@ namespace PosApi
             _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
             _get["Sys/GetBaseData"] = (q, b) => BaseData(q);
 
+            VipRoutes();
+
             // PriroVex 同步代理的全量/增量下载：POS 发来加密的查询，在种子表上执行，结果 gzip 后 base64
             _post["Item/GetFirstTranToJson"] = (q, b) =>
                 Zip(FirstTranSql.Run(_seed, Quanerel.Core.StreamUtil.Decrypt((string)JObject.Parse(b)["Sql"] ?? "", FirstTranSql.Key)).ToString(Formatting.None));
@@ -194,7 +197,7 @@ namespace PosApi
                 foreach (string code in c.Value)
                 {
                     string table = code;
-                    Handler h = (q, b) => SyncList(_seed.Table(table), q);
+                    Handler h = (q, b) => SyncList(Rows(table), q);
                     _get[c.Key + "/Get" + code + "EntityList"] = h;
                     _get[c.Key + "/Get" + code + "Entity"] = h;
                 }
@@ -354,14 +357,16 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 增量同步：FlowId 大于请求的 flowId 的行（-1 为全部），有 branchId 参数且行带 BranchId 时只取该门店
+        /// 增量同步：FlowId 大于请求的 flowId 的行（-1 为全部）；有 branchId 参数时按 POS 自己的查询取行：
+        /// 行不带 BranchId、BranchId 为空（全部门店）、等于该门店或是含 ",门店," 的门店列表
         /// </summary>
         private static SyncListResponse<JObject> SyncList(List<JObject> rows, Dictionary<string, string> q)
         {
             int flowId = int.Parse(Arg(q, "flowId") ?? Arg(q, "validateKey") ?? "-1");
             string branchId = Arg(q, "branchId");
             List<JObject> list = rows.Where(r => (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > flowId)
-                .Where(r => string.IsNullOrEmpty(branchId) || r["BranchId"] == null || Eq(r["BranchId"], branchId))
+                .Where(r => string.IsNullOrEmpty(branchId) || string.IsNullOrWhiteSpace((string)r["BranchId"]) || Eq(r["BranchId"], branchId)
+                    || ((string)r["BranchId"]).Contains("," + branchId.Trim() + ","))
                 .ToList();
             return new SyncListResponse<JObject> { List = list, MaxFlowId = Math.Max(MaxFlowId(list), flowId) };
         }
@@ -431,7 +436,12 @@ namespace PosApi
                 {
                     throw new InvalidOperationException("零售单号为空");
                 }
+                bool again = _store.List("Retail").Any(o => Same(o, retail, "Id"));
                 _store.Put("Retail", o => Same(o, retail, "Id"), retail);
+                if (!again)
+                {
+                    TakeVipPays(retail);
+                }
                 saved.Add(retail);
             }
             return saved;
