@@ -35,6 +35,26 @@ namespace PosApi
                 return cls != null && ((string)cls["SuperBranchGrantFlag"] != "1"
                     || Rows("VipClsBranchGrant").Any(g => Eq(g["VipClsId"], Arg(q, "vipClsId")) && Eq(g["BranchId"], Arg(q, "branchId"))));
             };
+            // 会员的计次消费项目（种子、存档的 VipConsumeItem 行）
+            _get["Vip/GetVipConsumeItem"] = (q, b) => Rows("VipConsumeItem").Where(c => Eq(c["VipId"], Arg(q, "VipId"))).ToList();
+            // 推荐给会员的商品：本门店正在促销的商品及其促销价
+            _get["Vip/SelectVipItemRecommend"] = (q, b) =>
+            {
+                JObject vip = Vip(Arg(q, "vipId"));
+                string today = DateTime.Now.ToString("yyyy-MM-dd");
+                return Rows("Promotion").Where(p => (string)p["ApproveFlag"] == "1" && (string)p["EffectFlag"] == "1"
+                        && string.CompareOrdinal((string)p["BeginDate"] ?? "", today) <= 0 && string.CompareOrdinal((string)p["EndDate"] ?? "", today) >= 0
+                        && (string.IsNullOrWhiteSpace((string)p["BranchId"]) || Eq(p["BranchId"], Arg(q, "branchId")) || ((string)p["BranchId"]).Contains("," + Arg(q, "branchId") + ",")))
+                    .SelectMany(p => (p["Details"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new { p, d }))
+                    .Select(x => new { x.p, x.d, item = Rows("Item").FirstOrDefault(i => Eq(i["ItemId"], (string)x.d["ItemId"])) })
+                    .Where(x => vip != null && x.item != null)
+                    .Select(x => new CybeLix.ItemRecommendEntity
+                    {
+                        VipId = (string)vip["VipId"], VipName = (string)vip["Name"], ItemId = (string)x.item["ItemId"], ItemName = (string)x.item["Name"],
+                        Size = (string)x.item["Size"], RetailPrice = Num(x.item["RetailPrice"]), PromotionPrice = Num(x.d["PromotionPrice"]),
+                        PromotionFun = (string)x.p["PromotionFun"], PromotionStartDate = (string)x.p["BeginDate"], PromotionEndDate = (string)x.p["EndDate"]
+                    }).ToList();
+            };
             // 会员的单笔消费限额：会员行的 LimitAmt，未设为 -1（不限）
             _get["Vip/GetVipLimitAmt"] = (q, b) =>
             {
