@@ -71,9 +71,10 @@ namespace PosApi
                 {
                     return false;
                 }
+                // 空的结束日期即不限期：保留卡上原有的日期
                 foreach (string f in new[] { "Name", "Mobile", "VipClsId", "Status", "BeginDate", "EndDate", "BranchId", "Sex", "Birthday", "Memo" })
                 {
-                    if (m[f] != null && m[f].Type != JTokenType.Null) vip[f] = m[f];
+                    if (!string.IsNullOrEmpty((string)m[f])) vip[f] = m[f];
                 }
                 vip["SendDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 vip["OperId"] = r["OperId"];
@@ -97,7 +98,11 @@ namespace PosApi
                 return 1;
             };
 
-            // 充值上传：余额加充值额与赠送额，累计充值加充值额
+            // 充值单号：与零售单号同规则，取已上传充值单中 VR+key 开头、再加 4 位流水的最大单号
+            _get["Vip/GetVipPrintService"] = (q, b) => _store.List("VipRecharge").Select(o => ((string)o["Id"] ?? "").Trim())
+                .Where(id => id.StartsWith("VR" + Arg(q, "key"), StringComparison.Ordinal) && id.Length == ("VR" + Arg(q, "key")).Length + 4)
+                .OrderBy(id => id, StringComparer.Ordinal).LastOrDefault() ?? "";
+            // 充值上传：Amount 为充值加赠送（POS 的 GetVipRechargeModel），余额加 Amount，赠送余额加 PresentAmt，累计充值加实付 PayAmt
             _post["Vip/InsertVipRechargeEntity"] = (q, b) =>
             {
                 JArray list = JArray.Parse(b);
@@ -112,10 +117,9 @@ namespace PosApi
                     {
                         throw new InvalidOperationException("会员卡[" + r["VipId"] + "]不存在");
                     }
-                    double amount = Num(r["Amount"]), present = Num(r["PresentAmt"]);
-                    vip["Balance"] = Math.Round(Num(vip["Balance"]) + amount + present, 2);
-                    vip["PresentBalance"] = Math.Round(Num(vip["PresentBalance"]) + present, 2);
-                    vip["RechargingAmt"] = Math.Round(Num(vip["RechargingAmt"]) + amount, 2);
+                    vip["Balance"] = Math.Round(Num(vip["Balance"]) + Num(r["Amount"]), 2);
+                    vip["PresentBalance"] = Math.Round(Num(vip["PresentBalance"]) + Num(r["PresentAmt"]), 2);
+                    vip["RechargingAmt"] = Math.Round(Num(vip["RechargingAmt"]) + Num(r["PayAmt"]), 2);
                     KeepVip(vip);
                     _store.Add("VipRecharge", r);
                 }
@@ -289,7 +293,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 会员行（VipEntity 形式）转为 VipMEntity：类别、门店名称，余额、零钱、密码按 POS 的密钥加密
+        /// 会员行（VipEntity 形式）转为 VipMEntity：类别、门店名称、状态名称，余额、零钱、密码按 POS 的密钥加密
         /// </summary>
         private JObject VipM(JObject v)
         {
@@ -297,12 +301,13 @@ namespace PosApi
             JObject cls = Rows("VipCls").FirstOrDefault(c => Eq(c["VipClsId"], (string)v["VipClsId"]));
             JObject branch = _seed.Table("Branch").FirstOrDefault(x => Eq(x["BranchId"], (string)v["BranchId"]));
             m["Id"] = v["VipId"];
-            foreach (string f in new[] { "Name", "BranchId", "VipClsId" })
+            // 服务器的表里没有空值：行中没有的文字字段答空串（POS 直接 Trim 这些字段）
+            foreach (var p in typeof(CybeLix.VipMEntity).GetProperties().Where(p => p.PropertyType == typeof(string)))
             {
-                m[f] = (string)v[f] ?? "";
+                if (m[p.Name] == null || m[p.Name].Type == JTokenType.Null) m[p.Name] = "";
             }
             m["VipClsName"] = cls == null ? "" : (string)cls["Name"] ?? "";
-            m["VipClsCardFlag"] = cls == null ? null : cls["VipClsCardFlag"];
+            m["VipClsCardFlag"] = cls == null ? "" : cls["VipClsCardFlag"];
             m["BranchName"] = branch == null ? "" : branch["Name"];
             m["StatusName"] = Enum.GetName(typeof(VelleVel.Vip.VipCardStatus), (int)Num(v["Status"]));
             m["EncryptBalance"] = Quanerel.Core.StreamUtil.Encrypt(Num(v["Balance"]).ToString(CultureInfo.InvariantCulture), VipKey);
