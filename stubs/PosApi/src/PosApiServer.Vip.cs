@@ -266,7 +266,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 按查询方式（VipQueryEnum 名称）匹配会员：全部＝卡号、手机、电话、卡面号；其余按对应字段
+        /// 按查询方式（VipQueryEnum 名称）匹配会员：全部＝卡号、手机、电话、卡面号；手机＝手机、卡号；其余按对应字段
         /// </summary>
         private List<JObject> FindVips(string key, string type)
         {
@@ -282,7 +282,8 @@ namespace PosApi
                 switch (by)
                 {
                     case VipQueryEnum.ID: return new[] { "VipId" };
-                    case VipQueryEnum.Mobile: return new[] { "Mobile" };
+                    // 按手机查到后 POS 把卡号填回输入框，再按同一方式查（积分增减），故手机方式也认卡号
+                    case VipQueryEnum.Mobile: return new[] { "Mobile", "VipId" };
                     case VipQueryEnum.Tel: return new[] { "Tel" };
                     case VipQueryEnum.Name: return new[] { "Name" };
                     case VipQueryEnum.Face: return new[] { "FaceId" };
