@@ -155,10 +155,24 @@ namespace PosApi
             // 积分清零兑换：礼品取种子 IntegralResetOrderEntry（会员积分落在起止积分内），兑换后积分清零
             _get["Vip/GetIntrgralResetRuleItem"] = (q, b) => Gifts("IntegralResetOrderEntry", q,
                 g => Num(g["StartIntegral"]) <= Num(Arg(q, "integral")) && (g["EndIntegral"] == null || Num(Arg(q, "integral")) <= Num(g["EndIntegral"])));
+            _get["Vip/GetCurrentIntegral"] = (q, b) =>
+            {
+                JObject vip = Vip(Arg(q, "vipId"));
+                return vip == null ? 0 : Num(vip["Integral"]);
+            };
             _post["Vip/IntegralReset"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
                 return TakeIntegral((string)r["VipId"], Num(r["CurrentIntegral"]), true, r, "IntegralReset");
+            };
+
+            // 兑换礼品中的组合商品：种子 ItemCombine 行（同步代理的形式）中组合号在 ids 内的明细
+            _get["Sys/GetCombineEntryList"] = (q, b) =>
+            {
+                string[] ids = (Arg(q, "ids") ?? "").Split(',').Select(i => i.Trim()).ToArray();
+                return Rows("ItemCombine").SelectMany(c => (c["Details"] as JArray ?? new JArray()).OfType<JObject>())
+                    .Where(d => ids.Contains(((string)d["CombineId"] ?? "").Trim()))
+                    .Select(d => new CybeLix.ItemCombineEntry { CombineId = (string)d["CombineId"], ItemId = (string)d["ItemId"] }).ToList();
             };
 
             // 积分转储值：规则为 SysSetting 的 Vip_IntegralToBanlance_Integral 积分换 Vip_IntegralToBanlance_Money 元
@@ -327,16 +341,16 @@ namespace PosApi
             bool reset = table == "IntegralResetOrderEntry";
             DataTable dt = new DataTable(table);
             foreach (string c in new[] { "SheetId", reset ? "Id" : "ItemId", "Barcode", "ItemName", "UnitId", "UnitName" }) dt.Columns.Add(c);
-            foreach (string c in reset ? new[] { "ItemQty", "StartIntegral", "EndIntegral" } : new[] { "ItemQty", "Integral", "UnitFactor" }) dt.Columns.Add(c, typeof(double));
+            foreach (string c in reset ? new[] { "ItemQty", "UnitFactor", "StartIntegral", "EndIntegral" } : new[] { "ItemQty", "UnitFactor", "Integral" }) dt.Columns.Add(c, typeof(double));
             foreach (JObject g in Rows(table).Where(g => (string.IsNullOrEmpty((string)g["BranchId"]) || Eq(g["BranchId"], Arg(q, "branchId")))
                 && (string.IsNullOrEmpty((string)g["VipClsId"]) || Eq(g["VipClsId"], Arg(q, "vipClsId"))) && fits(g)))
             {
                 JObject item = Rows("Item").FirstOrDefault(i => Eq(i["ItemId"], (string)g["ItemId"]));
                 if (item == null) continue;
                 JObject unit = Rows("Unit").FirstOrDefault(u => Eq(u["UnitId"], (string)item["UnitId"]));
-                dt.Rows.Add((string)g["SheetId"], (string)g["ItemId"], (string)g["Barcode"] ?? (string)item["Barcode"], (string)item["Name"],
-                    (string)item["UnitId"], unit == null ? "" : (string)unit["Name"], Num(g["ItemQty"]),
-                    reset ? Num(g["StartIntegral"]) : Num(g["Integral"]), reset ? Num(g["EndIntegral"]) : (g["UnitFactor"] == null ? 1 : Num(g["UnitFactor"])));
+                DataRow r = dt.Rows.Add((string)g["SheetId"], (string)g["ItemId"], (string)g["Barcode"] ?? (string)item["Barcode"], (string)item["Name"],
+                    (string)item["UnitId"], unit == null ? "" : (string)unit["Name"], Num(g["ItemQty"]), g["UnitFactor"] == null ? 1 : Num(g["UnitFactor"]));
+                foreach (string c in reset ? new[] { "StartIntegral", "EndIntegral" } : new[] { "Integral" }) r[c] = Num(g[c]);
             }
             return dt;
         }
