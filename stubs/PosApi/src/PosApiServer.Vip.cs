@@ -51,7 +51,7 @@ namespace PosApi
                     .Select(x => new CybeLix.ItemRecommendEntity
                     {
                         VipId = (string)vip["VipId"], VipName = (string)vip["Name"], ItemId = (string)x.item["ItemId"], ItemName = (string)x.item["Name"],
-                        Size = (string)x.item["Size"], RetailPrice = Num(x.item["RetailPrice"]), PromotionPrice = Num(x.d["PromotionPrice"]),
+                        Size = (string)x.item["Size"], RetailPrice = Number(x.item["RetailPrice"]), PromotionPrice = Number(x.d["PromotionPrice"]),
                         PromotionFun = (string)x.p["PromotionFun"], PromotionStartDate = (string)x.p["BeginDate"], PromotionEndDate = (string)x.p["EndDate"]
                     }).ToList();
             };
@@ -117,9 +117,9 @@ namespace PosApi
                     {
                         throw new InvalidOperationException("会员卡[" + r["VipId"] + "]不存在");
                     }
-                    vip["Balance"] = Math.Round(Num(vip["Balance"]) + Num(r["Amount"]), 2);
-                    vip["PresentBalance"] = Math.Round(Num(vip["PresentBalance"]) + Num(r["PresentAmt"]), 2);
-                    vip["RechargingAmt"] = Math.Round(Num(vip["RechargingAmt"]) + Num(r["PayAmt"]), 2);
+                    vip["Balance"] = Math.Round(Number(vip["Balance"]) + Number(r["Amount"]), 2);
+                    vip["PresentBalance"] = Math.Round(Number(vip["PresentBalance"]) + Number(r["PresentAmt"]), 2);
+                    vip["RechargingAmt"] = Math.Round(Number(vip["RechargingAmt"]) + Number(r["PayAmt"]), 2);
                     KeepVip(vip);
                     _store.Add("VipRecharge", r);
                 }
@@ -131,39 +131,39 @@ namespace PosApi
             {
                 JObject r = JObject.Parse(b);
                 JObject vip = Vip((string)r["VipId"]);
-                double sum = Num(r["IntegralSum"]);
-                if (vip == null || Num(vip["Integral"]) + sum < 0)
+                double sum = Number(r["IntegralSum"]);
+                if (vip == null || Number(vip["Integral"]) + sum < 0)
                 {
                     return "0";
                 }
-                vip["Integral"] = Math.Round(Num(vip["Integral"]) + sum, 2);
-                if (sum > 0) vip["TotalIntegral"] = Math.Round(Num(vip["TotalIntegral"]) + sum, 2);
+                vip["Integral"] = Math.Round(Number(vip["Integral"]) + sum, 2);
+                if (sum > 0) vip["TotalIntegral"] = Math.Round(Number(vip["TotalIntegral"]) + sum, 2);
                 KeepVip(vip);
                 _store.Add("VipIntegralFlow", new JObject { ["VipId"] = vip["VipId"], ["Integral"] = sum, ["OperId"] = r["UserId"], ["BranchId"] = r["BranchId"], ["OperDate"] = DateTime.Now });
                 return "1";
             };
 
             // 积分兑换：礼品取种子 IntegralExchangeEntry（所需积分不超过会员积分），兑换扣积分
-            Handler gifts = (q, b) => Gifts("IntegralExchangeEntry", q, g => Num(g["Integral"]) <= Num(Arg(q, "integral")));
+            Handler gifts = (q, b) => Gifts("IntegralExchangeEntry", q, g => Number(g["Integral"]) <= Number(Arg(q, "integral")));
             _get["Vip/GetVipIntegralChange"] = gifts;
             _get["Vip/GetGiftByIntegralExchange"] = gifts;
             _post["Vip/IntegralExchange"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
-                return TakeIntegral((string)r["VipId"], Num(r["Integral"]), false, r, "IntegralExchange");
+                return TakeIntegral((string)r["VipId"], Number(r["Integral"]), false, r, "IntegralExchange");
             };
             // 积分清零兑换：礼品取种子 IntegralResetOrderEntry（会员积分落在起止积分内），兑换后积分清零
             _get["Vip/GetIntrgralResetRuleItem"] = (q, b) => Gifts("IntegralResetOrderEntry", q,
-                g => Num(g["StartIntegral"]) <= Num(Arg(q, "integral")) && (g["EndIntegral"] == null || Num(Arg(q, "integral")) <= Num(g["EndIntegral"])));
+                g => Number(g["StartIntegral"]) <= Number(Arg(q, "integral")) && (g["EndIntegral"] == null || Number(Arg(q, "integral")) <= Number(g["EndIntegral"])));
             _get["Vip/GetCurrentIntegral"] = (q, b) =>
             {
                 JObject vip = Vip(Arg(q, "vipId"));
-                return vip == null ? 0 : Num(vip["Integral"]);
+                return vip == null ? 0 : Number(vip["Integral"]);
             };
             _post["Vip/IntegralReset"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
-                return TakeIntegral((string)r["VipId"], Num(r["CurrentIntegral"]), true, r, "IntegralReset");
+                return TakeIntegral((string)r["VipId"], Number(r["CurrentIntegral"]), true, r, "IntegralReset");
             };
 
             // 兑换礼品中的组合商品：种子 ItemCombine 行（同步代理的形式）中组合号在 ids 内的明细
@@ -180,8 +180,8 @@ namespace PosApi
             _post["Vip/BatchIntegralToBanlance"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
-                double use = Num(r["UseIntegral"]);
-                double per = Num(Setting("Vip_IntegralToBanlance_Integral")), money = Num(Setting("Vip_IntegralToBanlance_Money"));
+                double use = Number(r["UseIntegral"]);
+                double per = Number(Setting("Vip_IntegralToBanlance_Integral")), money = Number(Setting("Vip_IntegralToBanlance_Money"));
                 if (use <= 0 || per <= 0 || money <= 0)
                 {
                     throw new InvalidOperationException("未设置积分转储值规则");
@@ -191,11 +191,11 @@ namespace PosApi
                 {
                     JObject vip = Vip(id);
                     if (vip == null) continue;
-                    double integral = Num(vip["Integral"]);
+                    double integral = Number(vip["Integral"]);
                     double take = integral >= use ? use : ((int)r["IntegralType"] == 1 ? integral : 0);
                     if (take <= 0) continue;
                     vip["Integral"] = Math.Round(integral - take, 2);
-                    vip["Balance"] = Math.Round(Num(vip["Balance"]) + Math.Round(take / per * money, 2), 2);
+                    vip["Balance"] = Math.Round(Number(vip["Balance"]) + Math.Round(take / per * money, 2), 2);
                     KeepVip(vip);
                     done.Add(vip);
                 }
@@ -223,7 +223,7 @@ namespace PosApi
             _get["Item/GetYouYouAIItem"] = (q, b) => Rows("Item").Where(i => (string)i["ItemStatus"] != "1").Select(i =>
             {
                 JObject branch = Rows("ItemBranch").FirstOrDefault(x => Eq(x["ItemId"], (string)i["ItemId"]) && Eq(x["BranchId"], Arg(q, "branchId")));
-                double price = Num((branch ?? i)["RetailPrice"]);
+                double price = Number((branch ?? i)["RetailPrice"]);
                 return new CybeLix.YouYouAIRecognitionItem
                 {
                     plu_code = (string)i["ItemId"],
@@ -267,7 +267,7 @@ namespace PosApi
             return Rows("Vip").FirstOrDefault(v => Eq(v["VipId"], vipId));
         }
 
-        private static double Num(JToken t)
+        private static double Number(JToken t)
         {
             double d;
             return t == null || t.Type == JTokenType.Null ? 0 : double.TryParse(t.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out d) ? d : 0;
@@ -324,9 +324,9 @@ namespace PosApi
             m["VipClsName"] = cls == null ? "" : (string)cls["Name"] ?? "";
             m["VipClsCardFlag"] = cls == null ? "" : cls["VipClsCardFlag"];
             m["BranchName"] = branch == null ? "" : branch["Name"];
-            m["StatusName"] = Enum.GetName(typeof(VelleVel.Vip.VipCardStatus), (int)Num(v["Status"]));
-            m["EncryptBalance"] = Quanerel.Core.StreamUtil.Encrypt(Num(v["Balance"]).ToString(CultureInfo.InvariantCulture), VipKey);
-            m["SmallChange"] = Quanerel.Core.StreamUtil.Encrypt(Num(v["SmallChange"]).ToString(CultureInfo.InvariantCulture), VipKey);
+            m["StatusName"] = Enum.GetName(typeof(VelleVel.Vip.VipCardStatus), (int)Number(v["Status"]));
+            m["EncryptBalance"] = Quanerel.Core.StreamUtil.Encrypt(Number(v["Balance"]).ToString(CultureInfo.InvariantCulture), VipKey);
+            m["SmallChange"] = Quanerel.Core.StreamUtil.Encrypt(Number(v["SmallChange"]).ToString(CultureInfo.InvariantCulture), VipKey);
             string pwd = (string)v["Password"] ?? "";
             m["Password"] = pwd.Length == 0 ? "" : Quanerel.Core.StreamUtil.Encrypt(pwd, VipKey);
             m["isPassWord"] = pwd.Length > 0;
@@ -349,8 +349,8 @@ namespace PosApi
                 if (item == null) continue;
                 JObject unit = Rows("Unit").FirstOrDefault(u => Eq(u["UnitId"], (string)item["UnitId"]));
                 DataRow r = dt.Rows.Add((string)g["SheetId"], (string)g["ItemId"], (string)g["Barcode"] ?? (string)item["Barcode"], (string)item["Name"],
-                    (string)item["UnitId"], unit == null ? "" : (string)unit["Name"], Num(g["ItemQty"]), g["UnitFactor"] == null ? 1 : Num(g["UnitFactor"]));
-                foreach (string c in reset ? new[] { "StartIntegral", "EndIntegral" } : new[] { "Integral" }) r[c] = Num(g[c]);
+                    (string)item["UnitId"], unit == null ? "" : (string)unit["Name"], Number(g["ItemQty"]), g["UnitFactor"] == null ? 1 : Number(g["UnitFactor"]));
+                foreach (string c in reset ? new[] { "StartIntegral", "EndIntegral" } : new[] { "Integral" }) r[c] = Number(g[c]);
             }
             return dt;
         }
@@ -361,7 +361,7 @@ namespace PosApi
         private bool TakeIntegral(string vipId, double integral, bool reset, JObject request, string kind)
         {
             JObject vip = Vip(vipId);
-            double now = vip == null ? 0 : Num(vip["Integral"]);
+            double now = vip == null ? 0 : Number(vip["Integral"]);
             if (vip == null || integral < 0 || (reset ? Math.Round(now, 2) != Math.Round(integral, 2) : now < integral))
             {
                 return false;
@@ -382,7 +382,7 @@ namespace PosApi
             dt.Columns.Add("Balance", typeof(double));
             foreach (JObject v in vips)
             {
-                dt.Rows.Add(dt.Rows.Count + 1, (string)v["VipId"], (string)v["Name"], Num(v["Integral"]), Num(v["Balance"]));
+                dt.Rows.Add(dt.Rows.Count + 1, (string)v["VipId"], (string)v["Name"], Number(v["Integral"]), Number(v["Balance"]));
             }
             return dt;
         }
@@ -397,7 +397,7 @@ namespace PosApi
             {
                 JObject vip = Vip((string)pay["CardId"]);
                 if (vip == null) continue;
-                vip["Balance"] = Math.Round(Num(vip["Balance"]) - Num(pay["PayAmt"]), 2);
+                vip["Balance"] = Math.Round(Number(vip["Balance"]) - Number(pay["PayAmt"]), 2);
                 KeepVip(vip);
             }
         }
