@@ -87,7 +87,8 @@ namespace BravoVo
             }
             DataRowView row = this.dgvSheet.CurrentRow.DataBoundItem as DataRowView;
             this.retailId = BaseUtil.VarToStr(row["Id"]);
-            this.retailDate = BaseUtil.VarToStr(row["OperDate"]);
+            // 小票文件按单据日期分目录（Retail/Recharge + yyyyMMdd），重打印据此找文件
+            this.retailDate = BaseUtil.VarToDate(row["OperDate"]).ToString("yyyyMMdd");
             this.sheetType = BaseUtil.VarToStr(row["Type"]);
             this.InvoicePrint = this.chkInvoice.Checked;
             this.DialogResult = DialogResult.OK;

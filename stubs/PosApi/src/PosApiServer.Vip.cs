@@ -388,10 +388,19 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 零售单上传时，储值卡付款行（PayWay E，CardId 为卡号）从会员余额扣除（退货为负额，即退回）
+        /// 零售单上传时：会员得到本单积分（IntegralFlow）并累计消费额；储值卡付款行（PayWay E，CardId 为卡号）
+        /// 从会员余额扣除（退货为负额，即退回）
         /// </summary>
         private void TakeVipPays(JObject retail)
         {
+            JObject member = Vip((string)retail["VipId"]);
+            if (member != null)
+            {
+                member["Integral"] = Math.Round(Number(member["Integral"]) + Number(retail["IntegralFlow"]), 2);
+                member["TotalIntegral"] = Math.Round(Number(member["TotalIntegral"]) + Math.Max(0, Number(retail["IntegralFlow"])), 2);
+                member["TotalConsAmt"] = Math.Round(Number(member["TotalConsAmt"]) + Number(retail["Amount"]), 2);
+                KeepVip(member);
+            }
             foreach (JObject pay in (retail["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>()
                 .Where(p => ((string)p["PayWay"] ?? "").Trim() == "E" && !string.IsNullOrEmpty((string)p["CardId"])))
             {

@@ -401,7 +401,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // still fails.
                 if (invoicePrint)
                 {
-                    xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                    xmlFile = Path.Combine(Application.StartupPath, "print", "Retail", "Retail" + dt, sheetid + ".xml");
                     if (!System.IO.File.Exists(xmlFile))
                     {
                         CreateRetailXmlById(sheetid);
@@ -428,7 +428,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     //小票
                     if (sheettype == "1")
                     {
-                        xmlFile = Application.StartupPath + "\\print\\Retail\\Retail" + dt + "\\" + sheetid + ".xml";
+                        xmlFile = Path.Combine(Application.StartupPath, "print", "Retail", "Retail" + dt, sheetid + ".xml");
                         if (!System.IO.File.Exists(xmlFile))
                         {
                             CreateRetailXmlById(sheetid);
