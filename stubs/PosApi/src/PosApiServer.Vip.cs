@@ -205,6 +205,12 @@ namespace PosApi
             // 重打印：本地小票文件不在时从已上传的零售单取
             _get["Retail/GetRetailEntityById"] = (q, b) => _store.List("Retail").FirstOrDefault(o => Eq(o["Id"], Arg(q, "id")));
 
+            // 储值卡退款（原单不在本机）：原单的付款行，及以它为原单（VoucherId）的退货单的付款行
+            _get["Retail/GetRetailPayById"] = (q, b) => _store.List("Retail").Where(o => Eq(o["Id"], Arg(q, "sheetId")))
+                .SelectMany(o => (o["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>()).ToList();
+            _get["Retail/GetReturnPayListById"] = (q, b) => _store.List("Retail").Where(o => Eq(o["VoucherId"], Arg(q, "id")) && !string.IsNullOrEmpty(Arg(q, "id")))
+                .SelectMany(o => (o["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>()).ToList();
+
             // 收银员改密码：改存档中的操作员行，下次登录同步带回 POS
             _post["Operator/ChangeOperPwd"] = (q, b) =>
             {
