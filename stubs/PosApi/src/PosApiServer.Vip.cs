@@ -28,6 +28,8 @@ namespace PosApi
                 JObject vip = Vip(Arg(q, "vipId"));
                 return vip == null ? null : VipM(vip);
             };
+            // 会员资产（余额、积分）：付款界面、积分付款、小票打印读取
+            _get["Vip/GetVipAssetsById"] = _get["Vip/GetVipBaseInfo"];
             _get["Vip/IsExistMobile"] = (q, b) => Rows("Vip").Any(v => Eq(v["Mobile"], Arg(q, "mobile")) && !Eq(v["VipId"], Arg(q, "vipId")));
             _get["Vip/CheckVipClsBranchGrant"] = (q, b) =>
             {
