@@ -1,6 +1,7 @@
 // Stand-in for the head-office /posapi HTTP server (not in the tree): the calls of the store sheets
 // (业务单据, SheetClient): the operator's function grants, branch stock, the items' status, the source
-// deliveries of a receipt, and each sheet's save-and-approve, kept in the store with its lines.
+// deliveries of a receipt, the suppliers, customers and their prices, and each sheet's save-and-approve,
+// kept in the store with its lines.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,15 +89,85 @@ namespace PosApi
                 return bad.Count == 0 ? "" : "商品" + string.Join("、", bad) + "在总部已淘汰或不存在，请删除后再保存。";
             };
 
-            // 单据可选的机构：调拨类（TA、TB、TR）为其他门店，其余为本店的配送中心（Branch.DeliveryBranchId）；可按编号或名称查
+            // 单据可选的机构：调拨类（TA、TB、TR）为其他门店，采购类（CG、PI、RO、CT）与新品申请（NIA）为本店可用的供应商
+            // （种子 Supplier，BranchId 空为各店通用，带经营方式 SellWay），其余为本店的配送中心（Branch.DeliveryBranchId）；可按编号或名称查
             _get["Branch/GetDCBranchListByParam"] = (q, b) =>
             {
                 string own = Arg(q, "branchId"), id = Arg(q, "searchBranchId"), name = Arg(q, "searchBranchName");
                 JObject self = _seed.Table("Branch").FirstOrDefault(r => Eq(r["BranchId"], own));
                 bool transfer = new[] { "TA", "TB", "TR" }.Contains(Arg(q, "sheetType"));
-                return _seed.Table("Branch").Where(r => transfer ? !Eq(r["BranchId"], own) : self != null && Eq(r["BranchId"], (string)self["DeliveryBranchId"]))
-                    .Where(r => (Blank(id) && Blank(name)) || (!Blank(id) && ((string)r["BranchId"]).Contains(id)) || (!Blank(name) && ((string)r["Name"]).Contains(name)))
-                    .Select(r => new JObject { ["BranchId"] = r["BranchId"], ["Name"] = r["Name"] }).ToList();
+                IEnumerable<JObject> rows = new[] { "CG", "PI", "RO", "CT", "NIA" }.Contains(Arg(q, "sheetType"))
+                    ? Suppliers(own).Select(r => new JObject { ["BranchId"] = r["SupplierId"] ?? r["Id"], ["Name"] = r["Name"], ["SellWay"] = r["SellWay"] ?? "" })
+                    : _seed.Table("Branch").Where(r => transfer ? !Eq(r["BranchId"], own) : self != null && Eq(r["BranchId"], (string)self["DeliveryBranchId"]));
+                return rows.Where(r => (Blank(id) && Blank(name)) || (!Blank(id) && ((string)r["BranchId"]).Contains(id)) || (!Blank(name) && ((string)r["Name"]).Contains(name)))
+                    .Select(r => r["SellWay"] == null ? new JObject { ["BranchId"] = r["BranchId"], ["Name"] = r["Name"] }
+                        : new JObject { ["BranchId"] = r["BranchId"], ["Name"] = r["Name"], ["SellWay"] = r["SellWay"] }).ToList();
+            };
+
+            // 采购：供应商的业务员（Supplier.SalesMan）；商品对供应商的进价（种子 ItemBranchSupplierPrice：ItemId、SupplierId、
+            // BranchId 空为各店、PurchasePrice，没有时取商品的 PurchasePrice）；与供应商没有供应关系的商品（ItemBranchSupplierPrice
+            // 或 Item.SupplierId 都不是该供应商的）
+            _get["Operator/GetSupplierSalesman"] = (q, b) => (string)Suppliers(null).FirstOrDefault(r => Eq(r["SupplierId"] ?? r["Id"], Arg(q, "supplierId")))?["SalesMan"] ?? "";
+            _get["Sheet/GetItemPurchasePrice"] = (q, b) =>
+            {
+                JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "itemBarcode"));
+                JObject price = item == null ? null : SupplierPrices((string)(item["ItemId"] ?? item["Id"]), Arg(q, "supplierId"), Arg(q, "branchId")).FirstOrDefault();
+                return price != null ? Num(price["PurchasePrice"]) : item != null ? Num(item["PurchasePrice"]) : 0;
+            };
+            _post["Sheet/IsExistItemSupplier"] = (q, b) =>
+            {
+                JObject r = JObject.Parse(b);
+                string supplierId = (string)r["supplierId"], branchId = (string)r["branchId"];
+                return ((string)r["itemIds"] ?? "").Split(',').Select(s => s.Trim().Trim('\'').Replace("''", "'")).Where(s => s.Length > 0)
+                    .Where(id => !SupplierPrices(id, supplierId, branchId).Any() && !Eq(SeedItem(id)?["SupplierId"], supplierId))
+                    .Select(id => "[" + id + "]" + (string)SeedItem(id)?["Name"]).ToList();
+            };
+
+            // 来源单已被同类（CG 即 PI，CT 即 RO）已审核的单据引用
+            _get["Sheet/IsPosVoucherHasQuote"] = (q, b) =>
+            {
+                string type = Arg(q, "sheetType") == "CG" ? "PI" : Arg(q, "sheetType") == "CT" ? "RO" : Arg(q, "sheetType"), voucherId = Arg(q, "voucherId");
+                bool quoted = !Blank(voucherId) && SheetKinds.SelectMany(Sheets).Any(s => Eq(s["VoucherId"], voucherId) && Eq(s["ApproveFlag"], "1")
+                    && (s["Type"] == null || Eq(s["Type"], type)));
+                return new JObject { ["Result"] = quoted, ["Msg"] = quoted ? "原始单号：" + voucherId + "已经被引用" : "" };
+            };
+
+            // 批发：本店可用的客户（种子 Customer，CustomerEntity 各列，BranchId 空为各店通用；SuperGrantFlag 为 1 时各店的都列出），
+            // 可按编号、名称、电话查；客户的批发价（商品条码的 ItemBarcodeUnit.SalesPrice，否则商品的 SalesPrice，再否则零售价）；
+            // 操作员可选的业务员（本门店 SalesmanFlag 为 1 的操作员）
+            _get["Sheet/GetCustomerListByParam"] = (q, b) => _seed.Table("Customer")
+                .Where(c => Eq(Arg(q, "SuperGrantFlag") == "1" ? "" : c["BranchId"], "") || Eq(c["BranchId"], Arg(q, "BranchId")))
+                .Where(c => !Eq(c["Status"], "0") && (Blank(Arg(q, "CustomerId")) || ((string)(c["Id"] ?? c["CustomerId"])).Contains(Arg(q, "CustomerId")))
+                    && (Blank(Arg(q, "CustomerName")) || ((string)c["Name"] ?? "").Contains(Arg(q, "CustomerName")))
+                    && (Blank(Arg(q, "Mobile")) || ((string)c["Mobile"] ?? "").Contains(Arg(q, "Mobile"))))
+                .Select(c => new JObject { ["Id"] = c["Id"] ?? c["CustomerId"], ["Name"] = c["Name"], ["Linkman"] = c["Linkman"] ?? "", ["Mobile"] = c["Mobile"] ?? "", ["SalesMan"] = c["SalesMan"] ?? "" }).ToList();
+            _get["Sheet/GetItemSalesPrice"] = (q, b) =>
+            {
+                JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "barCode"));
+                JObject unit = _seed.Table("ItemBarcodeUnit").FirstOrDefault(u => Eq(u["Barcode"], Arg(q, "barCode")) && u["SalesPrice"] != null);
+                return unit != null ? Num(unit["SalesPrice"]) : item == null ? 0 : Num(item["SalesPrice"] ?? item["RetailPrice"]);
+            };
+            _get["Sheet/GetSalesManByOperId"] = (q, b) =>
+            {
+                JObject oper = _seed.Table("Operator").FirstOrDefault(o => Eq(o["OperatorId"] ?? o["Id"], Arg(q, "operId")));
+                return _seed.Table("Operator").Where(o => Eq(o["SalesmanFlag"], "1") && oper != null && Eq(o["BranchId"], (string)oper["BranchId"]))
+                    .Select(o => new JObject { ["Id"] = o["OperatorId"] ?? o["Id"], ["Name"] = o["Name"] }).ToList();
+            };
+
+            // 单据审核权：单据类型对应的功能（种子 SysFunc.SheetType）上操作员有“审核”按钮的授权
+            _get["Sheet/HasMuApproveOneLever"] = (q, b) =>
+            {
+                JObject f = _seed.Table("SysFunc").FirstOrDefault(r => Eq(r["SheetType"], Arg(q, "sheetType")));
+                JObject p = f == null ? null : FunPower((string)f["FuncId"], Arg(q, "operId")).OfType<JObject>().FirstOrDefault();
+                int at = p == null ? -1 : ((string)p["FuncCaption"] ?? "").Split(',').ToList().IndexOf("审核");
+                bool ok = at >= 0 && ((string)p["OperGrant"] ?? "").Length > at && ((string)p["OperGrant"])[at] == '1';
+                return new JObject { ["Result"] = ok, ["Msg"] = ok ? "" : "您没有审核该单据的权限" };
+            };
+            // 操作日志上传：记入存储
+            _post["Sys/InsertUserLog"] = (q, b) =>
+            {
+                _store.Add("UserLog", JObject.Parse(b));
+                return true;
             };
 
             // 配送收货、调拨入库的来源单
@@ -124,6 +195,24 @@ namespace PosApi
                 }).ToList();
 
             ShopRoutes();
+        }
+
+        /// <summary>
+        /// 门店可用的供应商（branchId 为空时全部）
+        /// </summary>
+        private IEnumerable<JObject> Suppliers(string branchId)
+        {
+            return _seed.Table("Supplier").Where(r => Blank(branchId) || Blank((string)r["BranchId"]) || Eq(r["BranchId"], branchId));
+        }
+
+        /// <summary>
+        /// 商品与供应商在门店的供应关系与进价（branchIds 可为分号分隔的几个门店）
+        /// </summary>
+        private IEnumerable<JObject> SupplierPrices(string itemId, string supplierId, string branchIds)
+        {
+            string[] branches = (branchIds ?? "").Split(';');
+            return _seed.Table("ItemBranchSupplierPrice").Where(r => Eq(r["ItemId"], itemId) && Eq(r["SupplierId"], supplierId)
+                && (Blank((string)r["BranchId"]) || branches.Any(x => Eq(r["BranchId"], x))));
         }
 
         /// <summary>
