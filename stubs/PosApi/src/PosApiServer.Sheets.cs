@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace PosApi
@@ -163,6 +164,8 @@ namespace PosApi
                 bool ok = at >= 0 && ((string)p["OperGrant"] ?? "").Length > at && ((string)p["OperGrant"])[at] == '1';
                 return new JObject { ["Result"] = ok, ["Msg"] = ok ? "" : "您没有审核该单据的权限" };
             };
+            // 单据查询（总部的 SQL 片段）：替身只执行单张单据表的查询（如调价单审核前的“已审核”检查），见 SheetSql
+            _get["Sheet/GetTableBySql"] = (q, b) => SheetSql(Arg(q, "sqlColumns"), Arg(q, "sqlFromTables"), Arg(q, "sqlWhere"));
             // 操作日志上传：记入存储
             _post["Sys/InsertUserLog"] = (q, b) =>
             {
@@ -213,6 +216,52 @@ namespace PosApi
             string[] branches = (branchIds ?? "").Split(';');
             return _seed.Table("ItemBranchSupplierPrice").Where(r => Eq(r["ItemId"], itemId) && Eq(r["SupplierId"], supplierId)
                 && (Blank((string)r["BranchId"]) || branches.Any(x => Eq(r["BranchId"], x))));
+        }
+
+        /// <summary>
+        /// 总部单据表对应的存储分类（表名不同的两种，其余同名）
+        /// </summary>
+        private static readonly Dictionary<string, string> SheetTables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "ReceivingNote", "SupplierDeliveryReceiving" }, { "Returning", "SupplierDeliveryReturning" }
+        };
+
+        /// <summary>
+        /// GetTableBySql 的单表查询：from 为“单据表 别名”，条件为若干“and 别名.列 =（或 &lt;&gt;）'值'”（列可包 isnull(…,'')），
+        /// 列为常量或“别名.列 [as 名称]”；行取存储中的该种单据。联表、函数列、排序等总部的 SQL 替身不执行，报错
+        /// </summary>
+        private List<JObject> SheetSql(string columns, string from, string where)
+        {
+            Match t = Regex.Match(from ?? "", @"^\s*(?:dbo\.)?(\w+)\s+(\w+)\s*$");
+            string kind = t.Success ? (SheetTables.ContainsKey(t.Groups[1].Value) ? SheetTables[t.Groups[1].Value]
+                : SheetKinds.FirstOrDefault(k => k.Equals(t.Groups[1].Value, StringComparison.OrdinalIgnoreCase))) : null;
+            Regex cond = new Regex(@"^\s*and\s+(?:isnull\(\s*)?" + (t.Success ? t.Groups[2].Value : "a") + @"\.(\w+)(?:\s*,\s*''\s*\))?\s*(=|<>)\s*'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
+            var tests = new List<Func<JObject, bool>>();
+            string rest = where ?? "";
+            for (Match m = cond.Match(rest); m.Success; m = cond.Match(rest))
+            {
+                string col = m.Groups[1].Value, value = m.Groups[3].Value.Replace("''", "'");
+                bool equal = m.Groups[2].Value == "=";
+                tests.Add(r => Eq(r[col] ?? "", value) == equal);
+                rest = rest.Substring(m.Length);
+            }
+            var cols = (columns ?? "").Split(',').Select(c => Regex.Match(c, @"^\s*(?:(\d+|'[^']*')|\w+\.(\w+)(?:\s+(?:as\s+)?(\w+))?)\s*$", RegexOptions.IgnoreCase)).ToList();
+            if (kind == null || rest.Trim().Length > 0 || cols.Any(c => !c.Success))
+            {
+                throw new NotSupportedException("替身只执行单张单据表的查询");
+            }
+            return Sheets(kind).Where(r => tests.All(x => x(r))).Select(r =>
+            {
+                JObject o = new JObject();
+                int n = 0;
+                foreach (Match c in cols)
+                {
+                    n++;
+                    if (c.Groups[1].Success) o["Column" + n] = c.Groups[1].Value.Trim('\'');
+                    else o[c.Groups[3].Success ? c.Groups[3].Value : c.Groups[2].Value] = r[c.Groups[2].Value];
+                }
+                return o;
+            }).ToList();
         }
 
         /// <summary>
