@@ -303,7 +303,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 存单据：表头加明细与其余附带内容，审核时 ApproveFlag 为 1；已审核的单据不能再存
+        /// 存单据：表头加明细与其余附带内容，审核（IsApprove，请求不带时看表头的 ApproveFlag）时 ApproveFlag 为 1；已审核的单据不能再存
         /// </summary>
         private bool SaveSheet(string kind, JObject request)
         {
@@ -319,7 +319,7 @@ namespace PosApi
             {
                 throw new InvalidOperationException("单据" + id + "已审核");
             }
-            bool approve = (bool?)request["IsApprove"] ?? false;
+            bool approve = (bool?)request["IsApprove"] ?? Eq(sheet["ApproveFlag"], "1");
             sheet["ApproveFlag"] = approve ? "1" : "0";
             if (Blank((string)sheet["OperDate"]))
             {
