@@ -242,7 +242,9 @@ namespace BravoVo.VipManage
                         // For example, 3 × 12.5 gives "37.50", which is stored as 37.5, and the
                         // grand total adds these rounded values.
                         var all_sumIntegral2 = (itemQty * IntegralSum).ToString("f2").VarToFloat();
-                        row.Cells["sumIntegral"].Value = all_sumIntegral2;
+                        // Written only when it changes: Mono's grid raises CellValueChanged for every new value
+                        // object, .NET's only for a changed value, and that handler comes back here.
+                        if (!Equals(row.Cells["sumIntegral"].Value, all_sumIntegral2)) row.Cells["sumIntegral"].Value = all_sumIntegral2;
                         all_sumIntegral = all_sumIntegral + all_sumIntegral2;
                     }
                 }
