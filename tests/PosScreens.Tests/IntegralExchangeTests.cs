@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Reflection;
+using System.Windows.Forms;
+using BravoVo.App_Code;
+using BravoVo.MenuSetting;
+using BravoVo.VipManage;
+using MiraRen;
+using Newtonsoft.Json.Linq;
+using PelroTor;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>Points exchange (积分兑换, IntegralExChange): a gift's quantity totals its points once.</summary>
+    [Collection("pos")]
+    public class IntegralExchangeTests : SQLiteHelper
+    {
+        [Fact]
+        public void GiftQuantity_TotalsItsPoints_WithoutReenteringTheTotal()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from VipClsBranchGrant");
+            ExecuteNonQuery_Base("insert into VipClsBranchGrant(VipClsId,BranchId) values('01','0101')");
+            var office = new HeadOffice(path => path.EndsWith("GetVipByInputStr")
+                ? new JArray(new JObject { ["Id"] = "8000001", ["Name"] = "会员一", ["BranchId"] = "0101", ["VipClsId"] = "01", ["VipClsName"] = "普通会员",
+                    ["Status"] = "2", ["CardFlag"] = "0", ["Integral"] = 500, ["Mobile"] = "13800000001" })
+                : path.EndsWith("GetVipIntegralChange")
+                ? new JArray(new JObject { ["SheetId"] = "IE0001", ["ItemId"] = "100001", ["Barcode"] = "6900000000017", ["ItemName"] = "矿泉水",
+                    ["UnitId"] = "01", ["UnitName"] = "瓶", ["ItemQty"] = 0.0, ["UnitFactor"] = 1.0, ["Integral"] = 100.0 })
+                : (JToken)new JArray());
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                MainMenuForm.isInternet = true;
+                User.Retail_OpenYs = false;
+                User.posBranchId = "0101";
+                BufferList.reserveItem = new List<JalnoVo.Item>(); // loaded at the log-in
+                using (var form = new Form())
+                {
+                    var screen = new IntegralExChange();
+                    form.Controls.Add(screen);
+                    form.Show();
+                    screen.Controls.Find("txtVipCard", true)[0].Text = "8000001";
+                    Assert.True((bool)typeof(IntegralExChange).GetMethod("Validate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { false }));
+                    var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
+                    int changes = 0;
+                    // a total that sets its cell again and again is stopped here instead of overflowing the stack
+                    grid.CellValueChanged += (s, e) => { if (++changes > 10) throw new InvalidOperationException("CellValueChanged re-entered"); };
+
+                    grid.Rows[0].Cells["ItemQty"].Value = 2.0;
+
+                    Assert.InRange(changes, 1, 3);
+                    Assert.Equal("200.00", screen.Controls.Find("lblIntegralSum", true)[0].Text);
+                    Assert.Equal("300.00", screen.Controls.Find("lblRemainIntegral", true)[0].Text);
+                }
+            }
+            finally
+            {
+                answerer.Dispose();
+                MainMenuForm.isInternet = false;
+                office.Dispose();
+            }
+        }
+    }
+}
