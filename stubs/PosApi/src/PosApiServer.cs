@@ -173,6 +173,8 @@ namespace PosApi
             _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
             _post["Upgrade/CheckVersion"] = _post["Upgrade/CheckUpgradeVersion"];
             _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
+            // 上传日志：POS 分段发来的日志 zip，按 OffSet 写进 exe 旁 UploadFile/ 下的同名文件
+            _post["Sys/UploadFileInfo"] = (q, b) => UploadFileInfo(JObject.Parse(b));
 
             // 销售上传、单号
             _post["Retail/InsertRetailEntity"] = (q, b) => InsertRetail(JObject.Parse(b));
@@ -493,6 +495,28 @@ namespace PosApi
                 UpgradeFoder = latest.Name,
                 Files = latest.GetFiles().Select(f => f.Name).ToList()
             };
+        }
+
+        /// <summary>
+        /// 分段写入上传的文件：SendByte 写在 OffSet 处，第一段（OffSet 0）重建文件；返回文件名
+        /// </summary>
+        private string UploadFileInfo(JObject r)
+        {
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UploadFile");
+            Directory.CreateDirectory(dir);
+            string name = Path.GetFileName((string)r["Name"] ?? "");
+            if (name.Length == 0)
+            {
+                throw new ArgumentException("没有文件名");
+            }
+            byte[] data = (byte[])r["SendByte"] ?? new byte[0];
+            long offset = (long?)r["OffSet"] ?? 0;
+            using (FileStream fs = new FileStream(Path.Combine(dir, name), offset == 0 ? FileMode.Create : FileMode.OpenOrCreate, FileAccess.Write))
+            {
+                fs.Seek(offset, SeekOrigin.Begin);
+                fs.Write(data, 0, data.Length);
+            }
+            return name;
         }
 
         /// <summary>
