@@ -76,6 +76,9 @@ namespace PosApi
                 JObject up = _store.List("ItemOrClsDisplay").FirstOrDefault();
                 return up == null ? new JArray() : up["ListUpload"];
             };
+            // 付款设置的添加付款方式：总部给终端用的付款方式编码（种子 Payment 中 PosFlag 为 "1" 的）
+            _get["Payment/GetPosPayMentList"] = (q, b) => _seed.Table("Payment").Where(p => Eq(p["PosFlag"], "1"))
+                .Select(p => (string)(p["PaymentId"] ?? p["Id"])).ToList();
 
             // 订单管理：送货单、待处理订单（送货与自提）、预订单
             // 送货单页（OnlineClient，只带 branchId）列出门店的全部送货单；待处理页（带 key、isNew）列出未完成的，可按单号、电话查
