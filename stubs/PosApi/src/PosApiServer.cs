@@ -152,6 +152,18 @@ namespace PosApi
                 _store.Put("PosOnLineUser", o => Same(o, r, "BranchId") && Same(o, r, "PosId"), r);
                 return r;
             };
+            // 退出、注销、重启时移除登记：这台 POS 上这个收银员的登记改为不在线
+            _get["Sys/RemoveOperLoginInfo"] = (q, b) =>
+            {
+                JObject r = _store.List("PosOnLineUser").FirstOrDefault(o => Eq(o["BranchId"], Arg(q, "branchId"))
+                    && Eq(o["OperId"], Arg(q, "operId")) && Eq(o["PosId"], Arg(q, "posId")));
+                if (r != null)
+                {
+                    r["IsOnline"] = false;
+                    _store.Put("PosOnLineUser", o => Same(o, r, "BranchId") && Same(o, r, "PosId"), r);
+                }
+                return true;
+            };
             _post["Branch/UploadPosOpertion"] = (q, b) =>
             {
                 _store.Add("PosOpertion", JObject.Parse(b));
