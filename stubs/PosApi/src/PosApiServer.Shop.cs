@@ -215,7 +215,8 @@ namespace PosApi
 
         /// <summary>
         /// 班结/日结汇总（Group、Name、Value）：该营业日上传的零售单（班结为本收银员的，日结为门店或本机的）的
-        /// 笔数、金额和各付款方式金额（Retail），及同日的交款（HandIn）
+        /// 笔数、金额和各付款方式金额（Retail），及同日的交款（HandIn）；每行带这些零售单的首笔、末笔交易时间
+        /// （BeginWorkTime、EndWorkTime，交款单打印读第一行的）
         /// </summary>
         private JArray Daysum(string operId, string dutyTime, string branchId, bool isDaySum, string posId)
         {
@@ -223,7 +224,11 @@ namespace PosApi
             List<JObject> sales = _store.List("Retail").Where(r => Eq(r["BranchId"], branchId) && sameDay(r["DutyTime"])
                 && (isDaySum ? Blank(posId) || Eq(r["PosId"], posId) : Eq(r["OperId"], operId))).ToList();
             JArray rows = new JArray();
-            Action<string, string, string> add = (g, n, v) => rows.Add(new JObject { ["Group"] = g, ["Name"] = n, ["Value"] = v });
+            List<string> times = sales.Select(r => (string)r["OperDate"]).Where(t => !Blank(t)).OrderBy(t => t, StringComparer.Ordinal).ToList();
+            Action<string, string, string> add = (g, n, v) => rows.Add(new JObject
+            {
+                ["Group"] = g, ["Name"] = n, ["Value"] = v, ["BeginWorkTime"] = times.FirstOrDefault(), ["EndWorkTime"] = times.LastOrDefault()
+            });
             add("Retail", "销售笔数", sales.Count.ToString());
             add("Retail", "总销售金额", Money(sales.Sum(r => Num(r["Amount"]))));
             foreach (var pay in sales.SelectMany(r => (r["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>())
