@@ -65,6 +65,12 @@ namespace BravoVo.MainMenu
                     ? new RetailClient().GetCashierDaysumDate(this.OperId, _SysSetting.DutyTime, User.posBranchId, this.isDaySum, User.posId)
                     : new RetailBLL().GetCashierDaysumDate(User.posBranchId, _SysSetting.DutyTime, this.OperId, this.isDaySum, User.posId);
                 this.dgvSum.DataSource = this.sumTable;
+                // 首笔、末笔交易时间：班结单的开始、结束日期
+                if (this.sumTable != null && this.sumTable.Rows.Count > 0 && this.sumTable.Columns.Contains("BeginWorkTime"))
+                {
+                    _SysSetting.BeginWorkTime = this.sumTable.Rows[0]["BeginWorkTime"].ToString();
+                    _SysSetting.EndWorkTime = this.sumTable.Rows[0]["EndWorkTime"].ToString();
+                }
             }
             catch (Exception ex)
             {
