@@ -173,6 +173,8 @@ namespace PosApi
             _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
             _post["Upgrade/CheckVersion"] = _post["Upgrade/CheckUpgradeVersion"];
             _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
+            // 上传日志（功能项“上传日志”）：POS 分段上传的 zip，按文件名接在已收到的部分后，记入存储
+            _post["Sys/UploadFileInfo"] = (q, b) => UploadFileInfo(JObject.Parse(b).ToObject<CustomFileInfo>());
 
             // 销售上传、单号
             _post["Retail/InsertRetailEntity"] = (q, b) => InsertRetail(JObject.Parse(b));
@@ -493,6 +495,26 @@ namespace PosApi
                 UpgradeFoder = latest.Name,
                 Files = latest.GetFiles().Select(f => f.Name).ToList()
             };
+        }
+
+        /// <summary>
+        /// 分段收文件：OffSet 须等于已收到的长度（0 为重新上传），整个文件以 base64 存在 UploadFile 下
+        /// </summary>
+        private string UploadFileInfo(CustomFileInfo file)
+        {
+            JObject kept = _store.List("UploadFile").FirstOrDefault(f => Eq(f["Name"], file.Name));
+            byte[] before = file.OffSet == 0 || kept == null ? new byte[0] : Convert.FromBase64String((string)kept["Data"]);
+            if (file.OffSet != before.Length)
+            {
+                throw new InvalidOperationException("文件[" + file.Name + "]的上传位置不对：已收到" + before.Length + "字节");
+            }
+            byte[] chunk = file.SendByte ?? new byte[0];
+            byte[] data = new byte[before.Length + chunk.Length];
+            Array.Copy(before, data, before.Length);
+            Array.Copy(chunk, 0, data, before.Length, chunk.Length);
+            _store.Put("UploadFile", f => Eq(f["Name"], file.Name),
+                new JObject { ["Name"] = file.Name, ["Length"] = file.Length, ["Data"] = Convert.ToBase64String(data) });
+            return file.Name;
         }
 
         /// <summary>
