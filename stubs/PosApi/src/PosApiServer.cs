@@ -186,6 +186,10 @@ namespace PosApi
                 return type + branchId + day + n.ToString().PadLeft(4, '0');
             };
 
+            // 礼券查询（礼券作废、礼券付款、商品券兑换）：种子 GiftCertificate 的券（Id 为券号，GiftTicketId 为券类），
+            // 带上其券类 GiftTicketCls 的类型、面值、赠品与限用
+            _get["GiftTicket/GetGiftCertificateEntity"] = (q, b) => GiftCertificate(Arg(q, "giftCardNo"));
+
             // RalneRel 后台档案备份
             _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
             _get["Sys/GetBaseData"] = (q, b) => BaseData(q);
@@ -495,6 +499,22 @@ namespace PosApi
                 UpgradeFoder = latest.Name,
                 Files = latest.GetFiles().Select(f => f.Name).ToList()
             };
+        }
+
+        /// <summary>
+        /// 一张礼券：券类的字段在前，券自己的字段（Id、Status、VipId、有效期）覆盖其上；没有该券为空表
+        /// </summary>
+        private JArray GiftCertificate(string giftCardNo)
+        {
+            JArray rows = new JArray();
+            foreach (JObject ticket in _seed.Table("GiftCertificate").Where(t => Eq(t["Id"], giftCardNo)))
+            {
+                JObject row = (JObject)(_seed.Table("GiftTicketCls").FirstOrDefault(c => Eq(c["Id"], (string)ticket["GiftTicketId"]))
+                    ?? new JObject()).DeepClone();
+                row.Merge(ticket);
+                rows.Add(row);
+            }
+            return rows;
         }
 
         /// <summary>
