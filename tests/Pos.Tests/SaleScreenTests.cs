@@ -141,6 +141,37 @@ namespace Pos.Tests
         }
 
         [Fact]
+        public void ChangePrice_ShowsTheLinesPriceInItsBoxes_AndSetsTheNewPrice()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.Barcode);
+                string shown = null;
+                var typist = new System.Windows.Forms.Timer { Interval = 300 };
+                typist.Tick += (s, e) =>
+                {
+                    BravoVo.ChangePrice change = Application.OpenForms.OfType<BravoVo.ChangePrice>().FirstOrDefault();
+                    if (change == null || !change.Visible) return;
+                    typist.Stop();
+                    var price = (BravoVo.UserControls.TextBox.TextBoxFall)change.Controls.Find("txtPrice", true)[0];
+                    // the box's text is drawn only where its inner text box lies inside it (after the form's scaling)
+                    shown = price.ClientRectangle.Contains(price.textBox.Bounds) ? price.Text : null;
+                    price.Text = "6";
+                    change.Controls.Find("txtSumPrice", true)[0].Text = "6";
+                    MethodInfo ok = typeof(BravoVo.ChangePrice).GetMethod("labEnd_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                    for (int i = 0; i < 2 && change.Visible; i++) ok.Invoke(change, new object[] { null, EventArgs.Empty });
+                };
+                typist.Start();
+                typeof(RetailPages).GetMethod("retailFunSelect1_eleFunsClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(page, new object[] { new BravoVo.UserControls.Btn.HotKeyButton { labId = "10003" }, EventArgs.Empty });
+                typist.Dispose();
+                Assert.Equal("5", shown);
+                Assert.Equal(6.00, Assert.Single(Lines(page)).ItemSellprice);
+            });
+        }
+
+        [Fact]
         public void ItemSearch_FindsTheItemByName_AndItsPickAddsTheLine()
         {
             OnScreen(page =>

@@ -31,9 +31,12 @@ namespace BravoVo.UserControls.TextBox
             this.Padding = new Padding(1);
         }
 
-        protected override void OnResize(EventArgs e)
+        // Laid out after the form's auto-scaling, which scales the inner box again after this
+        // control's own new size (where the form's font measures otherwise, as under Mono).
+        protected override void OnLayout(LayoutEventArgs e)
         {
-            base.OnResize(e);
+            base.OnLayout(e);
+            this.textBox.Left = 4;
             this.textBox.Width = Math.Max(0, this.Width - 8);
             this.textBox.Top = Math.Max(1, (this.Height - this.textBox.Height) / 2);
         }
