@@ -113,7 +113,7 @@ namespace PosApi
             {
                 JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "itemBarcode"));
                 JObject price = item == null ? null : SupplierPrices((string)(item["ItemId"] ?? item["Id"]), Arg(q, "supplierId"), Arg(q, "branchId")).FirstOrDefault();
-                return price != null ? Num(price["PurchasePrice"]) : item != null ? Num(item["PurchasePrice"]) : 0;
+                return price != null ? Number(price["PurchasePrice"]) : item != null ? Number(item["PurchasePrice"]) : 0;
             };
             _post["Sheet/IsExistItemSupplier"] = (q, b) =>
             {
@@ -146,7 +146,7 @@ namespace PosApi
             {
                 JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "barCode"));
                 JObject unit = _seed.Table("ItemBarcodeUnit").FirstOrDefault(u => Eq(u["Barcode"], Arg(q, "barCode")) && u["SalesPrice"] != null);
-                return unit != null ? Num(unit["SalesPrice"]) : item == null ? 0 : Num(item["SalesPrice"] ?? item["RetailPrice"]);
+                return unit != null ? Number(unit["SalesPrice"]) : item == null ? 0 : Number(item["SalesPrice"] ?? item["RetailPrice"]);
             };
             _get["Sheet/GetSalesManByOperId"] = (q, b) =>
             {

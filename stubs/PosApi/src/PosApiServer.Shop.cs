@@ -86,28 +86,28 @@ namespace PosApi
                 ? DeliveryNotes(Arg(q, "branchId"))
                 : DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3") && (Blank(Arg(q, "key"))
                     || new[] { "Id", "O2oOrderno", "ConMobile", "VipMobile" }.Any(f => ((string)n[f] ?? "").Contains(Arg(q, "key"))))).ToList();
-            _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Overlay("OnLineRetailIndent").Where(n => Eq(n["BranchId"], Arg(q, "branchId"))
+            _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Rows("OnLineRetailIndent", "Id").Where(n => Eq(n["BranchId"], Arg(q, "branchId"))
                 && n["ReturnFlag"] == null && !Eq(n["State"], "1")).ToList();
             // 确认提货：各明细（按 FlowId）减去提走的数量，全部提完时预订单为已提货；成功返回 "1"
             _post["Retail/InsertRetailPayInfoByPick"] = (q, b) =>
             {
                 JObject pick = JObject.Parse(b)["Entity"] as JObject ?? new JObject();
-                JObject indent = Overlay("OnLineRetailIndent").FirstOrDefault(n => Same(n, pick, "Id"));
+                JObject indent = Rows("OnLineRetailIndent", "Id").FirstOrDefault(n => Same(n, pick, "Id"));
                 if (indent == null)
                 {
                     return "预订单" + (string)pick["Id"] + "不存在";
                 }
                 foreach (JObject d in (pick["Details"] as JArray ?? new JArray()).OfType<JObject>())
                 {
-                    JObject line = (indent["OnLRetailIndentList"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(l => Num(l["FlowId"]) == Num(d["FlowId"]));
-                    if (line == null || Num(d["ActualQty"]) > Num(line["ActualQty"]))
+                    JObject line = (indent["OnLRetailIndentList"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(l => Number(l["FlowId"]) == Number(d["FlowId"]));
+                    if (line == null || Number(d["ActualQty"]) > Number(line["ActualQty"]))
                     {
                         return "提货数量超过预订数量";
                     }
-                    line["PickedQty"] = Num(line["PickedQty"]) + Num(d["ActualQty"]);
-                    line["ActualQty"] = Num(line["ActualQty"]) - Num(d["ActualQty"]);
+                    line["PickedQty"] = Number(line["PickedQty"]) + Number(d["ActualQty"]);
+                    line["ActualQty"] = Number(line["ActualQty"]) - Number(d["ActualQty"]);
                 }
-                if ((indent["OnLRetailIndentList"] as JArray ?? new JArray()).All(l => Num(l["ActualQty"]) <= 0))
+                if ((indent["OnLRetailIndentList"] as JArray ?? new JArray()).All(l => Number(l["ActualQty"]) <= 0))
                 {
                     indent["State"] = "1";
                     indent["StatusName"] = "已提货";
@@ -132,18 +132,9 @@ namespace PosApi
             };
         }
 
-        /// <summary>
-        /// 种子中的单据（送货单、预订单），已改过状态的以存储中的为准
-        /// </summary>
-        private List<JObject> Overlay(string table)
-        {
-            List<JObject> changed = _store.List(table);
-            return _seed.Table(table).Select(r => changed.FirstOrDefault(c => Same(c, r, "Id")) ?? r).ToList();
-        }
-
         private List<JObject> DeliveryNotes(string branchId)
         {
-            List<JObject> notes = Overlay("OnLineDeliveryNote").Where(n => Eq(n["BranchId"], branchId) && n["ReturnFlag"] == null).ToList();
+            List<JObject> notes = Rows("OnLineDeliveryNote", "Id").Where(n => Eq(n["BranchId"], branchId) && n["ReturnFlag"] == null).ToList();
             foreach (JObject n in notes)
             {
                 int s;
@@ -160,7 +151,7 @@ namespace PosApi
             JObject retail = request["Retail"] as JObject ?? new JObject();
             foreach (JObject change in (retail["DeliveryNoteList"] as JArray ?? new JArray()).OfType<JObject>())
             {
-                JObject note = Overlay("OnLineDeliveryNote").FirstOrDefault(n => Same(n, change, "Id"));
+                JObject note = Rows("OnLineDeliveryNote", "Id").FirstOrDefault(n => Same(n, change, "Id"));
                 if (note == null)
                 {
                     return "送货单" + (string)change["Id"] + "不存在";
@@ -185,12 +176,12 @@ namespace PosApi
         {
             JObject retail = _store.List("Retail").FirstOrDefault(r => Eq(r["Id"], retailId));
             IEnumerable<JObject> pays = retail != null ? (retail["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>()
-                : Overlay("OnLineDeliveryNote").Concat(Overlay("OnLineRetailIndent")).Where(o => Eq(o["VoucherId"], retailId))
+                : Rows("OnLineDeliveryNote", "Id").Concat(Rows("OnLineRetailIndent", "Id")).Where(o => Eq(o["VoucherId"], retailId))
                     .SelectMany(o => (o["OnLinePayList"] as JArray ?? new JArray()).OfType<JObject>());
             return new JArray(pays.Select(p => new JObject
             {
                 ["SheetId"] = retailId, ["SellWay"] = p["SellWay"] ?? "A", ["PayWay"] = p["PayWay"], ["PayWayName"] = p["PayWayName"] ?? PaymentName((string)p["PayWay"], null),
-                ["CardId"] = p["CardId"] ?? "", ["CoinId"] = p["CoinId"] ?? "", ["PayAmt"] = Num(p["PayAmt"])
+                ["CardId"] = p["CardId"] ?? "", ["CoinId"] = p["CoinId"] ?? "", ["PayAmt"] = Number(p["PayAmt"])
             }));
         }
 
@@ -203,7 +194,7 @@ namespace PosApi
             int n = 0;
             foreach (string table in new[] { "OnLineDeliveryNote", "OnLineRetailIndent" })
             {
-                foreach (JObject order in Overlay(table).Where(o => ids.Any(id => Eq(o["O2oOrderno"] ?? o["OrderNo"], id) || Eq(o["Id"], id))))
+                foreach (JObject order in Rows(table, "Id").Where(o => ids.Any(id => Eq(o["O2oOrderno"] ?? o["OrderNo"], id) || Eq(o["Id"], id))))
                 {
                     order["ReturnFlag"] = (string)request["Flag"] ?? "";
                     _store.Put(table, o => Same(o, order, "Id"), order);
@@ -230,16 +221,16 @@ namespace PosApi
                 ["Group"] = g, ["Name"] = n, ["Value"] = v, ["BeginWorkTime"] = times.FirstOrDefault(), ["EndWorkTime"] = times.LastOrDefault()
             });
             add("Retail", "销售笔数", sales.Count.ToString());
-            add("Retail", "总销售金额", Money(sales.Sum(r => Num(r["Amount"]))));
+            add("Retail", "总销售金额", Money(sales.Sum(r => Number(r["Amount"]))));
             foreach (var pay in sales.SelectMany(r => (r["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>())
                 .GroupBy(p => ((string)p["PayWay"] ?? "").Trim()))
             {
-                add("Retail", PaymentName(pay.Key, (string)pay.First()["PayWayName"]), Money(pay.Sum(p => Num(p["PayAmt"]))));
+                add("Retail", PaymentName(pay.Key, (string)pay.First()["PayWayName"]), Money(pay.Sum(p => Number(p["PayAmt"]))));
             }
             foreach (var hand in _store.List("PayAndCheckAccountFlow").Where(f => Eq(f["BranchId"], branchId) && sameDay(f["DutyTime"])
                 && (isDaySum || Eq(f["PayOperId"], operId))).GroupBy(f => ((string)f["PayWay"] ?? "").Trim()))
             {
-                add("HandIn", "交款" + PaymentName(hand.Key, null), Money(hand.Sum(f => Num(f["PayAmt"]))));
+                add("HandIn", "交款" + PaymentName(hand.Key, null), Money(hand.Sum(f => Number(f["PayAmt"]))));
             }
             return rows;
         }
@@ -248,12 +239,6 @@ namespace PosApi
         {
             JObject p = _seed.Table("Payment").FirstOrDefault(r => Eq(r["PaymentId"] ?? r["Id"], payWay));
             return p != null ? (string)p["Name"] : string.IsNullOrEmpty(fallback) ? payWay : fallback;
-        }
-
-        private static double Num(JToken t)
-        {
-            double d;
-            return t != null && double.TryParse((string)t, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
         private static string Money(double d)

@@ -245,14 +245,14 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 种子表的行，被存档中同一 Id（"{表}Id"）的行替换，再加存档中新增的行
+        /// 种子表的行，被存档中同一 Id（默认 "{表}Id"）的行就地替换，再加存档中新增的行
         /// </summary>
-        private List<JObject> Rows(string table)
+        private List<JObject> Rows(string table, string key = null)
         {
-            string key = table + "Id";
+            key = key ?? table + "Id";
             List<JObject> kept = _store.List(table);
-            List<JObject> rows = _seed.Table(table).Where(r => !kept.Any(k => Same(k, r, key))).Select(r => (JObject)r.DeepClone()).ToList();
-            rows.AddRange(kept);
+            List<JObject> rows = _seed.Table(table).Select(r => kept.FirstOrDefault(k => Same(k, r, key)) ?? (JObject)r.DeepClone()).ToList();
+            rows.AddRange(kept.Where(k => !rows.Contains(k)));
             return rows;
         }
 
