@@ -236,6 +236,13 @@ namespace BravoVo.UserControls.RetailPos
             this.PromotionPrice = item.PromotionPrice;
             this.PurchasePrice = item.PurchasePrice;
             this.ReturnByPrimary = item.ReturnByPrimary;
+            // An 18-digit scale code priced by its code: the line is priced by the scale (status I) from the code's
+            // price, which leftList.UpdateItemPrice keeps instead of the item record's price.
+            if (item.Is_18_CodePrice)
+            {
+                this.ItemPriceStatus = ItemElePriceStatus.I;
+                this.NoDealRetailPrice = item.RetailPrice;
+            }
         }
 
         public int SeqNum { get { return this.seqNum; } set { this.seqNum = value; this.labSeqNum.Text = value.ToString(); } }
