@@ -1225,6 +1225,7 @@ namespace BravoVo.UserControls.RetailPos
             this.ucLabSumPromotionPrice.SetText("0.00");
             this.ucReceiveAmt.SetText("0.00");
             lKeyItemNum.Text = "0";
+            itemQty.Text = "0";
 
             if (posRetail != null)
             {
