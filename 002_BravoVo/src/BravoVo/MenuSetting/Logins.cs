@@ -12,7 +12,7 @@ namespace BravoVo.MenuSetting
     /// <summary>
     /// 收银员登录：输入收银员编号和密码，与本地操作员资料核对（密码一致、已启用）。成功后设置登录信息
     /// （User.oper、userId、userName、passWord、Retail_OpenYs、本店属性与系统号、当班日期、登录机号），联网时向总部登记登录，
-    /// 记一条登录操作记录，返回 OK。取消返回 Cancel。
+    /// 记一条登录操作记录，返回 OK。退出时记一条退出操作记录（移除总部的登录登记），返回 Cancel。
     /// </summary>
     public class Logins : Form
     {
@@ -43,6 +43,7 @@ namespace BravoVo.MenuSetting
             Button btnOk = new Button { Text = "登录", Location = new Point(150, 145) };
             btnOk.Click += new EventHandler(this.btnOk_Click);
             Button btnCancel = new Button { Text = "退出", Location = new Point(250, 145), DialogResult = DialogResult.Cancel };
+            btnCancel.Click += (s, e) => WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.LoginView, "退出");
             this.AcceptButton = btnOk;
             this.CancelButton = btnCancel;
             this.Controls.AddRange(new Control[] { this.txtOperId, this.txtPwd, this.labMsg, btnOk, btnCancel });

@@ -16,7 +16,7 @@ namespace BravoVo.VipManage
 {
     /// <summary>
     /// 会员管理：上方 VipOperateTitle 的功能按钮切换下方的功能页（开卡、充值、修改资料、积分兑换、
-    /// 积分转储值、积分增减、积分清零兑换），三个公共按钮交给当前页处理。
+    /// 积分转储值、批量积分转储值、积分增减、积分清零兑换），三个公共按钮交给当前页处理。
     /// </summary>
     public class VipManageMain : Form
     {
@@ -188,6 +188,7 @@ namespace BravoVo.VipManage
                     LoadFun(new IntegralExChange());
                     break;
                 case "积分转储值":
+                case "批量积分转储值":
                     LoadFun(new IntegralToBalanceVip());
                     break;
                 case "积分增减":
