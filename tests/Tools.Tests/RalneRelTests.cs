@@ -8,13 +8,14 @@ namespace Tools.Tests
 {
     /// <summary>
     /// RalneRel.exe http://host:port, run the way it is started, against the /posapi stand-in
-    /// (stubs/PosApi) whose seed holds two of the back-office tables.
+    /// (stubs/PosApi) whose seed holds two of the back-office tables (the Branch rows with different fields).
     /// </summary>
     public class RalneRelTests
     {
         private const string SeedJson = @"{ ""Tables"": {
   ""Item"": [ { ""FlowId"": 1, ""ItemNo"": ""100001"", ""ItemName"": ""矿泉水550ml"" }, { ""FlowId"": 2, ""ItemNo"": ""100002"", ""ItemName"": ""面包"" } ],
-  ""Branch"": [ { ""FlowId"": 7, ""BranchNo"": ""0101"", ""BranchName"": ""一号门店"" } ] } }";
+  ""Branch"": [ { ""FlowId"": 7, ""BranchNo"": ""0101"", ""BranchName"": ""一号门店"" },
+    { ""FlowId"": 8, ""BranchNo"": ""0102"", ""BranchName"": ""二号门店"", ""DutyTime"": ""23:30"" } ] } }";
 
         [Fact]
         public void CopiesTheServerTablesIntoTheBackupDatabase()
@@ -43,8 +44,9 @@ namespace Tools.Tests
                 conn.Open();
                 Assert.Equal("面包", Scalar(conn, "select ItemName from Item where ItemNo='100002'"));
                 Assert.Equal(2L, Scalar(conn, "select count(*) from Item"));
-                Assert.Equal("一号门店", Scalar(conn, "select BranchName from Branch"));
-                Assert.Equal(7L, Convert.ToInt64(Scalar(conn, "select MaxFlowId from BackRecord where TableName='Branch'")));
+                Assert.Equal("二号门店", Scalar(conn, "select BranchName from Branch where DutyTime='23:30'"));
+                Assert.Equal(2L, Scalar(conn, "select count(*) from Branch"));
+                Assert.Equal(8L, Convert.ToInt64(Scalar(conn, "select MaxFlowId from BackRecord where TableName='Branch'")));
             }
         }
 

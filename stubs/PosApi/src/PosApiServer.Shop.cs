@@ -206,7 +206,7 @@ namespace PosApi
 
         /// <summary>
         /// 班结/日结汇总（Group、Name、Value）：该营业日上传的零售单（班结为本收银员的，日结为门店或本机的）的
-        /// 笔数、金额和各付款方式金额（Retail），及同日的交款（HandIn）；每行带这些零售单的首笔、末笔交易时间
+        /// 笔数、金额和各付款方式实收（Retail，找零行 SellWay D 为退回的钱，减去），及同日的交款（HandIn）；每行带这些零售单的首笔、末笔交易时间
         /// （BeginWorkTime、EndWorkTime，交款单打印读第一行的）
         /// </summary>
         private JArray Daysum(string operId, string dutyTime, string branchId, bool isDaySum, string posId)
@@ -225,7 +225,7 @@ namespace PosApi
             foreach (var pay in sales.SelectMany(r => (r["RetailPayDetails"] as JArray ?? new JArray()).OfType<JObject>())
                 .GroupBy(p => ((string)p["PayWay"] ?? "").Trim()))
             {
-                add("Retail", PaymentName(pay.Key, (string)pay.First()["PayWayName"]), Money(pay.Sum(p => Number(p["PayAmt"]))));
+                add("Retail", PaymentName(pay.Key, (string)pay.First()["PayWayName"]), Money(pay.Sum(p => Eq(p["SellWay"], "D") ? -Number(p["PayAmt"]) : Number(p["PayAmt"]))));
             }
             foreach (var hand in _store.List("PayAndCheckAccountFlow").Where(f => Eq(f["BranchId"], branchId) && sameDay(f["DutyTime"])
                 && (isDaySum || Eq(f["PayOperId"], operId))).GroupBy(f => ((string)f["PayWay"] ?? "").Trim()))

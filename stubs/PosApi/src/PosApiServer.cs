@@ -391,7 +391,23 @@ namespace PosApi
                 .Where(r => string.IsNullOrEmpty(branchId) || string.IsNullOrWhiteSpace((string)r["BranchId"]) || Eq(r["BranchId"], branchId)
                     || ((string)r["BranchId"]).Contains("," + branchId.Trim() + ","))
                 .ToList();
-            return new SyncListResponse<JObject> { List = list, MaxFlowId = Math.Max(MaxFlowId(list), flowId) };
+            return new SyncListResponse<JObject> { List = EveryColumn(list, rows), MaxFlowId = Math.Max(MaxFlowId(list), flowId) };
+        }
+
+        /// <summary>
+        /// 答出的行（已是副本）各带齐该表各行有的列，种子没给的为 null：真实服务器同一表的行列相同
+        /// </summary>
+        private static List<JObject> EveryColumn(List<JObject> answered, List<JObject> table)
+        {
+            List<string> columns = table.SelectMany(r => r.Properties().Select(p => p.Name)).Distinct().ToList();
+            foreach (JObject r in answered)
+            {
+                foreach (string c in columns.Where(c => r.Property(c) == null))
+                {
+                    r[c] = JValue.CreateNull();
+                }
+            }
+            return answered;
         }
 
         /// <summary>
@@ -618,8 +634,9 @@ namespace PosApi
             int maxFlowId = int.Parse(Arg(q, "maxFlowId") ?? "0");
             int page = int.Parse(Arg(q, "currentPage") ?? "0");
             int size = int.Parse(Arg(q, "pageSize") ?? "500");
-            JArray rows = new JArray();
-            foreach (JObject r in _seed.Table(Arg(q, "tableName"))
+            List<JObject> table = _seed.Table(Arg(q, "tableName"));
+            List<JObject> rows = new List<JObject>();
+            foreach (JObject r in table
                 .Where(r => first || (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > maxFlowId)
                 .OrderBy(r => r["FlowId"] == null ? 0 : (int)r["FlowId"]).Skip(page * size).Take(size))
             {
@@ -627,7 +644,7 @@ namespace PosApi
                 row["MaxFlowId"] = r["FlowId"] == null ? 0 : (int)r["FlowId"];
                 rows.Add(row);
             }
-            return Zip(rows.ToString(Formatting.None));
+            return Zip(new JArray(EveryColumn(rows, table)).ToString(Formatting.None));
         }
 
         /// <summary>
