@@ -152,7 +152,7 @@ namespace PosApi
                 _store.Put("PosOnLineUser", o => Same(o, r, "BranchId") && Same(o, r, "PosId"), r);
                 return r;
             };
-            // 重启时（ConfigUtil.ReStartApp；注销、退出不调）移除登记：这台 POS 上这个收银员的登记改为不在线
+            // 重启时（ConfigUtil.ReStartApp）和登录框的退出时移除登记（注销、功能菜单的退出不调）：这台 POS 上这个收银员的登记改为不在线
             _get["Sys/RemoveOperLoginInfo"] = (q, b) =>
             {
                 JObject r = _store.List("PosOnLineUser").FirstOrDefault(o => Eq(o["BranchId"], Arg(q, "branchId"))
