@@ -604,7 +604,7 @@ namespace PosApi
             var result = new List<TableStructRequest>();
             foreach (string t in (tables ?? "").Split(',').Where(s => s.Length > 0))
             {
-                List<JObject> rows = _seed.Table(t);
+                List<JObject> rows = TableRows(t);
                 foreach (string field in rows.SelectMany(r => r.Properties().Select(p => p.Name)).Distinct())
                 {
                     JToken sample = rows.Select(r => r[field]).FirstOrDefault(v => v != null && v.Type != JTokenType.Null);
@@ -634,7 +634,7 @@ namespace PosApi
             int maxFlowId = int.Parse(Arg(q, "maxFlowId") ?? "0");
             int page = int.Parse(Arg(q, "currentPage") ?? "0");
             int size = int.Parse(Arg(q, "pageSize") ?? "500");
-            List<JObject> table = _seed.Table(Arg(q, "tableName"));
+            List<JObject> table = TableRows(Arg(q, "tableName"));
             List<JObject> rows = new List<JObject>();
             foreach (JObject r in table
                 .Where(r => first || (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > maxFlowId)
@@ -645,6 +645,20 @@ namespace PosApi
                 rows.Add(row);
             }
             return Zip(new JArray(EveryColumn(rows, table)).ToString(Formatting.None));
+        }
+
+        /// <summary>
+        /// 后台表的行（种子上叠存档里改过的行）：种子写作 {表名}Id 的列按表的列名 Id 答出（RalneRel 增量备份按 Id 找行）
+        /// </summary>
+        private List<JObject> TableRows(string table)
+        {
+            return Rows(table).Select(r =>
+            {
+                JObject row = (JObject)r.DeepClone();
+                JProperty id = row.Property(table + "Id");
+                if (id != null && row.Property("Id") == null) id.Replace(new JProperty("Id", id.Value));
+                return row;
+            }).ToList();
         }
 
         /// <summary>
