@@ -462,7 +462,7 @@ namespace BravoVo.Setting
 
         public static void SaveUpgradeConfig(string WcfServiceAddress)
         {
-            var UpgradeFilePath = new DirectoryInfo(Application.StartupPath).Parent.FullName.ToString() + "\\Upgrade\\EllaDex.exe.config";
+            var UpgradeFilePath = Path.Combine(new DirectoryInfo(Application.StartupPath).Parent.FullName, "Upgrade", "EllaDex.exe.config");
             if (System.IO.File.Exists(UpgradeFilePath))
             {
                 var xmlDoc = new XmlDocument();
