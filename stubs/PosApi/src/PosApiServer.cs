@@ -185,6 +185,8 @@ namespace PosApi
             _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
             _post["Upgrade/CheckVersion"] = _post["Upgrade/CheckUpgradeVersion"];
             _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
+            // 服务器时间：POS 连门店服务器（IShopWCFService）的首个请求前取它做 APIKey
+            _get["Upgrade/GetIISServerCurrentTime"] = (q, b) => DateTime.Now;
             // 上传日志：POS 分段发来的日志 zip，按 OffSet 写进 exe 旁 UploadFile/ 下的同名文件
             _post["Sys/UploadFileInfo"] = (q, b) => UploadFileInfo(JObject.Parse(b));
 

@@ -210,7 +210,7 @@ namespace BravoVo.WCF.Common
         /// 指定“Endpoint”节点建立一个通道工厂
         /// </summary>
         /// <param name="key">配置节点的key</param>
-        public WCFChannelFactory(string key)
+        public WCFChannelFactory(string key) : base(key)
         {
             try
             {
