@@ -247,7 +247,7 @@ namespace BelneFen
             }
             catch (System.Exception ex) { }
         }
-        public WCFChannelFactory(string key)
+        public WCFChannelFactory(string key) : base(key)
         {
             try
             {
