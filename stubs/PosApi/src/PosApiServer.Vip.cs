@@ -139,7 +139,7 @@ namespace PosApi
                     return "0";
                 }
                 vip["Integral"] = Math.Round(Number(vip["Integral"]) + sum, 2);
-                if (sum > 0) vip["TotalIntegral"] = Math.Round(Number(vip["TotalIntegral"]) + sum, 2);
+                vip["TotalIntegral"] = Math.Round(Number(vip["TotalIntegral"]) + sum, 2);
                 KeepVip(vip);
                 _store.Add("VipIntegralFlow", new JObject { ["VipId"] = vip["VipId"], ["Integral"] = sum, ["OperId"] = r["UserId"], ["BranchId"] = r["BranchId"], ["OperDate"] = DateTime.Now });
                 return "1";
