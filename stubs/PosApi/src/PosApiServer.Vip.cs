@@ -148,7 +148,14 @@ namespace PosApi
             // 积分兑换：礼品取种子 IntegralExchangeEntry（所需积分不超过会员积分），兑换扣积分
             Handler gifts = (q, b) => Gifts("IntegralExchangeEntry", q, g => Number(g["Integral"]) <= Number(Arg(q, "integral")));
             _get["Vip/GetVipIntegralChange"] = gifts;
-            _get["Vip/GetGiftByIntegralExchange"] = gifts;
+            // 选择礼品（QueryItem 的兑换页）按 Id、ActualIntegral 读礼品表
+            _get["Vip/GetGiftByIntegralExchange"] = (q, b) =>
+            {
+                DataTable dt = (DataTable)gifts(q, b);
+                dt.Columns["ItemId"].ColumnName = "Id";
+                dt.Columns["Integral"].ColumnName = "ActualIntegral";
+                return dt;
+            };
             _post["Vip/IntegralExchange"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
