@@ -659,6 +659,9 @@ namespace BravoVo.VipManage
             if (row != null)
             {
                 row["ItemQty"] = BaseUtil.VarToFloat(row["ItemQty"]) + 1;
+                // OnFocus left this quantity cell in edit mode with the old value; Mono's EndEdit below
+                // writes an unchanged editor back too, so the editor is refreshed with the new quantity.
+                this.dvgGiftByIntegralExchange.RefreshEdit();
             }
             else
             {

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using BravoVo.App_Code;
+using BravoVo.MenuSetting;
+using BravoVo.VipManage;
+using MiraRen;
+using Newtonsoft.Json.Linq;
+using PelroTor;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>积分兑换's 选择礼品: a gift picked from the picker's table (QueryItem's DtGift) counts on the exchange page.</summary>
+    [Collection("pos")]
+    public class GiftPickerExchangeTests : SQLiteHelper
+    {
+        [Fact]
+        public void PickedGift_AddsOneToItsLine()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from VipClsBranchGrant");
+            ExecuteNonQuery_Base("insert into VipClsBranchGrant(VipClsId,BranchId) values('01','0101')");
+            var office = new HeadOffice(path => path.EndsWith("GetVipByInputStr")
+                ? new JArray(new JObject { ["Id"] = "8000001", ["Name"] = "会员一", ["BranchId"] = "0101", ["VipClsId"] = "01", ["VipClsName"] = "普通会员",
+                    ["Status"] = "2", ["CardFlag"] = "0", ["Integral"] = 500, ["Mobile"] = "13800000001" })
+                : path.EndsWith("GetVipIntegralChange")
+                ? new JArray(new JObject { ["SheetId"] = "IE0001", ["ItemId"] = "100001", ["Barcode"] = "6900000000017", ["ItemName"] = "矿泉水",
+                    ["UnitId"] = "01", ["UnitName"] = "瓶", ["ItemQty"] = 0.0, ["UnitFactor"] = 1.0, ["Integral"] = 100.0 })
+                : (JToken)new JArray());
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                MainMenuForm.isInternet = true;
+                User.Retail_OpenYs = false;
+                User.posBranchId = "0101";
+                BufferList.reserveItem = new List<JalnoVo.Item>();
+                using (var form = new Form())
+                {
+                    var screen = new IntegralExChange();
+                    form.Controls.Add(screen);
+                    form.Show();
+                    screen.Controls.Find("txtVipCard", true)[0].Text = "8000001";
+                    Assert.True((bool)typeof(IntegralExChange).GetMethod("Validate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { false }));
+                    DataTable picked = new DataTable();
+                    foreach (string c in new[] { "SheetId", "Id", "Barcode", "ItemName", "UnitId", "UnitName", "ItemQty", "UnitFactor", "ActualIntegral" }) picked.Columns.Add(c);
+                    picked.Rows.Add("IE0001", "100001", "6900000000017", "矿泉水", "01", "瓶", "1", "1", "100");
+
+                    typeof(IntegralExChange).GetMethod("addItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { "100001", "6900000000017", picked });
+
+                    var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
+                    Assert.Equal("1", grid.Rows[0].Cells["ItemQty"].Value.ToString());
+                    Assert.Equal("100.00", screen.Controls.Find("lblIntegralSum", true)[0].Text);
+                }
+            }
+            finally
+            {
+                answerer.Dispose();
+                MainMenuForm.isInternet = false;
+                office.Dispose();
+            }
+        }
+    }
+}
