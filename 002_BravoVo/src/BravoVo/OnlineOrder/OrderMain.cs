@@ -25,6 +25,7 @@ namespace BravoVo.OnlineOrder
             this.KeyPreview = true;
             this.ClientSize = new Size(1000, 640);
             this.tabOrder.Dock = DockStyle.Fill;
+            this.Controls.Add(this.tabOrder);
             DeliveryNoteOrder delivery = new DeliveryNoteOrder { CurrentParent = this };
             RetailIndentOrder indent = new RetailIndentOrder { CurrentParent = this };
             ErrorEvtatixOnlineOrder error = new ErrorEvtatixOnlineOrder { CurrentParent = this };
@@ -34,13 +35,14 @@ namespace BravoVo.OnlineOrder
             this.AddPage("预订单", indent);
             this.AddPage("享钱异常订单", error);
             this.AddPage("待处理订单", pending);
-            this.Controls.Add(this.tabOrder);
             this.KeyDown += new KeyEventHandler(this.OrderMain_KeyDown);
         }
 
         private void AddPage(string title, Control content)
         {
             TabPage page = new TabPage(title);
+            // 页面先取标签区大小：页面内容在 Load 里绑定列表，过小时 Mono 的 ListBox 会把选中的首单滚出视野
+            page.Size = this.tabOrder.DisplayRectangle.Size;
             content.Dock = DockStyle.Fill;
             page.Controls.Add(content);
             this.tabOrder.TabPages.Add(page);
