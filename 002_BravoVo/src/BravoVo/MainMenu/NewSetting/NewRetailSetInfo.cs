@@ -532,6 +532,8 @@ namespace BravoVo.MainMenu.NewSetting
                 // and the setting updates below are never reached and nothing is half saved.
                 enterConPreview_Click(null, null);//更新哪一个变量的值就更新配置变量
                 _SysSetting.SavetoXml(_SysSetting.RetailStyle);//把设置配置变量的值保留到xml文档中
+                // 样式随设置上传（下载设置时按 RetailStyle_XML 写回 RetailStyle.xml）
+                BufferList.UpdateSessting("RetailStyle_XML", File.ReadAllText(Path.Combine(Application.StartupPath, "RetailStyle.xml")), false, "", "", "", true);
 
                 BufferList.UpdateSessting("RetailRightShowJin", checkRetailRightShowJin.Checked ? "1" : "0", true);
                 BufferList.UpdateSessting("RetailDisplayOrginPrice", checkDisplayOrginPrice.Checked ? "1" : "0", true);
