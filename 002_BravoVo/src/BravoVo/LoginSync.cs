@@ -531,9 +531,10 @@ namespace BravoVo
 
                 SetTextMesssage(100);
 
-                // Set from the worker thread; the FormClose setter marshals the actual Close to
-                // the UI thread.
-                DialogResult = DialogResult.OK;
+                // Set on the UI thread (Mono closes a modal form on the thread that sets its
+                // DialogResult, and FormClosed then makes the scale, display and second screen
+                // there); the FormClose setter marshals the actual Close to the UI thread.
+                Invoke(new Action(() => DialogResult = DialogResult.OK));
                 FormClose = true;
             }
         }
@@ -577,7 +578,8 @@ namespace BravoVo
             // the failed stages.
             if (e.Error != null)
             {
-                DialogResult = DialogResult.OK;
+                // This runs on a pool thread when the sync thread started the worker.
+                Invoke(new Action(() => DialogResult = DialogResult.OK));
                 FormClose = true;
             }
         }
