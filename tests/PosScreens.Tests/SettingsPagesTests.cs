@@ -121,7 +121,7 @@ namespace PosScreens.Tests
         public void BaseSetting_Save_WritesTheSwitches_AndCallsNoServer_WhenTillAndStorageStay()
         {
             BufferList.UpdateSessting("Pos_shutdown", "0", false);
-            BufferList.UpdateSessting("UseSpeech", "0", false);
+            BufferList.UpdateSessting("Is_Open_Voice_Flag", "0", false);
             MainMenuForm.isInternetOld = true;
             var requests = Server(true);
             OnPage(new NewBaseSetting(), page =>
@@ -133,7 +133,7 @@ namespace PosScreens.Tests
             Assert.Equal("保存成功", MessageBoxWin.LastText);
             Assert.Empty(requests);
             Assert.Equal("1", Setting("Pos_shutdown"));
-            Assert.Equal("1", Setting("UseSpeech"));
+            Assert.Equal("1", Setting("Is_Open_Voice_Flag"));
             Assert.Equal("A1", Setting("Retail_PosId"));
             Assert.True(_SysSetting.RetailStyle.IsUpdateStyle);
         }

@@ -127,7 +127,7 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
             SysSettingBaseView.ISEnabledTouch = BravoVo.App_Code.BufferList.GetSysSettingById("Pos_ISEnabledTouch").Value == "0" ? true : false;
             chBIsEnabledTouch.Checked = SysSettingBaseView.ISEnabledTouch;
 
-            SysSettingBaseView.ISCancelHotKey = BravoVo.App_Code.BufferList.GetSysSettingById("Pos_ISCancelHotKey").Value == "1" ? true : false;
+            SysSettingBaseView.ISCancelHotKey = BravoVo.App_Code.BufferList.GetSysSettingById("HotKeyFlag").Value == "0" ? true : false;
             chCancelHotKey.Checked = SysSettingBaseView.ISCancelHotKey;
 
             SysSettingBaseView.OffTheNetSale = BravoVo.App_Code.BufferList.GetSysSettingById("OffTheNetSale").Value == "1" ? true : false;
@@ -168,7 +168,7 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
                 cbExitTime.SelectedValue = sessionValue2;
             }
 
-            SysSettingBaseView.UseSpeech = BravoVo.App_Code.BufferList.GetSysSettingById("UseSpeech").Value == "1" ? true : false;
+            SysSettingBaseView.UseSpeech = BravoVo.App_Code.BufferList.GetSysSettingById("Is_Open_Voice_Flag").Value == "1" ? true : false;
             chUseSpeech.Checked = SysSettingBaseView.UseSpeech;
             // Subscribed only after the initial binding and selection, so loading the form neither
             // clears txtPosId nor queries the server.
@@ -258,10 +258,10 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
             // These toggles are written before server registration, so they stay saved even if
             // registration below returns early.
             BufferList.UpdateSessting("Pos_ISEnabledTouch", chBIsEnabledTouch.Checked ? "0" : "1", true, "", "", "", true);
-            BufferList.UpdateSessting("Pos_ISCancelHotKey", chCancelHotKey.Checked ? "1" : "0", true, "", "", "", true);
+            BufferList.UpdateSessting("HotKeyFlag", chCancelHotKey.Checked ? "0" : "1", true, "", "", "", true);
             BufferList.UpdateSessting("Pos_ISEnabledSignal", chBIsEnabledSignal.Checked ? "1" : "0", true, "", "", "", true);
             BufferList.UpdateSessting("OffTheNetSale", chOffTheNetSale.Checked ? "1" : "0", true, "", "", "", true);
-            BufferList.UpdateSessting("UseSpeech", chUseSpeech.Checked ? "1" : "0", true, "", "", "", true);
+            BufferList.UpdateSessting("Is_Open_Voice_Flag", chUseSpeech.Checked ? "1" : "0", true, "", "", "", true);
             BufferList.UpdateSessting("Pos_shutdown", chkShutDown.Checked ? "1" : "0", true, "", "", "", true);
             BufferList.UpdateSessting("System_PosAutoStart", chkPosAutoStart.Checked ? "0" : "1", true, "", "", "", true);
             // Runs on every save, whatever the auto-start box says.
