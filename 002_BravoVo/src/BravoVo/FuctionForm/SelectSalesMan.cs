@@ -20,6 +20,8 @@ namespace BravoVo.FuctionForm
         private void SelectSalesMan_Load(object sender, EventArgs e)
         {
             txtAssistant.Size = new System.Drawing.Size(155, 26);
+            // Mono stacks the controls after this empty (zero-width) label above the others: it goes first
+            label5.BringToFront();
             LoadpanpanAssistList();
         }
 
