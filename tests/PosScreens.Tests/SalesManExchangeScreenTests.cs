@@ -1,14 +1,18 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using BravoVo;
 using BravoVo.FuctionForm;
+using MiraRen;
 using Xunit;
 
 namespace PosScreens.Tests
 {
     /// <summary>The salesman pick (功能项 → 营业员) and the exchange (换货) dialogs as shown on screen.</summary>
     [Collection("pos")]
-    public class SalesManExchangeScreenTests
+    public class SalesManExchangeScreenTests : SQLiteHelper
     {
         private static void Settle()
         {
@@ -42,6 +46,23 @@ namespace PosScreens.Tests
                 Settle();
                 Control ok = form.Controls.Find("btn_ok", true)[0];
                 Assert.True(form.RectangleToScreen(form.ClientRectangle).Contains(ok.RectangleToScreen(ok.ClientRectangle)));
+            }
+        }
+
+        [Fact]
+        public void ExchangeItems_AfterTheItemPickerCloses_KeysReachTheForm()
+        {
+            CreateConnectionString_Base();
+            using (var form = new ExchangeItems(null))
+            {
+                form.Show();
+                Settle();
+                var timer = new Timer { Interval = 1500 };
+                timer.Tick += (s, e) => { timer.Stop(); Application.OpenForms.OfType<QueryItem>().First().Close(); };
+                timer.Start();
+                typeof(ExchangeItems).GetMethod("btn_selectItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+                Settle();
+                Assert.True(form.ContainsFocus);
             }
         }
     }

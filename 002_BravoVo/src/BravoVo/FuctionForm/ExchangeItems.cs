@@ -201,6 +201,8 @@ namespace BravoVo.FuctionForm
                     this.dgvReturnItem.Rows[this.dgvReturnItem.Rows.Count - 1].Cells["AssistantId"].Value = "";
                 }
             }
+            // Focus back from the picker (Windows does it when a dialog closes; Mono without a window manager does not, and then no key reaches this form)
+            this.Focus();
         }
 
         private void btn_UpdateNum_Click(object sender, EventArgs e)
