@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
 using BravoVo.App_Code;
@@ -12,12 +13,48 @@ using Xunit;
 
 namespace PosScreens.Tests
 {
-    /// <summary>Points exchange (积分兑换, IntegralExChange): a gift's quantity totals its points once.</summary>
+    /// <summary>Points exchange (积分兑换, IntegralExChange): a gift's quantity totals its points once; a picked gift counts.</summary>
     [Collection("pos")]
     public class IntegralExchangeTests : SQLiteHelper
     {
         [Fact]
         public void GiftQuantity_TotalsItsPoints_WithoutReenteringTheTotal()
+        {
+            OnScreen(screen =>
+            {
+                var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
+                int changes = 0;
+                // a total that sets its cell again and again is stopped here instead of overflowing the stack
+                grid.CellValueChanged += (s, e) => { if (++changes > 10) throw new InvalidOperationException("CellValueChanged re-entered"); };
+
+                grid.Rows[0].Cells["ItemQty"].Value = 2.0;
+
+                Assert.InRange(changes, 1, 3);
+                Assert.Equal("200.00", screen.Controls.Find("lblIntegralSum", true)[0].Text);
+                Assert.Equal("300.00", screen.Controls.Find("lblRemainIntegral", true)[0].Text);
+            });
+        }
+
+        /// <summary>选择礼品: a gift picked from the picker's table (QueryItem's DtGift) counts on the exchange page.</summary>
+        [Fact]
+        public void PickedGift_AddsOneToItsLine()
+        {
+            OnScreen(screen =>
+            {
+                DataTable picked = new DataTable();
+                foreach (string c in new[] { "SheetId", "Id", "Barcode", "ItemName", "UnitId", "UnitName", "ItemQty", "UnitFactor", "ActualIntegral" }) picked.Columns.Add(c);
+                picked.Rows.Add("IE0001", "100001", "6900000000017", "矿泉水", "01", "瓶", "1", "1", "100");
+
+                typeof(IntegralExChange).GetMethod("addItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { "100001", "6900000000017", picked });
+
+                var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
+                Assert.Equal("1", grid.Rows[0].Cells["ItemQty"].Value.ToString());
+                Assert.Equal("100.00", screen.Controls.Find("lblIntegralSum", true)[0].Text);
+            });
+        }
+
+        /// <summary>The exchange page shown with member 8000001 (500 points) and one gift of 100 points looked up.</summary>
+        private void OnScreen(Action<IntegralExChange> act)
         {
             CreateConnectionString_Base();
             ExecuteNonQuery_Base("delete from VipClsBranchGrant");
@@ -43,16 +80,7 @@ namespace PosScreens.Tests
                     form.Show();
                     screen.Controls.Find("txtVipCard", true)[0].Text = "8000001";
                     Assert.True((bool)typeof(IntegralExChange).GetMethod("Validate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { false }));
-                    var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
-                    int changes = 0;
-                    // a total that sets its cell again and again is stopped here instead of overflowing the stack
-                    grid.CellValueChanged += (s, e) => { if (++changes > 10) throw new InvalidOperationException("CellValueChanged re-entered"); };
-
-                    grid.Rows[0].Cells["ItemQty"].Value = 2.0;
-
-                    Assert.InRange(changes, 1, 3);
-                    Assert.Equal("200.00", screen.Controls.Find("lblIntegralSum", true)[0].Text);
-                    Assert.Equal("300.00", screen.Controls.Find("lblRemainIntegral", true)[0].Text);
+                    act(screen);
                 }
             }
             finally
