@@ -34,7 +34,7 @@ namespace Pos.Tests
             {
                 page.leftList1.ItemListPanel.Controls.Clear();
                 SaleScreenTests.Scan(page, PosDatabase.Barcode);
-                RetailPageServer server = (RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", Any).GetValue(page);
+                RetailPageServer server = SaleScreenTests.Server(page);
                 Retail retail = new Retail { DutyTime = BravoVo.App_Code._SysSetting.DutyTime, PosId = User.posId };
                 server.RetailSale(retail);
                 Assert.Equal(5.00, retail.Amount);

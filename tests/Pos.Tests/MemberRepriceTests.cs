@@ -1,5 +1,4 @@
 using System.Data.SQLite;
-using System.Reflection;
 using BravoVo.RetailPos;
 using JalnoVo;
 using MiraRen;
@@ -22,16 +21,7 @@ namespace Pos.Tests
                 page.SetVipMain(new Vip { Id = "T9000001", VipClsId = "T9" });
                 SaleScreenTests.Scan(page, PosDatabase.Barcode);
                 Assert.Equal(4.80, Assert.Single(SaleScreenTests.Lines(page)).ItemSellprice);
-                var server = (BravoVo.RetailPos.RetailPosForm.RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
-                try
-                {
-                    SaleScreenTests.Press = "是";
-                    server.SetVip();
-                }
-                finally
-                {
-                    SaleScreenTests.Press = null;
-                }
+                SaleScreenTests.Answering("是", SaleScreenTests.Server(page).SetVip);
                 Assert.Null(page.VipMain);
                 Assert.Equal(5.00, Assert.Single(SaleScreenTests.Lines(page)).ItemSellprice);
             });

@@ -82,6 +82,26 @@ namespace Pos.Tests
             return page.leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().ToArray();
         }
 
+        /// <summary>The screen's own RetailPageServer, which its function buttons call.</summary>
+        public static BravoVo.RetailPos.RetailPosForm.RetailPageServer Server(RetailPages page)
+        {
+            return (BravoVo.RetailPos.RetailPosForm.RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+        }
+
+        /// <summary>Runs the call with each program message box answered by the button named press.</summary>
+        public static void Answering(string press, Action call)
+        {
+            Press = press;
+            try
+            {
+                call();
+            }
+            finally
+            {
+                Press = null;
+            }
+        }
+
         [Fact]
         public void ScannedBarcode_AddsALinePricedFromTheDatabase()
         {
@@ -107,20 +127,10 @@ namespace Pos.Tests
                 BravoVo.App_Code.BufferList.SheetErrorCount = 0;
                 page.leftList1.ItemListPanel.Controls.Clear();
                 Scan(page, PosDatabase.Barcode);
-                var server = (BravoVo.RetailPos.RetailPosForm.RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
-                try
-                {
-                    Press = "返回";
-                    server.RetailCancel();
-                    Assert.Single(Lines(page));
-                    Press = "确定";
-                    server.RetailCancel();
-                    Assert.Empty(Lines(page));
-                }
-                finally
-                {
-                    Press = null;
-                }
+                Answering("返回", Server(page).RetailCancel);
+                Assert.Single(Lines(page));
+                Answering("确定", Server(page).RetailCancel);
+                Assert.Empty(Lines(page));
             });
         }
 

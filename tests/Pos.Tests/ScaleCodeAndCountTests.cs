@@ -1,4 +1,3 @@
-using System.Reflection;
 using BravoVo.App_Code;
 using BravoVo.RetailPos;
 using BravoVo.UserControls.RetailPos;
@@ -41,16 +40,7 @@ namespace Pos.Tests
                 SaleScreenTests.Scan(page, PosDatabase.Barcode);
                 SaleScreenTests.Scan(page, PosDatabase.Barcode);
                 Assert.Equal("2", page.leftList1.itemQty.Text);
-                var server = (BravoVo.RetailPos.RetailPosForm.RetailPageServer)typeof(RetailPages).GetProperty("retailPageServer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
-                try
-                {
-                    SaleScreenTests.Press = "确定";
-                    server.RetailCancel();
-                }
-                finally
-                {
-                    SaleScreenTests.Press = null;
-                }
+                SaleScreenTests.Answering("确定", SaleScreenTests.Server(page).RetailCancel);
                 Assert.Empty(SaleScreenTests.Lines(page));
                 Assert.Equal("0", page.leftList1.itemQty.Text);
             });

@@ -637,14 +637,12 @@ namespace PosApi
             int page = int.Parse(Arg(q, "currentPage") ?? "0");
             int size = int.Parse(Arg(q, "pageSize") ?? "500");
             List<JObject> table = TableRows(Arg(q, "tableName"));
-            List<JObject> rows = new List<JObject>();
-            foreach (JObject r in table
+            List<JObject> rows = table
                 .Where(r => first || (r["FlowId"] == null ? 0 : (int)r["FlowId"]) > maxFlowId)
-                .OrderBy(r => r["FlowId"] == null ? 0 : (int)r["FlowId"]).Skip(page * size).Take(size))
+                .OrderBy(r => r["FlowId"] == null ? 0 : (int)r["FlowId"]).Skip(page * size).Take(size).ToList();
+            foreach (JObject r in rows)
             {
-                JObject row = (JObject)r.DeepClone();
-                row["MaxFlowId"] = r["FlowId"] == null ? 0 : (int)r["FlowId"];
-                rows.Add(row);
+                r["MaxFlowId"] = r["FlowId"] == null ? 0 : (int)r["FlowId"];
             }
             return Zip(new JArray(EveryColumn(rows, table)).ToString(Formatting.None));
         }
