@@ -2,8 +2,6 @@ using System.Text;
 using IxtaLor;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Devices.Tests
 {
     public class CustomerDisplayTests
