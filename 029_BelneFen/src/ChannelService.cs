@@ -96,7 +96,7 @@ namespace BelneFen
                         {
                             try
                             {
-                                result = BuilderService<TService>(key + "_Bak1");
+                                result = BuilderService<TService>(key + "_Bak1", false);
 
                                 ITellaVan authService = result as ITellaVan;
                                 authService.Test(token);
