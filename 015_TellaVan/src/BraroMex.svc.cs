@@ -148,7 +148,7 @@ namespace TellaVan
                 }
                 else
                 {
-                    this.AddInvalidAccessLog(token, "UlCustSalesStatList");
+                    this.AddInvalidAccessLog(token, "AddInstallInfo");
                     return null;
                 }
             }
@@ -426,7 +426,7 @@ namespace TellaVan
             }
             else
             {
-                this.AddInvalidAccessLog(token, "AddValidationRec");
+                this.AddInvalidAccessLog(token, "GetAllUrlAddrs");
                 return null;
             }
         }
@@ -525,7 +525,7 @@ namespace TellaVan
             }
             catch (Exception exp)
             {
-                LogRecorder.AddExceptionRec("BraroMex", "UpdateCustSrvInfo",
+                LogRecorder.AddExceptionRec("BraroMex", "UpLoadCustSrvInfo",
                            string.Format("客户ID：{0};", token.CustId), "更新客户软硬件注册信息出现异常", exp);
                 throw exp;
             }
