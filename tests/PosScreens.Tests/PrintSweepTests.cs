@@ -1,0 +1,40 @@
+using System.IO;
+using System.Text;
+using BravoVo.App_Code;
+using MiraRen;
+using VELTELIX.print;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>Command printing (打印设置's 启用指令打印): FactoryPrint hands a slip to ZhiLingPrint, which writes it to the printer port.</summary>
+    [Collection("pos")]
+    public class PrintSweepTests : SQLiteHelper
+    {
+        [Fact]
+        public void CommandPrinting_WritesTheSlipToThePrinterPort()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "cmdprint-" + System.Guid.NewGuid().ToString("N"));
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from SysSetting where Id in ('PrintType','Retail_IsUsingCmdPrint','Retail_CmdPrint_Port')");
+            ExecuteNonQuery_Base("insert into SysSetting(Id,Name,Value) values('PrintType','小票模板','7'),('Retail_IsUsingCmdPrint','启用指令打印','1'),('Retail_CmdPrint_Port','打印端口',@Port)",
+                new[] { new System.Data.SQLite.SQLiteParameter("@Port", port) });
+            BufferList.ResetBufferList();
+            try
+            {
+                new PosPrint().IntegralToBalancePrint("V001", "张三", 100, 20, 1, 11);
+                PosPrint printer = FactoryPrint.GetPrintObj("");
+                Assert.IsType<ZhiLingPrint>(printer);
+                printer.ExecPrint(true, true);
+
+                Assert.Contains("积分转储单", Encoding.UTF8.GetString(File.ReadAllBytes(port)));
+            }
+            finally
+            {
+                ExecuteNonQuery_Base("delete from SysSetting where Id in ('PrintType','Retail_IsUsingCmdPrint','Retail_CmdPrint_Port')");
+                BufferList.ResetBufferList();
+                File.Delete(port);
+            }
+        }
+    }
+}
