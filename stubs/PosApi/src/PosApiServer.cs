@@ -510,7 +510,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 升级包放在 Upgrade/{版本号}/ 下；取最高版本，与客户端不同则返回其文件，否则不升级
+        /// 升级包放在 Upgrade/{版本号}/ 下；取最高版本，与客户端不同则返回其文件（Upgrade/ 下的相对路径，下载时原样作 FielPath 发回），否则不升级
         /// </summary>
         private ServerInfo CheckUpgradeVersion(JObject client)
         {
@@ -527,7 +527,7 @@ namespace PosApi
                 UpgradeType = 99,
                 ServerVersion = latest.Name,
                 UpgradeFoder = latest.Name,
-                Files = latest.GetFiles().Select(f => f.Name).ToList()
+                Files = latest.GetFiles().Select(f => Path.Combine(latest.Name, f.Name)).ToList()
             };
         }
 
@@ -575,7 +575,7 @@ namespace PosApi
         private KMFile DownloadFile(JObject r)
         {
             KMFile file = r.ToObject<KMFile>();
-            string full = Path.GetFullPath(Path.Combine(UpgradeRoot, file.FielPath ?? "", file.FileName ?? ""));
+            string full = Path.GetFullPath(Path.Combine(UpgradeRoot, file.FielPath ?? ""));
             if (!full.StartsWith(Path.GetFullPath(UpgradeRoot) + Path.DirectorySeparatorChar) || !File.Exists(full))
             {
                 throw new FileNotFoundException("升级文件不存在", file.FileName);

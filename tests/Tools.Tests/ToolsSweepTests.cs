@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using CybeLix;
+using PosApi;
+using Xunit;
+
+namespace Tools.Tests
+{
+    /// <summary>
+    /// The POS's check for a newer upgrade program (AppStartUtil.UpThegrade) against the /posapi stand-in: each file
+    /// the check lists is fetched in 100 KB pieces with the listed path sent back as FielPath.
+    /// </summary>
+    public class ToolsSweepTests
+    {
+        [Fact]
+        public void UpgraderPackageListedByTheCheckDownloads()
+        {
+            string versionDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade", "V10.2022.10.01.01");
+            Directory.CreateDirectory(versionDir);
+            byte[] zip = new byte[250000];
+            new Random(1).NextBytes(zip);
+            File.WriteAllBytes(Path.Combine(versionDir, "EllaDex_Setup.zip"), zip);
+            string url = "http://127.0.0.1:" + StoreServer.Tests.SiteFixture.FreePort();
+            PosApiServer server = new PosApiServer(new Seed(null), new Store(null), "", "");
+            server.Start(url + "/");
+            try
+            {
+                ClientGlobal.BaseAddress = url;
+                ServerInfo info = new UpgradeClient().CheckUpgradeVersion(new ClientUpgradeInfo { ClientVersion = "V10.2022.09.30.01" });
+                string listed = Assert.Single(info.Files);
+                KMFile file = new KMFile { FielPath = listed, FileName = new FileInfo(listed).Name, OffSet = 102400 };
+                MemoryStream got = new MemoryStream();
+                do
+                {
+                    file.CurrentIndex = got.Length;
+                    file.FileData = null;
+                    file = new UpgradeClient().DownloadFile(file);
+                    got.Write(file.FileData, 0, file.FileData.Length);
+                } while (got.Length < file.FileSize);
+                Assert.True(zip.SequenceEqual(got.ToArray()));
+            }
+            finally
+            {
+                server.Stop();
+                Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade"), true);
+            }
+        }
+    }
+}
