@@ -8,16 +8,20 @@ using Xunit;
 namespace Tools.Tests
 {
     /// <summary>
-    /// The POS's check for a newer upgrade program (AppStartUtil.UpThegrade) against the /posapi stand-in: each file
-    /// the check lists is fetched in 100 KB pieces with the listed path sent back as FielPath.
+    /// The POS's check for a newer upgrade program (AppStartUtil.UpThegrade) against the /posapi stand-in: it is offered
+    /// the upgrade program's package, not the POS's, and each file the check lists is fetched in 100 KB pieces with the
+    /// listed path sent back as FielPath.
     /// </summary>
     public class ToolsSweepTests
     {
         [Fact]
         public void UpgraderPackageListedByTheCheckDownloads()
         {
-            string versionDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade", "V10.2022.10.01.01");
+            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            string versionDir = Path.Combine(baseDir, "UpThegradePack", "V10.2022.10.01.01");
             Directory.CreateDirectory(versionDir);
+            Directory.CreateDirectory(Path.Combine(baseDir, "Upgrade", "V20.29.16.20221001"));
+            File.WriteAllText(Path.Combine(baseDir, "Upgrade", "V20.29.16.20221001", "KMShopOnLine_Setup_V20.29.16.20221001.zip"), "pos");
             byte[] zip = new byte[250000];
             new Random(1).NextBytes(zip);
             File.WriteAllBytes(Path.Combine(versionDir, "EllaDex_Setup.zip"), zip);
@@ -28,6 +32,7 @@ namespace Tools.Tests
             {
                 ClientGlobal.BaseAddress = url;
                 ServerInfo info = new UpgradeClient().CheckUpgradeVersion(new ClientUpgradeInfo { ClientVersion = "V10.2022.09.30.01" });
+                Assert.Equal("V10.2022.10.01.01", info.ServerVersion);
                 string listed = Assert.Single(info.Files);
                 KMFile file = new KMFile { FielPath = listed, FileName = new FileInfo(listed).Name, OffSet = 102400 };
                 MemoryStream got = new MemoryStream();
@@ -43,7 +48,8 @@ namespace Tools.Tests
             finally
             {
                 server.Stop();
-                Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade"), true);
+                Directory.Delete(Path.Combine(baseDir, "Upgrade"), true);
+                Directory.Delete(Path.Combine(baseDir, "UpThegradePack"), true);
             }
         }
     }

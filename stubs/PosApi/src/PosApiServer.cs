@@ -181,9 +181,10 @@ namespace PosApi
                 return true;
             };
 
-            // 升级检查（POS 启动时的 CheckVersion 与升级工具的 CheckUpgradeVersion 同看 Upgrade/ 下的包）、下载
-            _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b));
-            _post["Upgrade/CheckVersion"] = _post["Upgrade/CheckUpgradeVersion"];
+            // 升级检查（POS 启动时的 CheckVersion 看 Upgrade/ 下的 POS 包，升级工具的 CheckUpgradeVersion 看 UpThegradePack/
+            // 下的升级工具包，如门店服务器的 posUpgradePackDir 与 posUpThegradePackDir）、下载
+            _post["Upgrade/CheckUpgradeVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b), "UpThegradePack");
+            _post["Upgrade/CheckVersion"] = (q, b) => CheckUpgradeVersion(JObject.Parse(b), "Upgrade");
             _post["Upgrade/DownloadFile"] = (q, b) => DownloadFile(JObject.Parse(b));
             // 服务器时间：POS 连门店服务器（IShopWCFService）的首个请求前取它做 APIKey
             _get["Upgrade/GetIISServerCurrentTime"] = (q, b) => DateTime.Now;
@@ -504,19 +505,15 @@ namespace PosApi
                 .OrderBy(id => id, StringComparer.Ordinal).LastOrDefault() ?? "";
         }
 
-        private string UpgradeRoot
-        {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Upgrade"); }
-        }
-
         /// <summary>
-        /// 升级包放在 Upgrade/{版本号}/ 下；取最高版本，与客户端不同则返回其文件（Upgrade/ 下的相对路径，下载时原样作 FielPath 发回），否则不升级
+        /// 升级包放在 exe 旁 folder/{版本号}/ 下；取最高版本，与客户端不同则返回其文件（exe 旁的相对路径，下载时原样作 FielPath 发回），否则不升级
         /// </summary>
-        private ServerInfo CheckUpgradeVersion(JObject client)
+        private ServerInfo CheckUpgradeVersion(JObject client, string folder)
         {
             string clientVersion = (string)client["ClientVersion"];
-            DirectoryInfo latest = Directory.Exists(UpgradeRoot)
-                ? new DirectoryInfo(UpgradeRoot).GetDirectories().OrderBy(d => d.Name, StringComparer.Ordinal).LastOrDefault()
+            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+            DirectoryInfo latest = Directory.Exists(root)
+                ? new DirectoryInfo(root).GetDirectories().OrderBy(d => d.Name, StringComparer.Ordinal).LastOrDefault()
                 : null;
             if (latest == null || latest.Name == clientVersion || latest.GetFiles().Length == 0)
             {
@@ -527,7 +524,7 @@ namespace PosApi
                 UpgradeType = 99,
                 ServerVersion = latest.Name,
                 UpgradeFoder = latest.Name,
-                Files = latest.GetFiles().Select(f => Path.Combine(latest.Name, f.Name)).ToList()
+                Files = latest.GetFiles().Select(f => Path.Combine(folder, latest.Name, f.Name)).ToList()
             };
         }
 
@@ -575,8 +572,8 @@ namespace PosApi
         private KMFile DownloadFile(JObject r)
         {
             KMFile file = r.ToObject<KMFile>();
-            string full = Path.GetFullPath(Path.Combine(UpgradeRoot, file.FielPath ?? ""));
-            if (!full.StartsWith(Path.GetFullPath(UpgradeRoot) + Path.DirectorySeparatorChar) || !File.Exists(full))
+            string full = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file.FielPath ?? ""));
+            if (!new[] { "Upgrade", "UpThegradePack" }.Any(d => full.StartsWith(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, d) + Path.DirectorySeparatorChar)) || !File.Exists(full))
             {
                 throw new FileNotFoundException("升级文件不存在", file.FileName);
             }
