@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CybeLix;
 using PosApi;
 using Xunit;
@@ -50,6 +51,32 @@ namespace Tools.Tests
                 server.Stop();
                 Directory.Delete(Path.Combine(baseDir, "Upgrade"), true);
                 Directory.Delete(Path.Combine(baseDir, "UpThegradePack"), true);
+            }
+        }
+
+        /// <summary>
+        /// After the POS has upgraded the upgrade program, a POS upgrade starts EllaDex from Upgrade/, not the old copy
+        /// that AppStartUtil.UpThegrade backed up beside it (UpgradeUtil.LaunchUpgradeApp's search, from the POS folder up).
+        /// </summary>
+        [Fact]
+        public void PosUpgradeStartsTheUpgradeProgramInUpgradeNotItsBackup()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "ToolsSweep_" + Guid.NewGuid().ToString("N"));
+            string[] dirs = { "BravoVo", "Upgrade", "UpThegradeDownload_UpergradeBackUp_V10.2022.09.30.01_20261214045517" };
+            foreach (string d in dirs) Directory.CreateDirectory(Path.Combine(root, d));
+            File.WriteAllText(Path.Combine(root, dirs[1], "EllaDex.exe"), "");
+            File.WriteAllText(Path.Combine(root, dirs[2], "EllaDex.exe"), "");
+            string bravoVo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "002_BravoVo", "bin",
+                new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name, "net48", "BravoVo.exe");
+            MethodInfo search = Assembly.LoadFrom(bravoVo).GetType("BravoVo.UpgradeService.UpgradeUtil")
+                .GetMethod("SearchUpgradeDirInPath", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                Assert.Equal(Path.Combine(root, "Upgrade", "EllaDex.exe"), search.Invoke(null, new object[] { Path.Combine(root, "BravoVo") }));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
             }
         }
     }

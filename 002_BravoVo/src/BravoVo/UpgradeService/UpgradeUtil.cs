@@ -138,8 +138,10 @@ namespace BravoVo.UpgradeService
         /// <returns></returns>
         static string SearchUpgradeDirInPath(string searchDir)
         {
-            // The search covers every subfolder, and the first match in enumeration order wins.
+            // The search covers every subfolder, and the first match by path, compared without case as Windows lists
+            // them, wins (Upgrade before the UpThegradeDownload_UpergradeBackUp_* copy of the old upgrade program).
             string[] files = Directory.GetFiles(searchDir, "EllaDex.exe", SearchOption.AllDirectories);
+            Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             if (files.Length > 0)
             {
                 return files[0];
