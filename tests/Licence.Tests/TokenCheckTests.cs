@@ -34,9 +34,11 @@ namespace Licence.Tests
                 var service = (BraroMex)Activator.CreateInstance(typeof(BraroMex), true);
 
                 var ex = Assert.Throws<InvalidOperationException>(() => service.Test(ForgedToken()));
+                Assert.Null(service.AddInstallInfo(new InstallRec(), ForgedToken()));
+                Assert.Null(service.GetAllUrlAddrs(ForgedToken()));
 
                 Assert.Equal("校验不通过", ex.Message);
-                Assert.Equal("Test", db.Scalar("select MethodName from IllegalRequest where CustId = 'cust-1'"));
+                Assert.Equal("Test,AddInstallInfo,GetAllUrlAddrs", db.Scalar("select group_concat(MethodName) from IllegalRequest where CustId = 'cust-1'"));
             }
         }
 
