@@ -142,6 +142,11 @@ namespace PosApi
                     && (Blank(Arg(q, "CustomerName")) || ((string)c["Name"] ?? "").Contains(Arg(q, "CustomerName")))
                     && (Blank(Arg(q, "Mobile")) || ((string)c["Mobile"] ?? "").Contains(Arg(q, "Mobile"))))
                 .Select(c => new JObject { ["Id"] = c["Id"] ?? c["CustomerId"], ["Name"] = c["Name"], ["Linkman"] = c["Linkman"] ?? "", ["Mobile"] = c["Mobile"] ?? "", ["SalesMan"] = c["SalesMan"] ?? "" }).ToList();
+            // 要货模板（种子 EnquiryTemplate，OperBranchId 为配送基准机构，空为全部；明细 Details 随同步下发）：编号或名称含筛选字
+            _get["Sheet/GetEnquiryTemplate"] = (q, b) => _seed.Table("EnquiryTemplate")
+                .Where(t => (Blank((string)t["OperBranchId"]) || Eq(t["OperBranchId"], Arg(q, "branchId")))
+                    && (Blank(Arg(q, "templateId")) || ((string)t["Id"]).Contains(Arg(q, "templateId")) || ((string)t["Name"] ?? "").Contains(Arg(q, "templateName"))))
+                .Select(t => new JObject { ["Id"] = t["Id"], ["Name"] = t["Name"], ["Memo"] = t["Memo"] ?? "" }).ToList();
             _get["Sheet/GetItemSalesPrice"] = (q, b) =>
             {
                 JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "barCode"));
