@@ -204,6 +204,15 @@ namespace PosApi
             // 带上其券类 GiftTicketCls 的类型、面值、赠品与限用
             _get["GiftTicket/GetGiftCertificateEntity"] = (q, b) => GiftCertificate(Arg(q, "giftCardNo"));
 
+            // 折扣码（销售界面扫入 Z/B 开头的码）：种子 FreshDiscountCode（FreshFlag 1）或 CommonDiscountCode 单据，如 POS 本地的查询
+            _get["FreshDiscountCode/GetDiscountCodeList"] = (q, b) => DiscountCodes(Arg(q, "FreshFlag") == "1" ? "FreshDiscountCode" : "CommonDiscountCode",
+                Arg(q, "discountCode"), Arg(q, "itemid"), Arg(q, "itemclsid") ?? "");
+            // 折扣码是否已用：存档的销售单有该码的行（给了商品或类别时，配该行的商品或类别）
+            _get["FreshDiscountCode/CheckedFreshDiscountCodeUsed"] = _get["CommonDiscountCode/CheckedCommonDiscountCodeUsed"] = (q, b) => _store.List("Retail")
+                .SelectMany(r => (r["Details"] as JArray ?? new JArray()).OfType<JObject>())
+                .Any(d => Eq(d["DiscountCode"], Arg(q, "code")) && (string.IsNullOrEmpty(Arg(q, "itemId")) || Eq(d["ItemId"], Arg(q, "itemId")))
+                    && (string.IsNullOrEmpty(Arg(q, "itemClsId")) || Eq(d["ItemClsId"], Arg(q, "itemClsId"))));
+
             // RalneRel 后台档案备份
             _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
             _get["Sys/GetBaseData"] = (q, b) => BaseData(q);
@@ -529,6 +538,22 @@ namespace PosApi
                 UpgradeFoder = latest.Name,
                 Files = latest.GetFiles().Select(f => f.Name).ToList()
             };
+        }
+
+        /// <summary>
+        /// 有效期内（DBeginDate 之后、至 DEndDate）的折扣码明细：单据带码时配商品或类别（明细类别为商品类别的前缀），
+        /// 单据不带码时按明细的码（多码）配商品；列如 POS 所读：折扣值在前，branchid 为单据的 BranchId
+        /// </summary>
+        private List<JObject> DiscountCodes(string table, string code, string itemId, string itemClsId)
+        {
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            return Rows(table, "Id").Where(h => string.CompareOrdinal(now, (string)h["DBeginDate"] ?? "") > 0 && string.CompareOrdinal(now, (string)h["DEndDate"] ?? "") <= 0)
+                .SelectMany(h => (h["Details"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new { h, d }))
+                .Where(x => string.IsNullOrEmpty((string)x.h["DiscountCode"]) ? Eq(x.d["DiscountCode"], code) && Eq(x.d["ItemId"], itemId)
+                    : Eq(x.h["DiscountCode"], code) && (Eq(x.d["ItemId"], itemId) || (!string.IsNullOrEmpty((string)x.d["ItemClsId"]) && itemClsId.StartsWith((string)x.d["ItemClsId"]))))
+                .Select(x => new JObject { ["DiscountValue"] = x.h["DiscountValue"], ["ReuseFlag"] = x.d["ReuseFlag"] ?? x.h["ReuseFlag"], ["ItemId"] = x.d["ItemId"],
+                    ["ItemClsId"] = x.d["ItemClsId"], ["DiscountFlag"] = x.h["DiscountFlag"], ["branchid"] = (string)x.h["BranchId"] ?? "" })
+                .ToList();
         }
 
         /// <summary>

@@ -1,0 +1,56 @@
+using System.IO;
+using BravoVo;
+using BravoVo.MenuSetting;
+using BravoVo.UserControls.RetailPos;
+using CybeLix;
+using JalnoVo;
+using MiraRen;
+using PelroTor;
+using PosApi;
+using Xunit;
+
+namespace PosScreens.Tests
+{
+    /// <summary>The sale screen's price rules that ask the head office (the /posapi stand-in).</summary>
+    [Collection("pos")]
+    public class SaleRulesSweepTests : SQLiteHelper
+    {
+        [Fact]
+        public void DiscountCode_ScannedAfterAnItem_DiscountsItsLine_AndIsCheckedForReuse()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "salerules-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "seed.json"), "{\"Tables\":{\"CommonDiscountCode\":[{\"FlowId\":1,\"Id\":\"CD01\",\"BranchId\":\"\",\"DiscountCode\":\"B0001\","
+                + "\"DBeginDate\":\"2024-01-01\",\"DEndDate\":\"2099-12-31\",\"DiscountValue\":\"8\",\"ReuseFlag\":\"0\",\"DiscountFlag\":\"1\",\"Details\":[{\"SheetId\":\"CD01\",\"ItemId\":\"100001\",\"ItemClsId\":\"\"}]}]}}");
+            int port = HeadOffice.FreePort();
+            var server = new PosApiServer(new Seed(Path.Combine(dir, "seed.json")), new Store(null), "", "");
+            server.Start("http://127.0.0.1:" + port + "/");
+            try
+            {
+                ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
+                MainMenuForm.isInternet = true;
+                User.posBranchId = User.posStorageId = "0101";
+                TempRetail.Sellwaystr = "销售";
+                using (var list = new leftList())
+                {
+                    // the sale screen (RetailPages) takes the totals through this event
+                    list.ItemSumEvent += delegate { };
+                    var line = new ItemSellDetailEntry { ItemId = "100001", ItemName = "矿泉水", ItemBarcode = "6900000000017", ItemClsId = "01", ItemBrandId = "", FreshFlag = "0", ValuationFlag = "0",
+                        PresentFlag = "0", PromotionFlag = "0", PickUpType = "", PosPrintFlag = "", RetailPrice = 2, ItemSellprice = 2, ItemQuantity = 1, ItemPriceSum = 2, SeqNum = 1 };
+                    list.ItemListPanel.Controls.Add(line);
+                    string message;
+                    list.DiscountByCode("B0001", out message);
+                    Assert.Equal("", message);
+                    Assert.Equal(1.6, line.ItemSellprice, 6);
+                    Assert.Equal("B0001", line.DiscountCode);
+                }
+            }
+            finally
+            {
+                MainMenuForm.isInternet = false;
+                server.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
