@@ -1,5 +1,6 @@
 using System.IO;
 using BravoVo;
+using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.RetailPos;
 using CybeLix;
@@ -11,7 +12,7 @@ using Xunit;
 
 namespace PosScreens.Tests
 {
-    /// <summary>The sale screen's price rules that ask the head office (the /posapi stand-in).</summary>
+    /// <summary>The sale screen's price rules: its line totals, and the discount codes it asks the head office (the /posapi stand-in) about.</summary>
     [Collection("pos")]
     public class SaleRulesSweepTests : SQLiteHelper
     {
@@ -50,6 +51,32 @@ namespace PosScreens.Tests
                 MainMenuForm.isInternet = false;
                 server.Stop();
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LineRoundingToJiao_TruncatesTheCentAmount()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("insert into SysSetting(Id,Name,Value) values('Retail_ReceivableAmt_ValueRoundP','商品金额抹零','1')");
+            BufferList.ResetBufferList();
+            try
+            {
+                using (var list = new leftList())
+                {
+                    list.ItemSumEvent += delegate { };
+                    var line = new ItemSellDetailEntry { ItemId = "100003", ItemName = "散装糖果", ItemBarcode = "6900000000048", ItemClsId = "01", ItemBrandId = "", FreshFlag = "0", ValuationFlag = "0",
+                        PresentFlag = "0", PromotionFlag = "0", PickUpType = "", PosPrintFlag = "", RetailPrice = 0.7, ItemSellprice = 0.7, ItemQuantity = 3, SeqNum = 1 };
+                    list.ItemListPanel.Controls.Add(line);
+                    list.SumItemListAmt();
+                    // 3 x 0.70 is 2.10; the product in binary is 2.0999...
+                    Assert.Equal(2.1, line.ItemPriceSum, 6);
+                }
+            }
+            finally
+            {
+                ExecuteNonQuery_Base("delete from SysSetting where Id='Retail_ReceivableAmt_ValueRoundP'");
+                BufferList.ResetBufferList();
             }
         }
     }

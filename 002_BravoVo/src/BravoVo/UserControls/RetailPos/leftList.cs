@@ -616,11 +616,11 @@ namespace BravoVo.UserControls.RetailPos
             {
                 string discount = "无";
                 // By default the line total is rounded to two decimals. The rounding setting then
-                // overrides this from the raw product.
+                // rounds this cent amount, so binary fractions do not leak into the truncating casts.
                 item.ItemPriceSum = Quanerel.Core.BaseUtil.VarToFloat((item.ItemQuantity * item.ItemSellprice).ToString("f2"));
                 if (!string.IsNullOrEmpty(Retail_ReceivableAmt_ValueRoundP))
                 {
-                    var sumObj = (item.ItemQuantity * item.ItemSellprice);
+                    var sumObj = item.ItemPriceSum;
                     switch (Retail_ReceivableAmt_ValueRoundP)
                     {
                         case "0":
