@@ -56,7 +56,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // return flags are reset to "-1" so later code sees no return in progress.
                 leftList1.SetRetailBackgroundImage("0");
                 Share.Log("退出退货模式", true);
-                WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.SaleView, "退出练习模式", OpertionPattern.退出);
+                WCF.Common.ServiceOpertion.UploadPosOpertion(OpertionType.SaleView, "退出退货模式", OpertionPattern.退出);
                 LoadRetailPage(null, null, false);
                 ShowItemCommendPicture2.Exec(leftList1);
                 retailReturnFlag = "-1";
