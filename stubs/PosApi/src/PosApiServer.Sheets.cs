@@ -360,7 +360,7 @@ namespace PosApi
         }
 
         /// <summary>
-        /// 门店库存（StockEntity 各列）：种子 Stock 行，加已审核、带出入库标志（IOFlag）的单据明细，
+        /// 门店库存（StockEntity 各列）：种子 Stock 行，加已审核、带出入库标志（IOFlag）的单据明细，减上传的销售明细（退货为负数量），
         /// 数量乘包装因子；branchId 为空时列出各门店
         /// </summary>
         private List<JObject> Stock(string itemIdOrBarcode, string branchId)
@@ -390,6 +390,15 @@ namespace PosApi
                         double factor = (double?)line["UnitFactor"] ?? 0;
                         qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) + io * ((double?)line["ItemQty"] ?? 0) * (factor > 0 ? factor : 1);
                     }
+                }
+            }
+            foreach (JObject sale in _store.List("Retail"))
+            {
+                string b = ((string)sale["BranchId"] ?? "").Trim();
+                foreach (JObject line in (sale["Details"] as JArray ?? new JArray()).OfType<JObject>().Where(l => Eq(l["ItemId"], itemId)))
+                {
+                    double factor = (double?)line["UnitFactor"] ?? 0;
+                    qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) - ((double?)line["ActualQty"] ?? 0) * (factor > 0 ? factor : 1);
                 }
             }
             return qty.Where(p => Blank(branchId) || Eq(p.Key, branchId)).Select(p => new JObject
