@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +8,9 @@ using System.Windows.Forms;
 using BravoVo;
 using BravoVo.MenuSetting;
 using CybeLix;
+using DorraVik;
+using JalnoVo;
+using Newtonsoft.Json.Linq;
 using PelroTor;
 using PosApi;
 using Xunit;
@@ -14,8 +19,24 @@ namespace PosScreens.Tests
 {
     /// <summary>The query screens against what was sold.</summary>
     [Collection("pos")]
-    public class ReportsSweepTests
+    public class ReportsSweepTests : MiraRen.SQLiteHelper
     {
+        [Fact]
+        public void HandIn_LeavesTheExampleSeedsCashForTheCashierToCount()
+        {
+            string dir = Path.GetDirectoryName(typeof(PosApiServer).Assembly.Location);
+            JObject cash = new Seed(Path.Combine(dir, "seed.example.json")).Table("Payment").Single(p => (string)p["Name"] == "现金");
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from Payment; insert into Payment(Id,Name,PosFlag) values(@Id,'现金','1')", new[] { new SQLiteParameter("@Id", (string)cash["PaymentId"]) });
+            new RetailBLL().InsertRetail(new Retail { Id = "1261214090001", Type = "RS", BranchId = "0101", SellWay = "A", Amount = 4, BusinessDate = "2026-12-14",
+                OperId = "1001", OperDate = "2026-12-14 09:00:00", OperBranchId = "0101", PosId = "9", DutyTime = "2026-12-14",
+                RetailEntryList = new List<RetailEntry>(),
+                RetailPayList = new List<RetailPay> { new RetailPay { Sequence = 1, SellWay = "A", PayWay = (string)cash["PaymentId"], CoinId = "RMB", ExchangeRate = 1, PayAmt = 4 } } }, null);
+
+            DataRow row = new HandInMoneyBll().payWay("0101", "1001", "2026-12-14").Rows.Cast<DataRow>().Single(r => (string)r["PayWay"] == "现金");
+            Assert.Equal("", row["PayAmt"]);
+        }
+
         [Fact]
         public void StockQuery_TakesTheUploadedSalesOffTheStock()
         {
