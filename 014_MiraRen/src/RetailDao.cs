@@ -822,7 +822,7 @@ namespace MiraRen
             }
 
             sql = sql + " and Retail.BusinessDate between @BeginDate and @EndDate";
-            lstParameter.Add(new SQLiteParameter("@BeginDate", BeginDate.Trim() == "" ? " 2000-1-1 " : BeginDate));
+            lstParameter.Add(new SQLiteParameter("@BeginDate", BeginDate.Trim() == "" ? " 2000-1-1 " : BaseUtil.VarToDate(BeginDate).ToString("yyyy-MM-dd")));
             lstParameter.Add(new SQLiteParameter("@EndDate", EndDate.Trim() == "" ? DateTime.Today.AddDays(1).ToShortDateString() : EndDate));
 
             sql += "      group by Retail.BranchId,Branch.Name,rtrim(Operator.Name)   ";
