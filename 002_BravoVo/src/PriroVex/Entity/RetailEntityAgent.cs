@@ -170,7 +170,8 @@ namespace PriroVex.Entity
                                         Sequence = retailPayDr["Sequence"].ToString(),
                                         SheetId = retailPayDr["SheetId"].ToString(),
                                         CardBalance = retailPayDr["CardBalance"].ToString(),
-                                        OrderId =retailPayDr["IsOnLineGift"].ToString(),
+                                        IsOnLineGift = retailPayDr["IsOnLineGift"].ToString(),
+                                        OrderId = retailPayDr["OrderId"].ToString(),
                                         ShopCouponAmt = BaseUtil.VarToFloat(retailPayDr["ShopCouponAmt"]),
                                         ShopCouponAmtMemo = retailPayDr["ShopCouponAmtMemo"].ToString(),
                                     });
