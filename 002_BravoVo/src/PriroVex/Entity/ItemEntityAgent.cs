@@ -618,7 +618,7 @@ namespace PriroVex.Entity
                         SQLiteHelper.ExecuteNonQuery_Base(transInfo.DeleteCommand.CommandText, tran, transInfo.DeleteCommand.Parameters.Cast<SQLiteParameter>().ToArray());
                     }
                     //执行插入语句
-                    if (transInfo.InsertCommand != null)
+                    if (transInfo.InsertCommand != null && !transInfo.IsDelete)
                     {
                         SQLiteHelper.ExecuteNonQuery_Base(transInfo.InsertCommand.CommandText, tran, transInfo.InsertCommand.Parameters.Cast<SQLiteParameter>().ToArray());
                         row++;
