@@ -44,6 +44,40 @@ namespace PosScreens.Tests
         }
 
         [Fact]
+        public void ManualSync_RefreshesTheSaleScreensItemCache()
+        {
+            CreateConnectionString_Base();
+            int flowId = Convert.ToInt32(ExecuteDataTable_Base("select ifnull(maxFlowId,0) from ts_t_transtype_info where funname='ItemEntity'").Rows[0][0]) + 1;
+            Directory.CreateDirectory(_dir);
+            File.WriteAllText(Path.Combine(_dir, "seed.json"), "{\"Tables\":{\"Unit\":[{\"FlowId\":1,\"UnitId\":\"U9\",\"Name\":\"瓶\",\"Func\":\"A\"}],\"Item\":[{\"FlowId\":" + flowId
+                + ",\"Id\":\"260010\",\"Name\":\"调价商品\",\"Barcode\":\"6926000000109\",\"ItemClsId\":\"01\",\"UnitId\":\"U9\",\"RetailPrice\":6.5,\"Func\":\"A\"}]}}");
+            // the server the POS is set to (IShopWCFService in the config), whose status page NetworkTool checks
+            _server = new PosApiServer(new Seed(Path.Combine(_dir, "seed.json")), new Store(Path.Combine(_dir, "store.json")), "", "");
+            _server.Start("http://127.0.0.1:" + new Uri(BravoVo.Setting.ConfigUtil.GetClickNodeAttr("IShopWCFService")).Port + "/");
+            ClientGlobal.BaseAddress = BravoVo.Setting.ConfigUtil.GetApiBaseAddress();
+            User.posBranchId = "0101";
+            User.Retail_OpenYs = false;
+            for (int i = 0; i < 40 && !BravoVo.App_Code.NetworkTool.Instance().Internet; i++) System.Threading.Thread.Sleep(1000);
+            CacheInfo.ItemList = new System.Collections.Generic.List<JalnoVo.Item>();
+            // PriroVex's connection is made beside Application.StartupPath, which in a test is the test host's folder
+            typeof(PriroVex.ConnectionManager).GetField("Con", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new System.Data.SQLite.SQLiteConnection("Data Source=\"" + Path.Combine(Path.GetDirectoryName(typeof(SQLiteHelper).Assembly.Location), "TestData/BravoVo_Data_Base") + "\""));
+
+            using (var form = new BravoVo.Trans.TransHome())
+            {
+                form.Show();
+                form.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "开始同步").PerformClick();
+                for (int i = 0; i < 300 && form.Controls.OfType<System.Windows.Forms.Label>().First().Text != "同步完成。"; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+
+            Assert.Equal(6.5, CacheInfo.ItemList.Single(t => t.Id == "260010").RetailPrice);
+        }
+
+        [Fact]
         public void UnsentSale_IsUploadedAtTheNextSync_WithItsPaymentsOrderId()
         {
             CreateConnectionString_Sale();

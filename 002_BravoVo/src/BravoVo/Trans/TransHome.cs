@@ -49,7 +49,7 @@ namespace BravoVo.Trans
             this.btnStart.Enabled = false;
             this.btnClose.Enabled = false;
             this.NotifyUI("正在同步数据…");
-            SyncEngine engine = new SyncEngine(this, true, true, 1, "");
+            SyncEngine engine = new SyncEngine(this, true, true, 2, "");
             new Thread(engine.StartSync) { IsBackground = true }.Start();
         }
 
