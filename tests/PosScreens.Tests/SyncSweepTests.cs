@@ -26,8 +26,8 @@ namespace PosScreens.Tests
             Directory.Delete(_dir, true);
         }
 
-        /// <summary>The targeted sync named <paramref name="content"/> from the stand-in seeded with <paramref name="seedJson"/>.</summary>
-        private void Sync(string seedJson, string content)
+        /// <summary>The sync <paramref name="key"/> (targeted at <paramref name="content"/>) from the stand-in seeded with <paramref name="seedJson"/>.</summary>
+        private void Sync(string seedJson, string content, int key = 4)
         {
             Directory.CreateDirectory(_dir);
             File.WriteAllText(Path.Combine(_dir, "seed.json"), seedJson);
@@ -40,7 +40,16 @@ namespace PosScreens.Tests
             // LoginSync's static instance points the client at the configured server when it is first made
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(BravoVo.LoginSync).TypeHandle);
             ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
-            new SyncEngine(null, false, false, 4, content).SetServiceReady();
+            CreateConnectionString_Base();
+            new SyncEngine(null, false, false, key, content).SetServiceReady();
+        }
+
+        [Fact]
+        public void LogoSync_KeepsItsMarker()
+        {
+            Sync("{\"Tables\":{\"LogoPic\":[{\"FlowId\":3,\"LogoPicture\":\"iVBORw0KGgo=\",\"Memo\":\"门店标志\",\"Func\":\"A\"}]}}", "", 3);
+
+            Assert.Equal(3L, Convert.ToInt64(ExecuteDataTable_Base("select maxFlowId from ts_t_transtype_info where funname='LogoPic'").Rows[0][0]));
         }
 
         [Fact]

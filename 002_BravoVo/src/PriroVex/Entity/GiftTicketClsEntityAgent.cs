@@ -19,7 +19,7 @@ namespace PriroVex.Entity
         }
         public override string Name
         {
-            get { return "礼券类别"; }
+            get { return "礼券定义"; }
         }
 
         /// <summary>

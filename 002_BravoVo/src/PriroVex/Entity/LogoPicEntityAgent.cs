@@ -18,7 +18,7 @@ namespace PriroVex.Entity
         }
         public override string Name
         {
-            get { return "登录LOGO"; }
+            get { return "posLogo"; }
         }
         public override string KeyWordValue
         {

@@ -28,7 +28,7 @@ namespace PriroVex.Entity
         {
             get
             {
-                return "便民类型";
+                return "便民类别";
             }
         }
 

@@ -23,7 +23,7 @@ namespace PriroVex.Entity
 
         public override string Name
         {
-            get { return "包装盒关联门店"; }
+            get { return "包装盒关联机构"; }
         }
 
         public override bool IsDelete
