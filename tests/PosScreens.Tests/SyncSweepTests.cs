@@ -72,6 +72,8 @@ namespace PosScreens.Tests
             typeof(PriroVex.ConnectionManager).GetField("Con", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, new System.Data.SQLite.SQLiteConnection("Data Source=\"" + Path.Combine(Path.GetDirectoryName(typeof(SQLiteHelper).Assembly.Location), "TestData/BravoVo_Data_Base") + "\""));
 
+            // the full sync replaces the shipped hot-key rows with the stand-in's (none here); other tests use them
+            ExecuteNonQuery_Base("drop table if exists SyncSweepHotKeys; create table SyncSweepHotKeys as select * from SysHotKeyConfig");
             using (var form = new BravoVo.Trans.TransHome())
             {
                 form.Show();
@@ -83,6 +85,7 @@ namespace PosScreens.Tests
                 }
             }
 
+            ExecuteNonQuery_Base("delete from SysHotKeyConfig; insert into SysHotKeyConfig select * from SyncSweepHotKeys; drop table SyncSweepHotKeys");
             Assert.Equal(6.5, CacheInfo.ItemList.Single(t => t.Id == "260010").RetailPrice);
         }
 
