@@ -1,11 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading;
 using BravoVo.App_Code;
 using CybeLix;
 using MiraRen;
@@ -20,28 +14,8 @@ namespace Pos.Tests
         [Fact]
         public void LeavingReturnMode_IsReportedAsLeavingReturnMode()
         {
-            // the head office: keeps the bodies posted to it
-            var bodies = new List<string>();
-            var listener = new HttpListener();
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch { return; }
-                    lock (bodies) bodies.Add(new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd());
-                    byte[] reply = Encoding.UTF8.GetBytes("{\"Code\":10,\"Message\":\"\",\"Data\":1}");
-                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                    ctx.Response.OutputStream.Close();
-                }
-            }) { IsBackground = true }.Start();
-            ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
+            // the head office: keeps the requests posted to it
+            var office = new PosScreens.Tests.HeadOffice(path => 1);
             // the network check's answer, kept 30 seconds (the test's config names no server for it to ask)
             NetworkTool net = NetworkTool.Instance();
             typeof(NetworkTool).GetProperty("InternetCode").GetSetMethod(true).Invoke(net, new object[] { "1" });
@@ -58,17 +32,17 @@ namespace Pos.Tests
                     Assert.Equal("退货", BravoVo.TempRetail.Sellwaystr);
                     SaleScreenTests.Answering("确定", SaleScreenTests.Server(page).RetailReturn);
                 });
-                lock (bodies)
+                lock (office.Requests)
                 {
-                    Assert.Contains("\"OpertionContent\":\"进入退货模式\"", bodies[0]);
-                    Assert.Contains("\"OpertionContent\":\"退出退货模式\"", bodies[1]);
+                    Assert.Contains("\"OpertionContent\":\"进入退货模式\"", office.Requests[0].Value);
+                    Assert.Contains("\"OpertionContent\":\"退出退货模式\"", office.Requests[1].Value);
                 }
             }
             finally
             {
                 typeof(NetworkTool).GetProperty("InternetCode").GetSetMethod(true).Invoke(net, new object[] { "-1" });
                 ExecuteNonQuery_Base("delete from SysSetting where Id='Retail_ReturnItem_ByRetailId'");
-                listener.Stop();
+                office.Dispose();
             }
         }
     }

@@ -1,11 +1,8 @@
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BravoVo.SheetInfo.SheetInfoForm;
 using BravoVo.UserControls;
-using CybeLix;
-using PosApi;
 using Xunit;
 
 namespace PosScreens.Tests
@@ -23,13 +20,8 @@ namespace PosScreens.Tests
         [Fact]
         public void TemplatePicker_ListsTheExampleTemplateOfTheDeliveryCentre()
         {
-            string dir = Path.GetDirectoryName(typeof(PosApiServer).Assembly.Location);
-            var server = new PosApiServer(new Seed(Path.Combine(dir, "seed.example.json")), new Store(null), "", "");
-            int port = HeadOffice.FreePort();
-            server.Start("http://127.0.0.1:" + port + "/");
-            ClientGlobal.BaseAddress = "http://127.0.0.1:" + port;
             MessageBoxWin.IsAutos = true;
-            try
+            OrderScreenTests.OverExampleSeed(() =>
             {
                 using (var picker = new Picker())
                 {
@@ -38,11 +30,7 @@ namespace PosScreens.Tests
                     DataTable list = (DataTable)picker.Grid.DataSource;
                     Assert.Equal("MB001", (string)Assert.Single(list.Rows.Cast<DataRow>())["Id"]);
                 }
-            }
-            finally
-            {
-                server.Stop();
-            }
+            });
         }
     }
 }

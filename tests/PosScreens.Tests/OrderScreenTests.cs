@@ -52,7 +52,8 @@ namespace PosScreens.Tests
             });
         }
 
-        private static void OverExampleSeed(Action act)
+        /// <summary>Runs <paramref name="act"/> with the POS pointed at the /posapi stand-in over its example seed.</summary>
+        internal static void OverExampleSeed(Action act)
         {
             string dir = Path.GetDirectoryName(typeof(PosApiServer).Assembly.Location);
             var server = new PosApiServer(new Seed(Path.Combine(dir, "seed.example.json")), new Store(null), "", "");
