@@ -55,5 +55,19 @@ namespace DataLayer.Tests
             Assert.Equal("kg", line.UnitName);
             Assert.Equal(3, line.ActualQty);
         }
+
+        [Fact]
+        public void CashierSaleSum_CountsTheSalesOfTheFirstDayOfTheRange()
+        {
+            TestDb.ExecBase("insert into Branch(Id,Name) values('07','Store 7'); insert into Operator(Id,Name,Status,BranchId) values('1007','Bea','1','07')");
+            Retail sale = NewSale("RS0700000001");
+            sale.BranchId = sale.OperBranchId = "07";
+            sale.OperId = "1007";
+            new RetailBLL().InsertRetail(sale, null);
+
+            // 收银员销售汇总 asks for one day as RetailStatistic passes it: 00:00:00 to 23:59:59
+            System.Data.DataTable sum = new RetailBLL().GetSaleSum("1007", "2024-05-01 00:00:00", "2024-05-01 23:59:59", "07");
+            Assert.Equal(7.5, System.Convert.ToDouble(Assert.Single(sum.Rows.Cast<System.Data.DataRow>())["SalesAmt"]));
+        }
     }
 }
