@@ -20,7 +20,10 @@ namespace StoreServer.Tests
         public string BaseUrl { get; private set; }
         private readonly Process _host;
 
-        public SiteFixture()
+        public SiteFixture() : this(null) { }
+
+        /// <param name="prepare">changes the copied site folder (its Web.config) before the host starts</param>
+        protected SiteFixture(Action<string> prepare)
         {
             // tests/StoreServer.Tests/bin/<Configuration>/net48
             DirectoryInfo outDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
@@ -32,6 +35,7 @@ namespace StoreServer.Tests
             SiteDir = Path.Combine(Path.GetTempPath(), "StoreServerSite_" + Guid.NewGuid().ToString("N"));
             CopyDir(builtSite, SiteDir);
             Directory.CreateDirectory(Path.Combine(SiteDir, "UpgradePack"));
+            if (prepare != null) prepare(SiteDir);
 
             int port = FreePort();
             BaseUrl = string.Format("http://127.0.0.1:{0}/MireLio.Hosting", port);

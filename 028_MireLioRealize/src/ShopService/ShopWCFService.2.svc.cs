@@ -725,7 +725,7 @@ namespace MireLio.Realize.ShopService
         public bool IsSAAS()
         {
 
-            return ConfigurationManager.AppSettings["CityPlatForm"] == "true";
+            return ConfigurationManager.AppSettings["SAAS"] == "true";
         }
 
         /// <summary>

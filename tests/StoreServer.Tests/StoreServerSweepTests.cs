@@ -1,0 +1,33 @@
+using System.IO;
+using MireLio.Contract.IShopService;
+using Xunit;
+
+namespace StoreServer.Tests
+{
+    /// <summary>The store server started with SAAS mode on and the city platform off in its Web.config.</summary>
+    public class SaasSiteFixture : SiteFixture
+    {
+        public SaasSiteFixture() : base(dir =>
+        {
+            string config = Path.Combine(dir, "Web.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"SAAS\" value=\"false\"", "key=\"SAAS\" value=\"true\""));
+        })
+        { }
+    }
+
+    public class StoreServerSweepTests : IClassFixture<SaasSiteFixture>
+    {
+        private readonly SaasSiteFixture _site;
+
+        public StoreServerSweepTests(SaasSiteFixture site)
+        {
+            _site = site;
+        }
+
+        [Fact]
+        public void IsSAAS_AnswersTheSaasSetting()
+        {
+            Assert.True(_site.Channel<IShopWCFService>("Shop/ShopWCFService.svc").IsSAAS());
+        }
+    }
+}
