@@ -29,7 +29,7 @@ namespace BravoVo.Trans.Service
                 // With no cached entry, -1 counts every tracing row.
                 string sql = StreamUtil.Encrypt("select count(1) from "
                    + "ItemTracing where "
-                   + "FlowId>" + (info == null ? -1 : info.MaxFlowId), "ENCRYPTION_KEY_PLACEHOLDER");
+                   + "FlowId>" + (info == null ? -1 : info.MaxFlowId), "YOUR_KEY");
                 DataSet ds = tmpShopWCFService.GetFirstTranToXml(sql);
                 DataTable tmpTable = ds.Tables[0];
                 if (tmpTable != null && tmpTable.Rows.Count > 0)
