@@ -43,12 +43,28 @@ namespace WebHost
             while (listener.IsListening)
             {
                 HttpListenerContext ctx = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Serve(host, ctx));
+                ThreadPool.QueueUserWorkItem(_ => Serve(host, ctx, siteDir, vdir));
             }
             return 0;
         }
 
-        private static void Serve(SiteHost host, HttpListenerContext ctx)
+        /// <summary>IIS maps a URL to the site's folders and files ignoring case (the POS lowercases its server address).</summary>
+        private static string IisPath(string siteDir, string vdir, string path)
+        {
+            string root = vdir.TrimEnd('/');
+            if (!(path + "/").StartsWith(root + "/", StringComparison.OrdinalIgnoreCase)) return path;
+            string dir = siteDir;
+            foreach (string part in path.Substring(root.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string name = Uri.UnescapeDataString(part);
+                string found = Directory.Exists(dir) ? Array.Find(Directory.GetFileSystemEntries(dir), e => Path.GetFileName(e).Equals(name, StringComparison.OrdinalIgnoreCase)) : null;
+                root += "/" + (found == null ? part : Uri.EscapeDataString(Path.GetFileName(found)));
+                dir = found ?? Path.Combine(dir, name);
+            }
+            return path.EndsWith("/") ? root + "/" : root;
+        }
+
+        private static void Serve(SiteHost host, HttpListenerContext ctx, string siteDir, string vdir)
         {
             HttpListenerRequest req = ctx.Request;
             HttpListenerResponse resp = ctx.Response;
@@ -67,7 +83,7 @@ namespace WebHost
                     headers.Add(req.Headers[name]);
                 }
                 string query = req.Url.Query.Length > 0 ? req.Url.Query.Substring(1) : "";
-                SiteResponse r = host.Process(req.HttpMethod, req.Url.AbsolutePath, query, headers.ToArray(), body, req.LocalEndPoint.Port);
+                SiteResponse r = host.Process(req.HttpMethod, IisPath(siteDir, vdir, req.Url.AbsolutePath), query, headers.ToArray(), body, req.LocalEndPoint.Port);
 
                 resp.StatusCode = r.Status;
                 if (!string.IsNullOrEmpty(r.StatusText)) resp.StatusDescription = r.StatusText;

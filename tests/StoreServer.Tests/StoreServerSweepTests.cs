@@ -1,4 +1,5 @@
 using System.IO;
+using System.ServiceModel;
 using MireLio.Contract.IShopService;
 using Xunit;
 
@@ -28,6 +29,15 @@ namespace StoreServer.Tests
         public void IsSAAS_AnswersTheSaasSetting()
         {
             Assert.True(_site.Channel<IShopWCFService>("Shop/ShopWCFService.svc").IsSAAS());
+        }
+
+        /// <summary>The POS lowercases the server address it is given (ConfigUtil.GetWcfUrl); IIS ignores the case.</summary>
+        [Fact]
+        public void LowercasedAddress_ReachesTheService()
+        {
+            string address = (_site.BaseUrl + "/Shop/ShopWCFService.svc").ToLower();
+
+            Assert.Equal("1", new ChannelFactory<IShopWCFService>(new BasicHttpBinding(), address).CreateChannel().Test());
         }
     }
 }
