@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace BravoVo.UserControls
 {
     /// <summary>
-    /// 图片按钮：背景图加居中文字。IsActive 0 为普通，1 为选中，2 为锁定（不响应点击）。
+    /// 图片按钮：背景图加居中文字。IsActive 0 为普通，1 为选中，2 为固定图（点击不换图，仍响应点击）。
     /// </summary>
     public class enterCon : UserControl
     {
@@ -53,8 +53,7 @@ namespace BravoVo.UserControls
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (this._isActive == 2) return;
-            if (this.MouseClickImage != null) this.BackgroundImage = this.MouseClickImage;
+            if (this._isActive != 2 && this.MouseClickImage != null) this.BackgroundImage = this.MouseClickImage;
             base.OnMouseDown(e);
             if (this.MouseDownEvent != null) this.MouseDownEvent(this, e);
         }
@@ -67,7 +66,7 @@ namespace BravoVo.UserControls
 
         protected override void OnClick(EventArgs e)
         {
-            if (this._isActive == 2 || !this.Enabled) return;
+            if (!this.Enabled) return;
             base.OnClick(e);
             if (this.eleClick != null) this.eleClick(this, e);
         }
