@@ -81,10 +81,8 @@ namespace PosApi
                 .Select(p => (string)(p["PaymentId"] ?? p["Id"])).ToList();
 
             // 订单管理：送货单、待处理订单（送货与自提）、预订单
-            // 送货单页（OnlineClient，只带 branchId）列出门店的全部送货单；待处理页（带 key、isNew）列出未完成的，可按单号、电话查
-            _get["Online/GetOnLineDeliveryLst"] = (q, b) => Arg(q, "isNew") == null
-                ? DeliveryNotes(Arg(q, "branchId"))
-                : DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3") && (Blank(Arg(q, "key"))
+            // 送货单页（OnlineClient，只带 branchId）与待处理页（带 key、isNew）都列出门店未完成（Status 不为 3）的送货单，待处理页可按单号、电话查
+            _get["Online/GetOnLineDeliveryLst"] = (q, b) => DeliveryNotes(Arg(q, "branchId")).Where(n => !Eq(n["Status"], "3") && (Arg(q, "isNew") == null || Blank(Arg(q, "key"))
                     || new[] { "Id", "O2oOrderno", "ConMobile", "VipMobile" }.Any(f => ((string)n[f] ?? "").Contains(Arg(q, "key"))))).ToList();
             _get["Online/GetOnlineRetailIndentLst"] = (q, b) => Rows("OnLineRetailIndent", "Id").Where(n => Eq(n["BranchId"], Arg(q, "branchId"))
                 && n["ReturnFlag"] == null && !Eq(n["State"], "1")).ToList();
