@@ -111,6 +111,7 @@ namespace BravoVo.FuctionForm
                     this.dgvReturnItem.Rows[i].Cells["AssistantId"].Value = drs.First()["AssistantId"].ToString();
                 }
             }
+            this.Focus();
         }
 
         // 快捷键事件
@@ -242,6 +243,7 @@ namespace BravoVo.FuctionForm
                     inputNumber.valuationFlag = findItem.ValuationFlag;
                     if (inputNumber.ShowDialog() != DialogResult.OK)
                     {
+                        this.Focus();
                         return;
                     }
                     inputNum = inputNumber.InputValue;
@@ -254,6 +256,7 @@ namespace BravoVo.FuctionForm
                 inputNumber.valuationFlag = findItem.ValuationFlag;
                 if (inputNumber.ShowDialog() != DialogResult.OK)
                 {
+                    this.Focus();
                     return;
                 }
                 inputNum = inputNumber.InputValue;
@@ -282,6 +285,7 @@ namespace BravoVo.FuctionForm
                 this.dgvReturnItem.SelectedRows[0].Cells["ActualQty"].Value = num.ToString();
                 this.dgvReturnItem.SelectedRows[0].Cells["ItemSum"].Value = num * BaseUtil.VarToFloat(this.dgvReturnItem.SelectedRows[0].Cells["ActualPrice"].Value);
             }
+            this.Focus();
         }
 
         private void btn_UpdatePrice_Click(object sender, EventArgs e)
@@ -320,6 +324,7 @@ namespace BravoVo.FuctionForm
                     this.dgvReturnItem.SelectedRows[0].Cells["ActualPrice"].Value = ((-1 * Math.Abs(openCost.SumPriceValue)) / BaseUtil.VarToFloat(actualQty)).ToString("f2");
                 }
             }
+            this.Focus();
         }
 
         /// <summary>
