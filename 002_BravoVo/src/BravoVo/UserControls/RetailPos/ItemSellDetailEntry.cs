@@ -218,7 +218,7 @@ namespace BravoVo.UserControls.RetailPos
             this.ItemBarcode = item.BarCode;
             this.RetailPrice = item.RetailPrice;
             this.ItemQuantity = item.ItemQty;
-            this.ItemSellprice = item.RetailPrice;
+            this.ItemSellprice = item.ItemSellprice != 0 ? item.ItemSellprice : item.RetailPrice;
             this.ItemPriceSum = Math.Round(this.ItemQuantity * this.ItemSellprice, 2);
             this.IsFresh = item.IsFresh;
             this.IsItemBarodeUnit = item.IsItemBarcodeUnit;
