@@ -16,11 +16,11 @@ namespace StoreServer.Tests
         { }
     }
 
-    public class StoreServerSweepTests : IClassFixture<SaasSiteFixture>
+    public class SaasSiteTests : IClassFixture<SaasSiteFixture>
     {
         private readonly SaasSiteFixture _site;
 
-        public StoreServerSweepTests(SaasSiteFixture site)
+        public SaasSiteTests(SaasSiteFixture site)
         {
             _site = site;
         }

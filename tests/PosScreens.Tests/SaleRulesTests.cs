@@ -14,7 +14,7 @@ namespace PosScreens.Tests
 {
     /// <summary>The sale screen's price rules: its line totals, and the discount codes it asks the head office (the /posapi stand-in) about.</summary>
     [Collection("pos")]
-    public class SaleRulesSweepTests : SQLiteHelper
+    public class SaleRulesTests : SQLiteHelper
     {
         [Fact]
         public void DiscountCode_ScannedAfterAnItem_DiscountsItsLine_AndIsCheckedForReuse()

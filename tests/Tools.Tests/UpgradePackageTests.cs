@@ -13,7 +13,7 @@ namespace Tools.Tests
     /// the upgrade program's package, not the POS's, and each file the check lists is fetched in 100 KB pieces with the
     /// listed path sent back as FielPath.
     /// </summary>
-    public class ToolsSweepTests
+    public class UpgradePackageTests
     {
         [Fact]
         public void UpgraderPackageListedByTheCheckDownloads()
@@ -61,7 +61,7 @@ namespace Tools.Tests
         [Fact]
         public void PosUpgradeStartsTheUpgradeProgramInUpgradeNotItsBackup()
         {
-            string root = Path.Combine(Path.GetTempPath(), "ToolsSweep_" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "UpgradePackage_" + Guid.NewGuid().ToString("N"));
             string[] dirs = { "BravoVo", "Upgrade", "UpThegradeDownload_UpergradeBackUp_V10.2022.09.30.01_20261214045517" };
             foreach (string d in dirs) Directory.CreateDirectory(Path.Combine(root, d));
             File.WriteAllText(Path.Combine(root, dirs[1], "EllaDex.exe"), "");

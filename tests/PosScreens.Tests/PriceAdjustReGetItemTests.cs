@@ -16,7 +16,7 @@ using Xunit;
 
 namespace PosScreens.Tests
 {
-    public class StoreServerSweepTests
+    public class PriceAdjustReGetItemTests
     {
         /// <summary>The store server with its database at the SQL Server stand-in.</summary>
         private sealed class SiteOnDb : SiteFixture

@@ -9,7 +9,7 @@ namespace PosScreens.Tests
 {
     /// <summary>Command printing (打印设置's 启用指令打印): FactoryPrint hands a slip to ZhiLingPrint, which writes it to the printer port.</summary>
     [Collection("pos")]
-    public class PrintSweepTests : SQLiteHelper
+    public class CommandPrintTests : SQLiteHelper
     {
         [Fact]
         public void CommandPrinting_WritesTheSlipToThePrinterPort()

@@ -9,7 +9,7 @@ namespace Pos.Tests
 {
     /// <summary>The sale screen's modes, and what it reports of them to the head office (Branch/UploadPosOpertion).</summary>
     [Collection("pos")]
-    public class ModesSweepTests : SQLiteHelper
+    public class ReturnModeTests : SQLiteHelper
     {
         [Fact]
         public void LeavingReturnMode_IsReportedAsLeavingReturnMode()

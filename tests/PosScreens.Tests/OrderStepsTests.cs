@@ -12,7 +12,7 @@ namespace PosScreens.Tests
     /// <summary>订单管理 over the /posapi stand-in's example seed: 待处理订单's 退出 closes the window, and a
     /// delivery completed at the head office leaves the 送货单 list.</summary>
     [Collection("pos")]
-    public class OrdersSweepTests
+    public class OrderStepsTests
     {
         [Fact]
         public void PendingPageExitButton_ClosesOrderMain()
