@@ -360,6 +360,19 @@ namespace PosApi
         }
 
         /// <summary>
+        /// 单据或销售单 doc 的 lines 列中该商品的行，数量（qtyField 乘包装因子）按 sign 计入 doc 门店的库存
+        /// </summary>
+        private static void AddLines(Dictionary<string, double> qty, JObject doc, string lines, string qtyField, int sign, string itemId)
+        {
+            string b = ((string)doc["BranchId"] ?? "").Trim();
+            foreach (JObject line in (doc[lines] as JArray ?? new JArray()).OfType<JObject>().Where(l => Eq(l["ItemId"], itemId)))
+            {
+                double factor = (double?)line["UnitFactor"] ?? 0;
+                qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) + sign * ((double?)line[qtyField] ?? 0) * (factor > 0 ? factor : 1);
+            }
+        }
+
+        /// <summary>
         /// 门店库存（StockEntity 各列）：种子 Stock 行，加已审核、带出入库标志（IOFlag）的单据明细，减上传的销售明细（退货为负数量），
         /// 数量乘包装因子；branchId 为空时列出各门店
         /// </summary>
@@ -383,23 +396,12 @@ namespace PosApi
             {
                 foreach (JObject sheet in Sheets(kind).Where(s => Eq(s["ApproveFlag"], "1") && s["IOFlag"] != null))
                 {
-                    string b = ((string)sheet["BranchId"] ?? "").Trim();
-                    int io = int.Parse((string)sheet["IOFlag"]);
-                    foreach (JObject line in (sheet["SheetDetailList"] as JArray ?? new JArray()).OfType<JObject>().Where(l => Eq(l["ItemId"], itemId)))
-                    {
-                        double factor = (double?)line["UnitFactor"] ?? 0;
-                        qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) + io * ((double?)line["ItemQty"] ?? 0) * (factor > 0 ? factor : 1);
-                    }
+                    AddLines(qty, sheet, "SheetDetailList", "ItemQty", int.Parse((string)sheet["IOFlag"]), itemId);
                 }
             }
             foreach (JObject sale in _store.List("Retail"))
             {
-                string b = ((string)sale["BranchId"] ?? "").Trim();
-                foreach (JObject line in (sale["Details"] as JArray ?? new JArray()).OfType<JObject>().Where(l => Eq(l["ItemId"], itemId)))
-                {
-                    double factor = (double?)line["UnitFactor"] ?? 0;
-                    qty[b] = (qty.ContainsKey(b) ? qty[b] : 0) - ((double?)line["ActualQty"] ?? 0) * (factor > 0 ? factor : 1);
-                }
+                AddLines(qty, sale, "Details", "ActualQty", -1, itemId);
             }
             return qty.Where(p => Blank(branchId) || Eq(p.Key, branchId)).Select(p => new JObject
             {

@@ -211,8 +211,8 @@ namespace PosApi
             // 折扣码是否已用：存档的销售单有该码的行（给了商品或类别时，配该行的商品或类别）
             _get["FreshDiscountCode/CheckedFreshDiscountCodeUsed"] = _get["CommonDiscountCode/CheckedCommonDiscountCodeUsed"] = (q, b) => _store.List("Retail")
                 .SelectMany(r => (r["Details"] as JArray ?? new JArray()).OfType<JObject>())
-                .Any(d => Eq(d["DiscountCode"], Arg(q, "code")) && (string.IsNullOrEmpty(Arg(q, "itemId")) || Eq(d["ItemId"], Arg(q, "itemId")))
-                    && (string.IsNullOrEmpty(Arg(q, "itemClsId")) || Eq(d["ItemClsId"], Arg(q, "itemClsId"))));
+                .Any(d => Eq(d["DiscountCode"], Arg(q, "code")) && (Blank(Arg(q, "itemId")) || Eq(d["ItemId"], Arg(q, "itemId")))
+                    && (Blank(Arg(q, "itemClsId")) || Eq(d["ItemClsId"], Arg(q, "itemClsId"))));
 
             // RalneRel 后台档案备份
             _get["Sys/GetTableStruct"] = (q, b) => TableStruct(Arg(q, "tables"));
@@ -546,8 +546,8 @@ namespace PosApi
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             return Rows(table, "Id").Where(h => string.CompareOrdinal(now, (string)h["DBeginDate"] ?? "") > 0 && string.CompareOrdinal(now, (string)h["DEndDate"] ?? "") <= 0)
                 .SelectMany(h => (h["Details"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new { h, d }))
-                .Where(x => string.IsNullOrEmpty((string)x.h["DiscountCode"]) ? Eq(x.d["DiscountCode"], code) && Eq(x.d["ItemId"], itemId)
-                    : Eq(x.h["DiscountCode"], code) && (Eq(x.d["ItemId"], itemId) || (!string.IsNullOrEmpty((string)x.d["ItemClsId"]) && itemClsId.StartsWith((string)x.d["ItemClsId"]))))
+                .Where(x => Blank((string)x.h["DiscountCode"]) ? Eq(x.d["DiscountCode"], code) && Eq(x.d["ItemId"], itemId)
+                    : Eq(x.h["DiscountCode"], code) && (Eq(x.d["ItemId"], itemId) || (!Blank((string)x.d["ItemClsId"]) && itemClsId.StartsWith((string)x.d["ItemClsId"]))))
                 .Select(x => new JObject { ["DiscountValue"] = x.h["DiscountValue"], ["ReuseFlag"] = x.d["ReuseFlag"] ?? x.h["ReuseFlag"], ["ItemId"] = x.d["ItemId"],
                     ["ItemClsId"] = x.d["ItemClsId"], ["DiscountFlag"] = x.h["DiscountFlag"], ["branchid"] = (string)x.h["BranchId"] ?? "" })
                 .ToList();
