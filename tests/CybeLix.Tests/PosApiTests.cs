@@ -106,6 +106,22 @@ namespace CybeLix.Tests
         }
 
         [Fact]
+        public void IsExistRetailId_AnswersUnknown_Same_OrChangedSale()
+        {
+            Start();
+            var client = new RetailClient();
+            client.InsertRetailEntity(new InsertRetailEntityRequest { list = new List<RetailEntity>
+            {
+                new RetailEntity { Id = "RT010126121401001", BranchId = "0101", Amount = 9.5, VipId = "V001" }
+            } });
+
+            Assert.Equal("2", client.IsExistRetailId("RT010126121401002", 9.5, "V001"));
+            Assert.Equal("0", client.IsExistRetailId("RT010126121401001", 9.5, "V001"));
+            Assert.Equal("1", client.IsExistRetailId("RT010126121401001", 8.5, "V001"));
+            Assert.Equal("1", client.IsExistRetailId("RT010126121401001", 9.5, ""));
+        }
+
+        [Fact]
         public void WrongSign_IsRefusedWithTheSignErrorCode()
         {
             Start(appKey: "K1");

@@ -7,7 +7,7 @@ namespace Pos.Tests
 {
     /// <summary>
     /// The sale screen (as SaleScreenTests drives it): an 18-digit scale code priced by its code, and the list's
-    /// piece count after the sale is cleared.
+    /// piece count and discount after the sale is held or cleared.
     /// </summary>
     [Collection("pos")]
     public class ScaleCodeAndCountTests
@@ -31,18 +31,25 @@ namespace Pos.Tests
         }
 
         [Fact]
-        public void WholeSaleCancel_SetsThePieceCountToZero()
+        public void HoldAndWholeSaleCancel_SetThePieceCountAndDiscountToZero()
         {
+            BufferList.UpdateSessting("Retail_Sales_MaxPendingOrderNum", "5", false);
             SaleScreenTests.OnScreen(page =>
             {
-                BufferList.SheetErrorCount = 0;
-                page.leftList1.ItemListPanel.Controls.Clear();
-                SaleScreenTests.Scan(page, PosDatabase.Barcode);
-                SaleScreenTests.Scan(page, PosDatabase.Barcode);
-                Assert.Equal("2", page.leftList1.itemQty.Text);
-                SaleScreenTests.Answering("确定", SaleScreenTests.Server(page).RetailCancel);
-                Assert.Empty(SaleScreenTests.Lines(page));
-                Assert.Equal("0", page.leftList1.itemQty.Text);
+                var server = SaleScreenTests.Server(page);
+                foreach (System.Action clear in new System.Action[] { server.ItemHold, () => SaleScreenTests.Answering("确定", server.RetailCancel) })
+                {
+                    page.leftList1.ItemListPanel.Controls.Clear();
+                    SaleScreenTests.Scan(page, PosDatabase.Barcode);
+                    SaleScreenTests.Scan(page, PosDatabase.PromotionBarcode);
+                    Assert.Equal("2", page.leftList1.itemQty.Text);
+                    Assert.Equal("1.50", page.leftList1.PromtionPricelabel.Text);
+                    BufferList.SheetErrorCount = 0; // two codes within a second count as a fast input, which asks for a grant first
+                    clear();
+                    Assert.Empty(SaleScreenTests.Lines(page));
+                    Assert.Equal("0", page.leftList1.itemQty.Text);
+                    Assert.Equal("0.00", page.leftList1.PromtionPricelabel.Text);
+                }
             });
         }
     }

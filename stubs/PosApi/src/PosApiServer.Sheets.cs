@@ -109,12 +109,7 @@ namespace PosApi
             // BranchId 空为各店、PurchasePrice，没有时取商品的 PurchasePrice）；与供应商没有供应关系的商品（ItemBranchSupplierPrice
             // 或 Item.SupplierId 都不是该供应商的）
             _get["Operator/GetSupplierSalesman"] = (q, b) => (string)Suppliers(null).FirstOrDefault(r => Eq(r["SupplierId"] ?? r["Id"], Arg(q, "supplierId")))?["SalesMan"] ?? "";
-            _get["Sheet/GetItemPurchasePrice"] = (q, b) =>
-            {
-                JObject item = SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "itemBarcode"));
-                JObject price = item == null ? null : SupplierPrices((string)(item["ItemId"] ?? item["Id"]), Arg(q, "supplierId"), Arg(q, "branchId")).FirstOrDefault();
-                return price != null ? Number(price["PurchasePrice"]) : item != null ? Number(item["PurchasePrice"]) : 0;
-            };
+            _get["Sheet/GetItemPurchasePrice"] = (q, b) => PurchasePrice(SeedItem(Arg(q, "itemId")) ?? SeedItem(Arg(q, "itemBarcode")), Arg(q, "supplierId"), Arg(q, "branchId"));
             _post["Sheet/IsExistItemSupplier"] = (q, b) =>
             {
                 JObject r = JObject.Parse(b);
@@ -202,7 +197,56 @@ namespace PosApi
                     }))
                 }).ToList();
 
+            // 智能要货：模式 1 为门店在起止日期（营业日期）内上传的销售里各商品的销量（退货抵减，没有销量的不列），
+            // 模式 2 为门店库存低于种子 Stock 行下限（LowerLimit）的商品，补到上限（UpperLimit）；进价如 GetItemPurchasePrice
+            _get["Sheet/GetAutoReplementList"] = (q, b) => AutoReplement(Arg(q, "branchId"), Arg(q, "mode"), Arg(q, "beginDate"), Arg(q, "endDate"));
+
             ShopRoutes();
+        }
+
+        private double PurchasePrice(JObject item, string supplierId, string branchId)
+        {
+            JObject price = item == null ? null : SupplierPrices((string)(item["ItemId"] ?? item["Id"]), supplierId, branchId).FirstOrDefault();
+            return price != null ? Number(price["PurchasePrice"]) : item != null ? Number(item["PurchasePrice"]) : 0;
+        }
+
+        private List<JObject> AutoReplement(string branchId, string mode, string beginDate, string endDate)
+        {
+            var qty = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
+            if (mode == "1")
+            {
+                foreach (JObject sale in _store.List("Retail").Where(r => Eq(r["BranchId"], branchId)))
+                {
+                    string day = ((string)sale["BusinessDate"] ?? "").Trim();
+                    day = day.Length > 10 ? day.Substring(0, 10) : day;
+                    if (string.CompareOrdinal(day, beginDate ?? "") < 0 || string.CompareOrdinal(day, endDate ?? "") > 0) continue;
+                    foreach (string itemId in (sale["Details"] as JArray ?? new JArray()).Select(l => ((string)l["ItemId"] ?? "").Trim()).Distinct())
+                    {
+                        var sold = new Dictionary<string, double>();
+                        AddLines(sold, sale, "Details", "ActualQty", 1, itemId);
+                        qty[itemId] = (qty.ContainsKey(itemId) ? qty[itemId] : 0) + sold.Values.Sum();
+                    }
+                }
+            }
+            else if (mode == "2")
+            {
+                foreach (JObject s in _seed.Table("Stock").Where(s => Eq(s["BranchId"], branchId)))
+                {
+                    string itemId = ((string)s["ItemId"]).Trim();
+                    double stock = Stock(itemId, branchId).Sum(r => (double)r["StockQty"]);
+                    if (stock < Number(s["LowerLimit"])) qty[itemId] = Number(s["UpperLimit"]) - stock;
+                }
+            }
+            return qty.Where(p => p.Value > 0).Select(p =>
+            {
+                JObject item = SeedItem(p.Key) ?? new JObject();
+                return new JObject
+                {
+                    ["ItemId"] = p.Key, ["ItemName"] = item["Name"], ["BarCode"] = item["Barcode"], ["ActualPrice"] = PurchasePrice(item, null, branchId),
+                    ["DeliveryUnitFactor"] = item["DeliveryUnitFactor"] ?? 1, ["DeliveryFactor"] = item["DeliveryFactor"] ?? 1,
+                    ["ValuationFlag"] = item["ValuationFlag"] ?? "0", ["ActualQty"] = Math.Round(p.Value, 4)
+                };
+            }).ToList();
         }
 
         /// <summary>

@@ -194,6 +194,12 @@ namespace PosApi
             // 销售上传、单号
             _post["Retail/InsertRetailEntity"] = (q, b) => InsertRetail(JObject.Parse(b));
             _get["Retail/GetSheetIdService"] = (q, b) => SheetIdService(Arg(q, "key"));
+            // 上传失败后的单号查询（如门店服务器 BaseInfoServ.IsExistRetailId）："2" 没有该单，"0" 该单金额与会员相同，"1" 金额或会员不同
+            _get["Retail/IsExistRetailId"] = (q, b) =>
+            {
+                List<JObject> sales = _store.List("Retail").Where(r => Eq(r["Id"], Arg(q, "sheetId"))).ToList();
+                return sales.Count == 0 ? "2" : sales.Any(r => Math.Abs(Number(r["Amount"]) - Number(Arg(q, "Amount"))) < 0.005 && Eq(r["VipId"] ?? "", Arg(q, "VipId"))) ? "0" : "1";
+            };
             _get["Sheet/GetSheetNo"] = (q, b) =>
             {
                 string type = Arg(q, "sheetType"), branchId = Arg(q, "operBranchId"), day = DateTime.Now.ToString("yyMMdd");

@@ -1226,6 +1226,7 @@ namespace BravoVo.UserControls.RetailPos
             this.ucReceiveAmt.SetText("0.00");
             lKeyItemNum.Text = "0";
             itemQty.Text = "0";
+            PromtionPricelabel.Text = "0.00";
 
             if (posRetail != null)
             {
