@@ -50,6 +50,9 @@ namespace Pos.Tests
                     Assert.Equal("0", page.leftList1.itemQty.Text);
                     Assert.Equal("0.00", page.leftList1.PromtionPricelabel.Text);
                 }
+                // the held sale taken back, as 取单 does (a held sale blocks practice mode and log-off)
+                foreach (JalnoVo.Retail held in SheetIdInfo.HoldList.Keys) BravoVo.TempRetail.DeleteHold(held.Id);
+                SheetIdInfo.HoldList.Clear();
             });
         }
     }
