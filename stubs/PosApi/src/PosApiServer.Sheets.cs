@@ -215,17 +215,17 @@ namespace PosApi
             var qty = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
             if (mode == "1")
             {
-                foreach (JObject sale in _store.List("Retail").Where(r => Eq(r["BranchId"], branchId)))
+                List<JObject> sales = _store.List("Retail").Where(r =>
                 {
-                    string day = ((string)sale["BusinessDate"] ?? "").Trim();
-                    day = day.Length > 10 ? day.Substring(0, 10) : day;
-                    if (string.CompareOrdinal(day, beginDate ?? "") < 0 || string.CompareOrdinal(day, endDate ?? "") > 0) continue;
-                    foreach (string itemId in (sale["Details"] as JArray ?? new JArray()).Select(l => ((string)l["ItemId"] ?? "").Trim()).Distinct())
-                    {
-                        var sold = new Dictionary<string, double>();
-                        AddLines(sold, sale, "Details", "ActualQty", 1, itemId);
-                        qty[itemId] = (qty.ContainsKey(itemId) ? qty[itemId] : 0) + sold.Values.Sum();
-                    }
+                    string day = ((string)r["BusinessDate"] ?? "").Trim();
+                    day = day.Substring(0, Math.Min(10, day.Length));
+                    return Eq(r["BranchId"], branchId) && string.CompareOrdinal(day, beginDate ?? "") >= 0 && string.CompareOrdinal(day, endDate ?? "") <= 0;
+                }).ToList();
+                foreach (string itemId in sales.SelectMany(r => (r["Details"] as JArray ?? new JArray()).Select(l => ((string)l["ItemId"] ?? "").Trim())).Distinct())
+                {
+                    var sold = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
+                    sales.ForEach(r => AddLines(sold, r, "Details", "ActualQty", 1, itemId));
+                    qty[itemId] = sold.Values.Sum();
                 }
             }
             else if (mode == "2")
