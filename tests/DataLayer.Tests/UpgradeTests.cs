@@ -31,6 +31,14 @@ namespace DataLayer.Tests
         }
 
         [Fact]
+        public void YsOrderSyncRows_CarryTheUploadAgentsCodes_SoTheSyncUploadsTheOrders()
+        {
+            // SyncEngine.SetBatchServiceTransDate finds an agent's row by funname = its Code (YSUploadOrderRequst, YSUploadRefundOrderRequst)
+            Assert.Equal("YSUploadOrderRequst", TestDb.Base("select funname from ts_t_transtype_info where name='有数订单'").Rows.Cast<DataRow>().Single()[0]);
+            Assert.Equal("YSUploadRefundOrderRequst", TestDb.Base("select funname from ts_t_transtype_info where name='有数退款订单'").Rows.Cast<DataRow>().Single()[0]);
+        }
+
+        [Fact]
         public void ShippedHotKeyRows_AreRenamedByTheSteps_AndKeepNoKey_SoTheHeadOfficesKeysDownload()
         {
             string name(string funcId) => TestDb.Base("select FuncName from SysHotKeyConfig where FuncId='" + funcId + "'").Rows.Cast<DataRow>().Single()[0].ToString();
