@@ -17,7 +17,7 @@ namespace BelleLin.Base
             string strSql = @"select count(1) from ts_t_transtype_info where name='有数订单'";
 
             // The count is parsed from the scalar result, so a null result throws.
-            if (Int32.Parse(SQLiteHelper.ExecuteScalar_Base(strSql).ToString()) > 1)
+            if (Int32.Parse(SQLiteHelper.ExecuteScalar_Base(strSql).ToString()) > 0)
             {
                 // Every row with this name gets the same funname.
                 strSql = @"update ts_t_transtype_info set funname='YSUploadOrderRequst' where name='有数订单';";
@@ -27,7 +27,7 @@ namespace BelleLin.Base
             strSql = @"select count(1) from ts_t_transtype_info where name='有数退款订单'";
 
             // Same check and update for the refund-order task.
-            if (Int32.Parse(SQLiteHelper.ExecuteScalar_Base(strSql).ToString()) > 1)
+            if (Int32.Parse(SQLiteHelper.ExecuteScalar_Base(strSql).ToString()) > 0)
             {
                 strSql = @"update ts_t_transtype_info set funname='YSUploadRefundOrderRequst' where name='有数退款订单';";
             }
