@@ -17,7 +17,8 @@ namespace BelleLin.Sales
             {
                 // SQLite cannot change a column's type in place, so the table is rebuilt. The
                 // batch creates a new table, copies the rows, drops the old one and renames the
-                // new one. AllPromotionSheet is not copied, so it is null in every copied row.
+                // new one. AllPromotionSheet is copied too when the old table has that column.
+                string allPromotionSheetCol = int.Parse(SQLiteHelper.ExecuteScalar_Sale(@"Select count(1) From sqlite_master where type='table' and tbl_name='RetailEntry' and sql like '%AllPromotionSheet%'").ToString()) > 0 ? ",[AllPromotionSheet]" : "";
                 string sqlDDL = @"
                     Create  TABLE MAIN.[Temp_383328208](
                     [FlowId] integer PRIMARY KEY AUTOINCREMENT NOT NULL
@@ -43,8 +44,8 @@ namespace BelleLin.Sales
                     ,[UnitFactor] numeric(9,3) NOT NULL DEFAULT 1
                     ,[AllPromotionSheet] varchar(8000)
                     );
-                    Insert Into MAIN.[Temp_383328208] ([FlowId],[SheetId],[Sequence],[ItemId],[ActualQty],[OriginalPrice],[ActualPrice],[SubAmt],[AssistantId],[CommissionAmt],[PromotionFlag],[PromotionSheet],[TaxRate],[Memo],[InvoiceFlag],[CommisionOper],[PickUpType],[ParentId],[Deliverybranchid],[Barcode],[UnitFactor]) 
-                     Select [FlowId],[SheetId],[Sequence],[ItemId],[ActualQty],[OriginalPrice],[ActualPrice],[SubAmt],[AssistantId],[CommissionAmt],[PromotionFlag],[PromotionSheet],[TaxRate],[Memo],[InvoiceFlag],[CommisionOper],[PickUpType],[ParentId],[Deliverybranchid],[Barcode],[UnitFactor] From MAIN.[RetailEntry];
+                    Insert Into MAIN.[Temp_383328208] ([FlowId],[SheetId],[Sequence],[ItemId],[ActualQty],[OriginalPrice],[ActualPrice],[SubAmt],[AssistantId],[CommissionAmt],[PromotionFlag],[PromotionSheet],[TaxRate],[Memo],[InvoiceFlag],[CommisionOper],[PickUpType],[ParentId],[Deliverybranchid],[Barcode],[UnitFactor]" + allPromotionSheetCol + @") 
+                     Select [FlowId],[SheetId],[Sequence],[ItemId],[ActualQty],[OriginalPrice],[ActualPrice],[SubAmt],[AssistantId],[CommissionAmt],[PromotionFlag],[PromotionSheet],[TaxRate],[Memo],[InvoiceFlag],[CommisionOper],[PickUpType],[ParentId],[Deliverybranchid],[Barcode],[UnitFactor]" + allPromotionSheetCol + @" From MAIN.[RetailEntry];
                     Drop Table MAIN.[RetailEntry];
                     Alter Table MAIN.[Temp_383328208] Rename To [RetailEntry];";
 
