@@ -14,12 +14,12 @@ namespace BelleLin
         /// <param name="version">程序版本号</param>
         public override void UpgradePos(string version)
         {
-            // The columns are added to RetailEntry only when no ItemBarcodeUnit table exists. The
+            // The columns are added to RetailEntry only when its definition lacks UnitFactor. The
             // check filters on type='table', so an index or view with that name does not count.
-            if (!(int.Parse(MiraRen.SQLiteHelper.ExecuteScalar_Sale(@"Select count(1) From sqlite_master where tbl_name='ItemBarcodeUnit' and type ='table'").ToString()) > 0))
+            if (!(int.Parse(MiraRen.SQLiteHelper.ExecuteScalar_Sale(@"Select count(1) From sqlite_master where lower(tbl_name)='retailentry' and type ='table' and sql like '%UnitFactor%'").ToString()) > 0))
             {
                 // ALTER TABLE ADD fails if the column already exists. A database that already has
-                // Barcode but still lacks ItemBarcodeUnit would make this statement throw. A NOT
+                // Barcode but still lacks UnitFactor would make this statement throw. A NOT
                 // NULL column can only be added here because it has a default, so existing rows
                 // get UnitFactor 1.
                 MiraRen.SQLiteHelper.ExecuteNonQuery_Sale(@" 
