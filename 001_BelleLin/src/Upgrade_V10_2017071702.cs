@@ -15,9 +15,8 @@ namespace BelleLin
         /// <param name="version">程序版本号</param>
         public override void UpgradePos(string version)
         {
-            // IF NOT EXISTS makes the step safe to repeat. SQLite accepts GETDATE() inside the DDL
-            // because the default expression is only evaluated when a row is inserted without
-            // OperDate, and that insert fails if SQLite has no such function.
+            // IF NOT EXISTS makes the step safe to repeat. The OperDate default is evaluated
+            // when a row is inserted without OperDate and stamps the current local time.
             SQLiteHelper.ExecuteNonQuery_Sale(@" CREATE TABLE if not exists ConvenienceServices
                                                     (
                                                         Id                  char(16)       not null,--单据编码
@@ -28,7 +27,7 @@ namespace BelleLin
 	                                                ActualQty           numeric(12, 3)   default(0)         null,--数量
 	                                                Amount              numeric(14, 2)   default(0)         not null,--金额
 	                                                OperId              char(8)	  default('')         not null,--操作人
-	                                                OperDate            datetime     default(GETDATE())         null,--操作日期
+	                                                OperDate            datetime     default(datetime('now','localtime'))         null,--操作日期
 	                                                OperBranchId        char(20)    default('')         not null,--操作人机构
 	                                                SellWay             Char(1)    default('A')         not null,--操作状态A:收款 B：退款
 	                                                Memo                varchar(100)     default('')         null,--备注
