@@ -217,9 +217,18 @@ namespace BravoVo.App_Code
                 if (new RetailDao().ExistPosSheetId(idStr))
                 {
                     Share.Log(string.Format("本地单:{0}号重复,系统重新生成单号", idStr), true);
+                    string previousSheetId = KeepSheetId;
                     KeepSheetId = "";
                     GetSheetID();
-                    return NewSheetId();
+                    if (KeepSheetId != previousSheetId)
+                        return NewSheetId();
+                    //最大单号未变化时，从重复单号往后顺延查找未使用的单号
+                    int count = System.Convert.ToInt32(idStr.Substring(idStr.Length - 4, 4));
+                    while (count < 9999 && new RetailDao().ExistPosSheetId(idStr))
+                    {
+                        count++;
+                        idStr = idStr.Substring(0, idStr.Length - 4) + count.ToString().PadLeft(4, '0');
+                    }
                 }
             }
             catch
