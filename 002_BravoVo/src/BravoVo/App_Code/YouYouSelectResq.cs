@@ -4,9 +4,12 @@ using System.Runtime.Serialization;
 
 namespace BravoVo.App_Code
 {
+    [DataContract]
     public class YouYouSelectResq
     {
+        [DataMember]
         public Int64 sku_code { get; set; }
+        [DataMember]
         public string image_md5 { get; set; }
 
         /// <summary>
@@ -15,13 +18,16 @@ namespace BravoVo.App_Code
         [DataMember(Name = "operator")]
         public string operatorName { get; set; }
 
+        [DataMember]
         public int choose_result_type { get; set; }
 
+        [DataMember]
         public List<string> image_md5s { get; set; }
 
         /// <summary>
         /// Grams, as computed in Select.
         /// </summary>
+        [DataMember]
         public int weight { get; set; }
     }
 }
