@@ -108,6 +108,17 @@ namespace BravoVo.Base
                 ws.Close();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IDisposable d = nf as IDisposable;
+                if (d != null)
+                    d.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// Override this to handle incoming messages. It is called from the socket's receiving
         /// thread, not the UI thread.
