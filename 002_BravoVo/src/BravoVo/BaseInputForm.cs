@@ -128,6 +128,8 @@ namespace BravoVo
             Point startPoint2 = new Point(panel8.Location.X, panel8.Location.Y + panel8.Height);
             Point endPoint2 = new Point(panel8.Location.X + panel8.Width, panel8.Location.Y + panel8.Height);
             g.DrawLine(p, startPoint2, endPoint2);
+            p.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
