@@ -255,10 +255,12 @@ namespace BravoVo.CardService.HYCS130
 
         /// <summary>
         /// Writes zeros over the three data blocks but keeps the card key. The device is closed on
-        /// every path that returns, while an exception from a write leaves it open.
+        /// every path, including when opening the card or a write throws.
         /// </summary>
         public static Boolean ClearCard()
         {
+            try
+            {
             if (InitCard())
             {
 
@@ -281,6 +283,16 @@ namespace BravoVo.CardService.HYCS130
                 HYCS130Common.hc_exit(icdev);
                 return false;
             }
+            }
+            catch
+            {
+                Int16 nStatus = 0;
+                if (HYCS130Common.get_status(icdev, out nStatus) == 0)
+                {
+                    HYCS130Common.hc_exit(icdev);
+                }
+                throw;
+            }
         }
 
         /// <summary>
@@ -289,6 +301,8 @@ namespace BravoVo.CardService.HYCS130
         /// <returns></returns>
         public static Boolean RenewCard()
         {
+            try
+            {
             if (InitCard())
             {
 
@@ -311,6 +325,16 @@ namespace BravoVo.CardService.HYCS130
             {
                 HYCS130Common.hc_exit(icdev);
                 return false;
+            }
+            }
+            catch
+            {
+                Int16 nStatus = 0;
+                if (HYCS130Common.get_status(icdev, out nStatus) == 0)
+                {
+                    HYCS130Common.hc_exit(icdev);
+                }
+                throw;
             }
         }
 
@@ -374,11 +398,11 @@ namespace BravoVo.CardService.HYCS130
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
             {
-                //每两位16进制字符转为一个字符
+                //每两位16进制字符转为一个字节
                 int num = Convert.ToInt32(hexString.Substring(i * 2, 2), 16);
-                string str = char.ConvertFromUtf32(num); //转为字符
-                byteString += str;
+                returnBytes[i] = (byte)num;
             }
+            byteString = System.Text.Encoding.Default.GetString(returnBytes); //转为字符
 
             // The text ends at the first zero byte, so zero padding written by StrToHex is dropped
             // on read.
