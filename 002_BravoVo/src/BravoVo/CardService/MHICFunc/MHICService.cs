@@ -227,7 +227,8 @@ namespace BravoVo.CardService.MHICFunc
         }
 
         /// <summary>
-        /// Two hex digits per character; everything from the first NUL on is dropped.
+        /// Two hex digits per byte, decoded in the default code page as StrToHex encodes them;
+        /// everything from the first NUL on is dropped.
         /// </summary>
         private static string HexToStr(string hexString)
         {
@@ -238,9 +239,9 @@ namespace BravoVo.CardService.MHICFunc
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
             {
-                String getbyte = char.ConvertFromUtf32(Convert.ToInt32(hexString.Substring(i * 2, 2), 16));
-                resultData += getbyte;
+                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
             }
+            resultData = System.Text.Encoding.Default.GetString(returnBytes);
             if (resultData.IndexOf('\0') >= 0)
             {
                 resultData = resultData.Substring(0, resultData.IndexOf('\0'));

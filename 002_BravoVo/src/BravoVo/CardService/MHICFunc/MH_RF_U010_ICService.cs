@@ -241,7 +241,8 @@ namespace BravoVo.CardService.MHICFunc
         }
 
         /// <summary>
-        /// Turns two hex digits into one character each and drops everything from the first NUL on.
+        /// Turns two hex digits into one byte each, decodes the bytes in the default code page as
+        /// StrToHex encodes them, and drops everything from the first NUL on.
         /// </summary>
         private static string HexToStr(string hexString)
         {
@@ -252,9 +253,9 @@ namespace BravoVo.CardService.MHICFunc
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
             {
-                String getbyte = char.ConvertFromUtf32(Convert.ToInt32(hexString.Substring(i * 2, 2), 16));
-                resultData += getbyte;
+                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
             }
+            resultData = System.Text.Encoding.Default.GetString(returnBytes);
             if (resultData.IndexOf('\0') >= 0)
             {
                 resultData = resultData.Substring(0, resultData.IndexOf('\0'));

@@ -365,12 +365,12 @@ namespace BravoVo.CardService.YLE280
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
             {
-                // Each pair becomes one code point 0..255, so bytes above 0x7F come back as
-                // Latin-1 characters and not in the code page used when writing.
-                string temp = System.Char.ConvertFromUtf32(Convert.ToInt32((hexString.Substring(i * 2, 2)), 16));
-                strResult += temp;
+                // Each pair becomes one byte; the bytes are decoded in the code page used when
+                // writing.
+                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
 
             }
+            strResult = System.Text.Encoding.Default.GetString(returnBytes);
             if (strResult.IndexOf('\0') >= 0)
             {
                 strResult = strResult.Substring(0, strResult.IndexOf('\0'));
