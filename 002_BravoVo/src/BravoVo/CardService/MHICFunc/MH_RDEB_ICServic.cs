@@ -90,7 +90,7 @@ namespace BravoVo.CardService.MHICFunc
 
 
                 // The password is loaded and decrypted only once and then kept in the static
-                // field. RenewCard overwrites that field for every later call.
+                // field.
                 if (string.IsNullOrEmpty(InitPassword))
                 {
                     InitPassword = BufferList.GetSysSettingById("Vip_ICCard_InitPassword").Value;
@@ -101,8 +101,7 @@ namespace BravoVo.CardService.MHICFunc
                 if (InitPassword.Length == 12)
                 {
                     // A 12-character password keeps only its last six characters, so
-                    // "ffffffffffff" becomes "ffffff". This is how RenewCard's value reaches the
-                    // six-character check in StringHex.
+                    // "ffffffffffff" becomes "ffffff", the length StringHex checks.
                     InitPassword = InitPassword.Substring(6, 6);
                 }
 
@@ -392,7 +391,13 @@ namespace BravoVo.CardService.MHICFunc
         {
             value = (value == null ? "" : value);
 
-            byte[] bufferr = System.Text.Encoding.Default.GetBytes(value);
+            byte[] data = System.Text.Encoding.Default.GetBytes(value);
+            byte[] bufferr = new byte[48];
+            for (int i = 0; i < bufferr.Length; i++)
+            {
+                bufferr[i] = 32;
+            }
+            Array.Copy(data, bufferr, Math.Min(data.Length, bufferr.Length));
 
             // The length sent is always 48, even when the encoded value is shorter, for example
             // the empty value used by ClearCard.
@@ -530,10 +535,19 @@ namespace BravoVo.CardService.MHICFunc
                     return false;
                 }
 
-                // This restores the default password. InitCard shortens it to "ffffff" before
-                // ChangeKey writes it to the card.
-                InitPassword = "ffffffffffff";
-                ChangeKey();
+                // This restores the default password "ffffff" on the card. InitCard connects and
+                // authenticates again before it is written.
+                if (InitCard(true))
+                {
+                    byte[] pass = new byte[4];
+                    byte[] str = System.Text.Encoding.Default.GetBytes("ffffff");
+                    MH_RDEB_Common.asc_hex(str, pass, str.Length);
+                    st = MH_RDEB_Common.wsc_4442(icdev, 3, pass);
+                    if (st != 0)
+                    {
+                        throw new Exception("更改密码错误");
+                    }
+                }
                 ExitIC();
                 return true;
             }

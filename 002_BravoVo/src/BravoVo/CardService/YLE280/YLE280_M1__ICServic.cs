@@ -226,9 +226,10 @@ namespace BravoVo.CardService.YLE280
         public static bool WriteBlock(int CardArea, string value)
         {
             value = value == null ? "" : value;
-            // Bytes are written in the system default code page with no length check; the driver
-            // is given whatever length the trimmed text has.
+            // Bytes are written in the system default code page, zero-padded to the 16-byte
+            // block the driver writes.
             byte[] writeBuff = Encoding.Default.GetBytes(value.Trim());
+            Array.Resize(ref writeBuff, 16);
             st = YLE280_M1_Common.YLE280_WriteBlock(CardArea, writeBuff, 0);
             if (st != 0)
                 throw new Exception("写数据错误异常状态：" + st.ToString());
