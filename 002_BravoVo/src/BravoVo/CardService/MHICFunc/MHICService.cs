@@ -48,7 +48,7 @@ namespace BravoVo.CardService.MHICFunc
                 // InitPassword.
                 MHCommon.a_hex(System.Text.Encoding.ASCII.GetBytes("ffffffffffff"), _Data, 12);
                 MHCommon.rf_load_key(icdev, 0, CardArea, _Data);
-                if ((MHCommon.rf_authentication(icdev, 1, CardArea)) != 0)
+                if ((MHCommon.rf_authentication(icdev, 0, CardArea)) != 0)
                 {
                     byte[] _intPassword = new byte[17];
                     byte[] _initData = new byte[7];
@@ -151,7 +151,7 @@ namespace BravoVo.CardService.MHICFunc
                     // Example: "AB" gives "4142" followed by 28 zeros, packed by a_hex into 16
                     // bytes.
                     string tempStr = StrToHex(dic[i]);
-                    if (tempStr.Length < 32)
+                    if (tempStr.Length > 32)
                     {
                         throw new Exception("请正确输入数据，数据长度不对。");
                     }

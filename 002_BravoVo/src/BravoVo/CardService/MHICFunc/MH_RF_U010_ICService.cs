@@ -51,7 +51,7 @@ namespace BravoVo.CardService.MHICFunc
                 // and InitPassword only when authentication with it fails.
                 MH_RF_U010_Common.a_hex(System.Text.Encoding.ASCII.GetBytes("ffffffffffff"), _Data, 12);
                 MH_RF_U010_Common.rf_load_key(icdev, 0, CardArea, _Data);
-                if ((MH_RF_U010_Common.rf_authentication(icdev, 1, CardArea)) != 0)
+                if ((MH_RF_U010_Common.rf_authentication(icdev, 0, CardArea)) != 0)
                 {
                     byte[] _intPassword = new byte[17];
                     byte[] _initData = new byte[7];
@@ -159,7 +159,7 @@ namespace BravoVo.CardService.MHICFunc
                     // Example: "AB" becomes "4142" padded with '0' to 32 characters, which a_hex
                     // packs into 16 bytes.
                     string tempStr = StrToHex(dic[i]);
-                    if (tempStr.Length < 32)
+                    if (tempStr.Length > 32)
                     {
                         throw new Exception("请正确输入数据，数据长度不对。");
                     }
