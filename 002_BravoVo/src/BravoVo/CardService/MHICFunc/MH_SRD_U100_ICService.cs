@@ -292,7 +292,16 @@ namespace BravoVo.CardService.MHICFunc
         public static bool WriteBlock(string value)
         {
             value = value == null ? "" : value;
-            byte[] area = System.Text.Encoding.Default.GetBytes(value);
+            byte[] data = System.Text.Encoding.Default.GetBytes(value);
+            if (data.Length > 48)
+            {
+                throw new Exception("写数据错误");
+            }
+            byte[] area = new byte[48];
+            for (int i = 0; i < area.Length; i++)
+            {
+                area[i] = i < data.Length ? data[i] : (byte)32;
+            }
             st = MH_SRD_U100_Common.swr_4442(icdev, 32, 48, area);
 
             if (st != 0)
@@ -393,11 +402,19 @@ namespace BravoVo.CardService.MHICFunc
                     ExitIC();
                     return false;
                 }
-                // InitCard trims this value to "ffffff", so ChangeKey writes "ffffff" as the card
-                // password. The field keeps that value, and later calls in this process use it
-                // instead of the configured password.
-                MH_SRD_U100_ICService.InitPassword = "ffffffffffff";
-                ChangeKey();
+                // This restores the default password "ffffff" on the card. InitCard connects and
+                // presents the configured password again before it is written.
+                if (InitCard())
+                {
+                    byte[] code = new byte[4];
+                    byte[] code2 = System.Text.Encoding.Default.GetBytes("ffffff");
+                    MH_SRD_U100_Common.asc_hex(code2, code, code2.Length);
+                    st = MH_SRD_U100_Common.wsc_4442(icdev, 3, code);
+                    if (st != 0)
+                    {
+                        throw new Exception("更改密码错误");
+                    }
+                }
                 ExitIC();
                 return true;
             }
