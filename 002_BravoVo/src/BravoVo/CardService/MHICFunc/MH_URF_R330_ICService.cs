@@ -131,7 +131,14 @@ namespace BravoVo.CardService.MHICFunc
                      MH_URF_R330_Common.dv_beep(icdev, 30);
                  }
             }
-            catch (Exception ex) { throw ex; }
+            catch (Exception ex)
+            {
+                if (icdev > 0)
+                {
+                    MH_URF_R330_Common.ic_exit(icdev);
+                }
+                throw ex;
+            }
             return true;
         }
 
@@ -141,9 +148,11 @@ namespace BravoVo.CardService.MHICFunc
         /// </summary>
         public static bool ReadCard(bool isBeep, ref string cardStr1, ref string cardStr2, ref string cardStr3)
         {
+            bool opened = false;
             try
             {
-                if (InitCard(isBeep))
+                opened = InitCard(isBeep);
+                if (opened)
                 {
 
                     string result = "";
@@ -151,7 +160,7 @@ namespace BravoVo.CardService.MHICFunc
                     if (ReadBlock(isBeep, ref result))
                     {
                         // When the area holds only skipped characters, the ref arguments keep the
-                        // caller's values and ic_exit is not called here.
+                        // caller's values.
                         if (!string.IsNullOrEmpty(result))
                         {
                             string[] strArr = new string[0];
@@ -188,8 +197,6 @@ namespace BravoVo.CardService.MHICFunc
                                 cardStr2 = hZeroStr.Substring(16, 4) + zero1 + zero2 + zero3;//16
                                 cardStr3 = result2;//14
                             }
-                            //执行退出IC卡
-                            MH_URF_R330_Common.ic_exit(icdev);//退出(断开与卡的通信)
 
                         }
                     }
@@ -197,6 +204,14 @@ namespace BravoVo.CardService.MHICFunc
                 }
             }
             catch (Exception ex) { throw ex; }
+            finally
+            {
+                //执行退出IC卡
+                if (opened)
+                {
+                    MH_URF_R330_Common.ic_exit(icdev);//退出(断开与卡的通信)
+                }
+            }
             return true;
         }
 
@@ -278,6 +293,7 @@ namespace BravoVo.CardService.MHICFunc
                 {
                     if (IsFirst)
                     {
+                        MH_URF_R330_Common.ic_exit(icdev);
                         ChangeKey();
                     }
 
@@ -306,9 +322,12 @@ namespace BravoVo.CardService.MHICFunc
         public static bool WriteBlock(string value)
         {
             value = value==null?"":value;
-            byte[] Buffer = System.Text.Encoding.Default.GetBytes(value);
+            byte[] data = System.Text.Encoding.Default.GetBytes(value);
             int offset = 32;//起始位置
             int Length = 48;//一block的Byte长度为48Byte
+            byte[] Buffer = new byte[Length];
+            for (int i = 0; i < Length; i++)
+                Buffer[i] = i < data.Length ? data[i] : (byte)0x20;
             st = MH_URF_R330_Common.swr_4442(icdev, (short)offset, (short)Length, Buffer);
             if (st != 0) throw new Exception("写数据错误");
             ExitIC();
@@ -397,8 +416,18 @@ namespace BravoVo.CardService.MHICFunc
                     ExitIC();
                     return false;
                 }
-                InitPassword = "ffffffffffff";
-                ChangeKey();
+                // Restores the default password "ffffff"; InitCard presents the configured one.
+                if (InitCard(true))
+                {
+                    byte[] pass = new byte[4];
+                    byte[] Arr_Pass = Encoding.Default.GetBytes("ffffff");
+                    MH_URF_R330_Common.asc_hex(Arr_Pass, pass, Arr_Pass.Length);
+                    st = MH_URF_R330_Common.wsc_4442(icdev, 3, pass);
+                    if (st != 0)
+                    {
+                        throw new Exception("更改密码错误");
+                    }
+                }
                 ExitIC();
                 return true;
             }
