@@ -317,7 +317,9 @@ namespace BravoVo.CardService.MHICFunc
         public static bool WriteBlock(string value)
         {
             value = value == null ? "" : value;
-            byte[] area = System.Text.Encoding.Default.GetBytes(value);
+            byte[] source = System.Text.Encoding.Default.GetBytes(value);
+            byte[] area = System.Text.Encoding.Default.GetBytes(new string(' ', 48));
+            Array.Copy(source, area, Math.Min(source.Length, area.Length));
             st = SRD_U100_Common.swr_4442(icdev, 32, 48, area);
 
             if (st != 0)
@@ -421,9 +423,17 @@ namespace BravoVo.CardService.MHICFunc
                     return false;
                 }
                 // InitCard trims this value to "ffffff", so ChangeKey writes "ffffff" as the card
-                // password. The field keeps that value for later calls in this process.
+                // password. The field is restored to its previous value afterwards.
+                string savedPassword = SRD_U100_ICService.InitPassword;
                 SRD_U100_ICService.InitPassword = "ffffffffffff";
-                ChangeKey();
+                try
+                {
+                    ChangeKey();
+                }
+                finally
+                {
+                    SRD_U100_ICService.InitPassword = savedPassword;
+                }
                 ExitIC();
                 return true;
             }
