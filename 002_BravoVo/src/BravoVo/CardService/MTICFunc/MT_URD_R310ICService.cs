@@ -227,7 +227,7 @@ namespace BravoVo.CardService.MTICFunc
                     {
                         throw new Exception("读余额错误");
                     }
-                    String str1 = System.Text.Encoding.Default.GetString(readData);
+                    String str1 = System.Text.Encoding.Default.GetString(readData, 0, 14).Replace("\0", "");
                     for (int i = 0; i < str1.Length; i++)
                     {
                         string strall = str1.Substring(i, 1);
@@ -246,7 +246,7 @@ namespace BravoVo.CardService.MTICFunc
                     {
                         throw new Exception("读数据错误");
                     }
-                    String str = System.Text.Encoding.Default.GetString(readData);
+                    String str = System.Text.Encoding.Default.GetString(readData).Replace("\0", "");
 
                     for (int i = 0; i < str.Length; i++)
                     {
@@ -335,6 +335,7 @@ namespace BravoVo.CardService.MTICFunc
         {
             value = value == null ? "" : value;
             byte[] ptr = Encoding.Default.GetBytes(value);
+            Array.Resize(ref ptr, 48);
 
 
             st = MT_URD_R310Common.swr_4442(MT_URD_R310ICService.icdev, 32, 48, ptr);
@@ -353,6 +354,7 @@ namespace BravoVo.CardService.MTICFunc
         {
             cardStr1 = cardStr1 == null ? "" : cardStr1;
             byte[] ptr = Encoding.Default.GetBytes(cardStr1);
+            Array.Resize(ref ptr, 20);
 
             st = MT_URD_R310Common.swr_4442(MT_URD_R310ICService.icdev, 32, 20, ptr);
             if (st != 0)
@@ -362,6 +364,7 @@ namespace BravoVo.CardService.MTICFunc
 
             cardStr3 = cardStr3 == null ? "" : cardStr3;
             byte[] ptr2 = Encoding.Default.GetBytes(cardStr3);
+            Array.Resize(ref ptr2, 14);
 
             st = MT_URD_R310Common.swr_4442(MT_URD_R310ICService.icdev, 32 + 26, 14, ptr2);//写余额
             
