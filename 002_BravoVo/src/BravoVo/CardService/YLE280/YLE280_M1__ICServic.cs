@@ -147,8 +147,8 @@ namespace BravoVo.CardService.YLE280
             }
             finally
             {
-                // Runs even when InitCard throws, so a half-opened device is halted; the device is
-                // closed only if the halt returns 0.
+                // Runs even when InitCard throws, so a half-opened device is halted and then
+                // closed.
                 ExitIC();
             }
             return true;
@@ -167,7 +167,7 @@ namespace BravoVo.CardService.YLE280
                 byte[] readBuff = new byte[30];
                 res = YLE280_M1_Common.YLE280_ReadBlock(cardArea, readBuff, 0);
 
-                byte[] strBuff = new byte[30];
+                byte[] strBuff = new byte[60];
                 // The 30-byte read buffer is turned into its hex text before the status is
                 // checked, so a failed read still calls the conversion on the unread buffer.
                 YLE280_M1_Common.UB_Hex2Str(readBuff, 30, strBuff);
@@ -244,12 +244,10 @@ namespace BravoVo.CardService.YLE280
         /// </summary>
         static void ExitIC()
         {
-            // If the halt fails the device is left open, and the next InitCard opens it again.
-            if (YLE280_M1_Common.YLE280_HaltCard() == 0)
-            {
-                int st = YLE280_M1_Common.YLE280_Close();
-                Share.Log("IC关设备：keyHex:" + st.ToString(), true);
-            }
+            // The device is closed whatever the halt returns.
+            YLE280_M1_Common.YLE280_HaltCard();
+            int st = YLE280_M1_Common.YLE280_Close();
+            Share.Log("IC关设备：keyHex:" + st.ToString(), true);
         }
 
         /// <summary>
@@ -301,10 +299,12 @@ namespace BravoVo.CardService.YLE280
         /// <returns></returns>
         public static bool ClearCard()
         {
+            try
+            {
             if (InitCard())
             {
                 // WriteBlock throws rather than returning false, so on a failed write ExitIC in
-                // these branches is skipped and the device stays open.
+                // these branches is skipped and the catch below closes the device.
                 if (WriteBlock(CardArea * 4, "") && WriteBlock(CardArea * 4 + 1, "") && WriteBlock(CardArea * 4 + 2, ""))
                 {
                     ExitIC();
@@ -320,6 +320,12 @@ namespace BravoVo.CardService.YLE280
             {
                 ExitIC();
                 return false;
+            }
+            }
+            catch
+            {
+                ExitIC();
+                throw;
             }
 
         }
