@@ -295,7 +295,6 @@ namespace BravoVo.Common
             request.BranchId = User.posBranchId;
             request.VipId = vipid;
             request.Integral = integral;
-            request.VipId = User.userId;
             request.GiftList = entryList;
             request.IsYs = true;
             // Only Result decides the return value. The server does the point validation and
@@ -642,7 +641,7 @@ namespace BravoVo.Common
             retail.IntegralFlow = 0;
             // Newlines are stripped for the sheet memo. The customer note below keeps the original
             // text.
-            retail.Memo = ysorder.caution.Replace("\n", "");
+            retail.Memo = (ysorder.caution ?? "").Replace("\n", "");
             retail.OperBranchId = User.oper.BranchId;
             retail.OperDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             retail.OperId = User.userId;
@@ -858,7 +857,7 @@ namespace BravoVo.Common
             retail.EarnedReward = 0;
             retail.Id = RetailPageServer.GetUniqueSerial();
             retail.IntegralFlow = 0;
-            retail.Memo = ysreturnorder.reason.Replace("\n", "");
+            retail.Memo = (ysreturnorder.reason ?? "").Replace("\n", "");
             retail.OperBranchId = User.oper.BranchId;
             retail.OperDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             retail.OperId = User.userId;

@@ -1123,7 +1123,7 @@ namespace BravoVo.RetailPos
             //主键
             retail.Id = RetailPosForm.RetailPageServer.GetUniqueSerial();
             retail.IntegralFlow = 0;
-            retail.Memo = xddretail.caution.Replace("\n", "");
+            retail.Memo = (xddretail.caution ?? "").Replace("\n", "");
             retail.OperBranchId = User.oper.BranchId;
             retail.OperDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             retail.OperId = User.userId;
