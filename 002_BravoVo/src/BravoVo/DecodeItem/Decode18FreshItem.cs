@@ -115,9 +115,9 @@ namespace BravoVo.DecodeItem
                         // Price field is always read with two decimals: "00398" gives 3.98.
                         item.ItemSellprice = Math.Round(Convert.ToDouble(amtLeft) / 100.0, 2);
                     }
-                    // Math.Round with no digits rounds to a whole unit, unlike the amount rounding
+                    // Amount is rounded to two decimals, like the amount rounding
                     // in case "0".
-                    item.ItemAmt = Math.Round(item.ItemQty * item.ItemSellprice);
+                    item.ItemAmt = Math.Round(item.ItemQty * item.ItemSellprice, 2);
                     break;
                 case "2":
                     if (item.ValuationFlag == "2")
@@ -161,8 +161,8 @@ namespace BravoVo.DecodeItem
                     {
                         item.ItemSellprice = Math.Round(Convert.ToDouble(weightRight) / 100.0, 2);
                     }
-                    // Also rounded to a whole unit.
-                    item.ItemAmt = Math.Round(item.ItemQty * item.ItemSellprice);
+                    // Also rounded to two decimals.
+                    item.ItemAmt = Math.Round(item.ItemQty * item.ItemSellprice, 2);
                     break;
             }
             item.IsFresh = true;
