@@ -233,6 +233,7 @@ namespace BravoVo.FuctionForm.Deposit
                 }
             }
 
+            bool uploaded = false;
             try
             {
                 // A new GUID is made for each save, and every detail row carries it in
@@ -270,6 +271,7 @@ namespace BravoVo.FuctionForm.Deposit
                 // The upload runs before printing. If it throws, the catch below shows the error,
                 // no slip is printed and the grid keeps its entries.
                 new CybeLix.RetailClient().UploadDeposit(depositEntity);
+                uploaded = true;
                 #endregion
 
                 #region 打印
@@ -293,6 +295,13 @@ namespace BravoVo.FuctionForm.Deposit
             }
             catch (Exception exce)
             {
+                if (uploaded)
+                {
+                    Share.Log("寄存打印失败。" + exce.Message.ToString(), false);
+                    MessageHelper.ShowInfo("寄存成功");
+                    LoadPage();
+                    return;
+                }
                 Share.Log("寄存实时上传失败。" + exce.Message.ToString(), false);
                 MessageHelper.ShowInfo("寄存失败" + exce.Message);
             }
@@ -360,6 +369,7 @@ namespace BravoVo.FuctionForm.Deposit
                     if (!MenuSetting.MainMenuForm.isInternet)
                     {
                         MessageHelper.ShowInfo("断网状态下，不能寄存商品");
+                        retailId = string.Empty;
                         return;
                     }
 
@@ -394,6 +404,7 @@ namespace BravoVo.FuctionForm.Deposit
             }
             catch (App_Code.ExceptionInfo ex)
             {
+                retailId = string.Empty;
                 // Exceptions with an empty Info are swallowed without a message.
                 if (!string.IsNullOrEmpty(ex.Info))
                 {
