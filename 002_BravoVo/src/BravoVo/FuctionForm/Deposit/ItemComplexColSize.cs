@@ -13,8 +13,8 @@ namespace BravoVo.FuctionForm.Deposit
         public DataRow SelectItemColSize
         {
             // Returns the row whose ColSize matches the last variant found on a selection change;
-            // First() throws if no selection has set colSize yet.
-            get { return _dt.Select(string.Format(@"ColSize='{0}'", colSize)).First(); }
+            // null when no selection has found a variant.
+            get { return _dt.Select(string.Format(@"ColSize='{0}'", colSize)).FirstOrDefault(); }
         }
         public ItemComplexColSize()
         {
@@ -66,13 +66,12 @@ namespace BravoVo.FuctionForm.Deposit
                 // The product name is kept in lbItemId.Tag by BindData, so BindData must run
                 // before this line to set it.
                 lbColorSizeName.Text = string.Format("商品名称+(颜色尺码):{1}({0})", colorSize, lbItemId.Tag.ToString());
-                // The colour id and size id pair picks the variant row; First() throws if the
-                // table has no row for that pair, so every colour in the table must exist in every
-                // size.
+                // The colour id and size id pair picks the variant row; when the table has no
+                // row for that pair, no variant is selected and the labels show no value.
                 var rows = _dt.Select(string.Format(@"CsColorId='{0}' and CsSizeId='{1}'", drColor.Cells["ColorId"].Value.ToString(), drSize.Cells["SizeId"].Value.ToString()));
-                colSize = rows.First()["ColSize"].ToString();
+                colSize = rows.Length > 0 ? rows[0]["ColSize"].ToString() : null;
                 lbColSize.Text = "当前选中色码编码:" + colSize;
-                lbStockQty.Text = "库存数量:" + rows.First()["StockQty"]?.ToString();
+                lbStockQty.Text = "库存数量:" + (rows.Length > 0 ? rows[0]["StockQty"]?.ToString() : null);
             }
         }
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
