@@ -65,5 +65,40 @@ namespace PosScreens.Tests
                 Assert.Equal(2.0, Convert.ToDouble(ExecuteScalar_Sale("select ActualQty from RetailEntry e join Retail r on r.Id=e.SheetId where e.ItemId='200001' and r.Memo='兑换商品'")));
             }
         }
+
+        [Fact]
+        public void PrizeScannedAfterAnother_ShowsAndSavesItsOwnChangeFactor()
+        {
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from PrizeItem");
+            ExecuteNonQuery_Base("delete from Item where Id in ('200001','200002')");
+            ExecuteNonQuery_Base("insert or ignore into Unit(Id,Name) values('U1','个')");
+            ExecuteNonQuery_Base(@"insert into Item(Id,Barcode,Name,UnitId,RetailPrice,VipPrice,ItemStatus,StockFlag,FreshFlag,ValuationFlag,POSSalesFlag,DisplayObsoleteFlag,ParentId,ItemClsId)
+                                   values('200001','6900000002001','保温杯','U1',30.00,30.00,'0','1','0','0','1','0','','01'),
+                                         ('200002','6900000002002','雨伞','U1',20.00,20.00,'0','1','0','0','1','0','','01')");
+            ExecuteNonQuery_Base(@"insert into PrizeItem(Id,Barcode,ItemName,AddMoneyChange,ChangeItemId,ChangeFactor,ItemType,ItemStatus)
+                                   values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0'),('PZ02','PZ02','积分换雨伞',0,'200002',3,'兑换商品','0')");
+            MainMenuForm.isInternet = false;
+            User.posBranchId = User.posStorageId = "0101";
+            User.userId = "1001";
+            User.oper = new JalnoVo.Operator { Id = "1001", Name = "收银员", BranchId = "0101" };
+            MessageBoxWin.IsAutos = true;
+
+            using (var screen = new PrizeScreen())
+            {
+                screen.Show();
+                screen.Scan("6900000002001");
+                screen.Press(Keys.Enter);
+                screen.Scan("6900000002002");
+                screen.Press(Keys.Enter);
+
+                Assert.Equal("200002", screen.Controls.Find("labItemId", true)[0].Text);
+                Assert.Equal(3m, decimal.Parse(screen.Controls.Find("labSum", true)[0].Text));
+                CreateConnectionString_Sale();
+                ExecuteNonQuery_Sale("delete from RetailEntry where ItemId='200002'");
+                screen.Press(Keys.F3);
+                Assert.Equal(3.0, Convert.ToDouble(ExecuteScalar_Sale("select ActualQty from RetailEntry e join Retail r on r.Id=e.SheetId where e.ItemId='200002' and r.Memo='兑换商品'")));
+            }
+        }
     }
 }

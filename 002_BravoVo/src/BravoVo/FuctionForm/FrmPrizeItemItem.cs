@@ -308,11 +308,18 @@ namespace BravoVo.FuctionForm
                 // shows success without waiting for the printer.
                 Thread thread = new Thread((entry) =>
                 {
-                    RetailPageServer retailPageServer = new RetailPageServer(null, null, null, null, null, null, null);
-                    retailPageServer.OpenMoneyBox();
-                    PosPrint posPrint = new PosPrint();
-                    posPrint.RetailEntryToXml(PosRetail, null, 0);
-                    FactoryPrint.GetPrintObj("").ExecPrint(true, false);
+                    try
+                    {
+                        RetailPageServer retailPageServer = new RetailPageServer(null, null, null, null, null, null, null);
+                        retailPageServer.OpenMoneyBox();
+                        PosPrint posPrint = new PosPrint();
+                        posPrint.RetailEntryToXml(PosRetail, null, 0);
+                        FactoryPrint.GetPrintObj("").ExecPrint(true, false);
+                    }
+                    catch (Exception exPrint)
+                    {
+                        PriroVex.LogRecorder.AddExceptionRec("兑换商品打印异常", "btn_ok_Click", "", exPrint.Message, exPrint, "");
+                    }
                 });
                 thread.Start();
                 //关闭                
@@ -411,6 +418,7 @@ namespace BravoVo.FuctionForm
                     this.prizeItemId = BaseUtil.VarToStr(Dt.Rows[0]["Id"]).Trim();
                     this.labPrizeItem.Text = BaseUtil.VarToStr(Dt.Rows[0]["ItemName"]).Trim();
                     this.labPrizeItemUnit.Text = BaseUtil.VarToStr(Dt.Rows[0]["ChangeFactor"]).Trim();
+                    ItemTable = null;
                     List<Item> ListP = new DorraVik.ItemBLL().SelectItem(User.posBranchId, BaseUtil.VarToStr(Dt.Rows[0]["ItemId"]).Trim(), "", true, "", "", false, false);
                     if (ListP != null && ListP.Count > 0)
                     {
@@ -423,8 +431,14 @@ namespace BravoVo.FuctionForm
                         }
                         PrizeItemTable = Dt;
                     }
-                    // ItemTable may still hold the item from an earlier search when SelectItem
+                    // ItemTable is cleared before the lookup, so it is null when SelectItem
                     // returns nothing.
+                    if (ItemTable == null)
+                    {
+                        this.prizeItemId = "";
+                        this.labItemId.Text = "";
+                        this.VisibleAllContrl(false);
+                    }
                     if (ItemTable != null)
                     {
                         this.VisibleAllContrl(true);
@@ -441,6 +455,7 @@ namespace BravoVo.FuctionForm
                         // e.g. 1 × 10 = 10, then puts focus on the quantity for editing.
                         this.txtQty.Text = "1";
                         this.labPrice.Text = (BaseUtil.VarToDecimal(txtQty.Text) * BaseUtil.VarToDecimal(this.labAddMoneyChange.Text)).ToString();
+                        this.labSum.Text = (BaseUtil.VarToDecimal(txtQty.Text) * BaseUtil.VarToDecimal(this.labPrizeItemUnit.Text)).ToString();
                         this.txtQty.Focus();
                         this.txtQty.ControlSelectAll();
                     }
