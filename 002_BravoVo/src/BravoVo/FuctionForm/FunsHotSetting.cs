@@ -161,6 +161,10 @@ namespace BravoVo.FuctionForm
       private void SaveItem()
       {
           List<Control> btns = this.PanConInfo.Controls.Cast<Control>().Where(a => a.Name.Contains("hotKeyButton")).ToList();
+          if (_SysSetting.RetailStyle.FunList == null)
+          {
+              _SysSetting.RetailStyle.FunList = btns.Take(3).Cast<HotKeyButton>().Select(b => b.labId + "," + b.labStr).ToList();
+          }
           if (radioButton1.Checked)
           {
               // One row keeps three buttons and trims the saved list to three. Entries for the
