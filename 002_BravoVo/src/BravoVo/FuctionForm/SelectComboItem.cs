@@ -126,11 +126,12 @@ namespace BravoVo.FuctionForm
             }
             // The counter rises on every click, so OperationalIndex records click order.
             this.CurOperationalIndex++;
-            newSelect.CurrentQty += 1;
+            var moveQty = Math.Min(1, oldSelect.CurrentQty);
+            newSelect.CurrentQty += moveQty;
             newSelect.OperationalIndex = CurOperationalIndex;
             newSelect.IsSelected = true;
-            oldSelect.CurrentQty -= 1;
-            oldSelect.IsSelected = !(oldSelect.CurrentQty == 0);
+            oldSelect.CurrentQty -= moveQty;
+            oldSelect.IsSelected = oldSelect.CurrentQty > 0;
         }
         private void bt_Cancel_Click(object sender, EventArgs e)
         {
