@@ -227,9 +227,9 @@ namespace BravoVo.FuctionForm
                 }
                 if (key == System.Windows.Forms.Keys.Down)
                 {
-                    // Down moves 4 positions forward and stops at the end. With index 3 and 6
-                    // tares, 7 > 6, so nothing moves.
-                    nextIndex = currentIndex + 4;
+                    // Down moves one row (ColumnCount positions) forward and stops at the end.
+                    // With index 3, 5 columns and 6 tares, 8 > 6, so nothing moves.
+                    nextIndex = currentIndex + this.ItemBlockPanel.ColumnCount;
                     moved = nextIndex <= itemList.Count;
                 }
                 if (key == System.Windows.Forms.Keys.Left)
@@ -248,7 +248,7 @@ namespace BravoVo.FuctionForm
                 }
                 if (key == System.Windows.Forms.Keys.Up)
                 {
-                    nextIndex = currentIndex - 4;
+                    nextIndex = currentIndex - this.ItemBlockPanel.ColumnCount;
                     moved = currentIndex - 1 > 0;
                 }
                 if (moved)
