@@ -100,6 +100,31 @@ namespace PosScreens.Tests
         }
 
         [Fact]
+        public void VipPoint_AllGiftsPromotion_SavesEachGiftOnTheLocalSheet()
+        {
+            using (new HeadOffice(path => path.EndsWith("/GetVipPointList")
+                ? JArray.Parse("[{Id:'P02',Name:'积点全送',EndDate:'2026-12-31',PresentFlag:'1',GiftItemFlag:'0',IsConvertible:true,"
+                    + "GiftItems:[{ItemId:'VP01',Barcode:'VP01',ItemName:'毛巾',Qty:'2',ItemClsId:'01'}]}]")
+                : path.EndsWith("/GetBranchStockNum") ? 100 : (JToken)true))
+            {
+                CreateConnectionString_Sale();
+                ExecuteNonQuery_Sale("delete from RetailEntry where ItemId='VP01'");
+                MainMenuForm.isInternet = true;
+                User.posBranchId = User.posStorageId = "0101";
+                User.oper = new JalnoVo.Operator { Id = "1001", Name = "收银员", BranchId = "0101" };
+                MessageBoxWin.IsAutos = true;
+
+                using (var screen = new PointScreen(new JalnoVo.Vip { Id = "88000001" }))
+                {
+                    screen.Show();
+                    screen.PressEnter();
+                }
+
+                Assert.Equal(2.0, Convert.ToDouble(ExecuteScalar_Sale("select e.ActualQty from RetailEntry e join Retail r on r.Id=e.SheetId where e.ItemId='VP01' and r.Memo='会员积点赠送产生'")));
+            }
+        }
+
+        [Fact]
         public void HandIn_ShowsThePaymentGridInItsFrame_AndSavesTheHandedInAmount()
         {
             CreateConnectionString_Base();

@@ -296,7 +296,7 @@ namespace BravoVo.FuctionForm
             {
                 var LabList = from Control c in GiftList.Controls select c as VipPointItem;
                 // The header row is excluded so it can never be sent as a gift.
-                var SelList = LabList.Where(a => a.IsTitle == false && a.IsSelect == true).ToList();
+                var SelList = LabList.Where(a => a.IsTitle == false && (a.IsSelect == true || vp.PresentFlag == "1")).ToList();
                 // PresentFlag "0" needs exactly one gift, "2" needs exactly PresentChooseNum, and
                 // "1" sends every gift with no count check.
                 if (vp.PresentFlag == "0")
