@@ -51,6 +51,10 @@ namespace BravoVo.IdentityReaderService.HSFunc
             if (icdev == 1)
             {
                  icdev = HSFuncCommon.CVR_Authenticate();
+                 if (icdev == 0 || icdev == 2 || icdev == 3)
+                 {
+                     HSFuncCommon.CVR_CloseComm();
+                 }
                  // A code of 1 is success; 0, 2 and 3 map to the init, find-card and select-card
                  // failures.
                  if (icdev==1)
@@ -115,6 +119,7 @@ namespace BravoVo.IdentityReaderService.HSFunc
                 }
                 else
                 {
+                    HSFuncCommon.CVR_CloseComm();
                     throw new Exception("读卡失败!");
                 }
                 
