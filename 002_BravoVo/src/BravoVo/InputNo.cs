@@ -91,7 +91,7 @@ namespace BravoVo
                         throw new ExceptionInfo("未找到礼券。");
                     }
                     GiftBase gb = null;
-                    // Only ticket types "0" and "1" are handled. Any other type leaves gb null.
+                    // Only ticket types "0" and "1" are handled. Any other type is reported as unsupported.
                     if (Quanerel.Core.BaseUtil.VarToStr(dt.Rows[0]["GiftTicketType"]) == "0")
                     {
                         gb = new MoneyGift(payMentForm, dt);
@@ -100,6 +100,10 @@ namespace BravoVo
                     {
                         gb = new ItemGiftPay(payMentForm, dt);
                     } 
+                    else
+                    {
+                        throw new ExceptionInfo("不支持的礼券类型。");
+                    }
                     giftModel = gb.searchGift(txtId.Text.Trim());
                     Money = Quanerel.Core.BaseUtil.VarToFloat(gb.Money);
                 }
