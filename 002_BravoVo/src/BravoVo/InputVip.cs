@@ -283,8 +283,8 @@ namespace BravoVo
                     }
                 }
                 // An IC card (CardFlag "2") found by typed number is refused unless a card was
-                // actually read (returnCard set) or VipUseICCardMustSwingCard is "0". Once any
-                // card has been read, returnCard stays set for the rest of the dialog.
+                // actually read (returnCard set) or VipUseICCardMustSwingCard is "0". A read card
+                // that fails validation is cleared from returnCard.
                 if (vip.CardFlag == "2" && returnCard == null && BufferList.GetSysSettingById("VipUseICCardMustSwingCard").Value != "0")
                 {
                     MessageHelper.ShowInfo("此卡类型为IC卡，不能手工输入卡号，请先读卡。");
@@ -414,6 +414,10 @@ namespace BravoVo
                         Vip.IsSwipe = true;
                         Share.Log("零售刷会员卡--卡号：" + vip.Id + "，余额：" + vip.Balance, true);
                         CloseCommon();
+                    }
+                    else
+                    {
+                        returnCard = null;
                     }
                 }
             }
@@ -597,8 +601,7 @@ namespace BravoVo
         }
 
         /// <summary>
-        /// Closes directly rather than through CloseCommon, so an auto-read timer, if running, is
-        /// not stopped here.
+        /// Closes through CloseCommon, so an auto-read timer, if running, is stopped as well.
         /// </summary>
         private void GetVipByFroeVip(FroeVip froeVip)
         {
@@ -618,8 +621,7 @@ namespace BravoVo
                 if (ValidateVipInfo(true) && ValidateVipBalance(this.vip.Balance))
                 {
                     Share.Log("人脸识别--卡号：" + this.vip.Id + "，余额：" + this.vip.Balance, true);
-                    base.DialogResult = DialogResult.OK;
-                    Close();
+                    CloseCommon();
                 }
             }
         }
