@@ -546,7 +546,8 @@ namespace BravoVo.ItemManager
             fullBoardNum1.Visible = false;
             if (!string.IsNullOrEmpty(txtBeginPrice.Text) && !string.IsNullOrEmpty(txtEndPrice.Text))
             {
-                if (Convert.ToDouble(txtBeginPrice.Text) > Convert.ToDouble(txtEndPrice.Text))
+                double beginPrice, endPrice;
+                if (double.TryParse(txtBeginPrice.Text, out beginPrice) && double.TryParse(txtEndPrice.Text, out endPrice) && beginPrice > endPrice)
                 {
                     MessageHelper.ShowInfo("起始价格不能大于结束价格。");
                     txtBeginPrice.Text = "";
