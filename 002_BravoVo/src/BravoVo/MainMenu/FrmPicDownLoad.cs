@@ -190,6 +190,8 @@ namespace BravoVo.MainMenu
                         throw new InvalidOperationException("图片文件名无效：" + file.FileName);
                     }
                     string errMsg = string.Empty;
+                    try
+                    {
                     do
                     {
                         file.CurrentIndex = offset;
@@ -240,9 +242,21 @@ namespace BravoVo.MainMenu
                                 }
                             }
                             Share.Log("商品图片下载失败：" + errMsg, true);
+                            // Chunks already written leave a partial picture: it is removed too.
+                            if (offset > 0) File.Delete(destFile);
                             break;
                         }
                     } while (offset < file.FileSize);
+                    }
+                    catch
+                    {
+                        // A partly written picture is removed so the next reload lists it again.
+                        if (File.Exists(destFile))
+                        {
+                            File.Delete(destFile);
+                        }
+                        throw;
+                    }
                     // A break on a null file leaves the chunk loop without throwing, so that
                     // picture is still counted and shown as complete.
                     index++;
@@ -387,12 +401,12 @@ namespace BravoVo.MainMenu
                 btnExit_Click(btnExit, null);
                 return true;
             }
-            if (keyData == Keys.F1)//下载
+            if (keyData == Keys.F1 && btnDownLoad.Enabled)//下载
             {
                 btnDownLoad_Click(btnDownLoad, null);
                 return true;
             }
-            if (keyData == Keys.F12)//重新加载
+            if (keyData == Keys.F12 && btnReLoad.Enabled)//重新加载
             {
                 btnReLoad_Click(btnReLoad, null);
                 return true;
