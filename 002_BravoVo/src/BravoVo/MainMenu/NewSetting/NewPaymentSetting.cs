@@ -196,12 +196,12 @@ namespace BravoVo.MainMenu.NewSetting
                         break;
                     case Keys.Return:
                         this.InvokeOnClick(btn_ok, null);
-                        break;
+                        return true;
                     default:
                         break;
                 }
             }
-            // Shortcut keys are still passed on to base processing after the button is invoked.
+            // Shortcut keys other than Enter are still passed on to base processing after the button is invoked.
             return base.ProcessCmdKey(ref msg, keyData);
         }
         #endregion
