@@ -251,6 +251,15 @@ namespace PosScreens.Tests
         }
 
         [Fact]
+        public void RetailSetInfo_Save_KeepsAFontSizeItsListDoesNotOffer()
+        {
+            _SysSetting.RetailStyle.ItemSize = 10; // a size the older settings screen (8 to 24) saves
+            OnPage(new NewRetailSetInfo(), page => Call(page, "enterCon1_Click"));
+            Assert.Equal("收银设置保存成功", MessageBoxWin.LastText);
+            Assert.Contains("<ItemSize>10</ItemSize>", File.ReadAllText(StyleXml));
+        }
+
+        [Fact]
         public void PaymentSetting_RemovedPayment_IsSavedAsStoppedAndLeftOutOfTheLocalList()
         {
             ExecuteNonQuery_Base("delete from Payment where Id in ('T1','T2')");

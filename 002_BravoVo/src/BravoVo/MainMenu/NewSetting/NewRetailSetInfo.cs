@@ -444,8 +444,8 @@ namespace BravoVo.MainMenu.NewSetting
             txtLeftRetailSize.DataSource = lstLeft;
 
             // SelectedValue matches the key as a string. A stored size is selected only when its
-            // ToString equals a key, e.g. 9.75 gives "9.75". Any other size leaves the current
-            // selection in place.
+            // ToString equals a key, e.g. 9.75 gives "9.75". Any other size leaves nothing
+            // selected, and save then keeps the stored size.
             txtBrandSize.SelectedValue = _SysSetting.RetailStyle.BrandSize.ToString();
             txtMaxClsSize.SelectedValue = _SysSetting.RetailStyle.MaxClsSize.ToString();
             txtMinClsSize.SelectedValue = _SysSetting.RetailStyle.MinClsSize.ToString();
@@ -462,9 +462,10 @@ namespace BravoVo.MainMenu.NewSetting
             #region //后台设置的零售界面背景颜色
 
             string posBack = BaseUtil.VarToStr(BufferList.GetSysSettingById("Pos_Back").Value, "1");
-            // Setting these radios raises CheckedChanged, and those handlers run ClearColor. That
-            // overwrites the colours loaded above with the black or white defaults. The designer
-            // starts with white checked, so this happens whenever the stored value leads to black.
+            // The CheckedChanged handlers are detached while these radios are set, so ClearColor
+            // does not overwrite the colours loaded above. They are attached again afterwards.
+            this.rdoBackBlack.CheckedChanged -= this.rdoBackBlack_CheckedChanged;
+            this.rdoBackWhite.CheckedChanged -= this.rdoBackWhite_CheckedChanged;
             if (posBack == "1")
             {
                 this.rdoBackBlack.Checked = true;
@@ -475,6 +476,8 @@ namespace BravoVo.MainMenu.NewSetting
                 this.rdoBackBlack.Checked = false;
                 this.rdoBackWhite.Checked = true;
             }
+            this.rdoBackBlack.CheckedChanged += this.rdoBackBlack_CheckedChanged;
+            this.rdoBackWhite.CheckedChanged += this.rdoBackWhite_CheckedChanged;
 
             string posSkin = BufferList.GetSysSettingById("Pos_Skin").Value;
             if (posSkin == "3")
@@ -616,11 +619,11 @@ namespace BravoVo.MainMenu.NewSetting
                 _SysSetting.RetailStyle.ItemFontColor = ColorTranslator.ToHtml(ItemLabColor.ForeColor);
 
                 // Turns the selected key back into a float, the reverse of the load step.
-                _SysSetting.RetailStyle.BrandSize = Convert.ToSingle(txtBrandSize.SelectedValue.ToString());
-                _SysSetting.RetailStyle.MaxClsSize = Convert.ToSingle(txtMaxClsSize.SelectedValue.ToString());
-                _SysSetting.RetailStyle.MinClsSize = Convert.ToSingle(txtMinClsSize.SelectedValue.ToString());
-                _SysSetting.RetailStyle.ItemSize = Convert.ToSingle(txtItemSize.SelectedValue.ToString());
-                _SysSetting.RetailStyle.LeftItemSize = Convert.ToSingle(txtLeftRetailSize.SelectedValue.ToString());
+                _SysSetting.RetailStyle.BrandSize = txtBrandSize.SelectedValue == null ? _SysSetting.RetailStyle.BrandSize : Convert.ToSingle(txtBrandSize.SelectedValue.ToString());
+                _SysSetting.RetailStyle.MaxClsSize = txtMaxClsSize.SelectedValue == null ? _SysSetting.RetailStyle.MaxClsSize : Convert.ToSingle(txtMaxClsSize.SelectedValue.ToString());
+                _SysSetting.RetailStyle.MinClsSize = txtMinClsSize.SelectedValue == null ? _SysSetting.RetailStyle.MinClsSize : Convert.ToSingle(txtMinClsSize.SelectedValue.ToString());
+                _SysSetting.RetailStyle.ItemSize = txtItemSize.SelectedValue == null ? _SysSetting.RetailStyle.ItemSize : Convert.ToSingle(txtItemSize.SelectedValue.ToString());
+                _SysSetting.RetailStyle.LeftItemSize = txtLeftRetailSize.SelectedValue == null ? _SysSetting.RetailStyle.LeftItemSize : Convert.ToSingle(txtLeftRetailSize.SelectedValue.ToString());
 
                 _SysSetting.RetailStyle.BrandFontBold = chkBrandFontBold.Checked ? "1" : "0";
                 _SysSetting.RetailStyle.MaxClsFontBold = chkBigClsFontBold.Checked ? "1" : "0";
