@@ -21,7 +21,7 @@ namespace BravoVo.MainMenu.NewSetting
         {
             string printer = BufferList.GetSysSettingById("YBZ_Printer").Value;
             if (!string.IsNullOrEmpty(printer))
-                cbYBZPrinter.SelectedText = printer;
+                cbYBZPrinter.SelectedItem = printer;
             else
                 if (cbYBZPrinter.Items.Count > 0)
                     cbYBZPrinter.SelectedIndex = 0;
