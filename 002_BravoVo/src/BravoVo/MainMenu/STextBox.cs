@@ -59,6 +59,7 @@ namespace BravoVo.MainMenu
                     }
                 }
             }
+            base.OnKeyPress(e);
         }
         #region Component Designer generated code
 
