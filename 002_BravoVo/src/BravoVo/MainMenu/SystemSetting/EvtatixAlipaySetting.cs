@@ -119,11 +119,11 @@ namespace BravoVo.MainMenu.SystemSetting
                 // end still passes every key on to the base class.
                 switch (keyData)
                 {
-                    // Left and Right only switch pages while the tab strip is showing, and unlike
-                    // the button clicks they rebuild the page even when it is already active.
+                    // Left and Right only switch pages while the tab strip is showing, and like
+                    // the button clicks they leave the page alone when it is already active.
                     case Keys.Left:
                         //左方向键
-                        if (this.IsShowBtnPanle)
+                        if (this.IsShowBtnPanle && this.Active != BtnActive.EVTATIXSetting)
                         {
                             this.Active = BtnActive.EVTATIXSetting;
                             this.SetActiveBtn();
@@ -132,7 +132,7 @@ namespace BravoVo.MainMenu.SystemSetting
                         break;
                     case Keys.Right:
                         //右方向键
-                        if (this.IsShowBtnPanle)
+                        if (this.IsShowBtnPanle && this.Active != BtnActive.AliPaySetting)
                         {
                             this.Active = BtnActive.AliPaySetting;
                             this.SetActiveBtn();
