@@ -310,7 +310,7 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
             }
 
             //门店变更时启动服务下载进销存
-            if (cbPosStorage.SelectedValue.ToString() != SysSettingBaseView.Branch)
+            if (cbBranchId.SelectedValue.ToString() != SysSettingBaseView.Branch)
             {
                 //清除历史数据 避免出现下载不全情况
                 SysSettingBLL sysSetting = new SysSettingBLL();
