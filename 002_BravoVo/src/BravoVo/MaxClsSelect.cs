@@ -225,6 +225,7 @@ namespace BravoVo
             }
             // Builds the grid only; labels are filled by loadMaxClsInfo, which must run after
             // this.
+            maxClsPage = 1;
             LoadmaxClsPan2();
         }
 
