@@ -1014,9 +1014,9 @@ namespace BravoVo.MenuSetting
                 string gz = "0.00";
                 if (CashierDaysumDt.Rows.Count > 0)
                 {
-                    // Only the first row is read for hanging-account and discount values, while
-                    // sales and recharge amounts above are summed over all rows.
-                    gz = BaseUtil.VarToFloat(CashierDaysumDt.Rows[0][VsCloumn.ColumnName].ToString()).ToString("f2");
+                    // Hanging-account and discount values are summed over all rows, like the
+                    // sales and recharge amounts above.
+                    gz = CashierDaysumDt.AsEnumerable().Sum(a => BaseUtil.VarToFloat(a[VsCloumn.ColumnName])).ToString("f2");
                 }
 
                 if (BaseUtil.VarToFloat(gz) != 0)
@@ -1076,7 +1076,7 @@ namespace BravoVo.MenuSetting
                 string gz = "0.00";
                 if (CashierDaysumDt.Rows.Count > 0)
                 {
-                    gz = BaseUtil.VarToFloat(CashierDaysumDt.Rows[0][VsCloumn.ColumnName].ToString()).ToString("f2");
+                    gz = CashierDaysumDt.AsEnumerable().Sum(a => BaseUtil.VarToFloat(a[VsCloumn.ColumnName])).ToString("f2");
                 }
                 x = (j % 2 == 0) ? 405 : 565;
                 // The row advances on every even slot even when the value is zero and not drawn,
