@@ -305,7 +305,7 @@ namespace BravoVo.MenuSetting.SystemSetting
             List<KeyValuePair<string, int>> relpas = dict.Where(a => a.Value > 1).ToList();
             if (relpas.Count > 0)
             {
-                List<FuncBtn> relapBtn = panelContent.Controls.Cast<FuncBtn>().Where(a => relap.Contains(a.SysHotKeyConfig.KeyName)).ToList();
+                List<FuncBtn> relapBtn = panelContent.Controls.Cast<FuncBtn>().Where(a => relpas.Any(r => r.Key == a.SysHotKeyConfig.KeyName)).ToList();
                 foreach (FuncBtn btn in relapBtn)
                 {
                     // Conflicting tiles get the selection colour so they stand out, and nothing is
