@@ -77,9 +77,11 @@ namespace BravoVo.MenuSetting.SystemSetting
                         Close();
                         break;
                     case Keys.Enter://进入子窗口
-                        // A null sender always opens basic settings, whatever item is highlighted,
-                        // and leaves the highlight unchanged.
-                        eleClick(null, null);
+                        // Enter inside an open page is left to that page. Otherwise the highlighted
+                        // item opens, or basic settings when no item is highlighted.
+                        if (ContenBox.ContainsFocus)
+                            break;
+                        eleClick(flowLayoutPanel1.Controls.Cast<BaseMenuButton>().Where(x => x.Visible).FirstOrDefault(x => x.BackgroundColor == System.Drawing.Color.FromArgb(255, 219, 238, 255)), null);
                         break;
                     // F12 only shows or hides the AI button. Opening that page still needs the
                     // grant at position 70.
