@@ -64,8 +64,8 @@ namespace BravoVo.NonBusiness
             model.Memo = txtMemo.Text.Trim();
             model.BranchId = User.posBranchId;
             model.OperId = User.userId;
-            // Two-digit year and a 24-hour clock.
-            model.OperDate = System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss");
+            // Four-digit year and a 24-hour clock.
+            model.OperDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             model.DutyTime = BravoVo.App_Code._SysSetting.DutyTime;
 
             if (new NonBusinessBLL().InsertNonBusiness(model))

@@ -579,18 +579,18 @@ namespace BravoVo.SheetInfo
             sheetInfo.BranchId = BaseUtil.VarToStr(User.posBranchId, "").Trim() + ",";//启用门店
             sheetInfo.EffectiveWay = "0";//生效方式
             sheetInfo.OperId = User.oper.Id;//操作员
-            sheetInfo.OperDate = System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss");//操作时间
+            sheetInfo.OperDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");//操作时间
             sheetInfo.OperBranchId = User.oper.BranchId;//操作机构
             if (status == "1")//审核
             {
                 sheetInfo.ApproveOper = User.oper.Id;//审核员
-                sheetInfo.ApproveDate = System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss");//审核日期
+                sheetInfo.ApproveDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");//审核日期
                 sheetInfo.ApproveFlag = "1";//审核标识
             }
             else//保存
             {
                 sheetInfo.ApproveOper = string.Empty;//审核员
-                sheetInfo.ApproveDate = System.DateTime.Now.ToString("yy-MM-dd HH:mm:ss");//审核日期
+                sheetInfo.ApproveDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");//审核日期
                 sheetInfo.ApproveFlag = "0";//审核标识
             }
             sheetInfo.EffectFlag = "0";//生效标识
