@@ -320,6 +320,7 @@ namespace BravoVo.OnlineOrder
                     {
                         Share.Log("微商城订单退订失败！订单号" + OrderId + "。" + ex.Message);
                         InterfaceLog.AddEventRec("微商城订单退订失败！外卖单号" + OrderId, ex.Message, true, "线下取消订单");
+                        throw;
                     }
                 }
                 else
@@ -558,8 +559,16 @@ namespace BravoVo.OnlineOrder
                         List<ZFBRetailEntry> _ZFBentry = new RetailBLL().GetZFBRetailEntry(oneDeliveryNote.Id, "1").Where(t => t.PayCompletedType == "2").ToList();
                         if (_ZFBentry.Count > 0)
                         {
-                            new RetailBLL().UpdateZFBRetailEntry(oneDeliveryNote.Id, "3", "1");
                             string CustId = BufferList.GetSysSettingById("ZFBCustID").Value;
+                            string reverseMsg = ZFBReverse(CustId, User.posBranchId, "", User.userId, _ZFBentry.First().TradeNo);
+                            if (reverseMsg == "撤销成功")
+                            {
+                                new RetailBLL().UpdateZFBRetailEntry(oneDeliveryNote.Id, "3", "1");
+                            }
+                            else
+                            {
+                                MessageHelper.ShowInfo(reverseMsg);
+                            }
                         }
                     }
                     else
