@@ -198,7 +198,8 @@ namespace BravoVo.OnlineOrder
                         {
                             if (string.IsNullOrEmpty(ibu.BarCodeName))
                             {
-                                Detail.ItemName = string.Format("{0}({1})", Detail.ItemName, ibu.UnitName);
+                                if (!(Detail.ItemName ?? "").EndsWith(string.Format("({0})", ibu.UnitName)))
+                                    Detail.ItemName = string.Format("{0}({1})", Detail.ItemName, ibu.UnitName);
                             }
                             else
                             {
