@@ -278,6 +278,9 @@ namespace BravoVo
             {
                 // Any other status is shown as a message, and no countdown starts.
                 MessageHelper.ShowInfo(rst.Msg);
+                this.txtPayCode.Text = "";
+                this.txtPayCode.Enabled = true;
+                this.txtPayCode.Focus();
                 return;
             }
         }
