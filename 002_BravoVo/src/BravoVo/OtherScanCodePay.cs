@@ -293,6 +293,9 @@ namespace BravoVo
             {
                 // Any other status is shown as a blocking message, and no countdown starts.
                 MessageHelper.ShowInfo(rst.Msg);
+                this.txtPayCode.Text = "";
+                this.txtPayCode.Enabled = true;
+                this.txtPayCode.Focus();
                 return;
             }
         }
