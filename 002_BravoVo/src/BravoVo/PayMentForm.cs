@@ -93,6 +93,7 @@ namespace BravoVo
         private RetailPay RoundPay;
         private bool OnlyVipPay = true;
         private string PayListSelectedPayId = "";
+        private bool _refundSucceeded = false;
         protected override CreateParams CreateParams
         {
             get
@@ -2266,10 +2267,11 @@ namespace BravoVo
                 if (returnMoney > 0)
                 {
                     // theSellway is switched to Change so that the change line is marked and skips
-                    // the second screen. Afterwards it is set to 零售, not to the earlier value.
+                    // the second screen. Afterwards the earlier value is restored.
+                    eSellway prevSellway = theSellway;
                     theSellway = eSellway.Change;
                     InsertPayWayDs(theRealPayId, returnMoney);
-                    theSellway = eSellway.零售;
+                    theSellway = prevSellway;
                 }
             }
 
@@ -2305,7 +2307,14 @@ namespace BravoVo
                         if (!string.IsNullOrEmpty(SaveRetail.BusinessOrderNo) && !string.IsNullOrEmpty(SaveRetail.BusinessOrderAmt))
                         {
                             Refund(SaveRetail.UniquenessStr, SaveRetail.BusinessOrderNo, SaveRetail.BusinessOrderAmt);
-                            MessageHelper.ShowInfo("会员卡支付失败，享钱支付已退款，请重新结算");
+                            if (_refundSucceeded)
+                            {
+                                MessageHelper.ShowInfo("会员卡支付失败，享钱支付已退款，请重新结算");
+                            }
+                            else
+                            {
+                                MessageHelper.ShowInfo("会员卡支付失败，享钱支付退款失败，请人工处理退款");
+                            }
                         }
                         else
                         {
@@ -2338,6 +2347,7 @@ namespace BravoVo
             try
             {
                 SetPayLock(true);
+                _refundSucceeded = false;
                 string strKey = BufferList.GetSysSettingById("EvtatixKey").Value;
                 if (string.IsNullOrWhiteSpace(strKey))
                 {
@@ -2381,8 +2391,10 @@ namespace BravoVo
                                 this.ShowMessage(returnMessage);
                             }
                         }
+                        _refundSucceeded = evtatixResult == 0;
                         return;
                     }
+                    _refundSucceeded = true;
                 }
                 else
                 {
