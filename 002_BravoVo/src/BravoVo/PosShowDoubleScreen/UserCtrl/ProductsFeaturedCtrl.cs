@@ -70,6 +70,8 @@ namespace BravoVo.PosShowDoubleScreen.UserCtrl
         /// </summary>
         public void ClearItem()
         {
+            for (int i = this.ItemListPanel.Controls.Count - 1; i >= 0; i--)
+                this.ItemListPanel.Controls[i].Dispose();
             this.ItemListPanel.Controls.Clear();
 
         }
