@@ -194,8 +194,12 @@ namespace BravoVo.PosShowDoubleScreen.UserCtrl
                                 }
                                 catch (Exception)
                                 {
-                                    // playIndex is not advanced here, so the same entry is tried
-                                    // again on the next pass.
+                                    // playIndex advances unless the pass was cancelled, so a failing
+                                    // entry is skipped on the next pass.
+                                    if (!cts.Token.IsCancellationRequested)
+                                    {
+                                        playIndex++;
+                                    }
                                     if (useVlcPlayer)
                                     {
                                         videoPlayer.Stop();
@@ -356,7 +360,7 @@ namespace BravoVo.PosShowDoubleScreen.UserCtrl
                                 // The copy runs in 1 KB chunks.
                                 byte[] buff = new byte[1024];
                                 int c = stream.Read(buff, 0, buff.Length);
-                                while (c > 0 && fileLength > 0)
+                                while (c > 0 && (fileLength > 0 || response.ContentLength < 0))
                                 {
                                     writer.Write(buff, 0, c);
                                     c = stream.Read(buff, 0, buff.Length);
