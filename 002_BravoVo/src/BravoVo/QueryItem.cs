@@ -687,6 +687,7 @@ namespace BravoVo
             TreeNode node = new TreeNode(string.Format("[{0}]{1}", parentItemCls.Id, parentItemCls.ItemClsName));
             node.ToolTipText = node.Text;
             node.Tag = parentItemCls;
+            node.Name = parentItemCls.Id;
             node.ImageIndex = imageList1.Images.IndexOfKey("treehide.png");
             // Children are found by matching ParentId. Each level recurses, so the depth of the
             // tree follows the data.
@@ -1044,7 +1045,7 @@ namespace BravoVo
         private void txtEndPrice_Leave(object sender, EventArgs e)
         {
             // The pattern accepts an empty value, an optional sign and at most one decimal point.
-            Regex re = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex re = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             if (!re.IsMatch(txtEndPrice.Text.Trim()))
             {
                 MessageHelper.ShowInfo("价格区间只能输入数字。");
@@ -1056,7 +1057,7 @@ namespace BravoVo
         }
         private void txtBeginPrice_Leave(object sender, EventArgs e)
         {
-            Regex re = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex re = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             if (!re.IsMatch(txtBeginPrice.Text.Trim()))
             {
                 MessageHelper.ShowInfo("价格区间只能输入数字。");
@@ -1099,7 +1100,7 @@ namespace BravoVo
 
         private void OnEnterVerify(string BeginPrice, string EndPrice)
         {
-            Regex re = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex re = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             // Any invalid price clears both price boxes, so the following range check sees empty
             // values and passes.
             if (!re.IsMatch(txtBeginPrice.Text.Trim()) || !re.IsMatch(txtEndPrice.Text.Trim()))
