@@ -788,6 +788,7 @@ using PelroTor;
             TreeNode pNode = new TreeNode(string.Format("[{0}]{1}", parentItemCls.Id, parentItemCls.ItemClsName));
             pNode.ToolTipText = pNode.Text;
             pNode.Tag = parentItemCls;
+            pNode.Name = parentItemCls.Id;
             pNode.ImageIndex = this.imageList1.Images.IndexOfKey("treehide.png");
             foreach (ItemCls itemCls in from t in this.ItemClsList
                 where (BaseUtil.VarToStr(t.ParentId) == BaseUtil.VarToStr(parentClsId)) && (t.PosSale != "1")
@@ -980,7 +981,7 @@ using PelroTor;
         {
             // Allows an optional sign, digits and one dot. An empty box also matches and means no
             // limit.
-            Regex rg = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex rg = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             if (!rg.IsMatch(this.txtEndPrice.Text.Trim()))
             {
                 MessageHelper.ShowInfo("价格区间只能输入数字。", null);
@@ -991,7 +992,7 @@ using PelroTor;
 
         private void txtBeginPrice_Leave(object sender, EventArgs e)
         {
-            Regex rg = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex rg = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             if (!rg.IsMatch(this.txtBeginPrice.Text.Trim()))
             {
                 MessageHelper.ShowInfo("价格区间只能输入数字。", null);
@@ -1036,7 +1037,7 @@ using PelroTor;
         /// </summary>
         private void OnEnterVerify(string BeginPrice, string EndPrice)
         {
-            Regex rg = new Regex(@"^[-+]?\d*\.?\d*$");
+            Regex rg = new Regex(@"^([-+]?(\d+\.?\d*|\.\d+))?$");
             if (!rg.IsMatch(this.txtBeginPrice.Text.Trim()) || !rg.IsMatch(this.txtEndPrice.Text.Trim()))
             {
                 MessageHelper.ShowInfo("价格区间只能输入数字。", null);
