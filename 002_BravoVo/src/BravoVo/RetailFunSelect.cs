@@ -120,8 +120,9 @@ namespace BravoVo
             OnlineTime.Stop();
             if (!MainMenuForm.isInternet)
             {
-                // When offline the timer is not restarted, so polling stops until something starts
-                // it again.
+                // When offline this poll is skipped and the timer is restarted for the next check.
+                OnlineTime.Interval = 60000;
+                OnlineTime.Start();
                 return;
             }
             Do(onLineObj);
