@@ -145,7 +145,7 @@ namespace BravoVo.RetailPos
             }
             // When every distinct item in the sale is eligible, payments of way "X" are taken off
             // the total, rounded to two decimals.
-            if (payMentForm.SaveRetail.RetailEntryList.GroupBy(a=>a.ItemId).Count() == itemList.Count()&&payMentForm.RetailPayList!=null)
+            if (payMentForm.SaveRetail.RetailEntryList.GroupBy(a=>a.ItemId).Count() == itemList.GroupBy(a=>a.Id).Count()&&payMentForm.RetailPayList!=null)
             {
                 TotalAmt = Quanerel.Core.BaseUtil.VarToFloat((TotalAmt - payMentForm.RetailPayList.Where(a => a.PayWay == "X").Sum(a => a.PayAmt)).ToString("0.##"));
 
