@@ -1051,7 +1051,8 @@ namespace BravoVo.RetailPos
                                     // The file is deleted only after the partner order has been
                                     // stored, so an order that fails to store is retried on the
                                     // next call.
-                                    if (SaveXDDretail(xddretail)) {
+                                    bool xddSaved = SaveXDDretail(xddretail);
+                                    if (xddSaved) {
                                         try {
                                             //转单成功，清除文件
                                             o.Delete();
@@ -1065,9 +1066,9 @@ namespace BravoVo.RetailPos
                                     }
                                     //上传销售单
                                     try {
-                                        // This runs even when SaveXDDretail fails, so a sale can
-                                        // be created although the partner order was not stored.
-                                        SaveAndUploadRetail(EVTATIXToRetail(xddretail));
+                                        // This runs only when SaveXDDretail succeeded, so no sale
+                                        // is created without a stored partner order.
+                                        if (xddSaved) SaveAndUploadRetail(EVTATIXToRetail(xddretail));
                                     } catch (Exception e) {
                                         // A goods code not found locally makes First() throw. Both
                                         // the Chinese and the English wording of that exception
@@ -1618,8 +1619,12 @@ namespace BravoVo.RetailPos
                 }));
                 return;
             }
-            // This point is reached while a picker is open. sAIItemInfo is set only when the first
-            // dialog is created, so it is null if that has not yet happened.
+            // This point is reached while a picker is open or another form is topmost. sAIItemInfo
+            // is set only when the first dialog is created, so nothing is refreshed before that.
+            if (sAIItemInfo == null)
+            {
+                return;
+            }
             if (sAIItemInfo.InvokeRequired)
             {
                 sAIItemInfo.Invoke(new Action(() =>
