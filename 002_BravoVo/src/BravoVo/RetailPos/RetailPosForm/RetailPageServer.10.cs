@@ -76,8 +76,10 @@ namespace BravoVo.RetailPos.RetailPosForm
                               ).ToList();
                 //金额
                 double totalPromotionAmt = BaseUtil.VarToFloat((from a in (from a in commodityAll where a.ItemPriceSum > 0 select a).ToList() select a.ItemPriceSum).Sum(), 3);//计算满足活动的金额 
-                // The threshold is compared with the summed amount of the matching lines.
-                if (totalPromotionAmt >= p.ShresholdAmt)//满足活动 阀值 打折                
+                // The threshold is compared with the summed amount of the matching lines, or with
+                // their summed quantity when the flag is count.
+                double totalPromotionValue = p.PromotionAmtFlag == "count" ? BaseUtil.VarToFloat(canPromotion.Sum(a => a.ItemQuantity), 3) : totalPromotionAmt;
+                if (totalPromotionValue >= p.ShresholdAmt)//满足活动 阀值 打折                
                 {
                     double disCount = p.Discount;
                     string id = p.Id;
