@@ -102,7 +102,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     }
 
                     //小于0.01的情况
-                    if (totalPrice + ProfitAmt != Goodsum)
+                    if (eles.Count > 0 && totalPrice + ProfitAmt != Goodsum)
                     {
                         // The remainder goes to the line that had the largest amount before this
                         // promotion, taken from the snapshot in eles rather than the current
@@ -179,7 +179,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     }
 
                     //小于0.01的情况
-                    if (totalPrice + ProfitAmt != Goodsum)
+                    if (eles.Count > 0 && totalPrice + ProfitAmt != Goodsum)
                     {
                         var item = eles.OrderBy(e => e.itemAmt).Last();
                         var ele = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>()
@@ -239,7 +239,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
             var totalSum = itemsAll.Sum(s => s.ItemPriceSum);
             //小于0.01的情况
-            if (totalSum + vipPrice != a1)
+            if (itemsAll.Count > 0 && totalSum + vipPrice != a1)
             {
                 // Unlike the brand and category passes, this picks the line with the largest
                 // amount after the discount.
