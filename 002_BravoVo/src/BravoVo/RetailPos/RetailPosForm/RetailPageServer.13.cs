@@ -149,10 +149,10 @@ namespace BravoVo.RetailPos.RetailPosForm
                             }
                         }
                     }
-                    // The sheet matches only when every listed item qualified; an item already
-                    // claimed by an earlier sheet is skipped, which keeps the count short and
-                    // drops the sheet.
-                    if (multiplesList.Count == cacheItemList.Count)//购物车里商品组合促销标记
+                    // With flag "1" the sheet matches when at least one listed item qualified; a
+                    // sheet without the flag (stored before it existed) still needs every listed
+                    // item. An item already claimed by an earlier sheet is skipped and does not count.
+                    if (BuyFullFlag == "1" ? multiplesList.Count > 0 : multiplesList.Count == cacheItemList.Count)//购物车里商品组合促销标记
                     {
                         isExistsItemList.AddRange(cacheListItem);
                         // The sheet gives as many sets as its weakest item allows, e.g. multiples
