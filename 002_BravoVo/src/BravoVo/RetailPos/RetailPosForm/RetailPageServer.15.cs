@@ -356,12 +356,12 @@ namespace BravoVo.RetailPos.RetailPosForm
                     {
                         string itemId = item["ItemId"].ToString();
                         string barcode = item["Barcode"].ToString();
-                        // Only the first sold line per ItemId and Barcode is taken, so repeated
-                        // lines of the same item add their amount once.
-                        ItemSellDetailEntry series = tempList.Where(x => x.ItemId == itemId && x.ItemBarcode == barcode).FirstOrDefault();
+                        // Every sold line per ItemId and Barcode is taken, so repeated
+                        // lines of the same item each add their amount.
+                        List<ItemSellDetailEntry> series = tempList.Where(x => x.ItemId == itemId && x.ItemBarcode == barcode && !saleItemList.Contains(x)).ToList();
                         if (series != null)
                         {
-                            saleItemList.Add(series);
+                            saleItemList.AddRange(series);
                         }
                     }
                     break;
