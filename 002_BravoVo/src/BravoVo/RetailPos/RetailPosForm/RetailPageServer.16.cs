@@ -425,7 +425,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                         UserControls.RetailPos.ItemSellDetailEntry itemSell1 = leftList1.AddItem(singleItem, "销售", true);
                                         itemSell1.ItemQuantity = 1;
                                         itemSell1.ItemSellprice = row.ItemSellprice + (groupPrice - totalcount);
-                                        itemSell1.ItemPriceSum = itemSell1.ItemSellprice * groupItemCount;
+                                        itemSell1.ItemPriceSum = itemSell1.ItemSellprice * itemSell1.ItemQuantity;
                                         itemSell1.PromotionFlag = "1";
                                         itemSell1.PromotionHidden = VoucherId;
                                         itemSell1.ItemPriceStatus = ItemElePriceStatus.R;//捆绑状态的价格等于折扣率*捆价价格
@@ -468,7 +468,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                         UserControls.RetailPos.ItemSellDetailEntry itemSellTemp = leftList1.AddItem(singleItem, "销售", true);
                                         itemSellTemp.ItemQuantity = 1;
                                         itemSellTemp.ItemSellprice = itemSell1.ItemSellprice + (groupPrice - totalcount);
-                                        itemSellTemp.ItemPriceSum = itemSellTemp.ItemSellprice * groupItemCount;
+                                        itemSellTemp.ItemPriceSum = itemSellTemp.ItemSellprice * itemSellTemp.ItemQuantity;
                                         itemSellTemp.PromotionFlag = "1";
                                         itemSellTemp.PromotionHidden = VoucherId;
                                         itemSellTemp.ItemPriceStatus = ItemElePriceStatus.R;//捆绑状态的价格等于折扣率*捆价价格
