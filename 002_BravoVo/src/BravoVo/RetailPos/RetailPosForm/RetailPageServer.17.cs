@@ -292,14 +292,13 @@ namespace BravoVo.RetailPos.RetailPosForm
                     }
                     else
                     {
-                        // ThresholdQty is capped at what is in stock; UserQty gets the full stock
-                        // count.
+                        // ThresholdQty and UserQty are capped at what is in stock.
                         if (nowBranchQty < stockQty)
                         {
                             stockQty = nowBranchQty;
                         }
                         dt.Rows[i]["ThresholdQty"] = stockQty;
-                        dt.Rows[i]["UserQty"] = nowBranchQty;
+                        dt.Rows[i]["UserQty"] = stockQty;
                     }
                     #endregion
                 }
