@@ -679,7 +679,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             {
                 RegistryKey hklm = Registry.LocalMachine;
                 // Returns an empty string when the key or value is missing or cannot be read.
-                var kmTag = hklm.OpenSubKey(@"SOFTWARE\KM\PriceTagTool", true);
+                var kmTag = hklm.OpenSubKey(@"SOFTWARE\KM\PriceTagTool", false);
                 if (kmTag != null)
                 {
                     strResult = kmTag.GetValue("PriceTagToolDir").ToString();
