@@ -588,6 +588,7 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// <param name="retailEntryList"></param>
         private void SaveBarcodePrintData(IList<RetailEntry> retailEntryList)
         {
+            FileStream fs = null;
             try
             {
                 //从标签库中查找，如果存在，尝试打开价签打印工具，并将商品数据位置在相应的文件中   
@@ -603,7 +604,6 @@ namespace BravoVo.RetailPos.RetailPosForm
 
                 //获取商品标签实体列表
                 string priceTagTxtPath = ReadRegPriceTagToolDir().Replace("km_barcode_print", "") + "barcode.txt";
-                FileStream fs = null;
                 if (!File.Exists(priceTagTxtPath))
                 {
                     fs = new FileStream(priceTagTxtPath, FileMode.Create, FileAccess.Write);
@@ -626,6 +626,10 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
                 // Only the first failure counted in iCount retries, once, after 1 second; this
                 // method never resets iCount.
                 iCount += 1;

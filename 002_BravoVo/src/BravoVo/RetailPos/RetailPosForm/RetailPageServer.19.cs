@@ -34,6 +34,8 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// <returns></returns>
         public bool SaveSheetBracodePrintData(List<ItemSellDetailEntry> listPrint)
         {
+            FileStream fileStream = null;
+            StreamWriter sWriter = null;
             try
             {
                 #region 保存Txt
@@ -42,9 +44,6 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // The label tool's directory name is removed from the registered path, so
                 // barcode.txt is written in the folder that holds that directory.
                 sPath = ReadRegPriceTagToolDir().Replace(@"km_barcode_print", "") + "barcode.txt";
-
-                FileStream fileStream = null;
-                StreamWriter sWriter = null;
 
                 // A missing file is created and an existing one is appended to, so label rows from
                 // earlier saves stay in the file ahead of the new ones.
@@ -120,6 +119,10 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
             catch (Exception ex)
             {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
                 // iCount is not reset here, so after one failure a later failure in the same
                 // session does not retry.
                 iCount++;
