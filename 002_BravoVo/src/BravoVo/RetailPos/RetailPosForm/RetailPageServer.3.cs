@@ -223,8 +223,12 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
             }                                         
             //处理头部
+            bool inDetailBlock = false;
             foreach (string item in rows)
             {
+                // Style rows that follow a detail item belong to the detail block and are emitted with it.
+                bool isDetailStyle = item.Contains("LODOP.SET_PRINT_STYLEA") && inDetailBlock;
+                inDetailBlock = item.Contains("DetailTerms@") || isDetailStyle;
                 if (item.Contains("HeaderTerms@"))
                 {
                     if (item.Contains("@CompanyName"))
@@ -299,7 +303,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                         sb.Append(Environment.NewLine);
                     }
                 }
-                else if(!item.Contains("DetailTerms@") && !item.ToUpper().Contains("LODOP.PRINT_INIT") && !item.ToUpper().Contains("LODOP.ADD_PRINT_SETUP_BKIMG") && !item.ToUpper().Contains("BKIMG_IN_PREVIEW"))
+                else if(!item.Contains("DetailTerms@") && !isDetailStyle && !item.ToUpper().Contains("LODOP.PRINT_INIT") && !item.ToUpper().Contains("LODOP.ADD_PRINT_SETUP_BKIMG") && !item.ToUpper().Contains("BKIMG_IN_PREVIEW"))
                 {
                   
                     sb.Append(item);
