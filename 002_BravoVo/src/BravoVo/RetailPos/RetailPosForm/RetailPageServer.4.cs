@@ -35,6 +35,7 @@ namespace BravoVo.RetailPos.RetailPosForm
         
         private YsCalcCouponDeductionMoney YsCoupon(ref Retail PosRetail, ref string error)
         {
+            YsCalcCouponDeductionMoney lockedCoupon = null;
             try
             {
                 List<YsCanUseCoupon> cards = new List<YsCanUseCoupon>();
@@ -69,6 +70,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     // for coupons that have an id.
                     if(YsApiHelper.LockCoupon(PosRetail, retailPageBase.vipMain.userId, (usecoupon.couponId.HasValue ? usecoupon.couponId.Value : 0), ref result, ref msg))
                     {
+                        lockedCoupon = result;
                         // The basket total is the sum of line SubAmt values in currency units,
                         // while the service returns deductions in cents.
                         var total = PosRetail.RetailEntryList.Sum(s => s.SubAmt);
@@ -124,10 +126,14 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
             catch (Exception ex)
             {
-                // An exception after the lock has succeeded still returns null, so the caller gets
-                // nothing it could use to release that lock.
+                // An exception after the lock has succeeded still returns null, so the lock is
+                // released here.
                 error = ex.Message;
                 Share.Log("有数订单优惠券预付款失败" + (string.IsNullOrEmpty(ex.Message) ? "" : ":" + ex.Message), true);
+                if (lockedCoupon != null)
+                {
+                    YsUnlockCoupon(PosRetail, retailPageBase.vipMain.userId, lockedCoupon);
+                }
             }
             return null;
         }
