@@ -38,7 +38,7 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// </summary>
         public int RetailExc()
         {
-            int result = 0;
+            int result = 1;
 
             // Exit is refused while any line is in the list, because those goods are unpaid.
             if (this.leftList1.ItemListPanel.Controls.Count > 0)
@@ -50,7 +50,7 @@ namespace BravoVo.RetailPos.RetailPosForm
 
             DialogResult dr = MessageHelper.ShowYesNoAndMini("是否退出程序？");
             // Yes runs the full exit, Retry only minimises the window, and any other answer
-            // returns 0 without tearing anything down.
+            // returns 1 without tearing anything down.
             if (dr == DialogResult.Yes)
             {
                 ///切断会员信息
