@@ -101,7 +101,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                         {
                             if (comm.DiscountRate <= disc)
                             {
-                                list.First().CommisionOper = comm.OperId;
+                                list.First().CommisionOper = commisionOper = comm.OperId;
                                 Share.Log(string.Format("[{0}]授权[{1}]成功。", comm.OperId, title), true);
                             }
                             else
@@ -151,9 +151,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                     list.First().ItemPriceStatus = ItemElePriceStatus.C;
                     list.First().PromotionFlag = "2";
                     list.First().ChangeItem = true;
-                    // This runs after the approval step above and assigns commisionOper again. Any
-                    // operator set by the discount-range approval is therefore replaced by the one
-                    // from FuncGrant, which can be empty.
+                    // This runs after the approval step above and assigns commisionOper again. When
+                    // the discount-range approval was needed, commisionOper holds that approving
+                    // operator; otherwise it is the one from FuncGrant, which can be empty.
                     list.First().CommisionOper = commisionOper;
                     //查找是否则存在促销 存在的情况下 将商品促销取消 
                     if (leftList1.GetItemCXcount(list.First().ItemId, list.First().ItemBarcode, list.First().ItemQuantity) != 0)

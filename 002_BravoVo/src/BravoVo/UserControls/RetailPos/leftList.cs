@@ -1108,7 +1108,7 @@ namespace BravoVo.UserControls.RetailPos
                             {
                                 if (commis.DiscountRate <= PriceZK)
                                 {
-                                    updateItems.First().CommisionOper = commis.OperId;
+                                    updateItems.First().CommisionOper = funcGrantOper = commis.OperId;
                                     Share.Log(String.Format("[{0}]授权[{1}]成功。", commis.OperId, funcName));
                                 }
                                 else
