@@ -208,9 +208,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                 {
                     ItemModel newItemModel = item;
 
-                    // Largest lines first. Whole lines are converted while they fit in the
+                    // Dearest lines first, matching the saving calculation. Whole lines are converted while they fit in the
                     // remaining threshold quantity.
-                    List<ItemSellDetailEntry> eleList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.ItemId == item.id && a.ItemBarcode == item.barcode && (item.PromotionAmtFlag == "0" ? a.ItemPriceStatus == ItemElePriceStatus.N : a.ItemPriceStatus != ItemElePriceStatus.R)).OrderByDescending(a => a.ItemQuantity).ToList();//获取所有相关促销商品
+                    List<ItemSellDetailEntry> eleList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.ItemId == item.id && a.ItemBarcode == item.barcode && (item.PromotionAmtFlag == "0" ? a.ItemPriceStatus == ItemElePriceStatus.N : a.ItemPriceStatus != ItemElePriceStatus.R)).OrderByDescending(a => a.ItemSellprice).ToList();//获取所有相关促销商品
                     foreach (var eleCoutrol in eleList)
                     {
                         if (newItemModel.qty <= 0)
@@ -392,13 +392,13 @@ namespace BravoVo.RetailPos.RetailPosForm
             foreach (var item in PromotonList)
             {
 
-                // Brands are picked by the matching terms (FoldedFlag, PromotionAmtFlag, threshold
-                // and discount), not by Id. Threshold and discount are compared as text against
-                // the float's ToString.
-                List<string> itemBrandIds = dataTable.Rows.Cast<DataRow>().Where(t => t["FoldedFlag"].ToString() == item.FoldedFlag && t["PromotionAmtFlag"].ToString() == item.PromotionAmtFlag && t["ShresholdAmt"].ToString() == item.ShresholdAmt.ToString() && t["Discount"].ToString() == item.Discount.ToString()).Select(t => t["BrandId"].ToString()).ToList();
-                // The brand test prefixes a comma on both sides, so a brand id matches at the
-                // start of any comma-separated segment of ItemBrandId.
-                List<ItemSellDetailEntry> eleList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(t => (t.ItemPriceSum > 0 && t.ItemPriceStatus != ItemElePriceStatus.D && t.ItemPriceStatus != ItemElePriceStatus.L && t.ItemPriceStatus != ItemElePriceStatus.W && itemBrandIds.Where(a => ("," + t.ItemBrandId).Contains("," + a)).Count() > 0)).ToList();//满足优惠的商品总额
+                // Brands are picked by Id and the matching terms (FoldedFlag, PromotionAmtFlag, threshold
+                // and discount). Threshold and discount are compared as converted numbers, like
+                // the grouping key.
+                List<string> itemBrandIds = dataTable.Rows.Cast<DataRow>().Where(t => t["Id"].ToString() == item.Id && t["FoldedFlag"].ToString() == item.FoldedFlag && t["PromotionAmtFlag"].ToString() == item.PromotionAmtFlag && BaseUtil.VarToFloat(t["ShresholdAmt"]) == item.ShresholdAmt && BaseUtil.VarToFloat(t["Discount"]) == item.Discount).Select(t => t["BrandId"].ToString()).ToList();
+                // The brand test wraps both sides in commas, so a brand id matches only a
+                // whole comma-separated segment of ItemBrandId.
+                List<ItemSellDetailEntry> eleList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(t => (t.ItemPriceSum > 0 && t.ItemPriceStatus != ItemElePriceStatus.D && t.ItemPriceStatus != ItemElePriceStatus.L && t.ItemPriceStatus != ItemElePriceStatus.W && itemBrandIds.Where(a => ("," + t.ItemBrandId + ",").Contains("," + a + ",")).Count() > 0)).ToList();//满足优惠的商品总额
 
                 List<ItemSellDetailEntry> IsPromotionFlagList = eleList.Where(a => a.PromotionFlag == "0").ToList();
                 // Both the threshold and the discount use only lines that carry no promotion,
