@@ -276,6 +276,22 @@ namespace Pos.Tests
         }
 
         [Fact]
+        public void Giveaway_MarkedThenUndone_SellsTheLineAtItsPriceAgain()
+        {
+            OnScreen(page =>
+            {
+                page.leftList1.ItemListPanel.Controls.Clear();
+                Scan(page, PosDatabase.Barcode);
+                ItemSellDetailEntry line = Assert.Single(Lines(page));
+                Server(page).ItemPresent();
+                Assert.Equal(0, line.ItemPriceSum);
+                Server(page).ItemPresent();
+                Assert.Equal(5.00, line.ItemSellprice);
+                Assert.Equal(5.00, line.ItemPriceSum);
+            });
+        }
+
+        [Fact]
         public void UnknownBarcode_IsRefusedWithTheProgramsMessage()
         {
             OnScreen(page =>

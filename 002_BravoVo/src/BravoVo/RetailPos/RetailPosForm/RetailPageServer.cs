@@ -317,22 +317,21 @@ namespace BravoVo.RetailPos.RetailPosForm
                         }
                         else if (dr.First().PresentFlag == "1")
                         {
-                            dr.First().ItemPriceStatus = ItemElePriceStatus.A;
+                            dr.First().ItemPriceStatus = ItemElePriceStatus.N;
                             dr.First().PresentFlag = "0";
                         }
                         else
                         {
                             // Marking as giveaway sets price and total to zero and price status D;
-                            // undoing sets status A and leaves the price to the recalculation
-                            // below.
+                            // undoing sets status N, which the recalculation below reprices.
                             dr.First().ItemSellprice = 0;
                             dr.First().ItemPriceStatus = ItemElePriceStatus.D;
                             dr.First().ItemPriceSum = 0;
                             dr.First().PresentFlag = "1";
                         }
-                        // A non-zero count means the item is in a promotion, so the whole line is
-                        // priced again; otherwise only the list totals are summed again.
-                        if (leftList1.GetItemCXcount(dr.First().ItemId, dr.First().ItemBarcode, dr.First().ItemQuantity) != 0)
+                        // An undone giveaway, or a non-zero count meaning the item is in a promotion,
+                        // has the whole line priced again; otherwise only the list totals are summed again.
+                        if (dr.First().PresentFlag == "0" || leftList1.GetItemCXcount(dr.First().ItemId, dr.First().ItemBarcode, dr.First().ItemQuantity) != 0)
                         {
                             //在促销活动范围内，才重新走一遍商品录入的流程，以便重新判断促销
                             leftList1.UpdateItemPrice(item.Id, dr.First().ItemBarcode, dr.First().ItemQuantity, retailPageBase.vipMain, dr.First().IsItemBarodeUnit, false,true);
