@@ -87,11 +87,11 @@ namespace BravoVo.RetailPos
         {
             Task.Factory.StartNew(() =>
             {
-                try
+                // Polls every 3 s until the countdown ends, so at most about 20 queries in 60
+                // s.
+                while (_time > 0)
                 {
-                    // Polls every 3 s until the countdown ends, so at most about 20 queries in 60
-                    // s.
-                    while (_time > 0)
+                    try
                     {
                         System.Threading.Thread.Sleep(3 * 1000);//3秒一次
                         // "2" is the default for "no answer yet" when offline; only "0" and "1"
@@ -117,12 +117,11 @@ namespace BravoVo.RetailPos
                             }
                         }
                     }
-                }
-                catch (Exception ex)
-                {
-                    // An exception ends polling silently; the countdown still runs to its timeout
-                    // message.
-                    Share.Log("查询零售单结果" + this._sheetId + ",出现异常:" + ex.Message, true);
+                    catch (Exception ex)
+                    {
+                        // An exception is logged and polling continues until the countdown ends.
+                        Share.Log("查询零售单结果" + this._sheetId + ",出现异常:" + ex.Message, true);
+                    }
                 }
             });
         }
@@ -136,7 +135,7 @@ namespace BravoVo.RetailPos
         {
             // First result wins, except a success may still overwrite an earlier failure or
             // timeout message.
-            if (!HasResult || status == "0")
+            if (!islock && !this.IsDisposed && (!HasResult || status == "0"))
             {
                 HasResult = true;
                 // Stops both background loops before the UI update.

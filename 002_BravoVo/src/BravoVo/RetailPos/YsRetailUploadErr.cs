@@ -142,7 +142,7 @@ namespace BravoVo.RetailPos
         /// <param name="status">0成功，1失败</param>
         private void showMessage(string msg, string status)
         {
-            if (!HasResult || status == "0")
+            if (!islock && !this.IsDisposed && (!HasResult || status == "0"))
             {
                 HasResult = true;
                 CountDownEnd();
