@@ -51,6 +51,7 @@ namespace BravoVo.RetailPos
                 while (_time > 0)
                 {
                     System.Threading.Thread.Sleep(1000);
+                    if (HasResult) break;
                     _time--;
                     if (_time <= 0)
                     {
@@ -235,10 +236,9 @@ namespace BravoVo.RetailPos
             {
                 switch (keyData)
                 {
-                    // F1 triggers manual confirm even while button1 is hidden, since the key path
-                    // does not check visibility.
+                    // F1 triggers manual confirm only once button1 has been shown.
                     case Keys.F1:
-                        button1_Click(null, null);
+                        if (button1.Visible) button1_Click(null, null);
                         break;
                     case Keys.F2:
                         // F2 goes through btn_Close_Click and its islock guard.
