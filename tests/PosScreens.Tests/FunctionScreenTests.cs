@@ -167,5 +167,27 @@ namespace PosScreens.Tests
             Assert.Equal(new object[] { "A", 100.0, "2026-12-14" }, new object[] { row["PayWay"], Convert.ToDouble(row["PayAmt"]), row["DutyTime"] });
             Assert.Equal("缴款成功", MessageBoxWin.LastText);
         }
+
+        /// <summary>退零钱 (ReturnSmallChange): a negative amount is refused like an empty one and never reaches the head office.</summary>
+        [Fact]
+        public void ReturnSmallChange_NegativeAmount_IsRefusedAndNotSent()
+        {
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                using (var office = new HeadOffice(true))
+                using (var form = new BravoVo.ReturnSmallChange("8000001", 10))
+                {
+                    ((Control)typeof(BravoVo.ReturnSmallChange).GetField("txtSmallChange", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text = "-5";
+                    typeof(BravoVo.ReturnSmallChange).GetMethod("Ok", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                    Assert.Equal("请输入要退的零钱", MessageBoxWin.LastText);
+                    Assert.Empty(office.Requests);
+                }
+            }
+            finally
+            {
+                answerer.Dispose();
+            }
+        }
     }
 }

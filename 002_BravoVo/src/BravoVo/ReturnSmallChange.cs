@@ -107,7 +107,7 @@ namespace BravoVo
                 return;
             }
             // Zero counts as no amount entered and gets the same message as an empty box.
-            if (returnSmallChange == 0)
+            if (returnSmallChange <= 0)
             {
                 MessageHelper.ShowInfo("请输入要退的零钱。");
                 txtSmallChange.SelectAll();
