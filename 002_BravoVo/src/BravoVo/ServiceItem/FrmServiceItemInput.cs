@@ -666,6 +666,10 @@ namespace BravoVo.ServiceItem
 						VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
 						this.Close();
 					}
+					else
+					{
+						MessageHelper.ShowError("本地保存失败，款项已收取，请勿重复收款！");
+					}
 				}
 				catch (Exception ex)
 				{
