@@ -20,8 +20,8 @@ namespace BravoVo.Setting
     public class ConfigUtil
     {
         /// <summary>
-        /// Cached after the first successful read and never reset here, so a later SaveZfbConfig is
-        /// not seen by RetrieveZfbAddress in this process.
+        /// Cached after the first successful read and cleared by SaveZfbConfig, so the saved value
+        /// is read again by RetrieveZfbAddress in this process.
         /// </summary>
         private static string _zfbAddress;
 
@@ -62,6 +62,7 @@ namespace BravoVo.Setting
         public static void SaveZfbConfig(string zfbUrl)
         {
             SetZFBConfig(zfbUrl, "BravoVo.exe.config");
+            _zfbAddress = null;
         }
 
         /// <summary>
@@ -174,9 +175,8 @@ namespace BravoVo.Setting
                         string name = element.Attributes.GetNamedItem("name").Value;
                         string addr = "";
                         // Everything before "/shop/" is the server root reused for all services; a
-                        // non-empty URL without "/shop/" makes IndexOf return -1 and Substring
-                        // throw.
-                        var domain = !string.IsNullOrEmpty(wcfUrl) ? wcfUrl.Substring(0, wcfUrl.ToLower().IndexOf("/shop/")) : ""; ;
+                        // URL without "/shop/" gives its .svc file's folder, or itself when it names no .svc file.
+                        var domain = !string.IsNullOrEmpty(wcfUrl) ? (wcfUrl.ToLower().IndexOf("/shop/") >= 0 ? wcfUrl.Substring(0, wcfUrl.ToLower().IndexOf("/shop/")) : (wcfUrl.ToLower().EndsWith(".svc") ? wcfUrl.Substring(0, wcfUrl.LastIndexOf('/')) : wcfUrl.TrimEnd('/'))) : ""; ;
                         // Read before the file is changed so the payment endpoint keeps its
                         // current value instead of being blanked.
                         var zfbAddress = RetrieveZfbAddress();
@@ -250,15 +250,14 @@ namespace BravoVo.Setting
                     {
                         if (element.Name != "endpoint") continue;
                         string name = element.Attributes.GetNamedItem("name").Value;
-                        string addr = "";
+                        string addr = element.Attributes.GetNamedItem("address").Value;
                         switch (name)
                         {
                             case "BasicHttpBinding_IKMPayService":
                                 addr = zfbfUrl;
                                 break;
                         }
-                        // Every endpoint other than the payment one is blanked, so this file loses
-                        // its shop and upgrade addresses.
+                        // Every endpoint other than the payment one keeps its current address.
                         element.Attributes.GetNamedItem("address").Value = addr;
                     }
                 }
@@ -457,7 +456,8 @@ namespace BravoVo.Setting
                     break;
                 }
             }
-            return addr.Substring(0, addr.ToLower().IndexOf("/wcf"));
+            var index = addr.ToLower().IndexOf("/wcf");
+            return index >= 0 ? addr.Substring(0, index) : addr;
         }
 
         public static void SaveUpgradeConfig(string WcfServiceAddress)
