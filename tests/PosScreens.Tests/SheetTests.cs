@@ -1,4 +1,5 @@
 using System;
+using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.SheetInfo;
 using BravoVo.UserControls;
@@ -42,6 +43,28 @@ namespace PosScreens.Tests
             Assert.False(SheetAgent.Validation());
             Assert.Contains("条码为[6900000000017]的商品数量为空", MessageBoxWin.LastText);
             SheetAgent.ItemListAll.Clear();
+        }
+
+        [Fact]
+        public void WeighedItem_TakesTheWeightTheScaleSettlesOnWhileTheWaitIsShown()
+        {
+            BufferList.ResetBufferList();
+            string scaleType = BufferList.GetSysSettingById("Retail_WeighScale_Type").Value;
+            BufferList.UpdateSessting("Retail_WeighScale_Type", "WeightScale", false);
+            SheetAgent._IsStable = false;
+            var scale = new System.Windows.Forms.Timer { Interval = 100 };
+            scale.Tick += (s, e) => { SheetAgent._weight = "1.250"; SheetAgent._IsStable = true; };
+            try
+            {
+                scale.Start();
+                Assert.Equal(1.25, SheetAgent.GetWeight(new Item { RetailPrice = 10 }));
+            }
+            finally
+            {
+                scale.Dispose();
+                SheetAgent._IsStable = false;
+                BufferList.UpdateSessting("Retail_WeighScale_Type", scaleType, false);
+            }
         }
 
         [Fact]

@@ -1269,6 +1269,7 @@ namespace BravoVo.SheetInfo
                         throw new ExceptionInfo("当前秤设备未稳定，请稍等！");
                     }
                     frmAutoWeight.Dispose();
+                    weight = BaseUtil.VarToFloat(BaseUtil.VarToFloat(_weight.Replace(" kg", "")).ToString("f3"));
                 }
             }
             else
@@ -1338,6 +1339,7 @@ namespace BravoVo.SheetInfo
                     }
 
                     frmAutoWeight.Dispose();
+                    weight = BaseUtil.VarToFloat(BaseUtil.VarToFloat(_weight.Replace(" kg", "")).ToString("f3"));
                 }
 
                 if (weight <= 0 || weight >= 10000) //验证商品重量
