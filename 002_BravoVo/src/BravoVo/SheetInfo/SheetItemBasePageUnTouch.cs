@@ -286,14 +286,15 @@ namespace BravoVo.SheetInfo
                 }
 
                 // S, A and B are consumed (return true) even when the user lacks the right, so the
-                // letter never reaches the input box; this also means those letters cannot be
-                // typed into the code box.
-                if (e.KeyCode == Keys.S)//保存草稿
+                // letter never reaches other controls; once a code is being typed into the code
+                // box they are typed into it as text.
+                bool typingCode = InputItemTxt.Focused && InputItemTxt.Text.Length > 0;
+                if (e.KeyCode == Keys.S && !typingCode)//保存草稿
                 {
                     btnSaveDraft_Click(null, null);
                     return true;
                 }
-                if (e.KeyCode == Keys.A)//保存并审核
+                if (e.KeyCode == Keys.A && !typingCode)//保存并审核
                 {
                     if (fp.CanApprove)
                     {
@@ -301,7 +302,7 @@ namespace BravoVo.SheetInfo
                     }
                     return true;
                 }
-                if (e.KeyCode == Keys.B)//保存
+                if (e.KeyCode == Keys.B && !typingCode)//保存
                 {
                     if (fp.CanSave)
                     {
