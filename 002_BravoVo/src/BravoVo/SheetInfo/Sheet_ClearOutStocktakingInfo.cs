@@ -454,6 +454,18 @@ namespace BravoVo.SheetInfo
             base.Dispose(disposing);
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            // The openers show this sheet with ShowDialog and never dispose it, so the timer is
+            // stopped on close.
+            if (WeightTimer != null)
+            {
+                WeightTimer.Stop();
+                WeightTimer.Dispose();
+            }
+            base.OnClosed(e);
+        }
+
         private void InitializeComponent()
         {
             this.tableLayoutPanelHeader = new System.Windows.Forms.TableLayoutPanel();
