@@ -109,6 +109,7 @@ namespace BravoVo.SheetInfo
                 this.txt_VoucherId.Text = selectVoucher.VoucherId;
                 this.txt_DCBranchId.Text = selectVoucher.DCBranch;
                 // Must run before LoadVoucherTable, which reads dt.
+                this.dt = null;
                 this.GetVoucherTable();
                 SheetAgent.LoadVoucherTable(this.dt, this.DraftfileName2, this.panel2, "DS");
                 this.Focus();

@@ -142,8 +142,9 @@ namespace BravoVo.SheetInfo
                     SheetAgent.ClearControls();
                     txt_VoucherId.Text = _frm.VoucherId;
                     txt_DestBranchId.Text = _frm.DCBranch;
-                    // When offline or with no voucher id, dt is left as it was, and
+                    // When offline or with no voucher id, dt stays null, and
                     // LoadVoucherTable receives that value.
+                    dt = null;
                     GetVoucherTable();
                     SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "DeliveryReturning");
                     this.Focus();//添加上控件需要把焦点放到控件上

@@ -120,6 +120,7 @@ namespace BravoVo.SheetInfo
                     cb_Reason.SelectedValue = client.GetDeliveryReturnRequestReasonId(form.VoucherId);
                 }
 
+                dt = null;
                 GetVoucherTable();
 
                 // The table loaded here is shown with the second draft file name, which keeps it

@@ -98,9 +98,10 @@ namespace BravoVo.SheetInfo
                 SheetAgent.ClearControls();
 
                 txt_VoucherId.Text = selectCus.VoucherId;
+                dt = null;
                 GetVoucherTable();
                 // LoadVoucherTable reads the dt that GetVoucherTable just filled; if the network
-                // dropped, dt still holds the previous table.
+                // dropped, dt is null.
                 SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "SalesTicketInfo");
                 this.Focus();
                 txt_CustomerId.Text = selectCus.SalesCustomer;

@@ -77,6 +77,7 @@ namespace BravoVo.SheetInfo
                 SheetAgent.ClearControls();
                 txt_VoucherId.Text = frm.VoucherId;
                 txt_SupplierId.Text = frm.DCBranch;
+                dt = null;
                 GetVoucherTable(true);
                 // GetVoucherTable sets dt to null when a "PO" voucher is reported as already used.
                 // The header is then cleared so no half-selected voucher remains.

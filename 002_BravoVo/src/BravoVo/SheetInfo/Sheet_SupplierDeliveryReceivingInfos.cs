@@ -102,6 +102,7 @@ namespace BravoVo.SheetInfo
                 SheetAgent.ClearControls();
                 txt_VoucherId.Text = selectVoucher.VoucherId;
                 txt_SupplierId.Text = selectVoucher.DCBranch;
+                dt = null;
                 GetVoucherTable();
                 SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "CG");
                 this.Focus();

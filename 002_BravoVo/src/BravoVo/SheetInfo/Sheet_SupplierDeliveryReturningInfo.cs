@@ -477,6 +477,7 @@ namespace BravoVo.SheetInfo
                 SheetAgent.SupplierId = this.txt_SupplierId.Text.DecodeKeyAsStr();
                 SheetAgent.VoucherId = this.txt_VoucherId.Text;
                 SheetAgent.selectSeqNum = 1;
+                dt = null;
                 GetVoucherTable();
                 // Lines loaded from the original note go into DraftfileName2, which is separate
                 // from the user's own draft in DraftfileName.

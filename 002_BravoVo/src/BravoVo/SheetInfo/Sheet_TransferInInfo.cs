@@ -122,6 +122,7 @@ namespace BravoVo.SheetInfo
                 SheetAgent.ClearControls();
                 txt_VoucherId.Text = f.VoucherId;
                 txt_DestBranchId.Text = f.DCBranch;
+                dt = null;
                 GetVoucherTable();
                 // The voucher lines go through DraftfileName2, which is kept apart from the user's
                 // own draft file.

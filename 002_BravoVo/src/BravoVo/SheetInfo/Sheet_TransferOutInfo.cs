@@ -156,6 +156,7 @@ namespace BravoVo.SheetInfo
                 // The request slip also fixes the receiving branch, overwriting any branch chosen
                 // earlier.
                 txt_DestBranchId.Text = frm.DCBranch;
+                dt = null;
                 GetVoucherTable();
                 SheetAgent.LoadVoucherTable(dt, DraftfileName2, panel2, "TB");
                 this.Focus();
@@ -165,7 +166,7 @@ namespace BravoVo.SheetInfo
         public void GetVoucherTable()
         {
             #region
-            // Offline, dt keeps its previous contents; callers then use the old table.
+            // Offline, dt keeps its previous contents.
             if (!MainMenuForm.isInternet) { MessageHelper.ShowInfo("断网无法获取单据明细"); return; }
             // With no slip chosen, dt is also left as it was.
             if (this.txt_VoucherId.Text.Length > 0)
