@@ -499,9 +499,9 @@ namespace BravoVo.SheetInfo
                     if (Delivery_EnquiryRequest_MustTemp && dt != null && dt.Rows.Count > 0)
                     {
                         DataRow drow = dt.AsEnumerable().Where(dr => BaseUtil.VarToStr(dr["ItemId"]) == item.ItemId).FirstOrDefault();
-                        double minNum = BaseUtil.VarToFloat(drow["MinActualQty"]);
-                        double maxNum = BaseUtil.VarToFloat(drow["MaxActualQty"]);
-                        if (item.ItemQuantity < minNum || item.ItemQuantity > maxNum)
+                        double minNum = drow == null ? 0 : BaseUtil.VarToFloat(drow["MinActualQty"]);
+                        double maxNum = drow == null ? 0 : BaseUtil.VarToFloat(drow["MaxActualQty"]);
+                        if (drow != null && (item.ItemQuantity < minNum || item.ItemQuantity > maxNum))
                         {
                             msg += string.Format("{0}的要货数量范围为{1}-{2}；", item.ItemName, minNum, maxNum);
                             // An out-of-range line is kept out of the detail list. Any message
@@ -711,9 +711,9 @@ namespace BravoVo.SheetInfo
                     if (Delivery_EnquiryRequest_MustTemp && dt != null && dt.Rows.Count > 0)
                     {
                         DataRow drow = dt.AsEnumerable().Where(dr => BaseUtil.VarToStr(dr["ItemId"]) == item.ItemId).FirstOrDefault();
-                        double minNum = BaseUtil.VarToFloat(drow["MinActualQty"]);
-                        double maxNum = BaseUtil.VarToFloat(drow["MaxActualQty"]);
-                        if (item.ItemQuantity < minNum || item.ItemQuantity > maxNum)
+                        double minNum = drow == null ? 0 : BaseUtil.VarToFloat(drow["MinActualQty"]);
+                        double maxNum = drow == null ? 0 : BaseUtil.VarToFloat(drow["MaxActualQty"]);
+                        if (drow != null && (item.ItemQuantity < minNum || item.ItemQuantity > maxNum))
                         {
                             msg += string.Format("{0}的要货数量范围为{1}-{2}；", item.ItemName, minNum, maxNum);
                             continue;
@@ -965,7 +965,11 @@ namespace BravoVo.SheetInfo
                 else
                 {
                     // dt was filled when the template was chosen. A template id left from a draft
-                    // reload, with dt still null, reaches this line.
+                    // reload, with dt still null, has its rows fetched here.
+                    if (dt == null)
+                    {
+                        dt = new EnquiryTemplateBLL().GetList(User.posBranchId, lb_TemId.Text, _SysSetting.Managescope);
+                    }
                     if (dt.Rows.Cast<DataRow>().Where(x => x["ItemId"].ToString().Trim() == currentItem.Id).Count() < 1)
                     {
                         MessageHelper.ShowInfo("开启必须按要货模版要货，不可以添加模版外的商品");
