@@ -91,7 +91,7 @@ namespace BravoVo.SheetInfo
                     }
                     else
                     {
-                        MessageHelper.ShowInfo(msgResponse.Msg);
+                        MessageHelper.ShowInfo(msgResponse == null ? "生成国际条码失败" : msgResponse.Msg);
                     }
                 }
             }
@@ -111,7 +111,7 @@ namespace BravoVo.SheetInfo
                     }
                     else
                     {
-                        MessageHelper.ShowInfo(msgResponse.Msg);
+                        MessageHelper.ShowInfo(msgResponse == null ? "生成国际条码失败" : msgResponse.Msg);
                     }
                     // Setting the flag to "1" stops rbValuationFlag1_Click from asking again,
                     // because it only prompts while the flag is "0".
