@@ -365,7 +365,7 @@ namespace BravoVo.SheetInfo
             else if (!string.IsNullOrEmpty(SelectSheetId))
             {
                 CybeLix.Client.ClientApi apiClient = new CybeLix.Client.ClientApi();
-                apiClient.DeletePosSheetInfo("CA", SelectSheetId);
+                apiClient.DeletePosSheetInfo("PA", SelectSheetId);
                 Share.Log("商品调价单删除_成功", true);
                 //清空本地单据列表数据
                 SelectSheetId = "";
