@@ -42,11 +42,12 @@ namespace BravoVo.SheetInfo
             if (form.ShowDialog() == DialogResult.OK)
             {
                 // The clerk is asked only when both the old and the new batch are non-empty and
-                // differ. The batch text below is replaced whatever the answer; only clearing the
-                // item list depends on the answer.
+                // differ. Declining keeps the old batch and items; accepting clears the item list
+                // and replaces the batch text below.
                 if (!string.IsNullOrEmpty(txt_Batch.Text) && !string.IsNullOrEmpty(form._batchId) && txt_Batch.Text != form._batchId)
                 {
-                    if (MessageHelper.ShowOKReturn("切换批次会清空商品，确认切换吗？") == DialogResult.Yes) SheetAgent.ClearControls();
+                    if (MessageHelper.ShowOKReturn("切换批次会清空商品，确认切换吗？") != DialogResult.Yes) return;
+                    SheetAgent.ClearControls();
                 }
                 this.txt_Batch.Text = form._batchId;
                 // Marks the draft as changed so the new batch is written out.
