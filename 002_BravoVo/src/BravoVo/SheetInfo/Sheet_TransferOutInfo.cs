@@ -308,14 +308,14 @@ namespace BravoVo.SheetInfo
                             // lines pass whatever quantity was entered.
                             if (Delivery_TransferOut_CheckOrderQty == "1")
                             {
-                                if (detail.ItemQuantity != Convert.ToDouble(dt.Rows[i]["TransferQty"]))
+                                if (detail.ItemQuantity != Convert.ToDouble(dt.Rows[i]["Qty"]))
                                 {
                                     num = num + 1;
                                     // The separator goes before every message after the first, so
                                     // the text reads "a;b;c" with no leading or trailing
                                     // semicolon.
                                     if (num > 1) sbSam.Append(";");
-                                    sbSam.Append("序号为" + detail.SeqNum + "的" + detail.ItemName + "的调拨出库数量必须等于原单数量" + Convert.ToDouble(dt.Rows[i]["TransferQty"]));
+                                    sbSam.Append("序号为" + detail.SeqNum + "的" + detail.ItemName + "的调拨出库数量必须等于原单数量" + Convert.ToDouble(dt.Rows[i]["Qty"]));
                                 }
                             }
                         }
