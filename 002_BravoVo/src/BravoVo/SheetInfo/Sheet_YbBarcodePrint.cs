@@ -192,9 +192,8 @@ namespace BravoVo.SheetInfo
             try
             {
                 RegistryKey localMachine = Registry.LocalMachine;
-                // The key is opened writable, so a lack of write rights on HKLM throws and an
-                // empty path is returned.
-                RegistryKey priceTagToolKey = localMachine.OpenSubKey(@"SOFTWARE\VALLANOR\PriceTagTool", true);
+                // The key is opened read-only, so no write rights on HKLM are needed.
+                RegistryKey priceTagToolKey = localMachine.OpenSubKey(@"SOFTWARE\VALLANOR\PriceTagTool", false);
                 if (priceTagToolKey != null)
                 {
                     // A missing value makes GetValue return null, so ToString throws and the catch
@@ -218,6 +217,9 @@ namespace BravoVo.SheetInfo
         /// </summary>
         private void SaveBarcodePrintData(List<SheetDetail> retailEntryList)
         {
+            //打印条码单-写入txt中的数据
+            FileStream barcodefs = null;
+            StreamWriter barcodesw = null;
             try
             {
                 //商品的id，以逗号隔开
@@ -247,9 +249,6 @@ namespace BravoVo.SheetInfo
 
                 //打印条码单-写入txt的路径及名称
                 string barcodefilename = this.ReadRegPriceTagToolDir().Replace(@"km_barcode_print", "") + @"barcode.txt";
-                //打印条码单-写入txt中的数据
-                FileStream barcodefs = null;
-                StreamWriter barcodesw = null;
                 // Existing content is kept and new rows go after it. The label tool reads this
                 // file, and it is written in GB2312.
                 if (!File.Exists(barcodefilename))
@@ -337,6 +336,11 @@ namespace BravoVo.SheetInfo
                 // thread.
                 iCount++;
                 LogRecorder.AddExceptionRec("第" + iCount.ToString() + "次保存需要打印标签的商品数据失败", "SaveBarcodePrintData", "", ex.Message, ex);
+                try
+                {
+                    if (barcodefs != null) barcodefs.Dispose();
+                }
+                catch { }
                 //失败时重试一次
                 if (iCount == 1)
                 {
