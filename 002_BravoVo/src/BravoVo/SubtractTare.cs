@@ -286,6 +286,7 @@ namespace BravoVo
                 // "TareWeight" entry or text that will not parse ends up in the catch as a
                 // failure.
                 weightOut = BaseUtil.VarToDecimal((tareWeight == "-1"? "0.000":tareWeight));
+                tareWeightOut = weightOut;
 
                 this.QuantityTxt.Text = Convert.ToString(weightOut.ToString("0.000"));
 
