@@ -335,6 +335,7 @@ using PelroTor;
                 {
                     var exception = new Exception(string.Format("[升级工具]新版本号应该是 {0} ，实际是 {1}",serverInfo.ServerVersion, clientInfo.ClientVersion));
                     LogRecorder.AddExceptionRec("AppStartUtil", "UpThegrade", "", "下载的新版本与预期版本号不一致", exception);
+                    return;
                 }
                 else
                 {
