@@ -91,11 +91,8 @@ namespace BravoVo.UpgradeService
                 {
                     return false;
                 }
-                long serverLong;
-                long.TryParse(posUpdaterServerVersion.ServerVersion.ToUpper().Replace("V", "").Replace(".", ""), out serverLong);
-                long clientLong;
-                long.TryParse(posUpdaterClientVersion.ClientVersion.ToUpper().Replace("V", "").Replace(".", ""), out clientLong);
-                return clientLong < serverLong;
+                // An empty client version (Upgrade folder without a readable EllaDex.exe) counts as older than any.
+                return posUpdaterClientVersion.ClientVersion == "" || VersionComparator.Compare(posUpdaterServerVersion.ServerVersion, posUpdaterClientVersion.ClientVersion) > 0;
             }
             catch (Exception ex)
             {
