@@ -206,7 +206,7 @@ namespace BravoVo.UserControls.Btn
             // The name/price table shows only when both name and price are present; labStr3 fills
             // the whole button on its own when it has text.
             CtrlTool.SetControlVisible(tableLayoutPanel1, str1 != "" && str2 != "");
-            CtrlTool.SetControlVisible(labStr3, str3 != "");
+            CtrlTool.SetControlVisible(labStr3, !string.IsNullOrEmpty(str3));
         }
 
         private void labItemSelect_Resize(object sender, EventArgs e)
@@ -279,6 +279,7 @@ namespace BravoVo.UserControls.Btn
                    BorderColor, 1, ButtonBorderStyle.Solid,
                    BorderColor, 1, ButtonBorderStyle.Solid,
                    BorderColor, 2, ButtonBorderStyle.Solid);
+                 g.Dispose();
 
              }  
          }
