@@ -46,7 +46,7 @@ namespace BravoVo.UserControls
                     // pads without the action panel.
                     tabBoardNumManage.Visible = false; 
                 }
-                this.Width = flowLayoutPanel1.Controls.Cast<TableLayoutPanel>().Where(a => this.Visible = true).Sum(a => a.Width);
+                this.Width = flowLayoutPanel1.Controls.Cast<TableLayoutPanel>().Where(a => a.Visible).Sum(a => a.Width);
             }
         }
 
