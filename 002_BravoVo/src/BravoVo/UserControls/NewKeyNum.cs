@@ -115,7 +115,7 @@ namespace BravoVo.UserControls
         /// <param name="e"></param>
         private void tlpMain_Paint(object sender, PaintEventArgs e)
         {
-            Graphics g = this.tlpMain.CreateGraphics();
+            Graphics g = e.Graphics;
             Pen p1 = new Pen(System.Drawing.ColorTranslator.FromHtml("#E1E1E1"));
             // Each horizontal line runs along the bottom edge of a row, from the left of its first
             // key to the right of its last. Row 1 at design size: from (1, 75) to (277 + 137, 1 +
