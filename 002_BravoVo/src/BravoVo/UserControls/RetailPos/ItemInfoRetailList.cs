@@ -84,10 +84,14 @@ namespace BravoVo.UserControls.RetailPos
             // Re-queried after the preset button is taken, so category i lands on the i-th
             // remaining empty button.
             var btns = tab.Controls.Cast<Btn_Items>().Where(a => a.showType == string.Empty).ToList();
-            // There are xCount*yCount buttons (64 by default), and this loop has no bound against
-            // btns.Count, unlike the loop in LoadReserveItemInfo.
+            // There are xCount*yCount buttons (64 by default), and this loop stops at
+            // btns.Count, like the loop in LoadReserveItemInfo.
             for (var i = 0; i < lst.Count(); i++)
             {
+                if (btns.Count <= i)
+                {
+                    break;
+                }
                 Btn_Items btn = btns[i];
                 btn.showType = "1";
                 btn.labStr1.Text = lst[i].ItemClsName;
