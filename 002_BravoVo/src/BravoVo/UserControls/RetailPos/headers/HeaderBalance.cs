@@ -344,6 +344,8 @@ namespace BravoVo.UserControls.RetailPos.headers
                 Itemele.labitemName.Text = string.Empty;
                 Itemele.labitemPrice.Text = string.Empty;
                 Itemele.Dock = DockStyle.Fill;
+                this.Controls.Add(Itemele);
+                Itemele.BringToFront();
 
 
             }
