@@ -558,6 +558,7 @@ namespace BravoVo.UserControls.RetailPos
                 {
                     List<ItemSellDetailEntry> deleteList = ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.ItemId == sameItems.First().ItemId && a.ItemBarcode == sameItems.First().ItemBarcode && a.ItemPriceStatus == sameItems.First().ItemPriceStatus
                                     && a.ItemSellprice == sameItems.First().ItemSellprice && a.PickUpType == sameItems.First().PickUpType
+                                    && (sameItems.First().sumCount > 0 ? a.ItemQuantity > 0 : a.ItemQuantity < 0)
                         && a.RetailPrice == sameItems.First().RetailPrice && a.ValuationFlag != "1" && a.IsFresh == false).ToList();
                     // All matching lines except the last are removed from the panel and from the
                     // temporary retail store. The survivor then gets the group's summed quantity.
@@ -595,8 +596,11 @@ namespace BravoVo.UserControls.RetailPos
                 int index = _deletedIndex;
                 if (ItemListPanel.Controls.Count > 0)
                 {
-                    ItemSellDetailEntry element = ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.SeqNum == index).ToList().First();
-                    SetElementHeight(element);
+                    ItemSellDetailEntry element = ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.SeqNum == index).ToList().FirstOrDefault();
+                    if (element != null)
+                    {
+                        SetElementHeight(element);
+                    }
                 }
             }
             SumItemListAmt();
