@@ -120,10 +120,15 @@ namespace BravoVo.UserControls.SheetInfo
                 WeightTimer.Stop();
                 tempweight = "0.000";
                 tempweight1 = "0.000";
+                SheetAgent._IsStable = false;
+                SheetAgent._weight = tempweight;
             }
             // Runs after a failed read too, so polling keeps going. On failure the label and lamps
             // keep their last values.
-            WeightTimer.Start();
+            if (!IsDisposed && WeightTimer != null)
+            {
+                WeightTimer.Start();
+            }
         }
 
         protected override void Dispose(bool disposing)
@@ -131,6 +136,13 @@ namespace BravoVo.UserControls.SheetInfo
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && WeightTimer != null)
+            {
+                WeightTimer.Stop();
+                WeightTimer.Tick -= WeightTimer_Tick;
+                WeightTimer.Dispose();
+                WeightTimer = null;
             }
             base.Dispose(disposing);
         }
