@@ -66,5 +66,16 @@ namespace Pos.Tests
                 Assert.Contains(queued.Cast<OrderProcessModel>(), m => m.temretail.Id == retail.Id);
             });
         }
+
+        [Fact]
+        public void QuickCashButtons_ForAnAmountOverAHundred_OfferTheNextBillsWithTheHundredsAdded()
+        {
+            using (AuthShowMoney quickCash = new AuthShowMoney())
+            {
+                quickCash.AuthReckonAmt(135m);
+                Assert.Equal(new[] { "135", "140", "150", "200" }, new[] { "baseNum1", "baseNum2", "baseNum3", "baseNum4" }
+                    .Select(n => ((BravoVo.Common.BaseNum)quickCash.Controls.Find(n, true)[0]).Key));
+            }
+        }
     }
 }

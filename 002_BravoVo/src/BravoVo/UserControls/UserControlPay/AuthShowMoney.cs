@@ -104,14 +104,14 @@ namespace BravoVo.UserControls.UserControlPay
             //  加上千位的处理
             if (removePrice > 0)
             {
-                // Adds the hundreds back by IndexOf; the values are distinct, so each lookup finds
-                // its own entry.
-                payMoneyList.ForEach(x =>
+                // Adds the hundreds back to each entry by its position in the list.
+                for (int j = 0; j < payMoneyList.Count; j++)
                 {
-                    payMoneyList[payMoneyList.IndexOf(x)] = x + (removePrice * 100);
+                    int x = payMoneyList[j];
+                    payMoneyList[j] = x + (removePrice * 100);
                     // Once any value has 4 or more digits the font shrinks so it fits the button.
                     if ((x + (removePrice * 100)).ToString().Length > 3 && !changeFontSize) changeFontSize = true;
-                });
+                }
                     
                     
             }
