@@ -166,7 +166,7 @@ namespace BravoVo.UserControls.UserControlPay.OtherPay
                 maxShouBeiPayAmt = Convert.ToInt32(Convert.ToDouble(retutnAmtStr) * 100);
                 // Both values are compared in fen. The message divides by 100 to show yuan, so 550
                 // is shown as 5.5.
-                if (Convert.ToDouble(retutnAmtStr) * 100 > MaxPayAmt)
+                if (Convert.ToDecimal(retutnAmtStr) * 100 > Convert.ToDecimal(MaxPayAmt))
                 {
                     thePaymentForm.ShowMessage("付呗退款金额最多为" + (MaxPayAmt / 100).ToString() + "元...");
                     return false;
