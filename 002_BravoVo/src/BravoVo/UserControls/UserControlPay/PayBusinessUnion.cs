@@ -153,8 +153,7 @@ namespace BravoVo.UserControls.UserControlPay
             try
             {
                 string[] texts = lines[0].Split(',');
-                // A first line with seven or fewer fields is treated as success without changing
-                // Money.
+                // A first line with fewer than seven fields is treated as a failed payment.
                 if (texts.Length > 6)
                 {
                     string cardId = BaseUtil.VarToStr(texts[1]);
@@ -178,6 +177,11 @@ namespace BravoVo.UserControls.UserControlPay
                         return false;
                     }
 
+                }
+                else
+                {
+                    message = "支付失败";
+                    return false;
                 }
             }
             catch (Exception)
