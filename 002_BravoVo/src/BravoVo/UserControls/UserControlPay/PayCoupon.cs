@@ -190,7 +190,7 @@ namespace BravoVo.UserControls.UserControlPay
                         // customer still pays. Example: total 50, pay_amt 3000 gives 30 to pay, so
                         // Money becomes 20.
                         string actual_payment = (Convert.ToDouble(result.pay_amt) / 100).ToString();
-                        Money = (Convert.ToDouble(thePaymentForm.TotalMoney) - Convert.ToDouble(actual_payment)).ToString();
+                        Money = (Convert.ToDouble(thePaymentForm.TotalMoney) - Convert.ToDouble(actual_payment)).ToString("0.00");
                     }
                     else
                     {
