@@ -751,14 +751,18 @@ namespace BravoVo.UserControls.UserControlPay
                     //如果需要核对会员密码
                     SysSetting passwordUsing = BufferList.GetSysSettingById("VipPayPassWord");
 
-                    // When the password dialog is cancelled, isHv stays false unless a chip was
-                    // read, and then nothing is filled in.
+                    // When the password dialog is cancelled, isHv is false, and then nothing is
+                    // filled in.
                     if (!User.Retail_OpenYs && vip.Password.Length>0 && (string.IsNullOrEmpty(passwordUsing.Value) || passwordUsing.Value == "0") && this._isMainScreen)
                     {
                         ValidateSnPwd frm = new ValidateSnPwd(vip.Password);
                         if (frm.ShowDialog() == DialogResult.OK)
                         {
                             isHv = true;
+                        }
+                        else
+                        {
+                            isHv = false;
                         }
                     }
                     else
@@ -1113,7 +1117,7 @@ namespace BravoVo.UserControls.UserControlPay
                     //无限额，按赠送金全部可用
                     if (clsBLL2.PresentBalanceRule == "0")
                     {
-                        PresentPayAmt = (TotalPresentAmt - PresentAmt);
+                        PresentPayAmt = TotalPresentAmt;
                     }
                     else if (clsBLL2.PresentBalanceRule == "1")//有限制额，按本次消费金额
                     {
