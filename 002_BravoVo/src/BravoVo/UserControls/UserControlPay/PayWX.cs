@@ -265,6 +265,8 @@ namespace BravoVo.UserControls.UserControlPay
             }
             catch (Exception ee)
             {
+                drShow.CloseTimer();
+                drShow.Close();
                 MessageHelper.ShowInfo("微信支付异常:" + ee.Message + ",请检查是否开启通讯助手");
                 this.txtNum.Text = "";
                 this.DefaultFocus();
