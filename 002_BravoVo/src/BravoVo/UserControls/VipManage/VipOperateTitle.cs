@@ -67,7 +67,8 @@ namespace BravoVo.UserControls.VipManage
         public void btn_Click(object sender, EventArgs e)
         {
             //获取当前处于选中状态的按钮，并将其选中状态改变
-            flowLayoutPanel1.Controls.Cast<BtnThree>().Where(x => x.SelectStatus == BtnThreeSelectStatus.Selected).FirstOrDefault().SelectStatus = BtnThreeSelectStatus.Default;
+            BtnThree selectedBtn = flowLayoutPanel1.Controls.Cast<BtnThree>().Where(x => x.SelectStatus == BtnThreeSelectStatus.Selected).FirstOrDefault();
+            if (selectedBtn != null) selectedBtn.SelectStatus = BtnThreeSelectStatus.Default;
             //调用事件
             if (eleClick != null)
             {
