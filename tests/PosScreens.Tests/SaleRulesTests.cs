@@ -1,11 +1,14 @@
+using System.Data;
 using System.IO;
 using BravoVo;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
 using BravoVo.UserControls.RetailPos;
+using BravoVo.Verification;
 using CybeLix;
 using JalnoVo;
 using MiraRen;
+using Newtonsoft.Json.Linq;
 using PelroTor;
 using PosApi;
 using Xunit;
@@ -77,6 +80,33 @@ namespace PosScreens.Tests
             {
                 ExecuteNonQuery_Base("delete from SysSetting where Id='Retail_ReceivableAmt_ValueRoundP'");
                 BufferList.ResetBufferList();
+            }
+        }
+
+        /// <summary>负库存不允许销售: with one component short of a single assembly nothing can be assembled, so a sale beyond stock is refused.</summary>
+        [Fact]
+        public void NegativeStockBlock_OneComponentShort_LeavesNothingAssemblable()
+        {
+            var office = new HeadOffice(path => path.EndsWith("GetStockNegative") ? (JToken)"2"
+                : path.EndsWith("GetBranchStockNum") ? (JToken)0
+                : new JArray(new JObject { ["Flag"] = "1", ["StockQty"] = 0, ["BOMQty"] = 1 },
+                    new JObject { ["Flag"] = "0", ["StockQty"] = 10, ["BOMQty"] = 1 },
+                    new JObject { ["Flag"] = "0", ["StockQty"] = 0, ["BOMQty"] = 1 }));
+            BufferList.PickUpTypeDt = new DataTable();
+            BufferList.PickUpTypeDt.Columns.Add("Id");
+            BufferList.PickUpTypeDt.Columns.Add("PickUpType");
+            try
+            {
+                MainMenuForm.isInternet = true;
+                var item = new Item { Id = "100010", ItemName = "礼盒", PickUpType = "0", ServesItemFlag = "0", StockFlag = "1", UnitFactor = 1 };
+                var refused = Assert.Throws<ExceptionInfo>(() => SellVerification.CheckStock(item, 0, 1, 0));
+                Assert.Equal("当前商品负库存不允许销售。", refused.Info);
+            }
+            finally
+            {
+                MainMenuForm.isInternet = false;
+                BufferList.PickUpTypeDt = null;
+                office.Dispose();
             }
         }
     }

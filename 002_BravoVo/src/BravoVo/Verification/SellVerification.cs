@@ -149,9 +149,9 @@ namespace BravoVo.Verification
                                 double qty = BaseUtil.VarToFloat(dr["StockQty"].ToString()) / BaseUtil.VarToFloat(dr["BOMQty"].ToString());
                                 if (qty < 1)
                                 {
-                                    // One component short of a single assembly stops the scan, but
-                                    // minBomQty keeps whatever was found before it, so the result
-                                    // depends on row order.
+                                    // One component short of a single assembly stops the scan and
+                                    // leaves nothing assemblable.
+                                    minBomQty = 0;
                                     break;
                                 }
                                 if (qty < minBomQty || minBomQty == 0)
@@ -327,6 +327,7 @@ namespace BravoVo.Verification
                                 double qty = BaseUtil.VarToFloat(dr["StockQty"].ToString()) / BaseUtil.VarToFloat(dr["BOMQty"].ToString());
                                 if (qty < 1)
                                 {
+                                    minBomQty = 0;
                                     break;
                                 }
                                 if (qty < minBomQty || minBomQty == 0)
