@@ -45,9 +45,17 @@ namespace BravoVo.VipForm
                     DialogResult result = dlg.ShowDialog();
                     if (result == DialogResult.OK)
                     {
-                        Image image = Image.FromFile(dlg.FileName);
+                        Image image;
+                        try
+                        {
+                            image = Image.FromFile(dlg.FileName);
+                        }
+                        catch (OutOfMemoryException)
+                        {
+                            return;
+                        }
 
-                        picVipPhoto.Image = image;
+                        this.BeginInvoke(new MethodInvoker(() => { picVipPhoto.Image = image; }));
 
                     }
                 }
@@ -78,7 +86,8 @@ namespace BravoVo.VipForm
                 {
                     if (cam.DialogResult == DialogResult.OK && cam.HasCapturedImage)
                     {
-                        picVipPhoto.Image = cam.CapturedImage;
+                        Image captured = cam.CapturedImage;
+                        this.BeginInvoke(new MethodInvoker(() => { picVipPhoto.Image = captured; }));
                     }
                 });
                 cam.ShowDialog();
