@@ -1,6 +1,9 @@
+using System;
 using System.Data.SQLite;
+using System.Linq;
 using BravoVo.VipForm;
 using MiraRen;
+using Newtonsoft.Json.Linq;
 using PelroTor;
 using Xunit;
 
@@ -55,6 +58,32 @@ namespace PosScreens.Tests
 
             Assert.Null(VipHelper.GetLocalCardInfo("88000003").Id);
             Assert.Null(VipHelper.GetLocalCardInfo("99999999").Id);
+        }
+
+        /// <summary>A deposit saved at the till goes up to the head office with its own business date.</summary>
+        [Fact]
+        public void DepositUpload_SendsTheBusinessDate()
+        {
+            CreateConnectionString_Sale();
+            ExecuteNonQuery_Sale("delete from VipRechargeEntry where SheetId='VR0001'");
+            ExecuteNonQuery_Sale("delete from VipRecharge where Id='VR0001'");
+            ExecuteNonQuery_Sale("insert into VipRecharge(Id,Type,BranchId,VipId,Amount,BusinessDate,OperId,OperDate,OperBranchId,TransFlag) values('VR0001','0','0101','88000001',50,'2024-05-06','1001','2024-05-06 10:00:00','0101','0')");
+            ExecuteNonQuery_Sale("insert into VipRechargeEntry(SheetId,Sequence,PayWay,CardId,CoinId,ExchangeRate,PayAmt,SellWay) values('VR0001',1,'A','','RMB',1,50,'A')");
+            var office = new HeadOffice(new JArray());
+            try
+            {
+                VipSynchro.IsICCard = false;
+                Assert.True(new VipSynchro().VipDeposit(false, "new"));
+
+                var sent = JArray.Parse(office.Requests.Single(r => r.Key == "/posapi/Vip/InsertVipRechargeEntity").Value);
+                Assert.Equal(new DateTime(2024, 5, 6), DateTime.Parse((string)sent[0]["BusinessDate"]));
+            }
+            finally
+            {
+                office.Dispose();
+                ExecuteNonQuery_Sale("delete from VipRechargeEntry where SheetId='VR0001'");
+                ExecuteNonQuery_Sale("delete from VipRecharge where Id='VR0001'");
+            }
         }
     }
 }

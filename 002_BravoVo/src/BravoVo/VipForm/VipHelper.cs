@@ -535,7 +535,7 @@ namespace BravoVo.VipForm {
                     entity.VipId = dt.Rows[0]["VipId"].ToString();
                     entity.Amount = BaseUtil.VarToFloat(dt.Rows[0]["Amount"]);
                     entity.PresentAmt = BaseUtil.VarToFloat(dt.Rows[0]["PresentAmt"]);
-                    entity.BusinessDate = dt.Rows[0]["Amount"].ToString();
+                    entity.BusinessDate = dt.Rows[0]["BusinessDate"].ToString();
                     entity.OperId = dt.Rows[0]["OperId"].ToString();
                     entity.OperDate = dt.Rows[0]["OperDate"].ToString();
                     entity.OperBranchId = dt.Rows[0]["OperBranchId"].ToString();
@@ -637,7 +637,7 @@ namespace BravoVo.VipForm {
                         entity.VipId = dt.Rows[0]["VipId"].ToString();
                         entity.Amount = BaseUtil.VarToFloat(dt.Rows[0]["Amount"]);
                         entity.PresentAmt = BaseUtil.VarToFloat(dt.Rows[0]["PresentAmt"]);
-                        entity.BusinessDate = dt.Rows[0]["Amount"].ToString();
+                        entity.BusinessDate = dt.Rows[0]["BusinessDate"].ToString();
                         entity.OperId = dt.Rows[0]["OperId"].ToString();
                         entity.OperDate = dt.Rows[0]["OperDate"].ToString();
                         entity.OperBranchId = dt.Rows[0]["OperBranchId"].ToString();
