@@ -71,6 +71,32 @@ namespace PosScreens.Tests
             }
         }
 
+        /// <summary>A multiple-choice attribute checks the stored options only, not one whose name ends another's.</summary>
+        [Fact]
+        public void AttributeChoices_CheckOnlyTheStoredOptions()
+        {
+            var office = new HeadOffice(path => path.EndsWith("GetVipProInfoData")
+                ? (JToken)new JArray(new JObject { ["VipId"] = "V01", ["P4"] = "奶茶;" })
+                : new JValue(true));
+            var answerer = SettingsTests.Answerer();
+            try
+            {
+                MainMenuForm.isInternet = true;
+                var drinks = new List<CustomerPropertyEntity> { new CustomerPropertyEntity { Id = "P4", Name = "饮品", DataType = "多选框", DefaultValue = "茶;奶茶;" } };
+                using (var dialog = new VipProInfo(drinks, "V01"))
+                {
+                    var choices = (CheckedListBox)Field<TableLayoutPanel>(dialog, "VipInfos").Controls["P4"];
+                    Assert.Equal(new[] { "奶茶" }, choices.CheckedItems.Cast<object>().Select(o => o.ToString()));
+                }
+            }
+            finally
+            {
+                answerer.Dispose();
+                MainMenuForm.isInternet = false;
+                office.Dispose();
+            }
+        }
+
         [Fact]
         public void AttributeNumber_OutOfFormat_IsRefusedBeforeSaving()
         {

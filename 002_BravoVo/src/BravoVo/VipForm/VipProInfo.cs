@@ -216,7 +216,7 @@ namespace BravoVo.VipForm
                                 // same form the save step writes. For example, "A;C;" checks A and
                                 // C.
                                 if (!string.IsNullOrEmpty(id.VarToStr())
-                                    && id.VarToStr().Contains(checkedBox.Items[j] + ";"))
+                                    && id.VarToStr().Split(';').Contains(checkedBox.Items[j].ToString()))
                                 {
                                     checkedBox.SetItemChecked(j, true);
                                 }
