@@ -886,6 +886,7 @@ namespace BravoVo.VipManage
                         txtPresentIntegral.Text = "";
                         textBoxIntegral.Text = "";
                         txtDepositWay.Text = "";
+                        RechargeSchemeId = "";
                         Share.Log("手动取消付款", true);
                         return;
                     }
@@ -1730,6 +1731,7 @@ namespace BravoVo.VipManage
             txtActualAmt.Clear();
             this.textBoxIntegral.Clear();
             txtDepositWay.Clear();
+            RechargeSchemeId = "";
             _onLineRechargeSchemeId = "";
             _isSelectOnline = false;
             if (isDepositRechargeScheme)
