@@ -117,6 +117,7 @@ namespace BravoVo.VipManage
                 // Attempts are counted per card, so failures on one card never carry over to the
                 // next.
                 errorCount = 0;
+                isWritten = false;
                 while (true)
                 {
                     try
