@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using BravoVo.App_Code;
 using BravoVo.MenuSetting;
+using BravoVo.UserControls;
 using BravoVo.VipManage;
 using MiraRen;
 using Newtonsoft.Json.Linq;
@@ -53,13 +54,28 @@ namespace PosScreens.Tests
             });
         }
 
+        /// <summary>兑换后为负库存: under the blocking setting "2" a gift short of stock is refused, not only confirmed.</summary>
+        [Fact]
+        public void GiftShortOfStock_UnderTheBlockingSetting_IsRefused()
+        {
+            OnScreen(screen =>
+            {
+                var grid = (DataGridView)screen.Controls.Find("dvgGiftByIntegralExchange", true)[0];
+                grid.Rows[0].Cells["ItemQty"].Value = 1.0;
+
+                screen.IntegralExchangeGift();
+
+                Assert.StartsWith("兑换后为负库存，不允许兑换", MessageBoxWin.LastText);
+            }, path => path.EndsWith("GetStockNegative") ? (JToken)"2" : path.EndsWith("GetBranchStockNum") ? (JToken)0 : null);
+        }
+
         /// <summary>The exchange page shown with member 8000001 (500 points) and one gift of 100 points looked up.</summary>
-        private void OnScreen(Action<IntegralExChange> act)
+        private void OnScreen(Action<IntegralExChange> act, Func<string, JToken> stock = null)
         {
             CreateConnectionString_Base();
             ExecuteNonQuery_Base("delete from VipClsBranchGrant");
             ExecuteNonQuery_Base("insert into VipClsBranchGrant(VipClsId,BranchId) values('01','0101')");
-            var office = new HeadOffice(path => path.EndsWith("GetVipByInputStr")
+            var office = new HeadOffice(path => stock != null && stock(path) != null ? stock(path) : path.EndsWith("GetVipByInputStr")
                 ? new JArray(new JObject { ["Id"] = "8000001", ["Name"] = "会员一", ["BranchId"] = "0101", ["VipClsId"] = "01", ["VipClsName"] = "普通会员",
                     ["Status"] = "2", ["CardFlag"] = "0", ["Integral"] = 500, ["Mobile"] = "13800000001" })
                 : path.EndsWith("GetVipIntegralChange")

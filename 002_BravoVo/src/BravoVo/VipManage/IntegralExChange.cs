@@ -983,9 +983,9 @@ namespace BravoVo.VipManage
                                 isParent = "0";
                             }
                             double allBranchStockQty = kcClient.GetBranchStockNum(bulkStrorageItemNo, User.posStorageId, isParent);
-                            // A shortage, or zero stock when the setting is "1", goes to the list
-                            // the user may confirm past.
-                            if (allBranchStockQty.VarToFloat() < bulkItemQty.VarToFloat() || (allBranchStockQty.VarToInt() == 0 && System_Stock_NegativeAlert == "1"))
+                            // A shortage under any setting but "2", or zero stock when the setting
+                            // is "1", goes to the list the user may confirm past.
+                            if ((allBranchStockQty.VarToFloat() < bulkItemQty.VarToFloat() && System_Stock_NegativeAlert != "2") || (allBranchStockQty.VarToInt() == 0 && System_Stock_NegativeAlert == "1"))
                             {
                                 if (!stockNegativeItemNames.Contains(itemName))
                                 {
