@@ -425,6 +425,10 @@ namespace BravoVo.VipManage
             if (vip.CardFlag == "2" && BufferList.GetSysSettingById("VipUseICCardMustSwingCard").Value != "0")
             {
                 ReadCard();
+                if (vip == null)
+                {
+                    return;
+                }
             }
             SetVipText(out msg, true);
             if (msg != "")
