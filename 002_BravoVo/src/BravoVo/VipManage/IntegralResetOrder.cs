@@ -538,9 +538,9 @@ namespace BravoVo.VipManage
                 });
                 string itemNo = Quanerel.Core.BaseUtil.VarToStr(row["Id"]);
                 string barcode = Quanerel.Core.BaseUtil.VarToStr(row["Barcode"]);
-                if (hash.ContainsKey(barcode) && (hash[barcode] == itemNo))
+                if (hash.ContainsKey(itemNo + "#" + barcode))
                 {
-                    // The same barcode under a different item Id makes hash.Add throw.
+                    // Rows repeating an item Id and barcode already listed are dropped.
                     listdr.Add(row);  //兼容B2B数据，移除一样的话不然会报主键重复的错误
                 }
                 else
@@ -560,7 +560,7 @@ namespace BravoVo.VipManage
                     dr1["UnitId"] = row["UnitId"];
                     dr1["UnitName"] = row["UnitName"];
                     dvgGiftData.Rows.Add(dr1);
-                    hash.Add(barcode, itemNo);
+                    hash.Add(itemNo + "#" + barcode, itemNo);
                 }
             }
             listdr.ForEach(r =>
@@ -808,8 +808,9 @@ namespace BravoVo.VipManage
                 }
 
 
+                List<DataRow> selectedRows = User.Retail_OpenYs ? rows.Select(t => ((DataRowView)t.DataBoundItem).Row).ToList() : dt.Rows.Cast<DataRow>().ToList();
                 List<IntegralResetOrderEntryEntity> selectedItemList = new List<IntegralResetOrderEntryEntity>();
-                foreach (DataRow r in dt.Rows)
+                foreach (DataRow r in selectedRows)
                 {
                     selectedItemList.Add(new IntegralResetOrderEntryEntity()
                     {
@@ -820,8 +821,8 @@ namespace BravoVo.VipManage
                     });
                 }
 
-                // Stricter than the test above: every listed row must have a non-zero quantity, so
-                // unwanted rows have to be deleted.
+                // Stricter than the test above: every selected row must have a non-zero quantity, so
+                // unwanted rows have to be deleted or unchecked.
                 if (selectedItemList.Any(s => s.ItemQty == 0))
                 {
                     MessageHelper.ShowInfo("兑换数量必须为大于0的数。");
@@ -829,9 +830,9 @@ namespace BravoVo.VipManage
                 }
 
                 VipClient client = new VipClient();
-                // Current points are requested by VipId, which is empty in reader mode after the
-                // hidden box is wiped; the message below shows the cached integral.
-                var currentIntegral = client.GetCurrentIntegral(VipId);
+                // Current points are requested by the resolved member id; the message below shows
+                // the cached integral.
+                var currentIntegral = client.GetCurrentIntegral(oldVipId);
                 // Passes only if one StartIntegral tier, among those the member's current points
                 // reach, holds every selected (ItemId, Barcode) with a row quantity at least as
                 // large as the requested one. Example: tiers 100 {A qty 1} and 200 {A qty 2, B qty
@@ -946,18 +947,16 @@ namespace BravoVo.VipManage
                                         settingValue = "0";
                                     }
                                     double stockNum = itemClient.GetBranchStockNum(bulkItemId, User.posStorageId, settingValue);
-                                    // && binds tighter than ||, so the first branch fires whenever
-                                    // stock is below the need, whatever the setting; only the
-                                    // zero-stock test is tied to setting "1". A shortfall
-                                    // therefore never reaches the "2" branch below.
-                                    if (Quanerel.Core.BaseUtil.VarToFloat(stockNum) < Quanerel.Core.BaseUtil.VarToFloat(needQty) || Quanerel.Core.BaseUtil.VarToInt(stockNum) == 0 && System_Stock_NegativeAlert == "1")
+                                    // A shortfall or zero stock goes to the warn list under
+                                    // setting "1" and to the block list under setting "2".
+                                    if ((Quanerel.Core.BaseUtil.VarToFloat(stockNum) < Quanerel.Core.BaseUtil.VarToFloat(needQty) || Quanerel.Core.BaseUtil.VarToInt(stockNum) == 0) && System_Stock_NegativeAlert == "1")
                                     {
                                         if (!allNegativeAlertItemName.Contains(itemName))
                                         {
                                             allNegativeAlertItemName.Add(itemName);
                                         }
                                     }
-                                    else if (Quanerel.Core.BaseUtil.VarToFloat(stockNum) < Quanerel.Core.BaseUtil.VarToFloat(needQty) || Quanerel.Core.BaseUtil.VarToInt(stockNum) == 0 && System_Stock_NegativeAlert == "2")
+                                    else if ((Quanerel.Core.BaseUtil.VarToFloat(stockNum) < Quanerel.Core.BaseUtil.VarToFloat(needQty) || Quanerel.Core.BaseUtil.VarToInt(stockNum) == 0) && System_Stock_NegativeAlert == "2")
                                     {
                                         if (!noNegativeAlertItemName.Contains(itemName))
                                         {
@@ -985,7 +984,7 @@ namespace BravoVo.VipManage
                             }
 
                             // Every row is sent, including negative quantities, which count as
-                            // returns; this list is filled only outside Retail_OpenYs mode.
+                            // returns; in Retail_OpenYs mode the checked rows are sent instead.
                             IntegralResetOrderEntryEntity entity1 = new IntegralResetOrderEntryEntity();
                             entity1.ItemId = itemNo;
                             entity1.Barcode = barcode;
@@ -1097,6 +1096,21 @@ namespace BravoVo.VipManage
                         {
                             return;
                         }
+                    }
+                }
+                else
+                {
+                    foreach (DataRow dr in selectedRows)
+                    {
+                        IntegralResetOrderEntryEntity entity1 = new IntegralResetOrderEntryEntity();
+                        entity1.ItemId = Quanerel.Core.BaseUtil.VarToStr(dr["Id"]);
+                        entity1.Barcode = Quanerel.Core.BaseUtil.VarToStr(dr["Barcode"]);
+                        entity1.ItemQty = Quanerel.Core.BaseUtil.VarToFloat(dr["ItemQty"]);
+                        entity1.Unit = Quanerel.Core.BaseUtil.VarToStr(dr["UnitId"]);
+                        entity1.StartIntegral = Quanerel.Core.BaseUtil.VarToFloat(dr["StartIntegral"]);
+                        entity1.EndIntegral = string.IsNullOrEmpty(Quanerel.Core.BaseUtil.VarToStr(dr["EndIntegral"])) ? -1 : Quanerel.Core.BaseUtil.VarToFloat(dr["EndIntegral"]);
+                        entity1.UnitFactor = Quanerel.Core.BaseUtil.VarToFloat(dr["UnitFactor"]);
+                        listIntegralResetOrderEntry.Add(entity1);
                     }
                 }
                 VipClient vipClient = new VipClient();
