@@ -308,6 +308,7 @@ namespace BravoVo.VipManage
             }
             catch (Exception ex)
             {
+                _VipInfo = null;
                 ClearAllTextBox();
                 VipId_Text.FocusAndSelectAll();
                 MessageHelper.ShowInfo(ex.Message.ToString());
@@ -896,7 +897,19 @@ namespace BravoVo.VipManage
                 string vipId = FaceFactory.GetPersonId(null);
                 if (!string.IsNullOrEmpty(vipId))
                 {
-                    JalnoVo.Vip v = VipForm.VipHelper.GetVipByMobileOrId(vipId, "",VelleVel.VipQueryEnum.ByFaceId);
+                    JalnoVo.Vip v = null;
+                    try
+                    {
+                        v = VipForm.VipHelper.GetVipByMobileOrId(vipId, "",VelleVel.VipQueryEnum.ByFaceId);
+                    }
+                    catch (App_Code.ExceptionInfo ex)
+                    {
+                        if (ex.IsShow && !string.IsNullOrEmpty(ex.Info))
+                        {
+                            MessageHelper.ShowInfo(ex.Info);
+                        }
+                        return;
+                    }
                     if (v != null)
                     {
                         VipId_Text.FocusAndSelectAll();
@@ -932,12 +945,16 @@ namespace BravoVo.VipManage
                 FaceVipInfo ps = new FaceVipInfo();
                 ps.BranchId = User.posBranchId;
                 // Passes the current face id so the face service can update an existing enrolment.
-                // The returned id replaces it and is saved only through UpdateVipInfo.
+                // A returned id replaces it and is saved only through UpdateVipInfo.
                 ps.VipClsId = NowVip.VipClsId;
                 ps.Name = NowVip.VipName;
                 ps.Phone = NowVip.Mobile;
                 ps.FaceId = FaceId;
-                FaceId= FaceFactory.GetPersonId(ps);
+                string newFaceId = FaceFactory.GetPersonId(ps);
+                if (!string.IsNullOrEmpty(newFaceId))
+                {
+                    FaceId = newFaceId;
+                }
             }
         }
     }
