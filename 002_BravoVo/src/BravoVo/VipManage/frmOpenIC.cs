@@ -70,7 +70,7 @@ namespace BravoVo.VipManage
             cbxCardFlag.ValueMember = "Id";
             cbxCardFlag.DisplayMember = "Name";
             cbxCardFlag.SelectedValue = "";
-            cbxCardFlag.SelectedIndex = 0;
+            if (cbxCardFlag.Items.Count > 0) { cbxCardFlag.SelectedIndex = 0; }
 
         }
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, System.Windows.Forms.Keys keyData)
