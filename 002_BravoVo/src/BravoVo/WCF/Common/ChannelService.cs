@@ -132,7 +132,7 @@ namespace BravoVo.WCF.Common
             lock (_LockChannelService)
             {
                 string key = typeof(TService).Name;
-                if (_FactoryCache.ContainsKey(key)
+                if (FactoryCache.ContainsKey(key)
                     && _FactoryCache[key].State != CommunicationState.Faulted)
                 {
                     _FactoryCache[key].Endpoint.Address = new EndpointAddress(address);
@@ -153,7 +153,7 @@ namespace BravoVo.WCF.Common
             {
                 string key = typeof(TService).Name;
                 //1、通道工厂缓存
-                if (_FactoryCache.ContainsKey(key)
+                if (FactoryCache.ContainsKey(key)
                     && _FactoryCache[key].State != CommunicationState.Faulted)
                 {
                     _FactoryCache[key].Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, time);
