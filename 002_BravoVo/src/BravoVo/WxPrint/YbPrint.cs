@@ -89,6 +89,7 @@ namespace BravoVo.WxPrint
 
             // Row 1 is the barcode. Each enabled label field adds one row, and the rows share the
             // page height below.
+            _printRowCount = 1;
             _printRowCount = _isYbPrintItemId ? _printRowCount += 1 : _printRowCount;
             _printRowCount = _isYbPrintItemName ? _printRowCount += 1 : _printRowCount;
             _printRowCount = _isYbPrintItemWeight ? _printRowCount += 1 : _printRowCount;
