@@ -1,12 +1,16 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using BravoVo;
+using BravoVo.App_Code;
 using BravoVo.MessageQueue;
 using BravoVo.RetailPos;
 using BravoVo.RetailPos.RetailPosForm;
+using BravoVo.UserControls.RetailPos;
 using BravoVo.UserControls.UserControlPay;
 using DorraVik;
 using JalnoVo;
@@ -76,6 +80,42 @@ namespace Pos.Tests
                 Assert.Equal(new[] { "135", "140", "150", "200" }, new[] { "baseNum1", "baseNum2", "baseNum3", "baseNum4" }
                     .Select(n => ((BravoVo.Common.BaseNum)quickCash.Controls.Find(n, true)[0]).Key));
             }
+        }
+
+        /// <summary>积分换购 at checkout (selectPromotionItem): 3 units picked against two lines of the item (5 and 4) redeem 3 units, not 3 on each line.</summary>
+        [Fact]
+        public void PointsRedemption_RedeemsOnlyThePickedQuantity()
+        {
+            SaleScreenTests.OnScreen(page =>
+            {
+                page.vipMain = new Vip { Id = "T9000001", Integral = 1000 };
+                List<ItemSellDetailEntry> lines = new List<ItemSellDetailEntry>();
+                foreach (double qty in new[] { 5.0, 4.0 })
+                {
+                    lines.Add(new ItemSellDetailEntry { ItemId = "100001", ItemBarcode = PosDatabase.Barcode, ItemName = "矿泉水", ItemQuantity = qty, ItemSellprice = 5 });
+                }
+                ItemSellDetailEntry offer = new ItemSellDetailEntry { ItemId = "100001", ItemBarcode = PosDatabase.Barcode, ItemName = "矿泉水", ItemQuantity = 5,
+                    ItemSellprice = 1, PromotionIntegral = 10, PromotionHidden = "PI01", AllPromotionSheet = "PI01" };
+                using (selectPromotionItem dialog = new selectPromotionItem(lines, page, new List<ItemSellDetailEntry> { offer }))
+                {
+                    // the designer names the barcode column "itemBarcode" and the code reads "ItemBarcode": .NET finds a
+                    // column by name in any case, Mono only in the same case
+                    ((DataGridView)dialog.Controls.Find("dataGridView1", true)[0]).Columns["itemBarcode"].Name = "ItemBarcode";
+                    Timer timer = new Timer { Interval = 300 };
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        DataGridView grid = (DataGridView)dialog.Controls.Find("dataGridView1", true)[0];
+                        grid.Rows[0].Cells["IsOK"].Value = true;
+                        grid.Rows[0].Cells["ItemQuantity"].Value = "3";
+                        typeof(selectPromotionItem).GetMethod("Ok", Any).Invoke(dialog, null);
+                    };
+                    timer.Start();
+                    Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                    Assert.Equal(3, selectPromotionItem.ItemListTemp.Where(l => l.ItemPriceStatus == ItemElePriceStatus.V).Sum(l => l.ItemQuantity));
+                    Assert.Equal(9, selectPromotionItem.ItemListTemp.Sum(l => l.ItemQuantity));
+                }
+            });
         }
     }
 }

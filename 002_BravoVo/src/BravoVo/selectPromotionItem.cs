@@ -312,6 +312,7 @@ namespace BravoVo
                                 ItemListTemp[i].ItemSellprice = mainItem.ItemSellprice;
                                 ItemListTemp[i].PromotionIntegral = mainItem.PromotionIntegral;
                                 ItemListTemp[i].ItemQuantity = allItemQty;
+                                allItemQty = 0;
                                 ItemListTemp[i].ItemPriceStatus = ItemElePriceStatus.V;
                                 ItemListTemp[i].PromotionHidden = mainItem.promotionsheet;
                                 ItemListTemp[i].AllPromotionSheet = mainItem.AllPromotionSheet;
