@@ -134,13 +134,14 @@ namespace PriroVex.Entity
                 if (_updateCommand == null)
                 {
                     _updateCommand = new SQLiteCommand(PosDataConn as SQLiteConnection);
-                    // The update leaves DutyTimeFlag, DutyTime, PickType and StoneWeightDiff as
-                    // they are. Only an insert writes those four columns.
+                    // The update writes every column the insert writes, except Id, which selects
+                    // the row.
                     _updateCommand.CommandText = @"update Branch set Name=@Name,
                                                             ParentId=@ParentId,Property=@Property,
                                                             SavingCardFlag=@SavingCardFlag,POSFlag=@POSFlag,DefaultPOSStorage=@DefaultPOSStorage,
                                                             UseFlag=@UseFlag,ReceiptPrintFlag=@ReceiptPrintFlag,SystemId=@SystemId,ManageScope=@ManageScope,
                                                             DeliveryBranchId=@DeliveryBranchId,Other2=@Other2,LeagueCreditLine=@LeagueCreditLine,UnionPayFlag=@UnionPayFlag,
+                                                            DutyTimeFlag=@DutyTimeFlag,DutyTime=@DutyTime,PickType=@PickType,StoneWeightDiff=@StoneWeightDiff,
                                                             EInvoiceUrl=@EInvoiceUrl,RequestBeginTime=@RequestBeginTime,RequestEndTime=@RequestEndTime,DeliveryFlag=@DeliveryFlag
                                                         where Id=@Id;";
                     _updateCommand.Parameters.Add(new SQLiteParameter("@Id", BaseUtil.VarToStr(Entity.BranchId)));
@@ -157,6 +158,10 @@ namespace PriroVex.Entity
                     _updateCommand.Parameters.Add(new SQLiteParameter("@DeliveryBranchId", BaseUtil.VarToStr(Entity.DeliveryBranchId)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@Other2", BaseUtil.VarToStr(Entity.Other2)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@LeagueCreditLine", BaseUtil.VarToFloat(Entity.LeagueCreditLine)));
+                    _updateCommand.Parameters.Add(new SQLiteParameter("@DutyTimeFlag", BaseUtil.VarToStr(Entity.DutyTimeFlag)));
+                    _updateCommand.Parameters.Add(new SQLiteParameter("@DutyTime", BaseUtil.VarToStr(Entity.DutyTime)));
+                    _updateCommand.Parameters.Add(new SQLiteParameter("@PickType", BaseUtil.VarToStr(Entity.PickType)));
+                    _updateCommand.Parameters.Add(new SQLiteParameter("@StoneWeightDiff", BaseUtil.VarToStr(Entity.StoneWeightDiff)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@UnionPayFlag", BaseUtil.VarToStr(Entity.UnionPayFlag)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@EInvoiceUrl", BaseUtil.VarToStr(Entity.EInvoiceUrl)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@RequestBeginTime", BaseUtil.VarToStr(Entity.RequestBeginTime)));
