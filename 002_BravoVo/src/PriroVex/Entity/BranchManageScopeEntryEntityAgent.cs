@@ -173,7 +173,7 @@ namespace PriroVex.Entity
                                                         LTRIM(RTRIM(REPLACE(REPLACE(ItemId,CHAR(10),''),CHAR(13),''))) ItemId,
 				                                        'A' Func from BranchManageScopeEntry 
                                             where FlowId not in (select top {0} FlowId from BranchManageScopeEntry order by FlowId)                                 
-                                        ;", StartRow, RowCount);
+                                        order by FlowId;", StartRow, RowCount);
             #endregion
             BravoVo.Share.Log("-----S请求服务器" + StartRow.ToString() + "===" + endRow.ToString(), true);//记录数据下载时 起止行数   写入txt文档查看
             CybeLix.ItemClient proxy = new CybeLix.ItemClient();//代理
@@ -200,7 +200,7 @@ namespace PriroVex.Entity
             BravoVo.Share.Log(string.Format("开始插入数据"), true);
             if (tmpEntities != null && tmpEntities.Count > 0)
             {
-                MaxCount = tmpEntities.Max(a => int.Parse(a.TracingFlowId));
+                MaxCount = tmpEntities.Where(a => !string.IsNullOrEmpty(a.TracingFlowId)).Select(a => int.Parse(a.TracingFlowId)).DefaultIfEmpty(MaxCount).Max();
                 TransTypeInfo ti = TransTypeCache.GetTransTypeInfo(Name);//获取ts_t_transtype_info表中数据通过Name
                 double typeFlowId = -1;
                 if (ti != null)
@@ -267,7 +267,7 @@ namespace PriroVex.Entity
                                                     rtrim(BranchManageScopeEntry.ScopeId) ScopeId,
                                                     LTRIM(RTRIM(REPLACE(REPLACE(BranchManageScopeEntry.ItemId,CHAR(10),''),CHAR(13),''))) ItemId,
 				                                    BranchManageScopeEntryTracing.Func
-													 from ( select ScopeEntryId, max(Func) Func ,MAX(FlowId) FlowId 
+													 from ( select ScopeEntryId, case when sum(case when Func='D' then 1 else 0 end)>0 then 'D' else min(Func) end Func ,MAX(FlowId) FlowId 
 														  from (select top {0} ScopeEntryId, Func,FlowId 
 															  from BranchManageScopeEntryTracing 
 															 where FlowId>{1} order by FlowId asc
@@ -315,6 +315,10 @@ namespace PriroVex.Entity
                 foreach (BranchManageScopeEntryEntity entity in tmpEntities)
                 {
                     EntityAgent agent = this.GetType().GetConstructor(new Type[] { entity.GetType() }).Invoke(new object[] { entity }) as EntityAgent;
+                    if (agent.UpdateCommand != null && entity.Func.ToUpper() == "U")
+                    {
+                        SQLiteHelper.ExecuteNonQuery_Base(agent.UpdateCommand.CommandText, trans, agent.UpdateCommand.Parameters.Cast<System.Data.SQLite.SQLiteParameter>().ToArray());
+                    }
                     if (agent.DeleteCommand != null && entity.Func.ToUpper() == "D")
                     {
                         SQLiteHelper.ExecuteNonQuery_Base(agent.DeleteCommand.CommandText, trans, agent.DeleteCommand.Parameters.Cast<System.Data.SQLite.SQLiteParameter>().ToArray());

@@ -255,7 +255,7 @@ namespace PriroVex.Entity
                                                         rtrim(BranchScope) BranchScope,
 				                                        'A' Func from ItemBox 
                                             where FlowId not in (select top {0} FlowId from ItemBox order by FlowId)                                 
-                                        ;", StartRow, RowCount);
+                                        order by FlowId;", StartRow, RowCount);
             #endregion
             Share.Log("-----S请求服务器" + StartRow + "===" + endrow, true);
             var webClient = new ItemClient();
@@ -282,7 +282,7 @@ namespace PriroVex.Entity
             Share.Log(string.Format("开始插入数据"), true);
             if ( list!= null && list.Count > 0)
             {
-                MaxCount = list.Max(a => int.Parse(a.TracingFlowId));
+                MaxCount = list.Where(a => !string.IsNullOrEmpty(a.TracingFlowId)).Select(a => int.Parse(a.TracingFlowId)).DefaultIfEmpty(MaxCount).Max();
                 TransTypeInfo info = TransTypeCache.GetTransTypeInfo(Name);
                 double type2 = -1;
                 if (info != null)
@@ -363,7 +363,7 @@ namespace PriroVex.Entity
                                                         rtrim(ItemBox.State) State,
                                                         rtrim(ItemBox.BranchScope) BranchScope,
 				                                    ItemBoxTracing.Func
-						 								 from ( select BoxFlowId, max(Func) Func ,MAX(FlowId) FlowId 
+						 								 from ( select BoxFlowId, case when sum(case when Func='D' then 1 else 0 end)>0 then 'D' else min(Func) end Func ,MAX(FlowId) FlowId 
 															  from (select top {0} BoxFlowId, Func,FlowId 
 																	  from ItemBoxTracing 
 																 where FlowId>{1} order by FlowId asc

@@ -407,7 +407,7 @@ namespace PriroVex.Entity
 				                                        'A' Func from Item 
                                         left join ItemBranchSupplierPrice ibsp on ibsp.ItemId=(case when isnull(item.ParentId,'')='' then item.Id else item.ParentId end) and ibsp.BranchId='{2}' and ibsp.MasterFlag='1' and ibsp.IsBigPackage=0
                                         where Id not in (select top {0} Id from item order by Id)                                      
-                                        ;", StartRow, RowCount, (PosBranchId ?? "").Replace("'", "''"));
+                                        order by Id;", StartRow, RowCount, (PosBranchId ?? "").Replace("'", "''"));
             Share.Log("-----S请求服务器" + StartRow.ToString() + "===" + NextStartRow.ToString(), true);
             ItemClient iface = new ItemClient();
             //字符串加密
@@ -564,11 +564,11 @@ namespace PriroVex.Entity
 				                                    isnull(Item.SalesTaxRate,0) as SalesTaxRate,
                                                     isnull(Item.Memo,'') as Memo,
                                                     Cast(Item.OpenBoxState as int) as OpenBoxState
-					                                 from ( select ItemId, max(Func) Func ,MAX(FlowId) FlowId 
+					                                 from ( select ItemId, Func, FlowId from ( select ItemId, Func, FlowId, row_number() over (partition by ItemId order by FlowId desc) rn
 							                                  from (select top {0} ItemId, Func,FlowId 
 									                                  from ItemTracing 
 									                                 where FlowId>{1} order by FlowId asc
-									                                ) as T group by ItemId
+									                                ) as T ) as T2 where rn = 1
 						                               ) as ItemTracing
 			                            left join  Item item on Item.Id=ItemTracing.ItemId 
                                         left join ItemBranchSupplierPrice ibsp on ibsp.ItemId=(case when isnull(item.ParentId,'')='' then item.Id else item.ParentId end) and ibsp.BranchId='{2}' and ibsp.MasterFlag='1' and ibsp.IsBigPackage=0

@@ -208,7 +208,7 @@ namespace PriroVex.Entity
                                                         BranchId,
 				                                        'A' Func from BranchItemBox 
                                             where FlowId not in (select top {StartRow} FlowId from BranchItemBox order by FlowId)                                 
-                                        ;");
+                                        order by FlowId;");
 
             BravoVo.Share.Log("-----S请求服务器" + StartRow.ToString()
                 + "===" + EndRow.ToString(), true);
@@ -239,7 +239,7 @@ namespace PriroVex.Entity
             
             if (lst != null && lst.Count > 0)
             {
-                MaxCount = lst.Max(a => int.Parse(a.TracingFlowId));
+                MaxCount = lst.Where(a => !string.IsNullOrEmpty(a.TracingFlowId)).Select(a => int.Parse(a.TracingFlowId)).DefaultIfEmpty(MaxCount).Max();
                 TransTypeInfo tsinfo = TransTypeCache.GetTransTypeInfo(Name);
                 double Id = -1;
                 
