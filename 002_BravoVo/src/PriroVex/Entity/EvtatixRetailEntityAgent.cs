@@ -104,10 +104,14 @@ namespace PriroVex.Entity
                         entity.originalPrice = BaseUtil.VarToFloat(r["originalPrice"]);
                         entity.packingFee = BaseUtil.VarToFloat(r["packingFee"]);
                         entity.packingNum = BaseUtil.VarToInt(r["packingNum"]);
-                        // Unlike the BaseUtil conversions, int.Parse throws on a null or
-                        // non-numeric payType. That exception is caught below and ends the whole
-                        // collection, not just this row.
-                        entity.payType = int.Parse(r["payType"].ToString());
+                        // Unlike the BaseUtil conversions, a null or non-numeric payType is not
+                        // defaulted: this row is skipped and the other orders are still collected.
+                        int payType;
+                        if (!int.TryParse(r["payType"].ToString(), out payType))
+                        {
+                            continue;
+                        }
+                        entity.payType = payType;
                         entity.platformServiceFee = BaseUtil.VarToFloat(r["platformServiceFee"]);
                         entity.recipientAddress = r["recipientAddress"].ToString();
                         entity.recipientName = r["recipientName"].ToString();
