@@ -721,10 +721,9 @@ namespace PriroVex.Entity
                     {
                         System.Data.SQLite.SQLiteCommand newItem = new System.Data.SQLite.SQLiteCommand(PosDataConn as System.Data.SQLite.SQLiteConnection);
                         newItem.CommandText = "delete from PromotionOutsideItem where SheetId=@SheetId";
-                        // The sheet is identified through the first item entry's SheetId rather
-                        // than through the header Id, so this step relies on Details holding at
-                        // least one row.
-                        newItem.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@SheetId", this.Entity.Details[0].SheetId));
+                        // The sheet is identified through the first excluded item's SheetId, the
+                        // same value that was stored when the excluded items were inserted.
+                        newItem.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@SheetId", BaseUtil.VarToStr(this.Entity.OutsideItems.First().SheetId)));
                         _deleteDetailsCommands.Add(newItem);
                     }
                 }
