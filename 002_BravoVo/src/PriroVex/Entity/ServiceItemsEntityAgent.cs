@@ -126,9 +126,9 @@ namespace PriroVex.Entity
                 if (_updateCommand == null)
                 {
                     _updateCommand = new SQLiteCommand(PosDataConn as SQLiteConnection);
-                    // Memo is written but no @Memo parameter is added; Name, price, flags and type
+                    // Name, price, flags and type
                     // are bound from Entity.
-                    _updateCommand.CommandText = @"update ServiceItems set Name=@Name,Memo=@Memo ,ParentId =@ParentId,ServicePrice=@ServicePrice,RefundsFlag=@RefundsFlag,IsSystem=@IsSystem,ServiceType=@ServiceType
+                    _updateCommand.CommandText = @"update ServiceItems set Name=@Name,ParentId =@ParentId,ServicePrice=@ServicePrice,RefundsFlag=@RefundsFlag,IsSystem=@IsSystem,ServiceType=@ServiceType
                                                  where Id=@Id;";
                     
                     _updateCommand.Parameters.Add(new SQLiteParameter("@Id", Quanerel.Core.BaseUtil.VarToStr(Entity.Id)));
