@@ -223,6 +223,7 @@ namespace PriroVex.Entity
                                                 ,Deposit=@Deposit
                                                 ,PreferentialType=@PreferentialType
                                                 ,PriceType=@PriceType 
+                                                ,IntegralCondition=@IntegralCondition
                                                 ,SuperBranchGrantFlag=@SuperBranchGrantFlag 
                                                 ,ReturnCardFlag=@ReturnCardFlag 
                                                 ,Dues=@Dues
@@ -243,6 +244,7 @@ namespace PriroVex.Entity
                     _updateCommand.Parameters.Add(new SQLiteParameter("@Deposit", VarToStr(this.Entity.Deposit)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@PreferentialType", VarToStr(this.Entity.PreferentialType)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@PriceType", VarToStr(this.Entity.PriceType)));
+                    _updateCommand.Parameters.Add(new SQLiteParameter("@IntegralCondition", VarToStr(this.Entity.IntegralCondition)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@SuperBranchGrantFlag", VarToStr(this.Entity.SuperBranchGrantFlag)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@ReturnCardFlag", VarToStr(this.Entity.ReturnCardFlag)));
                     _updateCommand.Parameters.Add(new SQLiteParameter("@Dues", VarToFloat(this.Entity.Dues)));
