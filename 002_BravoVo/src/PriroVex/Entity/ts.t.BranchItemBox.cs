@@ -323,8 +323,8 @@ namespace PriroVex.Entity
                                                     BranchItemBox.BoxFlowId,
                                                     BranchItemBox.BranchId,
 				                                    BranchItemBoxTracing.Func
-										 from ( select BranchBoxFlowId, max(Func) Func ,MAX(FlowId) FlowId 
-													  from (select top {RowCount} ScopeEntryId, Func,FlowId 
+										 from ( select BranchBoxFlowId, case when sum(case when Func='D' then 1 else 0 end)>0 then 'D' else min(Func) end Func ,MAX(FlowId) FlowId 
+													  from (select top {RowCount} BranchBoxFlowId, Func,FlowId 
 																  from BranchItemBoxTracing 
 																 where FlowId>{StartRow} order by FlowId asc
 																) as T group by BranchBoxFlowId
