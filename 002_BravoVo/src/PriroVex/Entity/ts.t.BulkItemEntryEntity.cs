@@ -48,7 +48,7 @@ namespace PriroVex.Entity
                 {
                     _tempInsertCommand = new System.Data.SQLite.SQLiteCommand(PosDataConn as System.Data.SQLite.SQLiteConnection);
                     _tempInsertCommand.CommandText = @"insert into Temp_Deleted(Id) values(@Id) ";
-                    _tempInsertCommand.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@Id", Quanerel.Core.BaseUtil.VarToStr(Entity.ItemId)));
+                    _tempInsertCommand.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@Id", Quanerel.Core.BaseUtil.VarToStr(Entity.FlowId)));
                 }
                 return _tempInsertCommand;
             }
@@ -62,7 +62,7 @@ namespace PriroVex.Entity
                 {
                     _tempDeleteCommand = new System.Data.SQLite.SQLiteCommand(PosDataConn as System.Data.SQLite.SQLiteConnection);
                     _tempDeleteCommand.CommandText = @"delete from BulkItemEntry 
-                        where exists(select 1 from Temp_Deleted where Temp_Deleted.Id=BulkItemEntry.ItemId limit 1) ";
+                        where exists(select 1 from Temp_Deleted where Temp_Deleted.Id=BulkItemEntry.FlowId limit 1) ";
                 }
                 return _tempDeleteCommand;
             }
