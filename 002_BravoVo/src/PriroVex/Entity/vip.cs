@@ -406,9 +406,8 @@ namespace PriroVex.Entity
                                                  values (@VipId,@VipPhoto,@Memo);";
 
                     _insertCommand.Parameters.Add(new SQLiteParameter("@VipId", BaseUtil.VarToStr(Entity.VipId)));
-                    // Insert always stores null for the photo column. Only UpdateCommand writes
-                    // Entity.VipPhoto.
-                    _insertCommand.Parameters.Add(new SQLiteParameter("@VipPhoto", System.DBNull.Value));
+                    // Insert stores Entity.VipPhoto in the photo column, as UpdateCommand does.
+                    _insertCommand.Parameters.Add(new SQLiteParameter("@VipPhoto", Entity.VipPhoto));
                     _insertCommand.Parameters.Add(new SQLiteParameter("@Memo", BaseUtil.VarToStr(Entity.Memo)));
                 }
 
