@@ -58,11 +58,11 @@ namespace PriroVex
                 {
                     // Combine leaves the "../../" unresolved, so the stored path still contains
                     // the relative segments.
-                    _appRootPath = Path.Combine(Application.ExecutablePath, "../../");
+                    _appRootPath = Path.Combine(Application.StartupPath, "../../");
                 }
-                else if (Application.ExecutablePath.EndsWith(@"BravoVo"))
+                else if (Application.StartupPath.EndsWith(@"BravoVo"))
                 {
-                    _appRootPath = Application.ExecutablePath;
+                    _appRootPath = Application.StartupPath;
                 }
                 else
                 {
