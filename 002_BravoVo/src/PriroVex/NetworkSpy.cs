@@ -165,7 +165,7 @@ namespace PriroVex
             try
             {
                 System.Net.NetworkInformation.Ping pingSender = new System.Net.NetworkInformation.Ping();
-                var uri = new Uri(string.Format("http://{0}",url.Replace("http://","")));
+                var uri = new Uri(string.Format("http://{0}",url.Replace("http://","").Replace("https://","")));
                 // Sends an ICMP ping to the host only. TimeOut is in milliseconds, and any
                 // exception yields false.
                 var pay = pingSender.Send(uri.Host, TimeOut);
