@@ -250,7 +250,7 @@ namespace PriroVex.Service
                 {
                     MessageNotify.OnInitRunningItems();//显示所有运行实体
                 }
-                StartSyncEngine();
+                StartSyncEngine(autoErpToPos);
             }
             catch (Exception e)
             {
