@@ -55,9 +55,9 @@ namespace VELTELIX.print
             try
             {
                 Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
-                // The key is opened for writing, which needs write rights on HKLM. A refused open
+                // The key is opened read-only. A refused open
                 // goes to the catch and yields an empty string.
-                Microsoft.Win32.RegistryKey regPriceTagToolDir = localMachine.OpenSubKey("SOFTWARE\\VALLANOR\\PriceTagTool", true);
+                Microsoft.Win32.RegistryKey regPriceTagToolDir = localMachine.OpenSubKey("SOFTWARE\\VALLANOR\\PriceTagTool", false);
                 if (regPriceTagToolDir != null)
                 {
                     // A missing PriceTagToolDir value gives null, so ToString throws and the catch
