@@ -769,7 +769,7 @@ namespace VELTELIX.print
 							{
 								string rowDesc6 = VagueVipId(vip.Id);
 								root.Add(CreatNewNode("会员卡号：" + rowDesc6, fieldFont));
-								double presentAmt = PosRetail.RetailPayList.Sum((RetailPay a) => a.PayPresentAmt);
+								double presentAmt = (PosRetail.RetailPayList != null) ? PosRetail.RetailPayList.Sum((RetailPay a) => a.PayPresentAmt) : 0.0;
 								if (presentAmt > 0.0 || vip.PresentBalance >= 0.0)
 								{
 									if (!User.Retail_OpenYs)
