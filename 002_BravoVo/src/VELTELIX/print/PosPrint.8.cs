@@ -130,11 +130,11 @@ namespace VELTELIX.print
                                     // that area is centred inside it, offset from x. A wider image
                                     // is drawn at x with no scaling.
                                     int prientWith = 180;//默认值 
-                                    if (BufferList.PosTemplates.TemplateWidth.Contains("80") || BufferList.PosTemplates.TemplateWidth.Contains("76"))
+                                    if (BufferList.PosTemplates != null && (BufferList.PosTemplates.TemplateWidth.Contains("80") || BufferList.PosTemplates.TemplateWidth.Contains("76")))
                                     {
                                         prientWith = 290;
                                     }
-                                    else if (BufferList.PosTemplates.TemplateWidth.Contains("58") || BufferList.PosTemplates.TemplateWidth.Contains("56"))
+                                    else if (BufferList.PosTemplates != null && (BufferList.PosTemplates.TemplateWidth.Contains("58") || BufferList.PosTemplates.TemplateWidth.Contains("56")))
                                     {
                                         //此条件有保证后续会调整到55
                                         prientWith = 180;
@@ -416,6 +416,8 @@ namespace VELTELIX.print
             int pixelXDesk = GetDeviceCaps(hdcDesk, 8);
 
             graphics.ReleaseHdc(hdcDesk);
+            graphics.Dispose();
+            panelForScreenResolution.Dispose();
 
             return (double)pixelXDesk / (double)mmXDesk * (double)length;
         }
