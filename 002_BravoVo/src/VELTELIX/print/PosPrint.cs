@@ -653,9 +653,9 @@ namespace VELTELIX.print
                             // so the two paths can print dates in different shapes.
                             tmpValidDate = tmpNow.ToString();
                             // When the card already holds the item, the printed count is the
-                            // remaining count plus the scheme count, taken as it stands rather
-                            // than sign-adjusted for a deposit return as on the line above.
-                            tmpValidCount =BaseUtil.VarToInt(tmpConsume.First().RemainCounter) + BaseUtil.VarToInt(ele.UseCounter);
+                            // remaining count plus the scheme count, sign-adjusted for a deposit
+                            // return as on the line above.
+                            tmpValidCount =BaseUtil.VarToInt(tmpConsume.First().RemainCounter) + tmpValidCount;
                         }
                     }
 
