@@ -98,7 +98,8 @@ namespace VELTELIX.print
 
                     // Name lookup uses FirstOrDefault on the fetched items, so a recommended id
                     // missing from the query result yields null here.
-                    string itemstr = BaseUtil.VarToStr(items.Where(s => s.Id == item.ItemId).FirstOrDefault().ItemEnName);
+                    var foundItem = items.Where(s => s.Id == item.ItemId).FirstOrDefault();
+                    string itemstr = foundItem == null ? "" : BaseUtil.VarToStr(foundItem.ItemEnName);
                     if (!string.IsNullOrEmpty(item.Size))
                     {
                         itemstr = itemstr + "(" + item.Size + ")";
