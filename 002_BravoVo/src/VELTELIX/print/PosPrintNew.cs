@@ -593,10 +593,10 @@ namespace VELTELIX.print
                         {
                             // If the member already holds this item, the later of the stored end
                             // date and the new one is kept. The remaining count becomes the stored
-                            // count plus the scheme count, with the sign of UseCounter as given.
+                            // count plus the scheme count, which is negative when a deposit is returned.
                             tempDateTime = BaseUtil.VarToDate(vipvals.First().EndDate) > BaseUtil.VarToDate(tempDate) ? BaseUtil.VarToDate(vipvals.First().EndDate) : BaseUtil.VarToDate(tempDate);
                             tempDate = tempDateTime.ToString();
-                            tempNum = BaseUtil.VarToInt(vipvals.First().RemainCounter) + BaseUtil.VarToInt(ele.UseCounter);
+                            tempNum = BaseUtil.VarToInt(vipvals.First().RemainCounter) + tempNum;
                         }
                     }
                     newrechargeSchemelist.Add(new RechargeSchemeManage() { ItemName = temp, EndDate = tempDate, UseCounter = tempNum });
