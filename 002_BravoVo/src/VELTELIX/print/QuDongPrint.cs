@@ -252,11 +252,11 @@ public class QuDongPrint : PosPrint
                                 // mm or anything else. A narrower image is centred in that area;
                                 // for example, a 200-wide image on 80 mm paper is shifted right by
                                 // (290-200)/2 = 45.
-                                if (BufferList.PosTemplates.TemplateWidth.Contains("80") || BufferList.PosTemplates.TemplateWidth.Contains("76"))
+                                if (BufferList.PosTemplates != null && (BufferList.PosTemplates.TemplateWidth.Contains("80") || BufferList.PosTemplates.TemplateWidth.Contains("76")))
                                 {
                                     picWidth = 290;
                                 }
-                                else if (BufferList.PosTemplates.TemplateWidth.Contains("58") || BufferList.PosTemplates.TemplateWidth.Contains("56"))
+                                else if (BufferList.PosTemplates != null && (BufferList.PosTemplates.TemplateWidth.Contains("58") || BufferList.PosTemplates.TemplateWidth.Contains("56")))
                                 {
                                     picWidth = 180;
                                 }
