@@ -73,8 +73,9 @@ namespace VELTELIX.print
 
             foreach (XmlNode node in personNodes)
             {
-                // printLine is declared outside the node loop and never cleared, so each node
-                // prints all the text gathered so far. A br div queues its blank line before the
+                printLine = "";
+                // printLine is cleared at the start of each node, so each node prints only its
+                // own text. A br div queues its blank line before the
                 // text it belongs to.
                 foreach (XmlNode delNode in ((XmlElement)node).GetElementsByTagName("div"))
                 {

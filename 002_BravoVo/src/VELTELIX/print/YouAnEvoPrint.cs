@@ -55,6 +55,7 @@ namespace VELTELIX.print
             string sm_buf = "";
             foreach (XmlElement item in personNodes)
             {
+                sm_buf = "";
                 foreach (XmlNode v in item.GetElementsByTagName("div"))
                 {
                     XmlElement div = (XmlElement)v;
