@@ -66,7 +66,7 @@ namespace EllaDex
                         file = client.DownloadFile(file);
 
                         //从webservice中读取的文件，写入本地文件系统
-                        using (FileStream stream = new FileStream(downloadedFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                        using (FileStream stream = new FileStream(downloadedFilePath, currentPos == 0 ? FileMode.Create : FileMode.OpenOrCreate, FileAccess.ReadWrite))
                         {
                             stream.Seek(currentPos, SeekOrigin.Current);
                             stream.Write(file.FileData, 0, file.FileData.Length);
@@ -87,6 +87,7 @@ namespace EllaDex
             catch (Exception exp)
             {
                 LogRecorder.AddExceptionRec("KMFileExt", "Download", "", "下载文件出现异常", exp);
+                throw;
             }
 
             return result;
