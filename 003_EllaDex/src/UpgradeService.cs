@@ -102,6 +102,8 @@ namespace EllaDex
                 catch (Exception e)
                 {
                     LogRecorder.AddEventRec("StartUpgrade升级报错", e.Message);
+                    this.UpgradeHasError = true;
+                    MessageNotify.NotifyUi(string.Format("升级出现异常:{0}", ExceptionAnalyst.Simplify(e)));
                 }
             }
 
