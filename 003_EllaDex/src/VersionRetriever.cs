@@ -158,7 +158,7 @@ namespace EllaDex
             // client and server must both use that same default.
             using (var hashAlg = HashAlgorithm.Create())
             {
-                using (var fileStream = new FileStream(filePath, FileMode.Open))
+                using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     var hash = hashAlg.ComputeHash(fileStream);
                     // Formats the hash as uppercase hex pairs joined by dashes, for example

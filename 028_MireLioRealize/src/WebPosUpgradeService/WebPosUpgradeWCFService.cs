@@ -136,7 +136,7 @@ namespace MireLio.Realize.WebPosUpgradeService
         {
             using (HashAlgorithm hash = HashAlgorithm.Create())
             {
-                using (FileStream fs = new FileStream(filePath, FileMode.Open))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     byte[] result = hash.ComputeHash(fs);
                     return BitConverter.ToString(result);
