@@ -29,22 +29,29 @@ namespace PosScreens.Tests
             }
         }
 
-        [Fact]
-        public void ScannedPrizeCode_ShowsItsItemAndSavesTheExchangeSale()
+        /// <summary>Prizes PZ01 (保温杯 200001, change factor 2) and PZ02 (雨伞 200002, change factor 3), and an offline cashier.</summary>
+        private static void SeedPrizes()
         {
             CreateConnectionString_Base();
             ExecuteNonQuery_Base("delete from PrizeItem");
-            ExecuteNonQuery_Base("delete from Item where Id='200001'");
+            ExecuteNonQuery_Base("delete from Item where Id in ('200001','200002')");
             ExecuteNonQuery_Base("insert or ignore into Unit(Id,Name) values('U1','个')");
             ExecuteNonQuery_Base(@"insert into Item(Id,Barcode,Name,UnitId,RetailPrice,VipPrice,ItemStatus,StockFlag,FreshFlag,ValuationFlag,POSSalesFlag,DisplayObsoleteFlag,ParentId,ItemClsId)
-                                   values('200001','6900000002001','保温杯','U1',30.00,30.00,'0','1','0','0','1','0','','01')");
+                                   values('200001','6900000002001','保温杯','U1',30.00,30.00,'0','1','0','0','1','0','','01'),
+                                         ('200002','6900000002002','雨伞','U1',20.00,20.00,'0','1','0','0','1','0','','01')");
             ExecuteNonQuery_Base(@"insert into PrizeItem(Id,Barcode,ItemName,AddMoneyChange,ChangeItemId,ChangeFactor,ItemType,ItemStatus)
-                                   values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0')");
+                                   values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0'),('PZ02','PZ02','积分换雨伞',0,'200002',3,'兑换商品','0')");
             MainMenuForm.isInternet = false;
             User.posBranchId = User.posStorageId = "0101";
             User.userId = "1001";
             User.oper = new JalnoVo.Operator { Id = "1001", Name = "收银员", BranchId = "0101" };
             MessageBoxWin.IsAutos = true;
+        }
+
+        [Fact]
+        public void ScannedPrizeCode_ShowsItsItemAndSavesTheExchangeSale()
+        {
+            SeedPrizes();
 
             using (var screen = new PrizeScreen())
             {
@@ -69,20 +76,7 @@ namespace PosScreens.Tests
         [Fact]
         public void PrizeScannedAfterAnother_ShowsAndSavesItsOwnChangeFactor()
         {
-            CreateConnectionString_Base();
-            ExecuteNonQuery_Base("delete from PrizeItem");
-            ExecuteNonQuery_Base("delete from Item where Id in ('200001','200002')");
-            ExecuteNonQuery_Base("insert or ignore into Unit(Id,Name) values('U1','个')");
-            ExecuteNonQuery_Base(@"insert into Item(Id,Barcode,Name,UnitId,RetailPrice,VipPrice,ItemStatus,StockFlag,FreshFlag,ValuationFlag,POSSalesFlag,DisplayObsoleteFlag,ParentId,ItemClsId)
-                                   values('200001','6900000002001','保温杯','U1',30.00,30.00,'0','1','0','0','1','0','','01'),
-                                         ('200002','6900000002002','雨伞','U1',20.00,20.00,'0','1','0','0','1','0','','01')");
-            ExecuteNonQuery_Base(@"insert into PrizeItem(Id,Barcode,ItemName,AddMoneyChange,ChangeItemId,ChangeFactor,ItemType,ItemStatus)
-                                   values('PZ01','PZ01','积分换保温杯',0,'200001',2,'兑换商品','0'),('PZ02','PZ02','积分换雨伞',0,'200002',3,'兑换商品','0')");
-            MainMenuForm.isInternet = false;
-            User.posBranchId = User.posStorageId = "0101";
-            User.userId = "1001";
-            User.oper = new JalnoVo.Operator { Id = "1001", Name = "收银员", BranchId = "0101" };
-            MessageBoxWin.IsAutos = true;
+            SeedPrizes();
 
             using (var screen = new PrizeScreen())
             {
