@@ -49,8 +49,8 @@ namespace EllaDex
                     {
                         // An empty or null password leaves the stream's default in place.
                         zipInputStream.Password = string.IsNullOrEmpty(pwd) ? zipInputStream.Password : pwd;
-                        // Progress divides the sum of uncompressed entry sizes by the compressed
-                        // file length, so the value can go above 1.
+                        // Progress divides the archive bytes read so far by the compressed
+                        // file length, so the value stays within 0..1.
                         long totalLength = readStream.Length;
                         long currLength = 0;
 
@@ -124,7 +124,7 @@ namespace EllaDex
                                     }
                                 }
                                 //累加并继续读下个文件基本信息
-                                currLength += Math.Max(entry.Size, 0);
+                                currLength = readStream.Position;
                                 OnProgressChanged((float)currLength / totalLength);
                             }
                             catch (Exception ex)
