@@ -53,15 +53,17 @@ namespace DorraVik
                     string strResult = string.Empty;
                     if (HttpWebResponseObj.StatusCode == HttpStatusCode.OK)
                     {
-                        byte[] bytes2 = new byte[HttpWebResponseObj.ContentLength];
+                        byte[] bytes2;
                         using (System.IO.Stream stream2 = HttpWebResponseObj.GetResponseStream())
+                        using (MemoryStream ms2 = new MemoryStream())
                         {
-                            int offset = 0;
+                            byte[] buffer2 = new byte[4096];
                             int read;
-                            while (offset < bytes2.Length && (read = stream2.Read(bytes2, offset, bytes2.Length - offset)) > 0)
+                            while ((read = stream2.Read(buffer2, 0, buffer2.Length)) > 0)
                             {
-                                offset += read;
+                                ms2.Write(buffer2, 0, read);
                             }
+                            bytes2 = ms2.ToArray();
                         }
                         strResult = System.Text.Encoding.UTF8.GetString(bytes2);
                         InterfaceLog.AddEventRec("返回信息[GetUrl]", strResult, false, "微信支付");
