@@ -1060,7 +1060,7 @@ namespace DorraVik
             }
             catch (Exception)
             {
-                InterfaceLog.AddEventRec("GetDecString2", "请求参数：" + encString + "返回信息：" + result, false, "享钱支付");
+                InterfaceLog.AddEventRec("GetDecString2", "请求参数长度：" + (encString == null ? 0 : encString.Length).ToString() + "返回信息：" + result, false, "享钱支付");
             }
             return result;
         }
