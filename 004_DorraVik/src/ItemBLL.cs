@@ -170,7 +170,7 @@ namespace DorraVik
                                 ItemClsName = x.ItemClsName,
                                 ItemBrandName = x.ItemBrandName,
                                 UnitFactor = y.UnitFactor,
-                                ItemSellprice = mainItem[mainItem.IndexOf(x)].RetailPrice,
+                                ItemSellprice = y.RetailPrice,
                                 ItemQty = 1,
                                 InputValue = "1",
                                 IsItemBarcodeUnit = true,
