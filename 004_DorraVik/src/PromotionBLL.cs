@@ -515,9 +515,8 @@ namespace DorraVik
         /// <returns></returns>
         public DataTable CountAllCounttrade(string BranchId, Vip vipMain, double money, double _money,bool isOld)
         {
-            // The isOld argument is ignored, and false is always passed. Overload choice alone
-            // decides the flag.
-            return new PromotionDao().CountAllCounttrade(BranchId, vipMain, money, _money,false);
+            // The isOld argument is passed on as the DAO's final flag.
+            return new PromotionDao().CountAllCounttrade(BranchId, vipMain, money, _money,isOld);
         }
          
 
