@@ -117,7 +117,7 @@ namespace DorraVik
             stbXMl.AppendFormat("<CustID>{0}</CustID>", CustId);                                             //50   N 用户ID
             stbXMl.Append("</OrderPay>");
             string sign = CommonUtilBll.MD5(stbXMl + Key); //加密 
-            string url = string.Format("http://{2}:8091/microservices/weixinpay_wx/Reverse?xml={0}&sign={1}", stbXMl,sign, WxServiceUrl);
+            string url = string.Format("http://{2}/microservices/weixinpay_wx/Reverse?xml={0}&sign={1}", stbXMl,sign, WxServiceUrl);
          
             InterfaceLog.AddEventRec("微信支付撤销[Reverse]", url, true, "微信支付");
             wxReturn = CommonUtilBll.GetUrl(url);//调用
