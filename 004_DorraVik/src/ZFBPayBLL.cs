@@ -271,13 +271,15 @@ namespace DorraVik
                 {
                     // For V1, the query string parameters are listed in alphabetical order. The
                     // gateway's MD5 signature is computed over the sorted pairs, so any new
-                    // parameter must keep that order. The values are not URL-encoded here.
+                    // parameter must keep that order. The values are not URL-encoded in the signed
+                    // text; they are encoded only in the query that is sent.
                     string para = string.Format("_input_charset=utf-8&dynamic_id={0}&dynamic_id_type=bar_code&out_trade_no={1}&partner={2}&product_code=BARCODE_PAY_OFFLINE&service=alipay.acquire.createandpay&subject={3}&total_fee={4}", DynamicID, OfflineTradeNo, CustID, Subject, Amount);
+                    string query = string.Format("_input_charset=utf-8&dynamic_id={0}&dynamic_id_type=bar_code&out_trade_no={1}&partner={2}&product_code=BARCODE_PAY_OFFLINE&service=alipay.acquire.createandpay&subject={3}&total_fee={4}", Uri.EscapeDataString(DynamicID ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""), Uri.EscapeDataString(Amount ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
-                    // sign_type and sign sit outside the signed string and are prepended to it for
-                    // the request.
-                    model1 = DeserializeXML<returnPay1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + para)).ToString());
+                    // sign_type and sign sit outside the signed string and are prepended to the
+                    // encoded query for the request.
+                    model1 = DeserializeXML<returnPay1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
                     if (model1 != null)
                     {
                         if (model1.is_success == "T")
@@ -385,9 +387,10 @@ namespace DorraVik
                     // are not in query order. The pairs themselves stay alphabetical for the
                     // signature.
                     string para = string.Format("_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}", Amount, OfflineTradeNo, CustID, Subject);
+                    string query = string.Format("_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}", Uri.EscapeDataString(Amount ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
-                    model1 = DeserializeXML<returnPreCreate1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + para)).ToString());
+                    model1 = DeserializeXML<returnPreCreate1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
                     if (model1 != null)
                     {
                         if (model1.is_success == "T")
@@ -471,9 +474,10 @@ namespace DorraVik
                     returnQuery1 model1 = new returnQuery1();
                     // V1 queries only by out_trade_no, so OnlineTradeNo is ignored on this path.
                     string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", OfflineTradeNo, CustID);
+                    string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0查询Pay加密", para, true,"支付宝支付");
-                    var result = GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + para));
+                    var result = GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query));
                     InterfaceLog.AddEventRec("支付宝1.0查询Pay加密", result.ToString(), false,"支付宝支付");
                     model1 = DeserializeXML<returnQuery1>(result.ToString());
                     if (model1 != null)
@@ -578,9 +582,10 @@ namespace DorraVik
                     // As in Query, V1 cancellation uses only OfflineTradeNo and does not send
                     // Cashier.
                     string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", OfflineTradeNo, CustID);
+                    string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0撤销Cancel加密", para, true,"支付宝支付");
-                    model1 = DeserializeXML<returnCancel1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + para)).ToString());
+                    model1 = DeserializeXML<returnCancel1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
                     if (model1 != null)
                     {
                         if (model1.is_success == "T")
@@ -667,9 +672,10 @@ namespace DorraVik
                     // out_request_no identifies this refund. Reusing an OfflineRefundNo makes it a
                     // repeat of the same refund request rather than a new one.
                     string para = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", OfflineRefundNo, OfflineTradeNo, CustID, RefundAmount);
+                    string query = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", Uri.EscapeDataString(OfflineRefundNo ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(RefundAmount ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0退款Refund加密", para, true, "支付宝支付");
-                    model1 = DeserializeXML<returnRefund1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + para)).ToString());
+                    model1 = DeserializeXML<returnRefund1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
                     if (model1 != null)
                     {
                         if (model1.is_success == "T")
