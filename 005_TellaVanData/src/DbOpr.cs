@@ -19,6 +19,8 @@ namespace TellaVan.Data
         private SqlCommand _sqlcmd = new SqlCommand();
 
         private static DataProvider _Provider;
+        private DataProvider _InstProvider;
+        private static readonly object _instLock = new object();
 
         private IDbTransaction _ActiveTrans;
         private static Dictionary<string, DbOpr> _dictInstances;
@@ -68,7 +70,7 @@ namespace TellaVan.Data
             {
                 IDbCommand cmdDeriveParaemeter = null;
 
-                using (SqlConnection connection = new SqlConnection(Provider.ConnectionString))
+                using (SqlConnection connection = new SqlConnection(_InstProvider.ConnectionString))
                 {
                     cmdDeriveParaemeter = connection.CreateCommand();
                     connection.Open();
@@ -136,6 +138,8 @@ namespace TellaVan.Data
         /// <returns></returns>
         public static DbOpr GetInstance(string connStr)
         {
+            lock (_instLock)
+            {
             if (_dictInstances == null)
             {
                 _dictInstances = new Dictionary<string, DbOpr>();
@@ -149,6 +153,7 @@ namespace TellaVan.Data
             {
                 _dictInstances.Add(connStr, new DbOpr(connStr));
                 return _dictInstances[connStr];
+            }
             }
         }
         public DbOpr()
@@ -181,8 +186,9 @@ namespace TellaVan.Data
                 if (_ConnY == null)
                 {
                     DataProviderConfig sqlDataProvider = new DataProviderConfig(Kind, _ConnStr);
-                    Provider = new DataProvider(sqlDataProvider);
-                    _ConnY = Provider.GetDbConnection();
+                    _InstProvider = new DataProvider(sqlDataProvider);
+                    Provider = _InstProvider;
+                    _ConnY = _InstProvider.GetDbConnection();
                     _ConnY = _ConnY as SqlConnection;
                 }
                 if (_ConnY.State == ConnectionState.Closed) _ConnY.Open();
@@ -342,6 +348,8 @@ namespace TellaVan.Data
             RemoveParam(paramName);
             if (paramName.Substring(0, 1) == ":")
                 paramName = paramName.Substring(1); ;
+            if (paramName.Substring(0, 1) != "@")
+                paramName = "@" + paramName;
             ((SqlCommand)Command).Parameters.Add(paramName, SqlDbType.Decimal);
             ((SqlCommand)Command).Parameters[paramName].Direction = System.Data.ParameterDirection.Output;
         }
@@ -477,6 +485,7 @@ namespace TellaVan.Data
         {
             TraceSQL(aSQL);
 
+            Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.CommandText = aSQL;
             Command.Transaction = _ActiveTrans;
@@ -547,6 +556,7 @@ namespace TellaVan.Data
         {
             TraceSQL(sqlStr);
 
+            Command.CommandType = CommandType.Text;
             Command.CommandText = sqlStr;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
@@ -587,6 +597,7 @@ namespace TellaVan.Data
             TraceSQL(aSQL);
 
             DataTable result = new DataTable();
+            Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
             Command.CommandText = aSQL;
@@ -747,7 +758,7 @@ namespace TellaVan.Data
         {
             Insert(tablename, valuelist);
 
-            int result = Convert.ToInt32(GetScalar(string.Format("select IDENT_CURRENT('{0}')", tablename)));
+            int result = Convert.ToInt32(GetScalar("select @@IDENTITY"));
 
             return result;
         }
