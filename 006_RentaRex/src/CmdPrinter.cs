@@ -66,7 +66,7 @@ namespace RentaRex
         {
             get
             {
-                // Close does not reset the handle to -1, so IsOpen still reports true after Close.
+                // Close resets the handle to -1, so IsOpen reports false after Close.
                 return !(iHandle == -1);
             }
         }
@@ -175,7 +175,8 @@ namespace RentaRex
 
                     SendData(newLine);
                 }
-                // The line spacing is left at 0 after the image and is not restored.
+                // The line spacing is restored to the default after the image.
+                SendData(new byte[] { 0x1B, 0x32 });
                 SendData("\n\n");
 
                 return true;
@@ -209,9 +210,11 @@ namespace RentaRex
         /// <returns></returns>
         public bool Close()
         {
-            // The handle is not set back to -1, so sending after Close still passes the open
+            // The handle is set back to -1, so sending after Close fails the open
             // check.
-            return CloseHandle(iHandle);
+            bool closed = CloseHandle(iHandle);
+            iHandle = -1;
+            return closed;
         }
         #endregion
     }
