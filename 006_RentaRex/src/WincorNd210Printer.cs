@@ -196,8 +196,8 @@ namespace RentaRex
         /// <returns></returns>
         public bool SetDoubleHighWidth()
         {
-            // The first command sets double height and the second sets 28 87 1.
-            byte[] bytes = new byte[] { 27, 33, 16 };  //测试发送data部分，这是十六进制转换成字符而已
+            // The first command sets double height and double width and the second sets 28 87 1.
+            byte[] bytes = new byte[] { 27, 33, 48 };  //测试发送data部分，这是十六进制转换成字符而已
             CmdPrinter.Write(bytes, 0, bytes.Length);
             byte[] cProgram = new byte[] { 28, 87, 1 };
             CmdPrinter.Write(cProgram, 0, cProgram.Length);
