@@ -30,9 +30,14 @@ namespace ElleRio.Upgrade.BaseInfo
             VersionInfo info1,
             VersionInfo info2)
         {
-            // Uses culture-sensitive string ordering, not numeric ordering. For example, "1.9"
-            // sorts after "1.10" because '9' > '1'. Equal strings give false. A null info2.Version
-            // throws.
+            // Uses numeric ordering of the dot-separated parts when both strings parse as versions,
+            // so "1.10" sorts after "1.9"; otherwise falls back to string ordering. Equal versions
+            // give false. A null info2.Version throws.
+            System.Version parsed1;
+            System.Version parsed2;
+            if (System.Version.TryParse(info2.Version, out parsed2)
+                && System.Version.TryParse(info1.Version, out parsed1))
+                return parsed2.CompareTo(parsed1) > 0;
             if (info2.Version.CompareTo(info1.Version) > 0)
                 // 如果info2为最新。
                 return true;
