@@ -39,7 +39,7 @@ namespace IxtaLor
         private static extern bool ClearDisplay();
 
         [DllImport("WinDisplay.dll")]
-        private static extern bool DisplayStr(string pStr, long nLen, long dwFlags);
+        private static extern bool DisplayStr(string pStr, int nLen, int dwFlags);
 
         [DllImport("WinDisplay.dll")]
         private static extern bool SetDisplayDimming(char nDimming);
@@ -83,9 +83,8 @@ namespace IxtaLor
             // Only the last character of the port name becomes the port number, so "COM3" gives
             // '3' and "COM12" gives '2'; an empty name throws here, outside the try block.
             cPortName = Convert.ToChar(portName.Substring(portName.Length - 1));
-            // Assumes CustomerDisplayInfo has been read at least once; that getter creates the
-            // shared static object this line writes to.
-            customerDisplayInfo.PortName = portName;
+            // Read through the property so the shared static object is created before use.
+            this.CustomerDisplayInfo.PortName = portName;
 
             try
             {
@@ -134,11 +133,11 @@ namespace IxtaLor
                 // Text longer than ten characters is not sent; "0.00" is shown in its place.
                 if (data.Length > 10)
                 {
-                    success = DisplayStr("0.00", 4, lCmd);
+                    success = DisplayStr("0.00", 4, (int)lCmd);
                 }
                 else
                 {
-                    success = DisplayStr(data, data.Length, lCmd);
+                    success = DisplayStr(data, data.Length, (int)lCmd);
                 }
                 return success;
             }
