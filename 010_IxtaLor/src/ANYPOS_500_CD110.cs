@@ -34,7 +34,7 @@ namespace IxtaLor
         private static extern bool ClearDisplay();
 
         [DllImport("WinDisplay.dll", CallingConvention = CallingConvention.StdCall)]
-        private static extern bool DisplayStr(string pStr, long nLen, long dwFlags);
+        private static extern bool DisplayStr(string pStr, int nLen, int dwFlags);
 
         [DllImport("WinDisplay.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern bool SetDisplayDimming(char nDimming);
@@ -68,13 +68,12 @@ namespace IxtaLor
         {
             bool result = false;
             int nPo = 1; // 上层传进的串口名称
-            // Only the last character of the name is used: "COM3" gives 3, and "COM12" gives 2. A
+            // The trailing digits of the name are used: "COM3" gives 3, and "COM12" gives 12. A
             // name ending in a non-digit throws FormatException here, outside the try below.
-            nPo = Convert.ToInt32(portName.Substring(portName.Length - 1));
+            nPo = Convert.ToInt32(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length));
 
-            // customerDisplayInfo is only created by the CustomerDisplayInfo getter, so that
-            // getter must have run before Open or this line throws NullReferenceException.
-            customerDisplayInfo.PortName = portName;
+            // Read through the property so the static field is created before use.
+            this.CustomerDisplayInfo.PortName = portName;
 
             try
             {
@@ -123,11 +122,11 @@ namespace IxtaLor
                 // Text longer than 10 characters is not sent; "0.00" is shown in its place.
                 if (data.Length <= 10)
                 {
-                    result = DisplayStr(data, data.Length, dwMode);
+                    result = DisplayStr(data, data.Length, (int)dwMode);
                 }
                 else
                 {
-                    result = DisplayStr("0.00", 4, dwMode);
+                    result = DisplayStr("0.00", 4, (int)dwMode);
                 }
 
                 return result;
