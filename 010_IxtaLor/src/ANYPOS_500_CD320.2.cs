@@ -61,6 +61,7 @@ namespace IxtaLor
                 {
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
                 }
             }
             return serialPort;
@@ -151,9 +152,9 @@ namespace IxtaLor
                 {
                     CurrentSerialPort.Close();
                 }
-                // The shared port is disposed but left in the static field, so later calls get the
-                // disposed object.
+                // The shared port is disposed and cleared, so later calls build a new one.
                 CurrentSerialPort.Dispose();
+                serialPort = null;
                 return true;
             }
             catch
@@ -184,6 +185,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     cmd = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    cmd = GetStatusCommand("WELCOME");
                     break;
                 default:
                     cmd = GetStatusCommand("PRICE");
@@ -242,9 +246,9 @@ namespace IxtaLor
             finally
             {
                 // The port is closed after every display call, so each call reopens it.
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
-                    CurrentSerialPort.Close();
+                    serialPort.Close();
                 }
             }
 
@@ -373,6 +377,10 @@ namespace IxtaLor
             }
 
            
+            if (!CurrentSerialPort.IsOpen)
+            {
+                CurrentSerialPort.Open();
+            }
             CurrentSerialPort.Write(bytes, 0, bytes.Length);            
             
             
