@@ -177,7 +177,7 @@ namespace IxtaLor
         {
             string resultChars = string.Empty;
 
-            // Any type other than the four listed falls back to PRICE.
+            // Any type other than the five listed falls back to PRICE.
             switch (commandType.ToUpper())
             {
                 case "PRICE":
@@ -191,6 +191,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     resultChars = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    resultChars = GetStatusCommand("WELCOME");
                     break;
                 default:
                     resultChars = GetStatusCommand("PRICE");
@@ -376,6 +379,10 @@ namespace IxtaLor
                 data[i] = bv;
             }
 
+            if (!CurrentSerialPort.IsOpen)
+            {
+                CurrentSerialPort.Open();
+            }
             CurrentSerialPort.Write(data, 0, data.Length);
         }
     }
