@@ -95,10 +95,11 @@ namespace IxtaLor
                 }
                 catch (Exception)
                 {
-                    // A failed open leaves the disposed port cached in serialPort; later Open
-                    // calls then throw and return false.
+                    // A failed open clears serialPort, so the next access builds and opens the
+                    // port again.
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
                 }
             }
 
@@ -142,6 +143,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // WriteLine appends the port's NewLine after each command.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
                 return true;
@@ -161,6 +166,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -180,6 +189,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Always attempted and reported as success when the write does not throw, whatever
                 // IsCanOpenCurrencyBox says.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
@@ -204,9 +217,10 @@ namespace IxtaLor
                 {
                     CurrentSerialPort.Close();
                 }
-                // The disposed port is kept in the static field, so later calls get that same
-                // disposed object.
+                // The disposed port is cleared from the static field, so later calls build a
+                // new one.
                 CurrentSerialPort.Dispose();
+                serialPort = null;
                 return true;
             }
             catch
@@ -236,6 +250,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     cmd = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    cmd = GetStatusCommand("WELCOME");
                     break;
                 default:
                     cmd = GetStatusCommand("PRICE");
@@ -323,7 +340,7 @@ namespace IxtaLor
             }
             finally
             {
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
                     CurrentSerialPort.Close();
                 }
