@@ -94,9 +94,10 @@ namespace IxtaLor
                 }
                 catch (Exception)
                 {
-                    // A port that failed to open is disposed but still cached and returned.
+                    // A port that failed to open is disposed and not cached.
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
                 }
             }
 
@@ -112,6 +113,16 @@ namespace IxtaLor
         {
             try
             {
+                if (!string.IsNullOrEmpty(portName) && (serialPort == null || !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase)))
+                {
+                    if (serialPort != null)
+                    {
+                        serialPort.Dispose();
+                    }
+
+                    serialPort = new System.IO.Ports.SerialPort(portName, BOUND_RATE, System.IO.Ports.Parity.None, DATABITS, STOPBITS);
+                }
+
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();
@@ -134,6 +145,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // WriteLine adds the port's NewLine after the bytes 27 and 64.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
                 return true;
@@ -154,6 +169,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -173,6 +192,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // The bytes 2 and 77 are written even though the info object reports that the cash
                 // drawer is unsupported.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
@@ -200,6 +223,7 @@ namespace IxtaLor
                 }
 
                 CurrentSerialPort.Dispose();
+                serialPort = null;
                 return true;
             }
             catch
@@ -230,6 +254,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     resultChars = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    resultChars = GetStatusCommand("WELCOME");
                     break;
                 default:
                     resultChars = GetStatusCommand("PRICE");
@@ -323,7 +350,7 @@ namespace IxtaLor
             finally
             {
                 // The port is closed after each call, so the next DisplayData reopens it.
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
                     CurrentSerialPort.Close();
                 }
