@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.IO.Ports;
+using System.Text.RegularExpressions;
 
 namespace IxtaLor
 {
@@ -64,9 +65,9 @@ namespace IxtaLor
         {
             Share.WriteLog("DIY_POS_LED8", "Open Begin", null);
             int com = 1;
-            // Only the last character of the name is used, so "COM12" gives 2; if it is not a
-            // digit TryParse sets com to 0, not 1.
-            int.TryParse(portName.Substring(portName.Length - 1), out com);
+            // The trailing digits of the name are used, so "COM12" gives 12; if there are none
+            // TryParse sets com to 0, not 1.
+            int.TryParse(Regex.Match(portName, @"\d+$").Value, out com);
             Share.WriteLog("DIY_POS_LED8", "Open End", null);
             return DIY_POS_LED8.com_init(com, BOUND_RATE);
         }
@@ -122,8 +123,13 @@ namespace IxtaLor
                     {
                         //全为空格
                         lastData = Share.GetFill(':'.ToString(), recCount);
+                        lastData = lastData + (commandType == "TOTAL" ? Share.GetCharByNumber(0XFF) + Share.GetCharByNumber(1) : Share.GetCharByNumber(1) + Share.GetCharByNumber(0XFF));
                         string msg1 = string.Format("com_send GetFill:{0}", lastData);
                         Share.WriteLog("DIY_POS_LED8", msg1, null);
+                        if (!DIY_POS_LED8.com_send(lastData, lastData.Length))
+                        {
+                            throw new Exception("客显数据传送错误，建议重新启动。");
+                        }
                     }
                     else
                     {
@@ -132,19 +138,15 @@ namespace IxtaLor
                         //若存在
                         if (index > 0)
                         {
-                            //去掉小数点
-                            lastData = lastData.Substring(0, index)
-                                //加上最后一位
+                            // The digit before the dot is replaced by its code raised by recCount-1,
+                            // which shows it with the dot, and the dot itself is dropped.
+                            lastData = lastData.Substring(0, index - 1)
                                 + Share.GetCharByNumber(Convert.ToInt32(Share.GetASCII(lastData.Substring(index - 1, 1))) + (recCount - 1))
-                                //加上小数点
-                                + lastData.Substring(index);
+                                + lastData.Substring(index + 1);
                         }
-                        else
-                        {
-                            // Pads on the left with ':' and keeps the last recCount characters,
-                            // e.g. "123" at 12 gives nine ':' then "123".
-                            lastData = (Share.GetFill(Share.GetCharByNumber(0x3a), recCount) + lastData).Substring(recCount);
-                        }
+                        // Pads on the left with ':' and keeps the last recCount characters,
+                        // e.g. "123" at 12 gives nine ':' then "123".
+                        lastData = (Share.GetFill(Share.GetCharByNumber(0x3a), recCount) + lastData).Substring(lastData.Length);
                         if (commandType == "TOTAL")
                         {
                             // The two trailing bytes tell TOTAL apart from the other types by
@@ -158,9 +160,9 @@ namespace IxtaLor
                         string msg1 = string.Format("commandType:{0} lastData:{1}", commandType, lastData);
                         Share.WriteLog("DIY_POS_LED8", msg1, null);
                         Share.Delay(50);
-                        // Sends recCount+2 bytes whatever the string's real length; a failed send
-                        // throws so the caller sees it.
-                        if (!DIY_POS_LED8.com_send(lastData, recCount + 2))
+                        // Sends the string's real length; a failed send throws so the caller sees
+                        // it.
+                        if (!DIY_POS_LED8.com_send(lastData, lastData.Length))
                         {
                             Share.WriteLog("DIY_POS_LED8  客显数据传送错误", "IsDisplayData(string data, string commandType)", null);
                             throw new Exception("客显数据传送错误，建议重新启动。");
