@@ -82,9 +82,9 @@ namespace IxtaLor
         {
             Share.WriteLog("DIY_POS_LED8", "Open Begin", null);
             int comValue = 1;
-            // Only the last character is used. If it is not a digit, TryParse sets comValue to 0,
+            // Only the trailing digits are used. If there are none, TryParse sets comValue to 0,
             // not 1.
-            int.TryParse(portName.Substring(portName.Length - 1), out comValue);
+            int.TryParse(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length), out comValue);
 
             Share.WriteLog("DIY_POS_LED8", "Open End", null);
             return com_init(comValue, BOUND_RATE);
@@ -141,11 +141,16 @@ namespace IxtaLor
 
                     if (lastData.Length == 0)
                     {
-                        // Blank data on the 12-digit path is sent as a run of ':' characters, and
-                        // nothing is transmitted in that case.
+                        // Blank data on the 12-digit path is sent as a run of ':' characters,
+                        // followed by the same end bytes as other data.
                         lastData = Share.GetFill(':'.ToString(), dataLength);
+                        lastData = lastData + (commandType == "TOTAL" ? Share.GetCharByNumber(255) + Share.GetCharByNumber(1) : Share.GetCharByNumber(1) + Share.GetCharByNumber(255));
                         string tsLog0 = string.Format("com_send GetFill:{0}", lastData);
                         Share.WriteLog("DIY_POS_LED8", tsLog0, null);
+                        if (!com_send(lastData, lastData.Length))
+                        {
+                            throw new Exception("客显数据传送错误，建议重新启动。");
+                        }
                     }
                     else
                     {
@@ -154,15 +159,13 @@ namespace IxtaLor
                         {
                             // A leading dot (dotIndex 0) takes the else branch. Here the code of
                             // the digit before the dot is raised by dataLength-1: for "12.50", '2'
-                            // (50) becomes char 61, and the dot itself is kept.
-                            lastData = lastData.Substring(0, dotIndex) + Share.GetCharByNumber(Convert.ToInt32(Share.GetASCII(lastData.Substring(dotIndex - 1, 1))) + (dataLength - 1)) + lastData.Substring(dotIndex);
+                            // (50) becomes char 61, replacing that digit and the dot.
+                            lastData = lastData.Substring(0, dotIndex - 1) + Share.GetCharByNumber(Convert.ToInt32(Share.GetASCII(lastData.Substring(dotIndex - 1, 1))) + (dataLength - 1)) + lastData.Substring(dotIndex + 1);
                         }
-                        else
-                        {
-                            // The data is left-padded with ':' and the first dataLength characters
-                            // are cut off, so only the part after the padding is kept.
-                            lastData = (Share.GetFill(Share.GetCharByNumber(58), dataLength) + lastData).Substring(dataLength);
-                        }
+
+                        // The data is left-padded with ':' and only the last dataLength
+                        // characters are kept, so it is right-aligned.
+                        lastData = (Share.GetFill(Share.GetCharByNumber(58), dataLength) + lastData).Substring(lastData.Length);
 
                         if (commandType == "TOTAL")
                         {
@@ -178,9 +181,8 @@ namespace IxtaLor
                         string tsLog0 = string.Format("commandType:{0} lastData:{1}", commandType, lastData);
                         Share.WriteLog("DIY_POS_LED8", tsLog0, null);
                         Share.Delay(50);
-                        // The send length is fixed at dataLength+2, whatever the real length of
-                        // the string.
-                        if (!com_send(lastData, dataLength + 2))
+                        // The send length is the real length of the string.
+                        if (!com_send(lastData, lastData.Length))
                         {
                             Share.WriteLog("DIY_POS_LED8  客显数据传送错误", "IsDisplayData(string data, string commandType)", null);
                             throw new Exception("客显数据传送错误，建议重新启动。");
