@@ -52,8 +52,8 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Maps a display command to its indicator bytes. WELCOME and any unknown name both fall to
-        /// the PRICE indicator here, even though GetStatusCommand has a WELCOME entry.
+        /// Maps a display command to its indicator bytes. Any unknown name falls to the PRICE
+        /// indicator.
         /// </summary>
         private string GetSetLightCommand(string commandType)
         {
@@ -74,6 +74,10 @@ namespace IxtaLor
 
                 case "CHANGE":
                     setLightCommand = GetStatusCommand("CHANGE");
+                    break;
+
+                case "WELCOME":
+                    setLightCommand = GetStatusCommand("WELCOME");
                     break;
 
                 default:
@@ -192,13 +196,17 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Init, Clear and OpenCurrencyBox write without opening the port. Once DisplayData has
-        /// closed it, the write throws and they return false.
+        /// Init, Clear and OpenCurrencyBox open the port first when it is closed, such as after
+        /// DisplayData has closed it.
         /// </summary>
         public bool Init()
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x1b) + Share.GetCharByNumber(0x40));
                 return true;
             }
@@ -213,6 +221,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -227,6 +239,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(0x4d));
                 return true;
             }
