@@ -25,29 +25,34 @@ namespace IxtaLor
         }
         /// <summary>
         /// Builds and opens the shared port from the cached settings, falling back to COM2 when no
-        /// port name is set. If opening fails the port is closed and disposed but still stored and
-        /// returned, so later calls see that disposed object.
+        /// port name is set. If opening fails the error is logged and the port is closed, disposed
+        /// and dropped, so the next call builds it again.
         /// </summary>
         private static SerialPort GetCurrentSerialPort()
         {
             if (serialPort == null)
             {
+                if (customerDisplayInfo == null)
+                {
+                    customerDisplayInfo = new LED8().CustomerDisplayInfo;
+                }
                 serialPort = new SerialPort();
                 try
                 {
                     serialPort.PortName = string.IsNullOrEmpty((customerDisplayInfo == null ? string.Empty : customerDisplayInfo.PortName)) ? "COM2" : customerDisplayInfo.PortName;
-                    // Throws when the settings object has not yet been created, because only the
-                    // port name is null-checked; the catch below then disposes the port.
+                    // The settings object is created above when missing, so these reads are safe.
                     serialPort.BaudRate = customerDisplayInfo.BaudRate;
                     serialPort.StopBits = customerDisplayInfo.StopBits;
                     serialPort.DataBits = customerDisplayInfo.DataBits;
                     serialPort.Parity = Parity.None;
                     serialPort.Open();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Share.WriteLog("LED8", "GetCurrentSerialPort()", ex);
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
                 }
             }
             return serialPort;
@@ -88,6 +93,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Sends the two characters 27 and 64 followed by the port's newline string, as
                 // WriteLine appends SerialPort.NewLine.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
@@ -107,6 +116,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -125,6 +138,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(02) + Share.GetCharByNumber(77));
                 return true;
             }
@@ -159,8 +176,8 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Maps a display command to the status-light sequence; unknown commands, including
-        /// WELCOME, fall back to the PRICE light.
+        /// Maps a display command to the status-light sequence; unknown commands fall back to the
+        /// PRICE light.
         /// </summary>
         private string GetSetLightCommand(string commandType)
         {
@@ -178,6 +195,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     cmdStr = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    cmdStr = GetStatusCommand("WELCOME");
                     break;
                 default:
                     cmdStr = GetStatusCommand("PRICE");
@@ -278,7 +298,7 @@ namespace IxtaLor
             {
                 // Runs on success, failure and the CLEAR path alike, so the port is always closed
                 // after DisplayData returns.
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
                     CurrentSerialPort.Close();
                 }
