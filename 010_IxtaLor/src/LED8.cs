@@ -19,8 +19,8 @@ namespace IxtaLor
         private static SerialPort serialPort;
 
         public static SerialPort CurrentSerialPort {
-            // Created on first access and then reused; after Close disposes it, the same disposed
-            // object is still returned because the field is never reset to null.
+            // Created on first access and then reused; after Close disposes it, the field is reset
+            // to null so the next access builds a new port.
             get { return serialPort ?? (serialPort = GetCurrentSerialPort()); }
         }
 
@@ -67,6 +67,9 @@ namespace IxtaLor
         public bool Init()
         {
             try {
+                if (!CurrentSerialPort.IsOpen) {
+                    CurrentSerialPort.Open();
+                }
                 // ESC @ resets the display to its power-on state.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x1B) + Share.GetCharByNumber(0x40));
                 return true;
@@ -83,6 +86,9 @@ namespace IxtaLor
         public bool Clear()
         {
             try {
+                if (!CurrentSerialPort.IsOpen) {
+                    CurrentSerialPort.Open();
+                }
                 // Form feed (12) clears the display.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x0C)); //12
                 return true;
@@ -95,6 +101,9 @@ namespace IxtaLor
         public bool OpenCurrencyBox()
         {
             try {
+                if (!CurrentSerialPort.IsOpen) {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x02) + Share.GetCharByNumber(0x4D));
                 return true;
             } catch (Exception ex) {
@@ -109,9 +118,10 @@ namespace IxtaLor
                 if (CurrentSerialPort.IsOpen) {
                     CurrentSerialPort.Close();
                 }
-                // Dispose runs even when the port was already closed, so the shared port cannot be
-                // used again afterwards.
+                // Dispose runs even when the port was already closed, so the shared field is
+                // cleared and a new port is built on next use.
                 CurrentSerialPort.Dispose();
+                serialPort = null;
                 return true;
             } catch {
                 return false;
@@ -131,6 +141,7 @@ namespace IxtaLor
                 case "TOTAL": strOut = GetStatusCommand("TOTAL");break;
                 case "RECEIVE": strOut = GetStatusCommand("RECEIVE"); break;
                 case "CHANGE": strOut = GetStatusCommand("CHANGE"); break;
+                case "WELCOME": strOut = GetStatusCommand("WELCOME"); break;
                 default: strOut =   GetStatusCommand("PRICE");break;
             }
             return strOut;
