@@ -63,12 +63,11 @@ namespace IxtaLor
             try
             {
                 int com = 1;
-                // Only the last character of the name is used, so "COM3" gives 3 and "COM12" gives
-                // 2. If that character is not a digit, TryParse sets com to 0, not the initial 1.
-                int.TryParse(portName.Substring(portName.Length - 1), out com);
-                // Throws and returns false if CustomerDisplayInfo has never been read, since the
-                // static field is used without the lazy getter.
-                customerDisplayInfo.PortName = portName;
+                // The trailing digits of the name are used, so "COM3" gives 3 and "COM12" gives
+                // 12. If the name does not end in a digit, TryParse sets com to 0, not the initial 1.
+                int.TryParse(System.Text.RegularExpressions.Regex.Match(portName, @"\d+$").Value, out com);
+                // The lazy getter creates the settings object if it has never been read.
+                this.CustomerDisplayInfo.PortName = portName;
                 Result = OpenCom(com);
 
             }
