@@ -30,12 +30,13 @@ namespace IxtaLor
             bool bOut = false;
             try {
                 int comIndex = 1;
-                // The COM index is taken from the last character only: "COM3" gives 3, but "COM12"
-                // gives 2. If parsing fails, TryParse leaves 0, not the default 1.
-                int.TryParse(portName.Substring(portName.Length - 1), out comIndex);
-                // Throws if CustomerDisplayInfo has not been read yet, because this static field
-                // is only set by that getter.
-                customerDisplayInfo.PortName = portName;
+                // The COM index is taken from the trailing digits: "COM3" gives 3 and "COM12"
+                // gives 12. If parsing fails, TryParse leaves 0, not the default 1.
+                int digitStart = portName.Length;
+                while (digitStart > 0 && char.IsDigit(portName[digitStart - 1])) digitStart--;
+                int.TryParse(portName.Substring(digitStart), out comIndex);
+                // Read through the property so the static field is set before use.
+                this.CustomerDisplayInfo.PortName = portName;
                 bOut = OpenCom(comIndex);
             } catch (Exception ex) {
                 Share.WriteLog("PD1800", "Open(" + portName + ")", ex);
