@@ -126,6 +126,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // WriteLine adds the port's NewLine after the control character.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(31));
                 return true;
@@ -149,6 +153,10 @@ namespace IxtaLor
                 // calls in Init.
                 byte[] normalCmd = new byte[] { 0x1F };
 
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.Write(normalCmd, 0, normalCmd.Length);
                 return true;
             }
@@ -166,6 +174,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
                 return true;
             }
