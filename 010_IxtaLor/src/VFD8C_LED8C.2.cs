@@ -227,12 +227,14 @@ namespace IxtaLor
                     serialPort.DataBits = 8;
                     serialPort.Open();
                 }
-                catch (System.Exception)
+                catch (System.Exception error)
                 {
                     // If configuring or opening the port throws, the port is closed and disposed
-                    // here, but it still stays in the static field and is returned.
+                    // here and the static field is cleared, so the next access creates it again.
+                    Share.WriteLog("VFD8C_LED8C", "GetCurrentSerialPort()", error);
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
                 }
             }
             return serialPort;
@@ -272,6 +274,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // The two characters are sent by WriteLine, so the port's NewLine sequence follows
                 // them.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
@@ -293,6 +299,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
 
                 return true;
@@ -313,6 +323,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Sends the drawer command as two characters followed by NewLine. The result is
                 // true whenever the write does not throw; no reply from the device is read.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
@@ -335,10 +349,11 @@ namespace IxtaLor
             try
             {
                 // Dispose runs even when the port was already closed. Afterwards the static field
-                // still holds the disposed port.
+                // is cleared so the next access creates a new port.
                 if (CurrentSerialPort.IsOpen)
                     CurrentSerialPort.Close();
                 CurrentSerialPort.Dispose();
+                serialPort = null;
 
                 return true;
             }
@@ -463,7 +478,7 @@ namespace IxtaLor
             }
             finally
             {
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                     CurrentSerialPort.Close();
             }
 
