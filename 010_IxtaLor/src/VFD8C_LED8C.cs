@@ -141,6 +141,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Two control characters followed by the port NewLine.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
                 return true;
@@ -160,6 +164,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x0C));
                 return true;
             }
@@ -177,6 +185,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
                 return true;
             }
