@@ -225,10 +225,12 @@ namespace IxtaLor
                 }
                 catch (System.Exception)
                 {
-                    // If setup fails, the port is closed and disposed, but it is still stored and
-                    // returned.
+                    // If setup fails, the port is closed, disposed and cleared, and the error is
+                    // passed on.
                     serialPort.Close();
                     serialPort.Dispose();
+                    serialPort = null;
+                    throw;
                 }
             }
             return serialPort;
@@ -267,6 +269,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
 
                 return true;
@@ -286,6 +292,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
 
                 return true;
@@ -306,6 +316,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // The drawer command is two characters plus NewLine. Success only means the write
                 // did not throw.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
@@ -327,11 +341,12 @@ namespace IxtaLor
         {
             try
             {
-                // The port is disposed even if it was not open, and the field keeps pointing to
-                // the disposed instance.
+                // The port is disposed even if it was not open, and the field is cleared so a
+                // new port is created on next use.
                 if (CurrentSerialPort.IsOpen)
                     CurrentSerialPort.Close();
                 CurrentSerialPort.Dispose();
+                serialPort = null;
 
                 return true;
             }
@@ -448,7 +463,7 @@ namespace IxtaLor
             }
             finally
             {
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                     CurrentSerialPort.Close();
             }
 
