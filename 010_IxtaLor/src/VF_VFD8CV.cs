@@ -178,7 +178,7 @@ namespace IxtaLor
             get
             {
                 // The port is built on first access and then reused; after Close disposes it the
-                // field still holds the disposed object, so later calls do not build a new one.
+                // field is cleared, so the next call builds a new one.
                 return serialPort ?? (serialPort = GetCurrentSerialPort());
             }
         }
@@ -192,12 +192,12 @@ namespace IxtaLor
             {
                 serialPort = new SerialPort();
 
-                // Any failure while setting or opening the port is swallowed; the object is still
-                // returned and stored, closed and disposed.
+                // Any failure while setting or opening the port is swallowed; the object is
+                // closed and disposed and null is returned, so the next call tries again.
                 try
                 {
                     // Throws if CustomerDisplayInfo has not been read yet (customerDisplayInfo is
-                    // null); the catch then hands back a disposed port. An empty PortName falls
+                    // null); the catch then hands back null. An empty PortName falls
                     // back to COM2.
                     serialPort.PortName = string.IsNullOrEmpty(customerDisplayInfo.PortName) ? "COM2" : customerDisplayInfo.PortName;
 
@@ -211,6 +211,7 @@ namespace IxtaLor
                 catch (Exception)
                 {
                     serialPort.Close(); serialPort.Dispose();
+                    serialPort = null;
                 }
             }
 
@@ -251,6 +252,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Bytes 27 and 64 are sent as one line; WriteLine adds the port's NewLine after
                 // them.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
@@ -270,6 +275,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Byte 12 followed by the NewLine; DisplayData relies on this to blank the screen
                 // before each value.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
@@ -289,6 +298,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Bytes 2 and 77 plus NewLine; the same two-byte prefix style as
                 // GetSetLightCommand, which uses 2 and 76.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
@@ -308,13 +321,14 @@ namespace IxtaLor
         {
             try
             {
-                // Dispose runs even if the port was already closed; the static field keeps the
-                // disposed object, so a later Open will throw and return false.
+                // Dispose runs even if the port was already closed; the static field is then
+                // cleared, so a later Open builds a new port.
                 if (CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Close();
                 }
                 CurrentSerialPort.Dispose();
+                serialPort = null;
                 return true;
             }
             catch
@@ -420,7 +434,7 @@ namespace IxtaLor
             {
                 // Runs after the return value is chosen, so a true result still means the port
                 // ends up closed.
-                if (CurrentSerialPort.IsOpen)
+                if (serialPort != null && serialPort.IsOpen)
                 {
                     CurrentSerialPort.Close();
                 }

@@ -25,6 +25,25 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void DrawerOpensThroughTheDisplayAfterAnAmountWasShown()
+        {
+            using (var pty = new PtyPair(2400))
+            {
+                var display = new VF_VFD8CV();
+                display.CustomerDisplayInfo.PortName = pty.DriverPort;
+
+                Assert.True(display.Open(pty.DriverPort));
+                Assert.True(display.DisplayData("12.50", "PRICE"));
+                pty.ReadAll();
+
+                // STX 'M' opens the drawer; WriteLine adds "\n"
+                Assert.True(display.OpenCurrencyBox());
+                Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));
+                display.Close();
+            }
+        }
+
+        [Fact]
         public void FactoryPicksTheDriverBySettingNameInAnyCase()
         {
             Assert.IsType<LED8_Customer_Display>(CustomerDisplayFactory.GetInstance("LED8_Customer_Display".ToUpper()));
