@@ -107,6 +107,15 @@ namespace IxtaLor
         {
             try
             {
+                if (!string.IsNullOrEmpty(portName) && !string.Equals(CurrentSerialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                {
+                    if (CurrentSerialPort.IsOpen)
+                    {
+                        CurrentSerialPort.Close();
+                    }
+                    CurrentSerialPort.PortName = portName;
+                }
+
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();
@@ -129,6 +138,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Sends 27, 64 plus NewLine, the same init as VF_VFD8CV.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
                 return true;
@@ -153,6 +166,10 @@ namespace IxtaLor
                 byteArray[1] = 0x5b;
                 byteArray[2] = 0x32;
                 byteArray[3] = 0x4a;
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // Sent as raw bytes with no NewLine, so no trailing line-end reaches the screen.
                 CurrentSerialPort.Write(byteArray, 0, byteArray.Length);
 
@@ -172,6 +189,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
                 return true;
             }

@@ -44,6 +44,28 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void DisplayOpensThePortItIsGiven()
+        {
+            // No port name in the display's settings: Open's argument names the port.
+            using (var pty = new PtyPair(9600))
+            {
+                var display = new CD7110CustomDisplay();
+                Assert.True(display.Open(pty.DriverPort));
+                Assert.True(display.OpenCurrencyBox());
+                Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));
+                display.Close();
+            }
+            using (var pty = new PtyPair(9600))
+            {
+                var display = new WincorBA63_1Customerdiplay();
+                Assert.True(display.Open(pty.DriverPort));
+                Assert.True(display.OpenCurrencyBox());
+                Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));
+                display.Close();
+            }
+        }
+
+        [Fact]
         public void FactoryPicksTheDriverBySettingNameInAnyCase()
         {
             Assert.IsType<LED8_Customer_Display>(CustomerDisplayFactory.GetInstance("LED8_Customer_Display".ToUpper()));
