@@ -93,10 +93,12 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             int com = 1;
-            // Only the last character is parsed, so COM12 becomes 2; if parsing fails, com becomes
+            // The trailing digits are parsed, so COM12 becomes 12; if parsing fails, com becomes
             // 0, not 1.
-            int.TryParse(portName.Substring(portName.Length - 1), out com);
-            customerDisplayInfo.PortName = portName;
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            int.TryParse(portName.Substring(start), out com);
+            this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(com, BOUND_RATE);
         }
 
