@@ -93,10 +93,12 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             int com = 1;
-            // Only the last character is used, so COM12 becomes port 2; a failed parse gives 0.
-            int.TryParse(portName.Substring(portName.Length - 1), out com);
+            // The trailing digits are used, so COM12 becomes port 12; a failed parse gives 0.
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            int.TryParse(portName.Substring(start), out com);
 
-            customerDisplayInfo.PortName = portName;
+            this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(com, BOUND_RATE);
         }
 
