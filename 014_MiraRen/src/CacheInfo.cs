@@ -108,8 +108,8 @@ namespace MiraRen
             {
                 // Child items are matched to the scope by ParentId, items without a parent by
                 // their own Id.
-                strCmd = strCmd + string.Format(@" and  (case ParentId when null then Item.Id when '' then Item.Id  else ParentId end) in ( SELECT ItemId FROM {0} as BranchManageScopeEntry where ScopeId =@ScopeId  ) ", scopeEntryTableName);
-                strCmdBarcode = strCmdBarcode + string.Format(@" and  (case ParentId when null then Item.Id when '' then Item.Id  else ParentId end) in ( SELECT ItemId FROM {0} as BranchManageScopeEntry where ScopeId =@ScopeId  ) ", scopeEntryTableName);
+                strCmd = strCmd + string.Format(@" and  (case when ParentId is null or ParentId = '' then Item.Id  else ParentId end) in ( SELECT ItemId FROM {0} as BranchManageScopeEntry where ScopeId =@ScopeId  ) ", scopeEntryTableName);
+                strCmdBarcode = strCmdBarcode + string.Format(@" and  (case when ParentId is null or ParentId = '' then Item.Id  else ParentId end) in ( SELECT ItemId FROM {0} as BranchManageScopeEntry where ScopeId =@ScopeId  ) ", scopeEntryTableName);
             }
 
             using (IDataReader rd = SQLiteHelper.ExecuteReader_Base(strCmd, CreateItemParameters(branchId, Managescope)))
@@ -258,9 +258,8 @@ namespace MiraRen
                     {
                         ItemList.Remove(queryBarcode.First());
                     }
-                    // This return leaves the method, so later items in objList are skipped and the
-                    // list is not re-sorted.
-                    return;
+                    // Moves on to the next item in objList; the list is re-sorted after the loop.
+                    continue;
                 }
 
                 if (ele.Func == "A")
