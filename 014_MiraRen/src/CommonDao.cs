@@ -125,11 +125,11 @@ namespace MiraRen
                     // The caller's query must alias its item table as A; a null or empty ParentId
                     // falls back to A.Id, so aggregate and flow ids are matched alike. Flag "0"
                     // excludes the listed items, any other flag keeps only them.
-                    sql = string.Format(@"  and  (case A.ParentId when null then A.Id when '' then A.Id  else A.ParentId end)  not in (select ItemId from BranchManageScopeEntry where ScopeId='{0}') ", dt.Rows[0]["Managescope"].ToString());
+                    sql = string.Format(@"  and  (case ifnull(A.ParentId,'') when '' then A.Id  else A.ParentId end)  not in (select ItemId from BranchManageScopeEntry where ScopeId='{0}') ", dt.Rows[0]["Managescope"].ToString());
                 }
                 else
                 {
-                    sql = string.Format(@"  and  (case A.ParentId when null then A.Id when '' then A.Id  else A.ParentId end)  in (select ItemId from BranchManageScopeEntry where ScopeId='{0}') ", dt.Rows[0]["Managescope"].ToString());
+                    sql = string.Format(@"  and  (case ifnull(A.ParentId,'') when '' then A.Id  else A.ParentId end)  in (select ItemId from BranchManageScopeEntry where ScopeId='{0}') ", dt.Rows[0]["Managescope"].ToString());
                 }
             }
             return sql;
