@@ -127,9 +127,8 @@ namespace MiraRen
             // class id; it yields the item classes under Id, not Id itself.
             var taskA = filteredItems.AsParallel().Where(a => ("," + a.ItemClsId).Contains("," + Id) && a.ItemClsId != Id).GroupBy(a => a.ItemClsId).Select(a => a.Key).ToList();
 
-            // This reads the static field directly, so it returns nothing if CachedCls has not
-            // been loaded yet.
-            return cachedCls.Where(c => taskA.Contains(c.Id)).ToList();
+            // This reads CachedCls, which loads the cache if it has not been loaded yet.
+            return CachedCls.Where(c => taskA.Contains(c.Id)).ToList();
         }
 
         /// <summary>
@@ -178,9 +177,8 @@ namespace MiraRen
 
         public ItemCls GetItemClsById(string itemClsId)
         {
-            // Uses the static field without loading it, so this throws if the cache was never
-            // filled.
-            return cachedCls.FirstOrDefault(i => i.Id == itemClsId);
+            // Uses CachedCls, which loads the cache if it was never filled.
+            return CachedCls.FirstOrDefault(i => i.Id == itemClsId);
         }
     }
 }
