@@ -88,14 +88,14 @@ namespace MiraRen
 	                               ,case when rtrim(ItemBarcodeUnit.BarcodeName) is null
 			                                 then Item.name
 			                                 else case when rtrim(ItemBarcodeUnit.BarcodeName) = ''
-						                                   then Item.Name + '(' + Unit.Name + ')'
+						                                   then Item.Name || '(' || Unit.Name || ')'
 						                                   else ItemBarcodeUnit.BarcodeName
 					                                  end
 				                         end as Name
                                     ,case when rtrim(ItemBarcodeUnit.EnName) is null
 			                                 then Item.EnName
 			                                 else case when rtrim(ItemBarcodeUnit.EnName) = ''
-						                                   then Item.EnName + '(' + Unit.EnName + ')'
+						                                   then Item.EnName || '(' || Unit.EnName || ')'
 						                                   else ItemBarcodeUnit.EnName
 					                                  end
 				                         end as EnName
@@ -416,7 +416,7 @@ namespace MiraRen
                                                        ,A.POSSalesFlag
 	                                                   ,A.PickUpType
                                                        ,A.POSSwapFlag
-                                                       ,(case a.ParentId     
+                                                       ,(case ifnull(a.ParentId,'')     
                                                          when '' then ValuationFlag 
                                                                  else (select ValuationFlag from item where Id=(a.ParentId))  
                                                          end ) ValuationFlag 
@@ -466,14 +466,16 @@ namespace MiraRen
             {
                 strsql = strsql + " AND A.id in (" + itemIdStr.Trim() + ") ";
             }
+            string scopeWhere = "";
             if (IsSearchManagescope)
             {
                 string managescope = CommonDao.GetBranchManageScopeEntryWhereStr(branchId);
+                scopeWhere = managescope;
                 strsql += managescope;
             }
             if (!string.IsNullOrEmpty(itemName))
             {
-                strsql = strsql + " OR A.Name ='" + EscapeSqlText(itemName.Trim()) + "' ";
+                strsql = strsql + " OR (A.Name ='" + EscapeSqlText(itemName.Trim()) + "' AND ifnull(A.DisplayObsoleteFlag,'') !='1'" + scopeWhere + ") ";
             }
             DataTable dt = SQLiteHelper.ExecuteDataTable_Base(strsql, null);
             if (dt != null && dt.Rows.Count > 0)
@@ -577,7 +579,7 @@ namespace MiraRen
 	                                                   ,A.Barcode
 	                                                   ,A.ItemBrandId
 	                                                   ,A.ItemClsId
-                                                       ,(case a.ParentId     
+                                                       ,(case ifnull(a.ParentId,'')     
                                                          when '' then ValuationFlag 
                                                                  else (select ValuationFlag from item where Id=(a.ParentId))  
                                                          end ) ValuationFlag 
@@ -606,12 +608,14 @@ namespace MiraRen
                                             inner join unit on A.unitid = unit.id     
 		                                      
                                                 WHERE A.ItemStatus != '2'", branchId, EscapeSqlText(ItemBarCode));
+            string scopeWhere = "";
             if (IsSearchManagescope)
             {
                 string Managescope = new BranchDao().Load(branchId).Managescope;
                 if (!string.IsNullOrEmpty(Managescope))
                 {
-                    strsql += string.Format(@" and  (case A.ParentId when null then A.Id when '' then A.Id  else A.ParentId end) in ( SELECT ItemId FROM {1} BranchManageScopeEntry where ScopeId ='{0}'  ) ", Managescope, managescopeStr);
+                    scopeWhere = string.Format(@" and  (case ifnull(A.ParentId,'') when '' then A.Id  else A.ParentId end) in ( SELECT ItemId FROM {1} BranchManageScopeEntry where ScopeId ='{0}'  ) ", Managescope, managescopeStr);
+                    strsql += scopeWhere;
                 }
             }
             if (!string.IsNullOrEmpty(itemid))
@@ -624,7 +628,7 @@ namespace MiraRen
             }
             if (!string.IsNullOrEmpty(itemName))
             {
-                strsql = strsql + " OR A.Name ='" + EscapeSqlText(itemName.Trim()) + "' ";
+                strsql = strsql + " OR (A.Name ='" + EscapeSqlText(itemName.Trim()) + "' AND A.ItemStatus != '2'" + scopeWhere + ") ";
             }
             DataTable dt = SQLiteHelper.ExecuteDataTable_Base(strsql, null);
             if (dt != null && dt.Rows.Count > 0)
@@ -1457,7 +1461,8 @@ namespace MiraRen
                                                     p.BeginDate,
                                                     p.EndDate,
                                                     p.BeginTime,
-                                                    p.EndTime
+                                                    p.EndTime,
+                                                    max(p.OperDate) as MaxOperDate
                                                     from      Promotion as p
                                                             left join PromotionEntry pe on p.Id = pe.SheetId
                                                     where     PromotionFun = '6'
@@ -1473,19 +1478,19 @@ namespace MiraRen
                                                                     p.BranchFlag = '0' 
                                                                     or ( 
                                                                         p.BranchFlag = '1'
-                                                                        and (p.BranchId like '%,' + rtrim(ltrim({2})) + ',%' 
-                                                                        OR p.BranchId like rtrim(ltrim({3})) + ',%')
+                                                                        and (p.BranchId like '%,' || rtrim(ltrim({2})) || ',%' 
+                                                                        OR p.BranchId like rtrim(ltrim({3})) || ',%')
                                                                     )
                                                                 )
-	                                                order by p.OperDate desc
-                                                    limit 1
+	                                                group by pe.ItemId
                                             ) as PromotionRetailPriceTable on PromotionRetailPriceTable.ItemId = Item.Id
                                             left join
                                             (
                                                     select  pe.ItemId ,
                                                         pe.PromotionPrice as VipSpecPrice,
                                                         p.BeginDate,
-                                                        p.EndDate
+                                                        p.EndDate,
+                                                        max(p.OperDate) as MaxOperDate
                                                     from    Promotion as p
                                                             left join PromotionEntry pe on p.Id = pe.SheetId
                                                     where     PromotionFun = '6'
@@ -1501,12 +1506,11 @@ namespace MiraRen
                                                                     p.BranchFlag = '0' 
                                                                     or ( 
                                                                         p.BranchFlag = '1'
-                                                                        and (p.BranchId like '%,' + rtrim(ltrim({4})) + ',%' 
-                                                                        OR p.BranchId like rtrim(ltrim({5})) + ',%')
+                                                                        and (p.BranchId like '%,' || rtrim(ltrim({4})) || ',%' 
+                                                                        OR p.BranchId like rtrim(ltrim({5})) || ',%')
                                                                     )
                                                                 ) 
-		                                            order by p.OperDate desc
-                                                            limit 1
+		                                            group by pe.ItemId
                                             ) as PromotionVipPriceTable on PromotionVipPriceTable.ItemId = Item.Id  
                                             where Item.ItemStatus in ('0','1','3')
                                             and Item.Id in ({1})", Quanerel.Core.SqlUtil.GetSQLValue(branchId), itemIdList, Quanerel.Core.SqlUtil.GetSQLValue(branchId),
