@@ -155,7 +155,7 @@ namespace MiraRen
                     //排除商品类型
                     if (IsInOutsideItems(pmtId, itemObj.Id.Trim(), itemObj.BarCode.Trim()))
                     {
-                        return pmtId;
+                        return string.Empty;
                     }
 
                     // The promotional price is the retail price times Discount. For example, 20 ×
@@ -176,9 +176,9 @@ namespace MiraRen
                             // = 14.4; with a minimum of 15 the price becomes 15, and isVipDiscount
                             // stays false. This applies only while the price is still above the
                             // minimum.
-                            if (mainVip.VipClsMode.PreferentialType == "1" ||
-                                    mainVip.VipClsMode.PreferentialType == "2" ||
-                                        mainVip.VipClsMode.PreferentialType == "3")
+                            if (mainVip.VipClsMode?.PreferentialType == "1" ||
+                                    mainVip.VipClsMode?.PreferentialType == "2" ||
+                                        mainVip.VipClsMode?.PreferentialType == "3")
                             {
                                 //会员折扣电子 = 等级折扣*商品电子折扣
                                 double itemVipDiscount = this.getNewDiscount(mainVip, itemObj);
@@ -331,9 +331,9 @@ namespace MiraRen
                         // included. This method reports no member-discount flag.
                         if (IsYs == false)
                         {
-                            if (mainVip.VipClsMode.PreferentialType == "1" ||
-                                    mainVip.VipClsMode.PreferentialType == "2" ||
-                                        mainVip.VipClsMode.PreferentialType == "3")
+                            if (mainVip.VipClsMode?.PreferentialType == "1" ||
+                                    mainVip.VipClsMode?.PreferentialType == "2" ||
+                                        mainVip.VipClsMode?.PreferentialType == "3")
                             {
                                 //会员折扣电子 = 等级折扣*商品电子折扣
                                 double itemVipDiscount = this.getNewDiscount(mainVip, itemObj);
@@ -455,10 +455,9 @@ SELECT  A.Id,B.PromotionFlag
             paramlist.Add(new SQLiteParameter("@EndTime", nowTime.ToString("HHmm")));
             paramlist.Add(new SQLiteParameter("@itemId", itemObj.Id));
             paramlist.Add(new SQLiteParameter("@Barcode", itemObj.BarCode));
-            // This value is signed, unlike the Math.Abs check below. For a negative quantity,
-            // fun-7 rows with a positive ThresholdQty are dropped in SQL, while fun-2 rows can
-            // still be returned.
-            paramlist.Add(new SQLiteParameter("@ItemQty", itemObj.ItemQty));
+            // This value is absolute, like the Math.Abs check below, so fun-7 rows on a
+            // negative line are filtered by the size of the quantity.
+            paramlist.Add(new SQLiteParameter("@ItemQty", Math.Abs(itemObj.ItemQty)));
             DataTable getPromotionDt = SQLiteHelper.ExecuteDataTable_Base(pmtSql, paramlist.ToArray());
 
             // The threshold is checked again on the absolute quantity, so a fun-2 row is kept only
@@ -511,9 +510,9 @@ SELECT  A.Id,B.PromotionFlag
                     // unchanged.
                     if (IsYs == false)
                     {
-                        if (mainVip.VipClsMode.PreferentialType == "1" ||
-                                mainVip.VipClsMode.PreferentialType == "2" ||
-                                    mainVip.VipClsMode.PreferentialType == "3")
+                        if (mainVip.VipClsMode?.PreferentialType == "1" ||
+                                mainVip.VipClsMode?.PreferentialType == "2" ||
+                                    mainVip.VipClsMode?.PreferentialType == "3")
                         {
                             //会员折扣电子 = 等级折扣*商品电子折扣
                             double itemVipDiscount = this.getNewDiscount(mainVip, itemObj);
