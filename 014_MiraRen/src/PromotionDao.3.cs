@@ -120,10 +120,9 @@ namespace MiraRen
                 listPara.Add(new SQLiteParameter("@BeginDate", _dt.ToString("yyyy-MM-dd")));
                 listPara.Add(new SQLiteParameter("@EndDate", _dt.ToString("yyyy-MM-dd")));
                 listPara.Add(new SQLiteParameter("@WeekDay", ((int)_dt.DayOfWeek).ToString("d")));
-                // Unlike the other queries, @Day is passed bare here rather than wrapped as
-                // "%,day,%", so any day filter that uses LIKE with it matches differently for this
-                // query.
-                listPara.Add(new SQLiteParameter("@Day", _dt.Day.ToString()));
+                // As in the other queries, @Day is wrapped as "%,day,%" so the shared day filter
+                // matches the same way for this query.
+                listPara.Add(new SQLiteParameter("@Day", "%," + _dt.Day.ToString() + ",%"));
                 listPara.Add(new SQLiteParameter("@BeginTime", _dt.ToString("HHmm")));
                 listPara.Add(new SQLiteParameter("@EndTime", _dt.ToString("HHmm")));
                 listPara.Add(new SQLiteParameter("@ItemId", itemObj.Id));
@@ -192,11 +191,11 @@ namespace MiraRen
                     //非验收模式
                     if (IsYs == false)
                     {
-                        // VipClsMode is dereferenced here without a null check, so a member
-                        // reaching this branch must have a class.
-                        if (mainVip.VipClsMode.PreferentialType == "1" ||
+                        // A member without a class does not take the class preferential types.
+                        if (mainVip.VipClsMode != null &&
+                            (mainVip.VipClsMode.PreferentialType == "1" ||
                             mainVip.VipClsMode.PreferentialType == "2" ||
-                            mainVip.VipClsMode.PreferentialType == "3")
+                            mainVip.VipClsMode.PreferentialType == "3"))
                         {
                             double newDiscount = getNewDiscount(mainVip, itemObj);
                             // The member discount applies only when the item allows POS
@@ -387,9 +386,9 @@ namespace MiraRen
             //获取当前系统时间
             DateTime _dt = DateTime.Now;
             string VipClsId = string.Empty;//会员的分类ID
-            if (mainVip != null)
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
-                // VipClsMode is read without a null check whenever a member is given.
+                // VipClsMode is read whenever a member with a class is given.
                 VipClsId = mainVip.VipClsMode.Id;
             }
             string strSql = string.Format(@"SELECT  A.Id
@@ -445,7 +444,7 @@ namespace MiraRen
             //获取当前系统时间
             DateTime _dt = DateTime.Now;
             string VipClsId = string.Empty;//会员的分类ID
-            if (mainVip != null)
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
                 VipClsId = mainVip.VipClsMode.Id;
             }
@@ -503,7 +502,7 @@ namespace MiraRen
             //获取当前系统时间
             DateTime _dt = DateTime.Now;
             string VipClsId = string.Empty;//会员的分类ID
-            if (mainVip != null)
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
                 VipClsId = mainVip.VipClsMode.Id;
             }
