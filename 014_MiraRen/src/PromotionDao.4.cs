@@ -99,7 +99,7 @@ namespace MiraRen
         public DataTable OutSideItems(string PromotionId)
         {
             DataTable Dt = new DataTable();
-            string sql = string.Format(@" SELECT ItemId,Barcode,SheetId FROM dbo.PromotionOutsideItem where SheetId = @Id");
+            string sql = string.Format(@" SELECT ItemId,Barcode,SheetId FROM PromotionOutsideItem where SheetId = @Id");
             List<SQLiteParameter> parameterList = new List<SQLiteParameter>();
             parameterList.Add(new SQLiteParameter("@Id", PromotionId));
             return ExecuteDataTable_Base(sql, parameterList.ToArray());
@@ -120,9 +120,8 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类别
             string VipClsId = string.Empty;
-            // Only a null member is guarded here. A member that is present must have a VipClsMode
-            // for its Id to be read.
-            if (mainVip != null)
+            // A member without a VipClsMode is treated like no member.
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
                 VipClsId = mainVip.VipClsMode.Id;
             }
@@ -178,7 +177,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -233,7 +232,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -288,7 +287,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -346,7 +345,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类别
             string VipClsId = string.Empty;
-            if (mainVip != null)
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
                 VipClsId = mainVip.VipClsMode.Id;
             }
@@ -401,7 +400,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -454,7 +453,7 @@ namespace MiraRen
             DateTime currentDateTime = DateTime.Now;
             //会员卡类
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
