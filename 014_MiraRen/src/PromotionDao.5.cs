@@ -29,9 +29,8 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            // A member without a class is only guarded in AllGift. Here VipClsMode is read
-            // directly.
-            if (vipMain != null)
+            // A member without a class is treated like no member, as in AllGift.
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -118,7 +117,7 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -184,7 +183,7 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -243,7 +242,7 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -369,7 +368,7 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
@@ -550,7 +549,7 @@ namespace MiraRen
             DateTime datetNow = System.DateTime.Now;
 
             string VipClsId = string.Empty;
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 VipClsId = vipMain.VipClsMode.Id;
             }
