@@ -40,7 +40,7 @@ namespace MiraRen
             // in VipClsId to match, and PromotionFlag 2 matches only an empty or "%" VipClsId.
             string vipClsId = string.Empty;
 
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 vipClsId = vipMain.VipClsMode.Id;
             }
@@ -123,7 +123,7 @@ namespace MiraRen
 
             string vipClsId = string.Empty;
 
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 vipClsId = vipMain.VipClsMode.Id;
             }
@@ -183,7 +183,7 @@ namespace MiraRen
 
             string vipClsId = string.Empty;
 
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 vipClsId = vipMain.VipClsMode.Id;
             }
@@ -246,7 +246,7 @@ namespace MiraRen
 
             string vipClsId = string.Empty;
 
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 vipClsId = vipMain.VipClsMode.Id;
             }
@@ -322,7 +322,7 @@ namespace MiraRen
 
             string vipClsId = string.Empty;
 
-            if (vipMain != null)
+            if (vipMain != null && vipMain.VipClsMode != null)
             {
                 vipClsId = vipMain.VipClsMode.Id;
             }
@@ -402,9 +402,9 @@ namespace MiraRen
             inputParam.Add(new SQLiteParameter("@BeginDate", nowDate.ToString("yyyy-MM-dd")));
             inputParam.Add(new SQLiteParameter("@EndDate", nowDate.ToString("yyyy-MM-dd")));
             inputParam.Add(new SQLiteParameter("@WeekDay", nowDate.DayOfWeek.ToString("d")));
-            // This @Day is the bare day number, without commas, unlike the other methods, so any
-            // PromotionDayFliter clause that uses @Day sees a different pattern here.
-            inputParam.Add(new SQLiteParameter("@Day", nowDate.Day.ToString()));
+            // This @Day is wrapped in commas like the other methods, so PromotionDayFliter
+            // matches it against the same comma-list pattern.
+            inputParam.Add(new SQLiteParameter("@Day", "%," + nowDate.Day.ToString() + ",%"));
             inputParam.Add(new SQLiteParameter("@BeginTime", nowDate.ToString("HHmm")));
             inputParam.Add(new SQLiteParameter("@EndTime", nowDate.ToString("HHmm")));
             inputParam.Add(new SQLiteParameter("@itemId", itemID));
@@ -506,7 +506,7 @@ namespace MiraRen
             {
 
                 vipId = vipMain.Id;
-                vipClsId = vipMain.VipClsMode.Id;
+                vipClsId = vipMain.VipClsMode?.Id ?? string.Empty;
 
                 // 0001-01-01 and 1900-01-01 are taken as "no birthday", so they are not turned
                 // into a real birthday. A Birthday text that cannot be parsed makes
@@ -587,7 +587,7 @@ namespace MiraRen
             if (vipMain != null)
             {
                 vipId = vipMain.Id;
-                vipClsId = vipMain.VipClsMode.Id;
+                vipClsId = vipMain.VipClsMode?.Id ?? string.Empty;
                 if (!string.IsNullOrEmpty(vipMain.Birthday)
                    && Convert.ToDateTime(vipMain.Birthday).CompareTo(DateTime.Parse("0001-1-1 0:00:00")) != 0
                    && Convert.ToDateTime(vipMain.Birthday).CompareTo(DateTime.Parse("1900-01-01 00:00:00")) != 0)

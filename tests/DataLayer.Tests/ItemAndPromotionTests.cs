@@ -37,5 +37,18 @@ namespace DataLayer.Tests
             Assert.Equal(1.99, bll.GetItemPS("01", MasterData.ItemId, 2.5));
             Assert.Equal(0, bll.GetItemPS("01", "999999", 2.5));
         }
+
+        [Fact]
+        public void SpecialPriceOnDaysOfTheMonth_AppliesOnThoseDays()
+        {
+            int today = DateTime.Now.Day, other = today % 28 + 1;
+            TestDb.ExecBase("insert into Item(Id,Barcode,Name,UnitId,RetailPrice,ItemStatus,ParentId,ItemClsId) values('100013','6900000000133','Pear','U1',3,'0','','01')");
+            TestDb.ExecBase(@"insert into Promotion(Id,PromotionFun,BranchId,BeginDate,EndDate,PromotionFlag,PromotionDayType,PromotionDayStr,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
+                              values('PS13','6','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','1',@Days,'0000000','0000','2359',1,1,'2024-01-01')",
+                new SQLiteParameter("@Days", other + "," + today));
+            TestDb.ExecBase("insert into PromotionEntry(SheetId,ItemId,PromotionPrice,EffectFlag) values('PS13','100013',2.2,'1')");
+
+            Assert.Equal(2.2, new PromotionBLL().GetItemPS("01", "100013", 3));
+        }
     }
 }
