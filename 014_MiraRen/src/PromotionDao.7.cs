@@ -39,7 +39,7 @@ namespace MiraRen
             {
                 VipId = vipMain.Id;
                 //会员等级
-                vipClsId = vipMain.VipClsMode.Id;
+                vipClsId = vipMain.VipClsMode?.Id ?? string.Empty;
                 // Birthdays stored as the minimum DateTime or as 1900-01-01 are treated as unset
                 // and leave both birthday strings empty. A non-empty value that cannot be parsed
                 // throws here.
@@ -115,7 +115,7 @@ namespace MiraRen
             {
                 VipId = vipMain.Id;
                 //会员等级
-                vipClsId = vipMain.VipClsMode.Id;
+                vipClsId = vipMain.VipClsMode?.Id ?? string.Empty;
                 if (!string.IsNullOrEmpty(vipMain.Birthday)
                     && Convert.ToDateTime(vipMain.Birthday).CompareTo(DateTime.Parse("0001-1-1 0:00:00")) != 0
                     && Convert.ToDateTime(vipMain.Birthday)!= DateTime.Parse("1900-01-01 00:00:00"))
@@ -198,9 +198,9 @@ namespace MiraRen
                               AND ((A.PromotionDayType='0' AND substr(A.WeekdayStr, {3}+1 ,1)='1') OR (A.PromotionDayType='1' AND ',' || A.PromotionDayStr || ',' like '%,{4},%'))
                               AND A.EndDate >= datetime('{1}') AND A.BeginDate <=datetime('{1}') ", branchId, System.DateTime.Now.ToString("yyyy-MM-dd"), System.DateTime.Now.ToString("HHmm"), ((int)System.DateTime.Now.DayOfWeek).ToString("d"), now.Day.ToString());
             param.Add(new SQLiteParameter("@BranchId", "%," + branchId + ",%"));
-            // A level-specific promotion is included only when the member has a level. VipClsMode
-            // must then be non-null.
-            if (vipMain != null && !string.IsNullOrEmpty(vipMain.VipClsId))
+            // A level-specific promotion is included only when the member has a level and its
+            // VipClsMode is loaded.
+            if (vipMain != null && !string.IsNullOrEmpty(vipMain.VipClsId) && vipMain.VipClsMode != null)
             { //下游如果存在会员则 优惠促销类型为指定等级的赠券同时查出
                 sql = sql + @" AND (A.PromotionFlag='0' OR A.PromotionFlag='3' OR (A.PromotionFlag='1' AND A.VipClsId like @VipClsId))";
                 param.Add(new SQLiteParameter("@VipClsId", "%," + vipMain.VipClsMode.Id + ",%"));
@@ -244,7 +244,7 @@ namespace MiraRen
             }
             DateTime now = DateTime.Now;
             string vipClsId = string.Empty;
-            if (mainVip != null)
+            if (mainVip != null && mainVip.VipClsMode != null)
             {
                 vipClsId = mainVip.VipClsMode.Id;
             }
@@ -472,7 +472,7 @@ namespace MiraRen
                 string sql = @"        SELECT DISTINCT
                                                             DiscountValue ,
                                                             fd.ReuseFlag ,
-                                                            ItemId ,
+                                                            fde.ItemId ,
                                                             ItemClsId ,
                                                             fd.DiscountFlag
                                                     FROM    CommonDiscountCodeEntry fde
@@ -490,13 +490,13 @@ namespace MiraRen
                                                     SELECT DISTINCT
                                                             DiscountValue ,
                                                             fd.ReuseFlag ,
-                                                            ItemId ,
+                                                            fde.ItemId ,
                                                             ItemClsId ,
                                                             fd.DiscountFlag
                                                     FROM    CommonDiscountCodeEntry fde
                                                             LEFT JOIN CommonDiscountCode fd ON fde.SheetId = fd.Id
                                                             LEFT JOIN dbo.DiscountCodeByItem dc ON fde.FlowId = dc.EntryId
-                                                    WHERE   DiscountCode = @Id
+                                                    WHERE   dc.DiscountCode = @Id
                                                             AND fde.ItemId = @ItemId
                                                             AND datetime(@Now) > fd.DBeginDate
                                                             AND datetime(@Now) <= fd.DEndDate
@@ -556,7 +556,7 @@ namespace MiraRen
             {
                 VipId = vipMain.Id;
                 //会员等级
-                vipClsId = vipMain.VipClsMode.Id;
+                vipClsId = vipMain.VipClsMode?.Id ?? string.Empty;
                 if (!string.IsNullOrEmpty(vipMain.Birthday)
                     && Convert.ToDateTime(vipMain.Birthday).CompareTo(DateTime.Parse("0001-1-1 0:00:00")) != 0
                     && Convert.ToDateTime(vipMain.Birthday) != DateTime.Parse("1900-01-01 00:00:00"))
