@@ -73,9 +73,9 @@ namespace MiraRen
             if (vipClsId != "")
             {
                 // A scheme with no class list applies to all classes. Otherwise the id must appear
-                // followed by a comma, so "12" matches "3,12," but not "123,". The list must end
-                // with a comma for its last id to match.
-                sql += " and (length(a.VipClsIdStr)=0 or a.VipClsIdStr is null or a.VipClsIdStr like '%' || @vipClsId || ',%')";
+                // between commas, a leading comma being added to the list, so "12" matches "3,12,"
+                // but not "112,". The list must end with a comma for its last id to match.
+                sql += " and (length(a.VipClsIdStr)=0 or a.VipClsIdStr is null or (',' || a.VipClsIdStr) like ('%,' || @vipClsId || ',%'))";
                 paramList.Add(new SQLiteParameter("@vipClsId", vipClsId));
             }
 
