@@ -103,10 +103,9 @@ namespace MiraRen
             DataPath_Sale = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDataSales"].ToString());
 
             DataName = dataSource;
-            // Journal Mode=Off and Synchronous=OFF drop the rollback journal and the fsync calls.
-            // Writes get faster, but a crash partway through a write is not protected by a
-            // journal.
-            _BaseConnectionString = string.Format(@"Data Source={0};Version=3;Journal Mode=Off;Synchronous=OFF;", dataSource);
+            // Synchronous=OFF drops the fsync calls. Writes get faster, but a power loss partway
+            // through a write may leave the file damaged.
+            _BaseConnectionString = string.Format(@"Data Source={0};Version=3;Synchronous=OFF;", dataSource);
         }
         /// <summary>
         /// 没有Base库文件时，按程序内置的表结构（BaseSchema.sql）新建Base库
@@ -133,7 +132,7 @@ namespace MiraRen
         /// </summary>
         public static void CreateConnectionString_Back(string dataSource)
         {
-            _BackConnectionString = string.Format(@"Data Source={0};Version=3;Journal Mode=Off;Synchronous=OFF;", dataSource);
+            _BackConnectionString = string.Format(@"Data Source={0};Version=3;Synchronous=OFF;", dataSource);
         }
         /// <summary>
         /// Each file is compacted on its own connection with no open transaction, because SQLite
@@ -194,8 +193,7 @@ namespace MiraRen
             DataPath_Sale = Path.Combine(new FileInfo(_Assembly.Location).Directory.FullName, ConfigurationManager.AppSettings["SQLiteDataSales"].ToString());
  
             DataName = dataSource;
-            // Unlike Base and Back, the sales file keeps SQLite's default journal and sync
-            // settings.
+            // Unlike Base and Back, the sales file keeps SQLite's default sync setting.
             _SaleConnectionString = string.Format(@"Data Source={0}", dataSource);
         }
 
