@@ -912,6 +912,36 @@ namespace MiraRen
         }
 
         /// <summary>
+        /// Rolls back the shared Back transaction, disposes its connection and releases the mutex.
+        /// </summary>
+        public static bool RollbackTransaction_Back()
+        {
+            bool result = false;
+            try
+            {
+                if (_BackTransaction != null)
+                {
+                    _BackTransaction.Rollback();
+
+                    _BackConnection.Close();
+                    _BackConnection.Dispose();
+                    _BackConnection = null;
+
+                    result = true;
+                }
+            }
+            catch
+            {
+                result = false;
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
+            return result;
+        }
+
+        /// <summary>
         /// 回滚一系列事务SQLite连接（至少一个）
         /// </summary>
         /// <param name="transactions"></param>

@@ -121,9 +121,9 @@ namespace MiraRen
 
         public void Upload(DataTable dt, List<TableStruct> tableStructs)
         {
+            var transaction = SQLiteHelper.GetTransaction_Back();
             try
             {
-                var transaction = SQLiteHelper.GetTransaction_Back();
                 foreach (var item2 in CreateInsertSql(dt, tableStructs))
                 {
                     SQLiteHelper.ExecuteNonQuery_Back(item2.Item1, transaction, item2.Item2);
@@ -131,12 +131,10 @@ namespace MiraRen
             }
             catch (Exception)
             {
+                SQLiteHelper.RollbackTransaction_Back();
                 throw;
             }
-            finally
-            {
-                SQLiteHelper.CommitTransaction_Back();
-            }
+            SQLiteHelper.CommitTransaction_Back();
         }
 
         public void UploadAfterFirst(DataTable dt, List<TableStruct> tableStructs)
@@ -206,12 +204,10 @@ namespace MiraRen
             }
             catch (Exception)
             {
+                SQLiteHelper.RollbackTransaction_Back();
                 throw;
             }
-            finally
-            {
-                SQLiteHelper.CommitTransaction_Back();
-            }
+            SQLiteHelper.CommitTransaction_Back();
         }
 
         class SqlEntity
@@ -270,7 +266,7 @@ namespace MiraRen
                     }
                     foreach (var f in exculdeFields)
                     {
-                        sqliteParameters.Add(new System.Data.SQLite.SQLiteParameter("@" + f, row[f]));
+                        sqliteParameters.Add(new System.Data.SQLite.SQLiteParameter("@" + f, row[f].ToString().Trim()));
                     }
                     sqlstring = string.Format("update {0} set {1} where {2}", QuoteIdentifier(dt.TableName), fieldSql.ToString().TrimEnd(','), where2);
                     SQLiteHelper.ExecuteNonQuery_Back(sqlstring, transaction, sqliteParameters.ToArray());
@@ -311,9 +307,9 @@ namespace MiraRen
 
         public void ClearTable(string table, List<TableStruct> tableStructs)
         {
+            var transaction = SQLiteHelper.GetTransaction_Back();
             try
             {
-                var transaction = SQLiteHelper.GetTransaction_Back();
                 string sqlstring = "Select count(1) From sqlite_master where tbl_name=@TableName and type ='table'";
                 var masterParameters = new System.Data.SQLite.SQLiteParameter[] { new System.Data.SQLite.SQLiteParameter("@TableName", table) };
                 if (Convert.ToInt32(SQLiteHelper.ExecuteScalar_Back(sqlstring, masterParameters)) > 0)
@@ -348,12 +344,10 @@ namespace MiraRen
             }
             catch (Exception)
             {
+                SQLiteHelper.RollbackTransaction_Back();
                 throw;
             }
-            finally
-            {
-                SQLiteHelper.CommitTransaction_Back();
-            }
+            SQLiteHelper.CommitTransaction_Back();
         }
 
         public void ClearTable(string table)
