@@ -220,17 +220,19 @@ namespace MiraRen
         /// </summary>
         public void UpdateVipCls(string VipId, string VipClsId)
         {
-            GetTransaction_Base();
+            SQLiteTransaction trans = GetTransaction_Base();
             try
             {
                 string strSql = "update Vip set VipClsId=@VipClsId where Id=@Id";
                 var param = new List<SQLiteParameter>();
                 param.Add(new SQLiteParameter("@Id", VipId));
                 param.Add(new SQLiteParameter("@VipClsId", VipClsId));
-                ExecuteNonQuery_Base(strSql, param.ToArray());
+                ExecuteNonQuery_Base(strSql, trans, param.ToArray());
+                CommitTransaction_Base();
             }
             catch (Exception ex)
             {            
+                RollbackTransaction_Base();
                 throw ex;
             }
         }
@@ -337,6 +339,7 @@ namespace MiraRen
             // writes the sheet with no lines.
             foreach (VipRechargeEntry vipRechargeEntryModel in vipRecharge.VipRechargeEntryList)
             {
+                vipRechargeEntryParameters2.Clear();
                 vipRechargeEntryParameters2.Add(new SQLiteParameter("@SheetId", vipRechargeEntryModel.SheetId));
                 vipRechargeEntryParameters2.Add(new SQLiteParameter("@Sequence", vipRechargeEntryModel.Sequence));
                 vipRechargeEntryParameters2.Add(new SQLiteParameter("@PayWay", vipRechargeEntryModel.PayWay));
@@ -353,6 +356,7 @@ namespace MiraRen
 
             #endregion
 
+            CommitTransaction_Base();
             // The method returns true whenever no statement throws. A failure surfaces as an
             // exception, not as false.
             return true;
