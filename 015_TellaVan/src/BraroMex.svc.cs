@@ -271,6 +271,12 @@ namespace TellaVan
 
             try
             {
+                if (!DecryUtil.DecryToken(token))
+                {
+                    this.AddInvalidAccessLog(token, "GetAuthSiteType");
+                    return tbl;
+                }
+
                 string sql = "select Id,Name,SortId from AuthSiteType where IsEnable='0' and ProductId='" + EscapeSql(productId) + "' ";
 
                 DbOpr br = new DbOpr();
