@@ -97,11 +97,11 @@ namespace CybeLix
         public static string PostForm(string url, NameValueCollection postData, int timeout = 10000)
         {
             StringBuilder sb = new StringBuilder();
-            // Keys and values are not URL-encoded. The leading '&' of the first pair is removed by
+            // Keys and values are URL-encoded. The leading '&' of the first pair is removed by
             // the Trim below. For example, {a=1, b=2} becomes "a=1&b=2".
             foreach (string k in postData.Keys)
             {
-                sb.AppendFormat("&{0}={1}", k, postData.Get(k));
+                sb.AppendFormat("&{0}={1}", WebUtility.UrlEncode(k), WebUtility.UrlEncode(postData.Get(k)));
             }
             var bytes = Encoding.UTF8.GetBytes(sb.ToString().Trim('&'));
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
