@@ -268,7 +268,7 @@ namespace CybeLix
             string paramStr = string.Format("{0}templateId={1}&templateName={2}&branchId={3}", p1, templateId, templateName, branchId);
             string sign = SignHelper.Sign(paramStr);
             string url = string.Format("{0}/posapi/Sheet/GetEnquiryTemplate?templateId={1}&templateName={2}&branchId={3}&sign={4}",
-                BaseAddress, templateId, templateName, branchId, sign);
+                BaseAddress, Uri.EscapeDataString(templateId ?? ""), Uri.EscapeDataString(templateName ?? ""), branchId, sign);
             string res = HttpUtility.Get(url);
             ApiResponse<DataTable> responseModel = null;
             try
@@ -1333,7 +1333,7 @@ namespace CybeLix
             string paramStr = string.Format("{0}sqlColumns={1}&sqlFromTables={2}&sqlWhere={3}", p1, sqlColumns, sqlFromTables, sqlWhere);
             string sign = SignHelper.Sign(paramStr);
             string url = string.Format("{0}/posapi/Sheet/GetTableBySql?sqlColumns={1}&sqlFromTables={2}&sqlWhere={3}&sign={4}",
-                BaseAddress, sqlColumns, sqlFromTables, sqlWhere, sign);
+                BaseAddress, Uri.EscapeDataString(sqlColumns ?? ""), Uri.EscapeDataString(sqlFromTables ?? ""), Uri.EscapeDataString(sqlWhere ?? ""), sign);
             string res = HttpUtility.Get(url);
             ApiResponse<DataTable> responseModel = null;
             try
@@ -1740,7 +1740,7 @@ namespace CybeLix
             string paramStr = string.Format("{0}operId={1}&operBranchId={2}&BranchId={3}&sheetType={4}&CustomerId={5}&CustomerName={6}&Mobile={7}&SuperGrantFlag={8}", p1, operId, operBranchId, BranchId, sheetType, CustomerId, CustomerName, Mobile, SuperGrantFlag);
             string sign = SignHelper.Sign(paramStr);
             string url = string.Format("{0}/posapi/Sheet/GetCustomerListByParam?operId={1}&operBranchId={2}&BranchId={3}&sheetType={4}&CustomerId={5}&CustomerName={6}&Mobile={7}&SuperGrantFlag={8}&sign={9}",
-                BaseAddress, operId, operBranchId, BranchId, sheetType, CustomerId, CustomerName, Mobile, SuperGrantFlag, sign);
+                BaseAddress, operId, operBranchId, BranchId, sheetType, Uri.EscapeDataString(CustomerId ?? ""), Uri.EscapeDataString(CustomerName ?? ""), Uri.EscapeDataString(Mobile ?? ""), SuperGrantFlag, sign);
             string res = HttpUtility.Get(url);
             ApiResponse<DataTable> responseModel = null;
             try

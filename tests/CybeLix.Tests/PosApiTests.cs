@@ -122,6 +122,18 @@ namespace CybeLix.Tests
         }
 
         [Fact]
+        public void TableBySql_FindsASheetWhoseMemoHoldsPlusAndHash()
+        {
+            Store store = Start();
+            store.Add("Sheet.StockAdjust", JObject.Parse("{\"Id\":\"SA0001\",\"Memo\":\"A+B #1\"}"));
+            store.Add("Sheet.StockAdjust", JObject.Parse("{\"Id\":\"SA0002\",\"Memo\":\"A B\"}"));
+
+            var table = new SheetClient().GetTableBySql("a.Id", "StockAdjust a", "and a.Memo = 'A+B #1'");
+
+            Assert.Equal(new[] { "SA0001" }, table.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Id"]).ToArray());
+        }
+
+        [Fact]
         public void WrongSign_IsRefusedWithTheSignErrorCode()
         {
             Start(appKey: "K1");
