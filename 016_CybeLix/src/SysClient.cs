@@ -637,7 +637,7 @@ namespace CybeLix
 			string token = "";
 			//组合生成签名序列
 			string stringA = string.Format("{0}type={1}&filter={2}&state={3}",token,type,filter,state);
-			string strUrl = string.Format("{0}/posapi/Sys/GetBaseInfoByIdOrName?type={1}&filter={2}&state={3}",baseAddress,type,filter,state);            
+			string strUrl = string.Format("{0}/posapi/Sys/GetBaseInfoByIdOrName?type={1}&filter={2}&state={3}",baseAddress,type,Uri.EscapeDataString(filter ?? ""),state);            
             string signStr = SignHelper.Sign(stringA);
 			strUrl = string.Format("{0}&sign={1}",strUrl,signStr);            
             //发送请求
