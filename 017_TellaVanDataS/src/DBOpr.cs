@@ -292,6 +292,7 @@ namespace TellaVan.DataS
 			paramName = BaseUtil.VarToStr(paramName);
 			RemoveParam(paramName);
 			if (paramName.Substring(0, 1) == ":") paramName = paramName.Substring(1);
+			if (paramName.Substring(0, 1) != "@") paramName = "@" + paramName;
 			(Command as SqlCommand).Parameters.Add(paramName, SqlDbType.Decimal);
 			(Command as SqlCommand).Parameters[paramName].Direction =
 				ParameterDirection.Output;
@@ -402,6 +403,7 @@ namespace TellaVan.DataS
 		/// </summary>
 		public IDataReader GetReader(string aSQL) {
             TraceSQL(aSQL);
+            Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.CommandText = aSQL;
             Command.Transaction = _ActiveTrans;
@@ -452,6 +454,7 @@ namespace TellaVan.DataS
 		/// </summary>
 		public object GetScalar(string sqlStr) {
 			TraceSQL(sqlStr);
+			Command.CommandType = CommandType.Text;
 			Command.CommandText = sqlStr;
 			Command.Connection = Connection;
 			Command.Transaction = _ActiveTrans;
@@ -483,6 +486,7 @@ namespace TellaVan.DataS
 		public DataTable GetTable(string aSQL) {
 			TraceSQL(aSQL);
 			DataTable aTable = new DataTable();
+			Command.CommandType = CommandType.Text;
 			Command.Connection = Connection;
 			Command.Transaction = _ActiveTrans;
 			Command.CommandText = aSQL;
@@ -618,7 +622,7 @@ namespace TellaVan.DataS
 
 		public int InsertAutoInc(string tablename, Hashtable valuelist) {
 			Insert(tablename, valuelist);
-			int a = Convert.ToInt32(GetScalar(String.Format("select IDENT_CURRENT('{0}')", tablename)));
+			int a = Convert.ToInt32(GetScalar("select @@IDENTITY"));
 			return a;
 		}
 
