@@ -106,16 +106,31 @@ namespace TellaVan.DataS
                 {
                     DataTable targetTable = new DataTable();
                     DataTable schemaTable = reader.GetSchemaTable();
+                    ArrayList ordinals = new ArrayList();
                     for (int i = 0; i < schemaTable.Rows.Count; i++)
                     {
                         dataRow = schemaTable.Rows[i];
                         string columnName = (string)dataRow["ColumnName"];
+                        bool isExist = false;
+                        foreach (DataColumn col in targetTable.Columns)
+                        {
+                            if (col.ColumnName == columnName)
+                            {
+                                isExist = true;
+                                break;
+                            }
+                        }
+                        if (isExist)
+                        {
+                            continue;
+                        }
                         DataColumn column = new DataColumn(columnName, (Type)dataRow["DataType"]);
                         targetTable.Columns.Add(column);
+                        ordinals.Add(i);
                     }
                     dataRow = targetTable.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
-                        dataRow[i] = reader.GetValue(i);
+                    for (int i = 0; i < ordinals.Count; i++)
+                        dataRow[i] = reader.GetValue((int)ordinals[i]);
                     targetTable.Rows.Add(dataRow);
                 }
             }
@@ -139,18 +154,33 @@ namespace TellaVan.DataS
             try
             {
                 DataTable schemaTable = reader.GetSchemaTable();
+                ArrayList ordinals = new ArrayList();
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
                     dataRow = schemaTable.Rows[i];
                     string columnName = (string)dataRow["ColumnName"];
+                    bool isExist = false;
+                    foreach (DataColumn col in targetTable.Columns)
+                    {
+                        if (col.ColumnName == columnName)
+                        {
+                            isExist = true;
+                            break;
+                        }
+                    }
+                    if (isExist)
+                    {
+                        continue;
+                    }
                     DataColumn column = new DataColumn(columnName, (Type)dataRow["DataType"]);
                     targetTable.Columns.Add(column);
+                    ordinals.Add(i);
                 }
                 while (reader.Read())
                 {
                     dataRowDemo = targetTable.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
-                        dataRowDemo[i] = reader.GetValue(i);
+                    for (int i = 0; i < ordinals.Count; i++)
+                        dataRowDemo[i] = reader.GetValue((int)ordinals[i]);
                     targetTable.Rows.Add(dataRowDemo);
                     list.Add(dataRowDemo);
                 }
