@@ -86,9 +86,12 @@ namespace TellaVan.DataS
 
                     }// foreach
 
-                    // A T2 property with no public setter throws here, which also stops every
-                    // later member from being copied.
+                    // A T2 property with no setter is skipped, so later members are still copied.
                     foreach (PropertyInfo pi2 in pis2) {
+                        if (!pi2.CanWrite)
+                        {
+                            continue;
+                        }
                         PropertyInfo pi = null;
                         FieldInfo fi = null;
                         Boolean b = false;
