@@ -68,7 +68,7 @@ namespace TellaVan.DataS
             {
                 return "abc";
             }
-            else if (idPropName == "ResellerName")
+            else if (idPropName == "ResellerId")
             {
                 return "def";
             }
