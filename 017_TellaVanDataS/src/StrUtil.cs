@@ -105,7 +105,7 @@ namespace TellaVan.DataS
             string strOut = strInput;
             if (strOut.IndexOf("[") >= 0 && strOut.IndexOf("]") >= 0 && strOut.IndexOf("[") < strOut.IndexOf("]"))
             {
-                strOut = strOut.Substring(strOut.IndexOf("[") + 1, strOut.IndexOf("]") - 1);
+                strOut = strOut.Substring(strOut.IndexOf("[") + 1, strOut.IndexOf("]") - strOut.IndexOf("[") - 1);
             }
             return strOut;
         }
