@@ -148,8 +148,8 @@ namespace TellaVan.DataS
             if (valueType == typeof(decimal))
                 return ((value == DBNull.Value) || (value == null)) ? 0.0m : Convert.ToDecimal(value);
 
-            if (valueType == typeof(string))
-                return ((value == DBNull.Value) || (value == null)) ? "0" : Convert.ToString(value);
+            if (valueType == typeof(int))
+                return ((value == DBNull.Value) || (value == null)) ? 0 : Convert.ToInt32(value);
 
             if (valueType == typeof(bool))
                 return (value != DBNull.Value) && (value != null) && ((BaseUtil.VarToStr(value) != "N") && (BaseUtil.VarToStr(value) == "Y" || BaseUtil.VarToStr(value) != "0" && (BaseUtil.VarToStr(value) == "1" || Convert.ToBoolean(value))));
