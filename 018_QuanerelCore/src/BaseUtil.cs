@@ -169,12 +169,11 @@ namespace Quanerel.Core
         /// <returns></returns>
         public static DateTime VarToDate(object o, DateTime? defVal)
         {
-            // If parsing fails, TryParse overwrites dt with DateTime.MinValue, so the default
-            // survives only for empty input.
             DateTime dt = defVal==null?TimeUtil.MinDate:defVal.Value;
             if (!IsEmpty(o))
             {
-                DateTime.TryParse(VarToStr(o), out dt);
+                DateTime parsed;
+                if (DateTime.TryParse(VarToStr(o), out parsed)) dt = parsed;
             }
             return dt;
         }
@@ -331,7 +330,8 @@ namespace Quanerel.Core
                 if (s==null) {
                     continue;
                 }
-                if (s.GetType().GetProperty(propName).GetValue(s, null).Equals(propValue))
+                object v = s.GetType().GetProperty(propName).GetValue(s, null);
+                if (v != null && v.Equals(propValue))
                 {
                     o=s;
                     break;
@@ -481,8 +481,8 @@ namespace Quanerel.Core
                     
                 case DateSpaceFlagEnum.Year:
                     return Tuple.Create<DateTime, DateTime>(
-                        new DateTime(baseTime.Year, 1, 1),
-                        (new DateTime(baseTime.Year, 1, 1)).AddYears(1)
+                        new DateTime(baseTime.Year, 1, 1).AddYears(offSet),
+                        (new DateTime(baseTime.Year, 1, 1)).AddYears(offSet + 1)
                         );
                 default:
                     throw new Exception("没有传入正确的区间标志");
