@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using System.Web.Hosting;
 using System.IO;
 using System.Xml;
 
@@ -7,15 +8,16 @@ namespace Quanerel.Core.Config
 {
     /// <summary>
     /// Static cache over ~/Config/Settings.xml; every read and write goes through one shared
-    /// XmlDocument with no locking.
+    /// XmlDocument guarded by a single lock.
     /// </summary>
     public class SettingsConfig
     {
+        private static readonly object _syncRoot = new object();
         private static XmlDocument _xmlDoc;
 
         /// <summary>
-        /// Loads on first use of the type, so it needs a live HttpContext then, or the type
-        /// initializer fails for the rest of the process.
+        /// Loads on first use of the type; paths are resolved through the hosting environment,
+        /// so no live HttpContext is needed.
         /// </summary>
         static SettingsConfig()
         {
@@ -28,8 +30,8 @@ namespace Quanerel.Core.Config
             {
                 return _xmlDoc;
             }
-            // MapPath needs HttpContext.Current, which is null outside a request thread.
-            string physicalPath = HttpContext.Current.Server.MapPath("~/Config");
+            // HostingEnvironment.MapPath works outside a request thread as well.
+            string physicalPath = HostingEnvironment.MapPath("~/Config");
 
             string xmlFilename = Path.Combine(physicalPath, "Settings.xml");
             if (!File.Exists(xmlFilename))
@@ -44,7 +46,7 @@ namespace Quanerel.Core.Config
 
         private static void Save()
         {
-            string physicalPath = HttpContext.Current.Server.MapPath("~/Config");
+            string physicalPath = HostingEnvironment.MapPath("~/Config");
             string xmlFilename = Path.Combine(physicalPath, "Settings.xml");
             _xmlDoc.Save(xmlFilename);
         }
@@ -70,12 +72,15 @@ namespace Quanerel.Core.Config
                 throw new System.ArgumentNullException(key);
             }
 
-            XmlNode node = FindNode(key);
-            if (node != null)
+            lock (_syncRoot)
             {
-                XmlAttribute attr = node.Attributes["value"];
-                if (attr != null)
-                    return attr.Value;
+                XmlNode node = FindNode(key);
+                if (node != null)
+                {
+                    XmlAttribute attr = node.Attributes["value"];
+                    if (attr != null)
+                        return attr.Value;
+                }
             }
             // Null means either no such key or a key without a value attribute.
             return null;
@@ -88,24 +93,27 @@ namespace Quanerel.Core.Config
                 throw new System.ArgumentNullException(key);
             }
 
-            XmlNode node = FindNode(key);
-            if (node == null)
+            lock (_syncRoot)
             {
-                // Unknown keys are appended to the root element and written back, so SetValue both
-                // adds and updates.
-                XmlElement e = _xmlDoc.CreateElement("add");
-                e.SetAttribute("key", key);
-                e.SetAttribute("value", value);
+                XmlNode node = FindNode(key);
+                if (node == null)
+                {
+                    // Unknown keys are appended to the root element and written back, so SetValue both
+                    // adds and updates.
+                    XmlElement e = _xmlDoc.CreateElement("add");
+                    e.SetAttribute("key", key);
+                    e.SetAttribute("value", value);
 
-                _xmlDoc.DocumentElement.AppendChild(e);
-            }
-            else
-            {
-                ((XmlElement)node).SetAttribute("value", value);
-            }
+                    _xmlDoc.DocumentElement.AppendChild(e);
+                }
+                else
+                {
+                    ((XmlElement)node).SetAttribute("value", value);
+                }
 
-            // Each call rewrites the whole file immediately.
-            Save();
+                // Each call rewrites the whole file immediately.
+                Save();
+            }
         }
     }
 }
