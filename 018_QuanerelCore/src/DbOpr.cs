@@ -95,11 +95,11 @@ namespace Quanerel.Core
 				OracleConnection conn1=null;
 				SqlConnection conn2=null;
 				if(Kind=="oracle"){
-					conn1=new OracleConnection(Provider.ConnectionString);
+					conn1=new OracleConnection(_InstProvider.ConnectionString);
 					cmd = conn1.CreateCommand();
 					conn1.Open();
 				} else {
-					conn2=new SqlConnection(Provider.ConnectionString);
+					conn2=new SqlConnection(_InstProvider.ConnectionString);
 					cmd = conn2.CreateCommand();
 					conn2.Open();
 				}
@@ -203,6 +203,7 @@ namespace Quanerel.Core
 			}
 		}
 		private static DataProvider _Provider;
+		private DataProvider _InstProvider;
 		#endregion 属性
 		#region Connection 连接器
 		/// <summary>
@@ -214,8 +215,9 @@ namespace Quanerel.Core
 			{
 				if(_ConnY==null)
 				{
-					Provider=new DataProvider(new DataProviderConfig(Kind,_ConnStr));
-					_ConnY=Provider.GetDbConnection();
+					_InstProvider=new DataProvider(new DataProviderConfig(Kind,_ConnStr));
+					Provider=_InstProvider;
+					_ConnY=_InstProvider.GetDbConnection();
 					if(Kind.Equals("oracle"))
 					{
 						_ConnY=_ConnY as OracleConnection;
@@ -498,7 +500,7 @@ namespace Quanerel.Core
 			if(Kind.Equals("oracle"))
 			{
 				if(paramName.Substring(0,1)==":"){ paramName=paramName.Substring(1);}
-				OracleParameter aParam=new OracleParameter(paramName,paramValue);
+				OracleParameter aParam=new OracleParameter(paramName,paramValue?1:0);
 				((OracleCommand)Command).Parameters.Add(aParam);
 			}
 			else if(Kind.Equals("sqlserver"))
@@ -572,7 +574,7 @@ namespace Quanerel.Core
             if (Kind.Equals("oracle"))
             {
                 if (paramName.Substring(0, 1) == ":") { paramName = paramName.Substring(1); }
-                ((OracleCommand)Command).Parameters.Add(paramName, OracleType.Raw).Value = paramValue;
+                ((OracleCommand)Command).Parameters.Add(paramName, OracleType.LongRaw).Value = paramValue;
             }
             else if (Kind.Equals("sqlserver"))
             {
@@ -769,16 +771,30 @@ namespace Quanerel.Core
         public IDataReader GetReader(string aSQL)
         {
             TraceSQL(aSQL);
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
 
+            Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.CommandText = aSQL;
             Command.Transaction = _ActiveTrans;
-            IDataReader aReader = Command.ExecuteReader();
-            if (Kind == "oracle")
+            IDataReader aReader;
+            try
+            {
+                aReader = Command.ExecuteReader();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
+            if (ownTrans)
             {
                 CommitTrans();
             }
@@ -805,7 +821,7 @@ namespace Quanerel.Core
                 }
             }
             if(aValue == null)
-                aValue = null;
+                aValue = DBNull.Value;
         
             return aValue;
         }
@@ -816,7 +832,8 @@ namespace Quanerel.Core
 
             querycmd.CommandText = procname;
             querycmd.CommandType = CommandType.StoredProcedure;
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
@@ -841,8 +858,20 @@ namespace Quanerel.Core
                 }
             }
 
-            IDataReader aReader = querycmd.ExecuteReader();
-            if (Kind == "oracle")
+            IDataReader aReader;
+            try
+            {
+                aReader = querycmd.ExecuteReader();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
+            if (ownTrans)
             {
                 if (querycmd.Transaction != null)
                 {
@@ -863,7 +892,8 @@ namespace Quanerel.Core
         public int Exec(string sqlStr)
         {
             TraceSQL(sqlStr);
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
@@ -871,9 +901,21 @@ namespace Quanerel.Core
             Command.Connection = Connection;
             Command.CommandText = sqlStr;
             Command.Transaction = _ActiveTrans;
-            int i = Command.ExecuteNonQuery();
+            int i;
+            try
+            {
+                i = Command.ExecuteNonQuery();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
             Command.Parameters.Clear();
-            if (Kind == "oracle")
+            if (ownTrans)
             {
                 CommitTrans();
             }
@@ -889,7 +931,8 @@ namespace Quanerel.Core
         public object GetScalar(string sqlStr)
         {
             TraceSQL(sqlStr);
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
@@ -897,9 +940,21 @@ namespace Quanerel.Core
             Command.CommandText = sqlStr;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
-            object u = Command.ExecuteScalar();
+            object u;
+            try
+            {
+                u = Command.ExecuteScalar();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
             Command.Parameters.Clear();
-            if (Kind == "oracle")
+            if (ownTrans)
             {
                 CommitTrans();
             }
@@ -938,7 +993,8 @@ namespace Quanerel.Core
         {
             TraceSQL(aSQL);
             DataTable returnv = new DataTable();
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
@@ -947,7 +1003,18 @@ namespace Quanerel.Core
             Command.Transaction = _ActiveTrans;
             Command.CommandText = aSQL;
             DataSet tabSet = new DataSet();
-            Da.Fill(tabSet);
+            try
+            {
+                Da.Fill(tabSet);
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
             if (tabSet.Tables.Count > 0)
             {
                 returnv = tabSet.Tables[0];
@@ -955,7 +1022,7 @@ namespace Quanerel.Core
             }
             returnv.TableName = "";
             Command.Parameters.Clear();
-            if (Kind == "oracle")
+            if (ownTrans)
             {
                 CommitTrans();
             }
@@ -1016,7 +1083,7 @@ namespace Quanerel.Core
             if (Kind == "oracle")
             {
                 aParam = new OracleParameter();
-                ((OracleParameter)aParam).OracleType = OracleType.Raw;
+                ((OracleParameter)aParam).OracleType = OracleType.LongRaw;
             }
             else if (Kind == "sqlserver")
             {
@@ -1025,22 +1092,34 @@ namespace Quanerel.Core
             }
             if (aParam != null)
             {
-                aParam.ParameterName = "@BlobData";
+                aParam.ParameterName = Kind == "oracle" ? "BlobData" : "@BlobData";
                 aParam.Value = bytes;
                 aParam.Direction = ParameterDirection.Input;
                 aCmd.Parameters.Add(aParam);
                 string strSql = "update {0} set {1}= {4} where {2}={3}";
-                strSql = string.Format(strSql, tablename, blobfield, keyfield, SqlUtil.GetSQLValue(keyvalue), aParam.ParameterName);
+                strSql = string.Format(strSql, tablename, blobfield, keyfield, SqlUtil.GetSQLValue(keyvalue), (Kind == "oracle" ? ":" : "") + aParam.ParameterName);
                 aCmd.CommandText = strSql;
             }
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
             aCmd.Transaction = _ActiveTrans;
-            aCmd.ExecuteNonQuery();
+            try
+            {
+                aCmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
 
-            if (Kind == "oracle")
+            if (ownTrans)
             {
                 aCmd.Transaction.Commit();
             }
@@ -1060,7 +1139,7 @@ namespace Quanerel.Core
             if (Kind == "oracle")
             {
                 aParam = new OracleParameter();
-                ((OracleParameter)aParam).OracleType = OracleType.Raw;
+                ((OracleParameter)aParam).OracleType = OracleType.LongRaw;
             }
             else if (Kind == "sqlserver")
             {
@@ -1080,17 +1159,30 @@ namespace Quanerel.Core
                     strSql += " and " + it.Current.ToString() + "=" + SqlUtil.GetSQLValue(key_value[it.Current]);
                 }
                 
-                strSql = string.Format(strSql, tablename, blobfield, aParam.ParameterName).Trim();
+                if (Kind == "oracle") aParam.ParameterName = "BlobData";
+                strSql = string.Format(strSql, tablename, blobfield, (Kind == "oracle" ? ":" : "") + aParam.ParameterName).Trim();
                 aCmd.CommandText = strSql;
             }
-            if (Kind == "oracle")
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
             {
                 BeginTrans();
             }
             aCmd.Transaction = _ActiveTrans;
-            aCmd.ExecuteNonQuery();
+            try
+            {
+                aCmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
 
-            if (Kind == "oracle")
+            if (ownTrans)
             {
                 aCmd.Transaction.Commit();
             }
@@ -1149,7 +1241,7 @@ namespace Quanerel.Core
         public int InsertAutoInc(string tablename, Hashtable valuelist)
         {
             Insert(tablename, valuelist);
-            return Convert.ToInt32(GetScalar(string.Format("select IDENT_CURRENT('{0}')", tablename)));
+            return Convert.ToInt32(GetScalar("select @@IDENTITY"));
         }
 
 
@@ -1270,7 +1362,7 @@ namespace Quanerel.Core
         public bool FieldValueExists(string tablename, string fieldname, object fieldvalue)
         {
             string strSql = "select count(*) from {0} where {1}={2} ";
-            return (int)GetScalar(string.Format(strSql, tablename, fieldname, SqlUtil.GetSQLValue(fieldvalue)))!=0;
+            return Convert.ToInt32(GetScalar(string.Format(strSql, tablename, fieldname, SqlUtil.GetSQLValue(fieldvalue))))!=0;
         }
         /// <summary>
         /// 检查更新的时候另外一行是否有这个值（这个表存在一个关键字）
@@ -1284,7 +1376,7 @@ namespace Quanerel.Core
         public bool FieldValueOtherRowExists(string tablename, string keyfield, object keyvalue, string fieldname, object fieldvalue)
         {
             string strSql = "select count(*) from {0} where {1}={2} and {3}<>{4} ";
-            return (int)GetScalar(string.Format(strSql, tablename, fieldname, SqlUtil.GetSQLValue(fieldvalue), keyfield, SqlUtil.GetSQLValue(keyvalue))) != 0;
+            return Convert.ToInt32(GetScalar(string.Format(strSql, tablename, fieldname, SqlUtil.GetSQLValue(fieldvalue), keyfield, SqlUtil.GetSQLValue(keyvalue)))) != 0;
         }
 #endregion 
         /// <summary>

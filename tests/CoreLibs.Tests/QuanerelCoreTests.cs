@@ -89,6 +89,21 @@ namespace CoreLibs.Tests
             File.Delete(file);
         }
 
+        [Fact]
+        public void TextQueriesAfterAStoredProcedureCallRunAsText()
+        {
+            string file = Path.GetTempFileName();
+            using (TdsServer server = new TdsServer(file, "Shop"))
+            {
+                DbOpr db = new DbOpr(server.ConnectionString, "sqlserver");
+                Assert.Throws<SqlException>(() => db.GetDateSetBySql("WCF_Pr_Get_Branch"));
+
+                Assert.Equal(1, BaseUtil.VarToInt(db.GetRow("select 1 as n")["n"]));
+                Assert.Single(db.GetRows("select 2 as n"));
+            }
+            File.Delete(file);
+        }
+
         private class TestQueue : BaseMessageQueue<string> { }
 
         [Fact]
