@@ -41,20 +41,36 @@ namespace Quanerel.Core
             DataTable schemaTable = reader.GetSchemaTable();
             if (schemaTable != null)
             {
+                ArrayList ordinals = new ArrayList();
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
                     DataRow schemaRow = schemaTable.Rows[i];
-                    DataColumn dataColumn = new DataColumn((string)schemaRow["ColumnName"], (Type)schemaRow["DataType"]);
+                    string columnName = (string)schemaRow["ColumnName"];
+                    bool isExist = false;
+                    foreach (DataColumn col in ret.Columns)
+                    {
+                        if (col.ColumnName == columnName)
+                        {
+                            isExist = true;
+                            break;
+                        }
+                    }
+                    if (isExist)
+                    {
+                        continue;
+                    }
+                    DataColumn dataColumn = new DataColumn(columnName, (Type)schemaRow["DataType"]);
                     ret.Columns.Add(dataColumn);
+                    ordinals.Add(i);
                 }
-                // Values are copied by ordinal, so they line up with the columns only because both
-                // follow the schema row order.
+                // Values are copied by the ordinal of each kept column; a repeated name keeps its
+                // first column.
                 while (reader.Read())
                 {
                     DataRow dr = ret.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int i = 0; i < ordinals.Count; i++)
                     {
-                        dr[i] = reader.GetValue(i);
+                        dr[i] = reader.GetValue((int)ordinals[i]);
                     }
                     ret.Rows.Add(dr);
                 }
@@ -127,18 +143,34 @@ namespace Quanerel.Core
                 {
                     DataTable schemaTable = new DataTable();
                     DataTable dtSrc = reader.GetSchemaTable();
+                    ArrayList ordinals = new ArrayList();
                     
                     for (int i = 0; i < dtSrc.Rows.Count; i++)
                     {
                         ret = dtSrc.Rows[i];
-                        DataColumn dataColumn = new DataColumn((string)ret["ColumnName"], (Type)ret["DataType"]);
+                        string columnName = (string)ret["ColumnName"];
+                        bool isExist = false;
+                        foreach (DataColumn col in schemaTable.Columns)
+                        {
+                            if (col.ColumnName == columnName)
+                            {
+                                isExist = true;
+                                break;
+                            }
+                        }
+                        if (isExist)
+                        {
+                            continue;
+                        }
+                        DataColumn dataColumn = new DataColumn(columnName, (Type)ret["DataType"]);
                         schemaTable.Columns.Add(dataColumn);
+                        ordinals.Add(i);
                     }
                     //将reader中得数据全部放入Table中
                     ret = schemaTable.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int i = 0; i < ordinals.Count; i++)
                     {
-                        ret[i] = reader.GetValue(i);
+                        ret[i] = reader.GetValue((int)ordinals[i]);
                     }
                     schemaTable.Rows.Add(ret);
                 }
@@ -165,19 +197,35 @@ namespace Quanerel.Core
             {
                 //根据返回类型得数据
                 DataTable schemaTable = reader.GetSchemaTable();
+                ArrayList ordinals = new ArrayList();
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
                     row = schemaTable.Rows[i];
-                    DataColumn dataColumn = new DataColumn((string)row["ColumnName"], (Type)row["DataType"]);
+                    string columnName = (string)row["ColumnName"];
+                    bool isExist = false;
+                    foreach (DataColumn col in table.Columns)
+                    {
+                        if (col.ColumnName == columnName)
+                        {
+                            isExist = true;
+                            break;
+                        }
+                    }
+                    if (isExist)
+                    {
+                        continue;
+                    }
+                    DataColumn dataColumn = new DataColumn(columnName, (Type)row["DataType"]);
                     table.Columns.Add(dataColumn);
+                    ordinals.Add(i);
                 }
                 //将reader中得数据全部放入Table中
                 while (reader.Read())
                 {
                     localRow=table.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int i = 0; i < ordinals.Count; i++)
                     {
-                        localRow[i] = reader.GetValue(i);
+                        localRow[i] = reader.GetValue((int)ordinals[i]);
                     }
                     table.Rows.Add(localRow);
                     rows.Add(localRow);
@@ -325,9 +373,9 @@ namespace Quanerel.Core
 
             Global.Debug(" DebugTable RecordCount:" + table.Rows.Count.ToString(),"");
             DataSet ds = new DataSet();
-            // A DataTable can belong to only one DataSet, so this throws if the table already
-            // belongs to another.
-            ds.Tables.Add(table);
+            // A DataTable can belong to only one DataSet, so a copy is added rather than the
+            // table itself.
+            ds.Tables.Add(table.Copy());
             Global.Debug(null, ds.GetXml());
         }
 
