@@ -17,6 +17,8 @@ namespace Quanerel.Core
         {
             this.OprMode = OprMode.DoubleLike;
             this.PagerInfo = pagerInfo;
+            this.FieldName = fieldName;
+            this.FieldValue = fieldValue;
         }
 
         public string SelectedFields { get; set; }
