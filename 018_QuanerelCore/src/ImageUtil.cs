@@ -38,13 +38,12 @@ namespace Quanerel.Core {
         /// <returns></returns>
         public static System.Drawing.Image byteArrayToImage(byte[] byteArrayIn) {
             if (byteArrayIn == null) { return null; }
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(byteArrayIn)) {
-                // GDI+ needs the stream to stay open for the image's lifetime, but this stream is
-                // disposed on return.
-                Image returnImage = System.Drawing.Image.FromStream(ms);
-                ms.Flush();
-                return returnImage;
-            }
+            System.IO.MemoryStream ms = new System.IO.MemoryStream(byteArrayIn);
+            // GDI+ needs the stream to stay open for the image's lifetime, so this stream is
+            // left open.
+            Image returnImage = System.Drawing.Image.FromStream(ms);
+            ms.Flush();
+            return returnImage;
         }
 
         /// <summary>
