@@ -73,7 +73,7 @@ grid.MarkEdit();
             if (editingValue != null) {
                 evalScript =
                     string.Format(
-                        "if (mainWind.ActiveEditObject) mainWind.setActiveEditValue('{0}');", editingValue);
+                        "if (mainWind.ActiveEditObject) mainWind.setActiveEditValue({0});", EncodeString(editingValue));
             }
             int i = -1;
 
@@ -135,7 +135,7 @@ if (selRow==null)
 searchResult=false;
 mainWind.setActiveEditValue('');
 
-var da=alert('{1}');
+var da=alert({1});
 da.addEventListener('close', function () {{
     var row0 = grid.RootTable.GetRow(0);
 //    if (row0) {2}
@@ -164,7 +164,7 @@ while(rpt++<=5){{
 ";
             #endregion
 
-            return string.Format(script, gridId, error, "{", "}", gridId);
+            return string.Format(script, gridId, EncodeString(error), "{", "}", gridId);
         }
 
         public static string GetRowInputValueJs(string gridId, string editingValue, string[] editFields, object[] backValues)
