@@ -77,6 +77,10 @@ namespace Quanerel.Core {
         }
         public static void AndLikeAll(ref string sql, string fieldname, Object[] inValues)
         {  
+            if (inValues == null || inValues.Length == 0)
+            {
+                return;
+            }
             sql = sql + " and (";
             if (inValues != null && inValues.Length!=0)
             {
