@@ -254,7 +254,8 @@ namespace ZalvoRa.Core
             if (!IsEmpty(o))
             {
                 //再严格的格式 SqlDateTime 也可以接受 如：       Nov 27 2006 5:15:05:040 PM 
-                DateTime.TryParse(VarToStr(o), out result);
+                DateTime parsed;
+                if (DateTime.TryParse(VarToStr(o), out parsed)) result = parsed;
             }
             return result;
         }
@@ -401,7 +402,7 @@ namespace ZalvoRa.Core
                 }else
                 {
                     object oValue = oItem.GetType().GetProperty(propName).GetValue(oItem, null);
-                    if (oValue.Equals(propValue))
+                    if (oValue != null && oValue.Equals(propValue))
                     {
                         resultObject = oItem;
 
