@@ -45,24 +45,38 @@ namespace ZalvoRa.Core
             if (schemaTable != null)
             {
                 #region 组装列
+                ArrayList ordinals = new ArrayList();
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
                     DataRow schemaRow = schemaTable.Rows[i];
                     string realColName = (string)schemaRow["ColumnName"];
                     // Columns keep the provider's CLR type. A result with two columns of the same
-                    // name throws DuplicateNameException here.
+                    // name keeps the first of them.
+                    bool isExist = false;
+                    foreach (DataColumn col in table.Columns)
+                    {
+                        if (col.ColumnName == realColName)
+                        {
+                            isExist = true;
+                            break;
+                        }
+                    }
+                    if (isExist)
+                    {
+                        continue;
+                    }
                     DataColumn column = new DataColumn(realColName, (Type)schemaRow["DataType"]);
                     table.Columns.Add(column);
+                    ordinals.Add(i);
                 }
                 #endregion
                 #region 组装数据
                 while (reader.Read())
                 {
                     DataRow newRow = table.NewRow();
-                    // Values are copied by ordinal, which matches the order in which the schema
-                    // rows added the columns.
-                    for (int i = 0; i < reader.FieldCount; i++)
-                        newRow[i] = reader.GetValue(i);
+                    // Values are copied by the ordinal of each kept column.
+                    for (int i = 0; i < ordinals.Count; i++)
+                        newRow[i] = reader.GetValue((int)ordinals[i]);
                     table.Rows.Add(newRow);
                 }
                 #endregion
@@ -152,18 +166,33 @@ namespace ZalvoRa.Core
                 {
                     DataTable table = new DataTable();
                     DataTable schemaTable = reader.GetSchemaTable();
+                    ArrayList ordinals = new ArrayList();
                     for (int i = 0; i < schemaTable.Rows.Count; i++)
                     {
                         row = schemaTable.Rows[i];
                         string colName = (string)row["ColumnName"];
+                        bool isExist = false;
+                        foreach (DataColumn col in table.Columns)
+                        {
+                            if (col.ColumnName == colName)
+                            {
+                                isExist = true;
+                                break;
+                            }
+                        }
+                        if (isExist)
+                        {
+                            continue;
+                        }
                         DataColumn column = new DataColumn(colName, (Type)row["DataType"]);
                         table.Columns.Add(column);
+                        ordinals.Add(i);
                     }
 
                     row = table.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int i = 0; i < ordinals.Count; i++)
                     {
-                        row[i] = reader.GetValue(i);
+                        row[i] = reader.GetValue((int)ordinals[i]);
                     }
                     table.Rows.Add(row);
                 }
@@ -194,20 +223,35 @@ namespace ZalvoRa.Core
                 // Expects the reader to carry a result set; there is no RowsAffected fallback
                 // here.
                 DataTable schemaTable = reader.GetSchemaTable();
+                ArrayList ordinals = new ArrayList();
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
                     row = schemaTable.Rows[i];
                     string colName = (string)row["ColumnName"];
+                    bool isExist = false;
+                    foreach (DataColumn col in resultTable.Columns)
+                    {
+                        if (col.ColumnName == colName)
+                        {
+                            isExist = true;
+                            break;
+                        }
+                    }
+                    if (isExist)
+                    {
+                        continue;
+                    }
                     DataColumn column = new DataColumn(colName, (Type)row["DataType"]);
                     resultTable.Columns.Add(column);
+                    ordinals.Add(i);
                 }
 
                 while (reader.Read())
                 {
                     curRow = resultTable.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int i = 0; i < ordinals.Count; i++)
                     {
-                        curRow[i] = reader.GetValue(i);
+                        curRow[i] = reader.GetValue((int)ordinals[i]);
                     }
                     resultTable.Rows.Add(curRow);
                     // All rows share resultTable, so each returned row's Table is that one table.
@@ -378,9 +422,9 @@ namespace ZalvoRa.Core
         {
             Global.Debug(" DebugTable RecordCount:" + table.Rows.Count.ToString(), "");
             DataSet ds = new DataSet();
-            // A table can belong to only one DataSet. This throws if table already has one, and
-            // otherwise leaves table inside the new set after the call.
-            ds.Tables.Add(table);
+            // A table can belong to only one DataSet, so a copy is added and table stays where
+            // it was.
+            ds.Tables.Add(table.Copy());
             Global.Debug(null, ds.GetXml());
         }
 
