@@ -16,6 +16,8 @@ namespace ZalvoRa.Core
         public EntityParams(IPagerInfo pagerInfo, string fieldName = null, string fieldValue = null) {
             this.OprMode = ZalvoRa.Core.OprMode.DoubleLike;
             this.PagerInfo = pagerInfo;
+            this.FieldName = fieldName;
+            this.FieldValue = fieldValue;
         }
 
         /// <summary>
