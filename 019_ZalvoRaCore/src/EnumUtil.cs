@@ -37,9 +37,11 @@ namespace ZalvoRa.Core
         public static EnumValidationResult<T> ValidateEnumNameInEnumRange<T>(string value) where T : struct
         {
              T enumVal = new T();
-            // Matching ignores case, and Enum.TryParse also accepts numeric text. On failure
-            // enumVal is default(T).
+            // Matching ignores case, and Enum.TryParse also accepts numeric text; numeric text that
+            // matches no member prints its digits back and fails. On a failed parse enumVal is default(T).
             bool tempResult = System.Enum.TryParse<T>(value, true,out enumVal);
+            string parsedText = enumVal.ToString();
+            tempResult = tempResult && !(char.IsDigit(parsedText[0]) || parsedText[0] == '-');
             return new EnumValidationResult<T>(tempResult, enumVal);
         }
 
