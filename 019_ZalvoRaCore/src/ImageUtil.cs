@@ -54,7 +54,7 @@ namespace ZalvoRa.Core
         public static Image byteArrayToImage(byte[] byteArrayIn)
         {
             if (byteArrayIn == null) return null;
-            using (MemoryStream oMemoryStream = new MemoryStream(byteArrayIn))
+            MemoryStream oMemoryStream = new MemoryStream(byteArrayIn);
             {
                 System.Drawing.Image image = System.Drawing.Image.FromStream(oMemoryStream);
                 oMemoryStream.Flush();
