@@ -68,7 +68,7 @@ namespace Quanerel.Core
             double a = 0, b = 0;
             char theta;
             string c = "";
-            System.Text.RegularExpressions.MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(expression.Replace("   ", "") + "#", "(((?<=(^|\\())-)?\\d+(\\.\\d+)?|\\D)");
+            System.Text.RegularExpressions.MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(expression.Replace(" ", "") + "#", "(((?<=(^|\\())-)?\\d+(\\.\\d+)?|\\D)");
 
             optr.Push('#');
 

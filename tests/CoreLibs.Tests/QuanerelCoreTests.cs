@@ -64,6 +64,12 @@ namespace CoreLibs.Tests
         }
 
         [Fact]
+        public void MathExprIgnoresSingleSpaces()
+        {
+            Assert.Equal(7.0, BaseUtil.VarToFloat(MathExpr.Eval("1 + 2 * 3")));
+        }
+
+        [Fact]
         public void StoredProcedureParametersWithAttackKeywordsAreRefused()
         {
             DbOpr db = new DbOpr("Data Source=127.0.0.1;Initial Catalog=none", "sqlserver");
