@@ -32,11 +32,12 @@ namespace MireLio.Common
     }
 
     /// <summary>
-    /// Holds one parsed request in a static field shared by all threads, so concurrent requests
-    /// overwrite each other's document.
+    /// Holds one parsed request in a thread-static field, so each thread sees only the document
+    /// it loaded itself.
     /// </summary>
     public static class XmlProvider
     {
+        [ThreadStatic]
         private static XmlDocument _Document;
 
         /// <summary>
