@@ -18,8 +18,8 @@ namespace MireLio.Common
             StringBuilder sb = new StringBuilder();
 
             sb.Append(_XmlStringTemplete);
-            // Content is inserted as raw text, so values are not XML-escaped; an ampersand or
-            // angle bracket in data reaches the reply unchanged.
+            // Content is inserted as raw text; this method does not XML-escape it, so any
+            // escaping of values must happen before it is passed in.
             sb.Replace(XmlKeys.Send_Replace, content);
             return sb.ToString();
         }
@@ -126,7 +126,7 @@ namespace MireLio.Common
                 // DataRow returns DBNull rather than null for missing values, so DBNull is written
                 // as its string, which is empty.
                 string val = row[property.Properties[key]] == null ? string.Empty : row[property.Properties[key]].ToString();
-                sb.Replace(string.Format("#{0}#", key), val);
+                sb.Replace(string.Format("#{0}#", key), System.Security.SecurityElement.Escape(val));
             }
 
             return sb.ToString();
@@ -167,7 +167,7 @@ namespace MireLio.Common
                 // A property name that is not on TEntity leaves col null and throws on GetValue.
                 PropertyInfo col = type.GetProperty(property.Properties[key]);
                 object val = col.GetValue(item, null);
-                sb.Replace(string.Format("#{0}#", key), val == null ? string.Empty : val.ToString());
+                sb.Replace(string.Format("#{0}#", key), val == null ? string.Empty : System.Security.SecurityElement.Escape(val.ToString()));
             }
 
             return sb.ToString();
