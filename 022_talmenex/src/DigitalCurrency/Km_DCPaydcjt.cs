@@ -233,10 +233,11 @@ namespace talmenex.DigitalCurrency
                 DCJT rcv = Newtonsoft.Json.JsonConvert.DeserializeObject<DCJT>(result);
                 // Only trans_state "N" (success) and "E" (failure) end the loop. Any other state,
                 // including null, goes on to the next poll.
+                if (rcv.rsp_head == null)
+                    continue;
                 if (trans_type == "01")
                 {
-                    // rsp_head is dereferenced without a check, so a response that has no rsp_head
-                    // throws here.
+                    // A response that has no rsp_head has already moved on to the next poll.
                     if (rcv.rsp_head.trans_state == "N")
                     {
                         _auo_param.msg = "交易成功";
