@@ -94,7 +94,7 @@ namespace talmenex.ElmeNo
             strcom = "0001 0021 " + strmoney + new string(' ', 7) + new string(' ', 9) + new string(' ', 13) + new string(' ', 6);
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -230,7 +230,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -365,7 +365,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -500,7 +500,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -635,7 +635,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -766,7 +766,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -900,7 +900,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -1032,7 +1032,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
@@ -1165,7 +1165,7 @@ namespace talmenex.ElmeNo
 
 
             //写入信息
-            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Open, System.IO.FileAccess.Write);
+            FileStream FStrOut = new FileStream(posOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             StreamWriter BStrOut = new StreamWriter(FStrOut);
             BStrOut.WriteLine(strcom);
             BStrOut.Close();
