@@ -201,7 +201,7 @@ namespace talmenex.ElmeNo
             operID = operID.Substring(operID.Length - 10, 10);
 
             ////////////////////////////////////////////////////////控制区
-            string inpara = type + amount + org_serial_no + couterID + operID +
+            string inpara = type + amount + (new string(' ', 6) + org_serial_no).Substring((new string(' ', 6) + org_serial_no).Length - 6, 6) + couterID + operID +
                                 new string(' ', 15) + new string(' ', 6) + new string(' ', 8) + "H" +
                                 new string(' ', 76) + new string(' ', 37) + new string(' ', 104);
 
