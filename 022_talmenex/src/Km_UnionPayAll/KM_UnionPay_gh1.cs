@@ -133,7 +133,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
             string request;
-            string retstr = "";
+            string retstr = "刷卡支付(F1)";
             string retstr1 = "";
             if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\vfiicbcmisdll.dll"))
             {
@@ -328,7 +328,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
             string request;
-            string retstr = "";
+            string retstr = "刷卡支付(F1)";
             string retstr1 = "";
             if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\vfiicbcmisdll.dll"))
             {
