@@ -132,6 +132,34 @@ namespace Payments.Tests
             }
         }
 
+        [Fact]
+        public void JJ_QR_sale_with_an_empty_pay_reply_is_settled_by_the_result_query()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // KM_UnionPayjj reads its settings from the run folder + "\\kmjxc.ini" (under Mono a
+                // file of that name); the pay request is answered empty, the result query paid.
+                string jjIni = run.Dir + "\\kmjxc.ini";
+                File.WriteAllText(jjIni, "[UNIONPAY]\r\njj_mchtNo=M01\r\njj_termNo=T01\r\njj_secret=s3cret\r\njj_payurl=" + run.Url + "/\r\n", Encoding.UTF8);
+                try
+                {
+                    run.Answer = body => body.Contains("\"requestBranchCode\":\"0200000000032\"") ? ""
+                        : "{\"code\":\"00\",\"data\":{\"tradeState\":\"00\",\"payNumber\":\"P2026\"}}";
+                    Km_UnionPayStrParm r = Sale("JJ", "5", "A", "6.00", "000200");
+
+                    Assert.IsType<KM_UnionPayjj>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("消费成功", r.msg);
+                    Assert.Equal("P2026", r.CardNo);
+                    Assert.Contains("\"requestBranchCode\":\"0200410000032\"", run.LastBody);
+                }
+                finally
+                {
+                    File.Delete(jjIni);
+                }
+            }
+        }
+
         private static string Sign(JObject sent, string key)
         {
             string text = string.Join("&", sent.Properties().Where(p => p.Name != "sign").Select(p => p.Name)

@@ -197,11 +197,11 @@ namespace talmenex.Km_UnionPayAll
                 RequestHelper helper = new RequestHelper();
                 dt_request = DateTime.Now;
                 string httpRest = DoPost(url_pay, requestcontent, "application/json", "application/json");
-                // An empty reply returns -1 straight away. No result query is made for this case.
+                // An empty reply falls back to a result query for the order.
                 if (string.IsNullOrEmpty(httpRest))
                 {
                     Km_Log.WriteLog("没有收到消费请求回应，发起补单=====>", "", null);
-                    return -1;
+                    return saleresult_search(OrderNo, orderDate);
                 }
 
                 Km_Log.WriteLog("扫码消费银行返回=====>：" + httpRest, "", null);
@@ -339,8 +339,8 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("退货返回=====>：" + httpRest, "", null);
                 jj_Root ret = JsonConvert.DeserializeObject<jj_Root>(httpRest);
 
-                // ret may be null when the body is empty or not JSON, hence the null-conditional
-                // check.
+                // ret is null when the body is empty; like a pending code A2, that goes to the
+                // refund result query.
                 if (ret?.code == "00")
                 {
                     _auo_param.msg = "退货成功";
@@ -350,7 +350,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.CardNo = ret.data?.payNumber;
                     return 1;
                 }
-                else if (ret?.code != "00")
+                else if (ret != null && ret.code != "A2")
                 {
                     _auo_param.msg = "退货失败";
                     Km_Log.WriteLog("UnionPay_Return 退货失败！", "", null);
