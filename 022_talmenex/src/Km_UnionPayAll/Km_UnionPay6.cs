@@ -24,6 +24,9 @@ namespace talmenex.Km_UnionPayAll
         [DllImport("user32.dll", EntryPoint = "FindWindow")]
         private static extern UInt64 FindWindow(ref string lpClassName, ref string lpWindowName);
 
+        [DllImport("user32.dll", EntryPoint = "FindWindowW", CharSet = CharSet.Unicode)]
+        private static extern IntPtr FindWindowByTitle(string lpClassName, string lpWindowName);
+
         public override int UnionPay_Balance(Km_UnionPayParm auo_param)
         {
             string str_class = "c:\\bmp";
@@ -60,7 +63,7 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_balance传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             string em = null;
             do 
@@ -70,12 +73,17 @@ namespace talmenex.Km_UnionPayAll
                 // on the UI thread.
                 Application.DoEvents();
                 em = null;
-                // The wait ends only when both the client window is found and the reply file
-                // exists. Deleting the old reply first ensures it comes from this run. There is no
-                // timeout, so this method does not return until both conditions hold.
-                hwnd = FindWindow(ref str_winname, ref em);
+                // The wait ends when both the client window is found and the reply file
+                // exists. Deleting the old reply first ensures it comes from this run. The wait
+                // also ends if the client process exits first.
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec))); 
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited); 
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -140,7 +148,7 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_sale传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do
             {
@@ -149,9 +157,14 @@ namespace talmenex.Km_UnionPayAll
                 string em = null;
                 // The poll is identical in every operation. It waits for the client window and a
                 // fresh PFACE.TXT together.
-                hwnd = FindWindow(ref str_winname, ref  em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -216,16 +229,21 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_recall传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do 
             {
                 System.Threading.Thread.Sleep(10);
                 Application.DoEvents();
                 string em = null;
-                hwnd = FindWindow(ref str_winname, ref em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -284,16 +302,21 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_return传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do 
             {
                 System.Threading.Thread.Sleep(10);
                 Application.DoEvents();
                 string em = null;
-                hwnd = FindWindow(ref str_winname, ref em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -354,16 +377,21 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_reprint传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do 
             {
                 System.Threading.Thread.Sleep(10);
                 Application.DoEvents();
                 string em = null;
-                hwnd = FindWindow(ref str_winname, ref em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -424,16 +452,21 @@ namespace talmenex.Km_UnionPayAll
             str_para_temp = str_para_temp + str_rec1;
 
             Km_Log.WriteLog("UnionPay", "6.uf_settle传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do
             {
                 System.Threading.Thread.Sleep(10);
                 Application.DoEvents();
                 string em = null;
-                hwnd = FindWindow(ref str_winname, ref em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             }
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
@@ -495,16 +528,21 @@ namespace talmenex.Km_UnionPayAll
             str_rec1 = Convert.ToInt32(auo_param.SaleMoney * 100).ToString("000000000000");
             str_para_temp = str_para_temp + str_rec1;
             Km_Log.WriteLog("UnionPay", "6.uf_settle传入参数：" + str_fullpath + " " + str_para_temp, null);
-            Process.Start(str_fullpath, str_para_temp);
+            Process proc = Process.Start(str_fullpath, str_para_temp);
             UInt64 hwnd;
             do 
             {
                 System.Threading.Thread.Sleep(10);
                 Application.DoEvents();
                 string em = null;
-                hwnd = FindWindow(ref str_winname, ref em);
+                hwnd = (UInt64)FindWindowByTitle(null, str_winname).ToInt64();
             } 
-            while (!((hwnd > 0) && File.Exists(str_rec)));
+            while (!((hwnd > 0) && File.Exists(str_rec)) && !proc.HasExited);
+            if (false == File.Exists(str_rec))
+            {
+                auo_param.msg = "银联客户端已退出，未返回结果!";
+                return -1;
+            }
             //判断"中国银行商户一体化客户端"窗口打开；result元件存在了
             FileStream result = new FileStream(str_rec, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(result);
