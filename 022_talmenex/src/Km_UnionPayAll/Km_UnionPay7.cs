@@ -8,7 +8,7 @@ namespace talmenex.Km_UnionPayAll
 {
     /// <summary>
     /// Drives the terminal program installed under c:\gmc: each operation writes one fixed-width
-    /// line to request.TXT, launches gmc.EXE, blocks until its window and response.TXT both exist,
+    /// line to request.TXT, launches gmc.EXE, blocks until its window and response.TXT both exist (or it exits),
     /// then parses the response by fixed column offsets.
     /// </summary>
     public class Km_UnionPay7 : Km_UnionPayClass
@@ -24,8 +24,13 @@ namespace talmenex.Km_UnionPayAll
         /// Used only to poll for the terminal program's window; the window title is passed as null,
         /// so only the class name is matched.
         /// </summary>
-        [DllImport("user32.dll")]
-        private static extern ulong FindWindow(ref string lpClassName, ref string lpWindowName);
+        [DllImport("user32.dll", EntryPoint = "FindWindow")]
+        private static extern IntPtr FindWindowByClass(string lpClassName, string lpWindowName);
+
+        private static ulong FindWindow(ref string lpClassName, ref string lpWindowName)
+        {
+            return (ulong)FindWindowByClass(lpClassName, lpWindowName).ToInt64();
+        }
         
         #region Km_UnionPayClass 成员
 
@@ -68,8 +73,8 @@ namespace talmenex.Km_UnionPayAll
                 File.Delete(ls_response);
             }
             ls_request = vs_inputstr + "\\request.TXT";
-            // This repeats the response check above; request.TXT itself is never deleted or
-            // created here.
+            // This repeats the response check above; request.TXT is created or emptied when the
+            // request is written.
             if (File.Exists(ls_response))
             {
                 File.Delete(ls_response);
@@ -85,9 +90,9 @@ namespace talmenex.Km_UnionPayAll
             // written.
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "0" + ls_amt + "000000000";
-            // FileMode.Open requires request.TXT to exist already, and writing without truncation
-            // leaves any longer old content after the new line.
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            // FileMode.Create makes request.TXT if it is missing and empties it first, so only the
+            // new line is left in it.
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -95,9 +100,9 @@ namespace talmenex.Km_UnionPayAll
 
             Km_Log.WriteLog("UnionPay", "7.uf_balance传入参数："+ ls_request +" "+ ls_addinfo);
 
-            // The loop ends only once both the window is found and the response file exists; there
-            // is no timeout, and DoEvents keeps the form repainting while it waits and also lets
-            // other UI events run.
+            // The loop ends once both the window is found and the response file exists, or the
+            // program exits; there is no timeout, and DoEvents keeps the form repainting while it
+            // waits and also lets other UI events run.
             Process proc = Process.Start(ls_filepath);
             do
             {
@@ -105,7 +110,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
@@ -194,7 +204,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "C" + ls_amt + "000000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -209,7 +219,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
             string ls_rec;
             FileStream FileStreamT = new FileStream(ls_response, FileMode.Open, FileAccess.Read);
@@ -299,7 +314,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "D" + ls_amt + "000000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -314,7 +329,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
@@ -422,7 +442,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "D" + ls_amt + "000000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -437,7 +457,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
@@ -529,7 +554,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "0" + ls_amt + "000000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -544,7 +569,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
@@ -633,7 +663,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "0" + ls_amt + "000000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -648,7 +678,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
@@ -736,7 +771,7 @@ namespace talmenex.Km_UnionPayAll
             ls_addinfo = _auo_param.CashNo + new string(' ', 5 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "0" + ls_amt + "000000000";
             
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -751,7 +786,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
