@@ -21,6 +21,9 @@ namespace talmenex.Km_UnionPayAll
 
         [DllImport("user32.dll")]
         private static extern ulong FindWindow(ref string lpClassName, ref string lpWindowName);
+
+        [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Auto)]
+        private static extern IntPtr FindWindowByName(string lpClassName, string lpWindowName);
         
         #region Km_UnionPayClass 成员
 
@@ -70,8 +73,8 @@ namespace talmenex.Km_UnionPayAll
             // zeros rather than 9, so this line layout differs from Km_UnionPay7's.
             ls_addinfo = _auo_param.CashNo + new string(' ', 7 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "C" + ls_amt + "000000";         
-            // request.TXT must already exist; it is opened for writing without being truncated.
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            // request.TXT is created if missing and emptied before the new line is written.
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -80,15 +83,20 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "9.uf_sale传入参数：" + ls_request + " " + ls_addinfo);
 
             Process proc = Process.Start(ls_filepath);
-            // There is no timeout: if the program never opens its window or never writes
-            // response.TXT, this call never returns.
+            // There is no timeout: while the program keeps running without opening its window or
+            // writing response.TXT, this call does not return.
             do
             {
                 System.Threading.Thread.Sleep(50);
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindowByName(ls_window, ls_transcode) == IntPtr.Zero) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
             string ls_rec;
             FileStream FileStreamT = new FileStream(ls_response, FileMode.Open, FileAccess.Read);
@@ -173,7 +181,7 @@ namespace talmenex.Km_UnionPayAll
             ls_amt = iaa.ToString("000000000000");
             ls_addinfo = _auo_param.CashNo + new string(' ', 7 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "D" + ls_amt + "000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -188,7 +196,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindowByName(ls_window, ls_transcode) == IntPtr.Zero) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
             string ls_rec;
             FileStream FileStreamT = new FileStream(ls_response, FileMode.Open, FileAccess.Read);
@@ -278,7 +291,7 @@ namespace talmenex.Km_UnionPayAll
             // requests for refund and void.
             ls_addinfo = _auo_param.CashNo + new string(' ', 7 - _auo_param.CashNo.Length) +
                        _auo_param.OperNo + new string(' ', 6 - _auo_param.OperNo.Length) + "D" + ls_amt + "000000";
-            FileStream FileStream1 = new FileStream(ls_request, FileMode.Open, FileAccess.Write);
+            FileStream FileStream1 = new FileStream(ls_request, FileMode.Create, FileAccess.Write);
             StreamWriter StreamWriter = new StreamWriter(FileStream1);
             StreamWriter.WriteLine(ls_addinfo);
             StreamWriter.Close();
@@ -293,7 +306,12 @@ namespace talmenex.Km_UnionPayAll
                 Application.DoEvents();
                 ls_transcode = null;
             }
-            while ((FindWindow(ref ls_window, ref ls_transcode) <= 0) || (!File.Exists(ls_response)));
+            while (((FindWindowByName(ls_window, ls_transcode) == IntPtr.Zero) || (!File.Exists(ls_response))) && !proc.HasExited);
+            if (!File.Exists(ls_response))
+            {
+                this._auo_param.msg = "打开返回文件" + ls_response + "失败!";
+                return (func_uf_stop());
+            }
 
 
             string ls_rec;
