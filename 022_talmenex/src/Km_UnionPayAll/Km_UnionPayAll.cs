@@ -87,16 +87,15 @@ namespace talmenex.Km_UnionPayAll
         public static string GetRegValue(string regPath,string regKey)
         {
             string regValue = "";
-            // The key is opened writable, which needs write rights on HKLM; without them the open
-            // throws into the catch and the method returns "". When the Wow6432Node path is
-            // missing, the same path without that segment is tried.
-            RegistryKey rk = Registry.LocalMachine.OpenSubKey(regPath, true);
+            // The key is opened read-only, so no write rights on HKLM are needed. When the
+            // Wow6432Node path is missing, the same path without that segment is tried.
+            RegistryKey rk = Registry.LocalMachine.OpenSubKey(regPath, false);
             try
             {
                 if (rk == null)
                 {
                     regPath = regPath.Replace("\\Wow6432Node", "");
-                    RegistryKey rk1 = Registry.LocalMachine.OpenSubKey(regPath, true);
+                    RegistryKey rk1 = Registry.LocalMachine.OpenSubKey(regPath, false);
                     if (rk1 == null)
                     {
                         return "";
