@@ -62,6 +62,8 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = km_unionpayform.ReTurn;
                     return -1;
                 }
+                cashier = Ini.ReadString("UNIONPAY", "mch_id", "");
+                PRIVATE_KEY = Ini.ReadString("UNIONPAY", "PRIVATE_KEY", "");
             }
 
             Km_UnionPaywayInfo km_unionpayform2 = new Km_UnionPaywayInfo("W");
@@ -238,6 +240,8 @@ namespace talmenex.Km_UnionPayAll
                         }                        
                     }
 
+                    Km_Log.WriteLog("撤销订单:" + out_trade_no, "", null);
+                    OrderCancel(out_trade_no);
                     _auo_param.msg = "消费查询后失败！" + err_code_paychk + "错误描述:" + err_msg_paychk + ";交易状态:" + trade_state;                    
                     Km_Log.WriteLog("消费查询后失败！" + err_code_paychk + "错误描述:" + err_msg_paychk + ";交易状态:" + trade_state, "", null);
                     return -1;
@@ -467,7 +471,7 @@ namespace talmenex.Km_UnionPayAll
             xmlParam.LoadXml(xml);
             string chiefComplaintTag = UnionPay_Xsubs(xpathChiefComplaint, '/', 3);
 
-            if (xml.IndexOf(chiefComplaintTag) > 0)
+            if (xml.IndexOf(chiefComplaintTag) > 0 && xmlParam.SelectSingleNode(xpathChiefComplaint) != null)
             {
                 XMLSchemaInfo = xmlParam.SelectSingleNode(xpathChiefComplaint).InnerText;
             }
