@@ -27,6 +27,12 @@ namespace talmenex.Km_UnionPayAll
         public static extern int BankTrans(string request, StringBuilder response);
         #endregion
 
+        private static string RespDesc(StringBuilder response)
+        {
+            string s = response.ToString();
+            return s.Length > 127 ? s.Substring(127) : "";
+        }
+
         /// <summary>
         /// Balance inquiry (code "03") sends no amount. It returns 1 on success and -1 on any
         /// failure, with the reason in msg.
@@ -57,8 +63,8 @@ namespace talmenex.Km_UnionPayAll
                 // 127 is used as the description.
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("查余失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "查余失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("查余失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "查余失败" + RespDesc(response);
                     return -1;
                 }
                 // A successful balance inquiry leaves msg as it was. Only the log records the
@@ -106,8 +112,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("消费失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "消费失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("消费失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "消费失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -183,8 +189,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("撤消失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "撤消失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("撤消失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "撤消失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -268,8 +274,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("退货失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "退货失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("退货失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "退货失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -325,8 +331,8 @@ namespace talmenex.Km_UnionPayAll
                  lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("重打印失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "重打印失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("重打印失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "重打印失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -394,8 +400,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("重打印失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "重打印失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("重打印失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "重打印失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -446,8 +452,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("结算失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "结算失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("结算失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "结算失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
@@ -496,8 +502,8 @@ namespace talmenex.Km_UnionPayAll
                 lid = BankTrans(request, response);
                 if (response.ToString().Substring(0, 2) != "00")  //返回为不正确;
                 {
-                    Km_Log.WriteLog("签到失败：[" + response.ToString().Substring(0, 2) + "],描述" + response.ToString().Substring(127, 177) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
-                    _auo_param.msg = "签到失败" + response.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("签到失败：[" + response.ToString().Substring(0, 2) + "],描述" + RespDesc(response) + "!---[" + lid + "]" + "传入参数: trans = " + trans + ",posid = " + posid + ",operid = " + operid);
+                    _auo_param.msg = "签到失败" + RespDesc(response);
                     k = -1;
                 }
                 else  //返回为正确;
