@@ -304,19 +304,22 @@ namespace talmenex.Km_UnionPayAll
             if (lhand > (ulong)0)
             {
                 lst.dwsize = 1060L;
-                // Process32Next is declared with a ulong return and looped while below 1, and
-                // dwsize is fixed at 1060 for the 64-bit long layout of ProcessStruct; the result
-                // is 1 only when a matching exe name is found.
-                while (Process32Next(lhand, ref lst) < 1)
+                // Process32First reads the first entry and Process32Next, declared with a ulong
+                // return, is looped while nonzero, and dwsize is fixed at 1060 for the 64-bit long
+                // layout of ProcessStruct; the result is 1 only when a matching exe name is found.
+                if (Process32First(lhand, ref lst))
                 {
-                    string str = lst.szexefile.Trim().ToLower().ToString();
-                    li_next = 0;
-                    // Names are compared without regard to case, so a.EXE matches A.exe.
-                    if (str.ToUpper() == as_filename.ToUpper())
+                    do
                     {
-                        li_next = 1;
-                        break;
-                    }
+                        string str = lst.szexefile.Trim().ToLower().ToString();
+                        li_next = 0;
+                        // Names are compared without regard to case, so a.EXE matches A.exe.
+                        if (str.ToUpper() == as_filename.ToUpper())
+                        {
+                            li_next = 1;
+                            break;
+                        }
+                    } while (Process32Next(lhand, ref lst) != 0);
                 }
             }
             CloseHandle(lhand);
