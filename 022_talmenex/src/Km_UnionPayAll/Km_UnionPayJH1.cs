@@ -352,7 +352,7 @@ namespace talmenex.Km_UnionPayAll
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
                 // This request is a fixed string with no amount or code.
-                SaleMoneyStr = "{\"type\": \"19\", \"rack2\":\"Y\"}";
+                SaleMoneyStr = "{\"type\": \"19\", \"Track2\":\"Y\"}";
             }
             else
             {
@@ -392,6 +392,11 @@ namespace talmenex.Km_UnionPayAll
                     {
                         _auo_param.msg = "重打上一笔成功";
                         Km_Log.WriteLog("UnionPay", "重打上一笔成功！响应码：" + reslutobj.ret_code);
+                        string file = @"C:\oyc\toprint.txt";
+                        if (File.Exists(file))
+                        {
+                            _auo_param.PrintFile = file;
+                        }
                         return 1;
                     }
                 }
