@@ -147,6 +147,7 @@ namespace talmenex.Km_UnionPayAll
         string chkdate = "";//交易时间
         string channelseq = "";//渠道流水号
         string LocalIP = "127.0.0.1";
+        bool dataSent = false;//请求是否已发出
 
         static Infosec.NetSign.Agent.ConnectionParameter pConnParm = null;//签名服务器链接配置
         const string strDigestAlg = "SM3";//摘要算法
@@ -450,6 +451,14 @@ namespace talmenex.Km_UnionPayAll
                 //发送/接收
                 if (!Send(tmpStr, out string Msg))
                 {
+                    if (dataSent)//已发出未收到应答，视为订单存在问题
+                    {
+                        payparm.OrderNo = channelseq;
+                        payparm.CodeType = tradeno;
+                        payparm.OrderDate = chkdate;
+                        payparm.PayType = NumPayType.Pay;
+                        return 0;
+                    }
                     UnionPayParm.msg = Msg;
                     return -1;
                 }
@@ -724,6 +733,18 @@ namespace talmenex.Km_UnionPayAll
                 //发送/接收
                 if (!Send(tmpStr, out string Msg))
                 {
+                    if (dataSent)//已发出未收到应答，视为订单存在问题
+                    {
+                        payparm.OrderNo = channelseq;
+                        payparm.CodeType = codeType;
+                        payparm.OrderDate = chkdate;
+                        payparm.PayType = NumPayType.Return;
+                        payparm.ext1 = bankpaycode;
+                        payparm.ext3 = trans_date;
+                        payparm.ext4 = merchantdatetime;
+                        payparm.ext5 = Convert.ToInt32(UnionPayParm.SaleMoney * 100).ToString();
+                        return 0;
+                    }
                     UnionPayParm.msg = Msg;
                     return -1;
                 }
@@ -1012,6 +1033,7 @@ namespace talmenex.Km_UnionPayAll
         private bool Send(string data, out string Msg)
         {
             Msg = "";
+            dataSent = false;
             try
             {
                 IPEndPoint ip = new IPEndPoint(IPAddress.Parse(NxIP), int.Parse(NxPORT));
@@ -1027,10 +1049,20 @@ namespace talmenex.Km_UnionPayAll
                 //发送 
                 byte[] data1 = System.Text.Encoding.UTF8.GetBytes(data);
                 socket.Send(data1, data1.Length, SocketFlags.None);
+                dataSent = true;
 
                 //接收 
                 byte[] data2 = new byte[655350];
-                int res = socket.Receive(data2, data2.Length, SocketFlags.None);
+                int res = 0;
+                int n;
+                while ((n = socket.Receive(data2, res, data2.Length - res, SocketFlags.None)) > 0)
+                {
+                    res += n;
+                    if (res >= 8 && (!int.TryParse(System.Text.Encoding.ASCII.GetString(data2, 0, 8), out int total) || res >= total + 8))
+                    {
+                        break;
+                    }
+                }
                 Msg = System.Text.Encoding.UTF8.GetString(data2, 0, res);
                 socket.Close();
 
