@@ -77,11 +77,11 @@ namespace talmenex.Km_UnionPayAll
             {
                 return CheckOrderOverTime(orderno, "消费/SALE", "交易发生错误，请手工确认交易结果！", "");
             }
-            // This runs outside the try, so a reply that is not JSON throws to the caller instead
-            // of returning -1.
-            JObject jobj = JsonConvert.DeserializeObject<JObject>(rtnStr);
+            // A reply that cannot be read is handed to the order query instead of being reported
+            // as failed.
             try
             {
+                JObject jobj = JsonConvert.DeserializeObject<JObject>(rtnStr);
                 JObject jobjResponse = JsonConvert.DeserializeObject<JObject>(jobj["response"].ToString());
                 string code = jobjResponse["code"].ToString();
                 if (code == "000000")
@@ -133,7 +133,10 @@ namespace talmenex.Km_UnionPayAll
             {
                 UnionPayParm.msg = "交易结果解析异常:" + ex.Message;
                 Km_Log.WriteLog("Lyb.Pay_Detail " + UnionPayParm.msg, "", null);
-                return -1;
+                Km_Log.WriteLog("Lyb.Pay_Detail 将继续进行订单查询！", "", null);
+                payparm.OrderNo = orderno;
+                payparm.PayType = NumPayType.Pay;
+                return 0;
             }
         }
 
@@ -255,9 +258,11 @@ namespace talmenex.Km_UnionPayAll
             {
                 return CheckOrderOverTime(authCode, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
             }
-            JObject jobj = JsonConvert.DeserializeObject<JObject>(rtnStr);
+            // A reply that cannot be read is handed to the cashier to confirm instead of being
+            // reported as failed.
             try
             {
+                JObject jobj = JsonConvert.DeserializeObject<JObject>(rtnStr);
                 JObject jobjResponse = JsonConvert.DeserializeObject<JObject>(jobj["response"].ToString());
                 string code = jobjResponse["code"].ToString();
                 if (code == "000000")
@@ -299,7 +304,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 UnionPayParm.msg = "交易结果解析异常:" + ex.Message;
                 Km_Log.WriteLog("Lyb.UnionPay_Return " + UnionPayParm.msg, "", null);
-                return -1;
+                return CheckOrderOverTime(authCode, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
             }
         }
 
