@@ -374,7 +374,7 @@ namespace talmenex.Km_UnionPayAll
             // After the command code come 12 spaces, then the original serial number, 6 spaces,
             // the original reference number and the third dialog field, each at its fixed offset.
             // The dialog asks for lengths of 6, 6 and 14.
-            StringBuilder request = new StringBuilder(inIcCash + inIcOper + "R" + inTransAmount + commandtype + new string(' ', 12) + trade_rm.OrgSerialNo + new string(' ', 6) + trade_rm.OrgReferNo + trade_rm.OrgAuthId + inTransAmount2 + new string(' ', 40));
+            StringBuilder request = new StringBuilder(inIcCash + inIcOper + "R" + inTransAmount + commandtype + new string(' ', 12) + trade_rm.OrgSerialNo + new string(' ', 6) + trade_rm.OrgReferNo + trade_rm.OrgAuthId + new string(' ', 6) + inTransAmount2 + new string(' ', 40));
             
             StringBuilder response = new StringBuilder(512);
             try
