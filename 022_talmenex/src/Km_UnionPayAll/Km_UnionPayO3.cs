@@ -467,11 +467,11 @@ namespace talmenex.Km_UnionPayAll
                 subtype = subtype + new string(' ', 6 - subtype.Length);
 
                 // In this layout mchid is 40 characters wide, not 30. With 12 + 62 spaces of
-                // filler the record is 10+10+1+12+6+12+0+62+40+40, which comes to 193 characters.
-                // OldAuthId is always empty here.
+                // filler the record is 10+10+1+12+6+12+6+62+40+40, which comes to 199 characters.
+                // OldAuthId is always empty here and is padded to its 6-character slot.
                 mchid = mchid + new string(' ', 40 - mchid.Length);
 
-                string reqstr = cashno + operno + "R" + amount + subtype + new string(' ', 12) + OldAuthId + new string(' ', 62) + mchid + new string(' ', 40);
+                string reqstr = cashno + operno + "R" + amount + subtype + new string(' ', 12) + OldAuthId + new string(' ', 6 - OldAuthId.Length) + new string(' ', 62) + mchid + new string(' ', 40);
                 StringBuilder InData = new StringBuilder(reqstr);
                 StringBuilder OutData = new StringBuilder(512);
 
