@@ -100,7 +100,7 @@ namespace talmenex.Km_UnionPayAll
             else if (mobilePaytype == "支付宝(F3)")
             {
                 strRq = "{\"v\":\"3\",\"tradetype\":\"1\",\"data\":{\"open_id\":\"YOUR_OPEN_ID\",\"open_key\":\"YOUR_OPEN_KEY\",\"trade_no\":\"" 
-                    + ls_serial + "\",\"amount\":\"" + ls_money+ "\",\"pmt_tag\":\" AlipaySRYH\",\"auth_code\":\"" + payCode + "\"}}";
+                    + ls_serial + "\",\"amount\":\"" + ls_money+ "\",\"pmt_tag\":\"AlipaySRYH\",\"auth_code\":\"" + payCode + "\"}}";
             }
             else
             {
