@@ -20,9 +20,9 @@ namespace talmenex.Km_UnionPayAll
 
             /// <summary>
             /// Each ByValTStr field is a fixed-width ANSI char array inside the native struct, so
-            /// field order and SizeConst must match the library's layout exactly; a longer string
-            /// is cut to SizeConst minus one characters, because the marshaler keeps room for a
-            /// terminating null.
+            /// field order and SizeConst must match the library's layout exactly; each string is
+            /// copied into a buffer of SizeConst bytes, so all SizeConst characters reach the
+            /// library and a longer string is cut to SizeConst characters.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string operatetype;
@@ -54,6 +54,54 @@ namespace talmenex.Km_UnionPayAll
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)]
             public string reserved;
+        }
+
+        private struct InputRaw
+        {
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            public byte[] operatetype;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            public byte[] transtype;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            public byte[] cardtype;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+            public byte[] cashregno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+            public byte[] casherno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            public byte[] amount;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+            public byte[] cashtraceno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+            public byte[] origintraceno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 48)]
+            public byte[] reserved;
+        }
+
+        private static byte[] Fixed(string s, int size)
+        {
+            byte[] buf = new byte[size];
+            if (s != null)
+            {
+                byte[] src = System.Text.Encoding.Default.GetBytes(s);
+                Array.Copy(src, buf, Math.Min(src.Length, size));
+            }
+            return buf;
+        }
+
+        private static InputRaw ToRaw(InputStruct r)
+        {
+            InputRaw raw = new InputRaw();
+            raw.operatetype = Fixed(r.operatetype, 2);
+            raw.transtype = Fixed(r.transtype, 2);
+            raw.cardtype = Fixed(r.cardtype, 2);
+            raw.cashregno = Fixed(r.cashregno, 6);
+            raw.casherno = Fixed(r.casherno, 6);
+            raw.amount = Fixed(r.amount, 12);
+            raw.cashtraceno = Fixed(r.cashtraceno, 6);
+            raw.origintraceno = Fixed(r.origintraceno, 6);
+            raw.reserved = Fixed(r.reserved, 48);
+            return raw;
         }
 
         /// <summary>
@@ -181,6 +229,9 @@ namespace talmenex.Km_UnionPayAll
         [DllImport("LIBSAND.dll", EntryPoint = "misposTrans", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern void misposTrans(int com, InputStruct request, ref OutputStruct response);
 
+        [DllImport("LIBSAND.dll", EntryPoint = "misposTrans", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        private static extern void misposTrans(int com, InputRaw request, ref OutputStruct response);
+
         #endregion
 
 
@@ -243,7 +294,7 @@ namespace talmenex.Km_UnionPayAll
                 // The native call returns nothing, so a failure is seen only through responsecode
                 // or as an exception from the interop layer, for example when the DLL or the entry
                 // point cannot be found.
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
                 if (response.responsecode != "00")
                 {
                     Km_Log.WriteLog("查余额失败：[" + response.responsecode + "],描述" + response.responsemsg, "", null);
@@ -308,7 +359,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
                 if (response.responsecode != "00")
                 {
                     Km_Log.WriteLog("消费失败：[" + response.responsecode + "],描述" + response.responsemsg, "", null);
@@ -363,7 +414,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
                 if (response.responsecode != "00")
                 {
                     Km_Log.WriteLog("撤消失败：[" + response.responsecode + "],描述" + response.responsemsg, "", null);
@@ -418,7 +469,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
                 if (response.responsecode != "00")
                 {
                     Km_Log.WriteLog("退货失败：[" + response.responsecode + "],描述" + response.responsemsg, "", null);
@@ -474,7 +525,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
 
                 if (response.responsecode != "00")
                 {
@@ -531,7 +582,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                misposTrans(com, request, ref response);
+                misposTrans(com, ToRaw(request), ref response);
                 if (response.responsecode != "00")
                 {
                     Km_Log.WriteLog("签到失败：[" + response.responsecode + "],描述" + response.responsemsg, "", null);
