@@ -475,6 +475,7 @@ namespace VELTELIX.print
                     byte[] lineFeed = new byte[] { 10 };
                     WriteBytes(lineFeed);
                 }
+                WriteBytes(new byte[] { 0x1b, 50 });
                 return true;
             }
 
@@ -508,7 +509,9 @@ namespace VELTELIX.print
         /// <returns>true 关闭成功 false 关闭失败</returns>
         public bool Close()
         {
-            return CloseHandle(iHandle);
+            bool closed = CloseHandle(iHandle);
+            iHandle = -1;
+            return closed;
         }
     }
 }
