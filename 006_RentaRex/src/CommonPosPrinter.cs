@@ -236,7 +236,7 @@ namespace RentaRex
         /// <returns></returns>
         public bool SetDoubleHighWidth()
         {
-            bool bo = CmdPrinter.SendData(new byte[] { 27, 33, 16 });
+            bool bo = CmdPrinter.SendData(new byte[] { 27, 33, 48 });
             bo = CmdPrinter.SendData(new byte[] { 28, 87, 1 });
             return bo;
         }
