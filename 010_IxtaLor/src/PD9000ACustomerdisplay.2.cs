@@ -107,6 +107,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // WriteLine sends char 31 followed by the port's newline string, unlike Clear,
                 // which sends the single byte.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(31));
@@ -129,6 +133,10 @@ namespace IxtaLor
                 // Byte 31 (0x1F) is the same value as the CLEAR entry in statusDic.
                 byte[] bytes = new byte[1] { 31 };
 
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.Write(bytes, 0, bytes.Length);
                 return true;
             }
@@ -147,6 +155,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(02) + Share.GetCharByNumber(77));
                 return true;
             }
