@@ -135,6 +135,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
                 return true;
             }
@@ -158,6 +162,10 @@ namespace IxtaLor
                 byte[] sendCommand = { 27, //Esc
                                        (byte)'[',(byte)'2', (byte)'J', //Clear Display,清屏
                                    };
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.Write(sendCommand, 0, sendCommand.Length);
                 return true;
             }
@@ -177,6 +185,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // IsCanOpenCurrencyBox is false for this model, but the command is still written
                 // when this method is called.
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
