@@ -52,7 +52,7 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// WELCOME and unknown names light the PRICE indicator.
+        /// Unknown names light the PRICE indicator.
         /// </summary>
         private string GetSetLightCommand(string commandType)
         {
@@ -73,6 +73,10 @@ namespace IxtaLor
 
                 case "CHANGE":
                     setLightCommand = GetStatusCommand("CHANGE");
+                    break;
+
+                case "WELCOME":
+                    setLightCommand = GetStatusCommand("WELCOME");
                     break;
 
                 default:
@@ -185,13 +189,16 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Writes without opening. After DisplayData has closed the port, the write throws and this
-        /// returns false.
+        /// Opens the port first when it is closed, such as after DisplayData has closed it.
         /// </summary>
         public bool Init()
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(0x1b) + Share.GetCharByNumber(0x40));
                 return true;
             }
@@ -206,6 +213,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -220,6 +231,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(0x4d));
                 return true;
             }
