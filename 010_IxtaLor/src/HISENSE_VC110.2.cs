@@ -95,14 +95,17 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Writes to the port as it is and does not open it. DisplayData closes the port before it
-        /// returns, so call Open first. Writing to a closed port throws, and that exception is
-        /// logged and reported as false.
+        /// Opens the port first when it is closed, such as after DisplayData has closed it. A
+        /// failed write is logged and reported as false.
         /// </summary>
         public bool Init()
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 // WriteLine appends the port's NewLine, "\n" by default, after the command bytes.
                 // Every write in this class does the same.
                 IxtaLor.HISENSE_VC110.CurrentSerialPort.WriteLine(Share.GetCharByNumber(27) + Share.GetCharByNumber(64));
@@ -123,6 +126,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 IxtaLor.HISENSE_VC110.CurrentSerialPort.WriteLine(Share.GetCharByNumber(12));
                 return true;
             }
@@ -140,6 +147,10 @@ namespace IxtaLor
         {
             try
             {
+                if (!CurrentSerialPort.IsOpen)
+                {
+                    CurrentSerialPort.Open();
+                }
                 IxtaLor.HISENSE_VC110.CurrentSerialPort.WriteLine(Share.GetCharByNumber(2) + Share.GetCharByNumber(77));
                 return true;
             }
@@ -174,8 +185,8 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// Matching ignores case. Any other type, including WELCOME, lights the price indicator. A
-        /// null type throws NullReferenceException.
+        /// Matching ignores case. Any other type lights the price indicator. A null type throws
+        /// NullReferenceException.
         /// </summary>
         private string GetSetLightCommand(string commandType)
         {
@@ -193,6 +204,9 @@ namespace IxtaLor
                     break;
                 case "CHANGE":
                     rt = GetStatusCommand("CHANGE");
+                    break;
+                case "WELCOME":
+                    rt = GetStatusCommand("WELCOME");
                     break;
                 default:
                     rt = GetStatusCommand("PRICE");
