@@ -71,10 +71,12 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             int iPort = 1;
-            // The port number is taken from the last character only, so "COM3" gives 3. If that
-            // character is not a digit, TryParse sets iPort to 0.
-            int.TryParse(portName.Substring(portName.Length - 1), out iPort);
-            customerDisplayInfo.PortName = portName;
+            // The port number is taken from the trailing digits, so "COM3" gives 3 and "COM12"
+            // gives 12. If there are none, TryParse sets iPort to 0.
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            int.TryParse(portName.Substring(start), out iPort);
+            this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(iPort, BOUND_RATE);
         }
 
