@@ -66,9 +66,11 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             int iPort = 1;
-            // Only the last character names the port, so "COM4" gives 4, and a non-digit gives 0.
-            int.TryParse(portName.Substring(portName.Length-1), out iPort);
-            customerDisplayInfo.PortName = portName;
+            // The trailing digits name the port, so "COM12" gives 12, and no digit gives 0.
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            int.TryParse(portName.Substring(start), out iPort);
+            this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(iPort, BOUND_RATE);
         }
 
