@@ -28,14 +28,14 @@ namespace IxtaLor
 
         public bool Open(string portName)
         {
-            // Only the last character of portName is parsed: "COM3" gives 3 and "COM12" gives 2. A
-            // failed parse sets port to 0, replacing the 1, and an empty name throws from
-            // Substring.
+            // The trailing digits of portName are parsed: "COM3" gives 3 and "COM12" gives 12. A
+            // failed parse sets port to 0, replacing the 1.
             int port = 1;
-            int.TryParse(portName.Substring(portName.Length - 1), out port);
-            // customerDisplayInfo is static and set by the CustomerDisplayInfo getter, which must
-            // run before Open.
-            customerDisplayInfo.PortName = portName;
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            int.TryParse(portName.Substring(start), out port);
+            // Read through the property so the static field is set before use.
+            this.CustomerDisplayInfo.PortName = portName;
             return com_init(port, BOUND_RATE);
         }
 
