@@ -43,11 +43,12 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             int temp = 1;
-            // Only the last character is parsed, so "COM3" gives 3. A non-digit makes TryParse set
-            // 0, and an empty name throws. The next line needs customerDisplayInfo, so read
-            // CustomerDisplayInfo first.
-            Int32.TryParse(portName.Substring(portName.Length - 1), out temp);
-            customerDisplayInfo.PortName = portName;
+            // The trailing digits are parsed, so "COM3" gives 3 and "COM12" gives 12. No digit
+            // makes TryParse set 0. The property creates the settings object if needed.
+            int start = portName.Length;
+            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
+            Int32.TryParse(portName.Substring(start), out temp);
+            this.CustomerDisplayInfo.PortName = portName;
             return com_init(temp, BOUND_RATE);
         }
 
