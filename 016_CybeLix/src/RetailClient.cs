@@ -1010,10 +1010,10 @@ namespace CybeLix
         public DataTable GetBranchConvenceServiceList(string branchId, string operId, string beginDate, string endDate, string filter)
         {
             string baseAddress = ClientGlobal.BaseAddress;
-            // filter is sent and signed as raw text. Characters such as "&" or "=" inside it would
-            // change how the query splits.
+            // filter is signed as raw text and sent URL-encoded, so characters such as "&" or "="
+            // inside it do not change how the query splits.
             string sign = SignHelper.Sign(string.Format("branchId={0}&operId={1}&beginDate={2}&endDate={3}&filter={4}", branchId, operId, beginDate, endDate, filter));
-            string urlApi = string.Format("{0}/posapi/Retail/GetBranchConvenceServiceList?branchId={1}&operId={2}&beginDate={3}&endDate={4}&filter={5}&sign={6}", baseAddress, branchId, operId, beginDate, endDate, filter, sign);
+            string urlApi = string.Format("{0}/posapi/Retail/GetBranchConvenceServiceList?branchId={1}&operId={2}&beginDate={3}&endDate={4}&filter={5}&sign={6}", baseAddress, branchId, operId, beginDate, endDate, Uri.EscapeDataString(filter ?? ""), sign);
             string json = HttpUtility.Get(urlApi, 30000);
             ApiResponse<DataTable> result = null;
             try
