@@ -901,7 +901,7 @@ namespace CybeLix
 			string baseAdd = ClientGlobal.BaseAddress;
 			string sign = SignHelper.Sign(string.Format("vipId={0}&branchId={1}&vipClsId={2}&integral={3}&strWhere={4}&itemBrandId={5}&itemClsId={6}",vipId,branchId,vipClsId,integral,strWhere,itemBrandId,itemClsId));
 			string url = string.Format("{0}/posapi/Vip/GetGiftByIntegralExchange?vipId={1}&branchId={2}&vipClsId={3}&integral={4}&strWhere={5}&itemBrandId={6}&itemClsId={7}&sign={8}", 
-							baseAdd,vipId,branchId,vipClsId,integral,strWhere,itemBrandId,itemClsId,sign);
+							baseAdd,vipId,branchId,vipClsId,integral,Uri.EscapeDataString(strWhere ?? ""),itemBrandId,itemClsId,sign);
 			string jstr = HttpUtility.Get(url, 30000); 
 			ApiResponse<DataTable> res = null;
 			try
@@ -932,7 +932,7 @@ namespace CybeLix
 			string baseAdd = ClientGlobal.BaseAddress;
 			string sign = SignHelper.Sign(string.Format("vipId={0}&branchId={1}&vipClsId={2}&integral={3}&strWhere={4}&itemBrandId={5}&itemClsId={6}",vipId,branchId,vipClsId,integral,strWhere,itemBrandId,itemClsId));
 			string url = string.Format("{0}/posapi/Vip/GetIntrgralResetRuleItem?vipId={1}&branchId={2}&vipClsId={3}&integral={4}&strWhere={5}&itemBrandId={6}&itemClsId={7}&sign={8}", 
-							baseAdd,vipId,branchId,vipClsId,integral,strWhere,itemBrandId,itemClsId,sign);
+							baseAdd,vipId,branchId,vipClsId,integral,Uri.EscapeDataString(strWhere ?? ""),itemBrandId,itemClsId,sign);
 			string jstr = HttpUtility.Get(url, 30000); 
 			ApiResponse<DataTable> res = null;
 			try
@@ -1596,7 +1596,7 @@ namespace CybeLix
 		}
 
 		/// <summary>
-		/// The where text goes into both the signed text and the query unchanged. Each table in the
+		/// The where text is signed unchanged and sent URL-encoded. Each table in the
 		/// DataSet gets column types from its JSON, as in GetVipChangeFlow.
 		/// </summary>
 		public DataSet GetVipList(string where)
@@ -1604,7 +1604,7 @@ namespace CybeLix
 			string baseAdd = ClientGlobal.BaseAddress;
 			string sign = SignHelper.Sign(string.Format("where={0}",where));
 			string url = string.Format("{0}/posapi/Vip/GetVipList?where={1}&sign={2}", 
-							baseAdd,where,sign);
+							baseAdd,Uri.EscapeDataString(where ?? ""),sign);
 			string jstr = HttpUtility.Get(url, 30000); 
 			ApiResponse<DataSet> res = null;
 			try
