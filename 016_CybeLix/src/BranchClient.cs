@@ -139,10 +139,10 @@ namespace CybeLix
             // or empty values are formatted as empty text in both places, so they still line up.
             var sign = SignHelper.Sign(string.Format("{0}operId={1}&operBranchId={2}&branchId={3}&sheetType={4}&searchBranchId={5}&searchBranchName={6}",
                 "", operId, operBranchId, branchId, sheetType, searchBranchId, searchBranchName));
-            // The values go into the URL and into the signed text in the same form, so any change
-            // to how they are written must be made in both.
+            // The two search values are signed as typed and sent URL-encoded, so the server reads
+            // them back as typed.
             var get = string.Format("{0}/posapi/Branch/GetDCBranchListByParam?operId={1}&operBranchId={2}&branchId={3}&sheetType={4}&searchBranchId={5}&searchBranchName={6}&sign={7}",
-                url, operId, operBranchId, branchId, sheetType, searchBranchId, searchBranchName, sign);
+                url, operId, operBranchId, branchId, sheetType, Uri.EscapeDataString(searchBranchId ?? ""), Uri.EscapeDataString(searchBranchName ?? ""), sign);
             var back = HttpUtility.Get(get, 30 * 1000);
             ApiResponse<DataTable> result = null;
             try
