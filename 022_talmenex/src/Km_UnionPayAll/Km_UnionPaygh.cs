@@ -133,7 +133,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
             string strparm;
-            string payway = "";
+            string payway = "刷卡支付(F1)";
             string rqCode = "";
             if (!File.Exists(Environment.CurrentDirectory + "\\" + "icbcmisplugin.dll"))
             {
@@ -142,8 +142,8 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // int.Parse runs outside the try block, so a non-numeric MobilePay throws to the
-            // caller. When MobilePay is below 2 no dialog is shown and payway stays "". The code
-            // after this block then treats that as a cancel.
+            // caller. When MobilePay is below 2 no dialog is shown and payway stays the card
+            // payment.
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
                 // RetType tells the shared dialog which operation it is serving. It is cleared
@@ -313,7 +313,7 @@ namespace talmenex.Km_UnionPayAll
         {
             _auo_param = auo_param;
             string strparm;
-            string payway = "";
+            string payway = "刷卡支付(F1)";
             string rqCode = "";
             if (!File.Exists(Environment.CurrentDirectory + "\\" + "icbcmisplugin.dll"))
             {
@@ -337,7 +337,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // As in Sale, int.Parse here is outside the try. A MobilePay below 2 leaves payway
-            // empty, which ends in the final cancel branch.
+            // on the card refund.
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
                 _auo_param.RetType = "退货";
