@@ -85,7 +85,7 @@ namespace talmenex.Km_UnionPayAll
                 if (string.IsNullOrEmpty(responseStr))
                 {
                     Km_Log.WriteLog("没有收到消费请求回应，发起补单=====>");
-                    return -1;
+                    return saleresult_search(outorderno, orderDate);
                 }
                 Km_Log.WriteLog("扫码消费银行返回=====>：" + responseStr);
                 jj_Root resultRoot = JsonConvert.DeserializeObject<jj_Root>(responseStr);
@@ -218,7 +218,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.CardNo = resultRoot.data?.payNumber;
                     return 1;
                 }
-                else if (resultRoot?.code != "00")
+                else if (resultRoot != null && resultRoot.code != "A2")
                 {
                     _auo_param.msg = "退货失败";
                     Km_Log.WriteLog("UnionPay_Return 退货失败！");
