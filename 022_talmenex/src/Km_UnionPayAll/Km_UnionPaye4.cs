@@ -27,6 +27,12 @@ namespace talmenex.Km_UnionPayAll
             , CallingConvention = CallingConvention.StdCall)]
         private static extern int BankTrans(ref string inputData, StringBuilder outputData);
 
+        private static string RespDesc(StringBuilder outputData)
+        {
+            string s = outputData.ToString();
+            return s.Length > 127 ? s.Substring(127, Math.Min(177, s.Length - 127)) : "";
+        }
+
         public override Int32 UnionPay_Balance(Km_UnionPayParm auo_param)
         {
             this._auo_param = auo_param;
@@ -51,14 +57,14 @@ namespace talmenex.Km_UnionPayAll
                 // Success is judged only by the first two reply characters being "00". The int
                 // return value is only logged.
                 IRtn = BankTrans(ref inputData, outputData);
-                // A reply shorter than 304 characters makes the Substring calls below throw. The
+                // A reply shorter than 2 characters makes the Substring call below throw. The
                 // catch block then reports that as the failure.
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    // Reply characters 127 to 303 (177 of them) carry the terminal's description.
-                    // They are used for both the log and the message.
-                    Km_Log.WriteLog("UnionPay", "查余失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---;//[" + IRtn.ToString() + "]" + "传入参数: trans = 03," + "posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "查余失败!\r" + outputData.ToString().Substring(127, 177);
+                    // Reply characters from 127 on (at most 177 of them) carry the terminal's
+                    // description. They are used for both the log and the message.
+                    Km_Log.WriteLog("UnionPay", "查余失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---;//[" + IRtn.ToString() + "]" + "传入参数: trans = 03," + "posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "查余失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "查余成功!---;//[" + IRtn.ToString() + "]" , null);
@@ -126,8 +132,8 @@ namespace talmenex.Km_UnionPayAll
             try {
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00") {
-                    Km_Log.WriteLog("UnionPay", "撤销交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 01," + "amount = " + inputData1_1 + ",posid = " + inputData1 + ",operid = " + inputData2 + ",param = " + inputData4, null);
-                    _auo_param.msg = "撤销交易失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "撤销交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 01," + "amount = " + inputData1_1 + ",posid = " + inputData1 + ",operid = " + inputData2 + ",param = " + inputData4, null);
+                    _auo_param.msg = "撤销交易失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "撤销交易失败!---" + "[" + IRtn.ToString() + "]", null);
@@ -181,8 +187,8 @@ namespace talmenex.Km_UnionPayAll
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "重打印失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 04," + "param = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "重打印失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "重打印失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 04," + "param = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "重打印失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "重打印成功!---" + "[" + IRtn.ToString() + "]" , null);
@@ -238,8 +244,8 @@ namespace talmenex.Km_UnionPayAll
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "重打印失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 04," + "param = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "重打印失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "重打印失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 04," + "param = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "重打印失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "重打印成功!---" + "[" + IRtn.ToString() + "]", null);
@@ -323,8 +329,8 @@ namespace talmenex.Km_UnionPayAll
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "退货交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 02," + "amount = " + inputData1_1 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "退货失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "退货交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 02," + "amount = " + inputData1_1 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "退货失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "退货成功!---" + "[" + IRtn.ToString() + "]" , null);
@@ -374,8 +380,8 @@ namespace talmenex.Km_UnionPayAll
                 int Irtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "消费失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + Irtn.ToString() + "]" + "传入参数: trans = 00," + "money = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "消费失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "消费失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + Irtn.ToString() + "]" + "传入参数: trans = 00," + "money = " + inputData3 + ",posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "消费失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "消费成功!---" + "[" + Irtn.ToString() + "]" , null);
@@ -418,8 +424,8 @@ namespace talmenex.Km_UnionPayAll
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "结算交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 06," + "posid = " + inputData1 + ",operid = " + inputData2, null);
-                    _auo_param.msg = "结算交易失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "结算交易失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 06," + "posid = " + inputData1 + ",operid = " + inputData2, null);
+                    _auo_param.msg = "结算交易失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "结算交易成功!---" + "[" + IRtn.ToString() + "]" , null);
@@ -464,8 +470,8 @@ namespace talmenex.Km_UnionPayAll
                 IRtn = BankTrans(ref inputData, outputData);
                 if (outputData.ToString().Substring(0, 2) != "00")
                 {
-                    Km_Log.WriteLog("UnionPay", "签到失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + outputData.ToString().Substring(127, 177) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 05," + "posid = " + inputData1 + ",operid = " + inputData2 , null);
-                    _auo_param.msg = "签到失败!\r" + outputData.ToString().Substring(127, 177);
+                    Km_Log.WriteLog("UnionPay", "签到失败：" + "[" + outputData.ToString().Substring(0, 2) + "]" + ",描述" + RespDesc(outputData) + "!---" + "[" + IRtn.ToString() + "]" + "传入参数: trans = 05," + "posid = " + inputData1 + ",operid = " + inputData2 , null);
+                    _auo_param.msg = "签到失败!\r" + RespDesc(outputData);
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "签到交易成功!---" + "[" + IRtn.ToString() + "]" , null);
