@@ -64,6 +64,7 @@ namespace talmenex.Km_UnionPayAll
         private string chkdate = "";
         private string channelseq = "";
         private string LocalIP = "127.0.0.1";
+        private bool dataSent = false;//请求是否已发出
         private string strDigestAlg = "SM3";
         private string strSymAlg = "SM4";
         private string postUrl = "";
@@ -389,6 +390,14 @@ namespace talmenex.Km_UnionPayAll
                 reqCrypto = reqCrypto.Length.ToString("00000000") + reqCrypto;
                 if (!Send(reqCrypto, out error))
                 {
+                    if (dataSent)//已发出未收到应答，视为订单存在问题
+                    {
+                        payparm.OrderNo = channelseq;
+                        payparm.CodeType = tradeno;
+                        payparm.OrderDate = chkdate;
+                        payparm.PayType = NumPayType.Pay;
+                        return 0;
+                    }
                     //处理发送信息
                     UnionPayParm.msg = error;
                     return -1;
@@ -655,6 +664,18 @@ namespace talmenex.Km_UnionPayAll
                 reqCrypto = reqCrypto.Length.ToString("00000000") + reqCrypto;
                 if (!Send(reqCrypto, out error))
                 {
+                    if (dataSent)//已发出未收到应答，视为订单存在问题
+                    {
+                        payparm.OrderNo = channelseq;
+                        payparm.CodeType = channelcode;
+                        payparm.OrderDate = chkdate;
+                        payparm.PayType = NumPayType.Return;
+                        payparm.ext1 = queryid;
+                        payparm.ext3 = bigdate;
+                        payparm.ext4 = trantime;
+                        payparm.ext5 = Convert.ToInt32(UnionPayParm.SaleMoney * 100).ToString();
+                        return 0;
+                    }
                     //处理发送信息
                     UnionPayParm.msg = error;
                     return -1;
@@ -939,6 +960,7 @@ namespace talmenex.Km_UnionPayAll
         private bool Send(string data, out string Msg)
         {
             Msg = "";
+            dataSent = false;
             try
             {
                 IPEndPoint ie = new IPEndPoint(IPAddress.Parse(NxIP), int.Parse(NxPORT));
@@ -952,8 +974,18 @@ namespace talmenex.Km_UnionPayAll
                 }
                 byte[] writer = Encoding.UTF8.GetBytes(data);
                 socketrequest.Send(writer, writer.Length, SocketFlags.None);
+                dataSent = true;
                 byte[] RevByte = new byte[655350];
-                int rcvLen = socketrequest.Receive(RevByte, RevByte.Length, SocketFlags.None);
+                int rcvLen = 0;
+                int n;
+                while ((n = socketrequest.Receive(RevByte, rcvLen, RevByte.Length - rcvLen, SocketFlags.None)) > 0)
+                {
+                    rcvLen += n;
+                    if (rcvLen >= 8 && (!int.TryParse(Encoding.ASCII.GetString(RevByte, 0, 8), out int total) || rcvLen >= total + 8))
+                    {
+                        break;
+                    }
+                }
                 Msg = System.Text.Encoding.UTF8.GetString(RevByte, 0, rcvLen);
                 socketrequest.Close();
                 Km_Log.WriteLog("数据接收:" + Msg, "");
