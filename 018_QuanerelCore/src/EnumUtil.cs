@@ -36,9 +36,11 @@ namespace Quanerel.Core
         public static EnumValidationResult<T> ValidateEnumNameInEnumRange<T>(string value) where T : struct
         {
             T result = default(T);
-            // Name matching ignores case. Enum.TryParse also accepts numeric strings, including
-            // undefined values.
-            return new EnumValidationResult<T>(Enum.TryParse<T>(value, true, out result), result);
+            // Name matching ignores case. Enum.TryParse also accepts numeric strings; an undefined
+            // value prints its digits back and fails.
+            bool canParse = Enum.TryParse<T>(value, true, out result);
+            string parsedText = result.ToString();
+            return new EnumValidationResult<T>(canParse && !(char.IsDigit(parsedText[0]) || parsedText[0] == '-'), result);
         }
 
         /// <summary>
