@@ -89,7 +89,7 @@ namespace MiraRen
                   @"select  case when rtrim(ItemBarcodeUnit.BarcodeName) is null
 									 then ifnull(Item.name, PrizeItem.ItemName)
 								 else case when rtrim(ItemBarcodeUnit.BarcodeName) = ''
-										   then Item.Name + '(' + Unit.Name + ')'
+										   then Item.Name || '(' || Unit.Name || ')'
 										   else ItemBarcodeUnit.BarcodeName
 									  end
 								 end as Name,
@@ -1572,7 +1572,7 @@ namespace MiraRen
                                                   ,B.UnitFactor
                                                   ,case when E.FlowId is null then '0'  else '1' end as IsItemBarcodeUnit                                                  
                                                   ,C.Id ItemId
-	                                              ,case when E.Barcode is null then C.Name else case when E.BarcodeName ='' then C.Name+'(' + F.Name + ')' else E.BarcodeName end end as ItemName 
+	                                              ,case when E.Barcode is null then C.Name else case when E.BarcodeName ='' then C.Name||'(' || F.Name || ')' else E.BarcodeName end end as ItemName 
 	                                              ,case when B.Barcode is null then C.Barcode else B.Barcode end as Barcode
                                                   ,case when E.Barcode is null then D.Name else F.Name end as UnitName
                                                   ,B.ActualQty
