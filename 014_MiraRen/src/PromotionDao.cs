@@ -213,11 +213,11 @@ namespace MiraRen
                 }
                 else
                     isPlLimit = false;
-                // An excluded item still returns the promotion Id, but Plprice is left exactly as
-                // the caller passed it.
+                // An excluded item returns no promotion Id, and Plprice is left exactly as the
+                // caller passed it.
                 if (IsInOutsideItems(returnPLId, itemObj.Id.Trim(), itemObj.BarCode.Trim()))//是否在排除清单中
                 {
-                    return returnPLId;
+                    return string.Empty;
                 }
                 // The base discount applies to the item's retail price. For example, 20 × 0.85 =
                 // 17.
@@ -234,9 +234,9 @@ namespace MiraRen
                         // Preferential types 1 to 3 return from inside this block. The
                         // itemSellPrice recalculation further down runs only for other types or
                         // when IsYs is true.
-                        if (mainVip.VipClsMode.PreferentialType == "1"
-                             || mainVip.VipClsMode.PreferentialType == "2"
-                             || mainVip.VipClsMode.PreferentialType == "3")
+                        if (mainVip.VipClsMode?.PreferentialType == "1"
+                             || mainVip.VipClsMode?.PreferentialType == "2"
+                             || mainVip.VipClsMode?.PreferentialType == "3")
                         {
                             double vdiscount = getNewDiscount(mainVip, itemObj);
                             // The member discount is applied only to items that allow POS discount
@@ -441,10 +441,10 @@ namespace MiraRen
                     else
                         isPXLimit = false;
 
-                    // An excluded item returns the Id and leaves plprice unchanged.
+                    // An excluded item returns no Id and leaves plprice unchanged.
                     if (IsInOutsideItems(returnPLId, itemObj.Id.Trim(), itemObj.BarCode.Trim()))//是否在排除清单中
                     {
-                        return returnPLId;
+                        return string.Empty;
                     }
 
                     // For example, a retail price of 20 × 0.85 gives 17 before any member
@@ -459,9 +459,9 @@ namespace MiraRen
                         {
                             // For preferential types 1 to 3, the method returns here whether or
                             // not the member discount was applied.
-                            if (mainVip.VipClsMode.PreferentialType == "1"
-                            || mainVip.VipClsMode.PreferentialType == "2"
-                            || mainVip.VipClsMode.PreferentialType == "3")
+                            if (mainVip.VipClsMode?.PreferentialType == "1"
+                            || mainVip.VipClsMode?.PreferentialType == "2"
+                            || mainVip.VipClsMode?.PreferentialType == "3")
                             {
                                 double vdiscount = getNewDiscount(mainVip, itemObj);
                                 if (viewClsId.Length > 0 && vdiscount > 0 && itemObj.POSDiscountFlag == "1" && plprice > itemObj.MinRetailPrice)
