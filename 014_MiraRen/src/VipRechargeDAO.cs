@@ -119,9 +119,8 @@ namespace MiraRen
                 ExecuteNonQuery_Sale(vrsql, vrListSQLiteParameter.ToArray());
 
                 #region 生成一条储值明细
-                // This list is created once outside the loop, so every pass appends nine more
-                // parameters with the same names; the statement for each entry runs with all
-                // parameters added so far.
+                // This list is created once outside the loop and cleared on every pass, so the
+                // statement for each entry runs with that entry's nine parameters only.
                 List<SQLiteParameter> vrdListSQLiteParameter = new List<SQLiteParameter>();
 
                 // An empty VipRechargeEntryList leaves a header with no payment lines.
@@ -129,6 +128,7 @@ namespace MiraRen
                 {
                     // SheetId comes from each entry, not from vipRecharge.Id, so callers must set
                     // it to link the line to its header.
+                    vrdListSQLiteParameter.Clear();
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@SheetId", vipRechargeEntry.SheetId));
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@Sequence", vipRechargeEntry.Sequence));
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@PayWay", vipRechargeEntry.PayWay));
