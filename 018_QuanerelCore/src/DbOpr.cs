@@ -744,6 +744,36 @@ namespace Quanerel.Core
             _ActiveTrans = Connection.BeginTransaction();
         }
         private IDbTransaction _ActiveTrans;
+        /// <summary>
+        /// Oracle runs each call in a transaction of its own, unless the caller's one is open.
+        /// </summary>
+        private bool BeginOwnTrans()
+        {
+            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
+            if (ownTrans)
+            {
+                BeginTrans();
+            }
+            return ownTrans;
+        }
+        /// <summary>
+        /// A statement that fails rolls back the call's own transaction, so none is left open.
+        /// </summary>
+        private T RunInOwnTrans<T>(bool ownTrans, Func<T> run)
+        {
+            try
+            {
+                return run();
+            }
+            catch
+            {
+                if (ownTrans)
+                {
+                    RollBackTrans();
+                }
+                throw;
+            }
+        }
         #endregion
         #region CommitTrans
         /// <summary>
@@ -771,29 +801,13 @@ namespace Quanerel.Core
         public IDataReader GetReader(string aSQL)
         {
             TraceSQL(aSQL);
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
 
             Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.CommandText = aSQL;
             Command.Transaction = _ActiveTrans;
-            IDataReader aReader;
-            try
-            {
-                aReader = Command.ExecuteReader();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            IDataReader aReader = RunInOwnTrans(ownTrans, () => Command.ExecuteReader());
             if (ownTrans)
             {
                 CommitTrans();
@@ -832,11 +846,7 @@ namespace Quanerel.Core
 
             querycmd.CommandText = procname;
             querycmd.CommandType = CommandType.StoredProcedure;
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             querycmd.Transaction = _ActiveTrans;
             if (Kind == "oracle")
             {
@@ -858,19 +868,7 @@ namespace Quanerel.Core
                 }
             }
 
-            IDataReader aReader;
-            try
-            {
-                aReader = querycmd.ExecuteReader();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            IDataReader aReader = RunInOwnTrans(ownTrans, () => querycmd.ExecuteReader());
             if (ownTrans)
             {
                 if (querycmd.Transaction != null)
@@ -892,28 +890,12 @@ namespace Quanerel.Core
         public int Exec(string sqlStr)
         {
             TraceSQL(sqlStr);
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.CommandText = sqlStr;
             Command.Transaction = _ActiveTrans;
-            int i;
-            try
-            {
-                i = Command.ExecuteNonQuery();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            int i = RunInOwnTrans(ownTrans, () => Command.ExecuteNonQuery());
             Command.Parameters.Clear();
             if (ownTrans)
             {
@@ -931,28 +913,12 @@ namespace Quanerel.Core
         public object GetScalar(string sqlStr)
         {
             TraceSQL(sqlStr);
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             Command.CommandType = CommandType.Text;
             Command.CommandText = sqlStr;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
-            object u;
-            try
-            {
-                u = Command.ExecuteScalar();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            object u = RunInOwnTrans(ownTrans, () => Command.ExecuteScalar());
             Command.Parameters.Clear();
             if (ownTrans)
             {
@@ -993,28 +959,13 @@ namespace Quanerel.Core
         {
             TraceSQL(aSQL);
             DataTable returnv = new DataTable();
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             Command.CommandType = CommandType.Text;
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
             Command.CommandText = aSQL;
             DataSet tabSet = new DataSet();
-            try
-            {
-                Da.Fill(tabSet);
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            RunInOwnTrans(ownTrans, () => Da.Fill(tabSet));
             if (tabSet.Tables.Count > 0)
             {
                 returnv = tabSet.Tables[0];
@@ -1100,24 +1051,9 @@ namespace Quanerel.Core
                 strSql = string.Format(strSql, tablename, blobfield, keyfield, SqlUtil.GetSQLValue(keyvalue), (Kind == "oracle" ? ":" : "") + aParam.ParameterName);
                 aCmd.CommandText = strSql;
             }
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             aCmd.Transaction = _ActiveTrans;
-            try
-            {
-                aCmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            RunInOwnTrans(ownTrans, () => aCmd.ExecuteNonQuery());
 
             if (ownTrans)
             {
@@ -1163,24 +1099,9 @@ namespace Quanerel.Core
                 strSql = string.Format(strSql, tablename, blobfield, (Kind == "oracle" ? ":" : "") + aParam.ParameterName).Trim();
                 aCmd.CommandText = strSql;
             }
-            bool ownTrans = Kind == "oracle" && (_ActiveTrans == null || _ActiveTrans.Connection == null);
-            if (ownTrans)
-            {
-                BeginTrans();
-            }
+            bool ownTrans = BeginOwnTrans();
             aCmd.Transaction = _ActiveTrans;
-            try
-            {
-                aCmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                if (ownTrans)
-                {
-                    RollBackTrans();
-                }
-                throw;
-            }
+            RunInOwnTrans(ownTrans, () => aCmd.ExecuteNonQuery());
 
             if (ownTrans)
             {

@@ -449,22 +449,14 @@ namespace talmenex.Km_UnionPayAll
                 }
                 tmpStr = tmpStr.Length.ToString("00000000") + tmpStr;
                 //发送/接收
-                if (!Send(tmpStr, out string Msg))
+                bool received = Send(tmpStr, out string Msg);
+                if (!received && !dataSent)
                 {
-                    if (dataSent)//已发出未收到应答，视为订单存在问题
-                    {
-                        payparm.OrderNo = channelseq;
-                        payparm.CodeType = tradeno;
-                        payparm.OrderDate = chkdate;
-                        payparm.PayType = NumPayType.Pay;
-                        return 0;
-                    }
                     UnionPayParm.msg = Msg;
                     return -1;
                 }
-                Msg = Msg.Substring(8);
-                //获得原文
-                resultXml = GetOrigin(Msg, out ErrMsg);
+                //获得原文（已发出未收到应答，同超时）
+                resultXml = received ? GetOrigin(Msg.Substring(8), out ErrMsg) : null;
                 if (resultXml == null)//超时视为订单存在问题
                 {
                     payparm.OrderNo = channelseq;
@@ -731,26 +723,14 @@ namespace talmenex.Km_UnionPayAll
                 }
                 tmpStr = tmpStr.Length.ToString("00000000") + tmpStr;
                 //发送/接收
-                if (!Send(tmpStr, out string Msg))
+                bool received = Send(tmpStr, out string Msg);
+                if (!received && !dataSent)
                 {
-                    if (dataSent)//已发出未收到应答，视为订单存在问题
-                    {
-                        payparm.OrderNo = channelseq;
-                        payparm.CodeType = codeType;
-                        payparm.OrderDate = chkdate;
-                        payparm.PayType = NumPayType.Return;
-                        payparm.ext1 = bankpaycode;
-                        payparm.ext3 = trans_date;
-                        payparm.ext4 = merchantdatetime;
-                        payparm.ext5 = Convert.ToInt32(UnionPayParm.SaleMoney * 100).ToString();
-                        return 0;
-                    }
                     UnionPayParm.msg = Msg;
                     return -1;
                 }
-                Msg = Msg.Substring(8);
-                //获得原文
-                resultXml = GetOrigin(Msg, out ErrMsg);
+                //获得原文（已发出未收到应答，同超时）
+                resultXml = received ? GetOrigin(Msg.Substring(8), out ErrMsg) : null;
                 if (resultXml == null)//超时视为订单存在问题
                 {
                     payparm.OrderNo = channelseq;

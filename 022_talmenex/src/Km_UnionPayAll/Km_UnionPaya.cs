@@ -56,51 +56,25 @@ namespace talmenex.Km_UnionPayAll
             public string reserved;
         }
 
+        /// <summary>
+        /// InputStruct's fields laid end to end at their full widths, as the library reads them.
+        /// </summary>
         private struct InputRaw
         {
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
-            public byte[] operatetype;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
-            public byte[] transtype;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
-            public byte[] cardtype;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public byte[] cashregno;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public byte[] casherno;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
-            public byte[] amount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public byte[] cashtraceno;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public byte[] origintraceno;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 48)]
-            public byte[] reserved;
-        }
-
-        private static byte[] Fixed(string s, int size)
-        {
-            byte[] buf = new byte[size];
-            if (s != null)
-            {
-                byte[] src = System.Text.Encoding.Default.GetBytes(s);
-                Array.Copy(src, buf, Math.Min(src.Length, size));
-            }
-            return buf;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 90)]
+            public byte[] data;
         }
 
         private static InputRaw ToRaw(InputStruct r)
         {
-            InputRaw raw = new InputRaw();
-            raw.operatetype = Fixed(r.operatetype, 2);
-            raw.transtype = Fixed(r.transtype, 2);
-            raw.cardtype = Fixed(r.cardtype, 2);
-            raw.cashregno = Fixed(r.cashregno, 6);
-            raw.casherno = Fixed(r.casherno, 6);
-            raw.amount = Fixed(r.amount, 12);
-            raw.cashtraceno = Fixed(r.cashtraceno, 6);
-            raw.origintraceno = Fixed(r.origintraceno, 6);
-            raw.reserved = Fixed(r.reserved, 48);
+            InputRaw raw = new InputRaw { data = new byte[90] };
+            string[] fields = { r.operatetype, r.transtype, r.cardtype, r.cashregno, r.casherno, r.amount, r.cashtraceno, r.origintraceno, r.reserved };
+            int[] sizes = { 2, 2, 2, 6, 6, 12, 6, 6, 48 };
+            for (int i = 0, at = 0; i < fields.Length; at += sizes[i], i++)
+            {
+                byte[] src = System.Text.Encoding.Default.GetBytes(fields[i] ?? "");
+                Array.Copy(src, 0, raw.data, at, Math.Min(src.Length, sizes[i]));
+            }
             return raw;
         }
 

@@ -388,22 +388,15 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 reqCrypto = reqCrypto.Length.ToString("00000000") + reqCrypto;
-                if (!Send(reqCrypto, out error))
+                bool received = Send(reqCrypto, out error);
+                if (!received && !dataSent)
                 {
-                    if (dataSent)//已发出未收到应答，视为订单存在问题
-                    {
-                        payparm.OrderNo = channelseq;
-                        payparm.CodeType = tradeno;
-                        payparm.OrderDate = chkdate;
-                        payparm.PayType = NumPayType.Pay;
-                        return 0;
-                    }
                     //处理发送信息
                     UnionPayParm.msg = error;
                     return -1;
                 }
-                error = error.Substring(8);
-                strRetXml = GetOrigin(error, out error);
+                //获得原文（已发出未收到应答，同超时）
+                strRetXml = received ? GetOrigin(error.Substring(8), out error) : null;
                 if (strRetXml == null)
                 {
                     payparm.OrderNo = channelseq;
@@ -662,26 +655,15 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 reqCrypto = reqCrypto.Length.ToString("00000000") + reqCrypto;
-                if (!Send(reqCrypto, out error))
+                bool received = Send(reqCrypto, out error);
+                if (!received && !dataSent)
                 {
-                    if (dataSent)//已发出未收到应答，视为订单存在问题
-                    {
-                        payparm.OrderNo = channelseq;
-                        payparm.CodeType = channelcode;
-                        payparm.OrderDate = chkdate;
-                        payparm.PayType = NumPayType.Return;
-                        payparm.ext1 = queryid;
-                        payparm.ext3 = bigdate;
-                        payparm.ext4 = trantime;
-                        payparm.ext5 = Convert.ToInt32(UnionPayParm.SaleMoney * 100).ToString();
-                        return 0;
-                    }
                     //处理发送信息
                     UnionPayParm.msg = error;
                     return -1;
                 }
-                error = error.Substring(8);
-                strRetXml = GetOrigin(error, out error);
+                //获得原文（已发出未收到应答，同超时）
+                strRetXml = received ? GetOrigin(error.Substring(8), out error) : null;
                 if (strRetXml == null)
                 {
                     payparm.OrderNo = channelseq;
