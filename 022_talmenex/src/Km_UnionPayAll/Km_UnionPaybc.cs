@@ -66,9 +66,9 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                // The operation goes ahead only when "00" appears in the app codes and not at
-                // index 0. Otherwise it stops with -1 before the terminal is called.
-                if (appCode.ToString().IndexOf("00") > 0)
+                // The operation goes ahead only when "00" appears in the app codes.
+                // Otherwise it stops with -1 before the terminal is called.
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     // The arguments are app type "00" and transaction type "03", which is the
                     // balance query. The mode this returns is only written to the log, and the
@@ -132,7 +132,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("01"));
                     Km_Log.WriteLog("UnionPay", "getTransMode 获取具体应用和交易所对应的传参模式：transMode=" + ret.ToString(), null);
@@ -208,7 +208,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("04"));
                     Km_Log.WriteLog("UnionPay", "getTransMode 获取具体应用和交易所对应的传参模式：transMode=" + ret.ToString(), null);
@@ -263,7 +263,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("02"));
                     Km_Log.WriteLog("UnionPay", "getTransMode 获取具体应用和交易所对应的传参模式：transMode=" + ret.ToString(), null);
@@ -339,7 +339,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("00"));
                     Km_Log.WriteLog("UnionPay", "getTransMode 获取具体应用和交易所对应的传参模式：transMode=" + ret.ToString(), null);
@@ -398,7 +398,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     // Transaction type "06" is settlement. It takes no further fields.
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("06"));
@@ -454,7 +454,7 @@ namespace talmenex.Km_UnionPayAll
                 StringBuilder appName = new StringBuilder(128);
                 ret = initApp(appCode, appName);//初始化函数，用于获取当前版本支持的应用类型，取得结果后选择应用类型和交易类型传入getTransMode函数获取该业务所需传参模式
                 Km_Log.WriteLog("UnionPay", "initApp 获取当前所有应用类型：appCode=" + appCode.ToString() + ";appName=" + appName.ToString(), null);
-                if (appCode.ToString().IndexOf("00") > 0)
+                if (appCode.ToString().IndexOf("00") >= 0)
                 {
                     // Transaction type "05" is sign-in. It takes no further fields.
                     ret = getTransMode(new StringBuilder("00"), new StringBuilder("05"));
