@@ -123,9 +123,10 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 _auo_param.CardNo = UnionPay_Xsubs(response.ToString(), FS, 11);
-                // Field 20 is read as a cent amount and divided by 100 in integer arithmetic, so
-                // "000000001234" gives 12. A non-numeric field throws and the method returns -1.
-                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20))/100 ;
+                // Field 20 is read as a cent amount and divided by 100, so "000000001234" gives
+                // 12.34. A non-numeric field throws and the method returns -1.
+                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20));
+                _auo_param.SaleMoney /= 100;
 
             }
             catch (Exception ex)
@@ -175,7 +176,8 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 _auo_param.CardNo = UnionPay_Xsubs(response.ToString(), FS, 11);
-                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20)) / 100;
+                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20));
+                _auo_param.SaleMoney /= 100;
           
             }
             catch (Exception ex)
@@ -254,7 +256,8 @@ namespace talmenex.Km_UnionPayAll
                 }
                 
                 _auo_param.CardNo = UnionPay_Xsubs(response.ToString(), FS, 11);
-                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20))/100 ;
+                _auo_param.SaleMoney = Convert.ToInt32(UnionPay_Xsubs(response.ToString(), FS, 20));
+                _auo_param.SaleMoney /= 100;
 
             }
             catch (Exception ex)
