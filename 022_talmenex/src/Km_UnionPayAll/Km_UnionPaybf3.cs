@@ -654,8 +654,9 @@ namespace talmenex.Km_UnionPayAll
 
                 if (!System.IO.File.Exists(strFile2))
                 {
-                    _auo_param.PrintFile = strFile2;
+                    Km_Log.WriteLog("UnionPay", "打印文件" + strFile2 + "不存在");
                 }
+                _auo_param.PrintFile = strFile2;
 
             }
             catch (Exception ex)
