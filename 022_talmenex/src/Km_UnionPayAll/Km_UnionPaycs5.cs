@@ -403,7 +403,7 @@ namespace talmenex.Km_UnionPayAll
                 strSigndic.Add("term_id", term_id);
                 strSigndic.Add("out_trade_no", out_trade_no);
                 // This amount is in cents, but unlike the terminal field it is not zero-padded.
-                strSigndic.Add("order_amt", (_auo_param.SaleMoney * 100).ToString());
+                strSigndic.Add("order_amt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());
                 strSigndic.Add("trade_date", trade_date);
                 strSigndic.Add("trade_time", trade_time);
 
@@ -661,7 +661,7 @@ namespace talmenex.Km_UnionPayAll
                 strSigndic.Add("mer_id", mer_id);
                 strSigndic.Add("term_id", term_id);
                 // The refund amount is in cents and is sent unpadded.
-                strSigndic.Add("reject_amt", (_auo_param.SaleMoney * 100).ToString());
+                strSigndic.Add("reject_amt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());
                 strSigndic.Add("order_id", order_id);
                 strSigndic.Add("reject_no", reject_no);
 
