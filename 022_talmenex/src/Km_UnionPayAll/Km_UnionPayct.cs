@@ -201,9 +201,13 @@ namespace talmenex.Km_UnionPayAll
             // The label string tells the dialog which fields to ask for. Here that is one original
             // reference of 8 characters.
             Km_UnionRetMemoBankForm_new new_ret = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易参考号_8/");
-            // The dialog result is not checked, so closing the dialog still sends the request with
-            // whatever OrgSerialNo holds.
-            new_ret.ShowDialog();
+            // Only a confirmed dialog goes on to send the request. Cancelling or closing it ends
+            // the call with -1.
+            if (new_ret.ShowDialog() != DialogResult.OK)
+            {
+                _auo_param.msg = "撤消已取消!";
+                return -1;
+            }
             v_fluno = new_ret.OrgSerialNo;
             // Recall uses the same code "03" as Return. The two differ only in whether old_date is
             // filled.
