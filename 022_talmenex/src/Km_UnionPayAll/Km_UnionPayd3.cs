@@ -383,12 +383,12 @@ namespace talmenex.Km_UnionPayAll
                     Abmcsqr(string_read, sb);
                     Km_Log.WriteLog("d3.UnionPay_Return Abmcsqr返回参数：=" + sb, "", null);
 
-                    // Wallet refund status is read from field 2, and CardNo receives that same
-                    // field.
+                    // Wallet refund status is read from field 2, and CardNo comes from field 15,
+                    // as in the sale.
                     if (UnionPay_Xsubs(sb.ToString(), '|', 2) == "00")
                     {
                         _auo_param.msg = "退货交易成功";
-                        _auo_param.CardNo = UnionPay_Xsubs(sb.ToString(), '|', 2);
+                        _auo_param.CardNo = UnionPay_Xsubs(sb.ToString(), '|', 15);
                     }
                     else
                     {
