@@ -328,6 +328,8 @@ namespace talmenex.Km_UnionPayAll
 				Km_Log.WriteLog("消费 返回数据异常:" + ex.Message.ToString() + ";走人工确认", "", null);
 
 				string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message.ToString() + "\n银联交易凭证号：" + text2;
+				payparm.PayType = NumPayType.Pay;
+				payparm.OrderNo = text2;
 				return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 
 			}
@@ -488,6 +490,8 @@ namespace talmenex.Km_UnionPayAll
 					Km_Log.WriteLog("退款失败！网络请求返回异常：" + text3.ToString().Trim(), "", null);
 
 					string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + text3.ToString() + "\n银联交易凭证号：" + refund_mer_tran_no;
+					payparm.PayType = NumPayType.Return;
+					payparm.OrderNo = refund_mer_tran_no;
 					return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 				}
 
@@ -566,6 +570,8 @@ namespace talmenex.Km_UnionPayAll
                 }
 
                 msg = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message.ToString() + "\n银联交易凭证号：" + refund_mer_tran_no;
+				payparm.PayType = NumPayType.Return;
+				payparm.OrderNo = refund_mer_tran_no;
 				return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 			}
 			
