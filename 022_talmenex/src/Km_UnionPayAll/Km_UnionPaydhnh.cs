@@ -135,9 +135,9 @@ namespace talmenex.Km_UnionPayAll
                 {
                     payparm.PayType = NumPayType.Pay;
                     string ls_errinfo = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + ls_orderno;
-                    // payparm.OrderNo is passed as it was on entry, not ls_orderno, because it is
-                    // only assigned on the 01/02 path above. The new order number reaches the
-                    // cashier through ls_errinfo.
+                    // The order number just sent goes to the manual confirmation, and it also
+                    // reaches the cashier through ls_errinfo.
+                    payparm.OrderNo = ls_orderno;
                     return CheckOrderOverTime(payparm.OrderNo, payparm, ls_errinfo);
                 }
             }
@@ -224,6 +224,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     payparm.PayType = NumPayType.Return;
+                    payparm.OrderNo = ls_orderno;
                     string ls_errinfo = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + ls_orderno;
                     return CheckOrderOverTime(payparm.OrderNo, payparm, ls_errinfo);
                 }
