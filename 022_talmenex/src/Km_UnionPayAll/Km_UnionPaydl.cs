@@ -315,27 +315,37 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            string Mess;
+            string Mess, Result;
             StringBuilder strout = new StringBuilder(465);
 
-            // Sign-in uses type "05" in the same fixed layout. Unlike the other operations it has
-            // no try, so an exception from the call or the Substring reaches the caller.
+            // Sign-in uses type "05" in the same fixed layout. Like the other operations, an
+            // exception from the call or the Substring is caught and reported in msg.
             Mess = _auo_param.CashNo + new string(' ', 20 - _auo_param.CashNo.Length)
                 + _auo_param.OperNo + new string(' ', 20 - _auo_param.OperNo.Length)
                 + "05" + new string(' ', 421) + "666";
 
 
-            Km_Log.WriteLog("dl.uf_signin传入参数：=" + Mess, "");
-            BankTrans(Mess, strout);
-            Km_Log.WriteLog("dl.uf_signin返回参数：=" + strout, "");
-            if (strout.ToString().Substring(0, 2) == "00")
+            try
             {
-                _auo_param.msg = "签到成功";
-                return 1;
+                Km_Log.WriteLog("dl.uf_signin传入参数：=" + Mess, "");
+                BankTrans(Mess, strout);
+                Km_Log.WriteLog("dl.uf_signin返回参数：=" + strout, "");
+                if (strout.ToString().Substring(0, 2) == "00")
+                {
+                    _auo_param.msg = "签到成功";
+                    return 1;
+                }
+                else
+                {
+                    _auo_param.msg = "签到失败" + strout.ToString().Substring(422, 40);
+                    return -1;
+                }
             }
-            else
+            catch (Exception er)
             {
-                _auo_param.msg = "签到失败" + strout.ToString().Substring(422, 40);
+                Result = "UnionPay_Signin 返回签到数据异常:" + er.Message.ToString();
+                Km_Log.WriteLog("UnionPay", Result);
+                _auo_param.msg = "提示:" + Result;
                 return -1;
             }
         }
