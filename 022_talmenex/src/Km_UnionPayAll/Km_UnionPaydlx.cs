@@ -247,9 +247,9 @@ namespace talmenex.Km_UnionPayAll
                         {
                             string rst_msg = data.rst_msg;
 
-                            this._auo_param.msg = "交易查询成功!";
-                            Km_Log.WriteLog("交易查询成功!", "", null);
-                            return 1;
+                            this._auo_param.msg = "交易查询失败!" + rst_msg;
+                            Km_Log.WriteLog("交易查询失败!" + rst_msg, "", null);
+                            return -1;
                         }
                     }
                     else//需要查询的情况
@@ -260,7 +260,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                 }
                 this._auo_param.msg = "没有此单据,查询结果为空.";
-                return 1;
+                return -1;
             }
             catch (Exception ee)
             {
@@ -482,13 +482,22 @@ namespace talmenex.Km_UnionPayAll
             if (rr == "微信支付宝(F2)")
             {
                 url = Burl + "/cmis/qr_refund";
+                this._auo_param.RetType = "二维码交易退货";
+                Km_UnionRetMemoBankForm qrRetbank = new Km_UnionRetMemoBankForm(this._auo_param);
+                qrRetbank.ShowDialog();
+                this._auo_param.RetType = "";
+                if (qrRetbank.Returns == "")
+                {
+                    this._auo_param.msg = "提示:取消交易操作";
+                    return -1;
+                }
                 CUPForm.Add("trade_type", "qr_refund");
                 CUPForm.Add("pc_trace_no", pc_trace_no);
                 CUPForm.Add("pid", pid);
                 CUPForm.Add("cash_cn", cash_cn);
                 CUPForm.Add("total_fee", Convert.ToInt32(this._auo_param.SaleMoney * 100).ToString().PadLeft(12, '0'));
                 CUPForm.Add("refund_fee", Convert.ToInt32(this._auo_param.SaleMoney * 100).ToString().PadLeft(12, '0'));
-                CUPForm.Add("out_trade_no", "1");
+                CUPForm.Add("out_trade_no", qrRetbank.OrgSerialNo);
 
             }
             else
