@@ -39,7 +39,7 @@ namespace talmenex.Km_UnionPayAll
             _auo_param = auo_param;
             string Mess,Result;
             string sysPath = "c:\\gmc";
-            // Response buffer of 1024; the reads below need at least 84 characters.
+            // Response buffer of 1024; a failure text is read from offset 44, up to 40 characters.
             StringBuilder strout = new StringBuilder(1024);
             if (!Directory.Exists(sysPath))
             {
@@ -81,9 +81,8 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // Every non-success reply falls through to here. The failure text is the 40 characters
-            // at offset 44; this read is outside the try, so a reply shorter than 84 characters
-            // throws to the caller.
-            _auo_param.msg = "查余额失败" + strout.ToString().Substring(44, 40);
+            // at offset 44; this read is outside the try, so it is limited to what the reply holds.
+            _auo_param.msg = "查余额失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -141,7 +140,7 @@ namespace talmenex.Km_UnionPayAll
                 return n_ret;
             }
 
-            _auo_param.msg = "消费失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "消费失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -209,7 +208,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            _auo_param.msg = "撤消失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "撤消失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -284,7 +283,7 @@ namespace talmenex.Km_UnionPayAll
                 return n_ret;
             }
 
-            _auo_param.msg = "退货交易失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "退货交易失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -336,7 +335,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            _auo_param.msg = "结算失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "结算失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -386,7 +385,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            _auo_param.msg = "签到失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "签到失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -439,7 +438,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            _auo_param.msg = "重打印失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "重打印失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
@@ -501,7 +500,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // Reports FlowNo, although only the entered serial was sent to the terminal.
-            _auo_param.msg = "重打印系统参考号为:" + _auo_param.FlowNo + "重打印失败" + strout.ToString().Substring(44, 40);
+            _auo_param.msg = "重打印系统参考号为:" + _auo_param.FlowNo + "重打印失败" + (strout.Length > 44 ? strout.ToString().Substring(44, Math.Min(40, strout.Length - 44)) : "");
             return -1;
         }
 
