@@ -488,7 +488,7 @@ namespace talmenex.Km_UnionPayAll
             // object.
             _auo_param.RetType = "重打印";
             long k = 0;
-            Km_UnionRetMemoBankForm_new frm_rm = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_8");
+            Km_UnionRetMemoBankForm_new frm_rm = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             // There is no cancel check here. An empty entry is padded to "000000", the same trace
             // number that UnionPay_Reprint sends.
             frm_rm.ShowDialog();
