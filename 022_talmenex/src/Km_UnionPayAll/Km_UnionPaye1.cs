@@ -55,10 +55,10 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                // On failure the text at offset 127, 50 characters long, is appended; a reply
-                // shorter than 177 characters throws here, outside the try, and reaches the caller
-                // as an exception.
-                this._auo_param.msg = "查余额失败" + response.ToString().Substring(0x7f, 50);
+                // On failure the text at offset 127, up to 50 characters long, is appended; a
+                // shorter reply contributes only what it holds past that offset.
+                string reply = response.ToString();
+                this._auo_param.msg = "查余额失败" + (reply.Length > 0x7f ? reply.Substring(0x7f, Math.Min(50, reply.Length - 0x7f)) : "");
                 return -1;
             }
             return 1;
@@ -111,7 +111,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "撤消失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "撤消失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             // The receipt path is handed back even when the file is missing; the missing file is
@@ -171,7 +171,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "退货交易失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "退货交易失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             string path = this._auo_param.AppDir + @"\P_TackSingle.txt";
@@ -215,7 +215,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "消费失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "消费失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             string path = this._auo_param.AppDir + @"\P_TackSingle.txt";
@@ -255,7 +255,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "结算失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "结算失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             string path = this._auo_param.AppDir + @"\P_TackSingle.txt";
@@ -294,7 +294,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "签到失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "签到失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             return 1;
@@ -338,7 +338,7 @@ namespace talmenex.Km_UnionPayAll
             }
             if (!succeeded)
             {
-                this._auo_param.msg = "重打印失败" + response.ToString().Substring(0x7f, 50);
+                this._auo_param.msg = "重打印失败" + (response.Length > 0x7f ? response.ToString().Substring(0x7f, Math.Min(50, response.Length - 0x7f)) : "");
                 return -1;
             }
             string path = this._auo_param.AppDir + @"\P_TackSingle.txt";
