@@ -504,8 +504,8 @@ namespace talmenex.Km_UnionPayAll
             }
             else
             {
-                // An empty payment way aborts before anything is sent to the terminal.
-                if (payment_type == "")
+                // An empty payment way from the selection dialog aborts before anything is sent to the terminal.
+                if (payment_type == "" && Int32.Parse(_auo_param.MobilePay) >= 2)
                 {
                     _auo_param.msg = "取消银联支付!";
                     return -1;
