@@ -480,8 +480,8 @@ namespace talmenex.Km_UnionPayAll
             {
                 // An empty choice from the payment-method dialog means it was cancelled. When
                 // MobilePay is below 2 the dialog is skipped, sstype stays empty, and the sale
-                // also stops here.
-                if (sstype == "")
+                // goes on as a bank card sale.
+                if (sstype == "" && int.Parse(_auo_param.MobilePay) >= 2)
                 {
                     _auo_param.msg = "取消银联支付!";
                     return -1;
