@@ -49,18 +49,30 @@ namespace talmenex.Km_UnionPayAll
             return 1;
         }
 
-        [DllImport("BankEMV.dll")]
-        public static extern string emv_api_BankCan(string tmp, string pcs);
+        [DllImport("BankEMV.dll", EntryPoint = "emv_api_BankCan")]
+        private static extern IntPtr emv_api_BankCanPtr(string tmp, string pcs);
+        public static string emv_api_BankCan(string tmp, string pcs)
+        {
+            return Marshal.PtrToStringAnsi(emv_api_BankCanPtr(tmp, pcs));
+        }
         [DllImport("BankEMV.dll")]
         public static extern void emv_api_BankQuerylog();
-        [DllImport("BankEMV.dll")]
-        public static extern string emv_api_BankRefund(string tmp, string pcs);
+        [DllImport("BankEMV.dll", EntryPoint = "emv_api_BankRefund")]
+        private static extern IntPtr emv_api_BankRefundPtr(string tmp, string pcs);
+        public static string emv_api_BankRefund(string tmp, string pcs)
+        {
+            return Marshal.PtrToStringAnsi(emv_api_BankRefundPtr(tmp, pcs));
+        }
         [DllImport("BankEMV.dll")]
         public static extern void emv_api_BankReprintlast();
         [DllImport("BankEMV.dll")]
         public static extern void emv_api_BankSettlement();
-        [DllImport("BankEMV.dll")]
-        public static extern string emv_api_BankSale(string tmp);
+        [DllImport("BankEMV.dll", EntryPoint = "emv_api_BankSale")]
+        private static extern IntPtr emv_api_BankSalePtr(string tmp);
+        public static string emv_api_BankSale(string tmp)
+        {
+            return Marshal.PtrToStringAnsi(emv_api_BankSalePtr(tmp));
+        }
         [DllImport("BankEMV.dll")]
         public static extern void emv_api_BankSetup();
         [DllImport("BankEMV.dll")]
