@@ -164,11 +164,17 @@ namespace talmenex.Km_UnionPayAll
             serialno = serialno + DateTime.Now.ToString("yyyyMMdd") + Convert.ToInt32(_auo_param.FlowNo).ToString("0000");
 
             #region 查询受理方系统流水号
-            // This dialog blocks until the operator enters the original trade number. Its result
-            // is used even if the dialog was cancelled.
+            // This dialog blocks until the operator enters the original trade number. If no number
+            // was entered, the refund ends here and nothing is sent.
             Km_UnionRetMemoBankForm_new conSetForm = new Km_UnionRetMemoBankForm_new(auo_param, "原交易流水号_14/");
             conSetForm.ShowDialog();
             refundOrdNo = conSetForm.OrgSerialNo ; //原交易的pos流水号
+            if (string.IsNullOrEmpty(refundOrdNo) || refundOrdNo.Trim().Length == 0)
+            {
+                Km_Log.WriteLog("退货取消：未输入原交易流水号");
+                _auo_param.msg = "退货取消!";
+                return -1;
+            }
             #endregion
 
             // The refund uses the same tradetype "1" as a sale; what tells them apart is the
