@@ -498,9 +498,8 @@ namespace talmenex.Km_UnionPayAll
             out_res = new OutputStruct();
 
             _auo_param.RetType = "重打印";
-            // The prompt asks for 8 characters, but old_trace holds 6, so marshalling truncates
-            // longer input.
-            Km_UnionRetMemoBankForm_new conSetForm = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_8");
+            // The prompt asks for 6 characters, which matches the width of old_trace.
+            Km_UnionRetMemoBankForm_new conSetForm = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             conSetForm.ShowDialog();
 
             in_req.old_trace = conSetForm.OrgSerialNo;   //原交易pos流水号
