@@ -119,13 +119,12 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            string orgReferNo = km_UnionRet.OrgReferNo;                 //原参考号
+            string orgSerialNo = km_UnionRet.OrgSerialNo;               //原交易流水号
 
             inpara = "02" + smonery;
-            // For a void, the value from OrgReferNo goes into the 6-character receipt-number slot,
-            // and the 15-character reference field stays blank. More than 6 characters throws
-            // here, outside the try.
-            inpara += new string(' ', 6 - orgReferNo.Length) + orgReferNo;                      //6位银联卡印刷小票号
+            // For a void, the 6-character original number the dialog asks for goes into the
+            // receipt-number slot, and the 15-character reference field stays blank.
+            inpara += new string(' ', 6 - orgSerialNo.Length) + orgSerialNo;                      //6位银联卡印刷小票号
             inpara += new string(' ', 10 - auo_param.CashNo.Length) + auo_param.CashNo;        //收银流水号
             inpara += new string(' ', 10 - auo_param.OperNo.Length) + auo_param.OperNo;        //10位操作员号
             inpara += new string(' ', 15);                            //原参考号
