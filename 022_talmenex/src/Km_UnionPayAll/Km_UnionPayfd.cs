@@ -34,7 +34,7 @@ namespace talmenex.Km_UnionPayAll
 
         /// <summary>
         /// Each field is read from the ini file only while it is empty, so values loaded once stay
-        /// cached for the life of this instance. IP, address and location are filled in
+        /// cached until UnionPay_ParmSet reloads them. IP, address and location are filled in
         /// automatically and written back. Merchant id and key can only come from the operator
         /// dialog. Returns false only if something is still empty after that dialog.
         /// </summary>
@@ -635,6 +635,12 @@ namespace talmenex.Km_UnionPayAll
             string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
             Km_UnionPayMsgInfo frm_msg = new Km_UnionPayMsgInfo(auo_param, IniFileStr, str_name, str_ini, "");
             frm_msg.ShowDialog();
+
+            merchantId = Ini.ReadString("UNIONPAY", "fd_merchantId", "");
+            ip = Ini.ReadString("UNIONPAY", "fd_ip", "");
+            address = Ini.ReadString("UNIONPAY", "fd_address", "");
+            location = Ini.ReadString("UNIONPAY", "fd_location", "");
+            key = Ini.ReadString("UNIONPAY", "fd_key", "");
             return 1;
         }
     }
