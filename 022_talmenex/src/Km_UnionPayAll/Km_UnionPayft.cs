@@ -19,13 +19,13 @@ namespace talmenex.Km_UnionPayAll
     public class Km_UnionPayft : Km_UnionPayClass
     {
         /// <summary>
-        /// All imports load the library from this fixed path. Every call goes through it, so the
-        /// path must match the file the sale and refund checks expect to be present.
+        /// All imports load the library by this file name from the application directory. Every call
+        /// goes through it, so the path must match the file the sale and refund checks expect to be present.
         /// </summary>
-        [DllImport("C:\\FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern int FT_Init();
 
-        [DllImport("C:\\FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern int FT_DealEx(
         int nOutTime,                   //输出：二维码支付超时时间(2分钟=120秒)
         String sAmount,                 //输入：本次消费金额，如：1.23元，格式为：1.23，如果本次要输入的金额为0.01元时，把金额改为0.02元，如果要输入0元时，金额输入为：0.00
@@ -40,7 +40,7 @@ namespace talmenex.Km_UnionPayAll
         StringBuilder sLastErrMsg       //输出：错误信息
         );
 
-        [DllImport("C:\\FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern int FT_QueryEx(
         string sOrderNum,
         ref string sBankOrderNo,
@@ -49,7 +49,7 @@ namespace talmenex.Km_UnionPayAll
         ref string sPayTime,
         ref string sPayWay);
 
-        [DllImport("C:\\FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("FTDaZhangGui.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern int FT_Refund(
         string sOrderNum,       //输入：外部程序传递订单号参数，长度不超过32字符，使用当前交易返回的交易流水号
         string sAmount,         //输入：需要退款的金额，格式为：1.23，表示1.23元
