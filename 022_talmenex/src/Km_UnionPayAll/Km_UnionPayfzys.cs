@@ -314,7 +314,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "UnionPay_Sale 返回数据：异常:" + e.Message.ToString();
                 Km_Log.WriteLog(msg, bank_msg, null);
                 _auo_param.msg = "提示:" + msg;
-                return -1;
+                return CheckOrder(out_trade_no, "消费/SALE", "网络请求返回异常结果，请手工确认交易结果！");
             }
         }
         /// <summary>
