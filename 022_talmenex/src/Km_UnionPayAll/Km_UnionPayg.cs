@@ -227,9 +227,9 @@ namespace talmenex.Km_UnionPayAll
             request.cashPcNum = new string('0', 20 - _auo_param.CashNo.Length) + _auo_param.CashNo;//20位
             request.cashierNum = new string('0', 20 - _auo_param.OperNo.Length) + _auo_param.OperNo;//20位 
             request.MisTrace = new string('0', 6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo;
-            // Pads on the right, not the left. For example, "123" becomes "123000". This line runs
+            // Left-pads with zeros. For example, "123" becomes "000123". This line runs
             // outside the try, so an entry longer than 6 characters throws out of the method.
-            request.oldPostrace = y_posTraceNum + new string('0', 6 - y_posTraceNum.Length);
+            request.oldPostrace = new string('0', 6 - y_posTraceNum.Length) + y_posTraceNum;
 
 
             try
@@ -297,8 +297,8 @@ namespace talmenex.Km_UnionPayAll
             request.cashPcNum = new string('0', 20 - _auo_param.CashNo.Length) + _auo_param.CashNo;//20位
             request.cashierNum = new string('0', 20 - _auo_param.OperNo.Length) + _auo_param.OperNo;
             request.MisTrace = new string('0', 6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo;
-            // Sent as twelve zeros whatever reference was entered in the dialog.
-            request.oldHostTrace = "000000000000";///原交易参考号 f550 tag12
+            // Sent as the reference entered in the dialog.
+            request.oldHostTrace = y_hostTrace;///原交易参考号 f550 tag12
             // Left-pads the entered date to 8 digits (YYYYMMDD). Input longer than 8 characters
             // throws here, outside the try.
             request.oldTransDate = new string('0', 8 - y_transTime.Length) + y_transTime;///y_transTime 作为商户退货的时候必带参数 原交易日期 f550 tag13
