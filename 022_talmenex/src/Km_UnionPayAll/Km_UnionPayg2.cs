@@ -450,9 +450,9 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             string meri = Ini.ReadString("UNIONPAY", "merid", "000000000000000");
-            // The original serial is padded on the right with zeros to 6 digits, so "123" is sent
-            // as "123000". More than 6 characters throws.
-            string trance3 = RetMemo.OrgSerialNo + new string('0', 6 - RetMemo.OrgSerialNo.Length);
+            // The original serial is padded on the left with zeros to 6 digits, so "123" is sent
+            // as "000123". More than 6 characters throws.
+            string trance3 = new string('0', 6 - RetMemo.OrgSerialNo.Length) + RetMemo.OrgSerialNo;
 
             string merid = meri.Substring(meri.Length - 12);
             DateTime ATime = System.DateTime.Now;
@@ -464,7 +464,7 @@ namespace talmenex.Km_UnionPayAll
             OperNo = _auo_param.OperNo + new string(' ', 16 - _auo_param.OperNo.Length);
             // The void record puts the 6-digit original serial after 3 + 13 + 3 characters, then
             // blanks, the order number, register, operator and 112 trailing blanks.
-            System.Text.StringBuilder request = new StringBuilder("02 " + SaleMoney + new string(' ', 3) + trance3 + new string(' ', 357) + trance + CashNo + OperNo + new string(' ', 112));
+            System.Text.StringBuilder request = new StringBuilder("02 " + SaleMoney + new string(' ', 3) + trance3 + new string(' ', 358) + trance + CashNo + OperNo + new string(' ', 112));
             OutputStruct response = new OutputStruct();
             try
             {
@@ -537,7 +537,7 @@ namespace talmenex.Km_UnionPayAll
             CashNo = _auo_param.CashNo + new string(' ', 16 - _auo_param.CashNo.Length);//机号
             OperNo = _auo_param.OperNo + new string(' ', 16 - _auo_param.OperNo.Length);
             // This is the same layout as a void, with type "61".
-            System.Text.StringBuilder request = new StringBuilder("61 " + SaleMoney + new string(' ', 3) + trance3 + new string(' ', 357) + trance + CashNo + OperNo + new string(' ', 112));
+            System.Text.StringBuilder request = new StringBuilder("61 " + SaleMoney + new string(' ', 3) + trance3 + new string(' ', 358) + trance + CashNo + OperNo + new string(' ', 112));
             OutputStruct response = new OutputStruct();
             try
             {
@@ -703,9 +703,9 @@ namespace talmenex.Km_UnionPayAll
             shdd = merid + ATime.ToString("yyyyMMddHHmmss") + RandomStr(4) + " ";
          
             int jg = Convert.ToInt32(_auo_param.SaleMoney * 100);
-            // Unlike a sale, no trailing space is appended to the 12 amount digits before the 10
+            // As in a sale, a trailing space is appended to the 12 amount digits before the 10
             // blank characters.
-            SaleMoney = jg.ToString("000000000000");
+            SaleMoney = jg.ToString("000000000000") + " ";
             CashNo = _auo_param.CashNo + new string(' ', 16 - _auo_param.CashNo.Length);//机号
             OperNo = _auo_param.OperNo + new string(' ', 16 - _auo_param.OperNo.Length);
             System.Text.StringBuilder request = new StringBuilder("04 " + SaleMoney + new string(' ', 10) + new string(' ', 357) + shdd + CashNo + OperNo + new string(' ', 112));
