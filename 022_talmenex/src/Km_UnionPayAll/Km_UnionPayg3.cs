@@ -261,9 +261,9 @@ namespace talmenex.Km_UnionPayAll
             // 03:04:05 gives "20200102030405" + "0000000000000123", 30 characters in all. A FlowNo
             // longer than 16 characters keeps only its tail.
             sordertimeemp = sordertimeemp = DateTime.Now.ToString("yyyyMMddHHmmss") + (new string('0', 16) + _auo_param.FlowNo).Substring((new string('0', 16) + _auo_param.FlowNo).Length - 16, 16);
-            // Pads the original serial to 6 characters by appending zeros on the right, so "123"
-            // becomes "123000". Input longer than 6 characters throws.
-            sorgbacthno += new string('0', 6 - sorgbacthno.Length);
+            // Pads the original serial to 6 characters by prepending zeros on the left, so "123"
+            // becomes "000123". Input longer than 6 characters throws.
+            sorgbacthno = new string('0', 6 - sorgbacthno.Length) + sorgbacthno;
 
             int iamt_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
             string samt_money = iamt_money.ToString("000000000000");
@@ -336,8 +336,8 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "取消银联卡重打印操作";
                 return -1;
             }
-            // Same right-padding rule as in the void: "45" becomes "450000".
-            sorgbacthno = Km_fr1.OrgSerialNo + new string('0', 6 - Km_fr1.OrgSerialNo.Length);//商户流水6位
+            // Same left-padding rule as in the void: "45" becomes "000045".
+            sorgbacthno = new string('0', 6 - Km_fr1.OrgSerialNo.Length) + Km_fr1.OrgSerialNo;//商户流水6位
 
             sordertimeemp = sordertimeemp = DateTime.Now.ToString("yyyyMMddHHmmss") + (new string('0', 16) + _auo_param.FlowNo).Substring((new string('0', 16) + _auo_param.FlowNo).Length - 16, 16);
             int iamt_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
