@@ -581,7 +581,7 @@ namespace talmenex.Km_UnionPayAll
 
             // Settle builds its request with this type string and 15-char padded numbers. The
             // blank OrderCode keeps the second 38-char slot all spaces.
-            string transType = "52";
+            string transType = "52 ";
             string TotalMoney = Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000");//-----------根据接口-------消费总金额，长度为12字节 ---
 
             string CashNo = new string('0', 15 - _auo_param.CashNo.Length) + _auo_param.CashNo;
