@@ -208,24 +208,24 @@ namespace talmenex.Km_UnionPayAll
                     if (_auo_param.PayWay == "92")
                     {
                         Km_Log.WriteLog("UnionPay", "返回值[" + _auo_param.PayWay + "],刷支付宝：" + structOut.card_no);
-                        // Convert.ToDecimal throws if the amount text cannot be parsed. That
-                        // exception is caught below and turns a paid trade into result -1.
-                        Km_Log.WriteLog("UnionPay", "刷卡成功支付宝返回交易总金额：" + Math.Round(Convert.ToDecimal(structOut.total_amt), 2) + "实际支付金额：" + Math.Round(Convert.ToDecimal(structOut.payment_amt), 2));
+                        // The amounts are logged as the text the library returned, so an odd
+                        // value cannot turn a paid trade into a failure.
+                        Km_Log.WriteLog("UnionPay", "刷卡成功支付宝返回交易总金额：" + structOut.total_amt + "实际支付金额：" + structOut.payment_amt);
                     }
                     else if (_auo_param.PayWay == "91")
                     {
                         Km_Log.WriteLog("UnionPay", "返回值[" + _auo_param.PayWay + "],刷微信：" + structOut.card_no);
-                        Km_Log.WriteLog("UnionPay", "刷卡成功微信返回交易总金额：" + Math.Round(Convert.ToDecimal(structOut.total_amt), 2) + "实际支付金额：" + Math.Round(Convert.ToDecimal(structOut.payment_amt), 2));
+                        Km_Log.WriteLog("UnionPay", "刷卡成功微信返回交易总金额：" + structOut.total_amt + "实际支付金额：" + structOut.payment_amt);
                     }
                     else if (_auo_param.PayWay == "93")
                     {
                         Km_Log.WriteLog("UnionPay", "返回值[" + _auo_param.PayWay + "],刷银联二维码：" + structOut.card_no);
-                        Km_Log.WriteLog("UnionPay", "刷卡成功银联二维码返回交易总金额：" + Math.Round(Convert.ToDecimal(structOut.total_amt), 2) + "实际支付金额：" + Math.Round(Convert.ToDecimal(structOut.payment_amt), 2));
+                        Km_Log.WriteLog("UnionPay", "刷卡成功银联二维码返回交易总金额：" + structOut.total_amt + "实际支付金额：" + structOut.payment_amt);
                     }
                     else if (_auo_param.PayWay == "99")
                     {
                         Km_Log.WriteLog("UnionPay", "返回值[" + _auo_param.PayWay + "],刷工银二维码：" + structOut.card_no);
-                        Km_Log.WriteLog("UnionPay", "刷卡成功工银二维码返回交易总金额：" + Math.Round(Convert.ToDecimal(structOut.total_amt), 2) + "实际支付金额：" + Math.Round(Convert.ToDecimal(structOut.payment_amt), 2));
+                        Km_Log.WriteLog("UnionPay", "刷卡成功工银二维码返回交易总金额：" + structOut.total_amt + "实际支付金额：" + structOut.payment_amt);
                     }
                     // Success leaves msg unchanged. Only failures set msg in this method.
                     result = 1;
@@ -346,8 +346,8 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // For SellWay "B" the lookup targets a refund. It asks for the original order number
-            // and sends type 03 with reject_no. All other sell ways send type 02 with no order
-            // reference.
+            // and sends the lookup type 02 with reject_no. All other sell ways send type 02 with
+            // no order reference.
             if (_auo_param.SellWay == "B")
             {
                 _auo_param.RetType = "退货";
@@ -361,7 +361,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消银行卡查询操作";
                     return -1;
                 }
-                structIn.transType = "03";
+                structIn.transType = "02";
                 structIn.reject_no = frmRetMemoBank.OrgSerialNo + new string(' ', 50 - frmRetMemoBank.OrgSerialNo.Length);
             }
             else
