@@ -343,7 +343,7 @@ namespace talmenex.Km_UnionPayAll
             }
             else
             {
-                request.TransType = "02";
+                request.TransType = "03";
                 Km_UnionRetMemoBankForm_new Km_UnionRetMemoBankInputbox_form = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号" + "_" + 6 + "/");
                 Km_UnionRetMemoBankInputbox_form.ShowDialog();
                 OldPostrace = Km_UnionRetMemoBankInputbox_form.OrgSerialNo;
