@@ -430,7 +430,7 @@ namespace talmenex.Km_UnionPayAll
             }
             // Space-pads on the right to 12 characters, unlike the zero padding used for the void
             // trace. Input longer than 12 throws outside the try.
-            ST_INPUT.OldPostrace = ST_FORMRET.OrgSerialNo + new string(' ', 12 - (ST_FORMRET.OrgSerialNo.Length));	//原交易检索号
+            ST_INPUT.OldHostTrace = ST_FORMRET.OrgSerialNo + new string(' ', 12 - (ST_FORMRET.OrgSerialNo.Length));	//原交易检索号
             // The original date is space-padded to 8 characters. If OrgAuthId is null, reading its
             // Length throws.
             ST_INPUT.OldTransDate = ST_FORMRET.OrgAuthId + new string(' ', 8 - (ST_FORMRET.OrgAuthId.Length));	//原交易日期
