@@ -73,8 +73,8 @@ namespace talmenex.Km_UnionPayAll
             // flow suffix in the same second would get the same number.
             String orderNo = UnionPayParm.CashNo + UnionPayParm.OperNo + DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + UnionPayParm.FlowNo).Substring(("000000" + UnionPayParm.FlowNo).Length - 6, 6);
             // The settings dialog opens only when a setting is blank. A non-empty ReTurn means the
-            // user gave up, and the sale stops. When ReTurn is empty, the code goes on with the
-            // values that were already read above.
+            // user gave up, and the sale stops. When ReTurn is empty, the settings are read again
+            // so that the values entered in the dialog are used.
             if (("" == postUrl || "" == mer_no || "" == terminal_no || "" == md5key))
             {
                 Km_UnionPayMsgInfo info = new Km_UnionPayMsgInfo(UnionPayParm, IniFileStr, str_name, str_ini, "");
@@ -84,6 +84,11 @@ namespace talmenex.Km_UnionPayAll
                     UnionPayParm.msg = info.ReTurn;
                     return -1;
                 }
+                url = Ini.ReadString("UNIONPAY", "url", "");
+                postUrl = url + "/pay/unifiedorder";
+                mer_no = Ini.ReadString("UNIONPAY", "mer_no", "");
+                terminal_no = Ini.ReadString("UNIONPAY", "terminal_no", "");
+                md5key = Ini.ReadString("UNIONPAY", "md5key", "");
             }
             // The scan dialog returns the customer's payment code. An empty result is treated as a
             // cancel.
@@ -103,7 +108,7 @@ namespace talmenex.Km_UnionPayAll
             biz_content.Add("out_trade_no", orderNo);
             // The amount is sent in the smallest currency unit. For example, a SaleMoney of 12.34
             // is sent as 1234 times the unit.
-            biz_content.Add("total_amount", (UnionPayParm.SaleMoney * 100).ToString());
+            biz_content.Add("total_amount", Math.Round(UnionPayParm.SaleMoney * 100).ToString("0"));
             biz_content.Add("body", "扫码支付");
             biz_content.Add("attach", "");
             biz_content.Add("currency", "156");//156-人民币
@@ -308,6 +313,11 @@ namespace talmenex.Km_UnionPayAll
                     UnionPayParm.msg = info.ReTurn;
                     return -1;
                 }
+                url = Ini.ReadString("UNIONPAY", "url", "");
+                postUrl = url + "/pay/refund";
+                mer_no = Ini.ReadString("UNIONPAY", "mer_no", "");
+                terminal_no = Ini.ReadString("UNIONPAY", "terminal_no", "");
+                md5key = Ini.ReadString("UNIONPAY", "md5key", "");
             }
             // For a refund, the scanned or typed value is the platform trade number of the
             // original sale. It is trimmed because it is sent as trade_no.
@@ -323,7 +333,7 @@ namespace talmenex.Km_UnionPayAll
             biz_content.Add("trade_no", check_no.Trim());
             // The out_refund_no field uses the same merchant number format as a sale.
             biz_content.Add("out_refund_no", orderNo);
-            biz_content.Add("refund_amount", (UnionPayParm.SaleMoney * 100).ToString());
+            biz_content.Add("refund_amount", Math.Round(UnionPayParm.SaleMoney * 100).ToString("0"));
             biz_content.Add("refund_reason", "正常退款");
             Dictionary<string, object> strsign = new Dictionary<string, object>();
             strsign.Add("version", "1.0");
