@@ -1072,12 +1072,14 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else if (int.Parse(respCode) > 0 && int.Parse(respCode) <= 14)
                 {
+                    string resptxssn = jo["respTxnSsn"].ToString();
+                    string resptime = jo["respTxnTime"].ToString();
                     for (int i = 1; i < 61; i++)
                     {
                         System.Threading.Thread.Sleep(2000);
-                        // The polling looks up the transaction identified by the serial and time
-                        // the operator typed in, not a value from the refund response.
-                        int ret = SearchPayState(i.ToString(), _auo_param, orgSerialNo, orgAuthId);
+                        // The polling looks up the refund itself, identified by the serial and
+                        // time from the refund response.
+                        int ret = SearchPayState(i.ToString(), _auo_param, resptxssn, resptime);
                         //3微信消费成功
                         if (ret == 1)
                         {
