@@ -65,7 +65,7 @@ namespace talmenex.Km_UnionPayAll
 
             StringBuilder pFilePath = new StringBuilder(lsMpID);     //动态库的路径
             StringBuilder pUpdata = new StringBuilder(csReq);    //发送给动态库的数据
-            // The capacity must hold the whole reply. The offsets read below go up to index 116.
+            // The capacity must hold the whole reply. The offsets read below go up to index 117.
             StringBuilder pDownData = new StringBuilder(330);   //从动态库返回的数据
 
             try
@@ -81,9 +81,9 @@ namespace talmenex.Km_UnionPayAll
                     // approved.
                     if (pDownData.ToString().Substring(41, 2) == "00")
                     {
-                        // The 40-character field at offset 77 is stored as CardNo. Its trailing
+                        // The 40-character field at offset 78 is stored as CardNo. Its trailing
                         // padding is not trimmed.
-                        _auo_param.CardNo = pDownData.ToString().Substring(77, 40);
+                        _auo_param.CardNo = pDownData.ToString().Substring(78, 40);
                         return 1;
                     }
                     _auo_param.msg = "撤销交易失败:" + pDownData.ToString().Substring(41, 2);
@@ -181,7 +181,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     if (pDownData.ToString().Substring(41, 2) == "00")
                     {
-                        _auo_param.CardNo = pDownData.ToString().Substring(77, 40);
+                        _auo_param.CardNo = pDownData.ToString().Substring(78, 40);
                         return 1;
                     }
 
@@ -245,10 +245,9 @@ namespace talmenex.Km_UnionPayAll
 
             int salemoney = Convert.ToInt32(Convert.ToDouble(_auo_param.SaleMoney) * 100);
             paymoney = salemoney.ToString("000000000000");
-            // The order number takes the place of the 18-space field. The request keeps its
-            // 330-character length only when the order number is exactly 18 characters long. For a
-            // card sale the order number is empty, so the request is 312 characters.
-            string csReq = lsFunc_Way + lsAsync_flag + new string(' ', 6) + paymoney + new string(' ', 8) + new string(' ', 6) + new string(' ', 6) + new string(' ', 2) + new string(' ', 8) + new string(' ', 15) + new string(' ', 12) + new string(' ', 40) + new string(' ', 32) + new string(' ', 6) + wxorderno + new string(' ', 156);
+            // The order number takes the place of the 18-space field and is padded with spaces to
+            // 18 characters. For a card sale the order number is empty, so the field is all spaces.
+            string csReq = lsFunc_Way + lsAsync_flag + new string(' ', 6) + paymoney + new string(' ', 8) + new string(' ', 6) + new string(' ', 6) + new string(' ', 2) + new string(' ', 8) + new string(' ', 15) + new string(' ', 12) + new string(' ', 40) + new string(' ', 32) + new string(' ', 6) + wxorderno.PadRight(18) + new string(' ', 156);
 
             StringBuilder pFilePath = new StringBuilder(lsMpID);     //动态库的路径
             StringBuilder pUpdata = new StringBuilder(csReq);    //发送给动态库的数据
@@ -262,7 +261,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     if (pDownData.ToString().Substring(41, 2) == "00")
                     {
-                        _auo_param.CardNo = pDownData.ToString().Substring(77, 40);
+                        _auo_param.CardNo = pDownData.ToString().Substring(78, 40);
                         return 1;
                     }
 
