@@ -220,8 +220,8 @@ namespace talmenex.Km_UnionPayAll
             bizParam.Add("trade_time", System.DateTime.Now.ToString("HHmmss"));
         
              // The amount is sent in fen, that is, yuan times 100. For example, 12.5 yuan is sent
-             // as "1250". The sent text is whatever ToString gives for that product.
-             bizParam.Add("order_amt", (_auo_param.SaleMoney * 100).ToString());
+             // as "1250". The product is rounded to a whole number of fen before it is sent.
+             bizParam.Add("order_amt", Convert.ToInt64(Math.Round(_auo_param.SaleMoney * 100)).ToString());
              bizParam.Add("attach", _auo_param.CashNo + "—" + _auo_param.OperNo);
 
             JavaScriptSerializer Serializer = new JavaScriptSerializer();
@@ -614,7 +614,7 @@ namespace talmenex.Km_UnionPayAll
             bizParam.Add("reject_no", out_trade_no);
 
             // The refund amount is also in fen: SaleMoney times 100.
-            bizParam.Add("reject_amt", (_auo_param.SaleMoney * 100).ToString());
+            bizParam.Add("reject_amt", Convert.ToInt64(Math.Round(_auo_param.SaleMoney * 100)).ToString());
 
             bizParam.Add("oper_id", _auo_param.OperNo);
 
