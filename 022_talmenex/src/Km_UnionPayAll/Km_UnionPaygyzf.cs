@@ -782,7 +782,7 @@ namespace talmenex.Km_UnionPayAll
                     request = WebRequest.Create(url) as HttpWebRequest;
                     ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
                     request.ProtocolVersion = HttpVersion.Version10;
-                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls;
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     request.KeepAlive = false;
                     ServicePointManager.CheckCertificateRevocationList = true;
                     ServicePointManager.DefaultConnectionLimit = 100;
