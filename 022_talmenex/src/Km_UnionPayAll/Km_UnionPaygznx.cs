@@ -492,7 +492,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "查询函数返回数据：异常:" + Exrr.Message.ToString();
                 Km_Log.WriteLog(msg, "", null);
                 _auo_param.msg = "提示:" + msg;
-                return -1;
+                return 0;
             }
         }
 
