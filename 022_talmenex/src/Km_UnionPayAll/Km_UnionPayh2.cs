@@ -222,10 +222,14 @@ namespace talmenex.Km_UnionPayAll
             ICBCStruct response = new ICBCStruct();                       
             _auo_param = auo_param;
             _auo_param.RetType = "撤消";
-            // The dialog collects the original reference, date and voucher number. Its result is
-            // not checked, so a closed dialog proceeds with whatever the form properties hold.
+            // The dialog collects the original reference, date and voucher number. A closed or
+            // cancelled dialog ends the operation.
             Km_UnionRetMemoBankForm_new form = new Km_UnionRetMemoBankForm_new(_auo_param, "原检索参考_8/原交易日期_8/原凭证号_15/");
-            form.ShowDialog();
+            if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            {
+                _auo_param.msg = "撤消已取消!";
+                return -1;
+            }
             string OrgSerialNo = form.OrgSerialNo;
             string OrgAuthId = form.OrgAuthId;
             string OrgReferNo = form.OrgReferNo;
