@@ -193,7 +193,7 @@ namespace talmenex.Km_UnionPayAll
                       (new String(' ', 8 - _auo_param.CashNo.Length)) +
                        _auo_param.OperNo +
                       (new String(' ', 8 - _auo_param.OperNo.Length)) +
-                       "01" + new String(' ', 20) + ls_OrgSerialNo + new String(' ', 8 - ls_OrgSerialNo.Length) +
+                       "01" + (Convert.ToInt32(_auo_param.SaleMoney * 100)).ToString("000000000000") + new String(' ', 20) + ls_OrgSerialNo + new String(' ', 6 - ls_OrgSerialNo.Length) +
                       "000" + new String(' ', 100);
             try
             {
