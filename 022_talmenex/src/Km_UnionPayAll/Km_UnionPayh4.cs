@@ -372,10 +372,14 @@ namespace talmenex.Km_UnionPayAll
             }
             else
             {
-                // The card-path form result is not checked for cancellation, so an empty entry
-                // still sends a request with zero-filled reference fields.
+                // An empty card-path form result means the cashier cancelled, and no request is sent.
                 Km_UnionRetMemoBankForm_new frm1 = new Km_UnionRetMemoBankForm_new(_auo_param, "原检索参考_8/原交易日期_8/原凭证号_15/");
                 frm1.ShowDialog();
+                if (frm1.Returns == "")
+                {
+                    _auo_param.msg = "取消银联撤消交易操作";
+                    return -1;
+                }
 
                 orgserialno = frm1.OrgSerialNo;
                 orgauthid = frm1.OrgAuthId;
@@ -518,6 +522,11 @@ namespace talmenex.Km_UnionPayAll
             {
                 Km_UnionRetMemoBankForm_new frm1 = new Km_UnionRetMemoBankForm_new(_auo_param, "原检索参考_8/原交易日期_8/原凭证号_15/");
                 frm1.ShowDialog();
+                if (frm1.Returns == "")
+                {
+                    _auo_param.msg = "取消银联退货交易操作";
+                    return -1;
+                }
 
                 orgserialno = frm1.OrgSerialNo;
                 orgauthid = frm1.OrgAuthId;
