@@ -475,7 +475,7 @@ namespace talmenex.Km_UnionPayAll
                     string orgauthid = new string(' ', 50);
                     string mistraceno = new string(' ', 50);
                     string authorizedcode = new string(' ', 8);
-                    StringBuilder sRequest = new StringBuilder(strType + new string(' ', 4) + strMoney + new string(' ', 12) + orgauthid + new string(' ', 170) + mistraceno + new string(' ', 18) + authorizedcode + new string(' ', 514) + xifukahao + shangjiingid + new string(' ', 572) + _auo_param.CashNo + new string(' ', 20 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 20 - _auo_param.OperNo.Length));
+                    StringBuilder sRequest = new StringBuilder(strType + new string(' ', 4) + strMoney + new string(' ', 12) + orgauthid + new string(' ', 170) + mistraceno + new string(' ', 18) + authorizedcode + new string(' ', 437) + xifukahao + shangjiingid + new string(' ', 572) + _auo_param.CashNo + new string(' ', 20 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 20 - _auo_param.OperNo.Length));
                     StringBuilder sRetData = new StringBuilder(5000);
                     try
                     {
