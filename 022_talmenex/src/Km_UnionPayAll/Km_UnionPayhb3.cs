@@ -206,6 +206,8 @@ namespace talmenex.Km_UnionPayAll
                 }
 
             }
+            token = "";
+            Ini.WriteString("UNIONPAY", "hb3_token", "");
             UnionPayParm.msg = "交易失败" + rtn.msg;
             Km_Log.WriteLog(UnionPayParm.msg);
             return -1;
@@ -348,6 +350,8 @@ namespace talmenex.Km_UnionPayAll
                 }
             }
 
+            token = "";
+            Ini.WriteString("UNIONPAY", "hb3_token", "");
             UnionPayParm.msg = "交易失败" + rtn.msg;
             Km_Log.WriteLog(UnionPayParm.msg);
             return -1;
@@ -384,8 +388,8 @@ namespace talmenex.Km_UnionPayAll
         }
 
         /// <summary>
-        /// Builds the form body by joining key=value pairs with '&amp;', with no URL encoding, so
-        /// values containing '&amp;' or '=' would break the body. The password value is masked
+        /// Builds the form body by joining key=value pairs with '&amp;', with each value URL
+        /// encoded. The password value is masked
         /// before the body is logged.
         /// </summary>
         string post(string url,Dictionary<string,object> postData,string token=null)
@@ -415,7 +419,7 @@ namespace talmenex.Km_UnionPayAll
                     {
                         sb.Append("&");
                     }
-                    sb.AppendFormat("{0}={1}", data.Key, data.Value);
+                    sb.AppendFormat("{0}={1}", data.Key, Uri.EscapeDataString(Convert.ToString(data.Value)));
                     i++;
                 }
                  Km_Log.WriteLog(string.Format("请求参数:{0}", Regex.Replace(sb.ToString(), "password=[^&]*", "password=***")));
