@@ -367,7 +367,7 @@ namespace talmenex.Km_UnionPayAll
 
         /// <summary>
         /// Queries a pending refund by merchant refund number. Returns 1 when refunded, 0 while
-        /// pending, and -1 on failure or when no answer is received.
+        /// pending or when no answer is received, and -1 on failure.
         /// </summary>
         public override int Return_Search(PayParameter payparm)
         {
@@ -387,7 +387,7 @@ namespace talmenex.Km_UnionPayAll
 
             string result = Post(url + "/v2/order/refundquery", orderJson);    // 请求api
             if (result == "AuthByOper")
-                return -1;
+                return 0;
 
             try
             {
@@ -593,6 +593,12 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("WebException:" + UnionPayParm.msg + "\n" + e.ToString());
                     return "AuthByOper";
                 }
+            }
+            catch (System.IO.IOException e)
+            {
+                UnionPayParm.msg = "请求异常";
+                Km_Log.WriteLog("IOException:" + UnionPayParm.msg + "\n" + e.ToString());
+                return "AuthByOper";
             }
 
             Km_Log.WriteLog("请求结果:" + resData);
