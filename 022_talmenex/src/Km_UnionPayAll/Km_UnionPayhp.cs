@@ -105,9 +105,10 @@ namespace talmenex.Km_UnionPayAll
             string result = aa.SendDataByPost(URLname, "", "application/x-www-form-urlencoded", "application/json");
             Km_Log.WriteLog("消费函数银行返回=====>：" + result, "", null);
 
-            // If the response is not valid JSON, or is empty, data can be null or the call can
-            // throw; nothing here catches that.
+            // An empty response gives no data, which is read as an unknown state; a response that
+            // is not valid JSON still throws, and nothing here catches that.
             Hp_SaleInfo data = JsonConvert.DeserializeObject<Hp_SaleInfo>(result);
+            if (data == null) data = new Hp_SaleInfo();
 
             if (string.IsNullOrEmpty(data.code)) data.code = "";
             if (string.IsNullOrEmpty(data.trade_state)) data.trade_state = "";
@@ -190,8 +191,8 @@ namespace talmenex.Km_UnionPayAll
         }
         /// <summary>
         /// Queries an order by merchant order number and/or platform trade id; whichever is empty
-        /// is left out. orderInfo is replaced by whatever the deserializer returns, which can be
-        /// null.
+        /// is left out. orderInfo is replaced by whatever the deserializer returns, or by an empty
+        /// result when the response is empty.
         /// </summary>
         void Refresh(Km_UnionPayParm auo_param,string trade_id, string order_no, out Hp_Refresh orderInfo)//刷新查询
         {
@@ -227,7 +228,7 @@ namespace talmenex.Km_UnionPayAll
             string result = aa.SendDataByPost(URLname, "", "application/x-www-form-urlencoded", "application/json");
             Km_Log.WriteLog("同步订单状态访问地址银行返回=====>：" + result, "", null);
             Hp_Refresh data = JsonConvert.DeserializeObject<Hp_Refresh>(result);
-            orderInfo = data;
+            orderInfo = data ?? new Hp_Refresh();
         }
         /// <summary>
         /// Refund: the amount comes from SaleMoney, and the refund identifies the original order by
@@ -303,6 +304,7 @@ namespace talmenex.Km_UnionPayAll
             string result = aa.SendDataByPost(URLname, "", "application/x-www-form-urlencoded", "application/json");
             Km_Log.WriteLog("退货函数银行返回=====>：" + result, "", null);
             Hp_ReturnInfo data = JsonConvert.DeserializeObject<Hp_ReturnInfo>(result);
+            if (data == null) data = new Hp_ReturnInfo();
             // For refunds only code "0" counts as success; trade_state is not consulted and an
             // unclear refund is not polled.
             if (data.code == "0")
