@@ -238,9 +238,20 @@ namespace talmenex.Km_UnionPayAll
                 string pay_status = "";
                 string order_id = "";
                 // DeserializeObject returns null on a JSON "null" body and throws on malformed
-                // JSON. This call sits outside the try block, so a parse error propagates to the
-                // caller.
-                Re_respose Data = JsonConvert.DeserializeObject<Re_respose>(response.ToString());
+                // JSON. An unreadable reply is treated as still paying, so the order is queried.
+                Re_respose Data = null;
+                try
+                {
+                    Data = JsonConvert.DeserializeObject<Re_respose>(response.ToString());
+                }
+                catch (Exception e)
+                {
+                    Km_Log.WriteLog("UnionPay", "被扫消费返回数据解析异常:" + e.Message.ToString());
+                }
+                if (Data == null || Data.return_code == null || (Data.return_code.Trim() == "0" && Data.pay_status == null))
+                {
+                    Data = new Re_respose { return_code = "0", pay_status = "0", out_trade_no = msg_id };
+                }
                 return_code = Data.return_code;
                 return_msg = Data.return_msg;
                 out_trade_no_retrun = Data.out_trade_no;
@@ -451,9 +462,9 @@ namespace talmenex.Km_UnionPayAll
                 dict.Add("appid", appid);
                 dict.Add("mid", mid);
                 dict.Add("eid", eid);
-                // The refund amount in fen is formatted from the decimal product, so 12.30 * 100
-                // prints as "1230.00" rather than an integer string.
-                dict.Add("reject_amt", ((_auo_param.SaleMoney) * 100).ToString());
+                // The refund amount in fen is sent as an integer string, as for the sale, so 12.30
+                // becomes "1230".
+                dict.Add("reject_amt", Convert.ToInt32((_auo_param.SaleMoney) * 100).ToString());
                 dict.Add("oper_id", oper_id);//管理平台统一生成[开发者勿用]
                 dict.Add("reject_no", msg_id); //商户系统订单号msg_id 每次退货需保持一致
             }
@@ -464,7 +475,7 @@ namespace talmenex.Km_UnionPayAll
                 dict.Add("appid", appid);
                 dict.Add("mid", mid);
                 dict.Add("eid", eid);
-                dict.Add("reject_amt", ((_auo_param.SaleMoney) * 100).ToString());
+                dict.Add("reject_amt", Convert.ToInt32((_auo_param.SaleMoney) * 100).ToString());
                 // On this path the refund is keyed by the bank order id, and out_trade_no is
                 // omitted.
                 dict.Add("order_id", org_refer_no);//工行系统单号
@@ -530,7 +541,7 @@ namespace talmenex.Km_UnionPayAll
                             // The two order numbers are passed in this order, and SearchRetState's
                             // parameters list them as org_refer_no then org_serial_no, so
                             // out_trade_no receives org_serial_no.
-                            int ret = SearchRetState(i.ToString(), _auo_param, reject_no, org_serial_no, org_refer_no);
+                            int ret = SearchRetState(i.ToString(), _auo_param, dict["reject_no"], org_serial_no, org_refer_no);
                             if (ret == 1)
                             {
                                 return 1;
