@@ -299,7 +299,7 @@ namespace talmenex.Km_UnionPayAll {
                 //获取返回数据异常需走人工确认处理
                 Km_Log.WriteLog("退款 返回数据异常:" + ex.Message + ";走人工确认");
                 string msg1 = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + NowPayOrderNo;
-                payparm.PayType = NumPayType.Pay;//修改为查询标识
+                payparm.PayType = NumPayType.Return;//修改为查询标识
                 return CheckOrderOverTime(NowPayOrderNo, payparm, msg1);
             }
 
@@ -375,7 +375,7 @@ namespace talmenex.Km_UnionPayAll {
                 //获取返回数据异常需走人工确认处理
                 Km_Log.WriteLog("第" + payparm.TryCount + "次查询" + " 返回数据异常:" + ex.Message + ";走人工确认");
                 string msg1 = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + NowPayOrderNo;
-                payparm.PayType = NumPayType.Pay;//修改为查询标识
+                payparm.PayType = NumPayType.Return;//修改为查询标识
                 return CheckOrderOverTime(NowPayOrderNo, payparm, msg1);
             }
 
@@ -446,8 +446,8 @@ namespace talmenex.Km_UnionPayAll {
         private string RSAPubEncrypt(string strsign) {
             byte[] bytesData = System.Text.Encoding.UTF8.GetBytes(strsign);
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
-            pubkey = PayUtils.RSAPublicKeyJava2DotNet(pubkey);
-            rsa.FromXmlString(pubkey);
+            string xmlPubKey = PayUtils.RSAPublicKeyJava2DotNet(pubkey);
+            rsa.FromXmlString(xmlPubKey);
             int bufferSize = (rsa.KeySize / 8) - 11;
             byte[] buffer = new byte[bufferSize];
             using (MemoryStream msInput = new MemoryStream(bytesData)) {
