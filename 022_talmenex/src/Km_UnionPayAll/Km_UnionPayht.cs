@@ -123,11 +123,11 @@ namespace talmenex.Km_UnionPayAll
             {
                 if (Qrcodepay == "1")
                 {
-                    AllPaySoftposMain(strB, CTransRspse);
+                    ScanPayMain(strB, CTransRspse);
                 }
                 else
                 {
-                    ScanPayMain(strB, CTransRspse);
+                    AllPaySoftposMain(strB, CTransRspse);
                 }
                 Km_Log.WriteLog("UnionPay", "返回：" + CTransRspse.ToString(), null);
                 // The first two characters are the response code, and "00" means approved.
