@@ -332,7 +332,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
 
-                    _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 2, 19);
+                    _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 3, 19);
 
                     Km_Log.WriteLog("UnionPay", "重打印完成!", null);
                     if (_auo_param.Debug == "YES")
@@ -417,7 +417,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
 
-                    _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 2, 19);
+                    _auo_param.CardNo = response.ToString().Substring(response.ToString().IndexOf("cardNo") + "cardNo".Length + 3, 19);
 
                     Km_Log.WriteLog("UnionPay", "重打印完成!", null);
                     if (_auo_param.Debug == "YES")
