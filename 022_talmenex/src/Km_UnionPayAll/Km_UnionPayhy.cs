@@ -46,8 +46,8 @@ namespace talmenex.Km_UnionPayAll
             // The number is right-aligned in 6 characters, so cashier "1234" becomes "  1234". A
             // value longer than 6 gives a negative width and PadRight throws. This happens before
             // the try, so the exception reaches the caller instead of setting msg.
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
             // The transaction time is the local clock as 14 digits, for example 20240105093015,
             // and fills the 14-character time slot.
             String RequestTime = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -148,8 +148,8 @@ namespace talmenex.Km_UnionPayAll
             }
 
             string OrgReferNo = bankform.OrgReferNo;  //原参考号
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
 
             String TransTime = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -283,8 +283,8 @@ namespace talmenex.Km_UnionPayAll
             string OrgReferNo = bankform.OrgReferNo;  //原参考号
             string OrgSerialNo = bankform.OrgSerialNo;  //原票据号
 
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
 
             String TransTime = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -370,8 +370,8 @@ namespace talmenex.Km_UnionPayAll
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
 
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
 
 
@@ -473,8 +473,8 @@ namespace talmenex.Km_UnionPayAll
             // The lookup key is taken from the form's reference-number property.
             string OrgSerialNo = bankform.OrgReferNo;  //原验证码
 
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
             String RequestTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             // For a lookup, the amount stays blank, and the number entered in the form goes in the
@@ -543,8 +543,8 @@ namespace talmenex.Km_UnionPayAll
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
 
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
             String RequestTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             // Settlement sends no amount or original-transaction data. Only the time, cashier,
@@ -615,8 +615,8 @@ namespace talmenex.Km_UnionPayAll
             String Termld = auj_mainfile.ReadString("EPS", "TERMID", " ".PadRight(8));           //终端号
             String AdmDiv = "0";
 
-            string CashNo = " ".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
-            string FlowNo = " ".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
+            string CashNo = "".PadRight(6 - _auo_param.CashNo.Length) + _auo_param.CashNo; //柜员号
+            string FlowNo = "".PadRight(6 - _auo_param.FlowNo.Length) + _auo_param.FlowNo; //流水号
 
             String RequestTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             // Sign-in uses the same layout as settlement, with only the type code changed.
