@@ -430,7 +430,7 @@ namespace talmenex.Km_UnionPayAll
                 }
                 
                 OrgSerialNo = frm.OrgSerialNo ?? "";
-                OrgAuthId = frm.OrgAuthId + "    ";
+                OrgAuthId = frm.OrgAuthId ?? "";
                 // The card refund's original serial is trimmed and then left-padded with zeros to
                 // 12 characters.
                 OrgSerialNoStr = new string('0', 12 - OrgSerialNo.Trim().Length) + OrgSerialNo.Trim();
