@@ -92,7 +92,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回：" + out_str.ToString());
                 // Only "00" counts as success. Any other code, including one with trailing spaces,
                 // is reported with the driver's 40-character message.
@@ -214,7 +214,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数:" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")
                 {
@@ -447,7 +447,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数：" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")//返回出错
                 {
@@ -537,7 +537,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数：" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")
                 {
@@ -624,7 +624,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数：" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")//返回出错
                 {
@@ -714,7 +714,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数：" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")//返回出错
                 {
