@@ -166,7 +166,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("UnionPay", "撤销交易成功!");
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     _auo_param.SaleMoney = Convert.ToDouble(outputData.ToString().Substring(36, 12))/100;
                     _auo_param.msg = "撤销交易成功!";
                     // The library leaves the receipt text in this file. A missing file only
@@ -251,7 +251,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("UnionPay", "重打印成功!");
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     _auo_param.msg = "重打印成功！";
                     String PrintFile = Paths + @"\receipt.txt";
                     if (!File.Exists(PrintFile))
@@ -344,7 +344,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("UnionPay", "退货成功!");
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     _auo_param.SaleMoney = Convert.ToDouble(outputData.ToString().Substring(36, 12))/100;
                     _auo_param.msg = "退货成功！";
                     String PrintFile = Paths + @"\receipt.txt";
@@ -412,7 +412,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("UnionPay", "消费成功!");
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     _auo_param.SaleMoney = Convert.ToDouble(outputData.ToString().Substring(36, 12))/100;
                     _auo_param.msg = "消费成功!";
                     String PrintFile = Paths + @"\receipt.txt";
@@ -477,7 +477,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("UnionPay", "结算成功!");
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     // On success, SaleMoney is overwritten with the amount from the reply, not the
                     // value passed in.
                     _auo_param.SaleMoney = Convert.ToDouble(outputData.ToString().Substring(36, 12))/100;
