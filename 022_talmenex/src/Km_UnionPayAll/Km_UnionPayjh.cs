@@ -67,7 +67,7 @@ namespace talmenex.Km_UnionPayAll
 
             // If any merchant setting is missing, the settings dialog is shown so the values can
             // be entered. The sale goes on only when the dialog's ReTurn is empty. The local
-            // variables read above are not read again afterwards.
+            // variables read above are then read again from the settings file.
             if (pubKey == "" || MERCHANTID == "" || BRANCHID == "" || POSID == "")
             {
                 Km_UnionPayMsgInfo saleinfo1111 = new Km_UnionPayMsgInfo(auo_param, this.IniFileStr, this.str1, this.str2, "");
@@ -77,6 +77,10 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = saleinfo1111.ReTurn;
                     return -1;
                 }
+                pubKey = Ini.ReadString("UNIONPAY", "pubKey", Key);
+                MERCHANTID = Ini.ReadString("UNIONPAY", "MERCHANTID", "");
+                BRANCHID = Ini.ReadString("UNIONPAY", "BRANCHID", "");
+                POSID = Ini.ReadString("UNIONPAY", "POSID", "");
             }
 
 
@@ -236,7 +240,7 @@ namespace talmenex.Km_UnionPayAll
                             Km_Log.WriteLog("第" + i.ToString() + "次轮询消费返回结果不确定！" + info22.ERRCODE + "错误描述：" + info22.ERRMSG, "", null);
                             return -1;
                         }
-                        else if (info22.RESULT == "Q" && info22.WAITTIME != "")
+                        else if (info22.RESULT == "Q" && !string.IsNullOrEmpty(info22.WAITTIME))
                         {
                             System.Threading.Thread.Sleep(Convert.ToInt32(info22.WAITTIME) * 1000);
                         }
