@@ -154,10 +154,9 @@ namespace talmenex.Km_UnionPayAll
                             for (int i = 1; i < 21; i++)
                             {
                                 System.Threading.Thread.Sleep(3000);
-                                // The query is keyed by client_sn, the merchant-side number
-                                // generated above, not by the platform sn returned in the pay
-                                // response.
-                                ret = SearchPayState(i.ToString(), _auo_param, client_sn);
+                                // The query is keyed by the platform sn returned in the pay
+                                // response, not by the merchant-side client_sn generated above.
+                                ret = SearchPayState(i.ToString(), _auo_param, sn);
                                 if (ret == 1)
                                 {
                                     break;
@@ -354,7 +353,7 @@ namespace talmenex.Km_UnionPayAll
         }
 
         /// <summary>
-        /// Queries one pay order by client_sn. Returns 1 when PAID, 0 while still CREATED, and -1
+        /// Queries one pay order by platform sn. Returns 1 when PAID, 0 while still CREATED, and -1
         /// on any failure or exception, with msg set for -1 and 1.
         /// </summary>
         public int SearchPayState(string i, Km_UnionPayParm auo_param, string sn)
