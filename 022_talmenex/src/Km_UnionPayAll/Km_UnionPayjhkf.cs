@@ -68,7 +68,7 @@ namespace talmenex.Km_UnionPayAll
             postUrl = "http://openapi.byhxdz.com/haipay/micropay";
             Dictionary<string, Object> dd = new Dictionary<string, Object>();
             dd.Add("appid", appid);
-            dd.Add("total_amount", (UnionPayParm.SaleMoney * 100).ToString());
+            dd.Add("total_amount", ((long)Math.Round(UnionPayParm.SaleMoney * 100, MidpointRounding.AwayFromZero)).ToString());
             dd.Add("auth_code", code.Trim());
             dd.Add("nonce_str", nonce_str);
             dd.Add("out_trade_no", out_trade_no);
@@ -136,7 +136,7 @@ namespace talmenex.Km_UnionPayAll
         public override int Pay_Search(PayParameter payparm)
         {
             string mercId = Ini.ReadString("UNIONPAY", "mercId", "");
-            string out_trade_no = NewPayOrderNo(0); //生成商户订单号
+            string out_trade_no = payparm.OrderNo; //商户订单号
             string md5key = Ini.ReadString("UNIONPAY", "md5key", "");
             string appid = Ini.ReadString("UNIONPAY", "appId", "");
             string CashNo32 = ("000" + UnionPayParm.CashNo.Trim()).Substring(("000" + UnionPayParm.CashNo.Trim()).Length - 3, 3);
@@ -242,7 +242,7 @@ namespace talmenex.Km_UnionPayAll
             dd.Add("appid", appid);
             dd.Add("trade_id", code);
             dd.Add("out_refund_no", out_trade_no);
-            dd.Add("refund_fee", (UnionPayParm.SaleMoney * 100).ToString());
+            dd.Add("refund_fee", ((long)Math.Round(UnionPayParm.SaleMoney * 100, MidpointRounding.AwayFromZero)).ToString());
             dd.Add("nonce_str", nonce_str);
             dd.Add("version", "V1.0");
             if (openid != "1")
