@@ -104,6 +104,10 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = pf.ReTurn;
                     return -1;
                 }
+                pubKey = Ini.ReadString("UNIONPAY", "pubKey", Key);
+                merchantid = Ini.ReadString("UNIONPAY", "MERCHANTID", "");
+                branchid = Ini.ReadString("UNIONPAY", "BRANCHID", "");
+                PosId = Ini.ReadString("UNIONPAY", "POSID", "");
             }
 
             Km_UnionPaywayInfo sf = new Km_UnionPaywayInfo("W");    //扫描枪输入框
@@ -434,6 +438,12 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = pf.ReTurn;
                     return -1;
                 }
+                ip = Ini.ReadString("UNIONPAY", "Ip", "");
+                port = Ini.ReadString("UNIONPAY", "Port", "");
+                user_id = Ini.ReadString("UNIONPAY", "USER_ID", "");
+                password = Ini.ReadString("UNIONPAY", "PASSWORD", "");
+                custid = Ini.ReadString("UNIONPAY", "MERCHANTID", "");
+                branchid = Ini.ReadString("UNIONPAY", "BRANCHID", "");
             }
 
             string Address = "http://" + ip + ":" + port;
@@ -638,11 +648,18 @@ namespace talmenex.Km_UnionPayAll
 
                 string responseText = "";
                 //修改运行时版本来改动TLS版本
-                Microsoft.Win32.RegistryKey Regkey = Microsoft.Win32.Registry.LocalMachine;
-                Microsoft.Win32.RegistryKey Key32 = Regkey.CreateSubKey(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319");
-                Key32.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
-                Microsoft.Win32.RegistryKey KeyWow = Regkey.CreateSubKey(@"SOFTWARE\Wow6432Node\Microsoft\.NETFramework\v4.0.30319");
-                KeyWow.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
+                try
+                {
+                    Microsoft.Win32.RegistryKey Regkey = Microsoft.Win32.Registry.LocalMachine;
+                    Microsoft.Win32.RegistryKey Key32 = Regkey.CreateSubKey(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319");
+                    Key32.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
+                    Microsoft.Win32.RegistryKey KeyWow = Regkey.CreateSubKey(@"SOFTWARE\Wow6432Node\Microsoft\.NETFramework\v4.0.30319");
+                    KeyWow.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
+                }
+                catch (Exception RegEx)
+                {
+                    Km_Log.WriteLog("JHS.SendDataByPost 注册表写入失败：", RegEx.Message, null);
+                }
 
                 HttpWebRequest request = null;
                 //请求ssl，检查证书吊销列表
