@@ -17,7 +17,7 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "K:河南交行*Km_UnionPayk";
 
         /// <summary>
-        /// Set from the caller's parameter by the operations that open a dialog. The form and the
+        /// Set from the caller's parameter by the balance query and the operations that open a dialog. The form and the
         /// error messages read and write it.
         /// </summary>
         private Km_UnionPayParm _auo_param;
@@ -108,7 +108,7 @@ namespace talmenex.Km_UnionPayAll
 
         // 3、声明调用外部DLL方法
         [DllImport("IstSoftPos.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        static private extern int BankTrans(input_struct inputData, output_struct outputData);
+        static private extern int BankTrans(input_struct inputData, ref output_struct outputData);
         /// <summary>
         /// Both arrays are read at index 0 only: the trace number and the 12-digit amount.
         /// </summary>
@@ -124,6 +124,7 @@ namespace talmenex.Km_UnionPayAll
         /// <returns></returns>
         public override int UnionPay_Balance(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             // The check resolves against the current working directory, so the DLL must sit there.
             if (!File.Exists("IstSoftPos.dll"))
             {
@@ -144,7 +145,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Balance传入参数：szPackType=" + input.szPackType + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 // A nonzero return means the library call failed. A zero return still needs
                 // szResult checked.
                 if (ret == 0)
@@ -183,6 +184,7 @@ namespace talmenex.Km_UnionPayAll
         /// <returns></returns>
         public override int UnionPay_Recall(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
@@ -234,7 +236,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Recall传入参数：szPackType=" + input.szPackType + ",szTraceNo = " + input.szTraceNo + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 if (ret == 0)
                 {
                     if (output.szResult != "00")
@@ -278,6 +280,7 @@ namespace talmenex.Km_UnionPayAll
         /// <returns></returns>
         public override int UnionPay_Reprint(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
@@ -349,6 +352,7 @@ namespace talmenex.Km_UnionPayAll
         /// <returns></returns>
         public override int UnionPay_Return(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
@@ -402,7 +406,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Reprint传入参数：szPackType=" + input.szPackType + ",szTraceNo = " + input.szTraceNo + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szRefNo=" + input.szRefNo + ",szDateTime=" + input.szDateTime + ",szAuthId=" + input.szAuthId + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 if (ret == 0)
                 {
                     if (output.szResult != "00")
@@ -463,7 +467,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Sale传入参数：szPackType=" + input.szPackType + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 if (ret == 0)
                 {
                     if (output.szResult != "00")
@@ -520,7 +524,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Settle传入参数：szPackType=" + input.szPackType + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 if (ret == 0)
                 {
                     if (output.szResult != "00")
@@ -578,7 +582,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "k.UnionPay_Signin传入参数：szPackType=" + input.szPackType + ",szPin=" + input.szPin + ",szDesktopNo=" + input.szDesktopNo + ",szOperator=" + input.szOperator + ",szAmount=" + input.szAmount, null);
             try
             {
-                int ret = BankTrans(input, output);
+                int ret = BankTrans(input, ref output);
                 if (ret == 0)
                 {
                     if (output.szResult != "00")
