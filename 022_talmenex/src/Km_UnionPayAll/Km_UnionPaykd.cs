@@ -309,7 +309,15 @@ namespace talmenex.Km_UnionPayAll
 
                     rq_root.biz_content = ConvertJson(rq_pay);
 
-                    string rs = SendDataByPost(_url + "/api/v2/cashier/query", ConvertJson(rq_root));
+                    string rs;
+                    try
+                    {
+                        rs = SendDataByPost(_url + "/api/v2/cashier/query", ConvertJson(rq_root));
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                     // A timed-out or non-zero query is retried on the next round, not treated as a
                     // failure.
                     if(rs== "AuthByOper")
