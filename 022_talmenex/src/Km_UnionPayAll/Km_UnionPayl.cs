@@ -180,7 +180,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // 记录日志
                 string strLog = "UnionPay_Reprint 返回数据：异常:" + e.Message.ToString();
-                _auo_param.msg = strLog;
+                auo_param.msg = strLog;
                 Km_Log.WriteLog("UnionPay", strLog, null);
                 return -1;
             }
@@ -278,7 +278,7 @@ namespace talmenex.Km_UnionPayAll
             }
             else
             {
-                _auo_param.msg = "取消银联卡消费操作!";
+                auo_param.msg = "取消银联卡消费操作!";
                 return -1;
             }
 
