@@ -80,7 +80,7 @@ namespace talmenex.Km_UnionPayAll
             postUrl = postUrl + "/labs/txn/labs_order_micropay";
             Km_Log.WriteLog("地址 ==> " + postUrl);
 
-            Dictionary<string, object> reqDatadata = new Dictionary<string, object>() { { "mercId", mercId }, { "termNo", termNo }, { "authCode", AuthCode }, { "orderId", orderId }, { "amount", (this._auo_param.SaleMoney * 100).ToString() } };
+            Dictionary<string, object> reqDatadata = new Dictionary<string, object>() { { "mercId", mercId }, { "termNo", termNo }, { "authCode", AuthCode }, { "orderId", orderId }, { "amount", Convert.ToInt64(Math.Round(this._auo_param.SaleMoney * 100)).ToString() } };
             Dictionary<string, object> strsign = new Dictionary<string, object>() { { "ver", "1.0.0" }, { "timestamp", DateTime.Now.ToString("yyyyMMddHHmmssfff") }, { "rnd", nonce }, { "reqId", orderId }, { "termExtInfo", "{\"termIp\":\"" + termIp + "\"}" }, { "reqData", Json.ToJson(reqDatadata) } };
             string sign = CreateSign(strsign, privatekey, appId, serialNo, timestamp, nonce);
             Km_Log.WriteLog("消费 加签 ==> " + sign);
@@ -316,8 +316,8 @@ namespace talmenex.Km_UnionPayAll
             {
                 string ErrMsg = "查询 返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(ErrMsg);
-                this._auo_param.msg = "提示:" + ErrMsg;
-                return -1;
+                string flowno = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
+                return CheckOrder(flowno, "消费/SALE", ornOrderId, "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message + "\n银联交易凭证号：" + ornOrderId);
             } 
         }
 
@@ -459,7 +459,7 @@ namespace talmenex.Km_UnionPayAll
 
         public string GetTimeStamp()
         {
-            return Convert.ToInt64((DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+            return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
         }
         private string datasort(Dictionary<string, object> strsign)
         {
