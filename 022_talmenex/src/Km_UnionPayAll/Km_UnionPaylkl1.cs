@@ -94,6 +94,11 @@ namespace talmenex.Km_UnionPayAll
                     this.UnionPayParm.msg = taskForm1.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                mercId = Ini.ReadString("UNIONPAY", "mercId", "");
+                termNo = Ini.ReadString("UNIONPAY", "term_seq", "");
+                prikey = Ini.ReadString("UNIONPAY", "prikey", "");
+                appId = Ini.ReadString("UNIONPAY", "appId", "");
             }
             Km_UnionPayway taskForm2 = new Km_UnionPayway(UnionPayParm);
             taskForm2.ShowDialog();
@@ -194,7 +199,9 @@ namespace talmenex.Km_UnionPayAll
                     // The loading display is closed before CheckOrderOverTime, which may show its
                     // own prompt.
                     Km_PayLoading.EndLoading();
-                    return CheckOrderOverTime(payparm.OrderNo, payparm, "超时未查询到交易结果，请手工确认交易结果！");
+                    payparm.PayType = NumPayType.Pay;
+                    payparm.OrderNo = out_trade_no;
+                    return CheckOrderOverTime(out_trade_no, payparm, "超时未查询到交易结果，请手工确认交易结果！");
                 }
             }
             catch (Exception err)
@@ -323,6 +330,11 @@ namespace talmenex.Km_UnionPayAll
                     this.UnionPayParm.msg = taskForm1.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                mercId = Ini.ReadString("UNIONPAY", "mercId", "");
+                termNo = Ini.ReadString("UNIONPAY", "term_seq", "");
+                prikey = Ini.ReadString("UNIONPAY", "prikey", "");
+                appId = Ini.ReadString("UNIONPAY", "appId", "");
             }
 
             Km_UnionPayway taskForm = new Km_UnionPayway(UnionPayParm);
@@ -427,7 +439,8 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_PayLoading.EndLoading();
-                    return CheckOrderOverTime(payparm.OrderNo, payparm, "超时未查询到交易结果，请手工确认交易结果！");
+                    payparm.OrderNo = out_trade_no;
+                    return CheckOrderOverTime(out_trade_no, payparm, "超时未查询到交易结果，请手工确认交易结果！");
                 }
 
 
