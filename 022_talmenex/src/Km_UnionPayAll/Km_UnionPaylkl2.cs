@@ -72,6 +72,13 @@ namespace talmenex.Km_UnionPayAll {
                     UnionPayParm.msg = msgInfo.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                merchantNo = Ini.ReadString("UNIONPAY", "merchant_no", "");
+                termNo = Ini.ReadString("UNIONPAY", "term_no", "");
+                requestIp = Ini.ReadString("UNIONPAY", "request_ip", "");
+                prikeypath = Ini.ReadString("UNIONPAY", "prikeypath", "");
+                appId = Ini.ReadString("UNIONPAY", "appId", "");
+                serialNo = Ini.ReadString("UNIONPAY", "serialNo", "");
             }
             Km_UnionPaywayInfo wayInfo = new Km_UnionPaywayInfo("W");
             wayInfo.ShowDialog();
@@ -159,6 +166,13 @@ namespace talmenex.Km_UnionPayAll {
                     UnionPayParm.msg = msgInfo.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                merchantNo = Ini.ReadString("UNIONPAY", "merchant_no", "");
+                termNo = Ini.ReadString("UNIONPAY", "term_no", "");
+                requestIp = Ini.ReadString("UNIONPAY", "request_ip", "");
+                prikeypath = Ini.ReadString("UNIONPAY", "prikeypath", "");
+                appId = Ini.ReadString("UNIONPAY", "appId", "");
+                serialNo = Ini.ReadString("UNIONPAY", "serialNo", "");
             }
             Km_UnionPaywayInfo wayInfo = new Km_UnionPaywayInfo("W1");
             wayInfo.ShowDialog();
@@ -343,7 +357,7 @@ namespace talmenex.Km_UnionPayAll {
                     return 1;
                 }
                 if (tradeState == "DEAL" || tradeState == "UNKNOWN") {
-                    payparm.PayType = NumPayType.Pay;
+                    payparm.PayType = NumPayType.Return;
                     return 0;
                 }
                 _auo_param.msg = "退款失败：响应码:" + code + ";响应描述：" + msg + ";交易状态失败：" + tradeState;
@@ -391,7 +405,7 @@ namespace talmenex.Km_UnionPayAll {
         }
 
         public string GetTimeStamp() {
-            return Convert.ToInt64((DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+            return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
         }
 
         private string datasort(Dictionary<string, object> strsign) {
