@@ -149,8 +149,8 @@ namespace talmenex.Km_UnionPayAll
                 }
                 Km_Log.WriteLog("UnionPay", "撤销交易成功!", null);
                 // These offsets are the same card number and amount positions as in the sale
-                // reply, but here they are written to CashNo.
-                _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                // reply, and here they are written to CardNo.
+                _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                 _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(36, 12)) / 100;
                 _auo_param.msg = "撤销交易成功!";
                 //打印消息
@@ -217,7 +217,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "重打印成功!", null);
-                _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                 _auo_param.msg = "重打印成功！";
                 string str;
                 str = Unionpaydll + "\\receipt.txt";
@@ -289,7 +289,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "退货成功!", null);
-                _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                 _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(36, 12)) / 100;
                 _auo_param.msg = "退货成功！";
                 //打印消息
@@ -343,7 +343,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "消费成功!", null);
-                _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                 _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(36, 12)) / 100;
                 _auo_param.msg = "消费成功!";
                 //打印消息
@@ -394,7 +394,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 Km_Log.WriteLog("UnionPay", "结算成功!", null);
-                _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                 _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(36, 12)) / 100;
                 _auo_param.msg = "结算成功!";
                 //打印消息
