@@ -102,10 +102,10 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    // Substring(22, 34) needs at least 56 characters in the reply. A shorter reply
+                    // Substring(22, 12) needs at least 34 characters in the reply. A shorter reply
                     // throws and is reported through the catch as an error.
                     _auo_param.CardNo = outputData.ToString().Substring(2,21);
-                    _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(22, 34)) / 100;
+                    _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(22, 12)) / 100;
                     Km_Log.WriteLog("UnionPay", "撤销卡号：" + _auo_param.CardNo + "--撤销金额：" + _auo_param.SaleMoney.ToString(), null);
                 }
             }
@@ -191,7 +191,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     _auo_param.CardNo = outputData.ToString().Substring(2, 21);
-                    _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(22, 34)) / 100;
+                    _auo_param.SaleMoney = System.Convert.ToDouble(outputData.ToString().Substring(22, 12)) / 100;
                     Km_Log.WriteLog("UnionPay", "消费卡号：" + _auo_param.CardNo + "--消费金额：" + _auo_param.SaleMoney.ToString(), null);
                 }
                 
