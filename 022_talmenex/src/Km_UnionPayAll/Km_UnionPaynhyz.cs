@@ -107,8 +107,8 @@ namespace talmenex.Km_UnionPayAll
             dic.Add("device_info", terminal_no);//终端号
             dic.Add("out_trade_no", out_trade_no);//商户订单号
             // SaleMoney is sent in cents; 12.34 becomes "1234". A value with more than two
-            // decimals would keep its fraction in the string.
-            dic.Add("total_fee",(UnionPayParm.SaleMoney*100).ToString());//金额
+            // decimals is rounded to a whole number of cents.
+            dic.Add("total_fee",Convert.ToInt64(UnionPayParm.SaleMoney*100).ToString());//金额
             // The scanned authorization code is trimmed because scanners can append whitespace or
             // line breaks.
             dic.Add("auth_code", result.Trim());//授权码19位
@@ -289,7 +289,7 @@ namespace talmenex.Km_UnionPayAll
             // Return_Search, so it must be the same value that was sent.
             dic.Add("out_refund_no", out_trade_no);//商户退款订单号
             // The refund amount is in cents, like total_fee in the sale.
-            dic.Add("refund_fee", (UnionPayParm.SaleMoney * 100).ToString());//金额
+            dic.Add("refund_fee", Convert.ToInt64(UnionPayParm.SaleMoney * 100).ToString());//金额
             dic.Add("transaction_id", result.Trim());
             dic.Add("nonce_str", DateTime.Now.ToString("yyyyMMddHHmmssfff"));
             dic.Add("remarks", UnionPayParm.CashNo + "-" + UnionPayParm.OperNo);
@@ -376,8 +376,8 @@ namespace talmenex.Km_UnionPayAll
                     }
                     else if (trade_state == "PROCESSING")//处理中要查询
                     {
-                        payparm.PayType = NumPayType.Pay;
-                        payparm.OrderNo = refund_id;
+                        payparm.PayType = NumPayType.Return;
+                        payparm.OrderNo = (string)dic["out_refund_no"];
                         return 0;                        
                     }
                     else
