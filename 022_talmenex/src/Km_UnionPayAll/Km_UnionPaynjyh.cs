@@ -228,13 +228,13 @@ namespace talmenex.Km_UnionPayAll
 				string message = string.Concat("UnionPay_sale 返回数据：异常:", exception.Message.ToString());
 				Km_Log.WriteLog(message, "", null);
 				this._auo_param.msg = string.Concat("提示:", message);
-				return -1;
+				return this.CheckOrder(tranNo, "消费/SALE", "银联交易结果获取异常，请人工确认交易结果!\n银联交易凭证号：" + tranNo);
 			}
 		}
 
 		/// <summary>
-		/// Returns 1 on SUCCESS, -1 on a final failure or any exception, and 0 while the order is
-		/// still PROCESSING or UNKNOWN. The loops in the callers only go on when they get 0. The
+		/// Returns 1 on SUCCESS, -1 on a final failure, and 0 while the order is still PROCESSING
+		/// or UNKNOWN or the query throws. The loops in the callers only go on when they get 0. The
 		/// query gets its own new tranNo; the order being asked about travels as oriTranNo.
 		/// </summary>
 		private int SearchPayState(string i, Km_UnionPayParm auo_param, string oriTranNo, string dcFlag)
@@ -299,7 +299,7 @@ namespace talmenex.Km_UnionPayAll
 				string response = this.ClassDoPost(this.postUrl, requestJson, "application/json", "application/json");
 				Km_Log.WriteLog(string.Concat(new string[] { "第", i, "次查询 银行返回=====>：", response }), "", null);
 				// This reply is not checked for "rspData" first. A header-only error reply throws,
-				// the catch returns -1, and the caller's polling loop stops at once.
+				// the catch returns 0, and the caller's polling loop goes on.
 				string decrypted = AESDecrypt(JsonConvert.DeserializeObject<JObject>(response)["rspData"].ToString(), randomString);
 				Km_Log.WriteLog(string.Concat(new string[] { "第", i, "次查询 返回字符串解密：", decrypted }), "", null);
 				JObject result = JsonConvert.DeserializeObject<JObject>(decrypted);
@@ -343,7 +343,7 @@ namespace talmenex.Km_UnionPayAll
 				string message = string.Concat(new string[] { "第", i, "次查询 数据异常:", exception.Message.ToString() });
 				Km_Log.WriteLog("UnionPay", message, null);
 				this._auo_param.msg = string.Concat("提示:", message);
-				return -1;
+				return 0;
 			}
 		}
 
@@ -455,8 +455,9 @@ namespace talmenex.Km_UnionPayAll
 				{
 					this._auo_param.msg = "退货成功！";
 					string printPath = System.IO.Path.Combine(Km_Log.AppDir, "kmprintfile.txt");
-					// A successful refund writes no new receipt. Whatever kmprintfile.txt already
-					// exists is attached.
+					// A successful refund writes its own receipt, which is then attached.
+					string flowNo = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
+					this.WritePrintFile(printPath, flowNo, this._auo_param.OperNo, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), this._auo_param.SaleMoney.ToString(), "退货 / RETURN", tranNo);
 					if (File.Exists(printPath))
 					{
 						this._auo_param.PrintFile = printPath;
@@ -464,9 +465,8 @@ namespace talmenex.Km_UnionPayAll
 					Km_Log.WriteLog("退货成功!", "", null);
 					return 1;
 				}
-				// Only PROCESSING is polled here. UNKNOWN on a refund falls through to the failure
-				// branch below.
-				if (status.Trim() == "PROCESSING")
+				// Both PROCESSING and UNKNOWN are polled here.
+				if (status.Trim() == "PROCESSING" || status.Trim() == "UNKNOWN")
 				{
 					for (int i = 1; i < 21; i++)
 					{
