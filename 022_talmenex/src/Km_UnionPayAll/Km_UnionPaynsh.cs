@@ -204,10 +204,10 @@ namespace talmenex.Km_UnionPayAll
                                             a = CancelOrder(b);
                                             if (a == 1)
                                             {
-                                                // A successful cancel returns 1 with msg "取消订单成功"
+                                                // A successful cancel returns -1 with msg "取消订单成功"
                                                 // from CancelOrder and PrintFile left unchanged.
                                                 p_Msg.Close();
-                                                return 1;
+                                                return -1;
                                             }
                                             else
                                             {
