@@ -553,9 +553,9 @@ namespace talmenex.Km_UnionPayAll
                         Km_Log.WriteLog("第" + i + "次查询 交易状态：" + state, "");
                         if (state == "1")
                         {
-                            // 1 means paid, 0 means still unpaid, and -1 means failed, closed or
-                            // an error. The polling loop in UnionPay_Sale depends on these three
-                            // values.
+                            // 1 means paid, 0 means still unpaid or the query could not be
+                            // completed, and -1 means failed, closed or a rejected query. The
+                            // polling loop in UnionPay_Sale depends on these three values.
                             return 1;
                         }
                         else if (state == "0")
@@ -587,7 +587,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "第" + i + "次查询返回 数据：异常:"+ex.Message.ToString();
                 Km_Log.WriteLog(msg, "");
                 _auo_param.msg = "提示:"+ msg;
-                return -1;
+                return 0;
             }
 
         }
