@@ -359,6 +359,8 @@ namespace talmenex.Km_UnionPayAll
                     }
                     else
                     {   //“00”为明确成功；IN为不明状态；“01”为明确失败                               
+                            if (nr.PAYRESULT != "01")
+                                return 0;
                             _auo_param.msg = "交易失败，查询结果状态：" + nr.PAYRESULT;
                             return -1;                    
                     }
@@ -887,15 +889,15 @@ namespace talmenex.Km_UnionPayAll
                     {
                         _auo_param.msg = "重打上一笔交易失败！响应码：" + nrobj.ret_code;
                         Km_Log.WriteLog("UnionPay", "重打上一笔交易失败！响应码：" + nrobj.ret_code);
-                        string Cardfile = "C:\\oyc" + "\\toprint.txt";
-                        if (File.Exists(Cardfile))
-                        {
-                            _auo_param.PrintFile = Cardfile;
-                        }
                         return -1;
                     }
                     _auo_param.msg = "重打上一笔成功";
                     Km_Log.WriteLog("UnionPay", "重打上一笔成功！响应码：" + nrobj.ret_code);
+                    string Cardfile = "C:\\oyc" + "\\toprint.txt";
+                    if (File.Exists(Cardfile))
+                    {
+                        _auo_param.PrintFile = Cardfile;
+                    }
                     return 1;
                 }
                 else
