@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Web;
 using System.Xml;
@@ -162,6 +163,21 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
             }
+            catch (WebException ex)
+            {
+                Km_Log.WriteLog("UnionPay_Sale 通讯异常:" + ex.Message, "");
+                for (int j = 1; j < 61; j++)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                    int_result = SearchPayState(_auo_param, out_no, j.ToString());
+                    if (int_result != 0)
+                    {
+                        return int_result;
+                    }
+                }
+                result = "银联交易结果获取超时，请人工确认交易结果!\n" + "银联交易凭证号：" + out_no;
+                return CheckOrder(("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6), "消费/SALE", result);
+            }
             catch (Exception ex)
             {
                 string msg = "UnionPay_Sale 返回数据：" + "异常:" + ex.Message.ToString();
@@ -173,8 +189,9 @@ namespace talmenex.Km_UnionPayAll
 
         
         /// <summary>
-        /// Returns 1 when TxnSta is 01, 0 when it is 99 (still processing, so keep polling), and -1
-        /// for every other status, response code, signature failure or exception. Each call has its
+        /// Returns 1 when TxnSta is 01, 0 when it is 99 (still processing, so keep polling) or when
+        /// the query gets a response code other than 000000 or an exception, and -1 for every other
+        /// status or a signature failure. Each call has its
         /// own request number built from the merchant id and the current second.
         /// </summary>
         public int SearchPayState(Km_UnionPayParm auo_param, string OrgOutTransRefNo,string i)
@@ -264,7 +281,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     _auo_param.msg = "交易失败，响应代码：" + OrderRespCode +";订单状态:"+ OrderTxnSta;
-                    return -1;
+                    return 0;
                 }
             }
             catch (Exception ex)
@@ -272,7 +289,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "查询函数返回数据：" + "异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(msg, "");
                 _auo_param.msg = "提示:" + msg;
-                return -1;
+                return 0;
 
             }
 
@@ -469,8 +486,9 @@ namespace talmenex.Km_UnionPayAll
                 if (OrderRespCode == "000000")
                 {
                     string file = Km_Log.AppDir + ("\\" + " kmprintfile.txt");
-                    // This method writes no receipt; it only attaches a receipt file if one
-                    // already exists at that path.
+                    string flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                    // This method writes the refund receipt and attaches it.
+                    WritePrintFile(file, flowno, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货/RETURN", OrgOutTransRefNo, OrgPltfmSeqNo, "");
                     if (File.Exists(file))
                     {
                         _auo_param.PrintFile = file;
@@ -608,9 +626,8 @@ namespace talmenex.Km_UnionPayAll
             string res, err_info;
             err_info = "";
             res = Km_HttpHelper.HttpByC("POST", url,contentType, 20000, postData,ref err_info);
-            // On a transport error the error text is returned as if it were the response body;
-            // validSign then fails to parse it and the caller reports a signature failure.
-            if (err_info != "") return err_info ;
+            // On a transport error a WebException carrying the error text is thrown to the caller.
+            if (err_info != "") throw new WebException(err_info);
             return res;
         }
                         
