@@ -215,7 +215,7 @@ namespace talmenex.Km_UnionPayAll
 
                         return 1;
                     }
-                    else
+                    else if (outResultMsg.paySt != "1")
                     {
                         _auo_param.msg = "交易状态：" + (outResultMsg.paySt == "1" ? "待支付！" : (outResultMsg.paySt == "3" ? "支付失败！" : (outResultMsg.paySt == "4" ? "已关闭！" : "")));
                         Km_Log.WriteLog("UnionPay_sale 交易状态:" + (outResultMsg.paySt == "1" ? "待支付！" : (outResultMsg.paySt == "3" ? "支付失败！" : (outResultMsg.paySt == "4" ? "已关闭！" : ""))), "", null);
@@ -223,8 +223,8 @@ namespace talmenex.Km_UnionPayAll
                     }
                 }
 
-                // Reached only when respCode is not "0000". A "0000" reply with paySt 1, 3 or 4
-                // returned above without any polling.
+                // Reached when respCode is not "0000", or when a "0000" reply has paySt 1. A "0000"
+                // reply with paySt 3 or 4 returned above without any polling.
                 Km_UnionPayInfo frm11;
                 do
                 {
@@ -236,7 +236,7 @@ namespace talmenex.Km_UnionPayAll
                         // The query uses the order number echoed in the sale reply and today's
                         // date at query time. The counter is passed only for the log text.
                         nys_search = OrderSearch(i.ToString(), outResultMsg.orgOrderNo, DateTime.Now.ToString("yyyyMMdd"));
-                        if (nys_search.paySt != "1")
+                        if (nys_search != null && nys_search.paySt != "1")
                         {
                             if (nys_search.paySt == "2")
                             {
