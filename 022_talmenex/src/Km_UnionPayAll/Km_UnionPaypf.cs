@@ -67,10 +67,11 @@ namespace talmenex.Km_UnionPayAll {
             StringBuilder _param = new StringBuilder("{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"903\",\"tran_amt\":\"" + _trn_amt + "\",\"orig_sys_order_id\":\"" + _orderid + "\",\"orig_term_seq\":\"" + _term_seq + "\",\"extend_data\":\"\"}");
             Km_Log.WriteLog("UnionPay", "撤消传入:" + _param, null);
 
-            // The return value of wf_execute is discarded, so when the library file is missing or
-            // the call throws, the method goes on to parse an empty reply and IndexOf returns -1;
-            // the offset then points near the start of the string and Substring may throw.
-            wf_execute(_param, _auo_result);
+            // When the library file is missing or the call throws, wf_execute leaves the reply
+            // empty and has already set msg, so the method returns -1 at once.
+            if (wf_execute(_param, _auo_result) == -1 && _auo_result.Length == 0) {
+                return -1;
+            }
 
             Km_Log.WriteLog("UnionPay", "撤消返回:" + _auo_result, null);
 
@@ -81,11 +82,10 @@ namespace talmenex.Km_UnionPayAll {
             // way.
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                // The description is always cut to exactly 100 characters after "resp_msg":", so
-                // the reply must hold at least that many characters past the key or Substring
-                // throws; the text read usually runs on into the following fields.
-                Km_Log.WriteLog("UnionPay", "撤消失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "撤消失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                // The description is cut to at most 100 characters after "resp_msg":"; the text
+                // read usually runs on into the following fields.
+                Km_Log.WriteLog("UnionPay", "撤消失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "撤消失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
 
@@ -121,8 +121,8 @@ namespace talmenex.Km_UnionPayAll {
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "重打印失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "重打印失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "重打印失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "重打印失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             _auo_param.CardNo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("pri_acct_no") + "pri_acct_no".Length + 3, 19);
@@ -162,8 +162,8 @@ namespace talmenex.Km_UnionPayAll {
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "重打印失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "重打印失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "重打印失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "重打印失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             _auo_param.CardNo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("pri_acct_no") + "pri_acct_no".Length + 3, 19);
@@ -215,15 +215,17 @@ namespace talmenex.Km_UnionPayAll {
             StringBuilder _param = new StringBuilder("{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"904\",\"tran_amt\":\"" + _trn_amt + "\",\"orig_sys_order_id\":\"" + _orderid + "\",\"orig_trans_dt\":\"" + _date + "\",\"extend_data\":\"\"}");
             Km_Log.WriteLog("UnionPay", "退货传入:" + _param, null);
 
-            wf_execute(_param, _auo_result);
+            if (wf_execute(_param, _auo_result) == -1 && _auo_result.Length == 0) {
+                return -1;
+            }
 
             Km_Log.WriteLog("UnionPay", "退货返回:" + _auo_result, null);
 
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "退货失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "退货失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "退货失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "退货失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
 
@@ -252,14 +254,16 @@ namespace talmenex.Km_UnionPayAll {
             StringBuilder _param = new StringBuilder("{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"902\",\"tran_amt\":\"" + _trn_amt + "\",\"extend_data\":\"\"}");
             Km_Log.WriteLog("UnionPay", "消费传入:" + _param, null);
 
-            wf_execute(_param, _auo_result);
+            if (wf_execute(_param, _auo_result) == -1 && _auo_result.Length == 0) {
+                return -1;
+            }
 
             Km_Log.WriteLog("UnionPay", "消费返回:" + _auo_result, null);
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "消费失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "消费失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "消费失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "消费失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             _auo_param.CardNo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("pri_acct_no") + "pri_acct_no".Length + 3, 19);
@@ -305,8 +309,8 @@ namespace talmenex.Km_UnionPayAll {
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "查询交易失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "查询交易失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "查询交易失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "查询交易失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             _auo_param.CardNo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("pri_acct_no") + "pri_acct_no".Length + 3, 19);
@@ -336,8 +340,8 @@ namespace talmenex.Km_UnionPayAll {
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "结算失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "结算失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "结算失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "结算失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             Km_Log.WriteLog("UnionPay", "结算完成!", null);
@@ -365,8 +369,8 @@ namespace talmenex.Km_UnionPayAll {
             _retInfo = "";
             _retInfo = _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_cd") + "resp_cd".Length + 3, 2);
             if (_retInfo != "00") {
-                Km_Log.WriteLog("UnionPay", "签到失败:" + _retInfo + ";描述：" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100), null);
-                _auo_param.msg = "签到失败:" + _auo_result.ToString().Substring(_auo_result.ToString().IndexOf("resp_msg") + "resp_msg".Length + 3, 100);
+                Km_Log.WriteLog("UnionPay", "签到失败:" + _retInfo + ";描述：" + wf_msg(_auo_result.ToString()), null);
+                _auo_param.msg = "签到失败:" + wf_msg(_auo_result.ToString());
                 return -1;
             }
             Km_Log.WriteLog("UnionPay", "签到完成!", null);
@@ -374,6 +378,14 @@ namespace talmenex.Km_UnionPayAll {
             return 1;
         }
         //--------------------
+        private static string wf_msg(string reply) {
+            int _start = reply.IndexOf("resp_msg") + "resp_msg".Length + 3;
+            if (_start > reply.Length) {
+                return "";
+            }
+            return reply.Substring(_start, Math.Min(100, reply.Length - _start));
+        }
+
         private int wf_execute(StringBuilder param, StringBuilder result) {
             Int32 _retvalue;
             // The check uses the process's current directory, which can differ from the
