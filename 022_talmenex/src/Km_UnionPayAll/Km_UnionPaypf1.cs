@@ -23,12 +23,11 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Sale(Km_UnionPayParm auo_param)
         {
                 _auo_param = auo_param;
-                // The library is looked up in the process's current directory. If the working
-                // directory differs from the executable's folder, this check fails even though the
-                // file exists elsewhere.
-                if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+                // The library is looked up in the executable's folder, whatever the process's
+                // current directory is.
+                if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
                 {
-                    _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                    _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                     return -1;
                 }
             string str1 = "";
@@ -131,9 +130,9 @@ namespace talmenex.Km_UnionPayAll
             string str1;
             string str4 = "";
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }     
             string str6, str7, str8, str9;
@@ -239,9 +238,9 @@ namespace talmenex.Km_UnionPayAll
             string str1;
             string str4 = "";
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }      
             string moneyr, str7, str8, str9;
@@ -350,9 +349,9 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Reprint(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }    
             int m;
@@ -400,9 +399,9 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Reprint_Anyone(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             string str7;
@@ -462,9 +461,9 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Settle(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             int m;
@@ -504,9 +503,9 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             int m;
@@ -547,9 +546,9 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Search_Sale(Km_UnionPayParm auo_param)
         {
             _auo_param = auo_param;
-            if (!System.IO.File.Exists(Environment.CurrentDirectory + "\\HuiyiCashierPos.dll"))
+            if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + "目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             string str7;
