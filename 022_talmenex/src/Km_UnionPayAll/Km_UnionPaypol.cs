@@ -193,7 +193,16 @@ namespace talmenex.Km_UnionPayAll
                     }
                     Km_PayLoading.Sleep(2);
                     string s_queryparm = ConvertJson(root);
-                    string sr_queryparm = SendDataByPost(_urlpayquery, s_queryparm, root.sign);
+                    string sr_queryparm;
+                    try
+                    {
+                        sr_queryparm = SendDataByPost(_urlpayquery, s_queryparm, root.sign);
+                    }
+                    catch (Exception qex)
+                    {
+                        Km_Log.WriteLog("payquery 查询异常：" + qex.Message);
+                        continue;
+                    }
                     // A query timeout only costs one attempt, and polling carries on.
                     if (sr_queryparm == "AuthByOper")
                         continue;
