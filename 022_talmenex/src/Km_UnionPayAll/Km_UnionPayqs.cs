@@ -58,13 +58,16 @@ namespace talmenex.Km_UnionPayAll
                 Km_UnionPayMsgInfo vinin = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str_name, str_ini, "");
                 vinin.ShowDialog();
                 // The settings dialog only stops the sale when it returns a non-empty ReTurn.
-                // Otherwise the developerId, shopId and key already read above are still the ones
-                // sent, even if they were just entered.
+                // Otherwise the developerId, shopId and key are read again, so values just
+                // entered are the ones sent.
                 if (vinin.ReTurn != "")
                 {
                     _auo_param.msg = vinin.ReTurn;
                     return -1;
                 }
+                privatekey = Ini.ReadString("UNIONPAY", "signKey", "");
+                deveoperidStr = Ini.ReadString("UNIONPAY", "developerId", "");
+                shopidStr = Ini.ReadString("UNIONPAY", "shopId", "");
             }
             string authCode = "";
 
@@ -290,6 +293,9 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = vint.ReTurn;
                     return -1;
                 }
+                privatekey = Ini.ReadString("UNIONPAY", "signKey", "");
+                deveoperidStr = Ini.ReadString("UNIONPAY", "developerId", "");
+                shopidStr = Ini.ReadString("UNIONPAY", "shopId", "");
             }
             string out_trade_no = "";
 
