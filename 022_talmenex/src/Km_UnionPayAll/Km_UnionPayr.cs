@@ -214,7 +214,7 @@ namespace talmenex.Km_UnionPayAll
             // P02 reprints the receipt for the chosen serial number, while P01 reprints the last
             // one.
             str_in = "P02" + new string(' ', 12);
-            str_in += id + new string(' ', 2);
+            str_in += id + new string(' ', 12);
             str_in += new string('0', 10 - _auo_param.CashNo.Length) + _auo_param.CashNo;
             str_in += new string('0', 6 - _auo_param.OperNo.Length) + _auo_param.OperNo;
             Km_Log.WriteLog("UnionPay", "r.UnionPay_Reprint_Anyone传入参数：" + str_in, null);
