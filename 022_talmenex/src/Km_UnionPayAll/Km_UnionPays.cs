@@ -25,7 +25,7 @@ namespace talmenex.Km_UnionPayAll
         /// Only a zero return leads to reading rsp_msg.
         /// </summary>
         [DllImport("POSMIS.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern Int64 DoTrans(req_msg requestMsg, rsp_msg responseMsg, StringBuilder strParamFileName);
+        private static extern Int64 DoTrans(req_msg requestMsg, ref rsp_msg responseMsg, StringBuilder strParamFileName);
 
         #region 结构体
 
@@ -122,7 +122,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 // This pause runs after every native call, whatever the result, before the outcome
                 // is checked.
                 UnionPay_Delay(1000);
@@ -218,7 +218,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -292,7 +292,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -369,7 +369,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -439,7 +439,7 @@ namespace talmenex.Km_UnionPayAll
 
             // Refund, type "25". It takes three values from the original-transaction form and the
             // amount from the money form.
-            _auo_param.RetType = "退货";
+            _auo_param.RetType = "退货交易";
             Km_UnionRetMemoBankForm OrgBankForm = new Km_UnionRetMemoBankForm(auo_param);
             OrgBankForm.ShowDialog();
             _auo_param.RetType = "";
@@ -467,9 +467,9 @@ namespace talmenex.Km_UnionPayAll
             req.szAmount = sMoney;
             // The form values are placed in the request fields exactly as assigned here. Any
             // change to these mappings has to agree with what the library expects for type "25".
-            req.szOrgDate = szSaleRef;
-            req.szOrgTrace = szStanNumber;
-            req.szOrgRrn = szRetNumber;
+            req.szOrgDate = szStanNumber;
+            req.szOrgTrace = szRetNumber;
+            req.szOrgRrn = szSaleRef;
             req.szEcrTid = _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length);
             req.szEcrUid = _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length);
             req.szTransMemo = "";
@@ -477,7 +477,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -548,7 +548,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -620,7 +620,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
@@ -687,7 +687,7 @@ namespace talmenex.Km_UnionPayAll
             strParamFileName.Append("0x00");
             try
             {
-                Int64 iRst = DoTrans(req, rep, strParamFileName);
+                Int64 iRst = DoTrans(req, ref rep, strParamFileName);
                 UnionPay_Delay(1000);
                 if (iRst == 0)
                 {
