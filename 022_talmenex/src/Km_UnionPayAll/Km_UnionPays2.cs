@@ -110,9 +110,32 @@ namespace talmenex.Km_UnionPayAll
         /// code then decides the outcome of the transaction.
         /// </summary>
         [DllImport("POSMIS.dll", EntryPoint = "DoTrans", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern long DoTrans(req_msg requestMsg, rsp_msg responseMsg, StringBuilder strParamFileName);
+        private static extern int DoTrans(ref req_msg requestMsg, ref rsp_msg responseMsg, StringBuilder strParamFileName);
 
         #endregion
+
+        /// <summary>
+        /// Sets the request fields that the methods below do not assign to empty strings.
+        /// </summary>
+        private static void InitEmptyFields(ref req_msg msg)
+        {
+            msg.szMerchId = "";
+            msg.szTermId = "";
+            msg.szMerchCHName = "";
+            msg.szMerchEnName = "";
+            msg.szStageNo = "";
+            msg.szOrgAmount = "";
+            msg.szOrgTermId = "";
+            msg.szStagePiece = "";
+            msg.szRightScPeopleNo = "";
+            msg.szOrgAuthCode = "";
+            msg.szBatchNo = "";
+            msg.SECOND_STRIPE = "";
+            msg.THIRD_STRIPE = "";
+            msg.szEcrTraceNo = "";
+            msg.szBarCode = "";
+            msg.szOrderCode = "";
+        }
         /// <summary>
         /// 余额查询设置
         /// </summary>
@@ -129,6 +152,7 @@ namespace talmenex.Km_UnionPayAll
 
             _int = new StringBuilder(128);
             request_msg.szTransType = "04";
+            InitEmptyFields(ref request_msg);
             request_msg.szAmount = "000000000000";
             request_msg.szOrgDate = "";
             request_msg.szOrgTrace = "";
@@ -174,7 +198,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // A nonzero result is reported as a library call failure, and the response is not
                 // examined.
-                long filehd = DoTrans(request_msg, response_msg, _int);
+                long filehd = DoTrans(ref request_msg, ref response_msg, _int);
                 // Waits one second after every call, whether it succeeded or failed, before the
                 // response is read.
                 UnionPay_Delay(1000);
@@ -254,6 +278,7 @@ namespace talmenex.Km_UnionPayAll
             retMoney = total.ToString("000000000000");
 
             request_msg.szTransType = "02";
+            InitEmptyFields(ref request_msg);
             request_msg.szAmount = retMoney;//金额
             request_msg.szOrgDate = "";
             // The void is identified by the original voucher number only. The reference number and
@@ -295,7 +320,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                long filehd = DoTrans(request_msg, response_msg, _int);
+                long filehd = DoTrans(ref request_msg, ref response_msg, _int);
                 UnionPay_Delay(1000);
                 if (filehd == 0)
                 {
@@ -352,8 +377,9 @@ namespace talmenex.Km_UnionPayAll
             request_msg = new req_msg();
             response_msg = new rsp_msg();
 
-            // Every request field other than the ones set here stays null.
+            // Every request field other than the ones set here is left empty.
             _int = new StringBuilder(128);
+            InitEmptyFields(ref request_msg);
             request_msg.szTransType = "62";
             request_msg.szAmount = "";
             request_msg.szOrgDate = "";
@@ -395,7 +421,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
 
-                long filehd = DoTrans(request_msg, response_msg, _int);
+                long filehd = DoTrans(ref request_msg, ref response_msg, _int);
                 UnionPay_Delay(1000);
                 if (filehd == 0)
                 {
@@ -463,6 +489,7 @@ namespace talmenex.Km_UnionPayAll
             request_msg.szAmount = "";
             request_msg.szOrgDate = "";
             request_msg.szOrgTrace = result;
+            InitEmptyFields(ref request_msg);
             request_msg.szOrgRrn = "";				                        //原交易参考号
             request_msg.szEcrTid = _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length);
             request_msg.szEcrUid = _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length);
@@ -500,7 +527,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
 
-                long filehd = DoTrans(request_msg, response_msg, _int);
+                long filehd = DoTrans(ref request_msg, ref response_msg, _int);
                 UnionPay_Delay(1000);
                 if (filehd == 0)
                 {
@@ -587,6 +614,7 @@ namespace talmenex.Km_UnionPayAll
 	        retMoney = total.ToString("000000000000");
 
 	        request_msg.szTransType = "03";
+	        InitEmptyFields(ref request_msg);
 	        request_msg.szAmount = retMoney;//金额
 	        request_msg.szOrgDate = auth;
 	        request_msg.szOrgTrace = "";
@@ -628,7 +656,7 @@ namespace talmenex.Km_UnionPayAll
 
 	        try
 	        {
-		        long filehd = DoTrans(request_msg, response_msg, _int);
+		        long filehd = DoTrans(ref request_msg, ref response_msg, _int);
 		        UnionPay_Delay(1000);
 
 		        if (filehd == 0)
@@ -684,6 +712,7 @@ namespace talmenex.Km_UnionPayAll
 	        _int = new StringBuilder(128);
 
 	        request_msg.szTransType = "01";
+	        InitEmptyFields(ref request_msg);
 	        // Converts SaleMoney from yuan to cents, for example 56.7 gives 5670, formatted as
 	        // "000000005670". An amount above 21474836.47 throws OverflowException before the try
 	        // block.
@@ -727,7 +756,7 @@ namespace talmenex.Km_UnionPayAll
 
 	        try
 	        {
-		        long filehd = DoTrans(request_msg, response_msg, _int);
+		        long filehd = DoTrans(ref request_msg, ref response_msg, _int);
 		        UnionPay_Delay(1000);
 		        if (filehd == 0)
 		        {
@@ -783,6 +812,7 @@ namespace talmenex.Km_UnionPayAll
 
 	        _int = new StringBuilder(128);
 	        request_msg.szTransType = "52";
+	        InitEmptyFields(ref request_msg);
 	        int total = Convert.ToInt32((Convert.ToDouble(_auo_param.SaleMoney) * 100));
 	        request_msg.szAmount = total.ToString("000000000000");
 	        request_msg.szOrgDate = "";
@@ -824,7 +854,7 @@ namespace talmenex.Km_UnionPayAll
 	        try
 	        {
 
-		        long filehd = DoTrans(request_msg, response_msg, _int);
+		        long filehd = DoTrans(ref request_msg, ref response_msg, _int);
 		        UnionPay_Delay(1000);
 		        if (filehd == 0)
 		        {
@@ -878,6 +908,7 @@ namespace talmenex.Km_UnionPayAll
 
 	        _int = new StringBuilder(128);
 	        request_msg.szTransType = "51";
+	        InitEmptyFields(ref request_msg);
 	        request_msg.szAmount = "000000000000";
 	        request_msg.szOrgDate = "";
 	        request_msg.szOrgTrace = "";
@@ -918,7 +949,7 @@ namespace talmenex.Km_UnionPayAll
 	        try
 	        {
 
-		        long filehd = DoTrans(request_msg, response_msg, _int);
+		        long filehd = DoTrans(ref request_msg, ref response_msg, _int);
 		        UnionPay_Delay(1000);
 		        if (filehd == 0)
 		        {
