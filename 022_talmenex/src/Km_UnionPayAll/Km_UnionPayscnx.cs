@@ -404,8 +404,8 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("第 " + i + "查询交易 响应的body参数 ：" + raw_result, "", null);
                 JObject o = JsonConvert.DeserializeObject<JObject>(raw_result);
                 // Only the top-level respCode is read here. A gateway reply that carries only a
-                // header error makes this indexer null and throws, which the catch turns into -1
-                // and ends the polling.
+                // header error makes this indexer null and throws, which the catch turns into 0
+                // so the polling goes on.
                 ordersta = o["respCode"].ToString();
                 statusMsg = o["respMsg"].ToString();
                 Km_Log.WriteLog("第 " + i + "查询交易  业务返回码：" + ordersta + ";业务返回信息:" + statusMsg, "", null);
@@ -464,7 +464,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "查询函数返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(msg, "", null);
                 _auo_param.msg = "提示:" + msg;
-                return -1;
+                return 0;
             }
             #endregion
         }
