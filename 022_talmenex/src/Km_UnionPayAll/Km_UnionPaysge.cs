@@ -162,7 +162,7 @@ namespace talmenex.Km_UnionPayAll
                 string result_code = json["result_code"].ToString();            //业务返回码 0 处理成功,2 处理中,1 业务错误,-1 系统错误
                 Km_Log.WriteLog("消费 业务返回码:" + result_code, "", null);
                 // Return contract: 1 means paid, -1 means failed, and 0 means the outcome is not
-                // yet known, so the caller should poll Pay_Search. Any code other than "0" or
+                // yet known, so the caller should poll Pay_Search. Any code other than "0", "1" or
                 // "-1", including "2", goes down the pending path.
                 switch (result_code)
                 {
@@ -175,6 +175,7 @@ namespace talmenex.Km_UnionPayAll
                         UnionPayParm.CardNo = bank_order_no;                         //卡号
                         return 1;
                     case "-1":
+                    case "1":
                         string err_code = json["err_code"].ToString();  //返回码
                         string err_msg = json["err_msg"].ToString();    //返回码描述
                         UnionPayParm.msg = "消费失败！返应码:" + err_code + ";返回码描述:" + err_msg;
@@ -262,12 +263,13 @@ namespace talmenex.Km_UnionPayAll
                         UnionPayParm.CardNo = bank_order_no;                         //卡号
                         return 1;
                     case "-1":
+                    case "1":
                         string err_code = json["err_code"].ToString();              //返回码
                         string err_msg = json["err_msg"].ToString();                //返回码描述
                         UnionPayParm.msg = "消费失败！返应码:" + err_code + ";返回码描述:" + err_msg;
                         Km_Log.WriteLog("消费失败！返应码:" + err_code + ";返回码描述:" + err_msg, "", null);
                         return -1;
-                    // Any code other than "0" or "-1" returns 0, so the caller keeps polling.
+                    // Any code other than "0", "1" or "-1" returns 0, so the caller keeps polling.
                     default:
                         return 0;
                 }
@@ -278,7 +280,7 @@ namespace talmenex.Km_UnionPayAll
                 string err = "第"+payparm.TryCount+"次查询 返回数据：异常:" + e.Message.ToString();
                 Km_Log.WriteLog(err, "", null);
                 UnionPayParm.msg = err;
-                return -1;
+                return 0;
             }
         }
 
