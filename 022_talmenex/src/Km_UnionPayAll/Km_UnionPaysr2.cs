@@ -70,6 +70,11 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "取消微信支付宝消费操作！";
                 return -1;
             }
+            if (authCode.Length < 2)
+            {
+                _auo_param.msg = "付款码无效！";
+                return -1;
+            }
 
             //判断交易卡种类型10开头是微信 25开头是支付宝
             string pmt_tag = "";
@@ -89,8 +94,8 @@ namespace talmenex.Km_UnionPayAll
             {
                 pmt_tag = "UnionJXNX";
             }
-            // The pmt_tag value is sent with a leading space inside the quotes.
-            StringBuilder inputData = new StringBuilder("{\"v\":\"3\",\"tradetype\":\"1\",\"data\":{\"open_id\":\"YOUR_OPEN_ID\",\"open_key\":\"YOUR_OPEN_KEY\",\"out_no\":\"" + out_no + "\",\"amount\":\"" + money + "\",\"pmt_tag\":\" " + pmt_tag + "\",\"auth_code\":\"" + authCode + "\"}}");
+            // The pmt_tag value is sent inside the quotes.
+            StringBuilder inputData = new StringBuilder("{\"v\":\"3\",\"tradetype\":\"1\",\"data\":{\"open_id\":\"YOUR_OPEN_ID\",\"open_key\":\"YOUR_OPEN_KEY\",\"out_no\":\"" + out_no + "\",\"amount\":\"" + money + "\",\"pmt_tag\":\"" + pmt_tag + "\",\"auth_code\":\"" + authCode + "\"}}");
             StringBuilder outputData = new StringBuilder(2048);
             try
             {
@@ -254,11 +259,11 @@ namespace talmenex.Km_UnionPayAll
                     // confirming query.
                     System.Threading.Thread.Sleep(3 * 1000);
 
-                    // This query sends empty credentials, unlike OrderSearch.
-                    StringBuilder QueryData = new StringBuilder("{\"v\":\"3\",\"tradetype\":\"3\",\"data\":{\"open_id\":\"\",\"open_key\":\"\",\"out_no\":\"" + out_no + "\"}}");
+                    // This query sends the same credentials as OrderSearch.
+                    StringBuilder QueryData = new StringBuilder("{\"v\":\"3\",\"tradetype\":\"3\",\"data\":{\"open_id\":\"YOUR_OPEN_ID\",\"open_key\":\"YOUR_OPEN_KEY\",\"out_no\":\"" + out_no + "\"}}");
                     StringBuilder Queryout = new StringBuilder(2048);
 
-                    Km_Log.WriteLog("UnionPay", "返回8011调用查询 传入参数:" + QueryData.ToString());
+                    Km_Log.WriteLog("UnionPay", "返回8011调用查询 传入参数:" + MaskKey(QueryData.ToString()));
                     callTrans(QueryData, Queryout);
                     Km_Log.WriteLog("UnionPay", "返回8011调用查询 传出参数:" + Queryout.ToString());
 
