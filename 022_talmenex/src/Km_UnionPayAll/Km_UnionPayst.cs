@@ -131,7 +131,7 @@ namespace talmenex.Km_UnionPayAll
                 }
                 Km_Log.WriteLog("UnionPay", "撤销交易成功!---[" + rtn.ToString() + "]");
 
-                _auo_param.CashNo = outPut.ToString().Substring(25, 46);//获取参考号;
+                string refNo = outPut.ToString().Substring(25, 46);//获取参考号;
                 _auo_param.msg = "撤销交易完成!";
                 return 1;
             }
@@ -315,7 +315,7 @@ namespace talmenex.Km_UnionPayAll
 
                 Km_Log.WriteLog("UnionPay", "退货成功!---[" + rtn.ToString() + "]");
 
-                _auo_param.CashNo = outPut.ToString().Substring(6, 36);//获取参考号;
+                string refNo = outPut.ToString().Substring(6, 36);//获取参考号;
                 _auo_param.msg = "退货完成!";
                 return 1;
             }
