@@ -94,7 +94,7 @@ namespace talmenex.Km_UnionPayAll
 			RequestParams.Add("currencyCode", "156");//"currencyCode": "156"
 			
 			string mysign = GetMd5Sign(RequestParams);
-			string json = HttpPost(this.url_pay + "?params=" + mysign);
+			string json = HttpPost(this.url_pay + "?params=" + Uri.EscapeDataString(mysign));
 			if (json == "AuthByOper")
 			{
 				return queryOrder(UnionOrderNo);
