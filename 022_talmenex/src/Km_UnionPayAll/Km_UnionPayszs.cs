@@ -767,6 +767,11 @@ namespace talmenex.Km_UnionPayAll
             // by the cashier.
             Km_UnionRetMemoBankForm_new UnionMemoBank = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             UnionMemoBank.ShowDialog();
+            if (UnionMemoBank.Returns == "")
+            {
+                _auo_param.msg = "取消银联重打印交易操作";
+                return -1;
+            }
 
             // The entered trace goes into the request as returned by the dialog. It must be
             // exactly 6 characters to keep the later fields in place.
