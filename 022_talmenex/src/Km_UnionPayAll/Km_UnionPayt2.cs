@@ -257,8 +257,7 @@ namespace talmenex.Km_UnionPayAll
                     else
                     {
                         Km_Log.WriteLog("UnionPay", "撤销交易成功!---[" + res.ToString() + "]", null);
-                        // Void copies card_no into CardNo, while refund and sale copy bank_code
-                        // into CardNo.
+                        // Void, refund and sale all copy card_no into CardNo.
                         _auo_param.CardNo = outputData.card_no;
                     }
                 }
@@ -540,7 +539,7 @@ namespace talmenex.Km_UnionPayAll
                     else
                     {
                         Km_Log.WriteLog("UnionPay", "退货成功!---[" + res.ToString() + "]", null);
-                        _auo_param.CardNo = outputData.bank_code;
+                        _auo_param.CardNo = outputData.card_no;
                     }
                 }
                 else
@@ -610,7 +609,7 @@ namespace talmenex.Km_UnionPayAll
                     else
                     {
                         Km_Log.WriteLog("UnionPay", "消费成功!", null);
-                        _auo_param.CardNo = outputData.bank_code;
+                        _auo_param.CardNo = outputData.card_no;
                     }
                 }
                 else
