@@ -169,5 +169,21 @@ namespace Payments.Tests
                 return BitConverter.ToString(h.ComputeHash(Encoding.ASCII.GetBytes(text))).Replace("-", "");
             }
         }
+
+        [Fact]
+        public void E11_card_sale_without_mobile_pay_goes_to_the_terminal()
+        {
+            using (new PaymentRun(SgeIni))
+            {
+                // Below mobile pay 2 no pay-way dialog is shown: the sale is a card sale and calls
+                // MisPos.dll (absent here) instead of ending as cancelled.
+                Km_UnionPayStrParm r = Sale("E11", "1", "A", "5.00", "000300");
+
+                Assert.IsType<Km_UnionPaye11>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(-1, r.Rtn);
+                Assert.NotEqual("取消银联支付!", r.msg);
+                Assert.Contains("MisPos.dll", r.msg);
+            }
+        }
     }
 }
