@@ -434,11 +434,10 @@ namespace talmenex.Km_UnionPayAll
             OutputStruct response = new OutputStruct();
 
             _auo_param.RetType = "重打印";
-            Km_UnionRetMemoBankForm_new codeCheck = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_8");
+            Km_UnionRetMemoBankForm_new codeCheck = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             codeCheck.ShowDialog();
-            // Pads the entry on the right to 6 characters. Input longer than 6 characters throws
-            // here, before the try, so the exception reaches the caller.
-            request.oldPostrace = codeCheck.OrgSerialNo + new string('0', 6 - codeCheck.OrgSerialNo.Length);
+            // Pads the entry on the left with zeros to 6 characters, as the void does.
+            request.oldPostrace = new string('0', 6 - codeCheck.OrgSerialNo.Length) + codeCheck.OrgSerialNo;
             request.transType = "Q3";
             request.cashPcNum = new string('0', 20 - _auo_param.CashNo.Length) + _auo_param.CashNo;//20位
             request.cashierNum = new string('0', 20 - _auo_param.OperNo.Length) + _auo_param.OperNo;
