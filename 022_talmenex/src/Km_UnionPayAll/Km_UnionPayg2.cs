@@ -526,7 +526,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             string meri = Ini.ReadString("UNIONPAY", "merid", "000000000000000");
-            string trance3 = RetMemo.OrgSerialNo + new string('0', 6 - RetMemo.OrgSerialNo.Length);
+            string trance3 = new string('0', 6 - RetMemo.OrgSerialNo.Length) + RetMemo.OrgSerialNo;
 
             string merid = meri.Substring(meri.Length - 12);
             DateTime ATime = System.DateTime.Now;
