@@ -449,7 +449,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             //Step 1 输入参数
-            sorgbacthno += new string('0', 6 - sorgbacthno.Length);//商户流水6位
+            sorgbacthno = new string('0', 6 - sorgbacthno.Length) + sorgbacthno;//商户流水6位
 
             //该域不能为空,用于联机交易具有唯一性，用于终端重发
             //取当前日期时间+末尾16位唯一序号
