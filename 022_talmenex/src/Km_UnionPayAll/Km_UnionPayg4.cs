@@ -186,10 +186,10 @@ namespace talmenex.Km_UnionPayAll
 
 
             string transType = "02 ";
-            // The original serial number is padded on the right with '0' to 7 characters, for
-            // example "123" becomes "1230000". Input longer than 7 throws, as with the other
-            // padding.
-            string TransFeiJin = OrgSerialNo + new string('0', 7 - OrgSerialNo.Length);
+            // The original serial number is padded on the left with '0' to 6 characters and a '0'
+            // fills the 7th, for example "123" becomes "0001230". Input longer than 6 throws, as
+            // with the other padding.
+            string TransFeiJin = new string('0', 6 - OrgSerialNo.Length) + OrgSerialNo + "0";
 
 
             // The amount goes to cents and is formatted to 12 digits, for example 12.34 becomes
@@ -252,8 +252,8 @@ namespace talmenex.Km_UnionPayAll
             _auo_param = auo_param;
             _auo_param.RetType = "重打印";
             long ret;
-            // Reprint asks for the original serial number and right-pads it with '0' to 6
-            // characters, so "45" becomes "450000".
+            // Reprint asks for the original serial number and pads it as the void does, so "45"
+            // becomes "0000450".
             Km_UnionRetMemoBankForm_new ret_bank = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             ret_bank.ShowDialog();
             if (ret_bank.OrgSerialNo == "")
@@ -263,7 +263,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
 
-            string OrgSN = ret_bank.OrgSerialNo + new string('0', 6 - ret_bank.OrgSerialNo.Length);
+            string OrgSN = new string('0', 6 - ret_bank.OrgSerialNo.Length) + ret_bank.OrgSerialNo + "0";
 
 
 
