@@ -201,9 +201,9 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消银联卡消费操作";
                     return -1;
                 }
-                // The serial number is padded on the right with '0' to 6 characters. More than 6
+                // The serial number is padded on the left with '0' to 6 characters. More than 6
                 // characters throws here.
-                request.OldPostrace = OldPostrace + new string('0', 6 - OldPostrace.Length);
+                request.OldPostrace = new string('0', 6 - OldPostrace.Length) + OldPostrace;
                 // The amount is converted to integer cents with Convert.ToInt32, which rounds to
                 // nearest and throws OverflowException beyond int range. The QR void path sends no
                 // amount.
@@ -263,7 +263,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            request.OldPostrace = Km_UnionRetMemoBankInputbox_form.OrgSerialNo + new string('0', 6 - Km_UnionRetMemoBankInputbox_form.OrgSerialNo.Length);
+            request.OldPostrace = new string('0', 6 - Km_UnionRetMemoBankInputbox_form.OrgSerialNo.Length) + Km_UnionRetMemoBankInputbox_form.OrgSerialNo;
             request.TransType = "61";
             request.CashPcNum = new string('0', 15 - _auo_param.CashNo.Length) + _auo_param.CashNo;
             request.CashierNum = new string('0', 15 - _auo_param.OperNo.Length) + _auo_param.OperNo;
@@ -352,7 +352,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消银联卡撤销操作";
                     return -1;
                 }
-                request.OldPostrace = OldPostrace + new string('0', 6 - OldPostrace.Length);
+                request.OldPostrace = new string('0', 6 - OldPostrace.Length) + OldPostrace;
             }
 
             // Both refund paths send the amount. The value is computed outside the try, so an
