@@ -484,7 +484,7 @@ namespace talmenex.Km_UnionPayAll
             // marked as a reprint.
             this._auo_param.RetType = "重打印";
 
-            Km_UnionRetMemoBankForm_new bankForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_8");
+            Km_UnionRetMemoBankForm_new bankForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
             bankForm.ShowDialog();
 
             input.old_trace = bankForm.OrgSerialNo;
