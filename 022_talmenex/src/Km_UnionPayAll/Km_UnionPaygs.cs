@@ -503,9 +503,9 @@ namespace talmenex.Km_UnionPayAll
 
 
             _auo_param.RetType = "重打印";
-            // This spec asks for 8 characters, but old_trace only holds 6 characters including the
-            // terminator, so at most 5 reach the native side.
-            Km_UnionRetMemoBankForm_new frmK = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_8");
+            // This spec asks for 6 characters, the width of old_trace; as old_trace holds 6
+            // characters including the terminator, at most 5 reach the native side.
+            Km_UnionRetMemoBankForm_new frmK = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             frmK.ShowDialog();
 
 
