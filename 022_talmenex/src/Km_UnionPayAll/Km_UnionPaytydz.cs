@@ -24,7 +24,7 @@ namespace talmenex.Km_UnionPayAll
         /// as one byte.
         /// </summary>
         [DllImport("tybankpos.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        public static extern string tymispos(StringBuilder response, StringBuilder request);
+        public static extern IntPtr tymispos(StringBuilder response, StringBuilder request);
 
         #region 查询余额
         /// <summary>
