@@ -27,28 +27,28 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         /// <returns></returns>
         [DllImport("newlandcomocx_pf.ocx", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern string LogonRequest();
+        private static extern IntPtr LogonRequest();
 
         /// <summary>
         /// 银联消费命令
         /// </summary>
         /// <returns></returns>
         [DllImport("newlandcomocx_pf.ocx", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern string SaleTranRequest(string amount);
+        private static extern IntPtr SaleTranRequest(string amount);
 
         /// <summary>
         /// 银联撤销命令
         /// </summary>
         /// <returns></returns>
         [DllImport("newlandcomocx_pf.ocx", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern string SaleTranVoid(string Invno);
+        private static extern IntPtr SaleTranVoid(string Invno);
 
         /// <summary>
         /// 银联重打印
         /// </summary>
         /// <returns></returns>
         [DllImport("newlandcomocx_pf.ocx", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern string ReprintRequest();
+        private static extern IntPtr ReprintRequest();
         #endregion
 
         #region 银联接口
@@ -88,7 +88,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "yj.UnionPay_Recall传入参数：" + Invno, null);
             try
             {
-                retstr = SaleTranVoid(Invno);
+                retstr = Marshal.PtrToStringAnsi(SaleTranVoid(Invno));
                 Km_Log.WriteLog("UnionPay", "yj.UnionPay_Recall返回参数：" + retstr, null);
                 // A null reply from the native call throws on Substring and is reported through
                 // the catch.
@@ -127,7 +127,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                retstr = ReprintRequest();
+                retstr = Marshal.PtrToStringAnsi(ReprintRequest());
                 Km_Log.WriteLog("UnionPay", "yj.UnionPay_Reprint返回参数：" + retstr, null);
                 // The first two reply characters "00" mean success. Unlike the bankpos adapter, no
                 // card number, amount or print file is returned.
@@ -170,7 +170,7 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("UnionPay", "yj.UnionPay_Sale传入参数：amount=" + amount, null);
             try
             {
-                retstr = SaleTranRequest(amount);
+                retstr = Marshal.PtrToStringAnsi(SaleTranRequest(amount));
                 Km_Log.WriteLog("UnionPay", "yj.UnionPay_Sale返回参数：" + retstr, null);
                 if (retstr.Substring(0, 2) == "00")
                 {
@@ -206,7 +206,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 // Sign-in takes no input. The whole result is carried by the returned string.
-                retstr = LogonRequest();
+                retstr = Marshal.PtrToStringAnsi(LogonRequest());
                 Km_Log.WriteLog("UnionPay", "yj.UnionPay_Signin返回参数：" + retstr, null);
                 if (retstr.Substring(0, 2) == "00")
                 {
