@@ -46,7 +46,7 @@ namespace talmenex.Km_UnionPayAll
         [DllImport("icbcmisplugin.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern int doBusiness(StringBuilder request, StringBuilder response);
         [DllImport("icbcmisplugin.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        public static extern string getVersion();
+        public static extern IntPtr getVersion();
 
         /// <summary>
         /// Balance inquiry. Besides the order number, it sends only TRANSTYPE INQUERY. A return of
@@ -194,7 +194,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // getVersion is called only in Sale. It sits inside the try, so a failure here is
                 // reported like a transaction error.
-                Km_Log.WriteLog("GH." + "UnionPay_Sale 版本：" + getVersion().ToString(), "");
+                Km_Log.WriteLog("GH." + "UnionPay_Sale 版本：" + Marshal.PtrToStringAnsi(getVersion()), "");
                 Km_Log.WriteLog("GH." + "UnionPay_Sale 初始化传入参数：=" + commuSetting.ToString(), "");
                 initialization(commuSetting);
                 Km_Log.WriteLog("GH." + "UnionPay_Sale 消费传入参数：=" + request.ToString(), "");
