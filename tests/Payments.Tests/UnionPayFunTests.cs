@@ -5,6 +5,10 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
 using talmenex;
 using talmenex.Km_UnionPayAll;
 using Xunit;
@@ -183,6 +187,39 @@ namespace Payments.Tests
                 Assert.Equal(-1, r.Rtn);
                 Assert.NotEqual("取消银联支付!", r.msg);
                 Assert.Contains("MisPos.dll", r.msg);
+            }
+        }
+
+        [Fact]
+        public void GZNX_QR_sale_keeps_polling_past_an_empty_query_reply()
+        {
+            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetEncoded());
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPaygznx reads run folder + "\\kmjxc.ini", as KM_UnionPayjj does. The pay reply
+                // is pending; the first status query is answered empty, the second paid.
+                string gznxIni = run.Dir + "\\kmjxc.ini";
+                File.WriteAllText(gznxIni, "[UNIONPAY]\r\nurl=" + run.Url + "/agw\r\nsub_mercode=S01\r\napp_id=A01\r\nprivatekey=" + key + "\r\n", Encoding.UTF8);
+                try
+                {
+                    int queries = 0;
+                    Func<string, string, string> reply = (order, pay) => "{\"AgwHead\":{\"resp_code\":\"000000\",\"resp_msg\":\"success\"},"
+                        + "\"AgwBody\":{\"result_code\":\"0000000\",\"result_msg\":\"ok\",\"main_order_no\":\"M2026\",\"order_status\":\"" + order + "\",\"pay_status\":\"" + pay + "\"}}";
+                    run.Answer = body => !body.Contains("siip_order_result_query") ? reply("WAITPAY", "P")
+                        : ++queries == 1 ? "" : reply("SUCCESS", "S");
+                    Km_UnionPayStrParm r = Sale("GZNX", "5", "A", "4.00", "000300");
+
+                    Assert.IsType<Km_UnionPaygznx>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(2, queries);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal(" 消费成功！", r.msg);
+                }
+                finally
+                {
+                    File.Delete(gznxIni);
+                }
             }
         }
     }
