@@ -322,7 +322,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     UnionPay_Delay(50);
                 }
-                while ((FindWindow(_clssName, str_null)) >= 0);
+                while ((FindWindow(_clssName, str_null)) > 0);
                 Km_Log.WriteLog("UnionPay", "返回参数：" + out_str.ToString());
                 if (out_str.ToString().Substring(0, 2) != "00")//返回出错
                 {
