@@ -17,7 +17,7 @@ namespace talmenex.Km_UnionPayAll
         public static string UnionType = "K:河南交行*Km_UnionPayk";
 
         /// <summary>
-        /// Set from the caller's parameter by the balance query and the operations that open a dialog. The form and the
+        /// Set from the caller's parameter by every operation. The form and the
         /// error messages read and write it.
         /// </summary>
         private Km_UnionPayParm _auo_param;
@@ -449,6 +449,7 @@ namespace talmenex.Km_UnionPayAll
 
         public override int UnionPay_Sale(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
@@ -509,6 +510,7 @@ namespace talmenex.Km_UnionPayAll
 
         public override int UnionPay_Settle(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
@@ -567,6 +569,7 @@ namespace talmenex.Km_UnionPayAll
 
         public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             if (!File.Exists("IstSoftPos.dll"))
             {
                 _auo_param.msg = "缺少银联支持动态库文件：IstSoftPos.dll";
