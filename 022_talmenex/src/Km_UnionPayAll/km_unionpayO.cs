@@ -106,7 +106,7 @@ namespace talmenex.Km_UnionPayAll {
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
-            } while (FindWindow(WindowsClassName, WindowsCaption) >= 0);//循环监视直到没有小弹窗
+            } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
             if (outcome.ToString().Substring(0, 2) != "00")
             {
@@ -172,7 +172,7 @@ namespace talmenex.Km_UnionPayAll {
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
-            } while (FindWindow(WindowsClassName, WindowsCaption) >= 0);//循环监视直到没有小弹窗
+            } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
             if (outcome.ToString().Substring(0, 2) != "00")
             {
@@ -232,7 +232,7 @@ namespace talmenex.Km_UnionPayAll {
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
-            } while (FindWindow(WindowsClassName, WindowsCaption) >= 0);//循环监视直到没有小弹窗
+            } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
             if (outcome.ToString().Substring(0, 2) != "00")
             {
@@ -290,7 +290,7 @@ namespace talmenex.Km_UnionPayAll {
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
-            } while (FindWindow(WindowsClassName, WindowsCaption) >= 0);//循环监视直到没有小弹窗
+            } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
             if (outcome.ToString().Substring(0, 2) != "00")
             {
@@ -347,7 +347,7 @@ namespace talmenex.Km_UnionPayAll {
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
-            } while (FindWindow(WindowsClassName, WindowsCaption) >= 0);//循环监视直到没有小弹窗
+            } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
             if (outcome.ToString().Substring(0, 2) != "00")
             {
