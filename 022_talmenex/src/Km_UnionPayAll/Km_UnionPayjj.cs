@@ -178,6 +178,11 @@ namespace talmenex.Km_UnionPayAll
                 dic.Add("orderTime", orderTime);
                 dic.Add("orderDate", orderDate);
                 dic.Add("txnAmt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000"));
+                if (OrgAuthId.Length < 8)
+                {
+                    _auo_param.msg = "退货参数填写错误，原凭证号不足8位！";
+                    return -1;
+                }
                 dic.Add("oriTxnDate", OrgAuthId.Substring(0, 8));
                 dic.Add("codeNo", "A4" + OrgSerialNo.Length.ToString("000") + OrgSerialNo);
                 dic.Add("oriOrderNo", OrgAuthId);
