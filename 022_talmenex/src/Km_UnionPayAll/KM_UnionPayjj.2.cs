@@ -309,7 +309,12 @@ namespace talmenex.Km_UnionPayAll
                 postdata.Add("orderDate", orderDate);
                 postdata.Add("txnAmt", (Convert.ToInt32(_auo_param.SaleMoney * 100)).ToString("000000000000"));
                 // authId must be at least 8 characters. Its first 8 are sent as the original
-                // transaction date, and a shorter value throws.
+                // transaction date, and a shorter value is refused.
+                if (authId.Length < 8)
+                {
+                    _auo_param.msg = "退货参数填写错误，原凭证号不足8位！";
+                    return -1;
+                }
                 postdata.Add("oriTxnDate", authId.Substring(0, 8));
                 //扫码消费报文中，终端付款码参数在A3参数中，退货报文里的付款码在A4参数中
                 postdata.Add("codeNo", "A4" + tradeTrace.Length.ToString("000") + tradeTrace);// A4参数
