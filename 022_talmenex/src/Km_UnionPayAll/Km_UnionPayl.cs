@@ -55,7 +55,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     //查询余额返回数据处理
-                    auo_param.CashNo = OutputData.ToString().Substring(64, 19);                //卡号
+                    auo_param.CardNo = OutputData.ToString().Substring(64, 19);                //卡号
                     // The balance arrives as 12 digits in cents. For example, "000000012345" gives
                     // 123.45.
                     auo_param.SaleMoney = Convert.ToDouble(OutputData.ToString().Substring(131, 12)) / 100; //余额
@@ -122,7 +122,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     //返回数据处理
-                    auo_param.CashNo = OutputData.ToString().Substring(64, 19);                //卡号
+                    auo_param.CardNo = OutputData.ToString().Substring(64, 19);                //卡号
                     return 1;
                 }
 
@@ -171,7 +171,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     //返回数据处理
-                    auo_param.CashNo = OutputData.ToString().Substring(64, 19);                //卡号
+                    auo_param.CardNo = OutputData.ToString().Substring(64, 19);                //卡号
                     return 1;
                 }
 
@@ -236,7 +236,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     //返回数据处理
-                    auo_param.CashNo = OutputData.ToString().Substring(64, 19);                //卡号
+                    auo_param.CardNo = OutputData.ToString().Substring(64, 19);                //卡号
                     return 1;
                 }
 
@@ -309,7 +309,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     //返回数据处理
-                    auo_param.CashNo = OutputData.ToString().Substring(64, 19);                //卡号
+                    auo_param.CardNo = OutputData.ToString().Substring(64, 19);                //卡号
                     return 1;
                 }
 
@@ -318,7 +318,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // 记录日志
                 string strLog = "UnionPay_Sale 返回数据：异常:" + e.Message.ToString();
-                _auo_param.msg = strLog;
+                auo_param.msg = strLog;
                 Km_Log.WriteLog("UnionPay", strLog, null);
                 return -1;
             }
