@@ -441,9 +441,9 @@ namespace talmenex.Km_UnionPayAll
                 {
                     Km_Log.WriteLog("UnionPay", "消费成功!");
 
-                    // After a successful sale, CashNo is replaced with the 20 reply characters
+                    // After a successful sale, CardNo is set to the 20 reply characters
                     // starting at offset 6.
-                    _auo_param.CashNo = outputData.ToString().Substring(6, 20);
+                    _auo_param.CardNo = outputData.ToString().Substring(6, 20);
                     string banksrcfile = banksrc + "\\receipt.txt";
                     if (File.Exists(banksrcfile) == false)
                     {
