@@ -504,7 +504,15 @@ namespace talmenex.Km_UnionPayAll
 
                     rq_root.biz_content = ConvertJson(rq_pay);
 
-                    string rs = SendDataByPost(_url + "/api/v2/cashier/query_refund", ConvertJson(rq_root));
+                    string rs;
+                    try
+                    {
+                        rs = SendDataByPost(_url + "/api/v2/cashier/query_refund", ConvertJson(rq_root));
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                     if (rs == "AuthByOper")
                     {
                         continue;
