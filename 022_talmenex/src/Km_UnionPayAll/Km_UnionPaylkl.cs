@@ -176,7 +176,7 @@ namespace talmenex.Km_UnionPayAll
             postUrl = postUrl + "/labs/txn/labs_order_refund";
             Km_Log.WriteLog("地址 ==> " + postUrl);
 
-            Dictionary<string, object> reqDatadata = new Dictionary<string, object>() { { "mercId", mercId }, { "termNo", termNo }, { "refundOrderId", orderId }, { "lklOrderNo", AuthCode }, { "amount", (this._auo_param.SaleMoney * 100).ToString() } };
+            Dictionary<string, object> reqDatadata = new Dictionary<string, object>() { { "mercId", mercId }, { "termNo", termNo }, { "refundOrderId", orderId }, { "lklOrderNo", AuthCode }, { "amount", Convert.ToInt64(Math.Round(this._auo_param.SaleMoney * 100)).ToString() } };
             Dictionary<string, object> strsign = new Dictionary<string, object>() { { "ver", "1.0.0" }, { "timestamp", DateTime.Now.ToString("yyyyMMddHHmmssfff") }, { "rnd", nonce }, { "reqId", orderId }, { "termExtInfo", "{\"termIp\":\"" + termIp + "\"}" }, { "reqData", Json.ToJson(reqDatadata) } };
             string sign = CreateSign(strsign, privatekey, appId, serialNo, timestamp, nonce);
             Km_Log.WriteLog("退货 加签 ==> " + sign);
