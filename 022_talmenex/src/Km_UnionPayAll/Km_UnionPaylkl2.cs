@@ -94,7 +94,7 @@ namespace talmenex.Km_UnionPayAll {
             reqData.Add("term_no", termNo);
             reqData.Add("auth_code", authCode);
             reqData.Add("out_trade_no", outTradeNo);
-            reqData.Add("total_amount", (UnionPayParm.SaleMoney * 100d).ToString());
+            reqData.Add("total_amount", Convert.ToInt64(Math.Round(UnionPayParm.SaleMoney * 100d)).ToString());
             reqData.Add("location_info", "{\"request_ip\":\"" + requestIp + "\"}");
             Dictionary<string, object> request = new Dictionary<string, object>() { { "version", "3.0" } };
             request.Add("req_time", DateTime.Now.ToString("yyyyMMddHHmmss"));
@@ -187,7 +187,7 @@ namespace talmenex.Km_UnionPayAll {
             reqData.Add("merchant_no", merchantNo);
             reqData.Add("term_no", termNo);
             reqData.Add("out_trade_no", outTradeNo);
-            reqData.Add("refund_amount", (UnionPayParm.SaleMoney * 100d).ToString());
+            reqData.Add("refund_amount", Convert.ToInt64(Math.Round(UnionPayParm.SaleMoney * 100d)).ToString());
             reqData.Add("origin_trade_no", originTradeNo);
             reqData.Add("location_info", "{\"request_ip\":\"" + requestIp + "\"}");
             Dictionary<string, object> request = new Dictionary<string, object>() { { "version", "3.0" } };
