@@ -164,6 +164,40 @@ namespace Payments.Tests
             }
         }
 
+        [Fact]
+        public void LKL2_refund_still_in_process_is_settled_by_the_refund_query()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPaylkl2 reads run folder + "\\kmjxc.ini"; the refund is accepted as in
+                // process (BBS10000), the first refund query says DEAL, the second SUCCESS.
+                string lklIni = run.Dir + "\\kmjxc.ini";
+                string keyFile = Path.Combine(run.Dir, "lkl.pem");
+                RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+                gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+                File.WriteAllText(keyFile, Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetDerEncoded()));
+                File.WriteAllText(lklIni, "[UNIONPAY]\r\nurl=" + run.Url + "\r\nappId=A01\r\nserialNo=S01\r\nmerchant_no=M01\r\nterm_no=T01\r\nrequest_ip=127.0.0.1\r\nprikeypath=" + keyFile + "\r\n", Encoding.UTF8);
+                try
+                {
+                    int refundQueries = 0;
+                    run.Answer = body => run.LastPath.EndsWith("/refund") ? "{\"code\":\"BBS10000\",\"msg\":\"处理中\"}"
+                        : !body.Contains("\"out_refund_order_no\"") ? "{\"code\":\"BBS11112\",\"msg\":\"订单不存在\"}"
+                        : "{\"code\":\"BBS00000\",\"msg\":\"成功\",\"resp_data\":{\"trade_state\":\"" + (++refundQueries == 1 ? "DEAL" : "SUCCESS") + "\",\"trade_no\":\"R2026\"}}";
+                    Km_UnionPayStrParm r = Sale("LKL2", "5", "B", "4.00", "000300");
+
+                    Assert.IsType<Km_UnionPaylkl2>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("退款成功", r.msg);
+                    Assert.Equal("R2026", r.CardNo);
+                    Assert.Equal(2, refundQueries);
+                }
+                finally
+                {
+                    File.Delete(lklIni);
+                }
+            }
+        }
+
         private static string Sign(JObject sent, string key)
         {
             string text = string.Join("&", sent.Properties().Where(p => p.Name != "sign").Select(p => p.Name)
