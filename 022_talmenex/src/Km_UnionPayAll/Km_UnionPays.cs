@@ -25,7 +25,7 @@ namespace talmenex.Km_UnionPayAll
         /// Only a zero return leads to reading rsp_msg.
         /// </summary>
         [DllImport("POSMIS.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern Int64 DoTrans(req_msg requestMsg, ref rsp_msg responseMsg, StringBuilder strParamFileName);
+        private static extern Int32 DoTrans(req_msg requestMsg, ref rsp_msg responseMsg, StringBuilder strParamFileName);
 
         #region 结构体
 
