@@ -16,7 +16,7 @@ namespace talmenex.Km_UnionPayAll {
         private Km_UnionPayParm _auo_param;
         /// <summary>
         /// The native library is loaded by name, so it must sit where Windows finds it; wf_execute
-        /// checks only the current directory before calling.
+        /// checks only the executable's folder before calling.
         /// </summary>
         [DllImport("HuiyiCashierPos.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern Int32 HYBankCashier(StringBuilder request, StringBuilder response);
@@ -388,9 +388,9 @@ namespace talmenex.Km_UnionPayAll {
 
         private int wf_execute(StringBuilder param, StringBuilder result) {
             Int32 _retvalue;
-            // The check uses the process's current directory, which can differ from the
-            // executable's folder if something changes it.
-            string _path = Environment.CurrentDirectory;
+            // The check uses the executable's folder, whatever the process's current directory
+            // is.
+            string _path = Application.StartupPath;
             if (!File.Exists(_path + "\\HuiyiCashierPos.dll")) {
                 _auo_param.msg = _path + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
