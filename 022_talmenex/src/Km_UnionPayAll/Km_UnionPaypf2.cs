@@ -28,9 +28,9 @@ namespace talmenex.Km_UnionPayAll
             string memo2 = "";
 
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             string saleMoney;
@@ -191,9 +191,9 @@ namespace talmenex.Km_UnionPayAll
         {
 
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
@@ -256,9 +256,9 @@ namespace talmenex.Km_UnionPayAll
         {
 
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
             string OrgSerialNo;
@@ -339,9 +339,9 @@ namespace talmenex.Km_UnionPayAll
             string saleMoney;
             string OrgSerialNo, OrgAuthId, OrgReferNo;
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
@@ -495,9 +495,9 @@ namespace talmenex.Km_UnionPayAll
 
             string saleMoney;
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
@@ -640,9 +640,9 @@ namespace talmenex.Km_UnionPayAll
             string saleMoney;
             string OrgSerialNo;
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
@@ -716,9 +716,9 @@ namespace talmenex.Km_UnionPayAll
         {
 
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
@@ -772,9 +772,9 @@ namespace talmenex.Km_UnionPayAll
         {
             //签到
             _auo_param = auo_param;
-            if (!File.Exists(Environment.CurrentDirectory + @"\HuiyiCashierPos.dll"))
+            if (!File.Exists(System.Windows.Forms.Application.StartupPath + @"\HuiyiCashierPos.dll"))
             {
-                _auo_param.msg = Environment.CurrentDirectory + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
+                _auo_param.msg = System.Windows.Forms.Application.StartupPath + @"目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
 
