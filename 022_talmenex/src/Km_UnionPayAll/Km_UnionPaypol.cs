@@ -397,7 +397,16 @@ namespace talmenex.Km_UnionPayAll
                     }
                     Km_PayLoading.Sleep(2);
                     string s_queryparm = ConvertJson(root);
-                    string sr_queryparm = SendDataByPost(_urlreturnquery, s_queryparm, root.sign);
+                    string sr_queryparm;
+                    try
+                    {
+                        sr_queryparm = SendDataByPost(_urlreturnquery, s_queryparm, root.sign);
+                    }
+                    catch (Exception qex)
+                    {
+                        Km_Log.WriteLog("returnquery 查询异常：" + qex.Message);
+                        continue;
+                    }
                     if (sr_queryparm == "AuthByOper")
                         continue;
                     pol_Root_ret root_ret = JsonConvert.DeserializeObject<pol_Root_ret>(sr_queryparm);
