@@ -578,7 +578,7 @@ namespace talmenex.Km_UnionPayAll
                 string msg = "退货查询函数返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(msg, "", null);
                 _auo_param.msg = "提示:" + msg;
-                return -1;
+                return 0;
             }
             #endregion
         }
