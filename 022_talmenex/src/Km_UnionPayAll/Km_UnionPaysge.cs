@@ -391,6 +391,7 @@ namespace talmenex.Km_UnionPayAll
                         UnionPayParm.CardNo = bank_refund_order_no;                         //卡号
                         return 1;
                     case "-1":
+                    case "1":
                         string err_code = json["err_code"].ToString();              //返回码
                         string err_msg = json["err_msg"].ToString();                //返回码描述
                         UnionPayParm.msg = "退款失败！返应码:" + err_code + ";返回码描述:" + err_msg;
