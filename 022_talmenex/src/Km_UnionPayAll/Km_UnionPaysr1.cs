@@ -87,7 +87,7 @@ namespace talmenex.Km_UnionPayAll
 
                 // In wallet mode the scanned auth_code is sent. In the card branch below, call_pos
                 // "2" is sent instead and no auth code is included.
-                type = "{\"v\":\"3\",\"tradetype\":\"1\",\"data\":{\"open_id\":\"\",\"open_key\":\"\",\"out_no\":\"" + saleTime_FlowNo + "\",\"amount\":\"" + car + "\",\"pmt_tag\":\" " + tag + "\",\"auth_code\":\"" + authCode + "\"}}";
+                type = "{\"v\":\"3\",\"tradetype\":\"1\",\"data\":{\"open_id\":\"\",\"open_key\":\"\",\"out_no\":\"" + saleTime_FlowNo + "\",\"amount\":\"" + car + "\",\"pmt_tag\":\"" + tag + "\",\"auth_code\":\"" + authCode + "\"}}";
             }
             else
             {
