@@ -147,7 +147,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                     Km_PayLoading.Sleep(3);
 
-                    json = HttpPost(this.url_query + "?params=" + mysign);
+                    json = HttpPost(this.url_query + "?params=" + Uri.EscapeDataString(mysign));
                     if (json == "AuthByOper")
                     {
                         continue;
@@ -226,7 +226,7 @@ namespace talmenex.Km_UnionPayAll
             RequestParams.Add("initOrderTime", OrgAuthId);//"initOrderTime": "20210309105455",
             RequestParams.Add("currencyCode", "156");//"currencyCode": "156"
             string mysign = GetRSASign(RequestParams);
-            string json = HttpPost(this.url_return + "?params=" + mysign);
+            string json = HttpPost(this.url_return + "?params=" + Uri.EscapeDataString(mysign));
             if (json == "AuthByOper")
             {
                 return queryReturn(UnionOrderNo);
@@ -269,7 +269,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                     Km_PayLoading.Sleep(3);
 
-                    json = HttpPost(this.url_query + "?params=" + mysign);
+                    json = HttpPost(this.url_query + "?params=" + Uri.EscapeDataString(mysign));
                     if (json == "AuthByOper")
                     {
                         continue;
