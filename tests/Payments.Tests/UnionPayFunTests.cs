@@ -256,5 +256,22 @@ namespace Payments.Tests
                 }
             }
         }
+
+        [Fact]
+        public void Http_QR_sale_answered_with_a_business_error_fails_at_once_with_its_reason()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Result code 1 is a business error: the sale fails with the platform's reason and
+                // no status query is made.
+                run.Answer = body => run.LastPath == "/Payment" ? "{\"result_code\":\"1\",\"err_code\":\"E10\",\"err_msg\":\"付款码已过期\"}"
+                    : "{\"result_code\":\"-1\",\"err_code\":\"Q99\",\"err_msg\":\"订单不存在\"}";
+                Km_UnionPayStrParm r = Sale("SGE", "5", "A", "4.00", "000125");
+
+                Assert.Equal(-1, r.Rtn);
+                Assert.Equal("消费失败！返应码:E10;返回码描述:付款码已过期", r.msg);
+                Assert.Equal("/Payment", run.LastPath);
+            }
+        }
     }
 }
