@@ -41,28 +41,7 @@ namespace Quanerel.Core
             DataTable schemaTable = reader.GetSchemaTable();
             if (schemaTable != null)
             {
-                ArrayList ordinals = new ArrayList();
-                for (int i = 0; i < schemaTable.Rows.Count; i++)
-                {
-                    DataRow schemaRow = schemaTable.Rows[i];
-                    string columnName = (string)schemaRow["ColumnName"];
-                    bool isExist = false;
-                    foreach (DataColumn col in ret.Columns)
-                    {
-                        if (col.ColumnName == columnName)
-                        {
-                            isExist = true;
-                            break;
-                        }
-                    }
-                    if (isExist)
-                    {
-                        continue;
-                    }
-                    DataColumn dataColumn = new DataColumn(columnName, (Type)schemaRow["DataType"]);
-                    ret.Columns.Add(dataColumn);
-                    ordinals.Add(i);
-                }
+                ArrayList ordinals = AddSchemaColumns(ret, schemaTable);
                 // Values are copied by the ordinal of each kept column; a repeated name keeps its
                 // first column.
                 while (reader.Read())
@@ -87,6 +66,37 @@ namespace Quanerel.Core
             // not treat them as inserts.
             ret.AcceptChanges();
             return ret;
+        }
+
+        /// <summary>
+        /// Adds a column for each schema row whose name the table does not hold yet, and returns
+        /// the reader ordinals of the columns added, so a repeated name keeps its first column.
+        /// </summary>
+        private static ArrayList AddSchemaColumns(DataTable table, DataTable schemaTable)
+        {
+            ArrayList ordinals = new ArrayList();
+            for (int i = 0; i < schemaTable.Rows.Count; i++)
+            {
+                DataRow schemaRow = schemaTable.Rows[i];
+                string columnName = (string)schemaRow["ColumnName"];
+                bool isExist = false;
+                foreach (DataColumn col in table.Columns)
+                {
+                    if (col.ColumnName == columnName)
+                    {
+                        isExist = true;
+                        break;
+                    }
+                }
+                if (isExist)
+                {
+                    continue;
+                }
+                DataColumn column = new DataColumn(columnName, (Type)schemaRow["DataType"]);
+                table.Columns.Add(column);
+                ordinals.Add(i);
+            }
+            return ordinals;
         }
 
         public static DataRow GetRow(object source)
@@ -143,29 +153,7 @@ namespace Quanerel.Core
                 {
                     DataTable schemaTable = new DataTable();
                     DataTable dtSrc = reader.GetSchemaTable();
-                    ArrayList ordinals = new ArrayList();
-                    
-                    for (int i = 0; i < dtSrc.Rows.Count; i++)
-                    {
-                        ret = dtSrc.Rows[i];
-                        string columnName = (string)ret["ColumnName"];
-                        bool isExist = false;
-                        foreach (DataColumn col in schemaTable.Columns)
-                        {
-                            if (col.ColumnName == columnName)
-                            {
-                                isExist = true;
-                                break;
-                            }
-                        }
-                        if (isExist)
-                        {
-                            continue;
-                        }
-                        DataColumn dataColumn = new DataColumn(columnName, (Type)ret["DataType"]);
-                        schemaTable.Columns.Add(dataColumn);
-                        ordinals.Add(i);
-                    }
+                    ArrayList ordinals = AddSchemaColumns(schemaTable, dtSrc);
                     //将reader中得数据全部放入Table中
                     ret = schemaTable.NewRow();
                     for (int i = 0; i < ordinals.Count; i++)
@@ -197,28 +185,7 @@ namespace Quanerel.Core
             {
                 //根据返回类型得数据
                 DataTable schemaTable = reader.GetSchemaTable();
-                ArrayList ordinals = new ArrayList();
-                for (int i = 0; i < schemaTable.Rows.Count; i++)
-                {
-                    row = schemaTable.Rows[i];
-                    string columnName = (string)row["ColumnName"];
-                    bool isExist = false;
-                    foreach (DataColumn col in table.Columns)
-                    {
-                        if (col.ColumnName == columnName)
-                        {
-                            isExist = true;
-                            break;
-                        }
-                    }
-                    if (isExist)
-                    {
-                        continue;
-                    }
-                    DataColumn dataColumn = new DataColumn(columnName, (Type)row["DataType"]);
-                    table.Columns.Add(dataColumn);
-                    ordinals.Add(i);
-                }
+                ArrayList ordinals = AddSchemaColumns(table, schemaTable);
                 //将reader中得数据全部放入Table中
                 while (reader.Read())
                 {
