@@ -236,7 +236,7 @@ namespace talmenex.Km_UnionPayAll
                     else
                     {
                         Km_Log.WriteLog("UnionPay", "查余成功!---[" + ihandle + "]", null);
-                        _auo_param.CardNo = output.bank_code;
+                        _auo_param.CardNo = output.card_no;
                     }
                 } 
 
@@ -583,7 +583,7 @@ namespace talmenex.Km_UnionPayAll
                     else
                     {
                         Km_Log.WriteLog("UnionPay", "退货成功!---[" + ihandle + "]", null);
-                        _auo_param.CardNo = output.bank_code;
+                        _auo_param.CardNo = output.card_no;
                     }
                 }
             }
