@@ -83,6 +83,11 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             string type,map;
+            if (result.Length < 2)
+            {
+                _auo_param.msg = "付款码无效！";
+                return -1;
+            }
             if (result.Substring(0, 2) == "25" || result.Substring(0, 2) == "26" || result.Substring(0, 2) == "27" ||
             result.Substring(0, 2) == "28" || result.Substring(0, 2) == "29" || result.Substring(0, 2) == "30")
             {
@@ -224,7 +229,8 @@ namespace talmenex.Km_UnionPayAll
                 string ErrMsg = "UnionPay_Sale 返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(ErrMsg, "");
                 _auo_param.msg = "提示:" + ErrMsg;
-                return -1;
+                string flowno2 = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                return CheckOrder(flowno2, "消费 / SALE", out_trade_no, "银联交易结果状态异常，请人工确认交易结果!\n银联交易凭证号：" + out_trade_no);
             }
             #endregion
 
