@@ -209,6 +209,7 @@ namespace talmenex.Km_UnionPayAll
                         _auo_param.msg = " 退货成功！";
                         string lsfile = System.Environment.CurrentDirectory + "\\kmprintfile.txt";
                         string flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                        WritePrintFile(lsfile, flowno, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货 / REFUND", lowOrderId, barcode.Trim());
                         if (System.IO.File.Exists(lsfile))
                         {
                             _auo_param.PrintFile = lsfile;
@@ -323,7 +324,7 @@ namespace talmenex.Km_UnionPayAll
                 string ErrInfo = "第" + i + "次支付查询 返回数据：异常:" + E.Message;
                 Km_Log.WriteLog(ErrInfo);
                 _auo_param.msg = "提示:" + ErrInfo;
-                return -1;
+                return 0;
             }
         }
         //查询退货状态
@@ -369,6 +370,7 @@ namespace talmenex.Km_UnionPayAll
                         _auo_param.msg = " 退货成功！";
                         string lsfile = System.Environment.CurrentDirectory + "\\kmprintfile.txt";
                         string flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                        WritePrintFile(lsfile, flowno, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货 / REFUND", lowRefundNo, "");
                         if (System.IO.File.Exists(lsfile))
                         {
                             _auo_param.PrintFile = lsfile;
@@ -398,7 +400,7 @@ namespace talmenex.Km_UnionPayAll
                 string ErrInfo = "第" + i + "次支付查询 返回数据：异常:" + E.Message;
                 Km_Log.WriteLog(ErrInfo);
                 _auo_param.msg = "提示:" + ErrInfo;
-                return -1;
+                return 0;
             }
         }
         /// <summary>
