@@ -328,7 +328,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             postUrl = Ini.ReadString("UNIONPAY", "url", "https://vsp.allinpay.com");
-            postUrl = postUrl + "/apiweb/unitorder/refundy";
+            postUrl = postUrl + "/apiweb/unitorder/refund";
             Km_Log.WriteLog("地址 ==> " + postUrl);
             string cusid = Ini.ReadString("UNIONPAY", "cusid", "");
             string appid = Ini.ReadString("UNIONPAY", "appid", "");
@@ -363,10 +363,11 @@ namespace talmenex.Km_UnionPayAll
             parameters.Add("randomstr", "0123456789");
             parameters.Add("reqsn", reqsn);
             parameters.Add("oldtrxid", code.Trim());
+            parameters.Add("key", this.privatekey);
             string prams = GetRequesPram(parameters);
-            Km_Log.WriteLog("获取参数 ==> " + prams);
+            Km_Log.WriteLog("获取参数 ==> " + HideKey(prams));
             postUrl = postUrl + "?" + prams;
-            Km_Log.WriteLog("退货 传入参数 ：" + postUrl);
+            Km_Log.WriteLog("退货 传入参数 ：" + HideKey(postUrl));
 
             try
             {
