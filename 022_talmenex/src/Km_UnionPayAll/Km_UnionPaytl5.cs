@@ -199,7 +199,17 @@ namespace talmenex.Km_UnionPayAll
             // to the terminal.
             if (ls_paychose == "收银宝交易(F2)")
             {
-                return Search_ScanCode(_auo_param);
+                try
+                {
+                    return Search_ScanCode(_auo_param);
+                }
+                catch (Exception er)
+                {
+                    String is_disp = "UnionPay_Search_Sale 返回数据：异常:" + er.Message.ToString();
+                    Km_Log.WriteLog("UnionPay", is_disp, null);
+                    _auo_param.msg = "提示:" + is_disp;
+                    return -1;
+                }
             }
             else
             {
