@@ -102,9 +102,9 @@ namespace talmenex.Km_UnionPayAll
             Dictionary<string, object> pram = new Dictionary<string, object>();
             pram.Add("cusid", cusid);                                                                      //{cusid}}	String(15)	商户代码	商户的唯一编号，由收银宝统一分配
             pram.Add("appid", appid);                                                                      //{appid}}	String(25)	AppId	收银宝系统分配的公钥证书唯一编号
-            // SaleMoney is in yuan and is sent in fen. For example, 12.5 becomes "1250". This
-            // relies on SaleMoney * 100 producing a string with no fractional part.
-            pram.Add("trxamt", (_auo_param.SaleMoney * 100).ToString());                                   //{trxamt}}	Number(13)	交易金额	企业服务平台的交易金额，根据服务发生地国家的币种确定币种单位，精确到分
+            // SaleMoney is in yuan and is sent in fen. For example, 12.5 becomes "1250". The
+            // value is rounded to whole fen so the string has no fractional part.
+            pram.Add("trxamt", Math.Round(_auo_param.SaleMoney * 100).ToString("0"));                                   //{trxamt}}	Number(13)	交易金额	企业服务平台的交易金额，根据服务发生地国家的币种确定币种单位，精确到分
             pram.Add("version", "11");                                                                     //{version}}	String(2)	接口版本号	用来区分接口版本，本接口版本为固定为11。
             pram.Add("randomstr", "0123456789");                                                               //{randomstr}}	String(10-32)	随机字符串	每次请求都会变化的随机字符串，建议是由数字、大小写字母组成的16位字符串
             pram.Add("reqsn", un_reqno);                   //{reqsn}}	String(8-32)	商户交易单号	商户系统上送的单号，必须唯一，由数字或字母组成。
@@ -164,7 +164,10 @@ namespace talmenex.Km_UnionPayAll
                             else if (i == -1)
                             {
                                 Km_PayLoading.EndLoading();
-                                return -1;
+                                Km_Log.WriteLog("UnionPay_sale 查询返回异常！即将走人工确认", "", null);
+                                string ErrMsg2 = "银联交易结果异常，请人工确认交易结果!\n银联交易凭证号：" + trxid;
+                                string order_no2 = ("000000" + this._auo_param.FlowNo).Substring(("000000" + this._auo_param.FlowNo).Length - 6, 6);
+                                return this.CheckOrder(order_no2, "消费/SALE", trxid, ErrMsg2);
                             }
                             else if (i == 3)
                             {
