@@ -159,7 +159,19 @@ namespace talmenex.Km_UnionPayAll
             // Only this exact label string selects the scan-to-pay path; any other text goes to
             // the card terminal.
             if (sValue == "收银宝交易(F2)")
-                return Search_ScanCode(_auo_param);
+            {
+                try
+                {
+                    return Search_ScanCode(_auo_param);
+                }
+                catch (Exception ex)
+                {
+                    string errmsg = "UnionPay_Search_Sale 返回数据：异常:" + ex.Message.ToString();
+                    Km_Log.WriteLog("UnionPay", errmsg);
+                    _auo_param.msg = "提示:" + errmsg;
+                    return -1;
+                }
+            }
             else
                 return Search_ScanNormal(_auo_param);
         }
@@ -228,7 +240,7 @@ namespace talmenex.Km_UnionPayAll
             _auo_param = auo_param;
             //从ini文件中读取商户号和URL和密钥appid
              postUrl = Ini.ReadString("UNIONPAY", "url", "https://vsp.allinpay.com");
-            postUrl += "/apiweb/unitorder/scanqrpay";
+            postUrl += "/apiweb/unitorder/query";
             Km_Log.WriteLog("地址 ==> " + postUrl, "");
             string cusid = Ini.ReadString("UNIONPAY", "cusid", "");
             string appid = Ini.ReadString("UNIONPAY", "appid", "");
@@ -544,9 +556,9 @@ namespace talmenex.Km_UnionPayAll
                 Dictionary<string, object> dic = new Dictionary<string, object>();
                 dic.Add("cusid", cusid);
                 dic.Add("appid", appid);
-                // The amount is sent in fen as the string form of SaleMoney*100. With a decimal
-                // SaleMoney the fraction digits are kept, e.g. 12.34 gives "1234.00".
-                dic.Add("trxamt", (_auo_param.SaleMoney * 100).ToString());
+                // The amount is sent in integer fen as the string form of SaleMoney*100, e.g.
+                // 12.34 gives "1234".
+                dic.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());
                 dic.Add("version", "11");
                 dic.Add("randomstr", "0123456789");
                 dic.Add("reqsn", reqsn);
@@ -595,8 +607,8 @@ namespace talmenex.Km_UnionPayAll
                             Km_PayLoading.StartLoading();
                             int st;
                             // Polls up to 20 times, about 2 seconds apart, roughly 40 seconds plus
-                            // request time. Status 0 means keep waiting, 1 success, -1 stop with
-                            // an error, 3 failed and go to cashier confirmation.
+                            // request time. Status 0 means keep waiting, 1 success, -1 stop polling
+                            // and go to cashier confirmation, 3 failed and go to cashier confirmation.
                             for (int i = 1; i <= 20; i++)
                             {
                                 Km_PayLoading.Sleep(2);
@@ -608,8 +620,7 @@ namespace talmenex.Km_UnionPayAll
                                 }
                                 else if (st == -1)
                                 {
-                                    Km_PayLoading.EndLoading();
-                                    return -1;
+                                    break;
                                 }
                                 else if (st == 3) //支付失败
                                 {
@@ -906,7 +917,7 @@ namespace talmenex.Km_UnionPayAll
                   Dictionary<string, object> dic = new Dictionary<string, object>();
                   dic.Add("cusid", cusid);
                   dic.Add("appid", appid);
-                  dic.Add("trxamt", (_auo_param.SaleMoney * 100).ToString());//交易金额
+                  dic.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());//交易金额
                   dic.Add("version", "11");
                   dic.Add("randomstr", "0123456789");
                   dic.Add("reqsn", reqsn);
@@ -1148,7 +1159,7 @@ namespace talmenex.Km_UnionPayAll
                   Dictionary<string, object> dic = new Dictionary<string, object>();
                   dic.Add("cusid", cusid);
                   dic.Add("appid", appid);
-                  dic.Add("trxamt", (_auo_param.SaleMoney * 100).ToString());//交易金额
+                  dic.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());//交易金额
                   dic.Add("version", "11");
                   dic.Add("randomstr", "0123456789");
                   dic.Add("reqsn", reqsn);
