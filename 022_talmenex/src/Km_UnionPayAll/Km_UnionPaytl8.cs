@@ -86,6 +86,9 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = Uip.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "") + "/v1/pos/order";
+                merId = Ini.ReadString("UNIONPAY", "merId", "");
+                privatekey = Ini.ReadString("UNIONPAY", "privatekey", "");
             }
 
             // The scanned wallet code comes from this dialog, and an empty result means the
@@ -478,12 +481,12 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception ex)
             {
-                // Any exception during a query counts as a definite failure (-1), which ends the
-                // polling loop at once.
+                // An exception during a query leaves the outcome unknown (0), so polling continues
+                // and ends in manual confirmation if no definite result arrives.
                 string str_rtn = "UnionPay_sale 返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(str_rtn, "", null);
                 _auo_param.msg = str_rtn;
-                return -1;
+                return 0;
             }
         }
 
