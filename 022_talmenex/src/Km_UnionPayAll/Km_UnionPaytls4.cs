@@ -81,9 +81,9 @@ namespace talmenex.Km_UnionPayAll
             Dictionary<string, System.Object> parameters = new Dictionary<string, System.Object>();
             parameters.Add("cusid", cusid);
             parameters.Add("appid", appid);
-            // The amount is sent in the smallest currency unit, SaleMoney times 100, as formatted
-            // by ToString on its type.
-            parameters.Add("trxamt", (_auo_param.SaleMoney * 100).ToString());
+            // The amount is sent in the smallest currency unit, SaleMoney times 100, rounded to a
+            // whole number.
+            parameters.Add("trxamt", Convert.ToInt64(Math.Round(Convert.ToDecimal(_auo_param.SaleMoney) * 100)).ToString());
             parameters.Add("version", "11");
             parameters.Add("randomstr", "0123456789");
             parameters.Add("reqsn", reqsn);
@@ -146,7 +146,7 @@ namespace talmenex.Km_UnionPayAll
                             else if (iret == -1)
                             {
                                 Km_PayLoading.EndLoading();
-                                return -1;
+                                break;
                             }
                             else if (iret == 3)
                             {
@@ -205,7 +205,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                     else if (iret == -1)
                     {
-                        return -1;
+                        continue;
                     }
                 }
                 Km_Log.WriteLog("UnionPay_sale 消费返回异常！即将走人工确认");
@@ -354,7 +354,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             postUrl = Ini.ReadString("UNIONPAY", "url", "https://vsp.allinpay.com");
-            postUrl += "/apiweb/unitorder/refundy";
+            postUrl += "/apiweb/unitorder/refund";
             Km_Log.WriteLog("地址 ==> " + postUrl);
             string cusid = Ini.ReadString("UNIONPAY", "cusid", "");
             string appid = Ini.ReadString("UNIONPAY", "appid", "");
@@ -387,13 +387,13 @@ namespace talmenex.Km_UnionPayAll
             parameters.Add("randomstr", "0123456789");
             parameters.Add("reqsn", reqsn);
             parameters.Add("oldtrxid", trxid.Trim());
-
+            parameters.Add("key", privatekey);
             string reqpram = GetRequesPram(parameters);
 
-            Km_Log.WriteLog("获取参数 ==> " + reqpram);
+            Km_Log.WriteLog("获取参数 ==> " + MaskSecret(reqpram));
             postUrl = postUrl + "?" + reqpram;
 
-            Km_Log.WriteLog("退货 传入参数 ：" + postUrl);
+            Km_Log.WriteLog("退货 传入参数 ：" + MaskSecret(postUrl));
             try
             {
 
@@ -559,7 +559,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 string strResult = "SearchPayState 第" + i + "次查询返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(strResult);
-                // Exceptions during a query return -1, which stops the caller's poll loop.
+                // Exceptions during a query return -1; the caller then polls on or asks the cashier.
                 _auo_param.msg = "提示:" + strResult;
                 return -1;
             }
