@@ -22,7 +22,7 @@ namespace talmenex.Km_UnionPayAll
         /// the stdcall convention.
         /// </summary>
         [DllImport("TydMisPos.dll", EntryPoint = "Mis_Pos_Trade", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        static extern int Mis_Pos_Trade(input_struct inputData, output_struct outputData);
+        static extern int Mis_Pos_Trade(input_struct inputData, ref output_struct outputData);
 
         /// <summary>
         /// Field order and types define the native layout, so fields must not be reordered, added
@@ -55,9 +55,9 @@ namespace talmenex.Km_UnionPayAll
         }
 
         /// <summary>
-        /// Both structs are passed by value with no ref or out, so any field the native side fills
-        /// in may never reach these managed copies. Each operation still reads retcode, pan,
-        /// retInfo and PrintFilePath from this struct after the call.
+        /// This struct is passed by ref, so the fields the native side fills in reach the managed
+        /// copy. Each operation reads retcode, pan, retInfo and PrintFilePath from this struct
+        /// after the call.
         /// </summary>
         public struct output_struct
         {
@@ -112,7 +112,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 // The result is stored in a long, but the native function returns an int.
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 // Two levels of result. A non-zero return from the call means the call itself
                 // failed. A zero return still needs retcode "00" for the trade to count as
                 // approved.
@@ -213,7 +213,7 @@ namespace talmenex.Km_UnionPayAll
             istr.systrace = new string('0', 6 - is_serial.Trim().Length) + is_serial.Trim();
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -280,7 +280,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -354,7 +354,7 @@ namespace talmenex.Km_UnionPayAll
             istr.systrace = is_serial;
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -469,7 +469,7 @@ namespace talmenex.Km_UnionPayAll
             #region 执行
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -537,7 +537,7 @@ namespace talmenex.Km_UnionPayAll
             #region 执行
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -599,7 +599,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
@@ -664,7 +664,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                lReturn = Mis_Pos_Trade(istr, ostr);
+                lReturn = Mis_Pos_Trade(istr, ref ostr);
                 if (lReturn == 0)
                 {
                     if (ostr.retcode != "00")
