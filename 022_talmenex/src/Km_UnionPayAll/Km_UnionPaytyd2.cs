@@ -180,7 +180,7 @@ namespace talmenex.Km_UnionPayAll
             jymoneyNo = intret.ToString("000000000000");
             // The two 30-space fields together fill the same 60-character slot that the other
             // methods fill in one field.
-            serPayNo1 = "" + new string(' ', 30);
+            serPayNo1 = old_money + new string(' ', 30 - old_money.Length);
             serPayNo2 = "" + new string(' ', 30);
 
             POSReqData = new StringBuilder("1" + new string(' ', 1) + jymoneyNo + OperNo + CashNo + serPayNo1 + serPayNo2 + new string(' ', 466));
