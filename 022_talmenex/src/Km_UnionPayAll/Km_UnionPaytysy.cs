@@ -242,7 +242,7 @@ namespace talmenex.Km_UnionPayAll
             #endregion
             string OrgSerialNo = ff.OrgSerialNo;
             //对交易方式做定义+传入获取到的参数
-            StringBuilder inputParams = new StringBuilder("00" + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "04" + new String(' ', 32) + OrgSerialNo + new String(' ', 53));
+            StringBuilder inputParams = new StringBuilder("00" + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "04" + new String(' ', 32) + new String(' ', 6 - OrgSerialNo.Length) + OrgSerialNo + new String(' ', 53));
             StringBuilder outputParams = new StringBuilder(246);
             try
             {
