@@ -55,12 +55,15 @@ namespace talmenex.Km_UnionPayAll
             String cashierNo;                           //收银号
             int result;
             String money;
-            // The padding count is 10 minus the trimmed length. An id longer than 10 makes the
-            // count negative and the String constructor throws outside the try block. An id with
-            // leading or trailing spaces produces a field that is not 10 characters wide.
-            cashierNo = _auo_param.CashNo + new String(' ', 10 - _auo_param.CashNo.Trim().Length);
+            // Each id is trimmed and padded to 10 characters. An id longer than 10 is rejected.
+            cashierNo = _auo_param.CashNo.Trim().PadRight(10);
             String strOperNo;
-            strOperNo = _auo_param.OperNo + new String(' ', 10 - _auo_param.OperNo.Trim().Length);
+            strOperNo = _auo_param.OperNo.Trim().PadRight(10);
+            if (cashierNo.Length > 10 || strOperNo.Length > 10)
+            {
+                _auo_param.msg = "收银号或操作员号超过10位";
+                return -1;
+            }
             // Convert.ToInt32 rounds to whole fen. Amounts above about 21,474,836.47 yuan overflow
             // and throw before the try block is reached.
             int tempMoney = Convert.ToInt32(_auo_param.SaleMoney * 100);
@@ -76,7 +79,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 result = CreditTransABC(StrIn, result1);
                 //接口调用成功的条件有两个：一是返回值为SUCCESS（0）；其次是返回这笔交易的合法性检验结果，00-交易可进行，其他值交易不能进行
-                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Sale：**** param=" + StrIn + "**** result = " + result1);
+                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Sale：**** param=" + StrIn + "**** result = " + result + " " + (result1.Length >= 2 ? result1.ToString(0, 2) : result1.ToString()));
                 // Both conditions must hold for success: the function returns 0 and the reply code
                 // is "00".
                 if (result == 0)
@@ -158,7 +161,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 result = CreditTransABC(StrIn, result1);
                 //接口调用成功的条件有两个：一是返回值为SUCCESS（0）；其次是返回这笔交易的合法性检验结果，00-交易可进行，其他值交易不能进行
-                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Return：**** param=" + StrIn + "**** result = " + result1);
+                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Return：**** param=" + StrIn + "**** result = " + result + " " + (result1.Length >= 2 ? result1.ToString(0, 2) : result1.ToString()));
                 if (result == 0)
                 {
                     if (result1.ToString().Substring(0, 2) != "00")
@@ -239,7 +242,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 result = CreditTransABC(StrIn, result1);
                 //接口调用成功的条件有两个：一是返回值为SUCCESS（0）；其次是返回这笔交易的合法性检验结果，00-交易可进行，其他值交易不能进行
-                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Recall：**** param=" + StrIn + "**** result = " + result1);
+                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Recall：**** param=" + StrIn + "**** result = " + result + " " + (result1.Length >= 2 ? result1.ToString(0, 2) : result1.ToString()));
                 if (result == 0)
                 {
                     if (result1.ToString().Substring(0, 2) != "00")
@@ -315,7 +318,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 result = CreditTransABC(StrIn, result1);
                 //接口调用成功的条件有两个：一是返回值为SUCCESS（0）；其次是返回这笔交易的合法性检验结果，00-交易可进行，其他值交易不能进行
-                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Balance：**** param=" + StrIn + "**** result = " + result1);
+                Km_Log.WriteLog("UnionPay", "v2.UnionPay_Balance：**** param=" + StrIn + "**** result = " + result + " " + (result1.Length >= 2 ? result1.ToString(0, 2) : result1.ToString()));
                 // Only the function's return value is checked here. The reply code is not read,
                 // and no balance is taken from the reply.
                 if (result != 0)
