@@ -351,7 +351,9 @@ namespace talmenex.Km_UnionPayAll
                     // is caught, when the response is shorter than 120 characters.
                     this._auo_param.DisFlag=strOUT.ToString().Substring(98,1);
                     // Fen back to yuan. Example: "000000001234" gives 12.34.
-                    ln_totalMoneyInput = Convert.ToDecimal(strOUT.ToString().Substring(96, 12)) / 100;
+                    // The amount is only logged; a non-numeric field logs as 0.
+                    decimal.TryParse(strOUT.ToString().Substring(96, 12), out ln_totalMoneyInput);
+                    ln_totalMoneyInput = ln_totalMoneyInput / 100;
                     this._auo_param.DisAmt= Convert.ToDecimal(strOUT.ToString().Substring(108, 12)) / 100;//银联优惠2
                     
                     Km_Log.WriteLog("UnionPay", "刷卡前交易金额：" + ls_StrTransMoneyInput.ToString(), null);
