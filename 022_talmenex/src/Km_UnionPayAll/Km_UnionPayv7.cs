@@ -217,7 +217,12 @@ namespace talmenex.Km_UnionPayAll
                 CreditTrans(StrIn, StrOut);
                 Km_Log.WriteLog("UnionPay", "v7.UnionPay_Reprint：**** vsStrIn=" + StrIn + "**** vsStrOut = " + StrOut, null);
                 UnionPay_Delay(1000);
-
+                if (StrOut.ToString().Substring(0, 2) != "00")
+                {
+                    Km_Log.WriteLog("UnionPay", "重打印失败!" + StrOut, null);
+                    _auo_param.msg = "重打印失败!";
+                    return -1;
+                }
                
                 UnionPay_Delay(1000);
                 vfile_name = "C:\\gmc\\toprint.txt";   //默认是交易打印字符
