@@ -52,8 +52,8 @@ namespace talmenex.Km_UnionPayAll
             string mch_create_ip = Ini.ReadString("UNIONPAY", "MERCHANTID", "127.0.0.1");
             PRIVATE_KEY = Ini.ReadString("UNIONPAY", "PRIVATE_KEY", "");
             // If the merchant number or key is missing, the settings dialog is shown. A non-empty
-            // ReTurn aborts the sale; an empty one continues with whatever values were read before
-            // the dialog.
+            // ReTurn aborts the sale; an empty one continues with the values reread after the
+            // dialog.
             if (mch_id == "" || PRIVATE_KEY == "")
             {
                 Km_UnionPayMsgInfo km_UnionPayMsgInfo = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
@@ -63,6 +63,8 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = km_UnionPayMsgInfo.ReTurn;
                     return -1;
                 }
+                mch_id = Ini.ReadString("UNIONPAY", "mch_id", "");
+                PRIVATE_KEY = Ini.ReadString("UNIONPAY", "PRIVATE_KEY", "");
             }
             // A scanned code passed in by the caller is used directly. Otherwise the cashier scans
             // it in a dialog, and an empty result means the cashier cancelled.
@@ -210,9 +212,18 @@ namespace talmenex.Km_UnionPayAll
                             string xmlReqs = Utils.toXml(dd);                           
                             Km_Log.WriteLog("第" + i.ToString() + "次间隔" + secondtime.ToString() + "查询传入xml参数：" + xmlReqs);
                             // DoPost throws on network errors, unlike GetPageRequest. A failed
-                            // query therefore leaves the loop through the outer catch and ends the
-                            // sale with -1.
-                            string resps = DoPost(url, xmlReqs, "application/xml", "application/xml");
+                            // query is logged and polling goes on, so the cashier is asked at the
+                            // end if the state stays unknown.
+                            string resps;
+                            try
+                            {
+                                resps = DoPost(url, xmlReqs, "application/xml", "application/xml");
+                            }
+                            catch (Exception qex)
+                            {
+                                Km_Log.WriteLog("第" + i.ToString() + "次查询异常:" + qex.Message);
+                                continue;
+                            }
                             Km_Log.WriteLog("第" + i.ToString() + "次间隔" + secondtime.ToString()+ "查询返回信息 =====>：" + resps);
                             result_status = XMLDeserialize(resps, "/xml/status");
                             result_code = XMLDeserialize(resps, "/xml/result_code");
@@ -221,7 +232,7 @@ namespace talmenex.Km_UnionPayAll
                             trade_state = XMLDeserialize(resps, "/xml/trade_state");
                             string trade_state_desc = XMLDeserialize(resps, "/xml/trade_state_desc");
                             total_fee = XMLDeserialize(resps, "/xml/total_fee");
-                            transaction_id = XMLDeserialize(resp, "/xml/transaction_id");
+                            transaction_id = XMLDeserialize(resps, "/xml/transaction_id");
                             Km_Log.WriteLog("第" + i.ToString() + "次间隔" + secondtime.ToString() + "返回码解析结果：" + "status=" + result_status + ";" + "result_code=" + result_code + ";trade_state=" + trade_state);
                             // Only SUCCESS with both codes "0" counts as paid. PAYERROR, CLOSED
                             // and REVERSE end as a failure. Any other state keeps polling until i
