@@ -253,9 +253,9 @@ namespace talmenex.Km_UnionPayAll
             string retjosn = SendDataByPost(url_pay, txnString, "application/x-www-form-urlencoded", "application/x-www-form-urlencoded");
             if (string.IsNullOrEmpty(retjosn))
             {
-                // The refund reuses the sale polling path and the new order number, which was
-                // never sent to the gateway.
-                return queryorder(unionOrderNo);
+                // No refund reply was read, so the cashier is asked to confirm the refund outcome
+                // by hand.
+                return CheckOrderOverTime(unionOrderNo, "退货/RETURN", "未收到退款结果，请手工确认退款结果！", "");
             }
 
             IDictionary<string, object> strResult = JsonToDictionary(retjosn);
