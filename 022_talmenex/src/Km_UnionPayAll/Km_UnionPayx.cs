@@ -174,6 +174,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                     // The card number is read as 19 characters starting at offset 64 of the reply.
                     // A reply shorter than 83 characters throws and ends in the catch.
+                    _auo_param.PrintFile = PrintFile;
                     _auo_param.CardNo = strRet.ToString().Substring(64, 19);
                     _auo_param.msg = "撤销成功!";
                     return 1;
@@ -317,7 +318,8 @@ namespace talmenex.Km_UnionPayAll
                     + "H"                              // trans 接口类型   请大写
                     + new string(' ', 76)                  // RFU1 保留
                     + new string(' ', 37)                  // RFU2 保留
-                    + new string(' ', 104);                // RFU3 保留
+                    + new string(' ', 104)                 // RFU3 保留
+                    + new string(' ', 115);                // RFU4 保留   
 
             StringBuilder strRet = new StringBuilder(512);//存放返回报文字符串
             try
