@@ -33,7 +33,7 @@ namespace talmenex.Km_UnionPayAll
         /// library is loaded from the normal DLL search path on the first call, not at startup.
         /// </summary>
         [DllImport("EtonePay.dll", EntryPoint = "CardTransForPB", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern long CardTransForPB(string InStr, StringBuilder OutStr);
+        private static extern int CardTransForPB(string InStr, StringBuilder OutStr);
 
         #endregion
 
@@ -153,7 +153,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // 原交易流水
-            orgSerialNo = retFrm.OrgSerialNo;
+            orgSerialNo = (new string(' ', 6) + retFrm.OrgSerialNo).Substring((new string(' ', 6) + retFrm.OrgSerialNo).Length - 6, 6);
 
             // Converts yuan to fen. Convert.ToInt32 on a double rounds to nearest, ties to even,
             // so 12.345 becomes 1234.5 and then 1234, giving "000000001234". This runs outside the
@@ -462,7 +462,7 @@ namespace talmenex.Km_UnionPayAll
             // Pads the original serial to the 15-character serial field so the fields after it
             // stay in position.
             rf_orgserialno = (new string(' ', 15) + rf_orgserialno).Substring((new string(' ', 15) + rf_orgserialno).Length - 15, 15);
-            rf_orgauthid = new string(' ', 6);
+            rf_orgauthid = (new string(' ', 6) + rf_orgauthid).Substring((new string(' ', 6) + rf_orgauthid).Length - 6, 6);
             rf_orgdate = new string(' ', 8);
 
             // Return request, code "09". The amount is taken from SaleMoney, not entered in a
