@@ -362,12 +362,6 @@ namespace talmenex.Km_UnionPayAll
             int _aon_money = Convert.ToInt32(Convert.ToDouble(_auo_param.SaleMoney) * 100);
             string _str_money = _aon_money.ToString("000000000000");
 
-            // These three are cleared just before padding, so the serial, terminal and batch
-            // values from the wallet dialog are never sent and these fields always go out as
-            // blanks.
-            _str_ret_2 = "";
-            _str_ret_3 = "";
-            _str_ret_4 = "";
             _str_ret_2 = (new string(' ', 6) + _str_ret_2).Substring((new string(' ', 6) + _str_ret_2).Length - 6, 6);
             _str_ret_3 = (new string(' ', 15) + _str_ret_3).Substring((new string(' ', 15) + _str_ret_3).Length - 15, 15);
             _str_ret_4 = (new string(' ', 6) + _str_ret_4).Substring((new string(' ', 6) + _str_ret_4).Length - 6, 6);
@@ -639,9 +633,9 @@ namespace talmenex.Km_UnionPayAll
             string _str_paytype = "";
             string _str_progcod = "15";
             string _str_44D = "H";
-            // Card queries send the zero amount as is. The wallet branches replace it with the raw
-            // is_money text, such as "12.34", which is not converted to fen or padded to 12, so
-            // the field widths differ.
+            // Card queries send the zero amount. The wallet branches replace it with the is_money
+            // text, such as "12.34", which is converted to 12-digit fen before the request is
+            // built.
             string _str_money = "000000000000";
             string _str_orderno = "";
             string _str_44A = "";
@@ -690,6 +684,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             //参数赋值
+            _str_money = Convert.ToInt32(Convert.ToDouble(_str_money) * 100).ToString("000000000000");
             string _str_orderno1 = NewPayOrderNo(0) + new string(' ', 46);
             // The entered order number is right-aligned into the 104-wide field, where the other
             // operations send blanks.
