@@ -260,8 +260,8 @@ namespace talmenex.Km_UnionPayAll
             }
             string send, _amt, _orderId, _Reserve, _id, _refEc, _date, _authid, _Mode, _refND, _QRCode;
             _refEc = "";
-            _authid = "";
-            _refND = "";
+            _authid = new string(' ', 8);
+            _refND = new string(' ', 15);
             string MPay;   ///聚合支付标志 "" 正常退货 "聚合支付(F2)" 二维码退货
             MPay = "";
             _Mode = "H";
@@ -281,7 +281,7 @@ namespace talmenex.Km_UnionPayAll
             if (MPay == "聚合支付(F2)")
             {
                 // A QR refund skips the original-transaction dialog, so the reference and auth
-                // fields stay empty.
+                // fields stay blank.
                 _Mode = "U";
                 _date = "73";
             }
