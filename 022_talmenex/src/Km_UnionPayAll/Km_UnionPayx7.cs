@@ -467,11 +467,11 @@ namespace talmenex.Km_UnionPayAll
                         // The byte count is taken in the system ANSI codepage while Substring
                         // counts characters, so double-byte text makes these two measures differ.
                         // If there are more than 370 bytes, the merchant order number is read as
-                        // 96 characters from 273; otherwise everything from 273 to the end is
+                        // up to 96 characters from 273; otherwise everything from 273 to the end is
                         // taken.
                         if (Encoding.Default.GetByteCount(outstr.ToString()) > (370))
                         {
-                            noronv = outstr.ToString().Substring(273, 96).Trim();
+                            noronv = outstr.ToString().Substring(273, Math.Min(96, outstr.ToString().Length - 273)).Trim();
                         }
                         else
                         {
