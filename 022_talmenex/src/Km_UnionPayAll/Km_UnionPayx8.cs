@@ -271,8 +271,8 @@ namespace talmenex.Km_UnionPayAll
                 parSendCode2 = new string(' ', 15) + fm.OrgSerialNo; //退货单流水
                 parSendCode2 = parSendCode2.Substring(parSendCode2.Length - 15, 15);
                 // The auth code is right-aligned in 8 characters and fills the 8-wide position
-                // after the 6 blanks. The wallet path leaves it empty, so the 8 characters are
-                // dropped from the message.
+                // after the 6 blanks. The wallet path leaves it empty, and it is padded to 8 blanks
+                // when the message is built.
                 orgauth = new string(' ', 8) + fm.OrgAuthId; //原始交易授权号码
                 orgauth = orgauth.Substring(orgauth.Length - 8, 8);
             }
@@ -305,9 +305,9 @@ namespace talmenex.Km_UnionPayAll
             parSendCode4 = parSendCode4 + new string(' ', 2) + bankid + new string(' ', 6) + new string(' ', 3) + new string(' ', 20) + new string(' ', 30) + new string(' ', 15);//授权标识应答码//银行ID//行业应用//网点类型//终端编号//终端密钥//商户编号
 
             // Field order here follows the same layout as the other methods. On the wallet path,
-            // parSendCode2 and orgauth are empty, so that message is 23 characters shorter than
-            // the card one.
-            string parSendCode = ordertype + money + reserved + cashier_id + terminal_id + parSendCode2 + new string(' ', 6) + orgauth + m_termno + pay_order + new string(' ', 37) + parSendCode4 + orgdate + new string(' ', 6) + new string(' ', 12);//报文头	交易类型	交易金额	保留域	收银员号	终端号	原交易流水（撤销，退货）原交易授权码（撤销，退货）//交易模式标识 //订单号/交易扩展域
+            // parSendCode2 and orgauth are empty, so they are padded to 15 and 8 blanks to keep
+            // the same length as the card one.
+            string parSendCode = ordertype + money + reserved + cashier_id + terminal_id + parSendCode2.PadLeft(15) + new string(' ', 6) + orgauth.PadLeft(8) + m_termno + pay_order + new string(' ', 37) + parSendCode4 + orgdate + new string(' ', 6) + new string(' ', 12);//报文头	交易类型	交易金额	保留域	收银员号	终端号	原交易流水（撤销，退货）原交易授权码（撤销，退货）//交易模式标识 //订单号/交易扩展域
             long lRet = -1;
             StringBuilder pOut = new StringBuilder(500);
             try
