@@ -51,7 +51,7 @@ namespace talmenex.Km_UnionPayAll
             // The timestamp takes 12 characters, yyMMddHHmmss, right after the amount.
             sDateTime = DateTime.Now.ToString("yyMMddHHmmss");
             sLoginFlag = "";
-            sCmd = "04" + sSaleMoney + sDateTime + sTraceNo + new string(' ', 332);
+            sCmd = "04" + sSaleMoney + sDateTime + sTraceNo + new string(' ', 323);
             try
             {
                 Km_Log.WriteLog("UnionPay", "XDL2.UnionPay_Recall 传入参数：" + sCmd, null);
@@ -114,7 +114,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 _auo_param.RetType = "退货";
                 // The form limits the reference or order number to 30 characters and the date to
-                // 8. Both are inserted unpadded, so shorter input shortens the command.
+                // 8. The number is padded to 30; the date is inserted unpadded, so a shorter date shortens the command.
                 Km_UnionRetMemoBankForm_new ret = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易参考号或订单号_30/原交易日期_8/");
                 ret.ShowDialog();
                 _auo_param.RetType = "";
@@ -123,7 +123,7 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "提示:取消银联退货交易操作";
                     return -1;
                 }
-                sTraceNo = ret.OrgSerialNo;
+                sTraceNo = ret.OrgSerialNo.PadRight(30);
                 sAuthID = ret.OrgAuthId;
                 DateTime dt = DateTime.Now;
                 sDateTime = dt.ToString("yyMMddHHmmss");
