@@ -407,9 +407,12 @@ namespace talmenex.Km_UnionPayAll
             AppId = "01 ";
 			Cashier=_auo_param.OperNo+new string(' ',13-_auo_param.OperNo.Length);//收银员号
 			Serial=DateTime.Now.ToString("yyyddmmHHmmss");//终端流水
-			// Refund data here places OrgSerialNo under 803 and OrgAuthId under 802, together with
+			// Bank card refund data places OrgSerialNo under 803 and OrgAuthId under 802. Wallet
+			// refunds use the void layout, OrgAuthId under 803 and OrgSerialNo under 802. Both send
 			// the amount under 004.
-			TvValue="004"+SaleMoneySql+"|803"+frm1.OrgSerialNo+"|802"+frm1.OrgAuthId+"|";//数据项
+			TvValue=(TransType=="25 ")
+				? "004"+SaleMoneySql+"|803"+frm1.OrgSerialNo+"|802"+frm1.OrgAuthId+"|"
+				: "004"+SaleMoneySql+"|803"+frm1.OrgAuthId+"|802"+frm1.OrgSerialNo+"|";//数据项
 
 			
 			
