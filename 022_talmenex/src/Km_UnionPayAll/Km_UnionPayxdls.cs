@@ -59,9 +59,9 @@ namespace talmenex.Km_UnionPayAll
             // example, FlowNo "42" becomes "000042" and FlowNo "1234567" becomes "234567". Two
             // requests built within the same second with the same FlowNo get the same number.
             string outOrderNo = MachineNo + OperNo + DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-            // The amount is sent in minor units: 12.34 becomes 1234. It is a double, so a binary
-            // rounding error can print as a long fraction such as 1233.9999999999998.
-            double M = _auo_param.SaleMoney * 100;
+            // The amount is sent in minor units: 12.34 becomes 1234. It is rounded to a whole
+            // number, so a binary rounding error cannot leave a fraction.
+            double M = Math.Round(_auo_param.SaleMoney * 100);
             string amount = M.ToString();//金额， 唯一参数
             // This exact caption chosen in the payment method dialog selects the scan channel. Any
             // other choice, or skipping the dialog, sends a card sale on the acquire channel.
@@ -171,7 +171,7 @@ namespace talmenex.Km_UnionPayAll
         
 
         /// <summary>
-        /// The void goes through RequestHelper over HTTP POST instead of BankTrans. Only the
+        /// The void goes through BankTrans like the other terminal requests. Only the
         /// original voucher number entered by the cashier identifies the transaction to be voided.
         /// </summary>
         public override int UnionPay_Recall(Km_UnionPayParm auo_param)
@@ -204,8 +204,9 @@ namespace talmenex.Km_UnionPayAll
             Km_Log.WriteLog("撤销 请求地址：" + request, "", null);
             try
             {
-                 RequestHelper rh = new RequestHelper();
-                string respnse = rh.SendDataByPost(request, "", "application/json","application/json");
+                StringBuilder Response = new StringBuilder(5000);
+                BankTrans(new StringBuilder(request), Response);
+                string respnse = UnionPay_Xsubs(Response.ToString(), '}', 1) + "}";
                 Km_Log.WriteLog("撤销 银行返回=====>：" + respnse, "", null);
                 var jsonObj = JsonConvert.DeserializeObject<JObject>(respnse);
                 string responseCode = jsonObj["responseCode"].ToString();
@@ -262,7 +263,7 @@ namespace talmenex.Km_UnionPayAll
             #endregion
 
             string outOrderNo = _auo_param.CashNo.Trim() + _auo_param.OperNo.Trim() + DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-            string amount = (_auo_param.SaleMoney * 100).ToString();
+            string amount = Math.Round(_auo_param.SaleMoney * 100).ToString();
             if (line == "微信支付宝(F2)")
             {
                 ChannelId = "scan";
@@ -360,9 +361,9 @@ namespace talmenex.Km_UnionPayAll
                 line = KmPayway.Returns;
             }
 
-            // Settlement and reprint test for the F1 caption, while sale and refund test for F2 to
+            // Settlement and reprint test for the same F2 caption that sale and refund use to
             // choose the scan channel.
-            if (line == "微信支付宝(F1)")
+            if (line == "微信支付宝(F2)")
             {
                 ChannelId = "scan";
             }
@@ -446,7 +447,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
             // The same caption test as in settlement decides which channel the reprint goes to.
-            if (line == "微信支付宝(F1)")
+            if (line == "微信支付宝(F2)")
             {
                 ChannelId = "scan";
             }
