@@ -99,7 +99,14 @@ namespace talmenex.Km_UnionPayAll
                     // Left-pads FlowNo to 6 digits and keeps the last 6: "123" gives "000000123"
                     // and then "000123"; "1234567" gives "234567".
                     string FlowNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-                    WritePrintFile(PrintFile, FlowNo, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", szOrderID.ToString());
+                    try
+                    {
+                        WritePrintFile(PrintFile, FlowNo, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", szOrderID.ToString());
+                    }
+                    catch (Exception ex)
+                    {
+                        Km_Log.WriteLog("UnionPay", "XH.UnionPay_Sale 保存小票异常:" + ex.Message);
+                    }
                     // PrintFile is set only when the receipt file exists on disk after it has been
                     // written.
                     if (File.Exists(PrintFile))
@@ -138,7 +145,14 @@ namespace talmenex.Km_UnionPayAll
                             //保存小票
                             string PrintFile = Environment.CurrentDirectory + "\\ kmprintfile.txt";
                             string FlowNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-                            WritePrintFile(PrintFile, FlowNo, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", szOrderID.ToString());
+                            try
+                            {
+                                WritePrintFile(PrintFile, FlowNo, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "消费 / SALE", szOrderID.ToString());
+                            }
+                            catch (Exception ex)
+                            {
+                                Km_Log.WriteLog("UnionPay", "XH.UnionPay_Sale 保存小票异常:" + ex.Message);
+                            }
                             if (File.Exists(PrintFile))
                             {
                                 _auo_param.PrintFile = PrintFile;
