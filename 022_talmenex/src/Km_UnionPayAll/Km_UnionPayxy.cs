@@ -405,10 +405,10 @@ namespace talmenex.Km_UnionPayAll
 
             foreach (string k in akeys)
             {
-                // This cast needs string values. VerifySign passes the parsed response, so a
-                // numeric or nested JSON value makes this throw, and the callers' catch reports it
-                // as a parse failure.
-                string v = (string)parameter[k];
+                // VerifySign passes the parsed response, so numeric and boolean JSON values are
+                // written in their JSON text form before being signed.
+                object o = parameter[k];
+                string v = o is bool ? ((bool)o ? "true" : "false") : Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture);
                 // Null or empty values and the "sign" entry itself are left out. The same
                 // dictionary can therefore be signed before and after "sign" is added.
                 if (null != v && "".CompareTo(v) != 0 && "sign".CompareTo(k) != 0)
