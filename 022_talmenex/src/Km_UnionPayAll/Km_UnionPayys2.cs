@@ -472,7 +472,7 @@ namespace talmenex.Km_UnionPayAll
             str = new StringBuilder(ls_type +
                 _auo_param.CashNo + new string(' ', 8 - _auo_param.CashNo.Length) +
                 _auo_param.OperNo + new string(' ', 8 - _auo_param.OperNo.Length) + "04" +
-                new string(' ', 32) + ls_OrgSerialNo + new string(' ', 53));
+                new string(' ', 32) + ("000000" + ls_OrgSerialNo.Trim()).Substring(("000000" + ls_OrgSerialNo.Trim()).Length - 6, 6) + new string(' ', 53));
 
             //接收交易返回数据
             StringBuilder outputdata = new StringBuilder(362);
