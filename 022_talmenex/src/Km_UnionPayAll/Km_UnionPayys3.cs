@@ -274,10 +274,9 @@ namespace talmenex.Km_UnionPayAll
             }
 
 
-            // Unlike UnionPay_Recall, the trace number is inserted exactly as the cashier typed
-            // it, with no padding or trimming. The request is 243 characters only when that value
-            // has exactly 6 characters. Any other length shifts the filler behind it.
-            System.Text.StringBuilder inputData = new System.Text.StringBuilder("00" + _auo_param.CashNo + (new string(' ', 8 - _auo_param.CashNo.Length)) + _auo_param.OperNo + (new string(' ', 8 - _auo_param.OperNo.Length)) + "04" + new string(' ', 32) + myMemo + new string(' ', 185));
+            // As in UnionPay_Recall, the trace number is cut or padded to exactly 6 digits, so
+            // the request is always 243 characters.
+            System.Text.StringBuilder inputData = new System.Text.StringBuilder("00" + _auo_param.CashNo + (new string(' ', 8 - _auo_param.CashNo.Length)) + _auo_param.OperNo + (new string(' ', 8 - _auo_param.OperNo.Length)) + "04" + new string(' ', 32) + ("000000" + myMemo.Trim()).Substring(("000000" + myMemo.Trim()).Length - 6, 6) + new string(' ', 185));
             System.Text.StringBuilder outputData = new System.Text.StringBuilder(1024);
            
             try
