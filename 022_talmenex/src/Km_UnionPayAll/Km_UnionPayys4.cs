@@ -404,10 +404,10 @@ namespace talmenex.Km_UnionPayAll
             serialno = unionform.OrgSerialNo;
             authno = unionform.OrgAuthId;
             _auo_param.SaleMoney = Convert.ToDouble(money);
-            // Layout: header, 12-digit amount in cents, then authno and serialno unpadded, 3
-            // spaces, wxfree padded to 50, and 132 spaces. The lengths of authno and serialno
-            // decide where the wallet field lands.
-            string str = authid + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "02" + Convert.ToInt32((_auo_param.SaleMoney * 100)).ToString("000000000000") + authno + serialno + new string(' ', 3) + wxfree + new string(' ', 50 - wxfree.Length) + new String(' ', 132);
+            // Layout: header, 12-digit amount in cents, then authno padded to 8 and serialno padded
+            // to 12, an empty 6-char voucher slot, 3 spaces, wxfree padded to 50, and 132 spaces,
+            // for 243 characters in total.
+            string str = authid + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "02" + Convert.ToInt32((_auo_param.SaleMoney * 100)).ToString("000000000000") + authno.PadRight(8) + serialno.PadRight(12) + new string(' ', 6) + new string(' ', 3) + wxfree + new string(' ', 50 - wxfree.Length) + new String(' ', 132);
             StringBuilder inputData = new StringBuilder(str); //定义参数
             StringBuilder returnData = new StringBuilder(1024);//定义返回数据
             //返回字段内容
