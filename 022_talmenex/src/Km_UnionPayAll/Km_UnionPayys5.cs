@@ -575,9 +575,9 @@ namespace talmenex.Km_UnionPayAll
             // The amount is in cents, zero-padded to 12 digits: 12.34 becomes 1234, then
             // "000000001234". Convert.ToInt32 rounds the product to the nearest integer. An amount
             // beyond the int range throws OverflowException before the try block. The record
-            // totals 20 + 12 + 29 + 50 + 50 + 132 + 300 = 543 characters.
+            // totals 20 + 12 + 29 + 50 + 50 + 82 + 300 = 543 characters.
             String ss = SUBSTATE + auo_param.CashNo + new string(' ', 8 - auo_param.CashNo.Length) +
-                auo_param.OperNo + new string(' ', 8 - auo_param.OperNo.Length) + "00" + Convert.ToInt32(_auo_param.SaleMoney * 100d).ToString("000000000000") + new string(' ', 29) + paycode + new string(' ', 50 - paycode.Length) + new string(' ', 132) + new string(' ', 300);
+                auo_param.OperNo + new string(' ', 8 - auo_param.OperNo.Length) + "00" + Convert.ToInt32(_auo_param.SaleMoney * 100d).ToString("000000000000") + new string(' ', 29) + new string(' ', 50) + paycode + new string(' ', 50 - paycode.Length) + new string(' ', 82) + new string(' ', 300);
 
             if (MobilePayChannel == "无硬件POS通(F2)")
             {
