@@ -237,7 +237,9 @@ namespace talmenex.Km_UnionPayAll
             { //msg用于做程序捕获 不用于界面提示
                 string msgstr = "UnionPay_sale 返回数据：异常:" + exp.Message.ToString(); Km_Log.WriteLog(msgstr, "", null);
                 this._auo_param.msg = "提示:" + msgstr;
-                return -1;
+                //获取提示修改信息交易异常，请人工确认交易结果
+                string inf = "银联交易结果获取异常，请人工确认交易结果!\n" + msgstr + "\n银联交易凭证号：" + outTradeNo;
+                return CheckOrderOverTime(outTradeNo, "消费/SALE", inf, "");
             }
         }
 
@@ -764,7 +766,8 @@ namespace talmenex.Km_UnionPayAll
 
         /// <summary>
         /// Queries a sale by its gateway ids. It returns 1 when orderStatus is 3, 0 while it is 1
-        /// or 2, and -1 otherwise. On -1 it also sets _auo_param.msg.
+        /// or 2 or when the query itself fails, and -1 for any other status. On -1 it also sets
+        /// _auo_param.msg.
         /// </summary>
         private int SearchOrder(string i, string cposOrderId, string referNo, string itpOrderId)
         {
@@ -841,7 +844,7 @@ namespace talmenex.Km_UnionPayAll
                     //msg用于做程序捕获 不用于界面提示
                     this._auo_param.msg = "消费失败！查询函数返回值：" + YSDSearchReslut.resultCode;
                     Km_Log.WriteLog("UnionPay", "消费失败！查询函数返回值：" + YSDSearchReslut.resultCode, null);
-                    return -1;
+                    return 0;
                 }
 
             }
@@ -850,7 +853,7 @@ namespace talmenex.Km_UnionPayAll
                 //msg用于做程序捕获 不用于界面提示
                 string msgstr = "SearchOrder 返回数据：异常:" + exp.Message.ToString(); Km_Log.WriteLog(msgstr, "", null);
                 this._auo_param.msg = "提示:" + msgstr;
-                return -1;
+                return 0;
             }
         }
 
