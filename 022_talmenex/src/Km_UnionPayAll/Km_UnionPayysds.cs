@@ -70,7 +70,7 @@ namespace talmenex.Km_UnionPayAll
             terminalNo = Ini.ReadString("UNIONPAY", "terminalNo", "");
             batchNo = Ini.ReadString("UNIONPAY", " batchNo", "");
             traceNo = traceNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-            TransAmount = (_auo_param.SaleMoney * 100).ToString();
+            TransAmount = Math.Round(_auo_param.SaleMoney * 100).ToString("0");
             // Key, merchant and terminal must all be set before anything is sent. The dialog
             // aborts the call when it returns text, and an empty return continues with the values
             // read above.
@@ -186,7 +186,8 @@ namespace talmenex.Km_UnionPayAll
                             }
                             else
                             {
-                                return -1;
+                                Km_Log.WriteLog("UnionPay", "消费查询异常！即将走人工确认处理");
+                                return CheckOrderOverTime(YsdsRe.cposOrderId, "消费/SALE", "银联交易结果获取异常，请人工确认交易结果!\n" + strJson.ToString() + "\n银联交易凭证号：" + YsdsRe.cposOrderId, "");
                             }
                         }
                         _auo_param.msg = "消费失败！交易订单返回异常";
