@@ -166,6 +166,12 @@ namespace talmenex.Km_UnionPayAll
                         _auo_param.msg = good2.ReTurn;
                         return -1;
                     }
+                    Url = Ini.ReadString("UNIONPAY", "Url", "");
+                    postUrl = Url + "/v2/poslink/transaction/pay";
+                    merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
+                    terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
+                    AppId = Ini.ReadString("UNIONPAY", "AppId", "");
+                    Appkey = Ini.ReadString("UNIONPAY", "Appkey", "");
                 }
                 Km_UnionPaywayInfo good = new Km_UnionPaywayInfo("W");//微信支付宝
                 good.ShowDialog();
@@ -416,6 +422,12 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = good2.ReTurn;
                     return -1;
                 }
+                Url = Ini.ReadString("UNIONPAY", "Url", "");
+                postUrl = Url + "/v2/poslink/transaction/refund";
+                merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
+                terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
+                AppId = Ini.ReadString("UNIONPAY", "AppId", "");
+                Appkey = Ini.ReadString("UNIONPAY", "Appkey", "");
             }
             // "S" makes the dialog ask for the original order id, that is, the orderId printed on
             // the sale receipt. An empty answer cancels the refund.
