@@ -291,8 +291,12 @@ namespace talmenex.Km_UnionPayAll
             // RetType is cleared right after the dialog so the dialog-only label does not stay on
             // the shared parameter object.
             _auo_param.RetType = "";
-            // There is no cancel or length check here, unlike the void; whatever the dialog leaves
-            // is sent as the refund's original reference and date.
+            // As with the void, an empty Returns means the operator cancelled.
+            if (uform1.Returns == "")
+            {
+                _auo_param.msg = "取消银联退货操作";
+                return -1;
+            }
             string OrgSerialNo_no = uform1.OrgSerialNo;
             string OrgValueDate = uform1.OrgAuthId;
 
