@@ -464,6 +464,11 @@ namespace talmenex.Km_UnionPayAll
                 yt.ShowDialog();
 
                 wxzfb_retno = yt.Returns;
+                if (wxzfb_retno.Trim() == "")
+                {
+                    _auo_param.msg = "取消微信支付宝退货操作!";
+                    return -1;
+                }
 
                 _auo_param.RetType = "退货";
                 Km_UnionRetMemoBankForm_new newMemoForm = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易日期_4/");
@@ -486,6 +491,12 @@ namespace talmenex.Km_UnionPayAll
                 Km_UnionRetMemoBankForm_new newMemoForm = new Km_UnionRetMemoBankForm_new(_auo_param, "原检索参考号_12/原交易日期_4/");
                 newMemoForm.ShowDialog();
                 _auo_param.RetType = "";
+
+                if (newMemoForm.Returns == "")
+                {
+                    _auo_param.msg = "取消银联退货操作";
+                    return -1;
+                }
 
                 syssno = newMemoForm.OrgSerialNo;
                 wlh = newMemoForm.OrgAuthId;
