@@ -115,6 +115,8 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = frm.ReTurn;
                     return -1;
                 }
+                merno = Ini.ReadString("UNIONPAY", "merno", "");
+                privatekey = Ini.ReadString("UNIONPAY", "privatekey", "");
             }
             Km_UnionPaywayInfo frmway = new Km_UnionPaywayInfo("W");
             frmway.ShowDialog();
@@ -250,6 +252,7 @@ namespace talmenex.Km_UnionPayAll
                     path = Km_Log.AppDir + "\\kmprintfile.txt";
                     //按照银联规范自动加6位流水号给优友宝
                     flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                    WritePrintFile(path, flowno, _auo_param.OperNo, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), _auo_param.SaleMoney.ToString(), "退货 / REFUND", OriOutOrderNo, "");
                     if (File.Exists(path))
                     { _auo_param.PrintFile = path; }
                     Km_Log.WriteLog("退货成功!", "", null);
@@ -330,7 +333,7 @@ namespace talmenex.Km_UnionPayAll
                 string str = "第" + i + "次查询 数据异常:" + e.Message.ToString();
                 Km_Log.WriteLog("UnionPay", str, null);
                 _auo_param.msg = "提示:" + str;
-                return -1;
+                return 0;
             }
         }
         #endregion
