@@ -24,7 +24,7 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "独立第三方接口授权请找商务授权站点5！";
                 return -1;
             }
-            postUrl = " /yyf/order/scanByMerchant";
+            postUrl = Ini.ReadString("UNIONPAY", "url", "").Trim().TrimEnd('/') + "/yyf/order/scanByMerchant";
             string OKPay = "";
             string orderNo = "";
             string paymentChannel = "";
@@ -176,7 +176,7 @@ namespace talmenex.Km_UnionPayAll
             _auo_param = auo_param;
             _auo_param = auo_param;
             // Assigning postUrl here also overwrites the field that the sale request set.
-            postUrl = " /yyf/order/tradeQuery";
+            postUrl = Ini.ReadString("UNIONPAY", "url", "").Trim().TrimEnd('/') + "/yyf/order/tradeQuery";
             string agetId = Ini.ReadString("UNIONPAY", "agetId", "");
             string custId = Ini.ReadString("UNIONPAY", "custId", "");
             string driveNo = Ini.ReadString("UNIONPAY", "driveNo", "");
