@@ -68,6 +68,12 @@ namespace talmenex.Km_UnionPayAll
                      UnionPayParm.msg = kapf.ReTurn;
                      return -1;
                  } 
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                sn = Ini.ReadString("UNIONPAY", "sn", "");
+                devId = Ini.ReadString("UNIONPAY", "devId", "");
+                request_ip = Ini.ReadString("UNIONPAY", "request_ip", "");
+                aeskey = Ini.ReadString("UNIONPAY", "Aeskey", "");
+                privatekey = Ini.ReadString("UNIONPAY", "privatekey", "");
                 
             }
             Config.SecretKey = Config.HexToBytes( aeskey );
@@ -88,7 +94,7 @@ namespace talmenex.Km_UnionPayAll
                     {"sn", sn},                             //设备号
                     {"outTradeId",outTradeId},              //交易凭证号
                     {"authCode", mesg },                           //微信、支付宝付款码  被扫时候使用
-                    {"tradeAmount", (UnionPayParm.SaleMoney*100).ToString()},              //金额 整数类型
+                    {"tradeAmount", Convert.ToInt64(Math.Round(UnionPayParm.SaleMoney*100, MidpointRounding.AwayFromZero)).ToString()},              //金额 整数类型
                      {"payTypeId", "0" },                           //自动识别支付方式,付款码扫码支付固定填0
                     {"remark", "Sale"},                     //商品描述
                     {"clientIP", request_ip}                //客户端IP
@@ -181,6 +187,12 @@ namespace talmenex.Km_UnionPayAll
                     UnionPayParm.msg = kapf.ReTurn;
                     return -1;
                 }
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                sn = Ini.ReadString("UNIONPAY", "sn", "");
+                devId = Ini.ReadString("UNIONPAY", "devId", "");
+                request_ip = Ini.ReadString("UNIONPAY", "request_ip", "");
+                aeskey = Ini.ReadString("UNIONPAY", "Aeskey", "");
+                privatekey = Ini.ReadString("UNIONPAY", "privatekey", "");
             }
             
             Config.SecretKey = Config.HexToBytes(aeskey); 
