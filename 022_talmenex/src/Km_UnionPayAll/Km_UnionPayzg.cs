@@ -137,7 +137,10 @@ namespace talmenex.Km_UnionPayAll
                                  + "ID=" + Id.ToString()
                                  + ", PREINPUT=" + PreInput1.ToString(), null);
 
-            wf_execute(Id, PreInput1, Rsv1, Rsv2, Rsv3, RetStr);
+            if (wf_execute(Id, PreInput1, Rsv1, Rsv2, Rsv3, RetStr) != 1)
+            {
+                return -1;
+            }
 
             Km_Log.WriteLog("UnionPay", "zg.UnionPay_Recall返回参数:" + RetStr.ToString(), null);
 
@@ -324,7 +327,10 @@ namespace talmenex.Km_UnionPayAll
                                  + "ID=" + Id.ToString()
                                  + ", PREINPUT=" + PreInput1.ToString(), null);
 
-            wf_execute(Id, PreInput1, Rsv1, Rsv2, Rsv3, RetStr);
+            if (wf_execute(Id, PreInput1, Rsv1, Rsv2, Rsv3, RetStr) != 1)
+            {
+                return -1;
+            }
 
             Km_Log.WriteLog("UnionPay", "zg.UnionPay_Sale返回参数:" + RetStr.ToString(), null);
 
