@@ -90,6 +90,20 @@ namespace talmenex.Km_UnionPayAll
             string ExFlow = OldVcNo;
             StringBuilder RetInfo = new StringBuilder(1024);
             
+            // Old receipts are deleted before the call, so that a file found afterwards can only
+            // come from this transaction.
+            string Prtfile = _auo_param.AppDir + "\\ylsw\\print.txt";
+            if (System.IO.File.Exists(Prtfile))
+            {
+                System.IO.File.Delete(Prtfile);
+            }
+
+            string Prtfile1 = _auo_param.AppDir + "\\ylsw\\receipt.txt";
+            if (System.IO.File.Exists(Prtfile1))
+            {
+                System.IO.File.Delete(Prtfile1);
+            }
+
             if (wf_execute((Int32)IniFlag.Cancel, MchtCode, OperNo, Amt, BatchNo, SeqNo, ExFlow, RetInfo) == 0)
             {
                 Km_Log.WriteLog("UnionPay", "刷卡撤销交易成功:" + RetInfo.ToString(), null);
@@ -100,12 +114,6 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("UnionPay", "刷卡撤销交易失败:" + RetInfo.ToString(), null);
                 return -1;
             }
-
-            // Unlike the other operations, the void does not delete old receipt files first. A
-            // receipt left by an earlier transaction can therefore be handed back as this void's
-            // receipt.
-            string Prtfile = _auo_param.AppDir + "\\ylsw\\print.txt";
-            string Prtfile1 = _auo_param.AppDir + "\\ylsw\\receipt.txt";
 
             // A short wait gives the device tool time to finish writing the receipt file before
             // its existence is checked.
