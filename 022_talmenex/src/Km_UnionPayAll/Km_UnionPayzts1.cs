@@ -610,7 +610,7 @@ namespace talmenex.Km_UnionPayAll
             postData.Add("mch_id", mchNo);       //商户号
             postData.Add("out_trade_no", outTradeNo);    //商户订单号
             postData.Add("body", "商品描述");         //商品描
-            postData.Add("total_fee", (this._auo_param.SaleMoney * 100D).ToString());        //总金额
+            postData.Add("total_fee", Convert.ToInt64(Math.Round(this._auo_param.SaleMoney * 100D)).ToString());        //总金额
             postData.Add("mch_create_ip", mchCreateIp);  //终端IP
             postData.Add("auth_code", authCode.Trim());              //授权码
             postData.Add("nonce_str", Utils.random());        //随机字符串
@@ -880,8 +880,8 @@ namespace talmenex.Km_UnionPayAll
             postData.Add("mch_id", mchNo);       //商户号
             postData.Add("transaction_id", transaction_id);    //平台订单号               
             postData.Add("out_refund_no", outRefundNo);    //退款单号               
-            postData.Add("total_fee", (this._auo_param.SaleMoney * 100D).ToString());        //总金额(分)
-            postData.Add("refund_fee", (this._auo_param.SaleMoney * 100D).ToString());        //退款金额(分)
+            postData.Add("total_fee", Convert.ToInt64(Math.Round(this._auo_param.SaleMoney * 100D)).ToString());        //总金额(分)
+            postData.Add("refund_fee", Convert.ToInt64(Math.Round(this._auo_param.SaleMoney * 100D)).ToString());        //退款金额(分)
             postData.Add("op_user_id", mchNo); 
 
             postData.Add("nonce_str", Utils.random());        //随机字符串
