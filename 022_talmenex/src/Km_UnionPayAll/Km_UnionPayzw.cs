@@ -627,7 +627,8 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception e)
             {
-                throw e;
+                Km_Log.WriteLog("请求异常:" + e.Message);
+                return "AuthByOper";
             }
         }
         private string getrandom()
