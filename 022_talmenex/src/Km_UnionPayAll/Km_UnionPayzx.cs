@@ -182,17 +182,27 @@ namespace talmenex.Km_UnionPayAll
                     string signxml = Utils.toXml(dicSign);
                     Km_Log.WriteLog("第" + i.ToString() + "次间隔" + t.ToString() + "查询传入xml参数：" + signxml);
 
-                    RequestHelper wr1 = new RequestHelper();
-                    string resultData1 = wr1.SendDataByPost(postUrl, signxml, @"application/xml", @"application/xml");
+                    try
+                    {
+                        RequestHelper wr1 = new RequestHelper();
+                        string resultData1 = wr1.SendDataByPost(postUrl, signxml, @"application/xml", @"application/xml");
 
-                    Km_Log.WriteLog("第" + i.ToString() + "次间隔" + t.ToString() + "查询返回信息 =====>：" + resultData1);
-                    status = XMLDeserialize(resultData1, "/xml/status");
-                    result_codes = XMLDeserialize(resultData1, "/xml/result_code");
-                    err_codes = XMLDeserialize(resultData1, "/xml/err_code");
-                    err_msgs = XMLDeserialize(resultData1, "/xml/err_msg");
-                    tradeState = XMLDeserialize(resultData1, "/xml/trade_state");
-                    XMLDeserialize(resultData1, "/xml/trade_state_desc");
-                    total_fee = XMLDeserialize(resultData1, "/xml/total_fee");
+                        Km_Log.WriteLog("第" + i.ToString() + "次间隔" + t.ToString() + "查询返回信息 =====>：" + resultData1);
+                        status = XMLDeserialize(resultData1, "/xml/status");
+                        result_codes = XMLDeserialize(resultData1, "/xml/result_code");
+                        err_codes = XMLDeserialize(resultData1, "/xml/err_code");
+                        err_msgs = XMLDeserialize(resultData1, "/xml/err_msg");
+                        tradeState = XMLDeserialize(resultData1, "/xml/trade_state");
+                        XMLDeserialize(resultData1, "/xml/trade_state_desc");
+                        total_fee = XMLDeserialize(resultData1, "/xml/total_fee");
+                    }
+                    catch (Exception ex)
+                    {
+                        Km_Log.WriteLog("第" + i.ToString() + "次间隔" + t.ToString() + "查询异常:" + ex.Message.ToString());
+                        status = "";
+                        result_codes = "";
+                        tradeState = "";
+                    }
                     Km_Log.WriteLog("第" + i.ToString() + "次间隔" + t.ToString() + "返回码解析结果：status=" + status + ";result_code=" + result_codes + ";trade_state=" + tradeState);
 
                     if (status == "0" && result_codes == "0" && tradeState == "SUCCESS")
