@@ -202,7 +202,7 @@ namespace talmenex.Km_UnionPayAll
 
             string merchantTxnNo = DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
             string strJson = "{\"sessionId\":\"" + DateTime.Now.ToString("HHmmss") +
-                             "\",\"transData\":[{\"isSpecialMerch\":\"0\",\"merchantTxnNo\":\"" + merchantTxnNo + "\",\"oldTrace \":\"" + strOp + "\"}],\"transName\":\"" + strTran + "\"}";
+                             "\",\"transData\":[{\"isSpecialMerch\":\"0\",\"merchantTxnNo\":\"" + merchantTxnNo + "\",\"oldTrace\":\"" + strOp + "\"}],\"transName\":\"" + strTran + "\"}";
 
             StringBuilder inputData = new StringBuilder(strJson);
             StringBuilder outputData = new StringBuilder(2024);
@@ -244,7 +244,7 @@ namespace talmenex.Km_UnionPayAll
                 strJson1 = strJson1.Replace("\\", "");
                 Km_Log.WriteLog("UnionPay", "转化格式后的串：" + strJson1, null);
 
-                JObject o = JsonConvert.DeserializeObject<JObject>(outputData.ToString());
+                JObject o = JsonConvert.DeserializeObject<JObject>(strJson1);
 
                 string ret1 = o["resultCode"].ToString();
                 if (ret1 != "AAAAAAA")
@@ -380,7 +380,7 @@ namespace talmenex.Km_UnionPayAll
                 strJson1 = strJson1.Replace("\\", "");
                 Km_Log.WriteLog("UnionPay", "转化格式后的串：" + strJson1, null);
 
-                JObject o = JsonConvert.DeserializeObject<JObject>(outputData.ToString());
+                JObject o = JsonConvert.DeserializeObject<JObject>(strJson1);
 
                 string ret1 = o["resultCode"].ToString();
                 if (ret1 != "AAAAAAA")
@@ -422,7 +422,7 @@ namespace talmenex.Km_UnionPayAll
             // as in the other operations.
             Dictionary<string, Object> jsonMap = new Dictionary<string, Object>();
             jsonMap.Add("sessionId", DateTime.Now.ToString("HHmmss"));
-            jsonMap.Add("transName ", strTran);
+            jsonMap.Add("transName", strTran);
 
             StringBuilder inputData = new StringBuilder(Json.ToJson(jsonMap));
             StringBuilder outputData = new StringBuilder(2024);
@@ -462,7 +462,7 @@ namespace talmenex.Km_UnionPayAll
                 strJson1 = strJson1.Replace("}\"", "}");
                 strJson1 = strJson1.Replace("\\", "");
                 Km_Log.WriteLog("UnionPay", "转化格式后的串：" + strJson1, null);
-                JObject o = JsonConvert.DeserializeObject<JObject>(outputData.ToString());
+                JObject o = JsonConvert.DeserializeObject<JObject>(strJson1);
 
                 string ret1 = o["resultCode"].ToString();
                 if (ret1 != "AAAAAAA")
