@@ -62,6 +62,11 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = frm.ReTurn;
                     return -1;
                 }
+                CHL_ID = Ini.ReadString("UNIONPAY", "CHL_ID", "");
+                merId = Ini.ReadString("UNIONPAY", "merId", "");
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                private_key = Ini.ReadString("UNIONPAY", "private_key", "");
+                AesKey = Ini.ReadString("UNIONPAY", "AesKey", "");
             }
 
             Km_UnionPaywayInfo fm = new Km_UnionPaywayInfo("W");
@@ -219,6 +224,11 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = frm.ReTurn;
                     return -1;
                 }
+                CHL_ID = Ini.ReadString("UNIONPAY", "CHL_ID", "");
+                merId = Ini.ReadString("UNIONPAY", "merId", "");
+                postUrl = Ini.ReadString("UNIONPAY", "url", "");
+                private_key = Ini.ReadString("UNIONPAY", "private_key", "");
+                AesKey = Ini.ReadString("UNIONPAY", "AesKey", "");
             }
 
             Km_UnionPayway fm0 = new Km_UnionPayway(_auo_param);
@@ -278,7 +288,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 Km_Log.WriteLog("退货 请求地址：" + postUrl, "", null);
-                string responseStr = DoPost(postUrl, xmlData, "application/xml", "application/xml");
+                string responseStr = DoPost(postUrl, enbase64, "application/xml", "application/xml");
                 Km_Log.WriteLog("UnionPay_sale 银行返回=====>：" + responseStr, "", null);
                 responseStr = AesDecrypt(responseStr, AesKey);
                 Km_Log.WriteLog("退货 返回串解密=====>：" + responseStr, "", null);
@@ -401,7 +411,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 Km_Log.WriteLog("第" + i + "次查询 请求地址：" + postUrl, "",null);
-                string responseStr = DoPost(postUrl, xmlData, "application/xml", "application/xml");
+                string responseStr = DoPost(postUrl, enbase64, "application/xml", "application/xml");
                 Km_Log.WriteLog("第" + i + "次查询 银行返回=====>：" + responseStr, "", null);
                 responseStr = AesDecrypt(responseStr, AesKey);
                 Km_Log.WriteLog("第" + i + "次查询 返回串解密=====>：" + responseStr, "", null);
@@ -497,7 +507,7 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 Km_Log.WriteLog("第" + i + "次退货查询 请求地址：" + postUrl, "", null);
-                string responseStr = DoPost(postUrl, xmlData, "application/xml", "application/xml");
+                string responseStr = DoPost(postUrl, enbase64, "application/xml", "application/xml");
                 Km_Log.WriteLog("第" + i + "次退货查询 银行返回=====>：" + responseStr, "", null);
                 responseStr = AesDecrypt(responseStr, AesKey);
                 Km_Log.WriteLog("第" + i + "次退货查询 返回串解密=====>：" + responseStr, "", null);
