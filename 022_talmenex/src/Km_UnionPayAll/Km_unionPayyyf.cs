@@ -397,6 +397,10 @@ namespace talmenex.Km_UnionPayAll
             // fresh key on the next transaction instead of signing with the old one.
             Ini.WriteString("UNIONPAY", "yyf_publickey", "");
             publickey = "";
+            agetId = "";
+            custId = "";
+            custLogin = "";
+            yyf_ip = "";
             return 1;
         }
         #endregion
