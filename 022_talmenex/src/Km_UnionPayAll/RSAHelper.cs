@@ -41,7 +41,7 @@ namespace talmenex.Km_UnionPayAll
             byte[] bytes = PayUtils.hexString2ByteArray(content);
             RsaPrivateCrtKeyParameters pri = (RsaPrivateCrtKeyParameters)PrivateKeyFactory.CreateKey(Convert.FromBase64String(privateKey));
             BigInteger contentBigint = new BigInteger(bytes);
-            BigInteger result = contentBigint.ModPow(pri.QInv, pri.Modulus);//模拟
+            BigInteger result = contentBigint.ModPow(pri.Exponent, pri.Modulus);//模拟
             return Encoding.UTF8.GetString(result.ToByteArray());
         }
     }
