@@ -320,7 +320,7 @@ namespace talmenex.Km_UnionPayAll
                 //交易成功 00
                 if (outstr.ToString().Trim().Substring(0, 2) == "00")
                 {
-                    _auo_param.CardNo = outstr.ToString().Trim().Substring(0, 19);
+                    _auo_param.CardNo = outstr.ToString().Trim().Substring(14, 19);
                     Km_Log.WriteLog("UnionPay", "银联消费成功:" +outstr);
                 }        
                 else
