@@ -98,8 +98,8 @@ namespace talmenex.Km_UnionPayAll
             string sign = CreateSign(privateKeyPath, privateKeyPassword, strsign);
             Km_Log.WriteLog("加签返回数据 ==> " + sign, "", null);
             //最终请求串
-            string httpstr = url + '?' + strsign + "&signature=" + sign;
-            Km_Log.WriteLog("消费访问地址：" + httpstr.Replace("&secret=" + secret, "&secret=***"), "", null);
+            string httpstr = url + '?' + EncodeQuery(strsign) + "&signature=" + Uri.EscapeDataString(sign);
+            Km_Log.WriteLog("消费访问地址：" + httpstr.Replace("&secret=" + Uri.EscapeDataString(secret), "&secret=***"), "", null);
 
             try
             {
@@ -236,8 +236,8 @@ namespace talmenex.Km_UnionPayAll
             string sign = CreateSign(privateKeyPath, privateKeyPassword, strsign);
             Km_Log.WriteLog("加签返回数据 ==> " + sign, "", null);
             //最终请求串
-            string httpstr = url + '?' + strsign + "&signature=" + sign;
-            Km_Log.WriteLog("退货访问地址：" + httpstr.Replace("&secret=" + secret, "&secret=***"), "", null);
+            string httpstr = url + '?' + EncodeQuery(strsign) + "&signature=" + Uri.EscapeDataString(sign);
+            Km_Log.WriteLog("退货访问地址：" + httpstr.Replace("&secret=" + Uri.EscapeDataString(secret), "&secret=***"), "", null);
 
             int count1 = 1;
             int count2 = 2;
@@ -322,7 +322,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            string searchUrl = url + "/openapi/oper";
+            string searchUrl = url;
             //定义公共参数值
             string mchtNo = Ini.ReadString("UNIONPAY", "mchtNo", "");//测试商户号
             string service;//服务名 必须 String(32) 固定值“ebapOrdQry0005”   
@@ -345,8 +345,8 @@ namespace talmenex.Km_UnionPayAll
             string sign = CreateSign(privateKeyPath, privateKeyPassword, strsign);
             Km_Log.WriteLog("第"+i+"查询加签返回数据 ==> " + sign, "", null);
             //最终请求串
-            string httpstr = searchUrl + '?' + strsign + "&signature=" + sign;
-            Km_Log.WriteLog("第"+i+"查询访问地址：" + httpstr.Replace("&secret=" + secret, "&secret=***"), "", null);
+            string httpstr = searchUrl + '?' + EncodeQuery(strsign) + "&signature=" + Uri.EscapeDataString(sign);
+            Km_Log.WriteLog("第"+i+"查询访问地址：" + httpstr.Replace("&secret=" + Uri.EscapeDataString(secret), "&secret=***"), "", null);
           
             try
             {
@@ -381,7 +381,7 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog(strerr, "", null);
 
                 _auo_param.msg = "提示:" + strerr;
-                return -1;//异常                
+                return 0;//异常，继续查询                
             }
         }
 
@@ -443,6 +443,20 @@ namespace talmenex.Km_UnionPayAll
             byte[] sign = priprovider.SignData(param, "SHA256");
 
             return Convert.ToBase64String(sign);
+        }
+
+        private static string EncodeQuery(string query)
+        {
+            string[] pairs = query.Split('&');
+            for (int k = 0; k < pairs.Length; k++)
+            {
+                int eq = pairs[k].IndexOf('=');
+                if (eq >= 0)
+                {
+                    pairs[k] = pairs[k].Substring(0, eq + 1) + Uri.EscapeDataString(pairs[k].Substring(eq + 1));
+                }
+            }
+            return string.Join("&", pairs);
         }
     }   
 
