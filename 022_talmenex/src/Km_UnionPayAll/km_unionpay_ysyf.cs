@@ -166,8 +166,8 @@ namespace talmenex.Km_UnionPayAll
                 string ClientId = Ini.ReadString("UNIONPAY", "ClientId", "");
 
                 // When any required setting is empty the cashier is asked to enter it. An empty
-                // ReTurn from the dialog means the values were supplied, and the method continues
-                // with the local values it read before the dialog opened.
+                // ReTurn from the dialog means the values were supplied, and the settings are
+                // read again after the dialog closes.
                 if (Url == "" || merchantCode == "" || terminalCode == "" || ClientId == "")
                 {
                     Km_UnionPayMsgInfo AUI_UnionPay = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str_name, str_ini, "");
@@ -177,6 +177,11 @@ namespace talmenex.Km_UnionPayAll
                         _auo_param.msg = AUI_UnionPay.ReTurn;
                         return -1;
                     }
+                    Url = Ini.ReadString("UNIONPAY", "Url", "");
+                    postUrl = Url + "/erp/bc/pay";
+                    merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
+                    terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
+                    ClientId = Ini.ReadString("UNIONPAY", "ClientId", "");
                 }
 
                 //付款码
@@ -300,8 +305,9 @@ namespace talmenex.Km_UnionPayAll
                                 return -1;
                             }
                         }
-                        // After 12 pending answers the sale is reported as failed locally, without
-                        // any further request to the gateway about that order.
+                        // After 12 pending answers a reverse is sent for that order and the sale
+                        // is reported as failed locally.
+                        ReverseOrder(_auo_param, OrderOrderId);
                         _auo_param.msg = "消费失败：消费超时60S，消费失败！";
                         return -1;
                     }
@@ -355,6 +361,11 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = AUI_UnionPay.ReTurn;
                     return -1;
                 }
+                Url = Ini.ReadString("UNIONPAY", "Url", "");
+                postUrl = Url + "/erp/bc/refund";
+                merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
+                terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
+                ClientId = Ini.ReadString("UNIONPAY", "ClientId", "");
             }
 
             //退货订单号
@@ -473,6 +484,11 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = AUI_UnionPay.ReTurn;
                     return -1;
                 }
+                Url = Ini.ReadString("UNIONPAY", "Url", "");
+                postUrl = Url + "/erp/bc/reverse";
+                merchantCode = Ini.ReadString("UNIONPAY", "merchantCode", "");
+                terminalCode = Ini.ReadString("UNIONPAY", "terminalCode", "");
+                ClientId = Ini.ReadString("UNIONPAY", "ClientId", "");
             }
 
             //撤销交易订单号
@@ -613,6 +629,26 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
         }
+        private void ReverseOrder(Km_UnionPayParm _auo_param, string originalOrderId)
+        {
+            try
+            {
+                Dictionary<string, object> dic = new Dictionary<string, object>();
+                dic.Add("merchantCode", Ini.ReadString("UNIONPAY", "merchantCode", ""));
+                dic.Add("terminalCode", Ini.ReadString("UNIONPAY", "terminalCode", ""));
+                dic.Add("originalOrderId", originalOrderId);
+                dic.Add("refundRequestId", _auo_param.CashNo + _auo_param.OperNo + DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6));
+                string message = Json.ToJson(dic);
+                string timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
+                string Authorization = GetAuthorization(Ini.ReadString("UNIONPAY", "ClientId", ""), timestamp, timestamp, message);
+                string response = Km_UnionPayysyf.Post(Ini.ReadString("UNIONPAY", "Url", "") + "/erp/bc/reverse", message, Authorization, Encoding.UTF8);
+                Km_Log.WriteLog("超时撤销 银行返回：" + response, "", null);
+            }
+            catch (Exception e)
+            {
+                Km_Log.WriteLog("超时撤销 异常:" + e.Message, "", null);
+            }
+        }
         #endregion
 
         #region bank
@@ -655,14 +691,21 @@ namespace talmenex.Km_UnionPayAll
         {
             string strResult = "";
             // Every request writes SchUseStrongCrypto under HKLM for both the native and WOW64
-            // views. This needs write access to HKLM, and a failure here throws before anything is
-            // sent.
+            // views. This needs write access to HKLM; a failure here is logged and the request is
+            // still sent.
+            try
+            {
             Microsoft.Win32.RegistryKey _HKLM = Microsoft.Win32.Registry.LocalMachine;
             Microsoft.Win32.RegistryKey key2013 = _HKLM.CreateSubKey(@"SOFTWARE\Microsoft\.NETFramework\v4.0.30319");
             key2013.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
 
             Microsoft.Win32.RegistryKey key2013_64 = _HKLM.CreateSubKey(@"SOFTWARE\Wow6432Node\Microsoft\.NETFramework\v4.0.30319");//64位系统
             key2013_64.SetValue("SchUseStrongCrypto", "00000001", Microsoft.Win32.RegistryValueKind.DWord);
+            }
+            catch (Exception rex)
+            {
+                Km_Log.WriteLog("注册表写入异常:" + rex.Message, "", null);
+            }
 
             HttpWebRequest request = null;
             request = (HttpWebRequest)WebRequest.Create(url);
