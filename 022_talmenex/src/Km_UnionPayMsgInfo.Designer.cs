@@ -336,7 +336,7 @@ namespace talmenex
             }
 
 
-            else
+            else if (cbx_Proxy.Visible || _auo_param.CardType != "JHS")
             {
                 _inift.IniWriteValue("UNIONPAY", "cbx_Proxy", "false");
             }
