@@ -118,6 +118,7 @@ namespace talmenex
                 button7.Visible = false;
                 this.Width = 168;
                 this.Height = 260;
+                return;
             }
             // The CardType comparison is case-sensitive, so only lowercase "v7" matches here.
             if (_auo_param.CardType == "v7" && _auo_param.RetType == "消费")
@@ -130,6 +131,7 @@ namespace talmenex
                 button7.Visible = false;
                 this.Width = 315;
                 this.Height = 260;
+                return;
             }
             if (_auo_param.CardType == "X6")
             {
@@ -143,6 +145,7 @@ namespace talmenex
                     button7.Visible = false;
                     this.Width = 315;
                     this.Height = 260;
+                    return;
                 }
                 else if (_auo_param.RetType == "退货")
                 {
@@ -169,8 +172,7 @@ namespace talmenex
             }
 
             // YD leaves button4 to button6 visible. It hides only button7, and button3 as well on
-            // "撤消交易". Because this block falls through, the final else still hides button3 to
-            // button5 afterwards.
+            // "撤消交易". This block returns, so the final else does not override it.
             if (_auo_param.CardType == "YD")
             {
                 if (_auo_param.RetType == "撤消交易")
@@ -187,6 +189,7 @@ namespace talmenex
                     this.Width = 315;
                     this.Height = 260;
                 }
+                return;
             }
 
             if (_auo_param.CardType == "NY")
@@ -200,6 +203,7 @@ namespace talmenex
                 button7.Visible = false;
                 this.Width = 168;
                 this.Height = 260;
+                return;
             }
 
 
@@ -225,7 +229,8 @@ namespace talmenex
                 button6.Visible = false;
                 button7.Visible = false;
                 this.Width = 168;
-                this.Height = 185;
+                this.Height = 260;
+                return;
             }
             if (_auo_param.CardType == "O2")
             {
@@ -238,6 +243,7 @@ namespace talmenex
                 button7.Visible = false;
                 this.Width = 168;
                 this.Height = 260;
+                return;
             }
             // Unlike the other checks, this one is case-insensitive. It calls ToUpper, so CardType
             // must not be null when this line is reached, or it throws NullReferenceException.
