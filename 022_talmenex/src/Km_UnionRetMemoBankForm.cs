@@ -1656,11 +1656,11 @@ namespace talmenex
                 }
 
             }
-            // For void this matches "撤销交易", while InitOpen lays out "U" void under "撤消交易". Only
-            // the spelling used here triggers these checks.
+            // For void this matches both "撤销交易" and "撤消交易", the spelling InitOpen lays out
+            // "U" void under.
             if (_auo_param.CardType == "U")
             {
-                if (_auo_param.RetType == "重打印" || _auo_param.RetType == "撤销交易")
+                if (_auo_param.RetType == "重打印" || _auo_param.RetType == "撤销交易" || _auo_param.RetType == "撤消交易")
                 {
                     if (string.IsNullOrEmpty(OrgSerialNo) || OrgSerialNo.Length == 0)
                     {
@@ -1693,11 +1693,11 @@ namespace talmenex
             }
 
             // This is the generic required check for the first box. It runs after the per-channel
-            // switch and applies to every CardType not named in the list. It does not look at
-            // Visible, so an empty box still blocks confirmation for the channels it covers. The
+            // switch and applies to every CardType not named in the list. It skips a hidden box,
+            // so only an empty visible box blocks confirmation for the channels it covers. The
             // three lists below are not identical. "K" and "L" appear here, "HT" appears only in
             // the later lists, and "L" is absent from the param2 list.
-            if (string.IsNullOrEmpty(OrgSerialNo) || OrgSerialNo.Length <= 0)
+            if (this.txt_param1.Visible && (string.IsNullOrEmpty(OrgSerialNo) || OrgSerialNo.Length <= 0))
             {
                 if (_auo_param.CardType != "U" && _auo_param.CardType != "H" && _auo_param.CardType != "H2" && _auo_param.CardType != "H5" && _auo_param.CardType != "I" && _auo_param.CardType != "J" && _auo_param.CardType != "K" && _auo_param.CardType != "L" && _auo_param.CardType != "HZR" && _auo_param.CardType != "TL5" && _auo_param.CardType != "BPC" && _auo_param.CardType != "JJ" && _auo_param.CardType != "GJ" && _auo_param.CardType != "NAP" && _auo_param.CardType != "YYF" && _auo_param.CardType != "DCJT" && _auo_param.CardType != "ZW" && _auo_param.CardType != "LZ" && _auo_param.CardType != "POL" && _auo_param.CardType != "KD" && _auo_param.CardType != "SYT" && _auo_param.CardType != "WYF" && _auo_param.CardType != "FY" && _auo_param.CardType != "GSNX" && _auo_param.CardType != "XY" && _auo_param.CardType != "NSH2" && _auo_param.CardType != "SXNX" && _auo_param.CardType != "HB3" && _auo_param.CardType != "FD" && _auo_param.CardType != "HRF" && _auo_param.CardType != "BCY" && _auo_param.CardType != "DLX" && _auo_param.CardType != "ZFY" && _auo_param.CardType != "SGE")
                 {
@@ -1733,7 +1733,7 @@ namespace talmenex
             // This is the generic required check for the second box. It uses the same idea as the
             // param1 check but has its own exclusion list, so adding a channel means editing all
             // three lists.
-            if (string.IsNullOrEmpty(OrgAuthId) || OrgAuthId.Trim().Length <= 0)
+            if (this.txt_param2.Visible && (string.IsNullOrEmpty(OrgAuthId) || OrgAuthId.Trim().Length <= 0))
             {
                 if (_auo_param.CardType != "U" && _auo_param.CardType != "H" && _auo_param.CardType != "H2" && _auo_param.CardType != "H5" && _auo_param.CardType != "I" && _auo_param.CardType != "J" && _auo_param.CardType != "HT" && _auo_param.CardType != "HZR" && _auo_param.CardType != "TL5" && _auo_param.CardType != "BPC" && _auo_param.CardType != "JJ" && _auo_param.CardType != "GJ" && _auo_param.CardType != "NAP" && _auo_param.CardType != "YYF" && _auo_param.CardType != "DCJT" && _auo_param.CardType != "ZW" && _auo_param.CardType != "LZ" && _auo_param.CardType != "POL" && _auo_param.CardType != "KD" && _auo_param.CardType != "SYT" && _auo_param.CardType != "WYF" && _auo_param.CardType != "FY" && _auo_param.CardType != "GSNX" && _auo_param.CardType != "XY" && _auo_param.CardType != "NSH2" && _auo_param.CardType != "SXNX" && _auo_param.CardType != "HB3" && _auo_param.CardType != "FD" && _auo_param.CardType != "HRF" && _auo_param.CardType != "BCY" && _auo_param.CardType != "DLX" && _auo_param.CardType != "ZFY" && _auo_param.CardType != "SGE")
                 {
@@ -1742,9 +1742,9 @@ namespace talmenex
                     return;
                 }
             }
-            // This is the generic required check for the third box. Channels that hide param3 in
-            // InitOpen but are not listed here still need a non-empty value in it.
-            if (string.IsNullOrEmpty(OrgReferNo) || OrgReferNo.Trim().Length <= 0)
+            // This is the generic required check for the third box. A hidden param3 is skipped,
+            // so only channels that show it and are not listed here need a non-empty value in it.
+            if (this.txt_param3.Visible && (string.IsNullOrEmpty(OrgReferNo) || OrgReferNo.Trim().Length <= 0))
             {
                 if (_auo_param.CardType != "U" && _auo_param.CardType != "H" && _auo_param.CardType != "H2" && _auo_param.CardType != "H5" && _auo_param.CardType != "I" && _auo_param.CardType != "J" && _auo_param.CardType != "L" && _auo_param.CardType != "HT" && _auo_param.CardType != "HZR" && _auo_param.CardType != "TL5" && _auo_param.CardType != "BPC" && _auo_param.CardType != "JJ" && _auo_param.CardType != "GJ" && _auo_param.CardType != "NAP" && _auo_param.CardType != "YYF" && _auo_param.CardType != "DCJT" && _auo_param.CardType != "ZW" && _auo_param.CardType != "LZ" && _auo_param.CardType != "POL" && _auo_param.CardType != "KD" && _auo_param.CardType != "SYT" && _auo_param.CardType != "WYF" && _auo_param.CardType != "FY" && _auo_param.CardType != "GSNX" && _auo_param.CardType != "XY" && _auo_param.CardType != "NSH2" && _auo_param.CardType != "SXNX" && _auo_param.CardType != "HB3" && _auo_param.CardType != "FD" && _auo_param.CardType != "HRF" && _auo_param.CardType != "BCY" && _auo_param.CardType != "DLX" && _auo_param.CardType != "ZFY" && _auo_param.CardType != "SGE")
                 {
