@@ -707,14 +707,14 @@ namespace MireLio.BLL.Shop {
                                  and a.ParentId is null ";
             if (op.GrantItemClsFlag != "1") {
                 // Flag "1" means no restriction by class. Otherwise the item's class must start
-                // with one of the operator's granted class ids. OperatorId is embedded without
-                // quotes here.
+                // with one of the operator's granted class ids. OperatorId is embedded as a quoted
+                // literal here.
                 filter += string.Format(@" and a.ItemClsId IN (SELECT DISTINCT ItemCls.Id FROM dbo.OperatorItemClsGrant 
 										LEFT JOIN dbo.ItemCls ON RTRIM(ItemCls.Id) LIKE RTRIM(OperatorItemClsGrant.ItemClsId) + '%'
-										WHERE OperatorItemClsGrant.OperId={0}) ", op.OperatorId);
+										WHERE OperatorItemClsGrant.OperId='{0}') ", SqlStr(op.OperatorId));
             }
             if (op.GrantSupplierFlag != "1") {
-                filter += string.Format(@" and (a.SupplierId IN (SELECT SupplierId FROM dbo.OperatorSupplierGrant WHERE OperId = {0}) or exists(select 1 from ItemSup where ItemId=a.Id and ItemSup.SupplierId IN (SELECT SupplierId FROM dbo.OperatorSupplierGrant WHERE OperId = {0}))) ", op.OperatorId);
+                filter += string.Format(@" and (a.SupplierId IN (SELECT SupplierId FROM dbo.OperatorSupplierGrant WHERE OperId = '{0}') or exists(select 1 from ItemSup where ItemId=a.Id and ItemSup.SupplierId IN (SELECT SupplierId FROM dbo.OperatorSupplierGrant WHERE OperId = '{0}'))) ", SqlStr(op.OperatorId));
             }
             // If the branch's manage scope has no entries, every item passes. Otherwise only items
             // in that scope pass.
