@@ -701,8 +701,8 @@ namespace MireLio.BLL.Shop
         }
 
         /// <summary>
-        /// Each refund row gets its own transaction. A failing row is rolled back and the loop
-        /// moves on, and nothing is ever added to the returned list.
+        /// Each refund row gets its own transaction. A failing row is rolled back and added to the
+        /// returned list, and the loop moves on.
         /// </summary>
         public static List<EvtatixRefundQuestionEntity> InsertEvtatixRefundQuestionEntity(List<EvtatixRefundQuestionEntity> list)
         {
@@ -725,6 +725,7 @@ namespace MireLio.BLL.Shop
                 }
                 catch (Exception)
                 {
+                    fail.Add(item);
                     CityDb("").RollBackTrans();
                 }
             }
