@@ -131,8 +131,9 @@ namespace MireLio.BLL.Shop
             try
             {
                 string strSql = @"select VipPhoto from VipPhoto where VipId = " + SqlUtil.GetSQLValue(vipId);
-                IDataReader idr = CityDb("").GetReader(strSql);
-                // Returns the first photo found and leaves the reader open; null means the member
+                using (IDataReader idr = CityDb("").GetReader(strSql))
+                {
+                // Returns the first photo found and closes the reader; null means the member
                 // has no photo row.
                 while (idr.Read())
                 {
@@ -140,6 +141,7 @@ namespace MireLio.BLL.Shop
                     return (byte[])idr["VipPhoto"];
                 }
                 return null;
+                }
             }
             catch (Exception ex)
             {
