@@ -187,7 +187,7 @@ namespace MireLio.BLL.Shop
             CityDb("").AddFloatP("ReturnPayAmt", returnPayAmt);            
             CityDb("").AddStrP("OperId", operId);
             CityDb("").AddStrP("OperBranchId", operBranchId);
-            CityDb("").AddStrP("OperDate", DateTime.Now.ToString("yyyy-MM-dd mm:ss"));
+            CityDb("").AddStrP("OperDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             // Type and OperType are fixed codes that the upload procedure expects for this
             // operation.
             CityDb("").AddStrP("Type", "6");
@@ -271,7 +271,7 @@ namespace MireLio.BLL.Shop
         {
             bool flag = false;
             string sql = @"
-IF EXISTS (SELECT 1 FROM VipPhotoTracing WHERE VipId=@Id)
+IF EXISTS (SELECT 1 FROM VipPhoto WHERE VipId=@Id)
 BEGIN
     update VipPhoto set VipPhoto=@VipPhoto where VipId=@Id
 END
