@@ -334,9 +334,9 @@ namespace MireLio.BLL.Shop
             try
             {
                 string strsql = @"select a.VoucherId, a.Id,CAST(a.OrderAmt as numeric(12, 2)) as OrderAmt,Status,case when Status='0' then '未送货' when Status='1' then '送货中' when Status='2' then '取消送货' when Status='3' then '已送货' else '退订' end as StatusName,convert(char(16), a.OperDate, 120) as OperDate from DeliveryNote a where a.OrderAmt>0 and a.VoucherId="
-                                    + SqlUtil.GetSQLValue(SheetId) + @"   and a.BranchId in (" + SqlUtil.GetSQLValue(branchs) + ")"
+                                    + SqlUtil.GetSQLValue(SheetId) + @"   and a.BranchId in (" + ToSqlInList(branchs) + ")"
                                     + " union select b.VoucherId,b.Id,CAST(b.OrderAmt as numeric(12, 2)) as OrderAmt,State as Status,case when State='0' then '未提货' when State='1' then '已提货' else '退订' end as StatusName,convert(char(16), b.OperDate, 120) as OperDate from RetailIndent b where b.OrderAmt>0 and b.VoucherId="
-                                    + SqlUtil.GetSQLValue(SheetId) + " and b.BranchId in (" + SqlUtil.GetSQLValue(branchs) + ")";
+                                    + SqlUtil.GetSQLValue(SheetId) + " and b.BranchId in (" + ToSqlInList(branchs) + ")";
 
                 dt = CityDb().GetTable(strsql);
             }
