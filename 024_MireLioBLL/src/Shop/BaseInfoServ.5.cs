@@ -162,6 +162,9 @@ namespace MireLio.BLL.Shop
                 string sql2 = string.Format(" delete from StocktakingEntry where SheetId='{0}'", EscapeSqlLiteral(stockTaking.Id));
                 CityDb("").Exec(sql2);
 
+                string sql3 = string.Format(" delete from CSItemSheetEntry where SheetType='PD' and SheetId='{0}'", EscapeSqlLiteral(stockTaking.Id));
+                CityDb("").Exec(sql3);
+
                 //2.保存单据
 
                 string sqlMaster = " ";
@@ -267,6 +270,9 @@ namespace MireLio.BLL.Shop
             {
                 //保存单据明细
                 #region 保存明细
+                string sql3 = string.Format(" delete from CSItemSheetEntry where SheetType='TB' and SheetId='{0}'", EscapeSqlLiteral(briefStockTaking.Id));
+                CityDb("").Exec(sql3);
+
                 string sql2 = string.Format(" delete from BriefStocktakingEntry where SheetId='{0}'", EscapeSqlLiteral(briefStockTaking.Id));
 
                 CityDb("").Exec(sql2);
