@@ -542,7 +542,7 @@ namespace MireLio.BLL.Shop
                         AND EffectFlag ='1'
                         AND DateDiff(dd,getdate() ,ValidityDate) >= 0 
                         AND BranchId IN ('{0}')
-                        AND E_C.ItemId = '{1}'", selectParam["BranchId"], selectParam["Id"]);
+                        AND E_C.ItemId = '{1}'", SqlText(selectParam["BranchId"]), SqlText(selectParam["Id"]));
             int count = BaseUtil.VarToInt(CityDb().GetScalar(sql));
             return count > 0 ? true : false;
         }
@@ -648,6 +648,7 @@ namespace MireLio.BLL.Shop
                                                   ELSE
                                                   BEGIN  
                                                         exec dbo.Dm_Pr_Get_Item_DeliveryPrice 'DI','{4}','{6}','{2}',@ActualPrice out
+                                                        set @ActualPrice = ISNULL(@ActualPrice,0)
                                                   END
                                                   select @UnitId = item.DeliveryUnit,
                                                          @DeliveryUnitFactor = (case when {8}>0 then {8} else item.DeliveryUnitFactor end),
