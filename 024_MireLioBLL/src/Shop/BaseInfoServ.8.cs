@@ -171,6 +171,7 @@ namespace MireLio.BLL.Shop
                                                 from dbo.Item  
                                                 where item.Id='{2}'
                                                 
+                                                set @EnquiryQty = 0
                                                 select @EnquiryQty = EnquiryQty from #EnquiryRequestEntry where ItemId = '{2}'
    
                                                 set @Amounts = @Amounts + @Amount 
@@ -463,7 +464,7 @@ namespace MireLio.BLL.Shop
                                                     ,ISNUll(ItemBarcodeUnitBranch.VipPrice5,ItemBarcodeUnit.VipPrice5),'{8}' 
                                                     ,'{10}'
                                                 from ItemBarcodeUnit
-                                           Left join ItemBarcodeUnitBranch ON ItemBarcodeUnit.ItemId=ItemBarcodeUnitBranch.ItemId and ItemBarcodeUnit.Barcode=ItemBarcodeUnitBranch.ItemId
+                                           Left join ItemBarcodeUnitBranch ON ItemBarcodeUnit.ItemId=ItemBarcodeUnitBranch.ItemId and ItemBarcodeUnit.Barcode=ItemBarcodeUnitBranch.Barcode
                                                  AND ItemBarcodeUnitBranch.BranchId='{9}'
                                                where ItemBarcodeUnit.ItemId='{2}'  and  ItemBarcodeUnit.Barcode='{10}'"
                                                 , EscapeSqlText(priceAdjust.Id), sequence, EscapeSqlText(itemBranchEntity.ItemId), EscapeSqlText(itemBranchEntity.RetailPrice), EscapeSqlText(itemBranchEntity.VipPrice), EscapeSqlText(itemBranchEntity.VipPrice2)
