@@ -993,29 +993,35 @@ namespace MireLio.BLL.Shop
 
                         LogProvider.WriterLog(typeof(ShopSheetServ), "走完短信流程了", entity.Id, "走完短信流程了", "");
                     }
-                    // The ClsType "5" message for any member sheet is not wrapped in its own try
-                    // block. If it throws, the SqlException handler below rolls back even though
-                    // the sheet is already committed.
+                    // The ClsType "5" message for any member sheet runs after commit. A failure
+                    // is logged and does not undo the stored sheet.
                     if (!string.IsNullOrEmpty(entity.VipId))
                     {
-                        //会员中心一线会员生日消费提醒消费方式（发送生日提醒）
-                        CityDb("").ClearParameters();
-                        CityDb("").AddStrP("@SheetId", entity.Id);
-                        CityDb("").AddStrP("@ClsType", "5"); //传参数"5"发送消费通知
-                        CityDb("").ExecByOracle("Sms_Pr_AutoSendMessage");
+                        try
+                        {
+                            //会员中心一线会员生日消费提醒消费方式（发送生日提醒）
+                            CityDb("").ClearParameters();
+                            CityDb("").AddStrP("@SheetId", entity.Id);
+                            CityDb("").AddStrP("@ClsType", "5"); //传参数"5"发送消费通知
+                            CityDb("").ExecByOracle("Sms_Pr_AutoSendMessage");
+                        }
+                        catch (Exception ex)
+                        {
+                            LogProvider.WriterLog(typeof(ShopSheetServ), "InsertRetailPayInfo", "", ex.Message, ex.StackTrace);
+                        }
                     }
                 }
                 catch (SqlException ex)
                 {
                     CityDb("").RollBackTrans();
                     // If a row with the same UniquenessStr already exists, this upload is a resend
-                    // of a stored sheet. The method returns the list at once, and any sheets after
-                    // it in the list are not processed.
+                    // of a stored sheet. That sheet is skipped, and the sheets after it in the
+                    // list are still processed.
                     string sqlTmp = string.Format("select count(*) from Retail where UniquenessStr = '{0}'", EscapeSql(entity.UniquenessStr));
                     //重覆上传
                     if (BaseUtil.VarToInt(CityDb("").GetScalar(sqlTmp)) > 0)
                     {
-                        return list;
+                        continue;
                     }
                     else//单号重复上传
                     {
@@ -1065,6 +1071,11 @@ namespace MireLio.BLL.Shop
                             throw new Exception("单据上传异常，" + list.First().Id + " 原因：" + ex.Message, ex);
                         }
                     }
+                }
+                catch (Exception)
+                {
+                    CityDb("").RollBackTrans();
+                    throw;
                 }
             }
             return list;
@@ -1553,7 +1564,6 @@ namespace MireLio.BLL.Shop
                         CityDb("").AddStrP("ItemId", "");
                         CityDb("").AddStrP("UseCounter", "");
                         CityDb("").AddStrP("DutyTime", entity.DutyTime.ToString("yyyy-MM-dd"));
-                        CityDb("").AddStrP("BranchId", BaseUtil.VarToStr(entity.BranchId));
                         CityDb("").AddStrP("VipClsId", cards);
                         CityDb("").AddStrP("OpenId",openId);
                         CityDb("").AddStrP("SendVipMessageMemo", "");
@@ -3058,7 +3068,7 @@ namespace MireLio.BLL.Shop
                         entryEntity.Sequence = BaseUtil.VarToInt(readerRetailEntry["Sequence"]); 
                         entryEntity.ItemId =  BaseUtil.VarToStr(readerRetailEntry["ItemId"]); 
                         entryEntity.Barcode = BaseUtil.VarToStr(readerRetailEntry["BarCode"]);
-                        entryEntity.ActualQty = (double)BaseUtil.VarToInt(readerRetailEntry["ActualQty"]);
+                        entryEntity.ActualQty = BaseUtil.VarToFloat(readerRetailEntry["ActualQty"]);
                         entryEntity.OriginalPrice = BaseUtil.VarToFloat(readerRetailEntry["OriginalPrice"]); 
                         entryEntity.ActualPrice = BaseUtil.VarToFloat(readerRetailEntry["ActualPrice"]);
                         entryEntity.SubAmt = BaseUtil.VarToFloat(readerRetailEntry["SubAmt"]); 
