@@ -31,11 +31,11 @@ namespace Factoty_PayUnionPay
         private static string[] inParas_YL = { "Pos_Id,0,8", "OperNo,9,6", "TranType,16,2", "TranAmt,19,12", "OrgDate,32,8", "OrgTraceNo,41,6", "OrgReferNo,48,12", "InputMode,61,1", "LrcData,63,3", "AppendData,67,300" };
         /// <summary>
         /// GetParaInfo reads these through Substring(start, width), so here the start column does
-        /// matter. The decoded reply must reach at least the largest start plus width (108 + 500 =
-        /// 608 for AppendData), or Substring throws. Names are matched exactly, so a lookup name
+        /// matter. The decoded reply must reach at least the largest start plus width (163 + 500 =
+        /// 663 for AppendData), or Substring throws. Names are matched exactly, so a lookup name
         /// must appear here character for character.
         /// </summary>
-        private static string[] outParas_YL = { "RespCode,0,2", "BankId,3,4", "CardNo,8,20", "TraceNo,29,6", "TranAmt,36,12", "RespName,48,40", "MerchanId,35,15", "TerminalId,51,8", "BatchNo,60,6", "Tran_rrn,67,12", "TranDate,80,4", "TranTimne,85,6", "AuthNo,92,6", "SettleDate,99,4", "LrcDate,104,3", "AppendData,108,500" };
+        private static string[] outParas_YL = { "RespCode,0,2", "BankId,3,4", "CardNo,8,20", "TraceNo,29,6", "TranAmt,36,12", "RespName,49,40", "MerchanId,90,15", "TerminalId,106,8", "BatchNo,115,6", "Tran_rrn,122,12", "TranDate,135,4", "TranTimne,140,6", "AuthNo,147,6", "SettleDate,154,4", "LrcDate,159,3", "AppendData,163,500" };
         /// <summary>
         /// Same layout rule as inParas_YL. QRCodeInfo is inserted at 63 with width 30, which moves
         /// LrcData to 94 and AppendData to 98. The full request is 399 characters.
@@ -45,7 +45,7 @@ namespace Factoty_PayUnionPay
         /// GetParaInfo uses these offsets as written, and the first entry with a matching name
         /// wins.
         /// </summary>
-        private static string[] outParas_SM = { "RespCode,0,2", "TraceNo,3,6", "TranAmt,10,12", "RespName,23,40", "MerchanId,64,15", "TerminalId,80,8", "BatchNo,83,6", "Tran_rrn,90,12", "TranDate,103,4", "TranTimne,108,6", "QRRespInfo,115,100", "LrcData,104,3", "AppendData,108,500" };
+        private static string[] outParas_SM = { "RespCode,0,2", "TraceNo,3,6", "TranAmt,10,12", "RespName,23,40", "MerchanId,64,15", "TerminalId,80,8", "BatchNo,89,6", "Tran_rrn,96,12", "TranDate,109,4", "TranTimne,114,6", "QRRespInfo,121,100", "LrcData,222,3", "AppendData,226,500" };
 
         /// <summary>
         /// 商通软POS(安徽银行)
@@ -238,7 +238,7 @@ namespace Factoty_PayUnionPay
                 // This compares the unrounded fen value, so with a ceiling of 1250, "12.504"
                 // (1250.4) is refused here even though it rounds to 1250. The message shows the
                 // ceiling in yuan.
-                if (Convert.ToDouble(NowMoneyMoney) * 100 > AllRefundMoney)
+                if (Convert.ToDecimal(Convert.ToDouble(NowMoneyMoney)) * 100 > Convert.ToDecimal(AllRefundMoney))
                 {
                     OtherPayResult.Msg = "退款金额最多为" + (AllRefundMoney / 100).ToString() + "元...";
                     return OtherPayResult;
@@ -468,7 +468,7 @@ namespace Factoty_PayUnionPay
                         // Each chunk must be a complete Response document on its own. DESerializer
                         // returns null when parsing fails.
                         Response response = XMLSerialize.DESerializer<Response>(msgg);
-                        if (response.retcode == "0000")
+                        if (response != null && response.retcode == "0000")
                         {
                             string strstatus = response.orderstatus;
                             // Status codes 1 to 6 are turned into text; any other code is appended
