@@ -127,8 +127,8 @@ namespace Factoty_PayUnionPay.YLSWT
                 model.memo = "UnionPay_YLSWT";//交易备注
                 model.rrn = retRrn;//检索参考号
                 model.voucher = voucher;
-                // The refund record built above is never assigned to result.Data, so the caller
-                // receives only the status.
+                // The refund record built above is assigned to result.Data for the caller.
+                result.Data = model;
                 result.Status = "2";
                 Log.WriteLog("UnionPay_YLSWT", "订单退款完成：" + voucher);
             }
