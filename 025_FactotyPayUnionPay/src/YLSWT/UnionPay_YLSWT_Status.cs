@@ -52,7 +52,7 @@ namespace Factoty_PayUnionPay.YLSWT
                     Log.WriteLog("UnionPay_YLSWT", "分账查询接口开始");
                     var responseQuery = httpClient.PostAsync(url, content).Result;
                     // This call does not use EnsureSuccessStatusCode. A non-2xx reply returns
-                    // status "0" with no message.
+                    // status "0" with the HTTP status code in the message.
                     if (responseQuery.IsSuccessStatusCode)
                     {
                         var responseStr = responseQuery.Content.ReadAsStringAsync().Result;
@@ -72,6 +72,10 @@ namespace Factoty_PayUnionPay.YLSWT
                             Log.WriteLog("UnionPay_YLSWT", "分账查询接口失败:" + responseStr);
                             throw new Exception(errInfo);
                         }
+                    }
+                    else
+                    {
+                        throw new Exception("分账查询接口失败:HTTP " + (int)responseQuery.StatusCode);
                     }
                 }
                 #endregion
