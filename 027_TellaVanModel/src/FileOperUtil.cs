@@ -124,8 +124,8 @@ namespace TellaVan.Model
 
             ///解析出连接字符串开始位置到第一个分号的子字符串，也就是provider=sqloledb这种字符串
             int idx= connectionString.ToLower().Replace(" ", "").IndexOf("provider=");            
-            int idx2 = connectionString.IndexOf(';', idx);
-            string str1 = (0==idx)?"":connectionString.Substring(0, idx);
+            int idx2 = (idx < 0) ? -1 : connectionString.IndexOf(';', idx);
+            string str1 = (0==idx)?"":((idx < 0) ? connectionString : connectionString.Substring(0, idx));
             string str2 = (-1 == idx2) ? "" : connectionString.Substring(idx2 + 1);
 
             //解析pwd或password子字符串
