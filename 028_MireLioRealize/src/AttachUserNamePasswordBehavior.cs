@@ -35,6 +35,7 @@ namespace MireLio.Realize
         public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
         {
             string isLogin = GetHeaderValue("IsLogin");
+            string loginFlag = "0";
             if (isLogin == "0")
             {
                 loginFlag = "0";
@@ -72,13 +73,14 @@ namespace MireLio.Realize
                 {
                     throw new Exception("身份验证错误。");
                 }
+                loginFlag = "1";
             }
-            return null;
+            return loginFlag;
         }
 
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
-            MessageHeader head = MessageHeader.CreateHeader("loginFlag", "http://tempuri.org", loginFlag, false, "");
+            MessageHeader head = MessageHeader.CreateHeader("loginFlag", "http://tempuri.org", (correlationState as string) ?? loginFlag, false, "");
             reply.Headers.Add(head);
         }
 
