@@ -74,7 +74,7 @@ namespace MireLio.Realize
                 _FactoryCache[key] = new WCFChannelFactory<TService>(key);
             }
             //通道的缓存未存在，或已被释放
-            if (!ChannelCache.ContainsKey(key) || ChannelCache[key].State == CommunicationState.Faulted)
+            if (!ChannelCache.ContainsKey(key) || ChannelCache[key].State == CommunicationState.Faulted || ChannelCache[key].State == CommunicationState.Closed || ChannelCache[key].State == CommunicationState.Closing)
             {
                 ChannelCache[key] = (FactoryCache[key] as ChannelFactory<TService>).CreateChannel() as IClientChannel;
             }
