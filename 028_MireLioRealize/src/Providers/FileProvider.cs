@@ -43,8 +43,8 @@ namespace MireLio.Realize.Providers
                    )
                 {
                     // POS setup packages are preferred, and upgrade-tool packages are only used
-                    // when no POS package exists. The name sort is by string, so "V2.9" ranks
-                    // above "V2.10".
+                    // when no POS package exists. Packages are ordered by their parsed version
+                    // number, so "V2.10" ranks above "V2.9".
                     list = new List<string>(Directory.GetFiles(si.UpgradeFoder, "KMShopOnLine_Setup_V*.zip", SearchOption.TopDirectoryOnly));
                     if (!list.Any())
                     {
@@ -54,7 +54,7 @@ namespace MireLio.Realize.Providers
                     {
                         // Only the single highest-named file is kept, so Files always holds either
                         // one path or none.
-                        string upgradeZip = list.OrderByDescending(c => c.ToString()).First();
+                        string upgradeZip = list.OrderByDescending(c => GetPackVersion(c)).ThenByDescending(c => c.ToString()).First();
                         list.Clear();
                         list.Add(upgradeZip);
 
@@ -197,6 +197,20 @@ namespace MireLio.Realize.Providers
             return file;
         }
 
+        private static Version GetPackVersion(string fileName)
+        {
+            string name = Path.GetFileNameWithoutExtension(fileName ?? string.Empty);
+            int start = name.IndexOf("_Setup_V");
+            if (start < 0)
+                return new Version(0, 0);
+            string v = name.Substring(start + 8);
+            int cut = v.IndexOf("[");
+            if (cut >= 0)
+                v = v.Substring(0, cut);
+            Version result;
+            return Version.TryParse(v, out result) ? result : new Version(0, 0);
+        }
+
         private static bool IsUnderFolder(string path, string folder)
         {
             if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(folder))
@@ -244,7 +258,7 @@ namespace MireLio.Realize.Providers
                 }
                 if (positiveVersionFiles.Length > 0)
                 {
-                    positiveVersionFiles = positiveVersionFiles.OrderByDescending(c => c.Name).ToArray();
+                    positiveVersionFiles = positiveVersionFiles.OrderByDescending(c => GetPackVersion(c.Name)).ThenByDescending(c => c.Name).ToArray();
 
                     //直接取新版本号，backupVersion是新版本名称
                     string backupVersion = positiveVersionFiles[0].Name.Split('_')[2];
