@@ -80,7 +80,7 @@ namespace MireLio.Realize.ShopService
                 string localMac = getMacAddr();
                 // The head-office fallback only applies when the caller's MAC matches this
                 // server's own adapter. Any other unknown MAC gets an empty CustomInfo element.
-                if (localMac == macAddr)
+                if (!string.IsNullOrEmpty(localMac) && localMac == macAddr)
                 {
                     DataTable dtHead = new DataTable();
                     dtHead = BaseInfoServ.getheadCustomInfo();
