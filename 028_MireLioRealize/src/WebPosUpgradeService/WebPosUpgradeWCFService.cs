@@ -200,7 +200,10 @@ namespace MireLio.Realize.WebPosUpgradeService
         /// <param name="filePath"></param>
         public void DelFile(string filePath)
         {
-            if (File.Exists(filePath))
+            Guid packageId;
+            if (File.Exists(filePath)
+                && string.Equals(Path.GetExtension(filePath), ".zip", StringComparison.OrdinalIgnoreCase)
+                && Guid.TryParseExact(Path.GetFileNameWithoutExtension(filePath), "D", out packageId))
             {
                 File.Delete(filePath);
             }
