@@ -77,13 +77,13 @@ namespace CalculateWeightScale
             }
             else
             {
-                // Only the segment after the last carriage return is used; if the reply ends with
-                // "\r" this segment is empty and Substring throws.
-                string[] abc_temp = ab.Split('\r');
-                string weigh = abc_temp[abc_temp.Length - 1];
+                // Only the segment after the last carriage return is used; trailing carriage
+                // returns are dropped first.
+                string[] abc_temp = ab.TrimEnd('\r').Split('\r');
+                string weigh = abc_temp[abc_temp.Length - 1].PadLeft(4, '0');
                 Log.WriteLog("AcsAB", "返回重量：" + weigh, null);
-                // The last three digits become decimals, e.g. "12345" gives "12.345"; fewer than
-                // three characters throws.
+                // The last three digits become decimals, e.g. "12345" gives "12.345"; short
+                // values are zero-padded first.
                 string weigh_part1 = weigh.Substring(0, weigh.Length - 3);
                 string weigh_part2 = weigh.Substring(weigh_part1.Length, 3);
                 weigh = weigh_part1 + "." + weigh_part2;//将整数形式的重量转为带三位小数的重量
