@@ -213,9 +213,10 @@ namespace CalculateWeightScale
         {
             try
             {
-                // A new SerialPort object is created on every call, even when a port is already
-                // open. The IsOpened check below then decides whether this new object is opened.
-                SerialPortCurrentInstance = new SerialPort(PortName, 57600, MyParity, DataBits, StopBits);
+                // A new SerialPort object is created only when no port is already open. The
+                // IsOpened check below then decides whether the object is opened.
+                if (SerialPortCurrentInstance == null || SerialPortCurrentInstance.IsOpen == false)
+                    SerialPortCurrentInstance = new SerialPort(PortName, 57600, MyParity, DataBits, StopBits);
                 if (IsOpened == false ||
                    SerialPortCurrentInstance.IsOpen == false)
                 {
@@ -322,7 +323,7 @@ namespace CalculateWeightScale
 
         /// <summary>
         /// Opens COM2 fixed at 9600 8N1 just for this print job and closes it at the end. The port
-        /// stays open if the XML fails to load or a Write throws.
+        /// is closed even if the XML fails to load or a Write throws.
         /// </summary>
         public override void Print(Dictionary<string, string> printParams)
         {
@@ -333,6 +334,8 @@ namespace CalculateWeightScale
             SerialPortPrint.DataBits = 8;
             SerialPortPrint.StopBits = StopBits.One;
             SerialPortPrint.Open();
+            try
+            {
             // GB2312 is set so that Chinese label text is written as double-byte characters.
             SerialPortPrint.Encoding = Encoding.GetEncoding("GB2312");
             int charWidth = int.Parse(printParams["charWidth"].ToString());
@@ -376,7 +379,11 @@ namespace CalculateWeightScale
             // The trailing spaces feed the last label out past the print head.
             SerialPortPrint.Write(new string(' ', charWidth));
             SerialPortPrint.Write(new string(' ', charWidth));
-            SerialPortPrint.Close();
+            }
+            finally
+            {
+                SerialPortPrint.Close();
+            }
         }
         /// <summary>
         /// Frame parser. Bytes are added to the queue one at a time, and a frame is handled only
