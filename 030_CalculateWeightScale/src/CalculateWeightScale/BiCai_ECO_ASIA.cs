@@ -278,10 +278,9 @@ namespace CalculateWeightScale
         /// </summary>
         public void SendCmdToScale()
         {
-            // The tare is sent as digits with the decimal point removed, padded to 5 places. The
-            // result depends on how decimal.ToString formats it, for example 1.5 becomes "00015"
-            // but 1.500 becomes "01500".
-            string value = "eco" + Convert.ToInt32(tareWeight.ToString().Replace(".", "")).ToString("D5");
+            // The tare is sent in grams (three decimal places of kg), padded to 5 places, for
+            // example 1.5 and 1.500 both become "01500".
+            string value = "eco" + Convert.ToInt32(tareWeight * 1000).ToString("D5");
             try
             {
                 if (IsOpened == true)
