@@ -151,12 +151,14 @@ namespace CalculateWeightScale
                 //状态标识
                 WeightOut = 0;
                 IsZero = false;
+                IsStable = false;
+                IsBelowLoad = false;
+                IsOverLoad = false;
                 if (resCode == 0) //0 为成功
                 {
                     WeightOut = Convert.ToDecimal(curWeight);
-                    // State 4 means stable in the library, yet IsStable is set true for every
-                    // state except 4. This gives the opposite of the library's meaning.
-                    IsStable = !(state == 4);
+                    // State 4 means stable in the library, so IsStable is set true only for state 4.
+                    IsStable = state == 4;
                     IsZero = state == 3;
                     IsBelowLoad = (state == 2);
                     IsOverLoad = state == 5;
@@ -223,12 +225,11 @@ namespace CalculateWeightScale
                     PrintText(labelValue, 8);
                 }
             }
-            // Mode 0 feeds the paper forward. When Print_Cut is "1", mode 0 is sent a second time,
-            // which is a second feed and not a cut (mode 1).
+            // Mode 0 feeds the paper forward. When Print_Cut is "1", mode 1 is sent to cut the paper.
             BeginPrint(0);
             if (Print_Cut == "1")
             {
-                BeginPrint(0);
+                BeginPrint(1);
             }
 
         }
