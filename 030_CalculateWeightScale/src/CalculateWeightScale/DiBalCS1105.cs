@@ -140,8 +140,8 @@ namespace CalculateWeightScale
 
         /// <summary>
         /// Sends one command and returns whatever bytes are available after the first byte arrives.
-        /// A reply split across packets comes back truncated, and if nothing ever arrives the wait
-        /// below never ends.
+        /// A reply split across packets comes back truncated, and if nothing arrives within three
+        /// seconds or the connection drops, an empty string is returned.
         /// </summary>
         public string SendMessage(string Message)
         {
@@ -152,12 +152,9 @@ namespace CalculateWeightScale
                 if (WorkingSocket != null && WorkingSocket.Connected)
                 {
                     WorkingSocket.Send(Encoding.Default.GetBytes(Message));
-                    // Busy-waits in 1 ms steps with no timeout; the socket read timeout does not
-                    // apply because Receive is only called once data is present.
-                    while (WorkingSocket.Available == 0)
-                    {
-                        Thread.Sleep(1);
-                    }
+                    // Waits up to three seconds for the reply; after a timeout or a dropped
+                    // connection nothing is available and an empty string is returned.
+                    WorkingSocket.Poll(3000000, SelectMode.SelectRead);
                     Byte[] pByteReceive = new Byte[WorkingSocket.Available];
                     WorkingSocket.Receive(pByteReceive);
                     str_return = Encoding.Default.GetString(pByteReceive);
@@ -421,8 +418,7 @@ namespace CalculateWeightScale
 
         /// <summary>
         /// Reads "ele" elements from the XML layout and sends printBuilder through PrintAction.
-        /// PrintHelp.FormatStr's results are never appended to printBuilder, so the text sent is
-        /// empty.
+        /// PrintHelp.FormatStr's results are appended to printBuilder.
         /// </summary>
         public override void Print(Dictionary<string, string> printParams)
         {
@@ -447,7 +443,7 @@ namespace CalculateWeightScale
                     switch (row)
                     {
                         case "br":
-                            PrintHelp.FormatStr(" ", "left", 56, 0, true);
+                            printBuilder.Append(PrintHelp.FormatStr(" ", "left", 56, 0, true));
                             break;
                         // QR code rows produce no output on this scale.
                         case "QRCode":
@@ -458,7 +454,7 @@ namespace CalculateWeightScale
                     }
                     if (str != "")
                     {
-                        PrintHelp.FormatStr(str, "left", 56, 0, true);
+                        printBuilder.Append(PrintHelp.FormatStr(str, "left", 56, 0, true));
                     }
                 }
 
