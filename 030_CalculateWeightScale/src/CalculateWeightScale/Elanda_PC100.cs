@@ -83,7 +83,7 @@ namespace CalculateWeightScale
                 switch (astrParity)
                 {
                     case "0":
-                        StopBits = StopBits.None;
+                        StopBits = StopBits.One;
                         break;
                     case "1":
                         StopBits = StopBits.One;
@@ -95,7 +95,7 @@ namespace CalculateWeightScale
                         StopBits = StopBits.OnePointFive;
                         break;
                     default:
-                        StopBits = StopBits.None;
+                        StopBits = StopBits.One;
                         break;
                 }
                 switch (aStrStopBits)
@@ -128,16 +128,16 @@ namespace CalculateWeightScale
         }
 
         /// <summary>
-        /// A new SerialPort is always created, but it is opened only while IsOpened is false, so a
-        /// second Open call without Close leaves the new instance unopened.
+        /// A new SerialPort is created and opened only while IsOpened is false, so a second Open
+        /// call without Close keeps the port that is already open.
         /// </summary>
         public override void Open()
         {
             try
             {
-                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     // IsOpened follows the port's real state rather than being set to true, so a
                     // failed open leaves it false.
