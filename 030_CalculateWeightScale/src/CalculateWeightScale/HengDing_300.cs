@@ -227,7 +227,7 @@ namespace CalculateWeightScale
             // Reset first, so a read with no complete line reports unstable.
             IsStable = false;
 
-            decimal weight = 0;
+            decimal weight = weightOut;
             if (string.IsNullOrEmpty(resultValue))
                 return weightOut;
 
@@ -271,9 +271,9 @@ namespace CalculateWeightScale
                     }
                     else
                     {
-                        // Each line skipped overwrites SaveData, so in the end it holds the oldest
-                        // line that was skipped, not the trailing fragment.
-                        SaveData = lines[i].ToString();
+                        // Only the newest line, the trailing fragment, is kept in SaveData.
+                        if (lines.Length - 1 == i)
+                            SaveData = lines[i].ToString();
                     }
                 }
                 return weight;
