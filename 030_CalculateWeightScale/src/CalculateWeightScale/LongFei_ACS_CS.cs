@@ -107,14 +107,15 @@ namespace CalculateWeightScale
             try
             {
                 // read_standard fills the 32-byte buffer; the reply is used only when the call
-                // returns 240 (0xF0). Any other code leaves the previous weight, tare and flags in
-                // place.
+                // returns 240 (0xF0). Any other code leaves the previous weight and tare in place,
+                // clears the stable flag and sets the error message.
                 returnValues = read_standard(s);
                 if (s.Length >= 18)
                 {
                     //状态 总是0xF0
                     if (returnValues == 240)
                     {
+                        MessageOut = string.Empty;
                         returnStr = "成功--";
                         returnStr += "\n State：";
                         //稳定字节1 bit0
@@ -168,12 +169,16 @@ namespace CalculateWeightScale
                     else
                     {
                         returnStr = "失败";
+                        this.IsStable = false;
+                        MessageOut = returnStr;
                     }
                 }
             }
             catch (Exception ex)
             {
                 returnStr = "异常:" + ex.Message.ToString();
+                this.IsStable = false;
+                MessageOut = returnStr;
                 //回传实际取重读值
                 string str = "GetWeightFromScale 返回取重完整数据：" + returnStr + Encoding.Default.GetString(s, 0, s.Length - 1);
                 Log.WriteLog("LongFei", str);
