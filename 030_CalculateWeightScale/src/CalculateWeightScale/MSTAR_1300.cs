@@ -127,15 +127,16 @@ namespace CalculateWeightScale
                 double weighgtrot = 0;
                 int Resp = 0;
                 // If the read does not return 240, WeightOut keeps the previous reading, so the
-                // comparison below then counts it as stable.
-                if (ReadWeight(ref weighgtrot, ref Resp) == 240)
+                // comparison below does not count it as stable.
+                bool readOk = ReadWeight(ref weighgtrot, ref Resp) == 240;
+                if (readOk)
                 {
                     this.WeightOut = Convert.ToDecimal(weighgtrot);
                 }
 
                 // The DLL gives no stable flag. A reading counts as stable when it equals the
                 // previous poll, so the first poll after a change is always reported as unstable.
-                if (this.oldWeight == this.WeightOut)
+                if (readOk && this.oldWeight == this.WeightOut)
                 {
                     st = true;
                 }
