@@ -47,9 +47,8 @@ namespace CalculateWeightScale
                 if (!IsOpened)
                 {
                     int Port = 0;
-                    // Only COM1 to COM4 are mapped to the library's zero-based port index; any
-                    // other name, including COM5 and up, falls through with Port left at 0 and
-                    // opens COM1.
+                    // A COMn name is mapped to the library's zero-based port index n-1; any
+                    // other name falls through with Port left at 0 and opens COM1.
                     switch (PortName.ToUpper())
                     {
                         case "COM1":
@@ -63,6 +62,13 @@ namespace CalculateWeightScale
                             break;
                         case "COM4":
                             Port = 3;
+                            break;
+                        default:
+                            int portNumber;
+                            if (PortName.ToUpper().StartsWith("COM") && int.TryParse(PortName.Substring(3), out portNumber) && portNumber > 0)
+                            {
+                                Port = portNumber - 1;
+                            }
                             break;
                     }
 
