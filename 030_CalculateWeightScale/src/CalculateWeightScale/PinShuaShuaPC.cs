@@ -168,12 +168,11 @@ namespace CalculateWeightScale
         {
             try
             {
-                // A new SerialPort is created on every call. If IsOpened is already true, that new
-                // port is never opened, but later reads and writes still use it.
-                SerialPortCurrentInstance = new System.IO.Ports.SerialPort(this.PortName, this.BaudRate, this.MyParity
-                    , this.DataBits, this.StopBits); //打开服务器端口
+                // A new SerialPort is created only when the port is not open yet.
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new System.IO.Ports.SerialPort(this.PortName, this.BaudRate, this.MyParity
+                        , this.DataBits, this.StopBits); //打开服务器端口
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
@@ -283,8 +282,7 @@ namespace CalculateWeightScale
                         IsSuttle = true; //去皮
 
                         // Bytes after the frame are kept for the next read. If the frame ends
-                        // exactly at the buffer end, SaveData keeps the merged buffer set in an
-                        // earlier pass of the loop.
+                        // exactly at the buffer end, SaveData is emptied.
                         if (tempByteArray.Length - i > 1)
                         {
                             SaveData = new byte[tempByteArray.Length - i - 1]; //将除去已经读出的重量数值的数据保留到saveData数组中
@@ -294,6 +292,10 @@ namespace CalculateWeightScale
                                 SaveData[j] = tempByteArray[x];
                                 j++;
                             }
+                        }
+                        else
+                        {
+                            SaveData = new byte[0];
                         }
                         break;
                     }
