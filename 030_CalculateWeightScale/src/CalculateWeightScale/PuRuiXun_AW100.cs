@@ -179,12 +179,11 @@ namespace CalculateWeightScale
             //基类要求的重写 Open方法
             try
             {
-                // A new SerialPort is created on every call, even when already open, which
-                // replaces the reference to the open instance.
-                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
-
+                // A new SerialPort is created only when the port is not already open, so the
+                // reference to an open instance is kept.
                 if (!IsOpened)
                 {
+                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 SerialPortCurrentInstance.Open();
                 IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
@@ -241,20 +240,20 @@ namespace CalculateWeightScale
                 {
                     rtnWeight = WeightOut;
                     SaveData = tt[0];
-                    IsStable = true;
+                    IsStable = false;
                 }
                 else
                 {
+                    rtnWeight = WeightOut;
                     // Fragments are scanned from the newest back; the first one with at least 45
                     // hex characters is parsed, and shorter ones are kept as the pending tail.
                     for (int i = tt.Length - 1; i >= 0; i--)
                     {
                         if (tt[i].Length >= 45)
                         {
-                            // Hex characters 1 to 42 of the whole joined string are taken, not of
-                            // the matched fragment. Starting at an odd offset shifts the pairing
-                            // of hex digits by one character.
-                            resultByte = resultByte.Substring(1, 42);
+                            // The first 42 hex characters of the matched fragment are taken,
+                            // starting on a byte boundary so hex digits pair correctly.
+                            resultByte = tt[i].Substring(0, 42);
                             Log.WriteLog("普瑞逊-AW100-PC秤", "取1-42位: " + resultByte);
 
                             // For 42 hex characters this gives 21 bytes, which are decoded as
