@@ -341,10 +341,11 @@ namespace CalculateWeightScale
             #region 基类要求的重写 Close方法
             try
             {
-                // IsOpened is never reset here, so after Close a later Open will skip __Open.
+                // IsOpened is reset here, so after Close a later Open will call __Open again.
                 if (IsOpened)
                 {
                     __Close();
+                    IsOpened = false;
                 }
             }
             catch
