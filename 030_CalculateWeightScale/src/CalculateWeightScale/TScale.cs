@@ -180,9 +180,9 @@ namespace CalculateWeightScale
             {
                 // The constructor does not open the port. Open throws if the port is missing or in
                 // use; that is caught below and IsOpened keeps its old value.
-                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     // IsOpened mirrors the real port state, and the other methods test it before
                     // touching the port.
@@ -293,7 +293,7 @@ namespace CalculateWeightScale
                         this.IsStable = Stable == "ST" ? true : false;
                         // The conversion runs before the empty check below, so an empty weight
                         // field throws FormatException and the method returns 0.
-                        this.IsZero = Convert.ToDecimal(nWeight) == 0.0M ? true : false;
+                        this.IsZero = Convert.ToDecimal(nWeight.Replace(" ", "")) == 0.0M ? true : false;
                         this.IsSuttle = SuttleNet == "NT" ? true : false;
                         if (string.IsNullOrEmpty(nWeight))
                             break;
