@@ -60,13 +60,13 @@ namespace CalculateWeightScale
         /// </summary>
         public static Dictionary<string, string> defaultArguments()
         {
-            // "OddEven" = "1" maps to Parity.Odd through the codes in ScaleInit.
+            // "OddEven" = "2" maps to Parity.Even through the codes in ScaleInit.
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("WeighPort", "COM1");
             dict.Add("BaudRate", "9600");
             dict.Add("DataLength", "7");
             dict.Add("StopLength", "1");
-            dict.Add("OddEven", "1");
+            dict.Add("OddEven", "2");
             return dict;
         }
 
@@ -108,9 +108,9 @@ namespace CalculateWeightScale
             {
                 // The constructor does not open the port. An open failure is caught and logged,
                 // and IsOpened keeps its old value.
-                SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
