@@ -61,13 +61,13 @@ namespace CalculateWeightScale
         /// </summary>
         public static Dictionary<string, string> defaultArguments()
         {
-            // "OddEven" = "2" maps to Parity.Even through the codes in ScaleInit.
+            // "OddEven" = "1" maps to Parity.Odd through the codes in ScaleInit.
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("WeighPort", "COM1");
             dict.Add("BaudRate", "9600");
             dict.Add("DataLength", "7");
             dict.Add("StopLength", "1");
-            dict.Add("OddEven", "2");
+            dict.Add("OddEven", "1");
             return dict;
         }
         /// <summary>
@@ -104,12 +104,13 @@ namespace CalculateWeightScale
         {
             try
             {
+                if (IsOpened) return;
                 SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                 // DataReceived fires once at least 18 bytes are buffered. SerialPort raises it on
                 // a worker thread, so the flags and WeightOut are written off the caller's thread.
                 SerialPortCurrentInstance.ReceivedBytesThreshold = 18;
                 // The handler is attached before Open so no early data event is missed. Each Open
-                // call builds a new port and attaches the handler again.
+                // call made while closed builds a new port and attaches the handler again.
                 SerialPortCurrentInstance.DataReceived += new SerialDataReceivedEventHandler(SerialPortCurrentInstance_DataReceived);
                 if (!IsOpened)
                 {
