@@ -159,9 +159,8 @@ namespace CalculateWeightScale
             {
                 if (IsOpened)
                 {
-                    // The tare request clears the tare rather than setting one, and rbuf is
-                    // ignored.
-                    EB_ClearTare();
+                    // The tare is taken from the current load; rbuf is ignored.
+                    EB_SetNetWeight();
                 }
                 Log.WriteLog("智崎-PC：", "去皮");
             }
@@ -219,9 +218,11 @@ namespace CalculateWeightScale
                 //如果最高位置一，超重
                 if ((status & 0x80) == 0x80)
                 {
-                    // Once set, IsOverLoad is never cleared in this class, so it stays true after
-                    // the load is removed.
                     IsOverLoad = true;
+                }
+                else
+                {
+                    IsOverLoad = false;
                 }
                 //零位
                 if ((status & 0x40) == 0x40)
