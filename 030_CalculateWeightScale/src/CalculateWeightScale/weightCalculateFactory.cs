@@ -191,9 +191,15 @@ namespace CalculateWeightScale
             }
             catch (Exception ex)
             {
-                // Failures are only logged, so the caller gets null, or an instance that was
-                // created but only partly initialised.
+                // Failures are logged and a partly initialised instance is closed and dropped,
+                // so the caller gets null and a later call can create it again.
                 Log.WriteLog("GetInstance 获取称对象异常:", ex.Message.ToString());
+                if (scales != null)
+                {
+                    try { scales.Close(); }
+                    catch (Exception) { }
+                    scales = null;
+                }
             }
             return scales;
         }
@@ -363,8 +369,9 @@ namespace CalculateWeightScale
         {
             messageOut = string.Empty;
             CalulateWeight scl = GetInstance(weightScaleType); ;
-            // scl can be null when no scale has been created, and then this line throws
-            // NullReferenceException.
+            // scl can be null when no scale has been created, and then nothing is printed.
+            if (scl == null)
+                return;
             scl.ScalePrintInfo(comParams, scaleParams, printInfo, printParams, out messageOut);
         }
 
@@ -489,7 +496,9 @@ namespace CalculateWeightScale
         {
             dictParams = new Dictionary<string, string>();
             CalulateWeight scl = GetInstance(weightScaleType);
-            // scl is null if no scale has been created yet, and then this line throws.
+            // scl is null if no scale has been created yet, and then an empty dictionary is returned.
+            if (scl == null)
+                return;
             scl.GetScaleReturnParams(out dictParams);
 
             if (Pos_Scale_KGtoG && dictParams != null && dictParams.Count > 0 && dictParams.ContainsKey("Weight"))
