@@ -230,9 +230,9 @@ namespace ZenveVia
                     {
                         IsStable = false;
                     }
-                    // Fields 1 and 2 are joined before parsing; with the sample reply that is
-                    // "0.3" followed by "kg", and a non-numeric unit throws so Weight stays zero.
-                    Weight = Convert.ToDecimal(arr[1].Replace(" ", "").ToString() + arr[2].Replace(" ", "").ToString());
+                    // Field 1 holds the number and field 2 the unit; with the sample reply that is
+                    // "0.3" and "kg", and only the number is parsed.
+                    Weight = Convert.ToDecimal(arr[1].Replace(" ", "").ToString());
                     if (Weight == 0)
                     {
                         IsZero = true;
