@@ -236,9 +236,9 @@ namespace ZenveVia
                     {
                         IsStable = false;
                     }
-                    // Fields 1 and 2 are joined before parsing, so the sample reply gives "0.3"
-                    // plus "kg"; any non-numeric unit makes the parse throw and Weight stays zero.
-                    Weight = Convert.ToDecimal(arr[1].Replace(" ", "").ToString() + arr[2].Replace(" ", "").ToString());
+                    // Field 1 alone is parsed as the weight, so the sample reply gives "0.3"; the
+                    // unit in field 2 is not part of the number.
+                    Weight = Convert.ToDecimal(arr[1].Replace(" ", "").ToString());
                     if (Weight == 0)
                     {
                         IsZero = true;
