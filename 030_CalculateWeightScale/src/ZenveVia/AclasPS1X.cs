@@ -206,13 +206,19 @@ namespace ZenveVia
                     {
                         Matches = Matches.Replace("kg", "");
                     }
-                    // Removing "G" after "KG" strips any gram marker, but the value is not
-                    // converted, so gram and kilogram readings give the same number.
+                    // Removing "G" after "KG" strips any gram marker, and the value is then
+                    // converted from grams to kilograms.
+                    bool isGram = false;
                     if (Matches.Contains("G"))
                     {
                         Matches = Matches.Replace("G", "");
+                        isGram = true;
                     }
                     Weight = Convert.ToDecimal(Matches.Trim());
+                    if (isGram)
+                    {
+                        Weight = Weight / 1000;
+                    }
                     // Any reply that parses is treated as stable; no stability field is read.
                     IsStable = true;
                 }
@@ -222,8 +228,8 @@ namespace ZenveVia
                 Log.WriteLog("AclasPS1X", "GetWeightFromScale的GetWeight方法，电子秤称重：" + Matches + e.Message);
             }
 
-            // A successful read clears earlier errors; each failure appends, so MessageOut grows
-            // until the next good read.
+            // A successful read clears earlier errors; a failure appends the read error only if
+            // it is not already present, until the next good read.
             if (Weight != -1)
             {
                 MessageOut = string.Empty;
@@ -231,7 +237,10 @@ namespace ZenveVia
             else
             {
                 Error = "\n请求获取称重商品重量过程出错，请检查串口连接是否正确或电子秤类型选择正确。";
-                MessageOut += Error;
+                if (MessageOut == null || !MessageOut.Contains(Error))
+                {
+                    MessageOut += Error;
+                }
             }
 
             dictParams.Add("IsStable", IsStable.ToString());
