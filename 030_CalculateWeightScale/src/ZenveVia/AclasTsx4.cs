@@ -259,7 +259,7 @@ namespace ZenveVia
                     }
 
                     //重量
-                    weight = Convert.ToDecimal(data[1].Replace(" ", "").ToString() + data[2].Replace(" ", "").ToString());
+                    weight = Convert.ToDecimal(data[1].Replace(" ", "").ToString());
                     if (weight == 0)
                     {
                         zero = true;
