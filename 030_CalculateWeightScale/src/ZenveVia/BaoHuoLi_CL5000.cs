@@ -73,7 +73,8 @@ namespace ZenveVia
             {
                 // The baud rate is fixed at 57600 here, so a configured BaudRate has no effect for
                 // this scale.
-                SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, 57600, this.MyParity, this.DataBits, this.StopBits);
+                if (SerialPortCurrentInstance == null || !SerialPortCurrentInstance.IsOpen)
+                    SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, 57600, this.MyParity, this.DataBits, this.StopBits);
                 // Opening an already open SerialPort throws, so Open is only called when the port
                 // is not yet open.
                 if (IsOpened==false || SerialPortCurrentInstance.IsOpen==false)
