@@ -348,7 +348,7 @@ namespace ZenveVia
             bool result = false;
             if (hComm != INVALID_HANDLE_VALUE)
             {
-                result = PurgeComm(hComm, 0);
+                result = PurgeComm(hComm, 0x000F); //PURGE_TXABORT | PURGE_RXABORT | PURGE_TXCLEAR | PURGE_RXCLEAR
             }
             return result;
         }
