@@ -196,11 +196,11 @@ namespace ZenveVia
         {
             try
             {
-                // A new SerialPort is built on every call; if IsOpened is already true the new
-                // instance is not opened and replaces the old reference.
-                SerialPortCurrentInstance = new SerialPort(PortName,BaudRate,MyParity,DataBits,StopBits);
+                // A new SerialPort is built only when the port is not already open; otherwise the
+                // existing instance is kept.
                 if (IsOpened == false)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName,BaudRate,MyParity,DataBits,StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
@@ -279,9 +279,9 @@ namespace ZenveVia
                 // ReadExisting returns only what is already buffered, so the reply to this request
                 // usually arrives on a later poll.
                 resultByte = SerialPortCurrentInstance.ReadExisting();
-                // Any reply of 5 or more chars marks the weight stable; IsStable is never set back
+                // Any reply of 7 or more chars marks the weight stable; IsStable is never set back
                 // to false here.
-                if (!string.IsNullOrEmpty(resultByte) && resultByte.Length >= 5)
+                if (!string.IsNullOrEmpty(resultByte) && resultByte.Length >= 7)
                 {
                     WeightOut = GetWeight(resultByte);
                     IsStable = true;
