@@ -205,12 +205,11 @@ namespace ZenveVia
         {
             try
             {
-                // A new SerialPort is created on every call, even when IsOpened is already true.
-                // In that case the new instance is never opened, so later reads and writes go to a
-                // closed port.
-                this.SerialPortCurrentInstance = new System.IO.Ports.SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
+                // A new SerialPort is created only when the port is not already open, so an open
+                // instance is kept for later reads and writes.
                 if (!this.IsOpened)
                 {
+                    this.SerialPortCurrentInstance = new System.IO.Ports.SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                     this.SerialPortCurrentInstance.Open();
                     this.IsOpened = this.SerialPortCurrentInstance.IsOpen;
                 }
