@@ -386,8 +386,7 @@ namespace ZenveVia
 
         /// <summary>
         /// Each "ele" node in the XML is passed to PrintHelp.FormatStr, and the result is
-        /// discarded. The StringBuilder xmlInfo is never appended to, so PrintAction always gets an
-        /// empty string.
+        /// appended to the StringBuilder xmlInfo, which is then passed to PrintAction.
         /// </summary>
         public override void Print(Dictionary<string, string> printParams)
         {
@@ -412,7 +411,7 @@ namespace ZenveVia
                     switch (row)
                     {
                         case "br":
-                            PrintHelp.FormatStr(" ", "left", 56, 0, true);
+                            xmlInfo.Append(PrintHelp.FormatStr(" ", "left", 56, 0, true));
                             break;
                         case "QRCode":
                             break;
@@ -422,7 +421,7 @@ namespace ZenveVia
                     }
                     if (str != "")
                     {
-                        PrintHelp.FormatStr(str, "left", 56, 0, true);
+                        xmlInfo.Append(PrintHelp.FormatStr(str, "left", 56, 0, true));
                     }
                 }
                 PrintAction(xmlInfo.ToString());
