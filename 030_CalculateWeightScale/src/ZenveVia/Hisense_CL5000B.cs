@@ -63,7 +63,10 @@ namespace ZenveVia
             try
             {
                 //初始化串口基本信息
-                this.SerialPortCurrentInstance = new SerialPort(this.PortName, 57600, this.MyParity, this.DataBits, this.StopBits);
+                if (this.SerialPortCurrentInstance == null || !this.SerialPortCurrentInstance.IsOpen)
+                {
+                    this.SerialPortCurrentInstance = new SerialPort(this.PortName, 57600, this.MyParity, this.DataBits, this.StopBits);
+                }
 
                 if (!IsOpened || !SerialPortCurrentInstance.IsOpen)
                 {
