@@ -163,13 +163,11 @@ namespace ZenveVia
         {
             try
             {
-                //初始化串口基本信息
-                this.SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
-
-                // A new SerialPort is built on every call, but it is only opened when IsOpened is
-                // false.
+                // A new SerialPort is built and opened only when IsOpened is false.
                 if (!IsOpened)
                 {
+                    //初始化串口基本信息
+                    this.SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                     this.SerialPortCurrentInstance.Open();
                     IsOpened = this.SerialPortCurrentInstance.IsOpen;
                 }
@@ -203,8 +201,6 @@ namespace ZenveVia
 
             try
             {
-                // Waits 100 ms before decoding, which delays every poll by that amount.
-                System.Threading.Thread.Sleep(100);
                 string hexStr = CharTranslateUtil.StringToHex(resultByte);
                 string dataMsg = string.Format("返回电子秤称重数据：{0}，十六进制数据：{1}", resultByte, hexStr);
                 // A reply of five "?" characters marks an unstable reading; only the message is
@@ -233,6 +229,8 @@ namespace ZenveVia
                         // Keeps the second digit when a "3" appears, turning an ASCII digit's hex
                         // form such as "35" into "5".
                         if (aheadNumber.Contains("3")) { aheadNumber = aheadNumber.Substring(1, 1); }
+                        // A digit in the byte before it supplies the tens.
+                        if (hexStr.Substring(3, 1) == "3") { aheadNumber = hexStr.Substring(4, 1) + aheadNumber; }
                         string weightLastTwoStr = realWeight.Substring(2, 2);
                         string weightlastOneStr = realWeight.Substring(5, 1);
                         string weightlastDoubleStr = realWeight.Substring(7, 1);
@@ -247,6 +245,7 @@ namespace ZenveVia
             catch (Exception e)
             {
                 Log.WriteLog("KaiShi_CAS_PLUS_U215CN", "异常: " + e.ToString());
+                throw;
             }
             return weight;
         }
@@ -258,16 +257,17 @@ namespace ZenveVia
             dictParams = new Dictionary<string, string>();
             try
             {
-                // Each poll sends 0x50 and reads at once, so the reply read here may belong to an
-                // earlier poll.
+                // Each poll clears old input, sends 0x50 and waits 100 ms for the reply.
+                IsStable = false;
+                SerialPortCurrentInstance.DiscardInBuffer();
                 byte[] arrMsg = new byte[] { 0x50 };
                 this.SendDataToScale(arrMsg);
+                System.Threading.Thread.Sleep(100);
                 resultByte = SerialPortCurrentInstance.ReadExisting();
                 weightTemp = GetWeight(resultByte);
                 if (!string.IsNullOrEmpty(resultByte))
                 {
-                    // Any non-empty reply marks the reading stable; IsStable is never set back to
-                    // false.
+                    // A non-empty reply that decodes marks the reading stable.
                     IsStable = true;
                 }
                 else
