@@ -94,9 +94,10 @@ namespace ZenveVia
             Log.WriteLog("太航ASC-L-Pos", "SendMessage的SendMessageaaaa: " + Message + DateTime.Now.ToString());
 
             string testppp = string.Empty;
+            if (WorkingSocket != null) WorkingSocket.Close();
             WorkingSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             // Connect sits outside the try, so a refused connection throws to the caller. Each
-            // call makes a new socket, and the previous one is never closed here.
+            // call makes a new socket, and the previous one is closed first.
             WorkingSocket.Connect("127.0.0.1", 1688);
 
             try
@@ -107,9 +108,10 @@ namespace ZenveVia
                     int sendLength = WorkingSocket.Send(m_pSendBuffer);
                     Log.WriteLog("太航ASC-L-Pos", "SendMessage的SendMessagemmm: " + WorkingSocket.Available.ToString());
 
-                    // The reply is read right after sending, and only the bytes already available
-                    // are taken. If the service is slow this returns an empty string, which the
-                    // caller treats as no new reading.
+                    // The reply is awaited for up to half a second after sending, and the bytes
+                    // available then are taken. If none came this returns an empty string, which
+                    // the caller treats as no new reading.
+                    WorkingSocket.Poll(500000, SelectMode.SelectRead);
                     if (WorkingSocket.Available != 0)
                     {
                         Byte[] receiveBuffer = new Byte[WorkingSocket.Available];
