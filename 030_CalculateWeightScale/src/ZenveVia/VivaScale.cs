@@ -32,7 +32,7 @@ namespace ZenveVia
 
         /// <summary>
         /// The keys are configuration names. The "OddEven" value uses the parity codes that
-        /// ScaleInit maps, so "1" becomes Parity.Odd.
+        /// ScaleInit maps, so "2" becomes Parity.Even.
         /// </summary>
         public static Dictionary<string, string> defaultArguments()
         {
@@ -41,7 +41,7 @@ namespace ZenveVia
             dic.Add("BaudRate", "9600");
             dic.Add("DataLength", "7");
             dic.Add("StopLength", "1");
-            dic.Add("OddEven", "1");
+            dic.Add("OddEven", "2");
             return dic;
 
         }
@@ -75,18 +75,17 @@ namespace ZenveVia
         }
 
         /// <summary>
-        /// A new SerialPort is built from the fields set by ScaleInit on every call. It is opened
-        /// only while IsOpened is false. Exceptions are logged, not thrown, so callers must check
+        /// A new SerialPort is built from the fields set by ScaleInit and opened only while
+        /// IsOpened is false. Exceptions are logged, not thrown, so callers must check
         /// IsOpened.
         /// </summary>
         public override void Open()
         {
             try
             {
-                SerialPortCurrentInstance=new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
-
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance=new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
