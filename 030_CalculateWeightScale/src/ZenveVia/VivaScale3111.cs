@@ -76,6 +76,10 @@ namespace ZenveVia
         {
             try
             {
+                if (IsOpened)
+                {
+                    return;
+                }
                 SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 // One frame is 26 bytes, so an event fires roughly once per frame. Frames that are
                 // split or merged are dropped by the exact length check in the handler.
