@@ -663,7 +663,7 @@ namespace ZenveVia
             try
             {
                 // The expected order is baud rate, data bits, port name, stop bits code (0-3),
-                // then parity code (0-4). Unknown codes fall back to None.
+                // then parity code (0-4). Unknown stop bits codes fall back to One, unknown parity codes to None.
                 base.BaudRate = Convert.ToInt32(comParams[0].ToString());
                 base.DataBits = Convert.ToInt32(comParams[1].ToString());
                 base.PortName = Convert.ToString(comParams[2].ToString());
@@ -674,7 +674,7 @@ namespace ZenveVia
                     case "0":
                         // Opening a SerialPort with StopBits.None throws, so codes "0" and unknown
                         // need a real stop bits value before Open.
-                        base.StopBits = System.IO.Ports.StopBits.None;
+                        base.StopBits = System.IO.Ports.StopBits.One;
                         break;
 
                     case "1":
@@ -690,7 +690,7 @@ namespace ZenveVia
                         break;
 
                     default:
-                        base.StopBits = System.IO.Ports.StopBits.None;
+                        base.StopBits = System.IO.Ports.StopBits.One;
                         break;
                 }
                 switch (str2)
@@ -734,11 +734,11 @@ namespace ZenveVia
         {
             try
             {
-                // A new SerialPort is created on every call. When IsOpened is already true, the
-                // new one is never opened yet still replaces the open instance.
-                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
+                // A new SerialPort is created only when the port is not open yet. When IsOpened is
+                // already true, the open instance is kept.
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
