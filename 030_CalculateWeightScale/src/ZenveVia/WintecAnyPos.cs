@@ -152,6 +152,7 @@ namespace ZenveVia
             bool isSuttle = false;
             bool isOverLoad = false;
             bool isBelowLoad = false;
+            string errorMessage = null;
             dictParams = new Dictionary<string, string>();
             // 32 bytes is enough for the 16 bytes that are parsed.
             byte[] str = new byte[32];
@@ -227,6 +228,12 @@ namespace ZenveVia
                  
             
                 sString = "异常:" + ex.Message.ToString();
+                errorMessage = sString;
+                _weightOut = 0;
+                _TareWeight = 0;
+                isStable = false;
+                isZero = false;
+                isSuttle = false;
                 // Logs the buffer without its last byte together with the error text.
                 string s2 = "GetWeightFromScale 返回取重完整数据：" + sString + System.Text.Encoding.Default.GetString(str, 0, str.Length - 1);
                 Log.WriteLog("WintecAnyPos", s2);
@@ -242,7 +249,7 @@ namespace ZenveVia
             dictParams.Add("IsBelowLoad", isBelowLoad.ToString());
             dictParams.Add("Weight", _weightOut.ToString("f3"));
             dictParams.Add("TareWeight", _TareWeight.ToString("f3"));
-            dictParams.Add("ErrorMessage", MessageOut);
+            dictParams.Add("ErrorMessage", errorMessage ?? MessageOut);
         }
 
         //置零
