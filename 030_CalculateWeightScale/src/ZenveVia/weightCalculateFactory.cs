@@ -97,11 +97,12 @@ namespace ZenveVia
                     {
                         // The order is needed: ScaleInit sets the port settings that Open uses,
                         // and printer setup follows opening. Any exception is only logged, and
-                        // whatever is in scales is returned.
-                        scales = Activator.CreateInstance(ts.First()) as CalulateWeight;
-                        scales.ScaleInit(comParams);
-                        scales.Open();
-                        scales.OpenPrinterInit();
+                        // scales is set only when every step succeeds.
+                        CalulateWeight created = Activator.CreateInstance(ts.First()) as CalulateWeight;
+                        created.ScaleInit(comParams);
+                        created.Open();
+                        created.OpenPrinterInit();
+                        scales = created;
                     }
                 }
               
@@ -134,7 +135,7 @@ namespace ZenveVia
                 messageOut = "异常：接受秤设置信息为空。";
                 return;
             }
-            CalulateWeight s = GetInstance(weightScaleType);
+            CalulateWeight s = GetInstance(weightScaleType, comParams);
             if (s == null)
             {
                 messageOut = ErrorMessage;
@@ -256,6 +257,10 @@ namespace ZenveVia
          
             messageOut = string.Empty;
             CalulateWeight s = GetInstance(weightScaleType,null);
+            if (s == null)
+            {
+                return;
+            }
             s.ScalePrintInfo(comParams,scaleParams, printInfo, printParams, out messageOut);
         }
  
@@ -356,6 +361,10 @@ namespace ZenveVia
             dictParams = new Dictionary<string, string>();
 
             CalulateWeight s = GetInstance(weightScaleType);
+            if (s == null)
+            {
+                return;
+            }
             s.GetScaleReturnParams(out dictParams);
             if (Pos_Scale_KGtoG)
             {
