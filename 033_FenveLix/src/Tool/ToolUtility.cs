@@ -33,6 +33,16 @@ namespace FenveLix.Tool
             }
             if (macAddress == "")
             {
+                foreach (var n in netWorks)
+                {
+                    var bytes = n.GetPhysicalAddress().GetAddressBytes();
+                    if (n.NetworkInterfaceType == NetworkInterfaceType.Loopback || bytes.Length == 0) continue;
+                    macAddress = BitConverter.ToString(bytes).Replace("-", "");
+                    break;
+                }
+            }
+            if (macAddress == "")
+            {
                 macAddress = "704D7B339FD3";
             }
             return macAddress;
