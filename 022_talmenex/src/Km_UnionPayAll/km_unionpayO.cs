@@ -97,9 +97,9 @@ namespace talmenex.Km_UnionPayAll {
             incom = new StringBuilder(
                 _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length)
                 + "D" + moutch + "000000000");
-            // The success of the call is judged from the first two characters of outcome, not from
-            // this return value.
-            wf_execute(typefrm.Returns, incom, outcome);
+            // The success of the call is judged from the first two characters of outcome; this
+            // return value is used only when no reply came back.
+            int iret = wf_execute(typefrm.Returns, incom, outcome);
             // Waits in 50 ms steps, checking for the "CupCard Program" window after each step,
             // before the reply is read.
             do
@@ -108,6 +108,11 @@ namespace talmenex.Km_UnionPayAll {
                 WindowsCaption = null;
             } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
+            if (outcome.Length < 2)
+            {
+                if (iret != -1) _auo_param.msg = "交易失败:" + iret;
+                return -1;
+            }
             if (outcome.ToString().Substring(0, 2) != "00")
             {
                 // Characters 2 to 41 of the reply carry the failure text. A shorter reply makes
@@ -167,13 +172,18 @@ namespace talmenex.Km_UnionPayAll {
             incom = new StringBuilder(
                 _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length)
                 + "D" + moutch + "000000000");
-            wf_execute(typefrm.Returns, incom, outcome);
+            int iret = wf_execute(typefrm.Returns, incom, outcome);
             do
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
             } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
+            if (outcome.Length < 2)
+            {
+                if (iret != -1) _auo_param.msg = "交易失败:" + iret;
+                return -1;
+            }
             if (outcome.ToString().Substring(0, 2) != "00")
             {
                 _auo_param.msg = "交易失败:" + outcome.ToString().Substring(2, 40);
@@ -227,13 +237,18 @@ namespace talmenex.Km_UnionPayAll {
             incom = new StringBuilder(
                 _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length)
                 + "C" + moutch + "000000000");
-            wf_execute(typefrm.Returns, incom, outcome);
+            int iret = wf_execute(typefrm.Returns, incom, outcome);
             do
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
             } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
+            if (outcome.Length < 2)
+            {
+                if (iret != -1) _auo_param.msg = "交易失败:" + iret;
+                return -1;
+            }
             if (outcome.ToString().Substring(0, 2) != "00")
             {
                 _auo_param.msg = "交易失败:" + outcome.ToString().Substring(2, 40);
@@ -285,13 +300,18 @@ namespace talmenex.Km_UnionPayAll {
             incom = new StringBuilder(
                 _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length)
                 + "E" + moutch + "000000000");
-            wf_execute(typefrm.Returns, incom, outcome);
+            int iret = wf_execute(typefrm.Returns, incom, outcome);
             do
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
             } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
+            if (outcome.Length < 2)
+            {
+                if (iret != -1) _auo_param.msg = "交易失败:" + iret;
+                return -1;
+            }
             if (outcome.ToString().Substring(0, 2) != "00")
             {
                 _auo_param.msg = "交易失败:" + outcome.ToString().Substring(2, 40);
@@ -342,13 +362,18 @@ namespace talmenex.Km_UnionPayAll {
             incom = new StringBuilder(
                 _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length) + _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length)
                 + "C" + moutch + "000000000");
-            wf_execute(typefrm.Returns, incom, outcome);
+            int iret = wf_execute(typefrm.Returns, incom, outcome);
             do
             {
                 UnionPay_Delay(50);
                 WindowsCaption = null;
             } while (FindWindow(WindowsClassName, WindowsCaption) > 0);//循环监视直到没有小弹窗
             /**********金卡2.0end************/
+            if (outcome.Length < 2)
+            {
+                if (iret != -1) _auo_param.msg = "交易失败:" + iret;
+                return -1;
+            }
             if (outcome.ToString().Substring(0, 2) != "00")
             {
                 _auo_param.msg = "交易失败:" + outcome.ToString().Substring(2, 40);
