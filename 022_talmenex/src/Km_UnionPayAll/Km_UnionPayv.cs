@@ -110,7 +110,8 @@ namespace talmenex.Km_UnionPayAll
                     // The reply amount is 12 digits in fen starting at offset 96, so
                     // "000000001234" becomes 12.34 yuan. It is only logged here and is not written
                     // back to SaleMoney.
-                    outMoeny = Convert.ToDecimal(StrOut.ToString().Substring(96, 12)) / 100;
+                    decimal.TryParse(StrOut.ToString().Substring(96, 12), out outMoeny);
+                    outMoeny = outMoeny / 100;
                     // The discount amount is the 12 fen digits starting at offset 108, divided by
                     // 100 in the same way.
                     _auo_param.DisAmt = Convert.ToDecimal(StrOut.ToString().Substring(108, 12)) / 100;
