@@ -200,6 +200,11 @@ namespace talmenex.Km_UnionPayAll
                 CreditTrans(vsStrIn, vsStrOut);
                 Km_Log.WriteLog(UnionType, "v5.UnionPay_Reprint：**** vsStrIn=" + vsStrIn + "**** vsStrOut = " + vsStrOut + "", null);
                 UnionPay_Delay(1000);
+                if (vsStrOut.ToString().Substring(0, 2) != "00")
+                {
+                    _auo_param.msg = "重打印失败!";
+                    return -1;
+                }
                 UnionPay_Delay(1000);
                 vsPrintFile = @"c:\gmc\toprint.txt";
                 if (!File.Exists(vsPrintFile))
