@@ -254,9 +254,12 @@ namespace talmenex.Km_UnionPayAll
             try
             {
                 CreditTrans(strin, strout);
-                // This reply is logged but its response code is never checked, so a reprint
-                // reports success whenever the call does not throw.
                 Km_Log.WriteLog("UnionPay", "v5.UnionPay_Reprint：**** vsStrIn=" + strin + "**** vsStrOut = " + strout);
+                if (strout.ToString().Substring(0, 2) != "00")
+                {
+                    _auo_param.msg = "重打印失败!";
+                    return -1;
+                }
 
                 // The two one-second waits give the library time to write the receipt file before
                 // its path is handed back.
