@@ -323,7 +323,7 @@ namespace talmenex.Km_UnionPayAll
 
             if (ret == "AuthByOper")
             {
-                return this.CheckOrderOverTime(orderNo, "退款/RETURN", "交易发生错误，请手工确认交易结果！");
+                return this.CheckOrderOverTime(orderNo, "退货/RETURN", "交易发生错误，请手工确认交易结果！");
             }
 
             try
