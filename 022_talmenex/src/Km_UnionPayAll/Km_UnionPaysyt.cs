@@ -293,7 +293,7 @@ namespace talmenex.Km_UnionPayAll
                     }
                 }
                 Km_PayLoading.EndLoading();
-                return CheckOrderOverTime(unionOrderNo, "退款/RETURN", "超时未查询到交易结果，请手工确认交易结果！", "");
+                return CheckOrderOverTime(unionOrderNo, "退货/RETURN", "超时未查询到交易结果，请手工确认交易结果！", "");
             }
             catch (Exception ex)
             {
