@@ -30,7 +30,7 @@ namespace talmenex.Km_UnionPayAll
         /// <param name="strout">输出参数串</param>
         /// <returns>0成功 其他失败</returns>
         [DllImport("bankpos.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern long CreditTrans(StringBuilder strin, StringBuilder strout);
+        private static extern int CreditTrans(StringBuilder strin, StringBuilder strout);
         #endregion      
 
         #region 银联接口
