@@ -362,6 +362,8 @@ namespace talmenex.Km_UnionPayAll
             int _aon_money = Convert.ToInt32(Convert.ToDouble(_auo_param.SaleMoney) * 100);
             string _str_money = _aon_money.ToString("000000000000");
 
+            _str_ret_1 = (new string(' ', 15) + _str_ret_1).Substring((new string(' ', 15) + _str_ret_1).Length - 15, 15);
+            _str_ret_8 = (new string(' ', 8) + _str_ret_8).Substring((new string(' ', 8) + _str_ret_8).Length - 8, 8);
             _str_ret_2 = (new string(' ', 6) + _str_ret_2).Substring((new string(' ', 6) + _str_ret_2).Length - 6, 6);
             _str_ret_3 = (new string(' ', 15) + _str_ret_3).Substring((new string(' ', 15) + _str_ret_3).Length - 15, 15);
             _str_ret_4 = (new string(' ', 6) + _str_ret_4).Substring((new string(' ', 6) + _str_ret_4).Length - 6, 6);
