@@ -303,9 +303,8 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            // serialno is inserted as entered, without the zero padding used for voids. Its length
-            // therefore moves the position of everything after it.
-            StringBuilder inputData = new StringBuilder("00" + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "04" + new String(' ', 32) + serialno + new String(' ', 185)); //定义参数
+            // serialno is zero-padded to 6, as for voids, so the fields after it keep their place.
+            StringBuilder inputData = new StringBuilder("00" + _auo_param.CashNo + new String(' ', 8 - _auo_param.CashNo.Length) + _auo_param.OperNo + new String(' ', 8 - _auo_param.OperNo.Length) + "04" + new String(' ', 32) + ("000000" + serialno.Trim()).Substring(("000000" + serialno.Trim()).Length - 6, 6) + new String(' ', 185)); //定义参数
             StringBuilder returnData = new StringBuilder(1024);//定义返回数据
             //返回字段内容
             //返回码 2 00:成功 01:冲正 W1：不允许 S3：重打印
