@@ -354,10 +354,10 @@ namespace talmenex.Km_UnionPayAll
             string OrgSerial = frmMomo.OrgSerialNo;
             string OrgAuthID = frmMomo.OrgAuthId;
             _auo_param.SaleMoney = Convert.ToDouble(so_Sale);
-            // After the amount comes OrgAuthID, then OrgSerial, each inserted as entered, with no
-            // padding. The total request length depends on their lengths. The failure log below
+            // After the amount comes OrgAuthID padded to 8, then OrgSerial padded to 12, then the
+            // empty 6-character voucher slot, for 243 characters in all. The failure log below
             // labels OrgAuthID as the date and OrgSerial as the reference.
-            System.Text.StringBuilder inputData = new System.Text.StringBuilder("00" + _auo_param.CashNo + (new string(' ', 8 - _auo_param.CashNo.Length)) + _auo_param.OperNo + (new string(' ', 8 - _auo_param.OperNo.Length)) + "02" + (Convert.ToInt32(auo_param.SaleMoney * 100).ToString("000000000000")) + OrgAuthID + OrgSerial + new string(' ', 185));
+            System.Text.StringBuilder inputData = new System.Text.StringBuilder("00" + _auo_param.CashNo + (new string(' ', 8 - _auo_param.CashNo.Length)) + _auo_param.OperNo + (new string(' ', 8 - _auo_param.OperNo.Length)) + "02" + (Convert.ToInt32(auo_param.SaleMoney * 100).ToString("000000000000")) + OrgAuthID.PadRight(8) + OrgSerial.PadRight(12) + new string(' ', 6) + new string(' ', 185));
             System.Text.StringBuilder outputData = new System.Text.StringBuilder(1024);
                  
             try
