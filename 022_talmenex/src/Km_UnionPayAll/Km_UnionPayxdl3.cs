@@ -439,13 +439,12 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
 
-                OrgSerialNo = a1.OrgSerialNo;
+                OrgSerialNo = a1.OrgSerialNo.PadRight(30);
                 OrgAuthId = a1.OrgAuthId;
                 string serialno = DateTime.Now.ToString("yyMMddHHmmss");
                 Sale_Money = Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000");
                 // Card refund layout: "05", a 12-digit amount, a 12-char serial, 6 spaces, the
-                // original reference number, the original date, then 285 spaces. The dialog values
-                // are concatenated without padding.
+                // original reference number padded to 30, the original date, then 285 spaces.
                 Operationno = "05" + Sale_Money + serialno + new string(' ', 6) + OrgSerialNo + OrgAuthId + new string(' ', 285);
                 string cmd = "";
                 Km_Log.WriteLog("UnionPay", "XDL3.UnionPay_Return 传入参数：" + Operationno);
