@@ -141,9 +141,9 @@ namespace talmenex.Km_UnionPayAll
             // int.MaxValue fen throw.
             int _aon_money = Convert.ToInt32(Convert.ToDouble(_form_money_money) * 100);
             string _str_money = _aon_money.ToString("000000000000");
-            // OrgSerialNo is put into the request as typed, without padding, so its length must be
-            // exactly 6 or every later field shifts.
-            string _str_orgserno = x.OrgSerialNo;
+            // OrgSerialNo is right-aligned in the 6-character field, so every later field keeps its
+            // place.
+            string _str_orgserno = (new string(' ', 6) + x.OrgSerialNo).Substring((new string(' ', 6) + x.OrgSerialNo).Length - 6, 6);
 
             _str_in1 = "02" + _str_money + _str_orgserno + _str_cashno + _str_operno + new string(' ',15) + new string(' ', 6) + new string(' ', 8) + "H" + _str_orderno + new string(' ', 37) + new string(' ', 104);
             _str_in1 = _str_in1 + new string(' ', 2) + new string(' ', 15) + new string(' ', 6) + new string(' ', 3) + new string(' ', 20) + new string(' ', 30) + new string(' ', 15);
