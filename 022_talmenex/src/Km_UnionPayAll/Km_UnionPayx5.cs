@@ -103,7 +103,8 @@ namespace talmenex.Km_UnionPayAll
             // An empty Returns means the operator cancelled the dialog, so nothing is sent.
             if (getOrg.Returns == "")
             { _auo_param.msg = "提示:取消银联撤消交易操作"; return -1; }
-            _refND = getOrg.OrgSerialNo;
+            _refND = new string(' ', 6) + getOrg.OrgSerialNo;
+            _refND = _refND.Substring(_refND.Length - 6, 6);
             Int64 recv;
             StringBuilder result;
             // SaleMoney is converted to integer cents and zero-padded to 12 digits, for example
@@ -120,8 +121,7 @@ namespace talmenex.Km_UnionPayAll
             _id = new string(' ', 10) + _auo_param.OperNo;
             _id = _id.Substring(_id.Length - 10, 10);
             // Request type "02" is a void. The original serial number from the dialog goes
-            // straight after the amount without padding, so its length must match the field width
-            // the terminal expects.
+            // straight after the amount, right-aligned in 6 characters.
             send = "02" + _amt + _refND + _Reserve + _id + new String(' ', 15) + new String(' ', 6) + new String(' ', 8) + "H" + _orderId + new String(' ', 37) + new String(' ', 104);
             send += new String(' ', 2) + new String(' ', 15) + new String(' ', 6) + new String(' ', 3) + new String(' ', 20) + new String(' ', 30) + new String(' ', 15) + new String(' ', 6) + new String(' ', 6) + new String(' ', 12);
             result = new StringBuilder(369);
