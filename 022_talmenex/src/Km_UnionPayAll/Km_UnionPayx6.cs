@@ -129,9 +129,9 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            // The original trace number goes into the command unpadded, in the 6-character slot.
-            // Any other length shifts every later field.
-            sTraceNo = ret.OrgSerialNo;
+            // The original trace number goes into the command right-aligned in the 6-character
+            // slot.
+            sTraceNo = (new string(' ', 6) + ret.OrgSerialNo).Substring((new string(' ', 6) + ret.OrgSerialNo).Length - 6, 6);
 
             // Yuan are turned into fen by the cast: 12.34 becomes 1234 and then "000000001234".
             // Convert.ToInt32 rounds a double to the nearest integer. Text that does not parse, or
