@@ -115,8 +115,8 @@ namespace talmenex.Km_UnionPayAll
             string strowmemo;
             _auo_param.RetType = "撤消交易";
 
-            // The dialog is asked for a 6-wide original serial number. Its value is inserted
-            // unpadded, so its length decides where every later field lands.
+            // The dialog is asked for a 6-wide original serial number. Its value is right-aligned
+            // in 6 characters, so every later field keeps its place.
             Km_UnionRetMemoBankForm_new FRM = new Km_UnionRetMemoBankForm_new(_auo_param, "POS流水号_6");
             FRM.ShowDialog();
 
@@ -128,7 +128,7 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "提示:取消银联撤消交易操作";
                 return -1;
             }
-            strowmemo = FRM.OrgSerialNo;
+            strowmemo = (new string(' ', 6) + FRM.OrgSerialNo).Substring((new string(' ', 6) + FRM.OrgSerialNo).Length - 6, 6);
 
             string TotalFee;
             // The amount is converted to cents and zero-padded to 12 digits, e.g. "12.34" becomes
