@@ -131,9 +131,8 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            // The serial is placed unpadded into the 6-wide reserved position after the amount. A
-            // value of any other length shifts every later field.
-            string m_orgcashserial = fm.OrgSerialNo;
+            // The serial is right-aligned in the 6-wide reserved position after the amount.
+            string m_orgcashserial = (new string(' ', 6) + fm.OrgSerialNo).Substring((new string(' ', 6) + fm.OrgSerialNo).Length - 6, 6);
 
             // The amount is converted from yuan text to integer cents. For example, "19.99" gives
             // 1998.9999… and Convert.ToInt32 rounds it to 1999. Non-numeric text, or more than
