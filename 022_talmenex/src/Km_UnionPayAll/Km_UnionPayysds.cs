@@ -222,7 +222,7 @@ namespace talmenex.Km_UnionPayAll
                 string str = "UnionPay_sale 返回数据：异常:" + ex.Message.ToString();
                 Km_Log.WriteLog(str, "");
                 _auo_param.msg = "提示:" + str;
-                return -1;
+                return CheckOrderOverTime(mchntOrssn, "消费/SALE", "银联交易结果获取异常，请人工确认交易结果!\n" + str + "\n银联交易凭证号：" + mchntOrssn, "");
             }
         }
         /// <summary>
