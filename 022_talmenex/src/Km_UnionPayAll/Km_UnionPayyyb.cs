@@ -219,6 +219,8 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = frm.ReTurn;
                     return -1;
                 }
+                merno = Ini.ReadString("UNIONPAY", "merno", "");
+                privatekey = Ini.ReadString("UNIONPAY", "privatekey", "");
             }
             Km_UnionPaywayInfo frmway = new Km_UnionPaywayInfo("A");
             frmway.ShowDialog();
