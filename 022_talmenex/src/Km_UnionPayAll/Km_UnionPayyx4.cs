@@ -453,6 +453,11 @@ namespace talmenex.Km_UnionPayAll
                 Km_UnionPaywayInfo km_unionPayway = new Km_UnionPaywayInfo("W1");
                 km_unionPayway.ShowDialog();
                 orderno = km_unionPayway.Returns;
+                if (orderno.Trim() == "")
+                {
+                    _auo_param.msg = "取消微信支付宝退货操作!";
+                    return -1;
+                }
 
                 _auo_param.RetType = "退货";
                 Km_UnionRetMemoBankForm_new km_defray_ret = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易日期_8/");
@@ -478,6 +483,11 @@ namespace talmenex.Km_UnionPayAll
                 Km_UnionRetMemoBankForm_new km_defray_ret = new Km_UnionRetMemoBankForm_new(_auo_param, "原检索参考号_12/原交易日期_8/");
                 km_defray_ret.ShowDialog();
                 _auo_param.RetType = "";
+                if (km_defray_ret.Returns == "")
+                {
+                    _auo_param.msg = "取消银联退货操作";
+                    return -1;
+                }
                 org_ref = km_defray_ret.OrgSerialNo;//原检索参考号
                 org_auth = km_defray_ret.OrgAuthId;//原交易日期
 
