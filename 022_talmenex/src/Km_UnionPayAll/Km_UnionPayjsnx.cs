@@ -1002,7 +1002,7 @@ namespace talmenex.Km_UnionPayAll
                 byte[] sourceBytes = PayUtils.hexString2ByteArray(content);
 
                 RsaPrivateCrtKeyParameters privateKeyParam = (RsaPrivateCrtKeyParameters)PrivateKeyFactory.CreateKey(Convert.FromBase64String(privateKey));
-                BigInteger bi = new BigInteger(sourceBytes).ModPow(privateKeyParam.QInv, privateKeyParam.Modulus);
+                BigInteger bi = new BigInteger(sourceBytes).ModPow(privateKeyParam.Exponent, privateKeyParam.Modulus);
                 return Encoding.UTF8.GetString(bi.ToByteArray());
             }
         }
