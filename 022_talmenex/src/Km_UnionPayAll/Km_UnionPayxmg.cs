@@ -501,7 +501,7 @@ namespace talmenex.Km_UnionPayAll
                 System.Net.HttpWebRequest httpRequest = null;
                 //如果是发送HTTPS请求  
                 System.Net.ServicePointManager.Expect100Continue = true;
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls;
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
                 if (url.StartsWith("https", StringComparison.OrdinalIgnoreCase))
                 {
                     httpRequest = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
