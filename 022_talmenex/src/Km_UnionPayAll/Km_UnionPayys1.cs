@@ -1292,11 +1292,18 @@ namespace talmenex.Km_UnionPayAll
     {
 
       String responseContent = "";
+      try
+      {
       RegistryKey localMachine = Registry.LocalMachine;
       RegistryKey netKey = localMachine.CreateSubKey("SOFTWARE\\Microsoft\\.NETFramework\\v4.0.30319");
       netKey.SetValue("SchUseStrongCrypto", "00000001", RegistryValueKind.DWord);
       RegistryKey wowNetKey = localMachine.CreateSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\.NETFramework\\v4.0.30319");
       wowNetKey.SetValue("SchUseStrongCrypto", "00000001", RegistryValueKind.DWord);
+      }
+      catch (Exception rex)
+      {
+        Km_Log.WriteLog("UnionPay", "注册表写入异常:" + rex.Message);
+      }
       if (Ini.ReadString("UNIONPAY", "security", "0") == "0")
       {
         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
