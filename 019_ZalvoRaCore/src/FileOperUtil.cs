@@ -30,9 +30,9 @@ namespace ZalvoRa.Core
                 // The provider entry is cut out because SqlConnection rejects that keyword. start
                 // is the text before it and end the text after its semicolon.
                 int provideErrorIndex = connectionString.ToLower().Replace(" ", "").IndexOf("provider=");
-                int indexOfNextSplit = connectionString.IndexOf(';', provideErrorIndex);
+                int indexOfNextSplit = provideErrorIndex < 0 ? -1 : connectionString.IndexOf(';', provideErrorIndex);
 
-                var start = provideErrorIndex == 0 ? "" : connectionString.Substring(0, provideErrorIndex);
+                var start = provideErrorIndex == 0 ? "" : provideErrorIndex < 0 ? connectionString : connectionString.Substring(0, provideErrorIndex);
                 var end = indexOfNextSplit == -1 ? "" : connectionString.Substring(indexOfNextSplit + 1);
 
                 // If any step below throws, including SqlConnection refusing the string, start +
