@@ -356,6 +356,7 @@ namespace MireLio.BLL.Shop
                                                     ELSE
                                                     BEGIN
                                                         exec dbo.Dm_Pr_Get_Item_DeliveryPrice 'DR','{4}','{6}','{2}',@ActualPrice out 
+                                                        set @ActualPrice = ISNULL(@ActualPrice,0)
                                                     END
                                                 END
 
@@ -432,6 +433,7 @@ namespace MireLio.BLL.Shop
                         }
                     }
                     TransferRequestEntryInsertSql.AppendFormat(@"   exec dbo.Dm_Pr_Get_Item_DeliveryPrice 'TB','{5}','{4}','{2}',@ActualPrice out 
+                                                  set @ActualPrice = ISNULL(@ActualPrice,0)
                                                   select @UnitId = item.DeliveryUnit,
                                                          @DeliveryUnitFactor = item.DeliveryUnitFactor,
                                                          @Amount = round((item.DeliveryUnitFactor*{3}*@ActualPrice),2),
