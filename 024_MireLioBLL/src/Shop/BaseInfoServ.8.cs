@@ -40,6 +40,7 @@ namespace MireLio.BLL.Shop
                         }
                     }
                     sbEntrySql.AppendFormat(@"   exec dbo.Dm_Pr_Get_Item_DeliveryPrice 'DQ','{4}','','{2}',@ActualPrice out 
+                                                  set @ActualPrice = ISNULL(@ActualPrice,0)
                                                   select @UnitId = item.DeliveryUnit,
                                                          @DeliveryUnitFactor = item.DeliveryUnitFactor,
                                                          @Amount = round((item.DeliveryUnitFactor*{3}*@ActualPrice),2),
@@ -162,6 +163,7 @@ namespace MireLio.BLL.Shop
                                                 begin
                                                     exec dbo.Dm_Pr_Get_Item_DeliveryPrice 'DS','{5}','{4}','{2}',@ActualPrice output
                                                 end
+                                                set @ActualPrice = ISNULL(@ActualPrice,0)
     
                                                 select  @UnitId = item.DeliveryUnit,
                                                         @DeliveryUnitFactor = item.DeliveryUnitFactor,
