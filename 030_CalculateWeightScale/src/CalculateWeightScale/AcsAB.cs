@@ -200,11 +200,11 @@ namespace CalculateWeightScale
                     }
                     else
                     {
-                        string[] abc_temp = ab.Split('\r');
+                        string[] abc_temp = ab.TrimEnd('\r').Split('\r');
                         // The same three-implied-decimals conversion as AcsAB, e.g. "500" gives
-                        // "0.500"; an input ending in "\r" or shorter than three characters throws
-                        // and is logged.
-                        string weigh = abc_temp[abc_temp.Length - 1];
+                        // "0.500"; trailing carriage returns are dropped and short values are
+                        // zero-padded first.
+                        string weigh = abc_temp[abc_temp.Length - 1].PadLeft(4, '0');
                         string weigh_part1 = weigh.Substring(0, weigh.Length - 3);
                         string weigh_part2 = weigh.Substring(weigh_part1.Length, 3);
 
