@@ -182,6 +182,8 @@ namespace ZenveVia
             serialPort.DataBits = 8;
             serialPort.StopBits = System.IO.Ports.StopBits.One;
             serialPort.Open();
+            try
+            {
             // GB2312 is set so Chinese text in the template reaches the printer as two-byte
             // characters.
             serialPort.Encoding = System.Text.Encoding.GetEncoding("GB2312");
@@ -226,7 +228,11 @@ namespace ZenveVia
             // The trailing blank runs feed the paper past the tear bar before the port closes.
             serialPort.Write(new string(' ', charWidth));
             serialPort.Write(new string(' ', charWidth));
-            serialPort.Close();
+            }
+            finally
+            {
+                serialPort.Close();
+            }
         }
 
 
