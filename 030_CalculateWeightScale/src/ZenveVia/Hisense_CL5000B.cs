@@ -164,8 +164,8 @@ namespace ZenveVia
 
         public override void Print(Dictionary<string, string> printParams)
         {
-            // Each call opens COM2 itself and closes it at the end; an exception from Open or the
-            // XML load escapes to the caller.
+            // Each call opens COM2 itself and closes it at the end, also when the XML load or a
+            // write throws; the exception escapes to the caller.
             SerialPort sp = new SerialPort();
             sp.PortName = "COM2";
             sp.BaudRate = 9600;
@@ -173,6 +173,8 @@ namespace ZenveVia
             sp.DataBits = 8;
             sp.StopBits = System.IO.Ports.StopBits.One;
             sp.Open();
+            try
+            {
             // GB2312 is set before any Write, so Chinese text in the layout is encoded for the
             // printer.
             sp.Encoding = System.Text.Encoding.GetEncoding("GB2312");
@@ -222,7 +224,11 @@ namespace ZenveVia
             // Trailing blank runs feed the paper past the last printed line.
             sp.Write(new string(' ', charWidth));
             sp.Write(new string(' ', charWidth));
-            sp.Close();
+            }
+            finally
+            {
+                sp.Close();
+            }
         }
 
         #endregion
