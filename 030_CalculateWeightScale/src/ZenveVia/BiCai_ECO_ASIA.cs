@@ -253,9 +253,9 @@ namespace ZenveVia
         /// </summary>
         public void SendCmdToScale()
         {
-            // The tare goes out as "eco" and five digits with the decimal point removed; a tare of
-            // 1.250 gives "eco01250".
-            string cmd = "eco" + Convert.ToInt32(this.tareWeight.ToString().Replace(".", "")).ToString("D5");
+            // The tare goes out as "eco" and five digits in grams; a tare of 1.250 or 1.25 gives
+            // "eco01250".
+            string cmd = "eco" + Convert.ToInt32(this.tareWeight * 1000).ToString("D5");
             try
             {
                 if (IsOpened)
