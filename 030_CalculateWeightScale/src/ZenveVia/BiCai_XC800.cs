@@ -115,17 +115,18 @@ namespace ZenveVia
                 int flag = 0;
                 int resultFlag = 0;
                 resultFlag = GetCurrentWeightAndState(ref weight, ref flag);
-                // Weight and zero are cleared first, so a failed read reports 0, while stable and
-                // load flags keep their old values.
+                // Weight and all flags are cleared first, so a failed read reports 0, unstable.
                 this.WeightOut = 0M;
                 this.IsZero = false;
+                this.IsStable = false;
+                this.IsBelowLoad = false;
+                this.IsOverLoad = false;
                 //如果取重成功
                 if (resultFlag == 0)
                 {
                     this.WeightOut = Convert.ToDecimal(weight);
-                    // State codes: 2 underload, 3 zero, 4 unstable, 5 overload; every other code
-                    // counts as stable.
-                    this.IsStable = (flag == 4 ? false : true);
+                    // State codes: 1 unstable, 2 underload, 3 zero, 4 stable, 5 overload.
+                    this.IsStable = flag == 4;
                     this.IsZero = flag == 3;
                     this.IsBelowLoad = flag == 2 ? true : false;
                     this.IsOverLoad = flag == 5 ? true : false;
@@ -194,11 +195,11 @@ namespace ZenveVia
             }
             // PrintText only queues lines; BeginPrint(0) sends them to the printer.
             BeginPrint(0);
-            // When Print_Cut is "1", the default, BeginPrint(0) is called a second time at the end
-            // of the job.
+            // When Print_Cut is "1", the default, BeginPrint(1) cuts the paper at the end of the
+            // job.
             if (Print_Cut == "1")
             {
-                BeginPrint(0); 
+                BeginPrint(1); 
             }
         }
 
