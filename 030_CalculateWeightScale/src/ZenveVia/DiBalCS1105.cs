@@ -132,7 +132,9 @@ namespace ZenveVia
                     // Encoding.Default is the system ANSI code page. The connector must use the
                     // same one.
                     WorkingSocket.Send(Encoding.Default.GetBytes(Message));
-                    while (WorkingSocket.Available == 0) Thread.Sleep(1);
+                    // Waits up to three seconds; after a timeout or a dropped connection nothing is
+                    // available and an empty string is returned.
+                    WorkingSocket.Poll(3000000, SelectMode.SelectRead);
                     // Reads only the bytes available at that moment. A reply that arrives in
                     // several TCP segments is returned partially, and the rest is read by the next
                     // call.
