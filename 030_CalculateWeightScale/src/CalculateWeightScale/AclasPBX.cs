@@ -198,7 +198,7 @@ namespace CalculateWeightScale
             string b = "";
             try
             {
-                // Field 0 "S" means stable, fields 1 and 2 are joined into the weight, field 4
+                // Field 0 "S" means stable, field 1 is the weight and field 2 its unit, field 4
                 // "30" means net weight; fewer than five fields throws and the defaults are
                 // reported.
                 b = __GetWeight();
@@ -213,7 +213,7 @@ namespace CalculateWeightScale
                         IsStable = false;
 
                     //获取重量
-                    weightOut = Convert.ToDecimal(c[1].Replace(" ", "").ToString() + c[2].Replace(" ", "").ToString());
+                    weightOut = Convert.ToDecimal(c[1].Replace(" ", "").ToString());
                     //是否0点
                     if (weightOut == 0)
                         IsZero = true;
