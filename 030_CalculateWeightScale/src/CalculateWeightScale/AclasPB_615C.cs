@@ -207,8 +207,8 @@ namespace CalculateWeightScale
             string b = "";
             try
             {
-                // Reply is comma separated; field 0 is the stability mark, fields 1 and 2 are
-                // joined into the number, field 4 is the net-weight mark.
+                // Reply is comma separated; field 0 is the stability mark, field 1 is the number
+                // and field 2 its unit, field 4 is the net-weight mark.
                 b = __GetWeight();
 
                 if (!String.IsNullOrEmpty(b))
@@ -221,7 +221,7 @@ namespace CalculateWeightScale
                         IsStable = false;
 
                     //获取重量
-                    weightOut = Convert.ToDecimal(c[1].Replace(" ", "").ToString() + c[2].Replace(" ", "").ToString());
+                    weightOut = Convert.ToDecimal(c[1].Replace(" ", "").ToString());
                     //是否0点
                     if (weightOut == 0)
                         IsZero = true;
