@@ -224,9 +224,9 @@ namespace CalculateWeightScale
                 {
                     ab = __udeWeight();
                 }
-                // Expected reply is comma separated: field 0 is the stability flag, fields 1 and 2
-                // are concatenated into the number, field 4 is the tare mode. Example: "S,
-                // +,1.250, ,30" gives weight 1.250, stable and tare set.
+                // Expected reply is comma separated: field 0 is the stability flag, field 1 the
+                // number, field 2 the unit, field 4 the tare mode. Example: "S,00001.250,kg,,
+                // 30" gives weight 1.250, stable and tare set.
                 if (!string.IsNullOrEmpty(ab))
                 {
                     string[] abc_temp = ab.Split(',');
@@ -239,10 +239,9 @@ namespace CalculateWeightScale
                     {
                         IsStable = false;
                     }
-                    // Joining fields 1 and 2 lets a sign in field 1 carry over, e.g. "-" and
-                    // "0.500" give -0.500; fewer than three fields or a non-numeric value throws
+                    // Only field 1 is parsed; fewer than two fields or a non-numeric value throws
                     // and the reply is logged with weight left at zero.
-                    weightOut = Convert.ToDecimal(abc_temp[1].Replace(" ", "").ToString() + abc_temp[2].Replace(" ", "").ToString());
+                    weightOut = Convert.ToDecimal(abc_temp[1].Replace(" ", "").ToString());
                     if (weightOut == 0)
                     {
                         IsZero = true;
