@@ -194,7 +194,8 @@ namespace CalculateWeightScale
                 b = GetWeight();
 
                 // Units are removed and a decimal comma becomes a point, for example "1,250 KG"
-                // becomes "1.250"; "KG" goes before "G" so no stray "K" is left.
+                // becomes "1.250"; "KG" goes before "G" so no stray "K" is left, and a value in
+                // grams ("G") is converted to kilograms.
                 if (b != "" && b!=null)
                 {
                     if (b.Contains(","))
@@ -206,11 +207,14 @@ namespace CalculateWeightScale
                     if (b.Contains("kg"))
                         b = b.Replace("kg", "");
 
-                    if (b.Contains("G"))
+                    bool isGram = b.Contains("G");
+                    if (isGram)
                         b = b.Replace("G", "");
 
                     //获取重量
                     weightOut = Convert.ToDecimal(b.Trim());
+                    if (isGram)
+                        weightOut = weightOut / 1000;
                     // Any reply that parses is reported as stable, because this library gives no
                     // stability mark.
                     IsStable = true;
@@ -221,14 +225,15 @@ namespace CalculateWeightScale
                 Log.WriteLog("AclasPS1X", "GetWeightFromScale的GetWeight方法，电子秤称重：" + b + ex.Message,null);
             }
 
-            // A good reading clears all earlier errors; a failed one appends a new line, so
-            // repeated failures make the message grow.
+            // A good reading clears all earlier errors; a failed one appends its line only if it
+            // is not already there.
             if (weightOut != -1)
                 MessageOut = string.Empty;
             else
             {
                 addMessageOut = "\n请求获取称重商品重量过程出错，请检查串口连接是否正确或电子秤类型选择正确。";
-                MessageOut += addMessageOut;
+                if (MessageOut == null || !MessageOut.Contains(addMessageOut))
+                    MessageOut += addMessageOut;
             }
 
             dictParams.Add("IsStable", IsStable.ToString());
