@@ -83,6 +83,7 @@ namespace CalculateWeightScale
            }
            Log.WriteLog("太航ASC-L-Pos", "SendMessage的SendMessageaaaa: " + Message + System.DateTime.Now.ToString());
            string returnString = string.Empty;
+          if (WorkingSocket != null) WorkingSocket.Close();
           WorkingSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
           WorkingSocket.Connect("127.0.0.1", 1688);
 
@@ -95,6 +96,7 @@ namespace CalculateWeightScale
                    WorkingSocket.Send(buffer);
 
                    Log.WriteLog("太航ASC-L-Pos", ("SendMessage的SendMessagemmm: " + WorkingSocket.Available.ToString()));
+                   WorkingSocket.Poll(500000, SelectMode.SelectRead);
                    if (WorkingSocket.Available != 0)
                    {
                        Byte[] bf = new byte[WorkingSocket.Available];
