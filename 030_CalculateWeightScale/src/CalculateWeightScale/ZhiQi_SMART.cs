@@ -83,12 +83,11 @@ namespace CalculateWeightScale
         {
             try
             {
-                // A new SerialPort is created on every call, even when IsOpened is already true,
-                // so a second Open replaces the instance that holds the open port.
-                SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
-
+                // A new SerialPort is created only when IsOpened is false, so a second Open keeps
+                // the instance that holds the open port.
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
@@ -187,7 +186,7 @@ namespace CalculateWeightScale
             this.SendDataToScale(cmdBuffer);
             // ReadExisting returns whatever is buffered without waiting, so the reply to this poll
             // may only be read on the next call.
-            string strData = SerialPortCurrentInstance.ReadExisting();
+            string strData = this.IsOpened ? SerialPortCurrentInstance.ReadExisting() : null;
             if (!string.IsNullOrWhiteSpace(strData))
             {
                 this.GetWeight(strData);
