@@ -28,7 +28,7 @@ namespace ZenveVia
         public VivaScale4211() { }
 
         /// <summary>
-        /// "OddEven" "2" maps to Parity.Even, while the other two drivers default to odd.
+        /// "OddEven" "1" maps to Parity.Odd, as the tip says.
         /// </summary>
         public static Dictionary<string, string> defaultArguments()
         {
@@ -37,7 +37,7 @@ namespace ZenveVia
             dic.Add("BaudRate", "9600");
             dic.Add("DataLength", "7");
             dic.Add("StopLength", "1");
-            dic.Add("OddEven", "2");
+            dic.Add("OddEven", "1");
             return dic;
 
         }
@@ -73,11 +73,12 @@ namespace ZenveVia
         {
             try
             {
+                if (IsOpened) return;
                 SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 // The event fires after 18 bytes, but the handler needs at least 26. The 50 ms
                 // wait in the handler lets the rest of the frame arrive.
                 SerialPortCurrentInstance.ReceivedBytesThreshold = 18;//缓冲区中的字节数，否则会触发 DataReceived 事件；18个字节触发一次
-                // A new subscription is attached to the new port on every Open.
+                // A new subscription is attached to the new port on every Open made while closed.
                 SerialPortCurrentInstance.DataReceived += new SerialDataReceivedEventHandler(SerialPortCurrentInstance_DataReceived);
 
                 if (!IsOpened)
