@@ -69,11 +69,11 @@ namespace ZenveVia
         {
             try
             {
-                // A new SerialPort is created on every call. Once IsOpened is true, the new
-                // instance is never opened and later writes go to a closed port.
-                SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
+                // A new SerialPort is created only while IsOpened is false, so a second call keeps
+                // the open instance.
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
 
                     IsOpened = SerialPortCurrentInstance.IsOpen;
