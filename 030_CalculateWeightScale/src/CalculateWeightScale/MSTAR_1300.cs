@@ -49,8 +49,8 @@ namespace CalculateWeightScale
                 if (!this.IsOpened)
                 {
                     int portindex=0;
-                    // The DLL takes a zero-based port index, so COM1 is 0 and COM4 is 3. Any other
-                    // name falls back to 0, which is COM1.
+                    // The DLL takes a zero-based port index, so COM1 is 0 and COMn is n-1. Any
+                    // other name falls back to 0, which is COM1.
                     switch (PortName.ToUpper())
                     {
                         case "COM1":
@@ -66,6 +66,11 @@ namespace CalculateWeightScale
                             portindex = 3;
                             break;
                         default:
+                            int portNumber;
+                            if (PortName.ToUpper().StartsWith("COM") && int.TryParse(PortName.Substring(3), out portNumber) && portNumber > 0)
+                            {
+                                portindex = portNumber - 1;
+                            }
                             break;
                     }
                     // The first argument, 2, is passed to the DLL unchanged. InitImplement runs
