@@ -622,9 +622,9 @@ namespace ZenveVia
                         // Only "ST" counts as stable and only "NT" sets IsSuttle. For example,
                         // "ST,NT, 0.350,0.000" gives stable, not zero, with net weight 0.350.
                         IsStable = (tmpIsStable == "ST" ? true : false);//称重是否稳定
-                        // The weight is converted before the spaces are stripped and before the
-                        // empty check below, so a negative value written as "- 0.10" throws here.
-                        IsZero = (Convert.ToDecimal(tmpWeigh) == 0.00M ? true : false);//称重是否归零
+                        // The weight is converted without its spaces, so a negative value written
+                        // as "- 0.10" reads here too; an empty one throws before the check below.
+                        IsZero = (Convert.ToDecimal(tmpWeigh.Replace(" ", "")) == 0.00M ? true : false);//称重是否归零
                         IsSuttle = (tmpIsSuttle == "NT" ? true : false);//称重是否有净重
                         if (!string.IsNullOrEmpty(tmpWeigh))
                         {
