@@ -123,11 +123,11 @@ namespace CalculateWeightScale
                 PortName = Convert.ToString(comParams[2].ToString());
                 string sStopBits = Convert.ToString(comParams[3].ToString());
                 string sMyParity = Convert.ToString(comParams[4].ToString());
-                // Stop-bit codes run 0–3; any other text falls back to StopBits.None.
+                // Stop-bit codes run 0–3; "0" and any other text fall back to StopBits.One.
                 switch (sStopBits)
                 {
                     case "0":
-                        StopBits = StopBits.None;
+                        StopBits = StopBits.One;
                         break;
                     case "1":
                         StopBits = StopBits.One;
@@ -139,7 +139,7 @@ namespace CalculateWeightScale
                         StopBits = StopBits.OnePointFive;
                         break;
                     default:
-                        StopBits = StopBits.None;
+                        StopBits = StopBits.One;
                         break;
                 }
                 // Parity codes run 0–4; any other text falls back to Parity.None.
