@@ -232,9 +232,9 @@ namespace CalculateWeightScale
                 messageOut = "异常：接受秤设置信息为空。";
                 return;
             }
-            // comParams is not passed here, so the instance has to be created earlier through
-            // ScaleInit or GetInstance with parameters.
-            CalulateWeight scl = GetInstance(weightScaleType);
+            // The checked comParams are passed on, so an instance created here gets the port
+            // settings and the conversion flag.
+            CalulateWeight scl = GetInstance(weightScaleType, comParams);
             if (scl == null)
             {
                 messageOut = ErrorMessage;
