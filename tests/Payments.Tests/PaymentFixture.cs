@@ -55,7 +55,15 @@ namespace Payments.Tests
                     LastBody = r.ReadToEnd();
                 }
                 LastPath = ctx.Request.Url.AbsolutePath;
-                byte[] answer = Encoding.UTF8.GetBytes(Answer(LastBody));
+                string text = Answer(LastBody);
+                if (text == null)
+                {
+                    // null stands for a failed request: the platform answers 500.
+                    ctx.Response.StatusCode = 500;
+                    ctx.Response.Close();
+                    continue;
+                }
+                byte[] answer = Encoding.UTF8.GetBytes(text);
                 ctx.Response.ContentType = "application/json";
                 ctx.Response.ContentLength64 = answer.Length;
                 ctx.Response.OutputStream.Write(answer, 0, answer.Length);

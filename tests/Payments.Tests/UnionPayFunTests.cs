@@ -258,6 +258,37 @@ namespace Payments.Tests
         }
 
         [Fact]
+        public void WFTS_QR_sale_polls_past_a_failed_query_and_takes_the_order_id_from_the_query()
+        {
+            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetEncoded());
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPaywfts reads run folder + "\\kmjxc.ini". The pay reply needs a query; the
+                // first query fails with a 500, the second says paid with the platform's order id.
+                string wftsIni = run.Dir + "\\kmjxc.ini";
+                File.WriteAllText(wftsIni, "[UNIONPAY]\r\nurl=" + run.Url + "/gateway\r\nmch_id=M01\r\nPRIVATE_KEY=" + key + "\r\n", Encoding.UTF8);
+                try
+                {
+                    int queries = 0;
+                    run.Answer = body => body.Contains("unified.trade.micropay") ? "<xml><status>0</status><result_code>1</result_code><need_query>Y</need_query></xml>"
+                        : ++queries == 1 ? null : "<xml><status>0</status><result_code>0</result_code><trade_state>SUCCESS</trade_state><transaction_id>T2026</transaction_id></xml>";
+                    Km_UnionPayStrParm r = Sale("WFTS", "5", "A", "4.00", "000400");
+
+                    Assert.IsType<Km_UnionPaywfts>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(2, queries);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("T2026", r.CardNo);
+                }
+                finally
+                {
+                    File.Delete(wftsIni);
+                }
+            }
+        }
+
+        [Fact]
         public void Http_QR_sale_answered_with_a_business_error_fails_at_once_with_its_reason()
         {
             using (PaymentRun run = new PaymentRun(SgeIni))
