@@ -304,5 +304,39 @@ namespace Payments.Tests
                 Assert.Equal("/Payment", run.LastPath);
             }
         }
+
+        [Fact]
+        public void YYB_QR_sale_polls_past_an_unreadable_query_reply_and_its_refund_prints_a_refund_slip()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPayyyb reads run folder + "\\kmjxc.ini". The pay request is pending (201), the
+                // first status query is answered with no JSON, the second paid; then a refund.
+                string yybIni = run.Dir + "\\kmjxc.ini";
+                File.WriteAllText(yybIni, "[UNIONPAY]\r\nurl=" + run.Url + "/\r\nmerno=M01\r\nprivatekey=k3y\r\n", Encoding.UTF8);
+                try
+                {
+                    int queries = 0;
+                    run.Answer = body => run.LastPath == "/proxy/third/merPay" ? "{\"code\":\"201\",\"msg\":\"处理中\",\"data\":{\"tradeNo\":\"T2026\"}}"
+                        : run.LastPath == "/proxy/third/ref" ? "{\"code\":\"200\",\"msg\":\"成功\"}"
+                        : ++queries == 1 ? "Service Unavailable" : "{\"code\":\"200\",\"msg\":\"成功\",\"data\":{\"status\":\"01\"}}";
+                    Km_UnionPayStrParm r = Sale("YYB", "5", "A", "3.00", "000400");
+
+                    Assert.IsType<Km_UnionPayyyb>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(2, queries);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("消费成功!", r.msg);
+
+                    r = Sale("YYB", "5", "B", "3.00", "000401");
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("/proxy/third/ref", run.LastPath);
+                    Assert.Contains("退货 / REFUND", File.ReadAllText(r.PrintFilename, Encoding.Default));
+                }
+                finally
+                {
+                    File.Delete(yybIni);
+                }
+            }
+        }
     }
 }
