@@ -7,7 +7,10 @@ using System.Text;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
 using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.X509;
 using Org.BouncyCastle.Security;
 using talmenex;
 using talmenex.Km_UnionPayAll;
@@ -284,6 +287,51 @@ namespace Payments.Tests
                 finally
                 {
                     File.Delete(wftsIni);
+                }
+            }
+        }
+
+        [Fact]
+        public void SXES_QR_sale_pending_at_first_is_confirmed_by_the_status_query_at_the_configured_url()
+        {
+            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            AsymmetricCipherKeyPair pair = gen.GenerateKeyPair();
+            X509V3CertificateGenerator cg = new X509V3CertificateGenerator();
+            cg.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
+            cg.SetIssuerDN(new X509Name("CN=M01"));
+            cg.SetSubjectDN(new X509Name("CN=M01"));
+            cg.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            cg.SetNotAfter(DateTime.UtcNow.AddDays(1));
+            cg.SetPublicKey(pair.Public);
+            Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+            store.SetKeyEntry("m", new AsymmetricKeyEntry(pair.Private), new[] { new X509CertificateEntry(cg.Generate(new Asn1SignatureFactory("SHA256WithRSA", pair.Private))) });
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPaysxes reads run folder + "\\kmjxc.ini"; url is the whole endpoint, which the pay
+                // and the status query share. The pay is answered first, the query says paid ("00").
+                string sxesIni = run.Dir + "\\kmjxc.ini";
+                string pfx = Path.Combine(run.Dir, "merchant.pfx");
+                using (FileStream fs = File.Create(pfx))
+                {
+                    store.Save(fs, "pw".ToCharArray(), new SecureRandom());
+                }
+                File.WriteAllText(sxesIni, "[UNIONPAY]\r\nKeyPath=" + pfx + "\r\nKeyPwd=pw\r\nurl=" + run.Url + "/openapi/oper\r\nmchtNo=M01\r\nclientId=C01\r\nsecret=s3\r\n", Encoding.UTF8);
+                try
+                {
+                    int requests = 0;
+                    run.Answer = body => ++requests == 1 ? "{\"respCode\":\"00\",\"respSsn\":\"S2026\",\"respTime\":\"20260101120000\"}"
+                        : run.LastPath == "/openapi/oper" ? "{\"respCode\":\"00\",\"orderState\":\"00\"}" : "";
+                    Km_UnionPayStrParm r = Sale("SXES", "5", "A", "4.00", "000400");
+
+                    Assert.IsType<Km_UnionPaysxes>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(2, requests);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("消费成功", r.msg);
+                }
+                finally
+                {
+                    File.Delete(sxesIni);
                 }
             }
         }
