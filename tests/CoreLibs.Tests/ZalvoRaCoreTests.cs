@@ -14,5 +14,13 @@ namespace CoreLibs.Tests
             Assert.Equal("Data Source=127.0.0.1;pwd=s3cret;Initial Catalog=Shop;User ID=sa", FileOperUtil.DecryConnString(conf, true));
             Assert.Equal("Data Source=127.0.0.1;pwd=s3cret;Initial Catalog=Shop_test;User ID=sa;MultipleActiveResultSets=true", FileOperUtil.DecryConnString(conf, false));
         }
+
+        [Fact]
+        public void ConnStringWithoutProviderIsDecryptedAndTestSuffixCut()
+        {
+            string pwd = Security.EncryptDES("s3cret", "DES_KEY_");
+            string conf = "Data Source=127.0.0.1;pwd={" + pwd + "};Initial Catalog=Shop_test;User ID=sa";
+            Assert.Equal("Data Source=127.0.0.1;pwd=s3cret;Initial Catalog=Shop;User ID=sa", FileOperUtil.DecryConnString(conf, true));
+        }
     }
 }

@@ -140,4 +140,27 @@ namespace StoreServer.Tests
             }
         }
     }
+
+    public class UpgradeVersionOrderTests : IClassFixture<SiteFixture>
+    {
+        private readonly SiteFixture _site;
+
+        public UpgradeVersionOrderTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        [Fact]
+        public void NewestPackage_IsChosenByVersionNumberNotByName()
+        {
+            foreach (string version in new[] { "V20.9.1.20220101", "V20.10.1.20220201" })
+                File.WriteAllText(Path.Combine(_site.SiteDir, "UpgradePack", "KMShopOnLine_Setup_" + version + ".zip"), "pos");
+
+            ServerInfo info = _site.Channel<IWebPosUpgradeWCFService>("WebPosUpgrade/WebPosUpgradeWCFService.svc")
+                .CheckVersion(new ClientInfo { ClientType = "BravoVo", ClientVersion = "V20.8.1.20211201" });
+
+            Assert.Equal("V20.10.1.20220201", info.ServerVersion);
+            Assert.Equal("KMShopOnLine_Setup_V20.10.1.20220201.zip", Path.GetFileName(Assert.Single(info.Files)));
+        }
+    }
 }
