@@ -17,12 +17,12 @@ namespace Devices.Tests
             return new[] { "9600", "8", port, "1", "0", kgToG };
         }
 
-        private static Dictionary<string, string> Poll(PtyPair pty, string frame)
+        private static Dictionary<string, string> Poll(PtyPair pty, string frame, string scaleType = ScaleType)
         {
             pty.Device.Write(frame);
             Thread.Sleep(200);
             Dictionary<string, string> result;
-            weightCalculateFactory.GetScaleReturnParams(ScaleType, out result);
+            weightCalculateFactory.GetScaleReturnParams(scaleType, out result);
             return result;
         }
 
@@ -64,6 +64,45 @@ namespace Devices.Tests
                 Assert.Equal("2.000", shortFrame["Weight"]);
 
                 weightCalculateFactory.Close(ScaleType);
+            }
+        }
+
+        [Fact]
+        public void LineSplitAcrossReadsKeepsTheLastWeightUntilItIsWhole()
+        {
+            const string type = "HengDing_300";
+            weightCalculateFactory.Close(type);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(type, ComParams(pty.DriverPort));
+
+                Assert.Equal("1.250", Poll(pty, "  01.250S", type)["Weight"]);
+                Assert.Equal("1.250", Poll(pty, "\r\n  02.0", type)["Weight"]);   // the next line, half read
+                Assert.Equal("2.000", Poll(pty, "00S\r\n", type)["Weight"]);
+
+                weightCalculateFactory.Close(type);
+            }
+        }
+
+        [Fact]
+        public void PriceScaleReadsAWeightEndingInACarriageReturn()
+        {
+            weightCalculateFactory.Close("AcsAB");
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit("AcsAB", ComParams(pty.DriverPort));
+                // As the sale does for this scale: the driver reopens the port and listens 500 ms.
+                var scale = new Thread(() => { Thread.Sleep(250); pty.Device.Write("01250\r"); });
+                scale.Start();
+                decimal weight = 0, total = 0;
+                string message = null;
+                weightCalculateFactory.GetWeightFromScale("AcsAB", ComParams(pty.DriverPort), new[] { "12.50" },
+                    ref weight, ref total, ref message);
+                scale.Join();
+
+                Assert.Equal(1.250m, weight);
+                Assert.Equal("", message);
+                weightCalculateFactory.Close("AcsAB");
             }
         }
 
