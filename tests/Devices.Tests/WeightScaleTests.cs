@@ -121,6 +121,23 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void NegativeWeightWithSpacesAfterTheSignIsRead()
+        {
+            weightCalculateFactory.Close(ScaleType);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit("TScale", ComParams(pty.DriverPort));
+                pty.Device.Write("ST,NT,-  0.125,kg\r");
+                Thread.Sleep(200);
+                Dictionary<string, string> result;
+                weightCalculateFactory.GetScaleReturnParams("TScale", out result);
+                Assert.Equal("-0.125", result["Weight"]);
+
+                weightCalculateFactory.Close("TScale");
+            }
+        }
+
+        [Fact]
         public void ScaleListsFollowThePosAndFreshFlags()
         {
             var pos = weightCalculateFactory.GetWeightSacleTypeList();
