@@ -437,7 +437,7 @@ namespace BravoVo.CardService.MHICFunc
         /// 更改密码
         /// </summary>
         /// <returns></returns>
-        public static bool ChangeKey()
+        public static bool ChangeKey(bool RenewCard = false)
         {
             try
             {
@@ -446,10 +446,10 @@ namespace BravoVo.CardService.MHICFunc
                 {
                     byte[] pass = new byte[4];
                     // The new password is InitPassword after InitCard has cut any 12-character
-                    // value down to six characters.
-                    string newPasswd = InitPassword;//新密码
+                    // value down to six characters, or the default "ffffff" when the card is renewed.
+                    string newPasswd = RenewCard ? "ffffff" : InitPassword;//新密码
 
-                    int hexValue = StringHex(InitPassword);
+                    int hexValue = StringHex(newPasswd);
 
                     if (hexValue == 1)
                     {
@@ -537,17 +537,7 @@ namespace BravoVo.CardService.MHICFunc
 
                 // This restores the default password "ffffff" on the card. InitCard connects and
                 // authenticates again before it is written.
-                if (InitCard(true))
-                {
-                    byte[] pass = new byte[4];
-                    byte[] str = System.Text.Encoding.Default.GetBytes("ffffff");
-                    MH_RDEB_Common.asc_hex(str, pass, str.Length);
-                    st = MH_RDEB_Common.wsc_4442(icdev, 3, pass);
-                    if (st != 0)
-                    {
-                        throw new Exception("更改密码错误");
-                    }
-                }
+                ChangeKey(true);
                 ExitIC();
                 return true;
             }

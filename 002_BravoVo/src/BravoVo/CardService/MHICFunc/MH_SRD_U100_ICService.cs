@@ -328,18 +328,18 @@ namespace BravoVo.CardService.MHICFunc
         }
 
         /// <summary>
-        /// Writes the current InitPassword to the card as its new password. The card must first
-        /// pass InitCard's password check.
+        /// Writes the current InitPassword (the default "ffffff" when RenewCard) to the card as its
+        /// new password. The card must first pass InitCard's password check.
         /// </summary>
-        public static bool ChangeKey()
+        public static bool ChangeKey(bool RenewCard = false)
         {
             try
             {
                 if (InitCard(true))
                 {
                     byte[] code = new byte[4];
-                    string newpwd = InitPassword;
-                    int code_ok = BravoVo.CardService.MHICFunc.MH_SRD_U100_ICService.StringHex(InitPassword);
+                    string newpwd = RenewCard ? "ffffff" : InitPassword;
+                    int code_ok = BravoVo.CardService.MHICFunc.MH_SRD_U100_ICService.StringHex(newpwd);
 
                     if (code_ok == 1)
                     {
@@ -404,17 +404,7 @@ namespace BravoVo.CardService.MHICFunc
                 }
                 // This restores the default password "ffffff" on the card. InitCard connects and
                 // presents the configured password again before it is written.
-                if (InitCard())
-                {
-                    byte[] code = new byte[4];
-                    byte[] code2 = System.Text.Encoding.Default.GetBytes("ffffff");
-                    MH_SRD_U100_Common.asc_hex(code2, code, code2.Length);
-                    st = MH_SRD_U100_Common.wsc_4442(icdev, 3, code);
-                    if (st != 0)
-                    {
-                        throw new Exception("更改密码错误");
-                    }
-                }
+                ChangeKey(true);
                 ExitIC();
                 return true;
             }
