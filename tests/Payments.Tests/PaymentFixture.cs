@@ -20,6 +20,7 @@ namespace Payments.Tests
         public readonly string Url;
         private readonly HttpListener _listener;
         private readonly string _oldDir;
+        private string _providerIni;
         public string LastBody;
         public string LastPath;
         public Func<string, string> Answer = body => "{}";
@@ -71,6 +72,16 @@ namespace Payments.Tests
             }
         }
 
+        /// <summary>
+        /// Writes the settings of a provider that reads CurrentDirectory + "\\kmjxc.ini" (under Mono a
+        /// file of that name beside the run folder); Dispose removes it.
+        /// </summary>
+        public void WriteProviderIni(string text)
+        {
+            _providerIni = Dir + "\\kmjxc.ini";
+            File.WriteAllText(_providerIni, text, Encoding.UTF8);
+        }
+
         private static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -85,6 +96,8 @@ namespace Payments.Tests
             try { _listener.Stop(); } catch { }
             Km_UnionPayFactory.unionpay = null;
             Environment.CurrentDirectory = _oldDir;
+            if (_providerIni != null)
+                File.Delete(_providerIni);
         }
     }
 }

@@ -29,6 +29,13 @@ namespace Payments.Tests
         private const string SgeIni = "[UNIONPAY]\r\nshop_id=S01\r\npos_id=P07\r\nkey=k3y\r\nurl={url}\r\n";
         private const string AuthCode = "134567890123456789";
 
+        private static AsymmetricCipherKeyPair NewRsaKeyPair()
+        {
+            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            return gen.GenerateKeyPair();
+        }
+
         private static Km_UnionPayStrParm Sale(string code, string mobilePay, string func, string amount, string flowno)
         {
             Km_UnionPayFun fun = Km_UnionCommon.km_payfun;
@@ -146,24 +153,16 @@ namespace Payments.Tests
             {
                 // KM_UnionPayjj reads its settings from the run folder + "\\kmjxc.ini" (under Mono a
                 // file of that name); the pay request is answered empty, the result query paid.
-                string jjIni = run.Dir + "\\kmjxc.ini";
-                File.WriteAllText(jjIni, "[UNIONPAY]\r\njj_mchtNo=M01\r\njj_termNo=T01\r\njj_secret=s3cret\r\njj_payurl=" + run.Url + "/\r\n", Encoding.UTF8);
-                try
-                {
-                    run.Answer = body => body.Contains("\"requestBranchCode\":\"0200000000032\"") ? ""
-                        : "{\"code\":\"00\",\"data\":{\"tradeState\":\"00\",\"payNumber\":\"P2026\"}}";
-                    Km_UnionPayStrParm r = Sale("JJ", "5", "A", "6.00", "000200");
+                run.WriteProviderIni("[UNIONPAY]\r\njj_mchtNo=M01\r\njj_termNo=T01\r\njj_secret=s3cret\r\njj_payurl=" + run.Url + "/\r\n");
+                run.Answer = body => body.Contains("\"requestBranchCode\":\"0200000000032\"") ? ""
+                    : "{\"code\":\"00\",\"data\":{\"tradeState\":\"00\",\"payNumber\":\"P2026\"}}";
+                Km_UnionPayStrParm r = Sale("JJ", "5", "A", "6.00", "000200");
 
-                    Assert.IsType<KM_UnionPayjj>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("消费成功", r.msg);
-                    Assert.Equal("P2026", r.CardNo);
-                    Assert.Contains("\"requestBranchCode\":\"0200410000032\"", run.LastBody);
-                }
-                finally
-                {
-                    File.Delete(jjIni);
-                }
+                Assert.IsType<KM_UnionPayjj>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("消费成功", r.msg);
+                Assert.Equal("P2026", r.CardNo);
+                Assert.Contains("\"requestBranchCode\":\"0200410000032\"", run.LastBody);
             }
         }
 
@@ -174,30 +173,20 @@ namespace Payments.Tests
             {
                 // Km_UnionPaylkl2 reads run folder + "\\kmjxc.ini"; the refund is accepted as in
                 // process (BBS10000), the first refund query says DEAL, the second SUCCESS.
-                string lklIni = run.Dir + "\\kmjxc.ini";
                 string keyFile = Path.Combine(run.Dir, "lkl.pem");
-                RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
-                gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
-                File.WriteAllText(keyFile, Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetDerEncoded()));
-                File.WriteAllText(lklIni, "[UNIONPAY]\r\nurl=" + run.Url + "\r\nappId=A01\r\nserialNo=S01\r\nmerchant_no=M01\r\nterm_no=T01\r\nrequest_ip=127.0.0.1\r\nprikeypath=" + keyFile + "\r\n", Encoding.UTF8);
-                try
-                {
-                    int refundQueries = 0;
-                    run.Answer = body => run.LastPath.EndsWith("/refund") ? "{\"code\":\"BBS10000\",\"msg\":\"处理中\"}"
-                        : !body.Contains("\"out_refund_order_no\"") ? "{\"code\":\"BBS11112\",\"msg\":\"订单不存在\"}"
-                        : "{\"code\":\"BBS00000\",\"msg\":\"成功\",\"resp_data\":{\"trade_state\":\"" + (++refundQueries == 1 ? "DEAL" : "SUCCESS") + "\",\"trade_no\":\"R2026\"}}";
-                    Km_UnionPayStrParm r = Sale("LKL2", "5", "B", "4.00", "000300");
+                File.WriteAllText(keyFile, Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetDerEncoded()));
+                run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "\r\nappId=A01\r\nserialNo=S01\r\nmerchant_no=M01\r\nterm_no=T01\r\nrequest_ip=127.0.0.1\r\nprikeypath=" + keyFile + "\r\n");
+                int refundQueries = 0;
+                run.Answer = body => run.LastPath.EndsWith("/refund") ? "{\"code\":\"BBS10000\",\"msg\":\"处理中\"}"
+                    : !body.Contains("\"out_refund_order_no\"") ? "{\"code\":\"BBS11112\",\"msg\":\"订单不存在\"}"
+                    : "{\"code\":\"BBS00000\",\"msg\":\"成功\",\"resp_data\":{\"trade_state\":\"" + (++refundQueries == 1 ? "DEAL" : "SUCCESS") + "\",\"trade_no\":\"R2026\"}}";
+                Km_UnionPayStrParm r = Sale("LKL2", "5", "B", "4.00", "000300");
 
-                    Assert.IsType<Km_UnionPaylkl2>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("退款成功", r.msg);
-                    Assert.Equal("R2026", r.CardNo);
-                    Assert.Equal(2, refundQueries);
-                }
-                finally
-                {
-                    File.Delete(lklIni);
-                }
+                Assert.IsType<Km_UnionPaylkl2>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("退款成功", r.msg);
+                Assert.Equal("R2026", r.CardNo);
+                Assert.Equal(2, refundQueries);
             }
         }
 
@@ -230,73 +219,51 @@ namespace Payments.Tests
         [Fact]
         public void GZNX_QR_sale_keeps_polling_past_an_empty_query_reply()
         {
-            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
-            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
-            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetEncoded());
+            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetEncoded());
             using (PaymentRun run = new PaymentRun(SgeIni))
             {
                 // Km_UnionPaygznx reads run folder + "\\kmjxc.ini", as KM_UnionPayjj does. The pay reply
                 // is pending; the first status query is answered empty, the second paid.
-                string gznxIni = run.Dir + "\\kmjxc.ini";
-                File.WriteAllText(gznxIni, "[UNIONPAY]\r\nurl=" + run.Url + "/agw\r\nsub_mercode=S01\r\napp_id=A01\r\nprivatekey=" + key + "\r\n", Encoding.UTF8);
-                try
-                {
-                    int queries = 0;
-                    Func<string, string, string> reply = (order, pay) => "{\"AgwHead\":{\"resp_code\":\"000000\",\"resp_msg\":\"success\"},"
-                        + "\"AgwBody\":{\"result_code\":\"0000000\",\"result_msg\":\"ok\",\"main_order_no\":\"M2026\",\"order_status\":\"" + order + "\",\"pay_status\":\"" + pay + "\"}}";
-                    run.Answer = body => !body.Contains("siip_order_result_query") ? reply("WAITPAY", "P")
-                        : ++queries == 1 ? "" : reply("SUCCESS", "S");
-                    Km_UnionPayStrParm r = Sale("GZNX", "5", "A", "4.00", "000300");
+                run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "/agw\r\nsub_mercode=S01\r\napp_id=A01\r\nprivatekey=" + key + "\r\n");
+                int queries = 0;
+                Func<string, string, string> reply = (order, pay) => "{\"AgwHead\":{\"resp_code\":\"000000\",\"resp_msg\":\"success\"},"
+                    + "\"AgwBody\":{\"result_code\":\"0000000\",\"result_msg\":\"ok\",\"main_order_no\":\"M2026\",\"order_status\":\"" + order + "\",\"pay_status\":\"" + pay + "\"}}";
+                run.Answer = body => !body.Contains("siip_order_result_query") ? reply("WAITPAY", "P")
+                    : ++queries == 1 ? "" : reply("SUCCESS", "S");
+                Km_UnionPayStrParm r = Sale("GZNX", "5", "A", "4.00", "000300");
 
-                    Assert.IsType<Km_UnionPaygznx>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(2, queries);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal(" 消费成功！", r.msg);
-                }
-                finally
-                {
-                    File.Delete(gznxIni);
-                }
+                Assert.IsType<Km_UnionPaygznx>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(2, queries);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal(" 消费成功！", r.msg);
             }
         }
 
         [Fact]
         public void WFTS_QR_sale_polls_past_a_failed_query_and_takes_the_order_id_from_the_query()
         {
-            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
-            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
-            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(gen.GenerateKeyPair().Private).GetEncoded());
+            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetEncoded());
             using (PaymentRun run = new PaymentRun(SgeIni))
             {
                 // Km_UnionPaywfts reads run folder + "\\kmjxc.ini". The pay reply needs a query; the
                 // first query fails with a 500, the second says paid with the platform's order id.
-                string wftsIni = run.Dir + "\\kmjxc.ini";
-                File.WriteAllText(wftsIni, "[UNIONPAY]\r\nurl=" + run.Url + "/gateway\r\nmch_id=M01\r\nPRIVATE_KEY=" + key + "\r\n", Encoding.UTF8);
-                try
-                {
-                    int queries = 0;
-                    run.Answer = body => body.Contains("unified.trade.micropay") ? "<xml><status>0</status><result_code>1</result_code><need_query>Y</need_query></xml>"
-                        : ++queries == 1 ? null : "<xml><status>0</status><result_code>0</result_code><trade_state>SUCCESS</trade_state><transaction_id>T2026</transaction_id></xml>";
-                    Km_UnionPayStrParm r = Sale("WFTS", "5", "A", "4.00", "000400");
+                run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "/gateway\r\nmch_id=M01\r\nPRIVATE_KEY=" + key + "\r\n");
+                int queries = 0;
+                run.Answer = body => body.Contains("unified.trade.micropay") ? "<xml><status>0</status><result_code>1</result_code><need_query>Y</need_query></xml>"
+                    : ++queries == 1 ? null : "<xml><status>0</status><result_code>0</result_code><trade_state>SUCCESS</trade_state><transaction_id>T2026</transaction_id></xml>";
+                Km_UnionPayStrParm r = Sale("WFTS", "5", "A", "4.00", "000400");
 
-                    Assert.IsType<Km_UnionPaywfts>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(2, queries);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("T2026", r.CardNo);
-                }
-                finally
-                {
-                    File.Delete(wftsIni);
-                }
+                Assert.IsType<Km_UnionPaywfts>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(2, queries);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("T2026", r.CardNo);
             }
         }
 
         [Fact]
         public void SXES_QR_sale_pending_at_first_is_confirmed_by_the_status_query_at_the_configured_url()
         {
-            RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
-            gen.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
-            AsymmetricCipherKeyPair pair = gen.GenerateKeyPair();
+            AsymmetricCipherKeyPair pair = NewRsaKeyPair();
             X509V3CertificateGenerator cg = new X509V3CertificateGenerator();
             cg.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
             cg.SetIssuerDN(new X509Name("CN=M01"));
@@ -310,29 +277,21 @@ namespace Payments.Tests
             {
                 // Km_UnionPaysxes reads run folder + "\\kmjxc.ini"; url is the whole endpoint, which the pay
                 // and the status query share. The pay is answered first, the query says paid ("00").
-                string sxesIni = run.Dir + "\\kmjxc.ini";
                 string pfx = Path.Combine(run.Dir, "merchant.pfx");
                 using (FileStream fs = File.Create(pfx))
                 {
                     store.Save(fs, "pw".ToCharArray(), new SecureRandom());
                 }
-                File.WriteAllText(sxesIni, "[UNIONPAY]\r\nKeyPath=" + pfx + "\r\nKeyPwd=pw\r\nurl=" + run.Url + "/openapi/oper\r\nmchtNo=M01\r\nclientId=C01\r\nsecret=s3\r\n", Encoding.UTF8);
-                try
-                {
-                    int requests = 0;
-                    run.Answer = body => ++requests == 1 ? "{\"respCode\":\"00\",\"respSsn\":\"S2026\",\"respTime\":\"20260101120000\"}"
-                        : run.LastPath == "/openapi/oper" ? "{\"respCode\":\"00\",\"orderState\":\"00\"}" : "";
-                    Km_UnionPayStrParm r = Sale("SXES", "5", "A", "4.00", "000400");
+                run.WriteProviderIni("[UNIONPAY]\r\nKeyPath=" + pfx + "\r\nKeyPwd=pw\r\nurl=" + run.Url + "/openapi/oper\r\nmchtNo=M01\r\nclientId=C01\r\nsecret=s3\r\n");
+                int requests = 0;
+                run.Answer = body => ++requests == 1 ? "{\"respCode\":\"00\",\"respSsn\":\"S2026\",\"respTime\":\"20260101120000\"}"
+                    : run.LastPath == "/openapi/oper" ? "{\"respCode\":\"00\",\"orderState\":\"00\"}" : "";
+                Km_UnionPayStrParm r = Sale("SXES", "5", "A", "4.00", "000400");
 
-                    Assert.IsType<Km_UnionPaysxes>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(2, requests);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("消费成功", r.msg);
-                }
-                finally
-                {
-                    File.Delete(sxesIni);
-                }
+                Assert.IsType<Km_UnionPaysxes>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(2, requests);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("消费成功", r.msg);
             }
         }
 
@@ -360,30 +319,22 @@ namespace Payments.Tests
             {
                 // Km_UnionPayyyb reads run folder + "\\kmjxc.ini". The pay request is pending (201), the
                 // first status query is answered with no JSON, the second paid; then a refund.
-                string yybIni = run.Dir + "\\kmjxc.ini";
-                File.WriteAllText(yybIni, "[UNIONPAY]\r\nurl=" + run.Url + "/\r\nmerno=M01\r\nprivatekey=k3y\r\n", Encoding.UTF8);
-                try
-                {
-                    int queries = 0;
-                    run.Answer = body => run.LastPath == "/proxy/third/merPay" ? "{\"code\":\"201\",\"msg\":\"处理中\",\"data\":{\"tradeNo\":\"T2026\"}}"
-                        : run.LastPath == "/proxy/third/ref" ? "{\"code\":\"200\",\"msg\":\"成功\"}"
-                        : ++queries == 1 ? "Service Unavailable" : "{\"code\":\"200\",\"msg\":\"成功\",\"data\":{\"status\":\"01\"}}";
-                    Km_UnionPayStrParm r = Sale("YYB", "5", "A", "3.00", "000400");
+                run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "/\r\nmerno=M01\r\nprivatekey=k3y\r\n");
+                int queries = 0;
+                run.Answer = body => run.LastPath == "/proxy/third/merPay" ? "{\"code\":\"201\",\"msg\":\"处理中\",\"data\":{\"tradeNo\":\"T2026\"}}"
+                    : run.LastPath == "/proxy/third/ref" ? "{\"code\":\"200\",\"msg\":\"成功\"}"
+                    : ++queries == 1 ? "Service Unavailable" : "{\"code\":\"200\",\"msg\":\"成功\",\"data\":{\"status\":\"01\"}}";
+                Km_UnionPayStrParm r = Sale("YYB", "5", "A", "3.00", "000400");
 
-                    Assert.IsType<Km_UnionPayyyb>(Km_UnionCommon.km_payfun.UnionPay);
-                    Assert.Equal(2, queries);
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("消费成功!", r.msg);
+                Assert.IsType<Km_UnionPayyyb>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(2, queries);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("消费成功!", r.msg);
 
-                    r = Sale("YYB", "5", "B", "3.00", "000401");
-                    Assert.Equal(1, r.Rtn);
-                    Assert.Equal("/proxy/third/ref", run.LastPath);
-                    Assert.Contains("退货 / REFUND", File.ReadAllText(r.PrintFilename, Encoding.Default));
-                }
-                finally
-                {
-                    File.Delete(yybIni);
-                }
+                r = Sale("YYB", "5", "B", "3.00", "000401");
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("/proxy/third/ref", run.LastPath);
+                Assert.Contains("退货 / REFUND", File.ReadAllText(r.PrintFilename, Encoding.Default));
             }
         }
     }
