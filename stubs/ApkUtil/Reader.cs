@@ -1,5 +1,5 @@
 // Stand-in for the third-party ApkUtil.dll (an APK manifest reader): only the members that
-// 028 APPWCFService calls (GetApkInfo, VersionCode). It reads AndroidManifest.xml (Android binary XML) out of the APK.
+// MireLioRealize's APPWCFService calls (GetApkInfo, VersionCode). It reads AndroidManifest.xml (Android binary XML) out of the APK.
 using System;
 using System.IO;
 using System.IO.Compression;

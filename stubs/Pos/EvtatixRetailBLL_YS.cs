@@ -2,7 +2,7 @@
 // platform through its client DLL (EVTATIXCenterCtrl). The DLL can't be had here, so the platform
 // never confirms an order or refund: the local status stays at "written"/"uploaded" and the sync of
 // confirmed orders is not started. The local order tables are kept by the product's own part in
-// 002_BravoVo/src/BravoVo/Common/EvtatixRetailBLL_YS.cs.
+// BravoVo/src/BravoVo/Common/EvtatixRetailBLL_YS.cs.
 namespace BravoVo.Common
 {
     public static partial class EvtatixRetailBLL_YS

@@ -7,7 +7,7 @@ using Xunit;
 namespace Payments.Tests
 {
     /// <summary>
-    /// 025's factory as the POS uses it: PayUnionPay.cs checks SysSetting Pay_UnionPay_Type against
+    /// FactotyPayUnionPay's factory as the POS uses it: PayUnionPay.cs checks SysSetting Pay_UnionPay_Type against
     /// GetUnionPayTypeList's UnionPayType column, and ppc is the provider of that name.
     /// </summary>
     public class PayUnionPayFactoryTests

@@ -49,7 +49,7 @@ namespace Pos.Tests
         [Fact]
         public void FreshFolder_GetsTheSalesKey_AndTheBaseAndSalesDatabasesSplit()
         {
-            string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "002_BravoVo", "bin", "Debug", "net48"));
+            string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "BravoVo", "bin", "Debug", "net48"));
             Directory.CreateDirectory(_dir);
             foreach (string f in Directory.GetFiles(built)) File.Copy(f, Path.Combine(_dir, Path.GetFileName(f)));
             // the log writers grant folder rights through Windows ACLs when they make the folder

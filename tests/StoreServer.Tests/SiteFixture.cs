@@ -9,7 +9,7 @@ using System.Threading;
 namespace StoreServer.Tests
 {
     /// <summary>
-    /// The store server site (011_MireLio's laid-out site folder, copied to a temporary folder)
+    /// The store server site (MireLio's laid-out site folder, copied to a temporary folder)
     /// started by the IIS stand-in (stubs/WebHost) on 127.0.0.1.
     /// </summary>
     public class SiteFixture : IDisposable
@@ -29,7 +29,7 @@ namespace StoreServer.Tests
             DirectoryInfo outDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             Configuration = outDir.Parent.Name;
             Root = outDir.Parent.Parent.Parent.Parent.Parent.FullName;
-            string builtSite = Path.Combine(Root, "011_MireLio", "bin", Configuration, "net48", "site");
+            string builtSite = Path.Combine(Root, "MireLio", "bin", Configuration, "net48", "site");
             string hostExe = Path.Combine(Root, "stubs", "WebHost", "bin", Configuration, "net48", "WebHost.exe");
 
             SiteDir = Path.Combine(Path.GetTempPath(), "StoreServerSite_" + Guid.NewGuid().ToString("N"));

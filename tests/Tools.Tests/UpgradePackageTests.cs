@@ -66,7 +66,7 @@ namespace Tools.Tests
             foreach (string d in dirs) Directory.CreateDirectory(Path.Combine(root, d));
             File.WriteAllText(Path.Combine(root, dirs[1], "EllaDex.exe"), "");
             File.WriteAllText(Path.Combine(root, dirs[2], "EllaDex.exe"), "");
-            string bravoVo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "002_BravoVo", "bin",
+            string bravoVo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "BravoVo", "bin",
                 new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name, "net48", "BravoVo.exe");
             MethodInfo search = Assembly.LoadFrom(bravoVo).GetType("BravoVo.UpgradeService.UpgradeUtil")
                 .GetMethod("SearchUpgradeDirInPath", BindingFlags.NonPublic | BindingFlags.Static);

@@ -45,7 +45,7 @@ namespace Tools.Tests
             }
 
             string upgradeDir = Path.Combine(_root, "Upgrade");
-            UpgradeSite.CopyDir(Path.Combine(site.Root, "003_EllaDex", "bin", site.Configuration, "net48"), upgradeDir);
+            UpgradeSite.CopyDir(Path.Combine(site.Root, "EllaDex", "bin", site.Configuration, "net48"), upgradeDir);
             string config = Path.Combine(upgradeDir, "EllaDex.exe.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace(
                 "http://127.0.0.1/MireLio.Hosting/WebPosUpgrade/WebPosUpgradeWCFService.svc", site.UpgradeServiceUrl));

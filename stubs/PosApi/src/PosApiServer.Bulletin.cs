@@ -1,4 +1,4 @@
-// Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree): the store bulletins
+// Stand-in for the head-office /posapi HTTP server that CybeLix calls (not in the tree): the store bulletins
 // (SysClient.GetBulletinContent), answered from the seed's BulletinContent table.
 using System;
 using System.Data;

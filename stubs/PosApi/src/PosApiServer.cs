@@ -1,4 +1,4 @@
-// Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (not in the tree).
+// Stand-in for the head-office /posapi HTTP server that CybeLix calls (not in the tree).
 // It answers only the calls of the POS start (LoginSync, AppStartUtil, FrmWcfSettings, NetworkSpy's
 // /api/ServerStatus/index), PriroVex's master-data sync lists, RetailClient's sale upload and sheet
 // numbers, RalneRel's Sys table calls, the sync agents' GetFirstTranToJson queries (FirstTranSql.cs), the

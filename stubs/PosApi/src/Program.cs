@@ -1,4 +1,4 @@
-// Stand-in for the head-office /posapi HTTP server that 016 CybeLix calls (the server is not in the tree).
+// Stand-in for the head-office /posapi HTTP server that CybeLix calls (the server is not in the tree).
 using System;
 using System.IO;
 
