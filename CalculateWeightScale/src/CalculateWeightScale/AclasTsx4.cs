@@ -153,8 +153,8 @@ namespace CalculateWeightScale
                 PortName = Convert.ToString(comParams[2].ToString().ToString());
                 // Stop bits and parity are read but not applied; the driver open call takes only
                 // port name and baud rate.
-                string str1 = Convert.ToString(comParams[3].ToString());
-                string str2 = Convert.ToString(comParams[4].ToString());
+                string sStopBits = Convert.ToString(comParams[3].ToString());
+                string sMyParity = Convert.ToString(comParams[4].ToString());
             }
             catch (Exception ex)
             {
@@ -420,9 +420,9 @@ namespace CalculateWeightScale
                 BaudRate = Convert.ToInt32(comParams[0].ToString());
                 DataBits = Convert.ToInt32(comParams[1].ToString());
                 PortName = Convert.ToString(comParams[2].ToString());
-                string str1 = Convert.ToString(comParams[3].ToString());
-                string str2 = Convert.ToString(comParams[4].ToString());
-                switch (str1)
+                string sStopBits = Convert.ToString(comParams[3].ToString());
+                string sMyParity = Convert.ToString(comParams[4].ToString());
+                switch (sStopBits)
                 {
                     // Code 0 maps to StopBits.None, which SerialPort rejects, so opening with it
                     // fails and is logged in Open.
@@ -443,7 +443,7 @@ namespace CalculateWeightScale
                         StopBits = System.IO.Ports.StopBits.None;
                         break;
                 }
-                switch (str2)
+                switch (sMyParity)
                 {
                     case "0":
                         MyParity = System.IO.Ports.Parity.None;
