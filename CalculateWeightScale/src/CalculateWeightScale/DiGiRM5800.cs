@@ -110,7 +110,7 @@ namespace CalculateWeightScale
                 ret = read_standard(res); 
                 // This is always true, because res is allocated with 32 bytes; only the return
                 // code decides success.
-                if ((int)res.Length >= 18)
+                if (res.Length >= 18)
                 {
                     
                     if (ret == 240) //取值成功
@@ -354,7 +354,7 @@ namespace CalculateWeightScale
                 switch (row)
                 {
                     case "br":
-                        ret = PrintText(pHeadPrint, (int)24);
+                        ret = PrintText(pHeadPrint, 24);
                         break;
                     case "QRCode":
                       break;
@@ -365,7 +365,7 @@ namespace CalculateWeightScale
                 if (str != "")
                 {
                     pPrint = System.Text.Encoding.Default.GetBytes(str);
-                    ret = PrintText(pPrint, (int)24);
+                    ret = PrintText(pPrint, 24);
                 }
             }
             //打印下面的标准行

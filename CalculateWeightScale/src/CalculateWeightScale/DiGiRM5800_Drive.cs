@@ -103,7 +103,7 @@ namespace CalculateWeightScale
             {
                 ret = read_standard(res); 
                 // This is always true for the 32-byte buffer; success depends only on ret.
-                if ((int)res.Length >= 18)
+                if (res.Length >= 18)
                 {
                     
                     if (ret == 240) //取值成功
