@@ -99,8 +99,7 @@ namespace RentaRex
             {
                 resStr = str;
             }
-            bool isSucess = CmdPrinter.SendData(str);
-            return isSucess;
+            return CmdPrinter.SendData(str);
         }
 
         /// <summary>
