@@ -40,8 +40,7 @@ namespace CalculateWeightScale
         /// <returns>字符串转化来的Ascii编码字节数组</returns>
         public static byte[] StrToAsciiByte(string str)
         {
-            byte[] AsciiBytes = Encoding.ASCII.GetBytes(str);
-            return AsciiBytes;
+            return Encoding.ASCII.GetBytes(str);
         }
 
         /// <summary>
@@ -51,8 +50,7 @@ namespace CalculateWeightScale
         /// <returns>Ascii编码字节数组转化来的字符串</returns>
         public static string AsciiByteToStr(byte[] AsciiBytes)
         {
-            string str = Encoding.ASCII.GetString(AsciiBytes);
-            return str;
+            return Encoding.ASCII.GetString(AsciiBytes);
         }
 
         /// <summary>

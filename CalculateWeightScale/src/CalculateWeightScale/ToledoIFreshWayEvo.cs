@@ -484,8 +484,7 @@ namespace CalculateWeightScale
             // Converts UTF-16 text to GB2312 bytes for the DLL. Characters with no GB2312 form
             // become '?'.
             Encoding gb2312 = Encoding.GetEncoding("gb2312");
-            byte[] gb2312Bytes = Encoding.Convert(unicode, gb2312, unicode.GetBytes(unicodestring));
-            return gb2312Bytes;
+            return Encoding.Convert(unicode, gb2312, unicode.GetBytes(unicodestring));
         }
     }
 }
