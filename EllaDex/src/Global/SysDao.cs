@@ -26,8 +26,7 @@ namespace EllaDex.Global
             var sql = "select value from SysSetting where Id=@Id";
             // A missing row returns an empty string; the query runs a second time when the row
             // exists.
-            var value = ExecuteScalar(sql, new[] { new SQLiteParameter("@Id", id ?? "") }) == null ? "" : ExecuteScalar(sql, new[] { new SQLiteParameter("@Id", id ?? "") }).ToString();
-            return value;
+            return ExecuteScalar(sql, new[] { new SQLiteParameter("@Id", id ?? "") }) == null ? "" : ExecuteScalar(sql, new[] { new SQLiteParameter("@Id", id ?? "") }).ToString();
         }
 
         public void UpdateSysSetting(string Id, string value, string Name, string ModifiableFlag, string Description)
