@@ -63,16 +63,16 @@ namespace RentaRex
 
                     // The sorted rows are copied into a clone because Select only returns a sorted
                     // array and leaves the table's own row order unchanged.
-                    DataTable dt2 = dt.Clone();
+                    DataTable dtSorted = dt.Clone();
 
                     //按CmdPrinterType字段升序排序
                     DataRow[] dr = dt.Select(" 1=1 ", " CmdPrinterType ASC ");
                     for (int i = 0; i < dr.Length; i++)
                     {
-                        dt2.Rows.Add(dr[i]["CmdPrinterType"].ToString(), dr[i]["CmdPrinterName"].ToString());
+                        dtSorted.Rows.Add(dr[i]["CmdPrinterType"].ToString(), dr[i]["CmdPrinterName"].ToString());
                     }
 
-                    cacheTable = dt2;
+                    cacheTable = dtSorted;
                 }
                 catch (Exception ex)
                 {
