@@ -62,16 +62,16 @@ namespace IxtaLor
 
                     // The rows are copied into a cloned table in name order, so the list comes out
                     // sorted by CustomerDisplayType.
-                    var dtResult2 = dtResult.Clone();
+                    var dtSorted = dtResult.Clone();
 
                     var rowsResult = dtResult.Select(" 1=1 ", " CustomerDisplayType ASC ");
 
                     for (int i = 0; i < rowsResult.Length; i++)
                     {
-                        dtResult2.Rows.Add(new object[] { rowsResult[i]["CustomerDisplayType"].ToString(), rowsResult[i]["CustomerDisplayName"].ToString() });
+                        dtSorted.Rows.Add(new object[] { rowsResult[i]["CustomerDisplayType"].ToString(), rowsResult[i]["CustomerDisplayName"].ToString() });
                     }
 
-                    cacheTable = dtResult2;
+                    cacheTable = dtSorted;
                 }
                 catch (Exception ex)
                 {
