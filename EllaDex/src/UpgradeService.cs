@@ -53,11 +53,11 @@ namespace EllaDex
                 {
                     ResetFlage();
 
-                    string sql1 = "1";
+                    string downloadZipPackageFlag = "1";
                     string version = "";
                     try//支持2016V1.7.6或之前的版本（无此方法）
                     {
-                        sql1 = new SysDao().getSysSettingValue("DownloadZipPackageFlag");
+                        downloadZipPackageFlag = new SysDao().getSysSettingValue("DownloadZipPackageFlag");
                         version = new SysDao().getSysSettingValue("hasDownloadZipPackageVersion");
                     }
                     catch (Exception e2)
@@ -66,7 +66,7 @@ namespace EllaDex
                     }
                     LogRecorder.AddEventRec("判断是否需要下载升级包", "hasDownloadZipPackageVersion：" + version + ",ServerVersion.ServerVersion:" + ServerVersion.ServerVersion);
                     //需下载升级包：未静默下载 或 已静默下载的升级包版本与服务端不同
-                    if (sql1 != "1" || version == "" || version != ServerVersion.ServerVersion)
+                    if (downloadZipPackageFlag != "1" || version == "" || version != ServerVersion.ServerVersion)
                     {
                         ClearTempExtractFolders();
                         //下载升级包
