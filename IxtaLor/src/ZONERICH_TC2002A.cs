@@ -128,15 +128,15 @@ namespace IxtaLor
                 bool isDispalySuccss = ShowData(1, data);
 
                 Share.WriteLog("DisplayData:" + commandType, "数据：" + data + "|结果：" + isDispalySuccss, null);
-                byte[] dd = Encoding.Default.GetBytes(data);
+                byte[] dataBytes = Encoding.Default.GetBytes(data);
                 // The same text is sent a second time as raw bytes in the system default code
                 // page; -1 means the port was not open.
-                int num = SendData(dd, dd.Length);
-                if (num < 1)
+                int sendResult = SendData(dataBytes, dataBytes.Length);
+                if (sendResult < 1)
                 {
-                    Share.WriteLog(string.Format("ZONERICH_TC2002A  客显数据传送错误{0}", (num == -1 ? ":端口未打开" : "")), "IsDisplayData(string data, string commandType)", null);
+                    Share.WriteLog(string.Format("ZONERICH_TC2002A  客显数据传送错误{0}", (sendResult == -1 ? ":端口未打开" : "")), "IsDisplayData(string data, string commandType)", null);
                 }
-                return num > 0;
+                return sendResult > 0;
             }
             catch (Exception ex)
             {
