@@ -350,18 +350,18 @@ namespace IxtaLor
             // Encoding.Default is the system ANSI code page, so non-ASCII text such as "￥" may
             // become more than one byte.
             byte[] array = System.Text.Encoding.Default.GetBytes(floatv.ToCharArray());
-            string aa = System.Text.Encoding.ASCII.GetString(array);
-            string bb = "";
+            string asciiText = System.Text.Encoding.ASCII.GetString(array);
+            string hexString = "";
             foreach (byte bt in array)
             {
                 int y = Convert.ToInt32((char)bt);
 
                 // "{0:X}" has no padding: bytes below 0x10 give one hex digit, which shifts the
                 // pairs SendMessage reads. For example, "1.5" becomes "312E35".
-                bb += string.Format("{0:X}", y);
+                hexString += string.Format("{0:X}", y);
             }
 
-            return bb;
+            return hexString;
         }
 
         /// <summary>
