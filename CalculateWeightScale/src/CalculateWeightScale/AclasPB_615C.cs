@@ -204,24 +204,24 @@ namespace CalculateWeightScale
             string rswbResult = string.Empty;
             dictParams = new Dictionary<string, string>();
 
-            string b = "";
+            string weightData = "";
             try
             {
                 // Reply is comma separated; field 0 is the stability mark, field 1 is the number
                 // and field 2 its unit, field 4 is the net-weight mark.
-                b = __GetWeight();
+                weightData = __GetWeight();
 
-                if (!String.IsNullOrEmpty(b))
+                if (!String.IsNullOrEmpty(weightData))
                 {
-                    string[] c = b.Split(',');
+                    string[] fields = weightData.Split(',');
                     //是否稳定                    
-                    if (c[0].Replace(" ", "").ToString() == "S")
+                    if (fields[0].Replace(" ", "").ToString() == "S")
                         IsStable = true;
                     else
                         IsStable = false;
 
                     //获取重量
-                    weightOut = Convert.ToDecimal(c[1].Replace(" ", "").ToString());
+                    weightOut = Convert.ToDecimal(fields[1].Replace(" ", "").ToString());
                     //是否0点
                     if (weightOut == 0)
                         IsZero = true;
@@ -229,7 +229,7 @@ namespace CalculateWeightScale
                         IsZero = false;
 
                     //是否净重
-                    if (c[4].Replace(" ", "").ToString() == "30")
+                    if (fields[4].Replace(" ", "").ToString() == "30")
                         IsSuttle = true;
                     else
                         IsSuttle = false;
@@ -237,9 +237,9 @@ namespace CalculateWeightScale
             }
             catch (Exception ex)
             {
-                string e = "异常:" + ex.Message.ToString();
-                string f = "GetWeightFromScale 返回取重完整数据：" + b + e;
-                Log.WriteLog("AclasPB_615C", f,null);
+                string errorText = "异常:" + ex.Message.ToString();
+                string logText = "GetWeightFromScale 返回取重完整数据：" + weightData + errorText;
+                Log.WriteLog("AclasPB_615C", logText,null);
             }
 
             //将电子秤返回结果传回给主程位进行后续处理

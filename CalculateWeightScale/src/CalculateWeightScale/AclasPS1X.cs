@@ -185,34 +185,34 @@ namespace CalculateWeightScale
             bool IsSuttle = false;//是否净重
             bool IsOverLoad = false;//是否超载
             bool IsBelowLoad = false;//是否0载
-            string b = String.Empty;
+            string weightData = String.Empty;
             string addMessageOut = string.Empty;
             dictParams = new Dictionary<string, string>();
 
             try
             {
-                b = GetWeight();
+                weightData = GetWeight();
 
                 // Units are removed and a decimal comma becomes a point, for example "1,250 KG"
                 // becomes "1.250"; "KG" goes before "G" so no stray "K" is left, and a value in
                 // grams ("G") is converted to kilograms.
-                if (b != "" && b!=null)
+                if (weightData != "" && weightData!=null)
                 {
-                    if (b.Contains(","))
-                        b = b.Replace(",", ".");
+                    if (weightData.Contains(","))
+                        weightData = weightData.Replace(",", ".");
 
-                    if (b.Contains("KG"))
-                        b = b.Replace("KG", "");
+                    if (weightData.Contains("KG"))
+                        weightData = weightData.Replace("KG", "");
 
-                    if (b.Contains("kg"))
-                        b = b.Replace("kg", "");
+                    if (weightData.Contains("kg"))
+                        weightData = weightData.Replace("kg", "");
 
-                    bool isGram = b.Contains("G");
+                    bool isGram = weightData.Contains("G");
                     if (isGram)
-                        b = b.Replace("G", "");
+                        weightData = weightData.Replace("G", "");
 
                     //获取重量
-                    weightOut = Convert.ToDecimal(b.Trim());
+                    weightOut = Convert.ToDecimal(weightData.Trim());
                     if (isGram)
                         weightOut = weightOut / 1000;
                     // Any reply that parses is reported as stable, because this library gives no
@@ -222,7 +222,7 @@ namespace CalculateWeightScale
             }
             catch (Exception ex)
             {
-                Log.WriteLog("AclasPS1X", "GetWeightFromScale的GetWeight方法，电子秤称重：" + b + ex.Message,null);
+                Log.WriteLog("AclasPS1X", "GetWeightFromScale的GetWeight方法，电子秤称重：" + weightData + ex.Message,null);
             }
 
             // A good reading clears all earlier errors; a failed one appends its line only if it
