@@ -238,26 +238,26 @@ namespace ZenveVia
             decimal result = (decimal)0;
 
             Log.WriteLog("DaHua_30AB", "获取数据:" + resultByte);
-            string resultString1 = string.Empty;
-            string resultString2 = string.Empty;
-            string resultString3 = string.Empty;
-            string resultString4 = string.Empty;
+            string integerPart = string.Empty;
+            string fractionPart = string.Empty;
+            string weightText = string.Empty;
+            string digits = string.Empty;
             try
             {
-                resultString4 = resultByte.Substring(0, 7).Trim();
-                if (resultString4.Length == 4)
+                digits = resultByte.Substring(0, 7).Trim();
+                if (digits.Length == 4)
                 {
-                    resultString1 = resultString4.Substring(0, 1);
-                    resultString2 = resultString4.Substring(1, 3);
-                    resultString3 = resultString1 + "." + resultString2;
-                    result = Convert.ToDecimal(resultString3);
+                    integerPart = digits.Substring(0, 1);
+                    fractionPart = digits.Substring(1, 3);
+                    weightText = integerPart + "." + fractionPart;
+                    result = Convert.ToDecimal(weightText);
                 }
-                if (resultString4.Length == 5)
+                if (digits.Length == 5)
                 {
-                    resultString1 = resultString4.Substring(0, 2);
-                    resultString2 = resultString4.Substring(2, 3);
-                    resultString3 = resultString1 + "." + resultString2;
-                    result = Convert.ToDecimal(resultString3);
+                    integerPart = digits.Substring(0, 2);
+                    fractionPart = digits.Substring(2, 3);
+                    weightText = integerPart + "." + fractionPart;
+                    result = Convert.ToDecimal(weightText);
                 }
                 Log.WriteLog("DaHua_30AB", "重量: " + result.ToString());
             }
