@@ -135,19 +135,19 @@ namespace CalculateWeightScale
                     if (iback > 0)
                     {
                         string NetWeight = string.Empty;
-                        // Weights come in thousandths. For example -1234 gives iTemp 1 and the
+                        // Weights come in thousandths. For example -1234 gives wholePart 1 and the
                         // digits 2, 3, 4, so the text is "-1.234"; the sign is added back only
                         // when the whole value is negative.
-                        int iTemp = y2_NetWeight / 1000;
-                        if (iTemp < 0)
-                            iTemp = 0 - iTemp;
-                        int iTemp1 = y2_NetWeight % 1000;
-                        if (iTemp1 < 0)
-                            iTemp1 = 0 - iTemp1;
-                        int iTemp_1 = iTemp1 / 100;
-                        int iTemp_2 = iTemp1 % 100;
-                        iTemp_2 = iTemp_2 / 10;
-                        int iTemp_3 = iTemp1 % 10;
+                        int wholePart = y2_NetWeight / 1000;
+                        if (wholePart < 0)
+                            wholePart = 0 - wholePart;
+                        int fraction = y2_NetWeight % 1000;
+                        if (fraction < 0)
+                            fraction = 0 - fraction;
+                        int tenthsDigit = fraction / 100;
+                        int hundredthsDigit = fraction % 100;
+                        hundredthsDigit = hundredthsDigit / 10;
+                        int thousandthsDigit = fraction % 10;
 
                         // When overloaded, NetWeight stays empty and is passed to VarToDecimal as
                         // is.
@@ -161,30 +161,30 @@ namespace CalculateWeightScale
                             NetWeight = y2_NetWeight.ToString();
                             if (y2_NetWeight < 0)
                             {
-                                NetWeight = "-" + iTemp.ToString() + "." + iTemp_1.ToString() + iTemp_2.ToString() + iTemp_3.ToString();
+                                NetWeight = "-" + wholePart.ToString() + "." + tenthsDigit.ToString() + hundredthsDigit.ToString() + thousandthsDigit.ToString();
                             }
                             else
                             {
-                                NetWeight = iTemp.ToString() + "." + iTemp_1.ToString() + iTemp_2.ToString() + iTemp_3.ToString();
+                                NetWeight = wholePart.ToString() + "." + tenthsDigit.ToString() + hundredthsDigit.ToString() + thousandthsDigit.ToString();
                             }
                         }
 
                         // The tare sign is not removed from the whole part, but is removed from
                         // the fraction, so -500 gives "0.500" with no minus sign.
-                        iTemp = y2_TareWeight / 1000;
-                        iTemp1 = y2_TareWeight % 1000;
-                        if (iTemp1 < 0)
-                            iTemp1 = 0 - iTemp1;
-                        iTemp_1 = iTemp1 / 100;
-                        iTemp_2 = iTemp1 % 100;
-                        iTemp_2 = iTemp_2 / 10;
-                        iTemp_3 = iTemp1 % 10;
-                        string Tare1 = iTemp.ToString() + "." + iTemp_1.ToString() + iTemp_2.ToString() + iTemp_3.ToString();
+                        wholePart = y2_TareWeight / 1000;
+                        fraction = y2_TareWeight % 1000;
+                        if (fraction < 0)
+                            fraction = 0 - fraction;
+                        tenthsDigit = fraction / 100;
+                        hundredthsDigit = fraction % 100;
+                        hundredthsDigit = hundredthsDigit / 10;
+                        thousandthsDigit = fraction % 10;
+                        string tareText = wholePart.ToString() + "." + tenthsDigit.ToString() + hundredthsDigit.ToString() + thousandthsDigit.ToString();
 
                         IsStable = (y2_IsStable > 0);
                         IsZero = (y2_AtZero > 0);
                         this.WeightOut = BaseUtil.VarToDecimal(NetWeight);
-                        tareWeight = BaseUtil.VarToDecimal(Tare1);
+                        tareWeight = BaseUtil.VarToDecimal(tareText);
                         // Tare is taken as set whenever the tare weight is not zero; AtTare from
                         // the DLL is never used.
                         IsSuttle = (tareWeight == 0 ? false : true);
