@@ -184,8 +184,8 @@ namespace CalculateWeightScale
                 strReturn = "异常:" + e1.Message.ToString();
                 // Logs every byte but the last so the raw frame can be checked after a parse
                 // error.
-                string ssss1 = "GetWeightFromScale 返回取重完整数据："+strReturn+System.Text.Encoding.Default.GetString(rbuf, 0, rbuf.Length - 1);
-                Log.WriteLog("有安ACS-UAPS-T", ssss1);
+                string logText = "GetWeightFromScale 返回取重完整数据："+strReturn+System.Text.Encoding.Default.GetString(rbuf, 0, rbuf.Length - 1);
+                Log.WriteLog("有安ACS-UAPS-T", logText);
             }
 
             // On any failure both weight and tare come out as 0, with the flags all false.

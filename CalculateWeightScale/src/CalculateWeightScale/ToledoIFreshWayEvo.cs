@@ -200,9 +200,9 @@ namespace CalculateWeightScale
                 // The log keeps the raw buffer so that a reply that failed to parse can be
                 // inspected. Any exception still ends in a normal return with default values.
                 Message = "异常:" + ex.Message.ToString();
-                string Message2 = "GetWeightFromScale 返回取重完整数据：" + Message
+                string logText = "GetWeightFromScale 返回取重完整数据：" + Message
                          + Encoding.Default.GetString(RetCode, 0, RetCode.Length - 1);
-                Log.WriteLog("ToledoISmartEvo", Message2);
+                Log.WriteLog("ToledoISmartEvo", logText);
             }
             Log.WriteLog("ToledoISmartEvo解析成功返回数据：" + outBuffer.ToString(), "");
             // WeightOut is set before the dictionary is built, so the base class sees the new
