@@ -235,8 +235,8 @@ namespace ZenveVia
                 isZero = false;
                 isSuttle = false;
                 // Logs the buffer without its last byte together with the error text.
-                string s2 = "GetWeightFromScale 返回取重完整数据：" + sString + System.Text.Encoding.Default.GetString(str, 0, str.Length - 1);
-                Log.WriteLog("WintecAnyPos", s2);
+                string logText = "GetWeightFromScale 返回取重完整数据：" + sString + System.Text.Encoding.Default.GetString(str, 0, str.Length - 1);
+                Log.WriteLog("WintecAnyPos", logText);
  
             }
             // Unlike Vtop_15t, this is reset on every call, so a failure gives 0.
