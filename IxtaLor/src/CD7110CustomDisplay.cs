@@ -371,7 +371,7 @@ namespace IxtaLor
                     customerDisplayInfo.CustomerDisplayName = "CD-7110 partner拍档";
                     customerDisplayInfo.StopBits = System.IO.Ports.StopBits.One;
                     customerDisplayInfo.BaudRate = BOUND_RATE;
-                    customerDisplayInfo.DataBits = 8;
+                    customerDisplayInfo.DataBits = DATABITS;
                     customerDisplayInfo.IsCanUseSpeak = false;
                     customerDisplayInfo.IsCanDynamicPrice = false;
                     customerDisplayInfo.IsCanOpenCurrencyBox = false;

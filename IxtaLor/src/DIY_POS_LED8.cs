@@ -245,7 +245,7 @@ namespace IxtaLor
                     customerDisplayInfo.CustomerDisplayName = "DIY_POS_LED8";
                     customerDisplayInfo.StopBits = System.IO.Ports.StopBits.One;
                     customerDisplayInfo.BaudRate = BOUND_RATE;
-                    customerDisplayInfo.DataBits = 8;
+                    customerDisplayInfo.DataBits = DATABITS;
                     customerDisplayInfo.IsCanUseSpeak = false;
                     customerDisplayInfo.IsCanDynamicPrice = false;
                     customerDisplayInfo.IsCanOpenCurrencyBox = false;

@@ -104,7 +104,7 @@ namespace IxtaLor
                     customerDisplayInfo.CustomerDisplayName="LED8_Customer_Display 数码客显";
                     customerDisplayInfo.StopBits = StopBits.One;
                     customerDisplayInfo.BaudRate = BOUND_RATE;
-                    customerDisplayInfo.DataBits=8;
+                    customerDisplayInfo.DataBits=DATABITS;
                     customerDisplayInfo.IsCanUseSpeak=false;
                     customerDisplayInfo.IsCanDynamicPrice=false;
                     customerDisplayInfo.IsCanOpenCurrencyBox=false;
