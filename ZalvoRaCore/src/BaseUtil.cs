@@ -100,7 +100,7 @@ namespace ZalvoRa.Core
         {
             string numUp = "零壹贰叁肆伍陆柒捌玖";
             string strunit = "万仟佰拾亿仟佰拾万仟佰拾元角分";
-            string numstr = "";
+            string digitStr = "";
             string numStr = "";
             string chineseStr = "";
             int i, numLen;
@@ -110,7 +110,7 @@ namespace ZalvoRa.Core
             num = Math.Round(Math.Abs(num), 2);	//保留两位小数
             numStr = ((Int64)(num * 100)).ToString();
             numLen = numStr.Length;
-            int num2;
+            int digit;
             if (numLen > 15)
             {
                 return "溢出";
@@ -120,11 +120,11 @@ namespace ZalvoRa.Core
                 strunit = strunit.Substring(15 - numLen);
                 for (i = 0; i < numLen; i++)
                 {
-                    numstr = numStr.Substring(i, 1);
-                    num2 = Convert.ToInt32(numstr);
+                    digitStr = numStr.Substring(i, 1);
+                    digit = Convert.ToInt32(digitStr);
                     if ((i != (numLen - 3)) && (i != (numLen - 7)) && (i != (numLen - 11)) && (i != (numLen - 15)))
                     {
-                        if (numstr == "0")
+                        if (digitStr == "0")
                         {
                             ch1 = "";
                             ch2 = "";
@@ -132,15 +132,15 @@ namespace ZalvoRa.Core
                         }
                         else
                         {
-                            if (numstr != "0" && zeroCount != 0)
+                            if (digitStr != "0" && zeroCount != 0)
                             {
-                                ch1 = "零" + numUp.Substring(num2, 1);
+                                ch1 = "零" + numUp.Substring(digit, 1);
                                 ch2 = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
                             else
                             {
-                                ch1 = numUp.Substring(num2, 1);
+                                ch1 = numUp.Substring(digit, 1);
                                 ch2 = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
@@ -148,23 +148,23 @@ namespace ZalvoRa.Core
                     }
                     else
                     {
-                        if (numstr != "0" && zeroCount != 0)
+                        if (digitStr != "0" && zeroCount != 0)
                         {
-                            ch1 = "零" + numUp.Substring(num2, 1);
+                            ch1 = "零" + numUp.Substring(digit, 1);
                             ch2 = strunit.Substring(i, 1);
                             zeroCount = 0;
                         }
                         else
                         {
-                            if (numstr != "0" && zeroCount == 0)
+                            if (digitStr != "0" && zeroCount == 0)
                             {
-                                ch1 = numUp.Substring(num2, 1);
+                                ch1 = numUp.Substring(digit, 1);
                                 ch2 = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
                             else
                             {
-                                if (numstr == "0" && zeroCount >= 3)
+                                if (digitStr == "0" && zeroCount >= 3)
                                 {
                                     ch1 = "";
                                     ch2 = "";
@@ -192,7 +192,7 @@ namespace ZalvoRa.Core
                         ch2 = strunit.Substring(i, 1);
                     }
                     chineseStr = chineseStr + ch1 + ch2;
-                    if (i == numLen - 1 && numstr == "0")
+                    if (i == numLen - 1 && digitStr == "0")
                     {
                         chineseStr = chineseStr + "整";
                     }
