@@ -148,33 +148,33 @@ namespace MireLio.BLL.Shop {
         /// <returns></returns>
         public static bool ItemReceive(string BranchId, string POSStorageId, string OperId, Dictionary<string, double> dic) {
             try {
-                string str1 = "";
-                string str2 = "";
+                string flowIdStr = "";
+                string actualQtyStr = "";
                 foreach (string key in dic.Keys) {
                     // Builds parallel comma lists of flow ids and quantities in dictionary order.
                     // Each list gets a trailing comma. For example, {"A":2,"B":1.5} gives "A,B,"
                     // and "2,1.5,".
-                    str1 = str1 == "" ? key : str1 + "," + key;
-                    str2 = str2 == "" ? dic[key].ToString() : str2 + "," + dic[key];
+                    flowIdStr = flowIdStr == "" ? key : flowIdStr + "," + key;
+                    actualQtyStr = actualQtyStr == "" ? dic[key].ToString() : actualQtyStr + "," + dic[key];
                 }
                 // An empty dictionary still sends "," for both lists.
-                str1 += ",";
-                str2 += ",";
+                flowIdStr += ",";
+                actualQtyStr += ",";
                 bool flag = false;
                 // Parameters are not cleared first, so any left over from an earlier call on the
                 // same connection are sent as well. The "@PosStorageId " name carries a trailing
                 // space.
                 CityDb().AddStrP("@BranchId", BranchId);
-                CityDb().AddStrP("@FlowIdStr", str1);
-                CityDb().AddStrP("@ActualQtyStr", str2);
+                CityDb().AddStrP("@FlowIdStr", flowIdStr);
+                CityDb().AddStrP("@ActualQtyStr", actualQtyStr);
                 CityDb().AddStrP("@PosStorageId ", POSStorageId);
                 CityDb().AddStrP("@OperId", OperId);
                 DataSet dateSetBySql = CityDb().GetDateSetBySql("WCF_Pr_DrawItem");
                 // Success only when the first cell of the first returned row is "1". No rows, or
                 // any other value, returns false.
                 if (dateSetBySql.Tables.Count > 0 && dateSetBySql.Tables[0].Rows.Count > 0) {
-                    string str3 = dateSetBySql.Tables[0].Rows[0][0].ToString();
-                    flag = (str3 == "1" ? 1 : 0) != 0;
+                    string firstCell = dateSetBySql.Tables[0].Rows[0][0].ToString();
+                    flag = (firstCell == "1" ? 1 : 0) != 0;
                 }
                 return flag;
             }
