@@ -12,14 +12,14 @@ namespace ZalvoRa.Core
         public static string GetLunarYear(DateTime date)
         {
             string str;
-            string str1 = "甲乙丙丁戊己庚辛壬癸";
-            string str2 = "子丑寅卯辰巳午未申酉戌亥";
-            string str3 = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
+            string heavenlyStems = "甲乙丙丁戊己庚辛壬癸";
+            string earthlyBranches = "子丑寅卯辰巳午未申酉戌亥";
+            string zodiacAnimals = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
             var year = (ushort)date.Year;
-            str = str1.Substring((year - 4) % 10, 1);
-            str += str2.Substring((year - 4) % 12, 1);
+            str = heavenlyStems.Substring((year - 4) % 10, 1);
+            str += earthlyBranches.Substring((year - 4) % 12, 1);
             str += " ";
-            str += str3.Substring((year - 4) % 12, 1);
+            str += zodiacAnimals.Substring((year - 4) % 12, 1);
             str += "年";
 
 
