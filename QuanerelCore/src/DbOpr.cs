@@ -92,16 +92,16 @@ namespace Quanerel.Core
 				// 克隆数据库连接
 				IDbCommand cmd = null;
 				#region 取数据库连接
-				OracleConnection conn1=null;
-				SqlConnection conn2=null;
+				OracleConnection oracleConn=null;
+				SqlConnection sqlConn=null;
 				if(Kind=="oracle"){
-					conn1=new OracleConnection(_InstProvider.ConnectionString);
-					cmd = conn1.CreateCommand();
-					conn1.Open();
+					oracleConn=new OracleConnection(_InstProvider.ConnectionString);
+					cmd = oracleConn.CreateCommand();
+					oracleConn.Open();
 				} else {
-					conn2=new SqlConnection(_InstProvider.ConnectionString);
-					cmd = conn2.CreateCommand();
-					conn2.Open();
+					sqlConn=new SqlConnection(_InstProvider.ConnectionString);
+					cmd = sqlConn.CreateCommand();
+					sqlConn.Open();
 				}
 				#endregion
 
@@ -113,10 +113,10 @@ namespace Quanerel.Core
 				{
 					// 生成参数集合
 					if(Kind=="oracle"){
-						if(conn1!=null)cmd.Transaction=conn1.BeginTransaction();
+						if(oracleConn!=null)cmd.Transaction=oracleConn.BeginTransaction();
 						OracleCommandBuilder.DeriveParameters((OracleCommand)cmd);
 					} else if(Kind=="sqlserver"){
-						if(conn2!=null)cmd.Transaction=conn2.BeginTransaction();
+						if(sqlConn!=null)cmd.Transaction=sqlConn.BeginTransaction();
 						SqlCommandBuilder.DeriveParameters((SqlCommand)cmd);
 					}
 				}
@@ -127,9 +127,9 @@ namespace Quanerel.Core
 				finally
 				{
 					if(Kind=="oracle"){
-						if(conn1!=null)conn1.Close();
+						if(oracleConn!=null)oracleConn.Close();
 					} else{
-						if(conn2!=null)conn2.Close();
+						if(sqlConn!=null)sqlConn.Close();
 					}
 				}
 				// 克隆数据库连接数组到下面
