@@ -599,16 +599,16 @@ namespace Quanerel.Core
             }
 
             //口令中至少应包含一个字母
-            Regex reg1 = new Regex("[A-Za-z]");
-            if (reg1.Matches(pwd).Count < 1)
+            Regex letterRegex = new Regex("[A-Za-z]");
+            if (letterRegex.Matches(pwd).Count < 1)
             {
                 return true;
             }
 
 
             //口令中至少应包含一个数字
-            Regex reg2 = new Regex("[0-9]");
-            if (reg2.Matches(pwd).Count < 1)
+            Regex digitRegex = new Regex("[0-9]");
+            if (digitRegex.Matches(pwd).Count < 1)
             {
                 return true;
             }
