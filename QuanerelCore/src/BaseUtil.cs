@@ -446,7 +446,7 @@ namespace Quanerel.Core
         {
             // Decimal division avoids binary rounding just below whole numbers. For example,
             // 0.3/0.1 gives 3, not 2. A zero threshold throws.
-            return (double)((double)Math.Floor((decimal)sumAmt / (decimal)shresholdAmt));
+            return (double)Math.Floor((decimal)sumAmt / (decimal)shresholdAmt);
         }
 
         /// <summary>
