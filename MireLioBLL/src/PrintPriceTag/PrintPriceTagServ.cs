@@ -107,8 +107,7 @@ namespace MireLio.BLL.PrintPriceTag
             if (string.IsNullOrEmpty(itemDetailStr))
                 strXmlData += "<ItemColumnData></ItemColumnData>";
 
-            MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding("GB2312").GetBytes(strXmlData));
-            return ms; 
+            return new MemoryStream(System.Text.Encoding.GetEncoding("GB2312").GetBytes(strXmlData));
         }
 
         /// <summary>
@@ -138,8 +137,7 @@ namespace MireLio.BLL.PrintPriceTag
                 string strXmlData = dt.Rows[0][0].ToString();
                 strXmlData = "<?xml version=\"1.0\" encoding=\"GB2312\"?>" + strXmlData;
                 dr.Close();
-                MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding("GB2312").GetBytes(strXmlData));
-                return ms;
+                return new MemoryStream(System.Text.Encoding.GetEncoding("GB2312").GetBytes(strXmlData));
             }
         }
 

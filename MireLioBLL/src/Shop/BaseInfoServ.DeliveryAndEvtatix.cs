@@ -153,8 +153,7 @@ namespace MireLio.BLL.Shop
                     lst.Where(t => t.ItemId == dr["Id"].ToString().Trim()).First().RetailPrice = BaseUtil.VarToFloat(dr["RetailPrice"]);
                 }
 
-                bool bl = SaveAndApproveDeliveryReceiving(item, lst);
-                return bl;
+                return SaveAndApproveDeliveryReceiving(item, lst);
             }
             catch
             {

@@ -117,8 +117,7 @@ namespace MireLio.BLL.Shop
         public static string GetVipClsCardFlagName(string vipClsCardFlag)
         {
             string sqlstr = "select OptionName from dbo.DictTable where DictType ='VipClsCardFlag' and OptionId='" + SqlText(vipClsCardFlag) + "'";
-            string str = BaseUtil.VarToStr(CityDb().GetScalar(sqlstr));
-            return str;
+            return BaseUtil.VarToStr(CityDb().GetScalar(sqlstr));
         }
 
         /// <summary>

@@ -246,8 +246,7 @@ namespace MireLio.BLL.Shop {
         public static string GetPwdStr(string OperId){
             try {
                 string sql = " select PwdStr from OnMobileLogin where OperId ='" + SqlStr(OperId) + "'";
-                string pwdStr = BaseUtil.VarToStr(CityDb().GetScalar(sql));
-                return pwdStr;
+                return BaseUtil.VarToStr(CityDb().GetScalar(sql));
             }
             catch (Exception ex) {
                 throw ex;
@@ -389,8 +388,7 @@ namespace MireLio.BLL.Shop {
         /// <returns></returns>
         public static string GetItemClsLevels() {
             string sql = " select value from SysSetting where Id = 'Base_ItemCls_Levels'";
-            string currentLevel = BaseUtil.VarToStr(CityDb().GetScalar(sql));
-            return currentLevel;
+            return BaseUtil.VarToStr(CityDb().GetScalar(sql));
         }
 
         /// <summary>
@@ -399,8 +397,7 @@ namespace MireLio.BLL.Shop {
         /// <returns></returns>
         public static string GetItemClsLevelsSet() {
             string sql = " select value from SysSetting where Id = 'Base_ItemCls_Levels_OnMobile'";
-            string currentLevel = BaseUtil.VarToStr(CityDb().GetScalar(sql));
-            return currentLevel;
+            return BaseUtil.VarToStr(CityDb().GetScalar(sql));
         }
 
         /// <summary>

@@ -497,9 +497,7 @@ namespace MireLio.BLL.Shop
             if (string.IsNullOrEmpty(itemListXml))
                 retResult += "<ItemColumnData></ItemColumnData>";
             
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retResult));
-            Stream myStream = ms;
-            return myStream;
+            return new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retResult));
         }
 
         /// <summary>
@@ -566,9 +564,7 @@ namespace MireLio.BLL.Shop
             if (string.IsNullOrEmpty(itemListXml))
                 retResult += "<ItemColumnData></ItemColumnData>";
 
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retResult));
-            Stream myStream = ms;
-            return myStream;
+            return new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retResult));
         }
 
         /// <summary>
@@ -601,8 +597,7 @@ namespace MireLio.BLL.Shop
                     itemListXml = "<?xml version=\"1.0\" encoding=\"GB2312\"?>" + itemListXml;
                 }
                 dr.Close();
-                MemoryStream ms = new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(itemListXml));
-                return ms;
+                return new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(itemListXml));
             }
         }
 
@@ -651,8 +646,7 @@ namespace MireLio.BLL.Shop
             string retXmlTxt = dt.Rows[0][0].ToString();
 
             retXmlTxt = "<?xml version=\"1.0\" encoding=\"GB2312\"?>" + retXmlTxt;
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retXmlTxt));
-            return ms;
+            return new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(retXmlTxt));
         }
 
         #endregion

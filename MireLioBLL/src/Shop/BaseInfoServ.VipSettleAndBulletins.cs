@@ -225,8 +225,7 @@ namespace MireLio.BLL.Shop
         /// <returns></returns>
         public static DataSet GetFirstTranToXml(string sqlStr)
         {
-            DataSet retDs = CityDb("").GetDateSetByText(sqlStr);
-            return retDs;
+            return CityDb("").GetDateSetByText(sqlStr);
         }
 
         /// <summary>

@@ -294,8 +294,7 @@ namespace MireLio.BLL.Shop
                 // it.
                 json_temp = "<?xml version=\"1.0\" encoding=\"GB2312\"?>" + json_temp;
                 IdrItemResult.Close();
-                MemoryStream mem = new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(json_temp));
-                return mem;
+                return new MemoryStream(Encoding.GetEncoding("GB2312").GetBytes(json_temp));
             }
         }
 
