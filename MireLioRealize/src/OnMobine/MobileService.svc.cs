@@ -77,8 +77,7 @@ namespace MireLio.Realize.OnMobine
         /// <param name="OperId"></param>
         private string UpdateLoginStr(string OperId)
         {
-             string LoginStr = BaseInfoServ.UpdateLoginStr(OperId);
-             return LoginStr;
+             return BaseInfoServ.UpdateLoginStr(OperId);
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace MireLio.Realize.PrintPriceTag
             }
 
             StrResult = ReturnMsg.status + "/" + ReturnMsg.msg;
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(StrResult));
-            return ms;
+            return new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(StrResult));
         }
 
 
@@ -104,8 +103,7 @@ namespace MireLio.Realize.PrintPriceTag
             }
 
             StrResult = ReturnMsg.status + "/" + ReturnMsg.msg;
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(StrResult));
-            return ms;
+            return new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(StrResult));
         }
 
 
@@ -289,8 +287,7 @@ namespace MireLio.Realize.PrintPriceTag
             {             
                 request += "<ArrayOfSendScaleEntity></ArrayOfSendScaleEntity>";
             }
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(request));
-            return ms;
+            return new MemoryStream(Encoding.GetEncoding("gb2312").GetBytes(request));
         }
 
 

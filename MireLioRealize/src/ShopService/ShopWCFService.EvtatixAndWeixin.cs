@@ -131,8 +131,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                List<EvtatixRefundQuestionEntity> olist = BaseInfoServ.InsertEvtatixRefundQuestionEntity(list);
-                return olist;
+                return BaseInfoServ.InsertEvtatixRefundQuestionEntity(list);
             }
             catch (Exception ex)
             {

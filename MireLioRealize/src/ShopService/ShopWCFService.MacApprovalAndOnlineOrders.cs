@@ -250,8 +250,7 @@ namespace MireLio.Realize.ShopService
             }
             try
             {
-                List<PayAndCheckAccountFlowEntity> ret = ShopSheetServ.InsertPayAndCheckAccountFlowEntity(list, BranchId, OperId, Date, DutyTime);
-                return ret;
+                return ShopSheetServ.InsertPayAndCheckAccountFlowEntity(list, BranchId, OperId, Date, DutyTime);
             }
             catch (Exception ex)
             {
@@ -279,8 +278,7 @@ namespace MireLio.Realize.ShopService
             }
             try
             {
-                List<PayAndCheckAccountFlowEntity> ret = ShopSheetServ.InsertPayAndCheckAccountFlowEntity(list, BranchId, OperId, Date, "");
-                return ret;
+                return ShopSheetServ.InsertPayAndCheckAccountFlowEntity(list, BranchId, OperId, Date, "");
             }
             catch (Exception ex)
             {

@@ -381,8 +381,7 @@ namespace MireLio.Realize.ShopService
                 LogProvider.WriterLog(typeof(ShopWCFService), "", String.Format("flowId={0},key={1}", flowId, key), @"GetItemPluFromMssql 签名错误" + ex.Message, ex.StackTrace);
                 throw ex;
             }
-            string rtn = SendScaleServ.GetFreshSendScalesSpecialPriceFromMssql();
-            return rtn;
+            return SendScaleServ.GetFreshSendScalesSpecialPriceFromMssql();
         }
 
         public string BarcodeMarkFormMssql(int flowId, string key)
@@ -396,8 +395,7 @@ namespace MireLio.Realize.ShopService
                 LogProvider.WriterLog(typeof(ShopWCFService), "", String.Format("flowId={0},key={1}", flowId, key), @"GetItemPluFromMssql 签名错误" + ex.Message, ex.StackTrace);
                 throw ex;
             }
-            string rtn = SendScaleServ.BarcodeMarkFormMssql();
-            return rtn;
+            return SendScaleServ.BarcodeMarkFormMssql();
         }
 
 
@@ -461,8 +459,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                DataTable dt = ShopSheetServ.GetVipIntegralChange(vipId, branchId, vipClsId, integral);
-                return dt;
+                return ShopSheetServ.GetVipIntegralChange(vipId, branchId, vipClsId, integral);
             }
             catch (Exception ex)
             {
@@ -474,8 +471,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                DataTable dt = ShopSheetServ.GetReturnMoneyById(SheetId, branchs);
-                return dt;
+                return ShopSheetServ.GetReturnMoneyById(SheetId, branchs);
             }
             catch (Exception ex)
             {
@@ -487,8 +483,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                DataTable dt = ShopSheetServ.GetRetailIndentEntityById(SheetId, branchs);
-                return dt;
+                return ShopSheetServ.GetRetailIndentEntityById(SheetId, branchs);
             }
             catch (Exception ex)
             {
@@ -500,8 +495,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                DataTable dt = ShopSheetServ.GetDeliveryNoteEntryById(SheetId, branchs);
-                return dt;
+                return ShopSheetServ.GetDeliveryNoteEntryById(SheetId, branchs);
             }
             catch (Exception ex)
             {
@@ -513,8 +507,7 @@ namespace MireLio.Realize.ShopService
         {
             try
             {
-                DataTable dt = ShopSheetServ.GetGiftByIntegralExchange(vipId, branchId, vipClsId, integral, strWhere, itemBrandId, itemClsId);
-                return dt;
+                return ShopSheetServ.GetGiftByIntegralExchange(vipId, branchId, vipClsId, integral, strWhere, itemBrandId, itemClsId);
             }
             catch (Exception ex)
             {

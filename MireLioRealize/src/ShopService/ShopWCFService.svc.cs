@@ -240,8 +240,7 @@ namespace MireLio.Realize.ShopService
             }
             try
             {
-                List<VipCashFlowEntity> newlist = ShopSheetServ.InsertVipCashFlowEntity(list);
-                return newlist;
+                return ShopSheetServ.InsertVipCashFlowEntity(list);
             }
             catch (Exception e)
             {
