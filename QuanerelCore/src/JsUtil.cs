@@ -113,8 +113,7 @@ grid.MarkEdit();
 
         private static string GetAssignWgCellValJs(string field, string cellValue, string cellInnerText,
                                             string extraAction = "") {
-            string js= string.Format("setNewValue(grid,rootRow,'{0}',{1},{2});{3}", field,cellInnerText,cellValue, extraAction);
-            return js;
+            return string.Format("setNewValue(grid,rootRow,'{0}',{1},{2});{3}", field,cellInnerText,cellValue, extraAction);
         }
 
         public static string GetRowInputErrorJs(string gridId, string error)

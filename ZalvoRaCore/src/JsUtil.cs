@@ -106,8 +106,7 @@ grid.MarkEdit();
                     cellValue = rg.Replace(cellValue, new MatchEvaluator(
                         (m) =>
                         {
-                            string ret = string.Format("mainWind.wgGetCellByName(rootRow, '{0}').innerText", m.Value.Substring(1, m.Value.Length - 2));
-                            return ret;
+                            return string.Format("mainWind.wgGetCellByName(rootRow, '{0}').innerText", m.Value.Substring(1, m.Value.Length - 2));
                         }
                         ));
                     cellInnerText = cellValue;
@@ -148,8 +147,7 @@ grid.MarkEdit();
 
         private static string GetAssignWgCellValJs(string field, string cellValue, string cellInnerText, string extraAction="")
         {
-            string js = string.Format("setNewValue(grid,rootRow,'{0}',{1},{2});{3}", field, cellInnerText, cellValue, extraAction);
-            return js;
+            return string.Format("setNewValue(grid,rootRow,'{0}',{1},{2});{3}", field, cellInnerText, cellValue, extraAction);
         }
 
 
