@@ -1,4 +1,4 @@
-// StrUtil, TimeUtil and MathExpr moved to Quanerel.Core (018); Security and the VarTo* extensions live there too.
+// StrUtil, TimeUtil and MathExpr moved to Quanerel.Core (QuanerelCore); Security and the VarTo* extensions live there too.
 global using StrUtil = Quanerel.Core.StrUtil;
 global using TimeUtil = Quanerel.Core.TimeUtil;
 global using MathExpr = Quanerel.Core.MathExpr;
