@@ -117,9 +117,8 @@ namespace Quanerel.Core {
             int toheight = height;
             int xoffset = 0;
             int yoffset = 0;
-            // Despite its name, this variable holds the width of the source rectangle.
-            int ooriginalImageheight = originalImage.Width;
-            int originalImageheight = originalImage.Height;
+            int srcTrimWidth = originalImage.Width;
+            int srcTrimHeight = originalImage.Height;
             switch (model) {
                 case ImageTrimMode.HeightStandard:
                     towidth = originalImage.Width * height / originalImage.Height;
@@ -129,16 +128,16 @@ namespace Quanerel.Core {
                     break;
                 case ImageTrimMode.CutMode:
                     if ((double)originalImage.Width / (double)originalImage.Height > (double)towidth / (double)toheight) {
-                        originalImageheight = originalImage.Height;
-                        ooriginalImageheight = originalImage.Height * towidth / toheight;
+                        srcTrimHeight = originalImage.Height;
+                        srcTrimWidth = originalImage.Height * towidth / toheight;
                         yoffset = 0;
-                        xoffset = (originalImage.Width - ooriginalImageheight) / 2;
+                        xoffset = (originalImage.Width - srcTrimWidth) / 2;
                     }
                     else {
-                        ooriginalImageheight = originalImage.Width;
-                        originalImageheight = ooriginalImageheight * height / towidth;
+                        srcTrimWidth = originalImage.Width;
+                        srcTrimHeight = srcTrimWidth * height / towidth;
                         xoffset = 0;
-                        yoffset = (originalImage.Height - originalImageheight) / 2;
+                        yoffset = (originalImage.Height - srcTrimHeight) / 2;
                     }
                     break;
                 default:
@@ -168,7 +167,7 @@ namespace Quanerel.Core {
             //指定位置并按指定大小绘制原图片的指定部分 
 
             g.DrawImage(originalImage, new Rectangle(0, 0, towidth, toheight),
-                new Rectangle(xoffset, yoffset, ooriginalImageheight, originalImageheight),
+                new Rectangle(xoffset, yoffset, srcTrimWidth, srcTrimHeight),
                 GraphicsUnit.Pixel);
             try {
                 MemoryStream ms = new MemoryStream();
