@@ -73,7 +73,7 @@ namespace ZalvoRa.Core
             try
             {
                 stream = new MemoryStream(Bytes);
-                return new Bitmap((Image)new Bitmap(stream));
+                return new Bitmap(new Bitmap(stream));
             }
             catch (ArgumentNullException ex)
             {
