@@ -104,8 +104,8 @@ namespace ZalvoRa.Core
             string numStr = "";
             string chineseStr = "";
             int i, numLen;
-            string ch1 = "";
-            string ch2 = "";
+            string digitText = "";
+            string unitText = "";
             int zeroCount = 0;
             num = Math.Round(Math.Abs(num), 2);	//保留两位小数
             numStr = ((Int64)(num * 100)).ToString();
@@ -126,22 +126,22 @@ namespace ZalvoRa.Core
                     {
                         if (digitStr == "0")
                         {
-                            ch1 = "";
-                            ch2 = "";
+                            digitText = "";
+                            unitText = "";
                             zeroCount++;
                         }
                         else
                         {
                             if (digitStr != "0" && zeroCount != 0)
                             {
-                                ch1 = "零" + numUp.Substring(digit, 1);
-                                ch2 = strunit.Substring(i, 1);
+                                digitText = "零" + numUp.Substring(digit, 1);
+                                unitText = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
                             else
                             {
-                                ch1 = numUp.Substring(digit, 1);
-                                ch2 = strunit.Substring(i, 1);
+                                digitText = numUp.Substring(digit, 1);
+                                unitText = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
                         }
@@ -150,37 +150,37 @@ namespace ZalvoRa.Core
                     {
                         if (digitStr != "0" && zeroCount != 0)
                         {
-                            ch1 = "零" + numUp.Substring(digit, 1);
-                            ch2 = strunit.Substring(i, 1);
+                            digitText = "零" + numUp.Substring(digit, 1);
+                            unitText = strunit.Substring(i, 1);
                             zeroCount = 0;
                         }
                         else
                         {
                             if (digitStr != "0" && zeroCount == 0)
                             {
-                                ch1 = numUp.Substring(digit, 1);
-                                ch2 = strunit.Substring(i, 1);
+                                digitText = numUp.Substring(digit, 1);
+                                unitText = strunit.Substring(i, 1);
                                 zeroCount = 0;
                             }
                             else
                             {
                                 if (digitStr == "0" && zeroCount >= 3)
                                 {
-                                    ch1 = "";
-                                    ch2 = "";
+                                    digitText = "";
+                                    unitText = "";
                                     zeroCount++;
                                 }
                                 else
                                 {
                                     if (numLen >= 11)
                                     {
-                                        ch1 = "";
+                                        digitText = "";
                                         zeroCount++;
                                     }
                                     else
                                     {
-                                        ch1 = "";
-                                        ch2 = strunit.Substring(i, 1);
+                                        digitText = "";
+                                        unitText = strunit.Substring(i, 1);
                                         zeroCount++;
                                     }
                                 }
@@ -189,9 +189,9 @@ namespace ZalvoRa.Core
                     }
                     if (i == (numLen - 11) || i == (numLen - 3))
                     {
-                        ch2 = strunit.Substring(i, 1);
+                        unitText = strunit.Substring(i, 1);
                     }
-                    chineseStr = chineseStr + ch1 + ch2;
+                    chineseStr = chineseStr + digitText + unitText;
                     if (i == numLen - 1 && digitStr == "0")
                     {
                         chineseStr = chineseStr + "整";
