@@ -319,8 +319,8 @@ namespace ZalvoRa.Core
             {
                 for (int i = 0; i < len; i++)
                 {
-                    int ii = Convert.ToInt32(str.Substring(i, 1));
-                    ch = ch + "&nbsp;" + cnum[ii] + "&nbsp;" + unit[len - i - 1];
+                    int digit = Convert.ToInt32(str.Substring(i, 1));
+                    ch = ch + "&nbsp;" + cnum[digit] + "&nbsp;" + unit[len - i - 1];
                 }
                 return negsign + ch;
             }
