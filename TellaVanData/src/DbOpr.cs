@@ -739,16 +739,16 @@ namespace TellaVan.Data
             if (valuelist.Count == 0) return;
 
             string strvalue;
-            string str1 = "";
-            string str2 = "";
+            string fields = "";
+            string values = "";
             foreach (string key in valuelist.Keys)
             {
                 strvalue = SqlUtil.GetSQLValue(valuelist[key]);
-                str1 = StrUtil.Link(str1, ",", key);
-                str2 = StrUtil.Link(str2, ",", strvalue);
+                fields = StrUtil.Link(fields, ",", key);
+                values = StrUtil.Link(values, ",", strvalue);
             }
 
-            Exec(string.Format("insert into {0} ({1}) values ({2}) ", tablename, str1, str2));
+            Exec(string.Format("insert into {0} ({1}) values ({2}) ", tablename, fields, values));
         }
 
         /// <summary>
@@ -771,24 +771,24 @@ namespace TellaVan.Data
             if (valuelist.Count == 0) return;
 
             string strvalue;
-            string str1 = "";
-            string str2 = "";
+            string fields = "";
+            string values = "";
             foreach (string key in valuelist.Keys)
             {
                 if (BaseUtil.VarToStr(key).ToLower() == BaseUtil.VarToStr(sequencefield).ToLower())
                 {
-                    str1 = StrUtil.Link(str1, ",", key);
-                    str2 = StrUtil.Link(str2, ",", BaseUtil.VarToStr(sequencename) + ".nextval");
+                    fields = StrUtil.Link(fields, ",", key);
+                    values = StrUtil.Link(values, ",", BaseUtil.VarToStr(sequencename) + ".nextval");
                 }
                 else
                 {
                     strvalue = SqlUtil.GetSQLValue(valuelist[key]);
-                    str1 = StrUtil.Link(str1, ",", key);
-                    str2 = StrUtil.Link(str2, ",", strvalue);
+                    fields = StrUtil.Link(fields, ",", key);
+                    values = StrUtil.Link(values, ",", strvalue);
                 }
             }
 
-            Exec(string.Format("insert into {0} ({1}) values ({2}) ", tablename, str1, str2));
+            Exec(string.Format("insert into {0} ({1}) values ({2}) ", tablename, fields, values));
         }
 
         /// <summary>
@@ -836,21 +836,21 @@ namespace TellaVan.Data
         {
             if (keyvaluelist.Count == 0) return;
             string strvalue;
-            string str1 = "";
+            string keyandvalues = "";
             foreach (string key in keyvaluelist.Keys)
             {
                 strvalue = SqlUtil.GetSQLValue(keyvaluelist[key]);
-                if (str1 == "")
+                if (keyandvalues == "")
                 {
-                    str1 = StrUtil.Link(str1, " ", key + "=" + strvalue);
+                    keyandvalues = StrUtil.Link(keyandvalues, " ", key + "=" + strvalue);
                 }
                 else
                 {
-                    str1 = StrUtil.Link(str1, "　and　", key + "=" + strvalue);
+                    keyandvalues = StrUtil.Link(keyandvalues, "　and　", key + "=" + strvalue);
                 }
             }
 
-            Exec(string.Format("delete from {0} where {1} ", tablename, str1));
+            Exec(string.Format("delete from {0} where {1} ", tablename, keyandvalues));
         }
 
         /// <summary>
@@ -869,15 +869,15 @@ namespace TellaVan.Data
             if (valuelist.Count == 0) return;
 
             string strvalue;
-            string str = "";
+            string setvalues = "";
             foreach (string key in valuelist.Keys)
             {
                 strvalue = SqlUtil.GetSQLValue(valuelist[key]);
-                str = StrUtil.Link(str, ",", key + "=" + strvalue);
+                setvalues = StrUtil.Link(setvalues, ",", key + "=" + strvalue);
             }
             string wherestr = BaseUtil.VarToStr(subsql).ToLower().StartsWith("where") ? subsql : " where " + subsql;
 
-            Exec(string.Format("update {0} set {1} {2}", tablename, str, wherestr));
+            Exec(string.Format("update {0} set {1} {2}", tablename, setvalues, wherestr));
         }
 
         /// <summary>
