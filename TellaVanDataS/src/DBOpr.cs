@@ -610,9 +610,9 @@ namespace TellaVan.DataS
 			string fields = "";
 			string values = "";
 
-			foreach (string s1 in valuelist.Keys) {
-				s = SqlUtil.GetSQLValue(valuelist[s1]);
-				fields = StrUtil.Link(fields, ",", s1);
+			foreach (string key in valuelist.Keys) {
+				s = SqlUtil.GetSQLValue(valuelist[key]);
+				fields = StrUtil.Link(fields, ",", key);
 				values = StrUtil.Link(values, ",", s);
 			}
 
@@ -635,13 +635,13 @@ namespace TellaVan.DataS
 			string fields = "";
 			string values = "";
 
-			foreach (string s1 in valuelist.Keys) {
-				if (BaseUtil.VarToStr(s1).ToLower() == BaseUtil.VarToStr(sequencefield).ToLower()) { //如果字段为序列字段
-					fields = StrUtil.Link(fields, ",", s1);
+			foreach (string key in valuelist.Keys) {
+				if (BaseUtil.VarToStr(key).ToLower() == BaseUtil.VarToStr(sequencefield).ToLower()) { //如果字段为序列字段
+					fields = StrUtil.Link(fields, ",", key);
 					values = StrUtil.Link(values, ",", BaseUtil.VarToStr(sequencename) + ".nextval");
 				} else {
-					s = SqlUtil.GetSQLValue(valuelist[s1]);
-					fields = StrUtil.Link(fields, ",", s1);
+					s = SqlUtil.GetSQLValue(valuelist[key]);
+					fields = StrUtil.Link(fields, ",", key);
 					values = StrUtil.Link(values, ",", s);
 				}
 			}
