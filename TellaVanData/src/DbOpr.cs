@@ -436,8 +436,7 @@ namespace TellaVan.Data
             Command.Connection = Connection;
             Command.Transaction = _ActiveTrans;
 
-            int i = Command.ExecuteNonQuery();
-            return i;
+            return Command.ExecuteNonQuery();
         }
 
         /// <summary>
@@ -522,8 +521,7 @@ namespace TellaVan.Data
                     p.Value = (DBNull.Value);
                 }
             }
-            IDataReader result = cm.ExecuteReader();
-            return result;
+            return cm.ExecuteReader();
         }
 
         /// <summary>
@@ -758,9 +756,7 @@ namespace TellaVan.Data
         {
             Insert(tablename, valuelist);
 
-            int result = Convert.ToInt32(GetScalar("select @@IDENTITY"));
-
-            return result;
+            return Convert.ToInt32(GetScalar("select @@IDENTITY"));
         }
 
         /// <summary>
@@ -798,9 +794,7 @@ namespace TellaVan.Data
         {
             InsertWithSequence(tablename, valuelist, sequencefield, sequencename);
 
-            int result = Convert.ToInt32(GetScalar(string.Format("select {0}.Currval from dual", sequencename)));
-
-            return result;
+            return Convert.ToInt32(GetScalar(string.Format("select {0}.Currval from dual", sequencename)));
         }
 
 
