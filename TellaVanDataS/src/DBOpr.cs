@@ -366,8 +366,7 @@ namespace TellaVan.DataS
             Command.CommandType = CommandType.StoredProcedure;
 			Command.Connection = Connection;
 			Command.Transaction = _ActiveTrans;
-			int res = Command.ExecuteNonQuery();
-			return res;
+			return Command.ExecuteNonQuery();
 		}
 
         /// <summary>
@@ -429,8 +428,7 @@ namespace TellaVan.DataS
 					ip.Value = DBNull.Value;
 				}
 			}
-			IDataReader rd = cd.ExecuteReader();
-			return rd;
+			return cd.ExecuteReader();
 		}
 
 		/// <summary>
@@ -622,8 +620,7 @@ namespace TellaVan.DataS
 
 		public int InsertAutoInc(string tablename, Hashtable valuelist) {
 			Insert(tablename, valuelist);
-			int a = Convert.ToInt32(GetScalar("select @@IDENTITY"));
-			return a;
+			return Convert.ToInt32(GetScalar("select @@IDENTITY"));
 		}
 
 		public void InsertWithSequence(string tablename, Hashtable valuelist,
@@ -653,8 +650,7 @@ namespace TellaVan.DataS
 		public int InsertIncWithSequence(string tablename, Hashtable valuelist,
 			string sequencefield, string sequencename) {
 			InsertWithSequence(tablename, valuelist, sequencefield, sequencename);
-			int s = Convert.ToInt32(GetScalar(String.Format("select {0}.Currval from dual", sequencename)));
-			return s;
+			return Convert.ToInt32(GetScalar(String.Format("select {0}.Currval from dual", sequencename)));
 		}
 
 		public DataRow Load(string tablename, string keyname, object keyvalue,
