@@ -28,8 +28,7 @@ namespace TellaVan.Model
             // example, if 2 is defined, "2" becomes its name and passes; if 9 is undefined, "9"
             // stays "9" and fails.
             isEnum = isEnum && !StrUtil.IsEmpty(value) && enumValue.ToString() != BaseUtil.VarToStr(value);
-            var result = new EnumValidationResult<T>(isEnum, enumValue);
-            return result;
+            return new EnumValidationResult<T>(isEnum, enumValue);
         }
 
 
