@@ -279,8 +279,7 @@ namespace TellaVan
                         string.Format("手机号：{0};", mobileNum), "获取验证码错误", exp);
 
             }
-            Stream st = GlobalUtil.ObjToJsonStream(result);
-            return st;
+            return GlobalUtil.ObjToJsonStream(result);
 
 
 

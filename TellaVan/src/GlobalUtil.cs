@@ -25,8 +25,7 @@ namespace TellaVan
             string strEncry = "";
             if (isEncry) strEncry = DecryUtil.EncryPBString(str, "ENCRYPTION_KEY_PLACEHOLDER");
             else strEncry = str;
-            MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(strEncry));  
-            return stream;
+            return new MemoryStream(Encoding.UTF8.GetBytes(strEncry));
 
         }
         
