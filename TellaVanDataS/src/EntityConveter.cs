@@ -42,23 +42,23 @@ namespace TellaVan.DataS
                     {
                         PropertyInfo pi = null;
                         FieldInfo fi = null;
-                        Boolean b = false;
+                        Boolean found = false;
                         foreach (PropertyInfo pi1 in pis1) {
                             // Names match exactly and case-sensitively; no type check is made, so
                             // a mismatched type throws and ends the whole copy.
                             if (fi2.Name == pi1.Name) {
                                 pi = pi1;
-                                b = true;
+                                found = true;
                                 break;
                             }
                         } //foreach
-                        if (b == false) {
+                        if (found == false) {
                             foreach (FieldInfo fi1 in fis1)
                             {
                                 if (fi2.Name == fi1.Name)
                                 {
                                     fi = fi1;
-                                    b = true;
+                                    found = true;
                                     break;
                                 }
                             }//foreach
@@ -94,24 +94,24 @@ namespace TellaVan.DataS
                         }
                         PropertyInfo pi = null;
                         FieldInfo fi = null;
-                        Boolean b = false;
+                        Boolean found = false;
                         foreach (PropertyInfo pi1 in pis1)
                         {
                             if (pi2.Name == pi1.Name)
                             {
                                 pi = pi1;
-                                b = true;
+                                found = true;
                                 break;
                             }
                         } //foreach
-                        if (b == false)
+                        if (found == false)
                         {
                             foreach (FieldInfo fi1 in fis1)
                             {
                                 if (pi2.Name == fi1.Name)
                                 {
                                     fi = fi1;
-                                    b = true;
+                                    found = true;
                                     break;
                                 }
                             }//foreach
