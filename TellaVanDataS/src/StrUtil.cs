@@ -218,18 +218,18 @@ namespace TellaVan.DataS
         {
             strList = strList.Substring(1, strList.Length - 2);
 
-            bool b = false;
+            bool found = false;
             string[] strs = strList.Split(',');
             foreach (string str in strs)
             {
                 if (str.Trim() == strEntry)
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
             }
 
-            return b;
+            return found;
         }
 
         /// <summary>
