@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
 
-// TellaVan.Data (005) is the stripped copy of this library: its DbOpr builds on this assembly's
+// TellaVanData is the stripped copy of this library: its DbOpr builds on this assembly's
 // DataProvider, DataProviderConfig and DbUtil reader helpers, which are internal here.
 [assembly: InternalsVisibleTo("TellaVanData")]
