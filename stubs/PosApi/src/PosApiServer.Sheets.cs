@@ -30,8 +30,7 @@ namespace PosApi
             // 单据保存（IsApprove 时同时审核），单据种类即存储分类
             foreach (string kind in SheetKinds)
             {
-                string k = kind;
-                _post["Sheet/SaveAndApprove" + k] = (q, b) => SaveSheet(k, JObject.Parse(b));
+                _post["Sheet/SaveAndApprove" + kind] = (q, b) => SaveSheet(kind, JObject.Parse(b));
             }
             // 加工单：单号由总部给，返回单号
             _post["Sheet/SaveAndApproveProcessing"] = (q, b) =>

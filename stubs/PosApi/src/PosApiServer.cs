@@ -237,8 +237,7 @@ namespace PosApi
             {
                 foreach (string code in c.Value)
                 {
-                    string table = code;
-                    Handler h = (q, b) => SyncList(Rows(table), q);
+                    Handler h = (q, b) => SyncList(Rows(code), q);
                     _get[c.Key + "/Get" + code + "EntityList"] = h;
                     _get[c.Key + "/Get" + code + "Entity"] = h;
                 }
