@@ -10,25 +10,25 @@ namespace TellaVan.DataS
         public DataTable Search(string custName, string startOperDate, string endOperDate
             , int pageIndex, int pageSize)
         {
-            string w = "";
+            string whereStr = "";
             if (!string.IsNullOrEmpty(custName))
             {
-                w += string.Format(" custId in (select CustId from CustValidationInfo where CustName like {0}) and "
+                whereStr += string.Format(" custId in (select CustId from CustValidationInfo where CustName like {0}) and "
                    , SqlUtil.GetSQLValue("%" + custName + "%"));
             }
 
             if (!string.IsNullOrEmpty(startOperDate))
             {
-                w += string.Format(" OperDate>={0} and ", SqlUtil.GetSQLValue(startOperDate));
+                whereStr += string.Format(" OperDate>={0} and ", SqlUtil.GetSQLValue(startOperDate));
             }
             if (!string.IsNullOrEmpty(endOperDate))
             {
-                w += string.Format(" OperDate<={0} and ", SqlUtil.GetSQLValue(endOperDate));
+                whereStr += string.Format(" OperDate<={0} and ", SqlUtil.GetSQLValue(endOperDate));
             }
 
-            w += " 1=1 ";
+            whereStr += " 1=1 ";
 
-            return ListByWhere(pageIndex, pageSize, w, "");
+            return ListByWhere(pageIndex, pageSize, whereStr, "");
         }
 
         public void DeleteByPk(int id)

@@ -11,17 +11,17 @@ namespace TellaVan.DataS
 
         public DataTable Search(string custName, int pageIndex, int pageSize)
         {
-            string w = "";
+            string whereStr = "";
             if (!string.IsNullOrEmpty(custName))
             {
-                w += string.Format(" custId in (select CustId from CustValidationInfo where CustName like {0}) and ",
+                whereStr += string.Format(" custId in (select CustId from CustValidationInfo where CustName like {0}) and ",
                     SqlUtil.GetSQLValue("%" + custName + "%"));
              
             }
 
-            w += " 1=1 ";
+            whereStr += " 1=1 ";
 
-            return ListByWhere(pageIndex, pageSize, w, "");
+            return ListByWhere(pageIndex, pageSize, whereStr, "");
         }
 
 
