@@ -256,9 +256,9 @@ namespace MireLio.Common
         }
 
         /// <summary>
-        /// Dumps entity properties as name=value text; despite its name it builds no entity.
+        /// Dumps entity properties as name=value text.
         /// </summary>
-        public static string ToEntity<TEntity>(this TEntity[] items) where TEntity : class
+        public static string ToText<TEntity>(this TEntity[] items) where TEntity : class
         {
             Type type = typeof(TEntity);
             StringBuilder sb = new StringBuilder();

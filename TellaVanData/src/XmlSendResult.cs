@@ -117,7 +117,7 @@ namespace TellaVan.Data
         /// <typeparam name="TEntity"></typeparam>
         /// <param name="items"></param>
         /// <returns></returns>
-        public static string ToEntity<TEntity>(params TEntity[] items) where TEntity : class
+        public static string ToText<TEntity>(params TEntity[] items) where TEntity : class
         {
             Type typeEntity = typeof(TEntity);
             StringBuilder sb = new StringBuilder();

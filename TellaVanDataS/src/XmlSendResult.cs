@@ -105,7 +105,7 @@ namespace TellaVan.DataS
         /// <typeparam name="TEntity">实体的类型</typeparam>
         /// <param name="items">实体类对象</param>
         /// <returns>实体对象的拆分属性后的值的描述</returns>
-        public static string ToEntity<TEntity>(params TEntity[] items)
+        public static string ToText<TEntity>(params TEntity[] items)
             where TEntity : class
         {
             Type typeOfEntity = typeof(TEntity);

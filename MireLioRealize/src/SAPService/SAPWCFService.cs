@@ -54,7 +54,7 @@ namespace MireLio.Realize.SAPService
                 if (Common.Common.isDebug)
                 {
                     LogProvider.WriterLog(typeof(SAPWCFService), "GetItemBrandEntityList", string.Format("{0}={1}", "返回值:"
-                        ,XmlSendResult.ToEntity<ItemBrandEntity>(entitys.ToArray()))
+                        ,XmlSendResult.ToText<ItemBrandEntity>(entitys.ToArray()))
                     , "", "");
                 }
             }
@@ -84,7 +84,7 @@ namespace MireLio.Realize.SAPService
                 if (Common.Common.isDebug)
                 {
                     LogProvider.WriterLog(typeof(SAPWCFService), "GetItemClsEntityList", string.Format("{0}={1}", "返回值:"
-                        , XmlSendResult.ToEntity<ItemClsEntity>(entitys.ToArray()))
+                        , XmlSendResult.ToText<ItemClsEntity>(entitys.ToArray()))
                     , "", "");
                 }
             }
@@ -114,7 +114,7 @@ namespace MireLio.Realize.SAPService
                 if (Common.Common.isDebug)
                 {
                     LogProvider.WriterLog(typeof(SAPWCFService), "GetItemEntityList", string.Format("{0}={1}", "返回值:"
-                        , XmlSendResult.ToEntity<ItemEntity>(entitys.ToArray()))
+                        , XmlSendResult.ToText<ItemEntity>(entitys.ToArray()))
                     , "", "");
                 }
             }
@@ -144,7 +144,7 @@ namespace MireLio.Realize.SAPService
                 if (Common.Common.isDebug)
                 {
                     LogProvider.WriterLog(typeof(SAPWCFService), "GetUnitEntityList", string.Format("{0}={1}", "返回值:"
-                        , XmlSendResult.ToEntity<UnitEntity>(entitys.ToArray()))
+                        , XmlSendResult.ToText<UnitEntity>(entitys.ToArray()))
                     , "", "");
                 }
             }
@@ -227,7 +227,7 @@ namespace MireLio.Realize.SAPService
                     if (Common.Common.isDebug)
                     {
                         LogProvider.WriterLog(typeof(SAPWCFService), "GetHQStockEntityList(获取可用数量)", string.Format("{0}={1}", "返回值:"
-                            , XmlSendResult.ToEntity<HQStock>(stockQty.ToArray())), "", "");
+                            , XmlSendResult.ToText<HQStock>(stockQty.ToArray())), "", "");
                     }
                 }
             }

@@ -43,7 +43,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipBaseIntegralEntity>(dt.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(GetType(), "GetVipBaseIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(list.ToArray())), "", "");
+                    LogProvider.WriterLog(GetType(), "GetVipBaseIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -81,7 +81,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipReferComSettingEntity>(dt.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(GetType(), "GetVipBaseIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(list.ToArray())), "", "");
+                    LogProvider.WriterLog(GetType(), "GetVipBaseIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -114,7 +114,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipMultipleIntegralEntity>(dt.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(GetType(), "GetVipMultipleIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(list.ToArray())), "", "");
+                    LogProvider.WriterLog(GetType(), "GetVipMultipleIntegralEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -138,7 +138,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipGradientIntegralEntity>(dt);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(GetType(), "GetVipGradientIntegralList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(list.ToArray())), "", "");
+                    LogProvider.WriterLog(GetType(), "GetVipGradientIntegralList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)

@@ -52,7 +52,7 @@ namespace MireLio.Realize.ShopService
                 // with the number of rows returned.
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPaymentEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPaymentEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -91,7 +91,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<SysSettingEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysSettingEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysSettingEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -127,7 +127,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<UnitEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetUnitEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetUnitEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -163,7 +163,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<VipEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -198,7 +198,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<VipPhotoEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipPhotoEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipPhotoEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -244,7 +244,7 @@ namespace MireLio.Realize.ShopService
                 }
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipClsEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipClsEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -280,7 +280,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<GiftTicketClsEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipClsEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetVipClsEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -466,7 +466,7 @@ namespace MireLio.Realize.ShopService
                 List = ds;
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysHotKeyConfigEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysHotKeyConfigEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -502,7 +502,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<SysMacAddrEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysMacAddrEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetSysMacAddrEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -538,7 +538,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<POSTemplateEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPOSTemplateEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPOSTemplateEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -575,7 +575,7 @@ namespace MireLio.Realize.ShopService
                 List = XmlSendResult.ToEntityList<InvoicePrintTemplateEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetInvoicePrintTemplateEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(List.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetInvoicePrintTemplateEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(List.ToArray())), "", "");
                 }
             }
             catch (Exception ex)

@@ -1172,7 +1172,7 @@ namespace MireLio.Realize.ShopService
                 entityList = XmlSendResult.ToEntityList<ElleRio.BaseInfo.POSTemplatePicEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPOSTemplatePicEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity<ElleRio.BaseInfo.POSTemplatePicEntity>(entityList.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetPOSTemplatePicEntityList", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText<ElleRio.BaseInfo.POSTemplatePicEntity>(entityList.ToArray())), "", "");
                 }
             }
             catch (Exception ex)

@@ -718,7 +718,7 @@ namespace MireLio.Realize.ShopService
                     LogProvider.WriterLog(
            typeof(ShopWCFService),
            "GetPosFlow",
-           "" + string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity<SysSettingEntity>(infoList.ToArray())) + "",
+           "" + string.Format("{0}={1}", "返回值:", XmlSendResult.ToText<SysSettingEntity>(infoList.ToArray())) + "",
            "",
            "");
                 }

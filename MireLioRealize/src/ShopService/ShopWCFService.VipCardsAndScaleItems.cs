@@ -602,7 +602,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipClsBranchGrantEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity<ElleRio.BaseInfo.VipClsBranchGrantEntity>(list.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText<ElleRio.BaseInfo.VipClsBranchGrantEntity>(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)
@@ -631,7 +631,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<VipCreditBranchGrantEntity>(ds.Tables[0]);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity<ElleRio.BaseInfo.VipCreditBranchGrantEntity>(list.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", String.Format("{0}={1}", "返回值:", XmlSendResult.ToText<ElleRio.BaseInfo.VipCreditBranchGrantEntity>(list.ToArray())), "", "");
                 }
             }
             catch (Exception ex)

@@ -43,7 +43,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetAssistantEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<AssistantEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetAssistantEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<AssistantEntity>()));
                 }
             }
             catch (Exception ex)
@@ -105,7 +105,7 @@ namespace MireLio.Realize.ShopService
                 list = ds.Tables[0].ToEntityList<BranchEntity>();
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<BranchEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<BranchEntity>()));
                 }
 
             }
@@ -143,7 +143,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetCurrencyEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<CurrencyEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetCurrencyEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<CurrencyEntity>()));
                 }
             }
             catch (Exception ex)
@@ -179,7 +179,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetDictTableEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<DictTableEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetDictTableEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<DictTableEntity>()));
                 }
             }
             catch (Exception ex)
@@ -215,7 +215,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemEntity>()));
                 }
             }
             catch (Exception ex)
@@ -251,7 +251,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemColorRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemColorRnEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemColorRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemColorRnEntity>()));
                 }
             }
             catch (Exception ex)
@@ -287,7 +287,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemSizeRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemSizeRnEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemSizeRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemSizeRnEntity>()));
                 }
             }
             catch (Exception ex)
@@ -323,7 +323,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemColorSizeRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemColorSizeRnEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemColorSizeRnEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemColorSizeRnEntity>()));
                 }
             }
             catch (Exception ex)
@@ -358,7 +358,7 @@ namespace MireLio.Realize.ShopService
                 list = ds.Tables[0].ToEntityList<ItemBranchEntity>();
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemBranchEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemBranchEntity>()));
                 }
 
             }
@@ -394,7 +394,7 @@ namespace MireLio.Realize.ShopService
                 list = ds.Tables[0].ToEntityList<ItemBarcodeEntity>();
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemBarcodeEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemBarcodeEntity>()));
                 }
             }
             catch (Exception ex)
@@ -430,7 +430,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeUnitEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemBarcodeUnitEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeUnitEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemBarcodeUnitEntity>()));
                 }
             }
             catch (Exception ex)
@@ -466,7 +466,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeUnitBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemBarcodeUnitBranchEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBarcodeUnitBranchEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemBarcodeUnitBranchEntity>()));
                 }
             }
             catch (Exception ex)
@@ -503,7 +503,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBrandEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemBrandEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemBrandEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemBrandEntity>()));
                 }
             }
             catch (Exception ex)
@@ -539,7 +539,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemClsEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemClsEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemClsEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemClsEntity>()));
                 }
             }
             catch (Exception ex)
@@ -575,7 +575,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemPicEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<ItemPicEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetItemPicEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<ItemPicEntity>()));
                 }
             }
             catch (Exception ex)
@@ -611,7 +611,7 @@ namespace MireLio.Realize.ShopService
 
                 if (Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetOperatorEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToEntity<OperatorEntity>()));
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetOperatorEntityList", string.Format("{0}={1}", "返回值:", list.ToArray().ToText<OperatorEntity>()));
                 }
             }
             catch (Exception ex)

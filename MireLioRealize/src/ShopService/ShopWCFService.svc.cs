@@ -43,7 +43,7 @@ namespace MireLio.Realize.ShopService
                 list = XmlSendResult.ToEntityList<RechargeSchemeManageEntity>(dt);
                 if (Common.Common.isDebug)
                 {
-                    LogProvider.WriterLog(typeof(ShopWCFService), "GetRechargeSchemeManageEntity", string.Format("{0}={1}", "返回值:", XmlSendResult.ToEntity(list.ToArray())), "", "");
+                    LogProvider.WriterLog(typeof(ShopWCFService), "GetRechargeSchemeManageEntity", string.Format("{0}={1}", "返回值:", XmlSendResult.ToText(list.ToArray())), "", "");
                 }
             }
             catch (Exception e)
