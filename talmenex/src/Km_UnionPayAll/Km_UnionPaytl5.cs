@@ -635,7 +635,7 @@ namespace talmenex.Km_UnionPayAll
             // The request serial is a yyyyMMddHHmmss timestamp followed by the 6-digit padded flow
             // number, 20 characters in all. Two sales with the same flow number in the same second
             // would get the same reqsn.
-            String string_1 = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);       //交易请求流水
+            String reqsn = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);       //交易请求流水
             reqParams.Add("cusid", cusid);          //商家号
             reqParams.Add("appid", appid);                  //应用ID
             reqParams.Add("version", "11");                       //版本号，固定值：11
@@ -644,7 +644,7 @@ namespace talmenex.Km_UnionPayAll
             // going to the even value, rather than truncating. For example, 12.34 becomes 1234.
             // Amounts above Int32.MaxValue fen (about 21.47 million yuan) throw OverflowException.
             reqParams.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString());                     //交易金额，单位分
-            reqParams.Add("reqsn", string_1);                         //商户自行生成交易单号
+            reqParams.Add("reqsn", reqsn);                         //商户自行生成交易单号
             reqParams.Add("authcode", authcode);                 //付款码
             reqParams.Add("remark", _auo_param.OperNo);   //交易备注
             reqParams.Add("signtype", "MD5");           // 签名类型，值：RSA 或 MD5
@@ -680,7 +680,7 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("收银宝平台的交易流水号:" + trxid, "", null);
                     //根据需要打印小票
                     WritePrintFile(pfile, orderno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"),
-                         _auo_param.SaleMoney.ToString(), "消费 / SALE", trxid, string_1, "");
+                         _auo_param.SaleMoney.ToString(), "消费 / SALE", trxid, reqsn, "");
                     if (File.Exists(pfile))
                     {
                         _auo_param.PrintFile = pfile;
@@ -938,14 +938,14 @@ namespace talmenex.Km_UnionPayAll
             if (OrgSerialNo == "")
             { _auo_param.msg = "取消微信支付宝撤销操作!"; return -1; }
 
-            String string_1 = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);       //交易请求流水
+            String reqsn = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);       //交易请求流水
             Dictionary<string, string> reqParams = new Dictionary<string, string>();
             reqParams.Clear();
             reqParams.Add("cusid", cusid);                  //商家号
             reqParams.Add("appid", appid);                  //应用ID
             reqParams.Add("version", "11");                       //版本号，固定值：11
             reqParams.Add("randomstr", "999555");                 //随机数
-            reqParams.Add("reqsn", string_1);                              //发起方自行生成交易单号
+            reqParams.Add("reqsn", reqsn);                              //发起方自行生成交易单号
             // The cancel and refund requests send trxamt zero-padded to 12 digits, whereas the QR
             // sale sends it unpadded. For example, 5.00 is sent here as "000000000500".
             reqParams.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000"));                   //原交易金额
@@ -984,7 +984,7 @@ namespace talmenex.Km_UnionPayAll
                     String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     //根据需要打印小票
                     WritePrintFile(pfile, orderno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"),
-                        _auo_param.SaleMoney.ToString(), "撤销 / RECALL", trxid, string_1, "");
+                        _auo_param.SaleMoney.ToString(), "撤销 / RECALL", trxid, reqsn, "");
                     if (File.Exists(pfile))
                     {
                         _auo_param.PrintFile = pfile;
@@ -1150,7 +1150,7 @@ namespace talmenex.Km_UnionPayAll
         {
             //退款交易
             String OrgSerialNo="";
-            String string_1 = "";
+            String reqsn = "";
 
             _auo_param = auo_param;
             string checkResult;
@@ -1165,7 +1165,7 @@ namespace talmenex.Km_UnionPayAll
             if (OrgSerialNo == "")
             { _auo_param.msg = "取消微信支付宝退货操作!"; return -1; }
 
-            string_1 = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+            reqsn = System.DateTime.Now.ToString("yyyyMMddHHmmss") + ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
             Dictionary<string, string> reqParams = new Dictionary<string, string>();
             reqParams.Clear();
             reqParams.Add("cusid", cusid);          //商家号
@@ -1174,7 +1174,7 @@ namespace talmenex.Km_UnionPayAll
             reqParams.Add("randomstr", "999555");                 //随机数
             // A fresh timestamp-based reqsn is sent for every refund, so a retried refund counts
             // as a new request at the gateway.
-            reqParams.Add("reqsn", string_1);                   //商户自行生成交易单号。当且仅当CMB微信或CMB支付宝(wxb_weixin/alb_alipay)需要填入原交易商户交易单号，其他渠道代码不需要传入该字段
+            reqParams.Add("reqsn", reqsn);                   //商户自行生成交易单号。当且仅当CMB微信或CMB支付宝(wxb_weixin/alb_alipay)需要填入原交易商户交易单号，其他渠道代码不需要传入该字段
             reqParams.Add("oldtrxid", OrgSerialNo);               //原交易平台交易号
             reqParams.Add("trxamt", Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000"));                 //退款金额 ，单位：分,金额不超过原支付金额
             reqParams.Add("remark", _auo_param.OperNo);                  //交易备注
@@ -1211,7 +1211,7 @@ namespace talmenex.Km_UnionPayAll
                     String orderno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     //根据需要打印小票
                     WritePrintFile(pfile, orderno, _auo_param.OperNo, System.DateTime.Now.ToString("yyyyMMddHHmmss"),
-                        _auo_param.SaleMoney.ToString(), "退货 / RETURN", trxid, string_1, "");
+                        _auo_param.SaleMoney.ToString(), "退货 / RETURN", trxid, reqsn, "");
                     if (File.Exists(pfile))
                     {
                         _auo_param.PrintFile = pfile;
