@@ -375,12 +375,12 @@ namespace talmenex.Km_UnionPayAll {
             string streamstr = appId + "\n" + serialNo + "\n" + timestamp + "\n" + nonce + "\n" + strsign + "\n";
             try {
                 Km_Log.WriteLog("待签名字符串：" + streamstr, "", null);
-                string text = GetPrivateKey();
+                string privateKeyText = GetPrivateKey();
                 AsymmetricKeyParameter privateKey = null;
-                if (text.Contains("RSA PRIVATE")) {
-                    privateKey = RsaKeyHelper.loadPrivateKeyPk1(text);
+                if (privateKeyText.Contains("RSA PRIVATE")) {
+                    privateKey = RsaKeyHelper.loadPrivateKeyPk1(privateKeyText);
                 } else {
-                    privateKey = RsaKeyHelper.loadPrivateKeyPk8(text);
+                    privateKey = RsaKeyHelper.loadPrivateKeyPk8(privateKeyText);
                 }
                 ISigner signer = SignerUtilities.GetSigner("SHA256WithRSA");
                 signer.Init(true, privateKey);
@@ -389,9 +389,9 @@ namespace talmenex.Km_UnionPayAll {
                 return Convert.ToBase64String(signer.GenerateSignature());
             }
             catch (Exception ex) {
-                string text2 = "签名数据异常:" + ex.Message.ToString();
-                Km_Log.WriteLog(text2, "", null);
-                _auo_param.msg = "提示:" + text2;
+                string errorMsg = "签名数据异常:" + ex.Message.ToString();
+                Km_Log.WriteLog(errorMsg, "", null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return "";
             }
         }
