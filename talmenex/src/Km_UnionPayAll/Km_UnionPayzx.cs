@@ -57,19 +57,19 @@ namespace talmenex.Km_UnionPayAll
 
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo num = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
-                num.ShowDialog();
-                if (num.ReTurn != "")
+                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                settingForm.ShowDialog();
+                if (settingForm.ReTurn != "")
                 {
-                    _auo_param.msg = num.ReTurn;
+                    _auo_param.msg = settingForm.ReTurn;
                     return -1;
                 }
             }
 
-            Km_UnionPaywayInfo num1 = new Km_UnionPaywayInfo("W");
-            num1.ShowDialog();
+            Km_UnionPaywayInfo wayInfo = new Km_UnionPaywayInfo("W");
+            wayInfo.ShowDialog();
 
-            authNo = num1.Returns;
+            authNo = wayInfo.Returns;
             if (authNo == "")
             {
                 _auo_param.msg = "取消微信支付宝消费操作！";
@@ -225,9 +225,9 @@ namespace talmenex.Km_UnionPayAll
                     {
                         if (i == 16 && tradeState != "SUCCESS" )
                         {
-                            Km_UnionPayInfo num2 = new Km_UnionPayInfo("消费失败或超时，是否取消支付订单？");
-                            num2.ShowDialog();
-                            if (num2.Returns == "确定")
+                            Km_UnionPayInfo cancelAsk = new Km_UnionPayInfo("消费失败或超时，是否取消支付订单？");
+                            cancelAsk.ShowDialog();
+                            if (cancelAsk.Returns == "确定")
                             {
                                 Km_Log.WriteLog("撤销订单:" + out_trade_no);
                                 if (OrderCancel(out_trade_no) == 1)
@@ -329,26 +329,26 @@ namespace talmenex.Km_UnionPayAll
 
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo num = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
-                num.ShowDialog();
-                if (num.ReTurn != "")
+                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                settingForm.ShowDialog();
+                if (settingForm.ReTurn != "")
                 {
-                    _auo_param.msg = num.ReTurn;
+                    _auo_param.msg = settingForm.ReTurn;
                     return -1;
                 }
             }
 
             _auo_param.RetType = "退货";
-            Km_UnionRetMemoBankForm_new num1 = new Km_UnionRetMemoBankForm_new(_auo_param, "平台订单号_28/");
-            num1.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(_auo_param, "平台订单号_28/");
+            retForm.ShowDialog();
             _auo_param.RetType = "";
-            if (num1.Returns == "")
+            if (retForm.Returns == "")
             {
                 _auo_param.msg = "取消银联退货交易操作";
                 return -1;
             }
 
-            org_trade_no = num1.OrgSerialNo;
+            org_trade_no = retForm.OrgSerialNo;
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("service", "unified.trade.refund");
             dic.Add("version", "2.0");
