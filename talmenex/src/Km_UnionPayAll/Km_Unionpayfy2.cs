@@ -177,49 +177,49 @@ namespace talmenex.Km_UnionPayAll
 			Km_UnionPaywayInfo km_UnionPaywayInfo = new Km_UnionPaywayInfo("N");
 			km_UnionPaywayInfo.ShowDialog();
 			// Text shorter than 2 characters makes Substring(0, 2) below throw.
-			string text = km_UnionPaywayInfo.Returns.Trim();
-			if (text == "")
+			string authCode = km_UnionPaywayInfo.Returns.Trim();
+			if (authCode == "")
 			{
 				this.UnionPayParm.msg = "取消扫码消费操作！";
 				return -1;
 			}
 			// The prefix plus a generated number form the merchant order number. The same value is
 			// kept for later status queries.
-			string text2 = this.orderbef + this.NewPayOrderNo(1);
-			string text3 = "ALIPAY";
+			string orderNo = this.orderbef + this.NewPayOrderNo(1);
+			string orderType = "ALIPAY";
 			// The first two digits of the payment code choose the wallet type. Any prefix not
 			// listed falls to UNIONPAY.
-			if (this.codeAlipay.Contains(text.Substring(0, 2)))
+			if (this.codeAlipay.Contains(authCode.Substring(0, 2)))
 			{
-				text3 = "ALIPAY";
+				orderType = "ALIPAY";
 			}
-			else if (this.codeWechat.Contains(text.Substring(0, 2)))
+			else if (this.codeWechat.Contains(authCode.Substring(0, 2)))
 			{
-				text3 = "WECHAT";
+				orderType = "WECHAT";
 			}
-			else if (this.codeYpay.Contains(text.Substring(0, 2)))
+			else if (this.codeYpay.Contains(authCode.Substring(0, 2)))
 			{
-				text3 = "BESTPAY";
+				orderType = "BESTPAY";
 			}
 			else
 			{
-				text3 = "UNIONPAY";
+				orderType = "UNIONPAY";
 			}
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			dictionary.Add("version", "1");
 			dictionary.Add("mchnt_cd", this.mchnt_cd);
 			dictionary.Add("random_str", Guid.NewGuid().ToString("N"));
-			dictionary.Add("order_type", text3);
+			dictionary.Add("order_type", orderType);
 			// Yuan are converted to fen by rounding to the nearest integer. For example, 12.345
 			// becomes 1234 because Convert.ToInt32 rounds half to even.
 			dictionary.Add("order_amt", Convert.ToInt32(this.UnionPayParm.SaleMoney * 100.0).ToString());
-			dictionary.Add("mchnt_order_no", text2);
+			dictionary.Add("mchnt_order_no", orderNo);
 			dictionary.Add("txn_begin_ts", DateTime.Now.ToString("yyyyMMddHHmmss"));
-			dictionary.Add("goods_des", "订单号" + text2);
+			dictionary.Add("goods_des", "订单号" + orderNo);
 			dictionary.Add("term_id", "88888888");
 			dictionary.Add("term_ip", this.LocalIP);
 			dictionary.Add("curr_type", "CNY");
-			dictionary.Add("auth_code", text);
+			dictionary.Add("auth_code", authCode);
 			dictionary.Add("sence", "1");
 			// The signing string is a fixed field order joined by "|" with the key appended.
 			// Changing the order or adding a field breaks the gateway's check. sence is not part
@@ -229,15 +229,15 @@ namespace talmenex.Km_UnionPayAll
 			dictionary.Add("sign", value);
 			string data = Json.ToJson(dictionary);
 			Km_Log.WriteLog("发送报文:" + data, "", null);
-			string text4 = this.post(this.url_pay + "/micropay", data);
-			Km_Log.WriteLog("返回报文:" + text4, "", null);
+			string response = this.post(this.url_pay + "/micropay", data);
+			Km_Log.WriteLog("返回报文:" + response, "", null);
 			// The post timed out after 3 seconds, so the charge may have happened; the cashier
 			// confirms manually.
-			if (text4 == "AuthByOper")
+			if (response == "AuthByOper")
 			{
-				return this.CheckOrderOverTime(text2, "消费/SALE", "交易发生错误，请手工确认交易结果！", "");
+				return this.CheckOrderOverTime(orderNo, "消费/SALE", "交易发生错误，请手工确认交易结果！", "");
 			}
-			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(text4);
+			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(response);
 			string result_code = fY_Root.result_code;
 			if (result_code == "000000")
 			{
@@ -261,9 +261,9 @@ namespace talmenex.Km_UnionPayAll
 				// are saved in payparm so Pay_Search can poll with the same order number.
 				if (result_code == "030010" || result_code == "010002" || result_code == "010001" || result_code == "9999" || result_code == "2001" || result_code == "2002")
 				{
-					payparm.OrderNo = text2;
+					payparm.OrderNo = orderNo;
 					payparm.PayType = NumPayType.Pay;
-					payparm.CodeType = text3;
+					payparm.CodeType = orderType;
 					return 0;
 				}
 				this.UnionPayParm.msg = "交易失败！" + fY_Root.result_msg;
@@ -291,14 +291,14 @@ namespace talmenex.Km_UnionPayAll
 			dictionary.Add("sign", value);
 			string data = Json.ToJson(dictionary);
 			Km_Log.WriteLog("发送报文:" + data, "", null);
-			string text = this.post(this.url_pay + "/commonQuery", data);
-			Km_Log.WriteLog("返回报文:" + text, "", null);
+			string response = this.post(this.url_pay + "/commonQuery", data);
+			Km_Log.WriteLog("返回报文:" + response, "", null);
 			// A timeout during a query is treated as still unknown, so polling can continue.
-			if (text == "AuthByOper")
+			if (response == "AuthByOper")
 			{
 				return 0;
 			}
-			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(text);
+			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(response);
 			string result_code = fY_Root.result_code;
 			string trans_stat = fY_Root.trans_stat;
 			if (result_code == "000000" && trans_stat == "SUCCESS")
@@ -367,14 +367,14 @@ namespace talmenex.Km_UnionPayAll
 			}
 			// A new refund order number is generated. The original order number travels as
 			// mchnt_order_no.
-			string text = this.orderbef + this.NewPayOrderNo(1);
+			string refundOrderNo = this.orderbef + this.NewPayOrderNo(1);
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			dictionary.Add("version", "1");
 			dictionary.Add("mchnt_cd", this.mchnt_cd);
 			dictionary.Add("mchnt_order_no", orgSerialNo);
 			dictionary.Add("term_id", "88888888");
 			dictionary.Add("random_str", Guid.NewGuid().ToString("N"));
-			dictionary.Add("refund_order_no", text);
+			dictionary.Add("refund_order_no", refundOrderNo);
 			dictionary.Add("order_type", org_post_type);
 			// The total and refund amounts are both the current amount, so only full refunds are
 			// sent.
@@ -390,13 +390,13 @@ namespace talmenex.Km_UnionPayAll
 			dictionary.Add("sign", value);
 			string data = Json.ToJson(dictionary);
 			Km_Log.WriteLog("发送报文:" + data, "", null);
-			string text2 = this.post(this.url_pay + "/commonRefund", data);
-			Km_Log.WriteLog("返回报文:" + text2, "", null);
-			if (text2 == "AuthByOper")
+			string response = this.post(this.url_pay + "/commonRefund", data);
+			Km_Log.WriteLog("返回报文:" + response, "", null);
+			if (response == "AuthByOper")
 			{
-				return this.CheckOrderOverTime(text, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
+				return this.CheckOrderOverTime(refundOrderNo, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
 			}
-			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(text2);
+			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(response);
 			string result_code = fY_Root.result_code;
 			if (result_code == "000000")
 			{
@@ -417,7 +417,7 @@ namespace talmenex.Km_UnionPayAll
 			{
 				if (result_code == "030010" || result_code == "010002" || result_code == "010001" || result_code == "9999" || result_code == "2001" || result_code == "2002")
 				{
-					payparm.OrderNo = text;
+					payparm.OrderNo = refundOrderNo;
 					payparm.PayType = NumPayType.Return;
 					payparm.CodeType = org_post_type;
 					return 0;
@@ -444,13 +444,13 @@ namespace talmenex.Km_UnionPayAll
 			dictionary.Add("sign", value);
 			string data = Json.ToJson(dictionary);
 			Km_Log.WriteLog("发送报文:" + data, "", null);
-			string text = this.post(this.url_pay + "/refundQuery", data);
-			Km_Log.WriteLog("返回报文:" + text, "", null);
-			if (text == "AuthByOper")
+			string response = this.post(this.url_pay + "/refundQuery", data);
+			Km_Log.WriteLog("返回报文:" + response, "", null);
+			if (response == "AuthByOper")
 			{
 				return 0;
 			}
-			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(text);
+			FY_Root fY_Root = JsonConvert.DeserializeObject<FY_Root>(response);
 			string result_code = fY_Root.result_code;
 			string trans_stat = fY_Root.trans_stat;
 			// The refund query result is accepted without checking its signature.
