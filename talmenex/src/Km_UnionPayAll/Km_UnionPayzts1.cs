@@ -1026,35 +1026,35 @@ namespace talmenex.Km_UnionPayAll
         /// <param name="bankOrderNo">银行订单号.</param>
         public void WritePrintFile(string path, string flowno, string operno, string datetime, string money, string trade_type, string transaction_id, string OrderNo, string bankOrderNo)
         {
-            StringBuilder text1 = new StringBuilder();
-            text1.Append("           POS签购单           \r\n");
-            text1.Append("-------------------------------\r\n");
-            text1.Append("流水号: " + flowno + "  操作员号: " + operno + "\r\n");
-            text1.Append("日期时间: " + datetime + "\r\n");
-            text1.Append("金额: RMB " + money + "\r\n");
-            text1.Append("交易类型: " + trade_type + "\r\n");
+            StringBuilder printText = new StringBuilder();
+            printText.Append("           POS签购单           \r\n");
+            printText.Append("-------------------------------\r\n");
+            printText.Append("流水号: " + flowno + "  操作员号: " + operno + "\r\n");
+            printText.Append("日期时间: " + datetime + "\r\n");
+            printText.Append("金额: RMB " + money + "\r\n");
+            printText.Append("交易类型: " + trade_type + "\r\n");
             if (transaction_id != "")
             {
-                text1.Append("平台订单号：" + transaction_id.Substring(0, Math.Min(15, transaction_id.Length)) + "\r\n");
+                printText.Append("平台订单号：" + transaction_id.Substring(0, Math.Min(15, transaction_id.Length)) + "\r\n");
 
                 if (transaction_id.Length > 15)
                 {
-                    text1.Append(transaction_id.Substring(15, Math.Min(17, transaction_id.Length - 15)) + "\r\n");
+                    printText.Append(transaction_id.Substring(15, Math.Min(17, transaction_id.Length - 15)) + "\r\n");
                 }
             }
             if (OrderNo != "")
             {
 
-                text1.Append("聚合订单号：" + OrderNo + "\r\n");
+                printText.Append("聚合订单号：" + OrderNo + "\r\n");
             }
             if (bankOrderNo != "")
             {
 
-                text1.Append("银行订单号：" + bankOrderNo + "\r\n");
+                printText.Append("银行订单号：" + bankOrderNo + "\r\n");
             }
-            text1.Append("-------------------------------\r\n");
-            text1.Append("            仅供参考             \r\n");
-            byte[] info = System.Text.Encoding.Default.GetBytes(text1.ToString());
+            printText.Append("-------------------------------\r\n");
+            printText.Append("            仅供参考             \r\n");
+            byte[] info = System.Text.Encoding.Default.GetBytes(printText.ToString());
             FileStream txtfile = new FileStream(path, FileMode.Create, FileAccess.Write);
             txtfile.Write(info, 0, info.Length);
             txtfile.Close();
