@@ -126,9 +126,9 @@ namespace talmenex.Km_UnionPayAll
 
 			// The merchant order number is generated once and reused in the request and in the
 			// manual-confirmation message so the till and bank records can be matched.
-			string text2 = base.NewPayOrderNo(0);
+			string pay_mer_tran_no = base.NewPayOrderNo(0);
 			
-			JObject jobject = new JObject
+			JObject req_head = new JObject
 			{
 				{
 					"trans_time",
@@ -139,7 +139,7 @@ namespace talmenex.Km_UnionPayAll
 					"1.0"
 				}
 			};
-			JObject jobject2 = new JObject
+			JObject req_body = new JObject
 			{
 				{
 					"scan_code_text",
@@ -184,7 +184,7 @@ namespace talmenex.Km_UnionPayAll
 				},
 				{
 					"pay_mer_tran_no",
-					text2
+					pay_mer_tran_no
 				}
 			};
 			// biz_content is built by hand as {"req_head":...,"req_body":...} so the exact text
@@ -193,15 +193,15 @@ namespace talmenex.Km_UnionPayAll
 			string strSign = string.Concat(new string[]
 			{
 				"{\"req_head\":",
-				Json.ToJson(jobject),
+				Json.ToJson(req_head),
 				",\"req_body\":",
-				Json.ToJson(jobject2),
+				Json.ToJson(req_body),
 				"}"
 			});
 
 			Km_Log.WriteLog("消费 biz_content数据:" + strSign, "", null);
 
-			JObject jobject3 = new JObject
+			JObject request = new JObject
 			{
 				{
 					"app_id",
@@ -224,50 +224,50 @@ namespace talmenex.Km_UnionPayAll
 					strSign
 				}
 			};
-			string bussinsessValue = this.CreateSign("/api/pmssMpng/MPNG210002/v1?", jobject3, privatekey);
+			string bussinsessValue = this.CreateSign("/api/pmssMpng/MPNG210002/v1?", request, privatekey);
 
 
             Km_Log.WriteLog("消费 得到签名数据:" + bussinsessValue, "", null);
 
 			// The signature is added only after signing and is URL-encoded because Base64 may
 			// contain '+', '/' and '='; the other values are posted without encoding.
-			jobject3.Add("sign", HttpUtility.UrlEncode(bussinsessValue));
+			request.Add("sign", HttpUtility.UrlEncode(bussinsessValue));
 			
 			// The posted body uses the same sorted key=value form as the signed string, with the
 			// extra "sign" pair.
-			SortedDictionary<string, object> sortedDictionary = this.datasort(jobject3);
+			SortedDictionary<string, object> sortedDictionary = this.datasort(request);
 			string postData = this.GetKeyValue(sortedDictionary);
-            string text3 = "";
+            string response = "";
 			try
 			{
 				
 
-					text3 = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
+					response = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
 					
 
-                Km_Log.WriteLog("消费 请求返回:" + text3, "", null);
+                Km_Log.WriteLog("消费 请求返回:" + response, "", null);
 
 				// A reply containing "返回码" is treated as a transport-level error text rather than
 				// JSON, so the result is unknown and goes to manual confirmation with the merchant
 				// order number.
-				if (text3.ToString().Trim().Contains("返回码"))
+				if (response.ToString().Trim().Contains("返回码"))
 				{
-					base.UnionPayParm.msg = "消费失败！网络请求返回异常：" + text3.ToString().Trim();
-                    Km_Log.WriteLog("消费失败！网络请求返回异常：" + text3.ToString().Trim(), "", null);
+					base.UnionPayParm.msg = "消费失败！网络请求返回异常：" + response.ToString().Trim();
+                    Km_Log.WriteLog("消费失败！网络请求返回异常：" + response.ToString().Trim(), "", null);
 					payparm.PayType = NumPayType.Pay;
 
-					payparm.OrderNo = text2;
+					payparm.OrderNo = pay_mer_tran_no;
 
-					string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + text3.ToString() + "\n银联交易凭证号：" + text2;
+					string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + response.ToString() + "\n银联交易凭证号：" + pay_mer_tran_no;
 					return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 				}
 
-				JObject jobject4 = JsonConvert.DeserializeObject<JObject>(text3);
+				JObject rsp = JsonConvert.DeserializeObject<JObject>(response);
 
 				// Indexing a missing key yields null and ToString then throws, which lands in the
 				// catch and the manual-confirmation path rather than in the null check below.
-				string biz_state = jobject4["biz_state"].ToString();
-				string rsp_msg = jobject4["rsp_msg"].ToString();
+				string biz_state = rsp["biz_state"].ToString();
+				string rsp_msg = rsp["rsp_msg"].ToString();
 
 				if (biz_state == null) biz_state = "";
 
@@ -278,20 +278,20 @@ namespace talmenex.Km_UnionPayAll
 				// failed.
 				if (biz_state == "S")
 				{
-					JObject jobject6 = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_head"].ToString());
+					JObject rsp_head = JsonConvert.DeserializeObject<JObject>(rsp["rsp_head"].ToString());
 					
-					string response_code = jobject6["response_code"].ToString();
-					string response_status = jobject6["response_status"].ToString();
+					string response_code = rsp_head["response_code"].ToString();
+					string response_status = rsp_head["response_status"].ToString();
 
 					
 					if (response_status == "F")
 					{
-						base.UnionPayParm.msg = "消费失败:" + jobject6["response_msg"].ToString();
-                        Km_Log.WriteLog("消费失败:" + jobject6["response_msg"].ToString(), "", null);
+						base.UnionPayParm.msg = "消费失败:" + rsp_head["response_msg"].ToString();
+                        Km_Log.WriteLog("消费失败:" + rsp_head["response_msg"].ToString(), "", null);
 						return -1;
 					}
 
-					string sys_order_no = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_body"].ToString())["sys_order_no"].ToString();
+					string sys_order_no = JsonConvert.DeserializeObject<JObject>(rsp["rsp_body"].ToString())["sys_order_no"].ToString();
 
                     Km_Log.WriteLog("消费 交行内部订单号:" + sys_order_no + ";交易状态:" + response_status, "", null);
 
@@ -327,9 +327,9 @@ namespace talmenex.Km_UnionPayAll
 				// through; the result is left to CheckOrderOverTime instead of reporting failure.
 				Km_Log.WriteLog("消费 返回数据异常:" + ex.Message.ToString() + ";走人工确认", "", null);
 
-				string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message.ToString() + "\n银联交易凭证号：" + text2;
+				string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + ex.Message.ToString() + "\n银联交易凭证号：" + pay_mer_tran_no;
 				payparm.PayType = NumPayType.Pay;
-				payparm.OrderNo = text2;
+				payparm.OrderNo = pay_mer_tran_no;
 				return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 
 			}
@@ -379,7 +379,7 @@ namespace talmenex.Km_UnionPayAll
 			// Substring(0, 28) throws if NewPayOrderNo returns fewer than 28 characters.
 			refund_mer_tran_no = base.NewPayOrderNo(0).Substring(0, 28);
 
-			JObject jobject = new JObject
+			JObject req_head = new JObject
 			{
 				{
 					"trans_time",
@@ -390,7 +390,7 @@ namespace talmenex.Km_UnionPayAll
 					"2.0"
 				}
 			};
-			JObject jobject2 = new JObject
+			JObject req_body = new JObject
 			{
 				{
 					"tran_scene",
@@ -433,16 +433,16 @@ namespace talmenex.Km_UnionPayAll
 			string strSign = string.Concat(new string[]
 			{
 				"{\"req_head\":",
-				Json.ToJson(jobject),
+				Json.ToJson(req_head),
 				",\"req_body\":",
-				Json.ToJson(jobject2),
+				Json.ToJson(req_body),
 				"}"
 			});
 
 
             Km_Log.WriteLog("退款 biz_content数据:" + strSign, "", null);
 			
-			JObject jobject3 = new JObject
+			JObject request = new JObject
 			{
 				{
 					"app_id",
@@ -465,41 +465,41 @@ namespace talmenex.Km_UnionPayAll
 					strSign
 				}
 			};
-			string bussinsessValue = this.CreateSign("/api/pmssMpng/MPNG020701/v1?", jobject3, privatekey);
+			string bussinsessValue = this.CreateSign("/api/pmssMpng/MPNG020701/v1?", request, privatekey);
 
             Km_Log.WriteLog("退款 得到签名数据:" + bussinsessValue, "", null);
 
 
-			jobject3.Add("sign", HttpUtility.UrlEncode(bussinsessValue));
+			request.Add("sign", HttpUtility.UrlEncode(bussinsessValue));
 
 
-            SortedDictionary<string, object> sortedDictionary = this.datasort(jobject3);
+            SortedDictionary<string, object> sortedDictionary = this.datasort(request);
 			string postData = this.GetKeyValue(sortedDictionary);
 
             
-			string text3 = "";
+			string response = "";
             Km_Log.WriteLog("退款 请求传入:" + this.postUrl, "", null);
 			try
 			{
-				text3 = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
-                Km_Log.WriteLog("退款 请求返回:" + text3, "", null);
+				response = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
+                Km_Log.WriteLog("退款 请求返回:" + response, "", null);
 
-				if (text3.ToString().Trim().Contains("返回码"))
+				if (response.ToString().Trim().Contains("返回码"))
 				{
-					base.UnionPayParm.msg = "退款失败！网络请求返回异常：" + text3.ToString().Trim();
-					Km_Log.WriteLog("退款失败！网络请求返回异常：" + text3.ToString().Trim(), "", null);
+					base.UnionPayParm.msg = "退款失败！网络请求返回异常：" + response.ToString().Trim();
+					Km_Log.WriteLog("退款失败！网络请求返回异常：" + response.ToString().Trim(), "", null);
 
-					string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + text3.ToString() + "\n银联交易凭证号：" + refund_mer_tran_no;
+					string msg = "银联交易结果获取异常，请人工确认交易结果!\n" + response.ToString() + "\n银联交易凭证号：" + refund_mer_tran_no;
 					payparm.PayType = NumPayType.Return;
 					payparm.OrderNo = refund_mer_tran_no;
 					return CheckOrderOverTime(payparm.OrderNo, payparm, msg);
 				}
 
 
-				JObject jobject4 = JsonConvert.DeserializeObject<JObject>(text3);
+				JObject rsp = JsonConvert.DeserializeObject<JObject>(response);
 
-				string biz_state = jobject4["biz_state"].ToString();
-				string rsp_msg = jobject4["rsp_msg"].ToString();
+				string biz_state = rsp["biz_state"].ToString();
+				string rsp_msg = rsp["rsp_msg"].ToString();
 
 				if (biz_state == null) biz_state = "";
 
@@ -508,21 +508,21 @@ namespace talmenex.Km_UnionPayAll
 
 				if (biz_state == "S")
 				{
-					JObject jobject6 = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_head"].ToString());
+					JObject rsp_head = JsonConvert.DeserializeObject<JObject>(rsp["rsp_head"].ToString());
 
-					string response_code = jobject6["response_code"].ToString();
-					string response_status = jobject6["response_status"].ToString();
+					string response_code = rsp_head["response_code"].ToString();
+					string response_status = rsp_head["response_status"].ToString();
 
 
 					if (response_status == "F")
 					{
-						base.UnionPayParm.msg = "退款失败:" + jobject6["response_msg"].ToString();
-                        Km_Log.WriteLog("退款失败:" + jobject6["response_msg"].ToString(), "", null);
+						base.UnionPayParm.msg = "退款失败:" + rsp_head["response_msg"].ToString();
+                        Km_Log.WriteLog("退款失败:" + rsp_head["response_msg"].ToString(), "", null);
 
 						return -1;
 					}
 
-					string sys_order_no = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_body"].ToString())["sys_order_no"].ToString();
+					string sys_order_no = JsonConvert.DeserializeObject<JObject>(rsp["rsp_body"].ToString())["sys_order_no"].ToString();
 
                     Km_Log.WriteLog("退款 交行内部订单号:" + sys_order_no + ";交易状态:" + response_status, "", null);
 
@@ -662,14 +662,14 @@ namespace talmenex.Km_UnionPayAll
 
 			try
 			{
-				string text3 = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
+				string response = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
 
-				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次查询 银行返回:" + text3.ToString(), "", null);
+				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次查询 银行返回:" + response.ToString(), "", null);
 
-				JObject jobject4 = JsonConvert.DeserializeObject<JObject>(text3);
+				JObject rsp = JsonConvert.DeserializeObject<JObject>(response);
 
-				string biz_state = jobject4["biz_state"].ToString();
-				string rsp_msg = jobject4["rsp_msg"].ToString();
+				string biz_state = rsp["biz_state"].ToString();
+				string rsp_msg = rsp["rsp_msg"].ToString();
 
 				if (biz_state == null) biz_state = "";
 
@@ -683,21 +683,21 @@ namespace talmenex.Km_UnionPayAll
 					return -1;
 				}
 
-				JObject jobject6 = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_head"].ToString());
+				JObject rsp_head = JsonConvert.DeserializeObject<JObject>(rsp["rsp_head"].ToString());
 
-				string response_code = jobject6["response_code"].ToString();
-				string response_status = jobject6["response_status"].ToString();
+				string response_code = rsp_head["response_code"].ToString();
+				string response_status = rsp_head["response_status"].ToString();
 
 
 				if (response_status == "F")
 				{
-					UnionPayParm.msg = "消费失败:" + jobject6["response_msg"].ToString();
-					Km_Log.WriteLog("消费失败:" + jobject6["response_msg"].ToString(), "", null);
+					UnionPayParm.msg = "消费失败:" + rsp_head["response_msg"].ToString();
+					Km_Log.WriteLog("消费失败:" + rsp_head["response_msg"].ToString(), "", null);
 
 					return -1;
 				}
 
-				string tran_state = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_body"].ToString())["tran_state"].ToString();
+				string tran_state = JsonConvert.DeserializeObject<JObject>(rsp["rsp_body"].ToString())["tran_state"].ToString();
 
 				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次查询 交行内部订单号:" + payparm.OrderNo + ";交易状态:" + tran_state, "", null);
 
@@ -816,14 +816,14 @@ namespace talmenex.Km_UnionPayAll
 
 			try
 			{
-				string text3 = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
+				string response = this.DoPost(this.postUrl, postData, "application/x-www-form-urlencoded", "application/json");
 
-				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次退款查询 银行返回:" + text3.ToString(), "", null);
+				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次退款查询 银行返回:" + response.ToString(), "", null);
 
-				JObject jobject4 = JsonConvert.DeserializeObject<JObject>(text3);
+				JObject rsp = JsonConvert.DeserializeObject<JObject>(response);
 
-				string biz_state = jobject4["biz_state"].ToString();
-				string rsp_msg = jobject4["rsp_msg"].ToString();
+				string biz_state = rsp["biz_state"].ToString();
+				string rsp_msg = rsp["rsp_msg"].ToString();
 
 				if (biz_state == null) biz_state = "";
 
@@ -837,20 +837,20 @@ namespace talmenex.Km_UnionPayAll
 					return -1;
 				}
 
-				JObject jobject6 = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_head"].ToString());
+				JObject rsp_head = JsonConvert.DeserializeObject<JObject>(rsp["rsp_head"].ToString());
 
-				string response_code = jobject6["response_code"].ToString();
-				string response_status = jobject6["response_status"].ToString();
+				string response_code = rsp_head["response_code"].ToString();
+				string response_status = rsp_head["response_status"].ToString();
 
 
 				if (response_status == "F")
 				{
-					UnionPayParm.msg = "退款失败:" + jobject6["response_msg"].ToString();
-					Km_Log.WriteLog("退款失败:" + jobject6["response_msg"].ToString(), "", null);
+					UnionPayParm.msg = "退款失败:" + rsp_head["response_msg"].ToString();
+					Km_Log.WriteLog("退款失败:" + rsp_head["response_msg"].ToString(), "", null);
 					return -1;
 				}
 
-				string tran_state = JsonConvert.DeserializeObject<JObject>(jobject4["rsp_body"].ToString())["tran_state"].ToString();
+				string tran_state = JsonConvert.DeserializeObject<JObject>(rsp["rsp_body"].ToString())["tran_state"].ToString();
 
 				Km_Log.WriteLog("第" + payparm.TryCount.ToString() + "次退款查询 交行内部订单号:" + payparm.OrderNo + ";交易状态:" + tran_state, "", null);
 
@@ -900,9 +900,9 @@ namespace talmenex.Km_UnionPayAll
 				// The signed text is the endpoint path with a trailing "?" followed by the sorted
 				// key=value pairs, so the path passed in must match the path appended to postUrl
 				// for the same request.
-				string text = head + keyValue;
+				string signText = head + keyValue;
 
-				Km_Log.WriteLog("待签名字符串：" + text, "", null);
+				Km_Log.WriteLog("待签名字符串：" + signText, "", null);
 
 				AsymmetricKeyParameter privatekey = null;
 				privatekey = RsaKeyHelper.loadPrivateKeyPk8(prikey);
@@ -910,7 +910,7 @@ namespace talmenex.Km_UnionPayAll
 
 				ISigner signer = SignerUtilities.GetSigner("SHA256WithRSA");
 				signer.Init(true, privatekey);
-				byte[] bytes = Encoding.UTF8.GetBytes(text);
+				byte[] bytes = Encoding.UTF8.GetBytes(signText);
 				signer.BlockUpdate(bytes, 0, bytes.Length);
 				// Returns an empty string on any failure and sets the message; callers do not
 				// check for it and would post an empty sign.
