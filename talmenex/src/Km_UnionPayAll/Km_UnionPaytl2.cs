@@ -25,49 +25,49 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Balance(Km_UnionPayParm auo_param)
         {
             this._auo_param = auo_param;
-            string str = "";
-            string str4 = "";
+            string key = "";
+            string value = "";
             // Each call creates its own terminal and request/response COM objects from fixed
             // CLSIDs. Creation happens outside the try block, so a missing registration throws to
             // the caller.
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            str = "CardType";
-            str4 = "01";
-            pReqData.PutValue(ref str, ref str4);
-            str = "TransType";
-            str4 = "18";
-            pReqData.PutValue(ref str, ref str4);
+            key = "CardType";
+            value = "01";
+            pReqData.PutValue(ref key, ref value);
+            key = "TransType";
+            value = "18";
+            pReqData.PutValue(ref key, ref value);
             try
             {
                 object objReqData = pReqData;
                 object objResData = pResData;
                 // TransProcess takes both objects by ref as object. The response is read through
                 // pResData afterwards.
-                int num = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "RejCode";
-                string str2 = pResData.GetValue(ref str);
+                int transResult = MisPosTran.TransProcess(ref objReqData, ref objResData);
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
                 // Success needs both a zero result from TransProcess and RejCode "00". Any other
                 // combination reports -1 with the terminal's RejCode and its explanation in msg.
-                if ((num == 0) && (str2 == "00"))
+                if ((transResult == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "查余成功!";
                     return 1;
                 }
-                str = "RejCodeExplain";
-                Km_Log.WriteLog("UnionPay", "查余失败：[" + str2 + "],描述" + pResData.GetValue(ref str), null);
-                str = "RejCodeExplain";
-                this._auo_param.msg = "查余失败：[" + str2 + "],描述" + pResData.GetValue(ref str);
+                key = "RejCodeExplain";
+                Km_Log.WriteLog("UnionPay", "查余失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                key = "RejCodeExplain";
+                this._auo_param.msg = "查余失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                 return -1;
             }
             catch (Exception exception)
             {
                 // Exceptions from the COM call or from reading the response become a -1 result,
                 // with the message kept in both the log and msg.
-                string str3 = "UnionPay_Balance 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str3, null);
-                this._auo_param.msg = "提示:" + str3;
+                string errorMsg = "UnionPay_Balance 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -80,8 +80,8 @@ namespace talmenex.Km_UnionPayAll
         {
             string pCardType = "";
             this._auo_param = auo_param;
-            string str3 = "";
-            string str7 = "";
+            string key = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
@@ -91,33 +91,33 @@ namespace talmenex.Km_UnionPayAll
             // an amount outside the Int32 range throws out of the method instead of being turned
             // into a -1 result.
             int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
-            string str6 = num.ToString("000000000000");
-            str3 = "PosNumber";
-            str7 = this._auo_param.CashNo;
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "Operator";
-            str7 = this._auo_param.OperNo;
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "Amount";
-            str7 = str6;
-            pReqData.PutValue(ref str3, ref str7);
+            string amount = num.ToString("000000000000");
+            key = "PosNumber";
+            value = this._auo_param.CashNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Operator";
+            value = this._auo_param.OperNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Amount";
+            value = amount;
+            pReqData.PutValue(ref key, ref value);
             this._auo_param.RetType = "撤销交易";
             // The dialog asks for the 6-character original trace number. RetType is set only while
             // the dialog is open and is cleared afterwards, whether the dialog was confirmed or
             // not.
-            Km_UnionRetMemoBankForm_new new3 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6/");
-            new3.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6/");
+            retForm.ShowDialog();
             this._auo_param.RetType = "";
             // An empty Returns means the cashier cancelled. Nothing has been sent to the terminal
             // at this point.
-            if (new3.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "取消银联撤消交易操作";
                 return -1;
             }
-            str3 = "OldTraceNumber";
-            str7 = new3.OrgSerialNo;
-            pReqData.PutValue(ref str3, ref str7);
+            key = "OldTraceNumber";
+            value = retForm.OrgSerialNo;
+            pReqData.PutValue(ref key, ref value);
             // int.Parse runs outside the try block, so a null or non-numeric MobilePay throws to
             // the caller. Below 2, the payment-way dialog is skipped and pCardType stays empty,
             // which selects the bank-card branch.
@@ -131,31 +131,31 @@ namespace talmenex.Km_UnionPayAll
             // or a closed dialog, falls through to the bank-card CardType "01".
             if (pCardType == "微信支付宝(F2)")
             {
-                str3 = "CardType";
-                str7 = "100";
-                pReqData.PutValue(ref str3, ref str7);
-                str3 = "TransType";
-                str7 = "3";
-                pReqData.PutValue(ref str3, ref str7);
+                key = "CardType";
+                value = "100";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "3";
+                pReqData.PutValue(ref key, ref value);
             }
             else
             {
-                str3 = "CardType";
-                str7 = "01";
-                pReqData.PutValue(ref str3, ref str7);
-                str3 = "TransType";
-                str7 = "3";
-                pReqData.PutValue(ref str3, ref str7);
+                key = "CardType";
+                value = "01";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "3";
+                pReqData.PutValue(ref key, ref value);
             }
             try
             {
-                Km_Log.WriteLog("UnionPay", "传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";OldTraceNumber=" + new3.OrgSerialNo, null);
+                Km_Log.WriteLog("UnionPay", "传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";OldTraceNumber=" + retForm.OrgSerialNo, null);
                 object objReqData = pReqData;
                 object objResData = pResData;
                 num = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str3 = "RejCode";
-                string str4 = pResData.GetValue(ref str3);
-                if ((num == 0) && (str4 == "00"))
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((num == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "撤销成功!";
                     Km_Log.WriteLog("UnionPay", "撤销成功！", null);
@@ -168,17 +168,17 @@ namespace talmenex.Km_UnionPayAll
                     }
                     return 1;
                 }
-                str3 = "RejCodeExplain";
-                Km_Log.WriteLog("UnionPay", "撤销交易失败：[" + str4 + "],描述" + pResData.GetValue(ref str3), null);
-                str3 = "RejCodeExplain";
-                this._auo_param.msg = "撤销交易失败：[" + str4 + "],描述" + pResData.GetValue(ref str3);
+                key = "RejCodeExplain";
+                Km_Log.WriteLog("UnionPay", "撤销交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                key = "RejCodeExplain";
+                this._auo_param.msg = "撤销交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                 return -1;
             }
             catch (Exception exception)
             {
-                string str5 = "UnionPay_Recall 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str5, null);
-                this._auo_param.msg = "提示:" + str5;
+                string errorMsg = "UnionPay_Recall 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -190,28 +190,28 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Reprint(Km_UnionPayParm auo_param)
         {
             this._auo_param = auo_param;
-            string str = "";
-            string str4 = "";
+            string key = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            str = "CardType";
-            str4 = "01";
-            pReqData.PutValue(ref str, ref str4);
-            str = "TransType";
-            str4 = "16";
-            pReqData.PutValue(ref str, ref str4);
+            key = "CardType";
+            value = "01";
+            pReqData.PutValue(ref key, ref value);
+            key = "TransType";
+            value = "16";
+            pReqData.PutValue(ref key, ref value);
             try
             {
                 object objReqData = pReqData;
                 object objResData = pResData;
-                int num1 = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "HostSerialNumber";
+                int transResult = MisPosTran.TransProcess(ref objReqData, ref objResData);
+                key = "HostSerialNumber";
                 // The value is read but not kept. Only RejCode decides the result.
-                pResData.GetValue(ref str);
-                str = "RejCode";
-                string str2 = pResData.GetValue(ref str);
-                if ((num1 == 0) && (str2 == "00"))
+                pResData.GetValue(ref key);
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((transResult == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "重打印成功!";
                     this._auo_param.PrintFile = @"C:\allinpay\allinpay\print.txt";
@@ -223,18 +223,18 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    str = "RejCodeExplain";
-                    Km_Log.WriteLog("UnionPay", "重打印成功失败：[" + str2 + "],描述" + pResData.GetValue(ref str), null);
-                    str = "RejCodeExplain";
-                    this._auo_param.msg = "重打印成功失败：[" + str2 + "],描述" + pResData.GetValue(ref str);
+                    key = "RejCodeExplain";
+                    Km_Log.WriteLog("UnionPay", "重打印成功失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                    key = "RejCodeExplain";
+                    this._auo_param.msg = "重打印成功失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                     return -1;
                 }
             }
             catch (Exception exception)
             {
-                string str3 = "UnionPay_Reprint 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str3, null);
-                this._auo_param.msg = "提示:" + str3;
+                string errorMsg = "UnionPay_Reprint 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -245,11 +245,11 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Return(Km_UnionPayParm auo_param)
         {
-            string str = "";
-            string str2 = "";
+            string key = "";
+            string pCardType = "";
             this._auo_param = auo_param;
-            string str6 = "";
-            string str7 = "";
+            string rejCode = "";
+            string value = "";
             // The cashier picks the kind of return first. An empty choice aborts, and "撤消交易" hands
             // the whole operation to UnionPay_Recall with the same parameter object.
             Km_UnionRetTypeSelect select = new Km_UnionRetTypeSelect();
@@ -266,39 +266,39 @@ namespace talmenex.Km_UnionPayAll
             }
             // The amount is computed only after the void branch has returned, so a void goes
             // through UnionPay_Recall with its own conversion and request objects.
-            int num13 = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
-            string str3 = num13.ToString("000000000000");
+            int cents = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
+            string amount = cents.ToString("000000000000");
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            str = "PosNumber";
-            str7 = this._auo_param.CashNo;
-            pReqData.PutValue(ref str, ref str7);
-            str = "Operator";
-            str7 = this._auo_param.OperNo;
-            pReqData.PutValue(ref str, ref str7);
-            str = "Amount";
-            str7 = str3;
-            pReqData.PutValue(ref str, ref str7);
-            // The wallet prompt is shown only when MobilePay is 2 or more. Otherwise str2 stays
+            key = "PosNumber";
+            value = this._auo_param.CashNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Operator";
+            value = this._auo_param.OperNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Amount";
+            value = amount;
+            pReqData.PutValue(ref key, ref value);
+            // The wallet prompt is shown only when MobilePay is 2 or more. Otherwise pCardType stays
             // empty, and the refund is built for a bank card.
             if (int.Parse(this._auo_param.MobilePay) >= 2)
             {
                 Km_UnionPayway way = new Km_UnionPayway(this._auo_param);
                 way.ShowDialog();
-                str2 = way.Returns;
+                pCardType = way.Returns;
             }
             // The wallet refund asks for three original fields, while the bank-card refund below
             // asks for two. Each branch writes only the fields its own form requested.
-            if (str2 == "微信支付宝(F2)")
+            if (pCardType == "微信支付宝(F2)")
             {
                 this._auo_param.RetType = "退货";
                 // The prompt string lists the fields the form collects, each as a label, an
                 // underscore and a length, separated by "/".
-                Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8/原交易流水号_6/");
-                new2.ShowDialog();
+                Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8/原交易流水号_6/");
+                retForm.ShowDialog();
                 this._auo_param.RetType = "";
-                if (new2.Returns == "")
+                if (retForm.Returns == "")
                 {
                     this._auo_param.msg = "取消银联退货交易操作";
                     return -1;
@@ -306,56 +306,56 @@ namespace talmenex.Km_UnionPayAll
                 // These PutValue keys take the form's OrgSerialNo, OrgAuthId and OrgReferNo
                 // exactly as paired here. Keep the same pairing if the prompt string or the form
                 // changes.
-                str = "HostSerialNumber";
-                str7 = new2.OrgSerialNo;
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransDate";
-                str7 = new2.OrgAuthId;
-                pReqData.PutValue(ref str, ref str7);
-                str = "OldTraceNumber";
-                str7 = new2.OrgReferNo;
-                pReqData.PutValue(ref str, ref str7);
-                str = "CardType";
-                str7 = "100";
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransType";
-                str7 = "4";
-                pReqData.PutValue(ref str, ref str7);
-                Km_Log.WriteLog("UnionPay", "扫码支付传入参数:" + str2 + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";HostSerialNumber=" + new2.OrgSerialNo + ";TransDate=" + new2.OrgAuthId + ";OldTraceNumber=" + new2.OrgReferNo, null);
+                key = "HostSerialNumber";
+                value = retForm.OrgSerialNo;
+                pReqData.PutValue(ref key, ref value);
+                key = "TransDate";
+                value = retForm.OrgAuthId;
+                pReqData.PutValue(ref key, ref value);
+                key = "OldTraceNumber";
+                value = retForm.OrgReferNo;
+                pReqData.PutValue(ref key, ref value);
+                key = "CardType";
+                value = "100";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "4";
+                pReqData.PutValue(ref key, ref value);
+                Km_Log.WriteLog("UnionPay", "扫码支付传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";HostSerialNumber=" + retForm.OrgSerialNo + ";TransDate=" + retForm.OrgAuthId + ";OldTraceNumber=" + retForm.OrgReferNo, null);
             }
             else
             {
                 this._auo_param.RetType = "退货";
-                Km_UnionRetMemoBankForm_new new3 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8/");
-                new3.ShowDialog();
+                Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8/");
+                retForm.ShowDialog();
                 this._auo_param.RetType = "";
-                if (new3.Returns == "")
+                if (retForm.Returns == "")
                 {
                     this._auo_param.msg = "取消银联退货交易操作";
                     return -1;
                 }
-                str = "HostSerialNumber";
-                str7 = new3.OrgSerialNo;
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransDate";
-                str7 = new3.OrgAuthId;
-                pReqData.PutValue(ref str, ref str7);
-                str = "CardType";
-                str7 = "01";
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransType";
-                str7 = "4";
-                pReqData.PutValue(ref str, ref str7);
-                Km_Log.WriteLog("UnionPay", "银行卡传入参数:" + str2 + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";HostSerialNumber=" + new3.OrgSerialNo + ";TransDate=" + new3.OrgAuthId + ";", null);
+                key = "HostSerialNumber";
+                value = retForm.OrgSerialNo;
+                pReqData.PutValue(ref key, ref value);
+                key = "TransDate";
+                value = retForm.OrgAuthId;
+                pReqData.PutValue(ref key, ref value);
+                key = "CardType";
+                value = "01";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "4";
+                pReqData.PutValue(ref key, ref value);
+                Km_Log.WriteLog("UnionPay", "银行卡传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";HostSerialNumber=" + retForm.OrgSerialNo + ";TransDate=" + retForm.OrgAuthId + ";", null);
             }
             try
             {
                 object objReqData = pReqData;
                 object objResData = pResData;
-                int num2 = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "RejCode";
-                str6 = pResData.GetValue(ref str);
-                if ((num2 == 0) && (str6 == "00"))
+                int transResult = MisPosTran.TransProcess(ref objReqData, ref objResData);
+                key = "RejCode";
+                rejCode = pResData.GetValue(ref key);
+                if ((transResult == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "退货成功!";
                     Km_Log.WriteLog("UnionPay", "退货成功！", null);
@@ -368,18 +368,18 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    str = "RejCodeExplain";
-                    Km_Log.WriteLog("UnionPay", "退货交易失败：[" + str6 + "],描述" + pResData.GetValue(ref str), null);
-                    str = "RejCodeExplain";
-                    this._auo_param.msg = "退货交易失败：[" + str6 + "],描述" + pResData.GetValue(ref str);
+                    key = "RejCodeExplain";
+                    Km_Log.WriteLog("UnionPay", "退货交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                    key = "RejCodeExplain";
+                    this._auo_param.msg = "退货交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                     return -1;
                 }
             }
             catch (Exception exception)
             {
-                string str4 = "UnionPay_Return 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "UnionPay_Return 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -390,11 +390,11 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Sale(Km_UnionPayParm auo_param)
         {
-            string str = "";
+            string key = "";
             string pCardType = "";
             this._auo_param = auo_param;
-            string str4 = "";
-            string str7 = "";
+            string authNumber = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
@@ -402,16 +402,16 @@ namespace talmenex.Km_UnionPayAll
             // then padded to 12 digits. This happens outside the try block, so a conversion
             // exception reaches the caller.
             int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
-            string str5 = num.ToString("000000000000");
-            str = "PosNumber";
-            str7 = this._auo_param.CashNo;
-            pReqData.PutValue(ref str, ref str7);
-            str = "Operator";
-            str7 = this._auo_param.OperNo;
-            pReqData.PutValue(ref str, ref str7);
-            str = "Amount";
-            str7 = str5;
-            pReqData.PutValue(ref str, ref str7);
+            string amount = num.ToString("000000000000");
+            key = "PosNumber";
+            value = this._auo_param.CashNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Operator";
+            value = this._auo_param.OperNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Amount";
+            value = amount;
+            pReqData.PutValue(ref key, ref value);
             if (int.Parse(this._auo_param.MobilePay) >= 2)
             {
                 Km_UnionPayway way = new Km_UnionPayway(this._auo_param);
@@ -420,37 +420,37 @@ namespace talmenex.Km_UnionPayAll
             }
             if (pCardType == "微信支付宝(F2)")
             {
-                str = "CardType";
-                str7 = "100";
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransType";
-                str7 = "2";
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransCheck";
+                key = "CardType";
+                value = "100";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "2";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransCheck";
                 // The wallet sale carries a TransCheck built from the current local time to the
                 // second plus OperNo, CashNo and FlowNo. With the same operator, till and flow
                 // number, two sales in the same second produce the same value.
-                str7 = DateTime.Now.ToString("yyyyMMddHHmmss") + auo_param.OperNo + auo_param.CashNo + auo_param.FlowNo;
-                pReqData.PutValue(ref str, ref str7);
+                value = DateTime.Now.ToString("yyyyMMddHHmmss") + auo_param.OperNo + auo_param.CashNo + auo_param.FlowNo;
+                pReqData.PutValue(ref key, ref value);
             }
             else
             {
-                str = "CardType";
-                str7 = "01";
-                pReqData.PutValue(ref str, ref str7);
-                str = "TransType";
-                str7 = "2";
-                pReqData.PutValue(ref str, ref str7);
+                key = "CardType";
+                value = "01";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "2";
+                pReqData.PutValue(ref key, ref value);
             }
             try
             {
-                Km_Log.WriteLog("UnionPay", "传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";AuthNumber=" + str4.Trim() + ";", null);
+                Km_Log.WriteLog("UnionPay", "传入参数:" + pCardType + ";PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";AuthNumber=" + authNumber.Trim() + ";", null);
                 object objReqData = pReqData;
                 object objResData = pResData;
                 num = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "RejCode";
-                string str2 = pResData.GetValue(ref str);
-                if ((num == 0) && (str2 == "00"))
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((num == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "消费成功!";
                     this._auo_param.PrintFile = @"C:\allinpay\allinpay\print.txt";
@@ -462,18 +462,18 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    str = "RejCodeExplain";
-                    Km_Log.WriteLog("UnionPay", "消费交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str), null);
-                    str = "RejCodeExplain";
-                    this._auo_param.msg = "消费交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str);
+                    key = "RejCodeExplain";
+                    Km_Log.WriteLog("UnionPay", "消费交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                    key = "RejCodeExplain";
+                    this._auo_param.msg = "消费交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                     return -1;
                 }
             }
             catch (Exception exception)
             {
-                string str3 = "tl2返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str3, null);
-                this._auo_param.msg = "提示:" + str3;
+                string errorMsg = "tl2返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -486,28 +486,28 @@ namespace talmenex.Km_UnionPayAll
         {
             string pTraceNumber = "";
             this._auo_param = auo_param;
-            string str3 = "";
-            string str7 = "";
+            string key = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
             int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
-            string str6 = num.ToString("000000000000");
-            str3 = "PosNumber";
-            str7 = this._auo_param.CashNo;
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "Operator";
-            str7 = this._auo_param.OperNo;
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "Amount";
-            str7 = str6;
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "CardType";
-            str7 = "01";
-            pReqData.PutValue(ref str3, ref str7);
-            str3 = "TransType";
-            str7 = "20";
-            pReqData.PutValue(ref str3, ref str7);
+            string amount = num.ToString("000000000000");
+            key = "PosNumber";
+            value = this._auo_param.CashNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Operator";
+            value = this._auo_param.OperNo;
+            pReqData.PutValue(ref key, ref value);
+            key = "Amount";
+            value = amount;
+            pReqData.PutValue(ref key, ref value);
+            key = "CardType";
+            value = "01";
+            pReqData.PutValue(ref key, ref value);
+            key = "TransType";
+            value = "20";
+            pReqData.PutValue(ref key, ref value);
             // On terminals with wallet support, CardType and TransType are written a second time
             // after the bank-card values, and Reqsn is added. Only a non-empty reference entered
             // by the cashier continues the lookup.
@@ -523,15 +523,15 @@ namespace talmenex.Km_UnionPayAll
                     this._auo_param.msg = "取消微信支付宝撤销操作";
                     return -1;
                 }
-                str3 = "CardType";
-                str7 = "32";
-                pReqData.PutValue(ref str3, ref str7);
-                str3 = "TransType";
-                str7 = "8";
-                pReqData.PutValue(ref str3, ref str7);
-                str3 = "Reqsn";
-                str7 = pTraceNumber.Trim();
-                pReqData.PutValue(ref str3, ref str7);
+                key = "CardType";
+                value = "32";
+                pReqData.PutValue(ref key, ref value);
+                key = "TransType";
+                value = "8";
+                pReqData.PutValue(ref key, ref value);
+                key = "Reqsn";
+                value = pTraceNumber.Trim();
+                pReqData.PutValue(ref key, ref value);
                 Km_Log.WriteLog("UnionPay", "传入参数:CardType=32;TransType=8;PosNumber=" + this._auo_param.CashNo + ";Operator=" + this._auo_param.OperNo + ";Amount=" + this._auo_param.SaleMoney.ToString() + ";AuthNumber=" + pTraceNumber.Trim() + ";", null);
             }
             try
@@ -542,29 +542,29 @@ namespace talmenex.Km_UnionPayAll
                 object objReqData = pReqData;
                 object objResData = pResData;
                 num = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str3 = "Trxid";
-                pResData.GetValue(ref str3);
-                str3 = "RejCode";
-                string str4 = pResData.GetValue(ref str3);
-                if ((num == 0) && (str4 == "00"))
+                key = "Trxid";
+                pResData.GetValue(ref key);
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((num == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "查询成功!";
                     return 1;
                 }
                 else
                 {
-                    str3 = "RejCodeExplain";
-                    Km_Log.WriteLog("UnionPay", "查询交易失败：[" + str4 + "],描述" + pResData.GetValue(ref str3), null);
-                    str3 = "RejCodeExplain";
-                    this._auo_param.msg = "查询交易失败：[" + str4 + "],描述" + pResData.GetValue(ref str3);
+                    key = "RejCodeExplain";
+                    Km_Log.WriteLog("UnionPay", "查询交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                    key = "RejCodeExplain";
+                    this._auo_param.msg = "查询交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                     return -1;
                 }
             }
             catch (Exception exception)
             {
-                string str5 = "UnionPay_Search_Sale 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str5, null);
-                this._auo_param.msg = "提示:" + str5;
+                string errorMsg = "UnionPay_Search_Sale 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -576,27 +576,27 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Settle(Km_UnionPayParm auo_param)
         {
             this._auo_param = auo_param;
-            string str = "";
-            string str4 = "";
+            string key = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            str = "CardType";
-            str4 = "01";
-            pReqData.PutValue(ref str, ref str4);
-            str = "TransType";
-            str4 = "14";
-            pReqData.PutValue(ref str, ref str4);
+            key = "CardType";
+            value = "01";
+            pReqData.PutValue(ref key, ref value);
+            key = "TransType";
+            value = "14";
+            pReqData.PutValue(ref key, ref value);
             try
             {
                 object objReqData = pReqData;
                 object objResData = pResData;
-                int num1 = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "Trxid";
-                pResData.GetValue(ref str);
-                str = "RejCode";
-                string str2 = pResData.GetValue(ref str);
-                if ((num1 == 0) && (str2 == "00"))
+                int transResult = MisPosTran.TransProcess(ref objReqData, ref objResData);
+                key = "Trxid";
+                pResData.GetValue(ref key);
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((transResult == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "结算成功!";
                     this._auo_param.PrintFile = @"C:\allinpay\allinpay\print.txt";
@@ -608,18 +608,18 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else
                 {
-                    str = "RejCodeExplain";
-                    Km_Log.WriteLog("UnionPay", "结算交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str), null);
-                    str = "RejCodeExplain";
-                    this._auo_param.msg = "结算交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str);
+                    key = "RejCodeExplain";
+                    Km_Log.WriteLog("UnionPay", "结算交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                    key = "RejCodeExplain";
+                    this._auo_param.msg = "结算交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                     return -1;
                 }
             }
             catch (Exception exception)
             {
-                string str3 = "UnionPay_Settle 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str3, null);
-                this._auo_param.msg = "提示:" + str3;
+                string errorMsg = "UnionPay_Settle 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -631,42 +631,42 @@ namespace talmenex.Km_UnionPayAll
         public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
             this._auo_param = auo_param;
-            string str = "";
-            string str4 = "";
+            string key = "";
+            string value = "";
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            str = "CardType";
-            str4 = "01";
-            pReqData.PutValue(ref str, ref str4);
-            str = "TransType";
-            str4 = "1";
-            pReqData.PutValue(ref str, ref str4);
+            key = "CardType";
+            value = "01";
+            pReqData.PutValue(ref key, ref value);
+            key = "TransType";
+            value = "1";
+            pReqData.PutValue(ref key, ref value);
             try
             {
                 object objReqData = pReqData;
                 object objResData = pResData;
-                int num1 = MisPosTran.TransProcess(ref objReqData, ref objResData);
-                str = "HostserialNumber";
-                pResData.GetValue(ref str);
-                str = "RejCode";
-                string str2 = pResData.GetValue(ref str);
-                if ((num1 == 0) && (str2 == "00"))
+                int transResult = MisPosTran.TransProcess(ref objReqData, ref objResData);
+                key = "HostserialNumber";
+                pResData.GetValue(ref key);
+                key = "RejCode";
+                string rejCode = pResData.GetValue(ref key);
+                if ((transResult == 0) && (rejCode == "00"))
                 {
                     this._auo_param.msg = "签到成功!";
                     return 1;
                 }
-                str = "RejCodeExplain";
-                Km_Log.WriteLog("UnionPay", "签到交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str), null);
-                str = "RejCodeExplain";
-                this._auo_param.msg = "签到交易失败：[" + str2 + "],描述" + pResData.GetValue(ref str);
+                key = "RejCodeExplain";
+                Km_Log.WriteLog("UnionPay", "签到交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key), null);
+                key = "RejCodeExplain";
+                this._auo_param.msg = "签到交易失败：[" + rejCode + "],描述" + pResData.GetValue(ref key);
                 return -1;
             }
             catch (Exception exception)
             {
-                string str3 = "UnionPay_Signin 返回数据：异常:" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str3, null);
-                this._auo_param.msg = "提示:" + str3;
+                string errorMsg = "UnionPay_Signin 返回数据：异常:" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
