@@ -66,15 +66,15 @@ namespace talmenex.Km_UnionPayAll
                 // Parsing is inside the try, so malformed reply text or a missing rspCode or
                 // rspMsg key becomes an exception. That exception is reported through msg and
                 // returns -1, the same result as a declined transaction.
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str2 = obj2["rspCode"].ToString();
-                string str3 = obj2["rspMsg"].ToString();
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
                 // Only the response code "00" counts as success. Any other code is shown to the
                 // operator together with the terminal's own description.
-                if (str2 != "00")
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "查余失败！响应码：" + str2 + "描述：" + str3;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Balance 查余失败! 响应码：" + str2 + "描述：" + str3, null);
+                    this._auo_param.msg = "查余失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Balance 查余失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "查询余额成功!";
@@ -82,9 +82,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str4 = "PS.UnionPay_Balance 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "PS.UnionPay_Balance 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
             return 1;
@@ -106,24 +106,24 @@ namespace talmenex.Km_UnionPayAll
             // It is reset right after so later operations that share this parameter object do not
             // inherit it.
             this._auo_param.RetType = "撤消交易";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易凭证号_6/");
-            new2.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易凭证号_6/");
+            retForm.ShowDialog();
             this._auo_param.RetType = "";
             // An empty Returns from the dialog means the operator cancelled. The method stops
             // before any terminal call.
-            if (new2.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "取消银联撤销操作";
                 return -1;
             }
-            int num2 = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
-            string str = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
-            string str2 = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
+            int result = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
+            string cashNo = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
+            string operNo = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             dictionary.Add("pstransid", "02");
             // A void needs only the original voucher number entered in the dialog. The amount is
             // not part of the request.
-            dictionary.Add("orgVoucherNo", new2.OrgSerialNo);
+            dictionary.Add("orgVoucherNo", retForm.OrgSerialNo);
             string text = Json.ToJson(dictionary);
             Km_Log.WriteLog("撤销 传入json：" + text, "", null);
             StringBuilder reqmsg = new StringBuilder(text);
@@ -139,29 +139,29 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str3 = obj2["rspCode"].ToString();
-                string str4 = obj2["rspMsg"].ToString();
-                if (str3 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "撤销失败！响应码：" + str3 + "描述：" + str4;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Recall 撤销失败! 响应码：" + str3 + "描述：" + str4, null);
+                    this._auo_param.msg = "撤销失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Recall 撤销失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "撤销成功!";
                 Km_Log.WriteLog("UnionPay", "PS.UnionPay_Recall 撤销成功!", null);
-                // num2 held the amount in cents until here, but the request above never uses it.
+                // result held the amount in cents until here, but the request above never uses it.
                 // From this point it only carries the result, so this method returns only 1 or -1.
-                num2 = 1;
+                result = 1;
             }
             catch (Exception exception)
             {
-                string str5 = "PS.UnionPay_Recall 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str5, null);
-                this._auo_param.msg = "提示:" + str5;
-                num2 = -1;
+                string errorMsg = "PS.UnionPay_Recall 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
+                result = -1;
             }
-            return num2;
+            return result;
         }
 
         /// <summary>
@@ -184,13 +184,13 @@ namespace talmenex.Km_UnionPayAll
             // line turns that into "000000001234", the 12-digit zero-padded form sent as "amt".
             // Convert.ToInt32 rounds to the nearest integer, with halves going to the even value,
             // so a double such as 12.345 does not simply truncate.
-            int num2 = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
-            string str = num2.ToString("000000000000");
+            int result = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
+            string amt = result.ToString("000000000000");
             // Padding throws ArgumentOutOfRangeException when CashNo or OperNo is longer than 10
             // characters. This happens before the try block, so the exception reaches the caller
             // instead of being turned into a -1 result.
-            string str2 = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
-            string str3 = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
+            string cashNo = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
+            string operNo = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
             // Builds a 20-character order number: a 14-digit local timestamp followed by the last
             // 6 digits of FlowNo, left-padded with zeros. For example, FlowNo "123" becomes
             // "000123" and FlowNo "12345678" becomes "345678". Two sales with the same last six
@@ -221,14 +221,14 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 dictionary.Add("pstransid", "92");
-                dictionary.Add("amt", str);
+                dictionary.Add("amt", amt);
                 dictionary.Add("qrCode", authCode);
                 dictionary.Add("orderNo", orderNo);
             }
             else
             {
                 dictionary.Add("pstransid", "01");
-                dictionary.Add("amt", str);
+                dictionary.Add("amt", amt);
                 dictionary.Add("orderNo", orderNo);
             }
             string text = Json.ToJson(dictionary);
@@ -246,27 +246,27 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str6 = obj2["rspCode"].ToString();
-                string str7 = obj2["rspMsg"].ToString();
-                if (str6 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "消费失败！响应码：" + str6 + "描述：" + str7;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Sale消费失败! 响应码：" + str6 + "描述：" + str7, null);
+                    this._auo_param.msg = "消费失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Sale消费失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "消费成功!";
                 Km_Log.WriteLog("UnionPay", "PS.UnionPay_Sale 消费成功!", null);
-                num2 = 1;
+                result = 1;
             }
             catch (Exception exception)
             {
-                string str8 = "PS.UnionPay_Sale 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str8, null);
-                this._auo_param.msg = "提示:" + str8;
-                num2 = -1;
+                string errorMsg = "PS.UnionPay_Sale 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
+                result = -1;
             }
-            return num2;
+            return result;
         }
 
         /// <summary>
@@ -295,20 +295,20 @@ namespace talmenex.Km_UnionPayAll
             this._auo_param.RetType = "退货";
             // The refund dialog asks for the original reference number and the original
             // transaction date. The date comes back in OrgAuthId and is sent as "orgTransDate".
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原参考号_12/原交易日期_4/");
-            new2.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原参考号_12/原交易日期_4/");
+            retForm.ShowDialog();
             this._auo_param.RetType = "";
-            if (new2.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "取消银联退货操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
-            string orgAuthId = new2.OrgAuthId;
-            int num2 = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
-            string str2 = num2.ToString("000000000000");
-            string str3 = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
-            string str4 = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
+            string orgSerialNo = retForm.OrgSerialNo;
+            string orgAuthId = retForm.OrgAuthId;
+            int result = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
+            string amt = result.ToString("000000000000");
+            string cashNo = this._auo_param.CashNo + new string(' ', 10 - this._auo_param.CashNo.Length);
+            string operNo = this._auo_param.OperNo + new string(' ', 10 - this._auo_param.OperNo.Length);
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             // This follows the same rules as in the sale: MobilePay must parse as an integer, and
             // the wallet branch applies only for 2 or more.
@@ -331,7 +331,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
                 dictionary.Add("pstransid", "94");
-                dictionary.Add("amt", str2);
+                dictionary.Add("amt", amt);
                 dictionary.Add("orgRefNo", orgSerialNo);
                 dictionary.Add("orgTransDate", orgAuthId);
                 dictionary.Add("orgOrderNo", payurl);
@@ -339,7 +339,7 @@ namespace talmenex.Km_UnionPayAll
             else
             {
                 dictionary.Add("pstransid", "03");
-                dictionary.Add("amt", str2);
+                dictionary.Add("amt", amt);
                 dictionary.Add("orgRefNo", orgSerialNo);
                 dictionary.Add("orgTransDate", orgAuthId);
             }
@@ -358,27 +358,27 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str8 = obj2["rspCode"].ToString();
-                string str9 = obj2["rspMsg"].ToString();
-                if (str8 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "退货失败！响应码：" + str8 + "描述：" + str9;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Return 退货失败! 响应码：" + str8 + "描述：" + str9, null);
+                    this._auo_param.msg = "退货失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Return 退货失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "退货成功!";
                 Km_Log.WriteLog("UnionPay", "PS.UnionPay_Return 退货成功!", null);
-                num2 = 1;
+                result = 1;
             }
             catch (Exception exception)
             {
-                string str10 = "PS.UnionPay_Return 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str10, null);
-                this._auo_param.msg = "提示:" + str10;
-                num2 = -1;
+                string errorMsg = "PS.UnionPay_Return 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
+                result = -1;
             }
-            return num2;
+            return result;
         }
 
         /// <summary>
@@ -415,13 +415,13 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str2 = obj2["rspCode"].ToString();
-                string str3 = obj2["rspMsg"].ToString();
-                if (str2 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "签到失败！响应码：" + str2 + "描述：" + str3;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Signin 签到失败! 响应码：" + str2 + "描述：" + str3, null);
+                    this._auo_param.msg = "签到失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Signin 签到失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "签到成功!";
@@ -429,9 +429,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str4 = "PS.UnionPay_Signin 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "PS.UnionPay_Signin 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
             return 1;
@@ -472,13 +472,13 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str2 = obj2["rspCode"].ToString();
-                string str3 = obj2["rspMsg"].ToString();
-                if (str2 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "结算失败！响应码：" + str2 + "描述：" + str3;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Settle 结算失败! 响应码：" + str2 + "描述：" + str3, null);
+                    this._auo_param.msg = "结算失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Settle 结算失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "结算成功!";
@@ -486,9 +486,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str4 = "PS.UnionPay_Settle 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "PS.UnionPay_Settle 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
             return 1;
@@ -538,13 +538,13 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str2 = obj2["rspCode"].ToString();
-                string str3 = obj2["rspMsg"].ToString();
-                if (str2 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "重打印失败！响应码：" + str2 + "描述：" + str3;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Reprint 重打印失败! 响应码：" + str2 + "描述：" + str3, null);
+                    this._auo_param.msg = "重打印失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Reprint 重打印失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "重打印成功!";
@@ -552,9 +552,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str4 = "PS.UnionPay_Reprint 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "PS.UnionPay_Reprint 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
             return 1;
@@ -574,17 +574,17 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             this._auo_param.RetType = "重打印";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易凭证号_6/");
-            new2.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易凭证号_6/");
+            retForm.ShowDialog();
             this._auo_param.RetType = "";
-            if (new2.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "取消银联重打印操作";
                 return -1;
             }
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             dictionary.Add("pstransid", "61");
-            dictionary.Add("orgVoucherNo", new2.OrgSerialNo);
+            dictionary.Add("orgVoucherNo", retForm.OrgSerialNo);
             dictionary.Add("printFlag", "2");
             string text = Json.ToJson(dictionary);
             Km_Log.WriteLog("重打印 传入json：" + text, "", null);
@@ -601,13 +601,13 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("UnionPay", "刷卡交易失败！返回值：" + num.ToString(), null);
                     return -1;
                 }
-                JObject obj2 = JObject.Parse(rspmsg.ToString());
-                string str2 = obj2["rspCode"].ToString();
-                string str3 = obj2["rspMsg"].ToString();
-                if (str2 != "00")
+                JObject rsp = JObject.Parse(rspmsg.ToString());
+                string rspCode = rsp["rspCode"].ToString();
+                string rspMsg = rsp["rspMsg"].ToString();
+                if (rspCode != "00")
                 {
-                    this._auo_param.msg = "重打印失败！响应码：" + str2 + "描述：" + str3;
-                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Reprint_Anyone 重打印失败! 响应码：" + str2 + "描述：" + str3, null);
+                    this._auo_param.msg = "重打印失败！响应码：" + rspCode + "描述：" + rspMsg;
+                    Km_Log.WriteLog("UnionPay", "PS.UnionPay_Reprint_Anyone 重打印失败! 响应码：" + rspCode + "描述：" + rspMsg, null);
                     return -1;
                 }
                 this._auo_param.msg = "重打印成功!";
@@ -615,9 +615,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str4 = "PS.UnionPay_Reprint_Anyone 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str4, null);
-                this._auo_param.msg = "提示:" + str4;
+                string errorMsg = "PS.UnionPay_Reprint_Anyone 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg, null);
+                this._auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
             return 1;
