@@ -78,14 +78,14 @@ namespace talmenex.Km_UnionPayAll
                    m = HYBankCashier(request, response);
                     Km_Log.WriteLog("UnionPay", "函数返回值:" + m.ToString(), null);
                     Km_Log.WriteLog("UnionPay", "消费返回:" + response.ToString(), null);
-                    string str10 = response.ToString();
+                    string reply = response.ToString();
                     // Only the text up to the first closing brace is parsed, so anything after the
                     // JSON object in the buffer is dropped. If no brace is present, IndexOf gives
                     // -1 and the string becomes empty. Deserializing that yields null, and the
                     // null dereference below lands in the catch, which returns -1.
-                    str10 = str10.Substring(0, str10.ToString().IndexOf('}') + 1);
-                    Km_Log.WriteLog("UnionPay", "截取后返回:" + str10.ToString(), null);
-                   ReslutInfo reslut = JsonConvert.DeserializeObject<ReslutInfo>(str10.ToString());
+                    reply = reply.Substring(0, reply.ToString().IndexOf('}') + 1);
+                    Km_Log.WriteLog("UnionPay", "截取后返回:" + reply.ToString(), null);
+                   ReslutInfo reslut = JsonConvert.DeserializeObject<ReslutInfo>(reply.ToString());
 
                     // A sale counts as done only when the library returns 0 and the reply code is
                     // "00". Every other combination returns -1 with the codes copied into msg.
@@ -127,27 +127,27 @@ namespace talmenex.Km_UnionPayAll
         //撤消交易
         public override int UnionPay_Recall(Km_UnionPayParm auo_param)
         {
-            string str1;
-            string str4 = "";
+            string reqJson;
+            string payWay = "";
             _auo_param = auo_param;
             if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
                 _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }     
-            string str6, str7, str8, str9;
+            string amount, orgSerialNo, orgAuthId, orgReferNo;
             int m;
             StringBuilder response = new StringBuilder(2048);
             StringBuilder request;
             int moneyr = Convert.ToInt32(_auo_param.SaleMoney * 100);
-            str6 = moneyr.ToString("000000000000");
+            amount = moneyr.ToString("000000000000");
             if (int.Parse(_auo_param.MobilePay) >= 2)
             {
                 Km_UnionPayway kms = new Km_UnionPayway(_auo_param);
                 kms.ShowDialog();
-                str4 = kms.Returns;
+                payWay = kms.Returns;
             }
-            if (str4 == "微信支付宝(F2)")
+            if (payWay == "微信支付宝(F2)")
             {
                 // RetType tells the prompt form which operation it serves. It is cleared right
                 // after the dialog so that a later prompt does not inherit it.
@@ -165,13 +165,13 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消微信支付宝撤销操作";
                     return -1;
                 }       
-                str7 = ret.OrgSerialNo;
-                str8 = ret.OrgAuthId;
-                str9 = ret.OrgReferNo;
+                orgSerialNo = ret.OrgSerialNo;
+                orgAuthId = ret.OrgAuthId;
+                orgReferNo = ret.OrgReferNo;
                 // The order id is left empty for a void, and the original transaction is
                 // identified only by the orig_ fields. OrgReferNo carries the third prompted field
                 // into orig_trans_dt.
-                str1 = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"906\",\"tran_amt\":\"" + str6 + "\",\"orig_sys_order_id\":\"" + str7 + "\",\"orig_term_seq\":\"" + str8 + "\",\"orig_trans_dt\":\"" + str9 + "\",\"extend_data\":\"\"}";
+                reqJson = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"906\",\"tran_amt\":\"" + amount + "\",\"orig_sys_order_id\":\"" + orgSerialNo + "\",\"orig_term_seq\":\"" + orgAuthId + "\",\"orig_trans_dt\":\"" + orgReferNo + "\",\"extend_data\":\"\"}";
             }
             else
             {
@@ -184,14 +184,14 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消银联撤消交易操作";
                     return -1;
                 }
-                str7 = ret.OrgSerialNo;
-                str8 = ret.OrgAuthId;
+                orgSerialNo = ret.OrgSerialNo;
+                orgAuthId = ret.OrgAuthId;
                 // The card void sends no orig_trans_dt. Only the two prompted fields go out, as
                 // orig_sys_order_id and orig_term_seq.
-                str1 = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"903\",\"tran_amt\":\"" + str6 + "\",\"orig_sys_order_id\":\"" + str7 + "\",\"orig_term_seq\":\"" + str8 + "\",\"extend_data\":\"\"}";               
+                reqJson = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"903\",\"tran_amt\":\"" + amount + "\",\"orig_sys_order_id\":\"" + orgSerialNo + "\",\"orig_term_seq\":\"" + orgAuthId + "\",\"extend_data\":\"\"}";               
             }
 
-            request = new StringBuilder(str1);
+            request = new StringBuilder(reqJson);
             try
             {
                 Km_Log.WriteLog("UnionPay", "撤消传入:" + request.ToString(), null);
@@ -235,15 +235,15 @@ namespace talmenex.Km_UnionPayAll
         //退货
         public override int UnionPay_Return(Km_UnionPayParm auo_param)
         {
-            string str1;
-            string str4 = "";
+            string reqJson;
+            string payWay = "";
             _auo_param = auo_param;
             if (!System.IO.File.Exists(Application.StartupPath + "\\HuiyiCashierPos.dll"))
             {
                 _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }      
-            string moneyr, str7, str8, str9;
+            string moneyr, orgSerialNo, orgAuthId, orgReferNo;
             int m;
             // The cashier first chooses between a refund and a void. An empty choice cancels the
             // operation.
@@ -268,9 +268,9 @@ namespace talmenex.Km_UnionPayAll
             {
                 Km_UnionPayway kms = new Km_UnionPayway(_auo_param);
                 kms.ShowDialog();
-                str4 = kms.Returns;
+                payWay = kms.Returns;
             }
-            if (str4 == "微信支付宝(F2)")
+            if (payWay == "微信支付宝(F2)")
             {
                 _auo_param.RetType = "退货";
                 Km_UnionRetMemoBankForm_new ret = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易系统订单号_15/原交易凭证号_6/原交易日期_8/");
@@ -281,12 +281,12 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消微信支付宝退货操作";
                     return -1;
                 }
-                str7 = ret.OrgSerialNo;
-                str8 = ret.OrgAuthId;
-                str9 = ret.OrgReferNo;
+                orgSerialNo = ret.OrgSerialNo;
+                orgAuthId = ret.OrgAuthId;
+                orgReferNo = ret.OrgReferNo;
                 // The mobile-wallet refund sends the same three original fields as the
                 // mobile-wallet void, but with tran_cd 907.
-                str1 = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"907\",\"tran_amt\":\"" + moneyr + "\",\"orig_sys_order_id\":\"" + str7 + "\",\"orig_term_seq\":\"" + str8 + "\",\"orig_trans_dt\":\"" + str9 + "\",\"extend_data\":\"\"}";
+                reqJson = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"907\",\"tran_amt\":\"" + moneyr + "\",\"orig_sys_order_id\":\"" + orgSerialNo + "\",\"orig_term_seq\":\"" + orgAuthId + "\",\"orig_trans_dt\":\"" + orgReferNo + "\",\"extend_data\":\"\"}";
             }
             else
             {
@@ -299,14 +299,14 @@ namespace talmenex.Km_UnionPayAll
                     _auo_param.msg = "取消银联退货操作";
                     return -1;
                 }
-                str7 = ret.OrgSerialNo;
-                str8 = ret.OrgAuthId;
+                orgSerialNo = ret.OrgSerialNo;
+                orgAuthId = ret.OrgAuthId;
                 // In the card refund the second prompted field is the original date. It arrives in
                 // OrgAuthId and is sent as orig_trans_dt, with no orig_term_seq.
-                str1 = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"904\",\"tran_amt\":\"" + moneyr + "\",\"orig_sys_order_id\":\"" + str7 + "\",\"orig_trans_dt\":\"" + str8 + "\",\"extend_data\":\"\"}";
+                reqJson = "{\"store_no\":\"00\",\"cashier_no\":\"" + _auo_param.CashNo + "\",\"cashier_employee_no\":\"" + _auo_param.OperNo + "\",\"order_id\":\"\",\"tran_cd\":\"904\",\"tran_amt\":\"" + moneyr + "\",\"orig_sys_order_id\":\"" + orgSerialNo + "\",\"orig_trans_dt\":\"" + orgAuthId + "\",\"extend_data\":\"\"}";
             }
 
-            request = new StringBuilder(str1);
+            request = new StringBuilder(reqJson);
             try
             {
                 Km_Log.WriteLog("UnionPay", "退货传入:" + request.ToString(), null);
@@ -404,7 +404,7 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
-            string str7;
+            string orgSerialNo;
             int m;
             StringBuilder response = new StringBuilder(2048);
             _auo_param.RetType = "重打印";
@@ -416,10 +416,10 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "取消银联重打印操作";
                 return -1;
             }
-            str7 =ret.OrgSerialNo;
+            orgSerialNo =ret.OrgSerialNo;
             // The prompted order number is pasted into the JSON as typed. A double quote or
             // backslash in it would change the request text.
-            StringBuilder request = new StringBuilder("{\"tran_cd\":\"922\",\"orig_sys_order_id\":\"" + str7 + "\"}");
+            StringBuilder request = new StringBuilder("{\"tran_cd\":\"922\",\"orig_sys_order_id\":\"" + orgSerialNo + "\"}");
             try
             {
                 Km_Log.WriteLog("UnionPay", "重打印传入:" + request.ToString(), null);
@@ -551,7 +551,7 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = Application.StartupPath + "目录下未找到动态库文件HuiyiCashierPos.dll!";
                 return -1;
             }
-            string str7;
+            string orgSerialNo;
             int m;
             StringBuilder response = new StringBuilder(2048);
             StringBuilder request;
@@ -568,8 +568,8 @@ namespace talmenex.Km_UnionPayAll
                 _auo_param.msg = "取消银联查流水操作";
                 return -1;
             }
-            str7 = ret.OrgSerialNo;
-            request = new StringBuilder("{\"tran_cd\":\"931\",\"orig_term_seq\":\"" + str7 + "\"}");
+            orgSerialNo = ret.OrgSerialNo;
+            request = new StringBuilder("{\"tran_cd\":\"931\",\"orig_term_seq\":\"" + orgSerialNo + "\"}");
             try
             {
                 Km_Log.WriteLog("UnionPay", "查询交易传入:" + request.ToString(), null);
