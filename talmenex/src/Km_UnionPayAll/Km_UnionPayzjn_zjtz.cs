@@ -100,24 +100,24 @@ namespace talmenex.Km_UnionPayAll
             //参数回传
             this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(psaResponse.ToString(), '|', 5));
             this._auo_param.CardNo = UnionPay_Xsubs(psaResponse.ToString(), '|', 9);
-            string str = this._auo_param.AppDir + "\\ylsw\\print.txt";
-            string str2 = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
+            string printFile = this._auo_param.AppDir + "\\ylsw\\print.txt";
+            string receiptFile = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
             // Gives the terminal 200 ms to write its receipt file before the existence checks.
             UnionPay_Delay(200);
             // print.txt is preferred and receipt.txt is the fallback. If neither exists, PrintFile
             // still names print.txt and only a log line records it.
-            if (!File.Exists(str))
+            if (!File.Exists(printFile))
             {
-                if (!File.Exists(str2))
+                if (!File.Exists(receiptFile))
                 {
-                    Km_Log.WriteLog("UnionPay", "打印文件" + str + "或" + str2 + "不存在!", null);
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printFile + "或" + receiptFile + "不存在!", null);
                 }
                 else
                 {
-                    str = str2;
+                    printFile = receiptFile;
                 }
             }
-            this._auo_param.PrintFile = str;
+            this._auo_param.PrintFile = printFile;
             this._auo_param.msg = "撤消交易完成!";
             return 1;
         }
@@ -184,15 +184,15 @@ namespace talmenex.Km_UnionPayAll
             var returnPurchase = psaResponse;
             // Deletes the old receipt files before the call, so a file found afterwards belongs to
             // this transaction.
-            string str = this._auo_param.AppDir + "\\ylsw\\print.txt";
-            if (File.Exists(str))
+            string printFile = this._auo_param.AppDir + "\\ylsw\\print.txt";
+            if (File.Exists(printFile))
             {
-                File.Delete(str);
+                File.Delete(printFile);
             }
-            string str2 = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
-            if (File.Exists(str2))
+            string receiptFile = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
+            if (File.Exists(receiptFile))
             {
-                File.Delete(str2);
+                File.Delete(receiptFile);
             }
             //退货请求交易链接信息
             paramReq = organPayAmt + "|" + organSerialNo + "|" + organReferNo + "|" + organAuthId + "||" + OrderNo + "||||";
@@ -210,18 +210,18 @@ namespace talmenex.Km_UnionPayAll
             this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(returnPurchase.ToString(), '|', 5));
             this._auo_param.CardNo = UnionPay_Xsubs(returnPurchase.ToString(), '|', 9);
             UnionPay_Delay(200);
-            if (!File.Exists(str))
+            if (!File.Exists(printFile))
             {
-                if (!File.Exists(str2))
+                if (!File.Exists(receiptFile))
                 {
-                    Km_Log.WriteLog("UnionPay", "打印文件" + str + "或" + str2 + "不存在!", null);
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printFile + "或" + receiptFile + "不存在!", null);
                 }
                 else
                 {
-                    str = str2;
+                    printFile = receiptFile;
                 }
             }
-            this._auo_param.PrintFile = str;
+            this._auo_param.PrintFile = printFile;
             this._auo_param.msg = "退货操作完成!";
             return 1;
         }
@@ -245,15 +245,15 @@ namespace talmenex.Km_UnionPayAll
             show_string = DateTime.Now.ToString("yyyyMMddHHmmss");
             // Removes the previous receipts first, so the file reported for printing cannot be
             // stale.
-            string str = this._auo_param.AppDir + "\\ylsw\\print.txt";
-            if (File.Exists(str))
+            string printFile = this._auo_param.AppDir + "\\ylsw\\print.txt";
+            if (File.Exists(printFile))
             {
-                File.Delete(str);
+                File.Delete(printFile);
             }
-            string str3 = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
-            if (File.Exists(str3))
+            string receiptFile = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
+            if (File.Exists(receiptFile))
             {
-                File.Delete(str3);
+                File.Delete(receiptFile);
             }
             //消费请求交易链接信息
             paramReq = PayAmt + "|||" + show_string + "||" + PayCode + "||||";
@@ -274,18 +274,18 @@ namespace talmenex.Km_UnionPayAll
             this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(psaResponse.ToString(), '|', 5));
             this._auo_param.CardNo = UnionPay_Xsubs(psaResponse.ToString(), '|', 9);
             UnionPay_Delay(200);
-            if (!File.Exists(str))
+            if (!File.Exists(printFile))
             {
-                if (!File.Exists(str3))
+                if (!File.Exists(receiptFile))
                 {
-                    Km_Log.WriteLog("UnionPay", "打印文件" + str + "或" + str3 + "不存在!", null);
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printFile + "或" + receiptFile + "不存在!", null);
                 }
                 else
                 {
-                    str = str3;
+                    printFile = receiptFile;
                 }
             }
-            this._auo_param.PrintFile = str;
+            this._auo_param.PrintFile = printFile;
             this._auo_param.msg = "刷卡消费完成!";
             return 1;
         }
@@ -308,15 +308,15 @@ namespace talmenex.Km_UnionPayAll
             StringBuilder psaResponse = new StringBuilder(2048);
             //流水号
             show_string = DateTime.Now.ToString("yyyyMMddHHmmss");
-            string str = this._auo_param.AppDir + "\\ylsw\\print.txt";
-            if (File.Exists(str))
+            string printFile = this._auo_param.AppDir + "\\ylsw\\print.txt";
+            if (File.Exists(printFile))
             {
-                File.Delete(str);
+                File.Delete(printFile);
             }
-            string str3 = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
-            if (File.Exists(str3))
+            string receiptFile = this._auo_param.AppDir + "\\ylsw\\receipt.txt";
+            if (File.Exists(receiptFile))
             {
-                File.Delete(str3);
+                File.Delete(receiptFile);
             }
             // Has the same layout as the balance request and also uses type "03". Only the receipt
             // handling that follows differs.
@@ -332,18 +332,18 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             UnionPay_Delay(200);
-            if (!File.Exists(str))
+            if (!File.Exists(printFile))
             {
-                if (!File.Exists(str3))
+                if (!File.Exists(receiptFile))
                 {
-                    Km_Log.WriteLog("UnionPay", "打印文件" + str + "或" + str3 + "不存在!", null);
+                    Km_Log.WriteLog("UnionPay", "打印文件" + printFile + "或" + receiptFile + "不存在!", null);
                 }
                 else
                 {
-                    str = str3;
+                    printFile = receiptFile;
                 }
             }
-            this._auo_param.PrintFile = str;
+            this._auo_param.PrintFile = printFile;
             this._auo_param.msg = "刷卡消费完成!";
             return 1;
         }
@@ -609,7 +609,7 @@ namespace talmenex.Km_UnionPayAll
             organSerialNo = Km_UnionRetMemoBankForm_new2.OrgReferNo;
             orderNo = new string('0', 8 - this._auo_param.OperNo.Length) + this._auo_param.OperNo;
 
-            StringBuilder str3 = new StringBuilder(2048);
+            StringBuilder psaResponse = new StringBuilder(2048);
 
             string print_file = auo_param.AppDir + "\\print.txt";
             if (File.Exists(print_file))
@@ -624,19 +624,19 @@ namespace talmenex.Km_UnionPayAll
             // Return uses type "04". Fields 3, 4 and 7 carry the form's serial, auth id and
             // reference values.
             var paramReq = paymentAmount + "||" + organReferNo + "|" + organAuthId + "||" + orderNo + "|" + organSerialNo + "||||";
-            if (wf_execute("04", paramReq, str3) == 0)
+            if (wf_execute("04", paramReq, psaResponse) == 0)
             {
-                Km_Log.WriteLog("UnionPay", "刷卡退货交易成功:" + str3.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "刷卡退货交易成功:" + psaResponse.ToString(), null);
             }
             else
             {
-                this._auo_param.msg = "刷卡退货交易失败:" + str3.ToString();
-                Km_Log.WriteLog("UnionPay", "刷卡退货交易失败:" + str3.ToString(), null);
+                this._auo_param.msg = "刷卡退货交易失败:" + psaResponse.ToString();
+                Km_Log.WriteLog("UnionPay", "刷卡退货交易失败:" + psaResponse.ToString(), null);
                 return-1;
             }
             //同步界面参数
-            this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(str3.ToString(), '|', 5));
-            this._auo_param.CardNo = UnionPay_Xsubs(str3.ToString(), '|', 9);
+            this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(psaResponse.ToString(), '|', 5));
+            this._auo_param.CardNo = UnionPay_Xsubs(psaResponse.ToString(), '|', 9);
             UnionPay_Delay(200);
             if (!File.Exists(print_file))
             {
@@ -665,7 +665,7 @@ namespace talmenex.Km_UnionPayAll
             string orderNo = new string('0', 8 - this._auo_param.OperNo.Length) + this._auo_param.OperNo;
             string paymentAmount = Math.Round(auo_param.SaleMoney, 2).ToString();
 
-            StringBuilder str3 = new StringBuilder(2048);
+            StringBuilder psaResponse = new StringBuilder(2048);
 
             string print_file = auo_param.AppDir + "\\print.txt";
             if (File.Exists(print_file))
@@ -681,19 +681,19 @@ namespace talmenex.Km_UnionPayAll
             string show_string = NewPayOrderNo(1);
             var paramReq = paymentAmount + "|||||" + orderNo + "|" + show_string + "||||";
             Km_Log.WriteLog("传入参数:" + paramReq, "", null);
-            if (wf_execute("01", paramReq, str3) == 0)
+            if (wf_execute("01", paramReq, psaResponse) == 0)
             {
-                Km_Log.WriteLog("UnionPay", "刷卡消费成功返回:" + str3.ToString(), null);
+                Km_Log.WriteLog("UnionPay", "刷卡消费成功返回:" + psaResponse.ToString(), null);
             }
             else
             {
-                this._auo_param.msg = "刷卡消费交易失败！" + str3.ToString();
-                Km_Log.WriteLog("UnionPay", "刷卡消费交易失败:" + str3.ToString(), null);
+                this._auo_param.msg = "刷卡消费交易失败！" + psaResponse.ToString();
+                Km_Log.WriteLog("UnionPay", "刷卡消费交易失败:" + psaResponse.ToString(), null);
                 return-1;
             }
             //同步参数
-            this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(str3.ToString(), '|', 5));
-            this._auo_param.CardNo = UnionPay_Xsubs(str3.ToString(), '|', 9);
+            this._auo_param.SaleMoney = Convert.ToDouble(UnionPay_Xsubs(psaResponse.ToString(), '|', 5));
+            this._auo_param.CardNo = UnionPay_Xsubs(psaResponse.ToString(), '|', 9);
             UnionPay_Delay(200);
             if (!File.Exists(print_file))
             {
@@ -721,8 +721,8 @@ namespace talmenex.Km_UnionPayAll
             }
             
             var OrderNo = new string('0', 8 - this._auo_param.OperNo.Length) + this._auo_param.OperNo;
-            string show_string, str;
-            StringBuilder str3 = new StringBuilder(2048);
+            string show_string, paramReq;
+            StringBuilder psaResponse = new StringBuilder(2048);
 
             string print_file = auo_param.AppDir + "\\print.txt";
             if (File.Exists(print_file))
@@ -736,15 +736,15 @@ namespace talmenex.Km_UnionPayAll
             }
 
             show_string = NewPayOrderNo(1);
-            str = "|||||" + OrderNo + "|" + show_string + "||||";
-            if (wf_execute("03", str, str3) == 0)
+            paramReq = "|||||" + OrderNo + "|" + show_string + "||||";
+            if (wf_execute("03", paramReq, psaResponse) == 0)
             {
-                Km_Log.WriteLog("结算成功返回:" + str3.ToString(), "", null);
+                Km_Log.WriteLog("结算成功返回:" + psaResponse.ToString(), "", null);
             }
             else
             {
-                this._auo_param.msg = "结算失败:" + str3.ToString();
-                Km_Log.WriteLog("结算失败:" + str3.ToString(), "", null);
+                this._auo_param.msg = "结算失败:" + psaResponse.ToString();
+                Km_Log.WriteLog("结算失败:" + psaResponse.ToString(), "", null);
                 return -1;
             }
             UnionPay_Delay(200);
