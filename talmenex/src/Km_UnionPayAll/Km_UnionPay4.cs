@@ -82,9 +82,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Balance 返回查询余额数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = str1;
+                string errorMsg = "UnionPay_Balance 返回查询余额数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
         }
@@ -116,9 +116,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Config 配置异常：" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = str1;
+                string errorMsg = "UnionPay_Config 配置异常：" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
         }
@@ -174,9 +174,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str2 = "UnionPay_Sale 返回消费：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2,  null);
-                _auo_param.msg = str2;
+                string errorMsg = "UnionPay_Sale 返回消费：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 retCode = -1;
             }
 
@@ -210,9 +210,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Reprint 重打印：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = str1;
+                string errorMsg = "UnionPay_Reprint 重打印：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
         }
@@ -288,9 +288,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Recall 返回查询余额数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = str1;
+                string errorMsg = "UnionPay_Recall 返回查询余额数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 retCode = -1;
             }
 
@@ -329,9 +329,9 @@ namespace talmenex.Km_UnionPayAll
             {
                 // The log text names Settle even though this is sign-in, so search the log for
                 // that text when tracing sign-in errors.
-                string str1 = "UnionPay_Settle 返回银联结算：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = str1;
+                string errorMsg = "UnionPay_Settle 返回银联结算：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
         }
@@ -370,9 +370,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Settle 返回银联结算：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                System.Windows.Forms.MessageBox.Show("提示:" + str1);
+                string errorMsg = "UnionPay_Settle 返回银联结算：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                System.Windows.Forms.MessageBox.Show("提示:" + errorMsg);
                 return -1;
             }
         }
@@ -444,9 +444,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str2 = "UnionPay_Return 返回退货交易数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2,  null);
-                _auo_param.msg = str2;
+                string errorMsg = "UnionPay_Return 返回退货交易数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = errorMsg;
                 retCode = -1;
             }
 

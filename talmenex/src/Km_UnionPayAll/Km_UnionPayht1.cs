@@ -141,9 +141,9 @@ namespace talmenex.Km_UnionPayAll {
             // Success returns 1, not 0, and every failure path returns -1.
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Sale 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Sale 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -238,9 +238,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "退货完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Return 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Return 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -301,9 +301,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "签到完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Signin 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Signin 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -383,9 +383,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "重打印完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Reprint 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Reprint 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -450,9 +450,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "结算完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Settle 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Settle 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -532,9 +532,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "撤消完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Recall 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Recall 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 
@@ -594,9 +594,9 @@ namespace talmenex.Km_UnionPayAll {
             _auo_param.msg = "查询余额完成!";
             value = 1;
          } catch (System.Exception ex) {
-            string s2 = "UnionPay_Balance 返回数据：异常:" + ex.Message.ToString();
-            Km_Log.WriteLog("UnionPay", s2, null);
-            _auo_param.msg = "提示:" + s2;
+            string errorMsg = "UnionPay_Balance 返回数据：异常:" + ex.Message.ToString();
+            Km_Log.WriteLog("UnionPay", errorMsg, null);
+            _auo_param.msg = "提示:" + errorMsg;
             value = -1;
          }
 

@@ -325,8 +325,8 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str2 = "UnionPay_Sale 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2);
+                string errorMsg = "UnionPay_Sale 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg);
 
                 Km_Log.WriteLog("消费异常失败！即将走人工确认", "");
                 string ErrMsg = "银联交易结果获取异常，请人工确认交易结果!\n银联交易凭证号：" + saleTime_FlowNo;
@@ -434,10 +434,10 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str2 = "OrderSearch 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2);
+                string errorMsg = "OrderSearch 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg);
 
-                _auo_param.msg = "提示:" + str2;
+                _auo_param.msg = "提示:" + errorMsg;
                 rece = -1;
             }
             return rece;
@@ -516,8 +516,8 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str2 = "UnionPay_Return 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2);
+                string errorMsg = "UnionPay_Return 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg);
 
                 Km_Log.WriteLog("退款异常失败！即将走人工确认", "");
                 string ErrMsg = "银联交易结果获取异常，请人工确认交易结果!\n银联交易凭证号：" + saleTime_FlowNo;
@@ -597,10 +597,10 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception exception)
             {
-                string str2 = "UnionPay_Search_Sale 异常：" + exception.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2);
+                string errorMsg = "UnionPay_Search_Sale 异常：" + exception.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg);
 
-                _auo_param.msg = "提示:" + str2;
+                _auo_param.msg = "提示:" + errorMsg;
                 rev = -1;
             }
 

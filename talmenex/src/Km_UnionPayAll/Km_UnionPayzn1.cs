@@ -89,9 +89,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Balance 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "UnionPay_Balance 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -130,9 +130,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Recall 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "UnionPay_Recall 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -166,9 +166,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Return 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "UnionPay_Return 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -280,9 +280,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str2 = "UnionPay_Sale 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2,  null);
-                _auo_param.msg = "提示:" + str2;
+                string errorMsg = "UnionPay_Sale 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 retCode = -1;
             }
 
@@ -318,9 +318,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str2 = "UnionPay_Search_Sale 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str2,  null);
-                _auo_param.msg = "提示:" + str2;
+                string errorMsg = "UnionPay_Search_Sale 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }
@@ -354,9 +354,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (System.Exception err)
             {
-                string str1 = "UnionPay_Signin 返回数据：异常:" + err.Message.ToString();
-                Km_Log.WriteLog("UnionPay", str1,  null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "UnionPay_Signin 返回数据：异常:" + err.Message.ToString();
+                Km_Log.WriteLog("UnionPay", errorMsg,  null);
+                _auo_param.msg = "提示:" + errorMsg;
                 return -1;
             }
         }

@@ -180,9 +180,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception ex)
             {
-                string str1 = "UnionPay_sale 返回数据：异常:" + ex.Message.ToString();
-                Km_Log.WriteLog(str1, "", null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "UnionPay_sale 返回数据：异常:" + ex.Message.ToString();
+                Km_Log.WriteLog(errorMsg, "", null);
+                _auo_param.msg = "提示:" + errorMsg;
                 string msg = "银联交易结果获取异常，请人工确认交易结果!\n银联交易凭证号：" + txnOrderId;
                 string flow = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                 return CheckOrder(flow, txnOrderId, "消费/SALE", msg);
@@ -356,9 +356,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception ex)
             {
-                string str1 = "退货 返回数据：异常:" + ex.Message.ToString();
-                Km_Log.WriteLog(str1, "", null);
-                _auo_param.msg = "提示:" + str1;
+                string errorMsg = "退货 返回数据：异常:" + ex.Message.ToString();
+                Km_Log.WriteLog(errorMsg, "", null);
+                _auo_param.msg = "提示:" + errorMsg;
                 string msg = "银联交易结果获取异常，请人工确认交易结果!\n银联交易凭证号：" + txnOrderId;
                 string flow = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                 return CheckOrder(flow, txnOrderId, "退货/REFUND", msg);
@@ -461,9 +461,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception ex)
             {
-                string str1 = "第" + i + "次查询 返回数据：异常:" + ex.Message.ToString();
-                Km_Log.WriteLog(str1, "", null);
-                _auo_param.msg = str1;
+                string errorMsg = "第" + i + "次查询 返回数据：异常:" + ex.Message.ToString();
+                Km_Log.WriteLog(errorMsg, "", null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
 
@@ -555,9 +555,9 @@ namespace talmenex.Km_UnionPayAll
             }
             catch (Exception ex)
             {
-                string str1 = "第" + i + "次退货查询 返回数据：异常:" + ex.Message.ToString();
-                Km_Log.WriteLog(str1, "", null);
-                _auo_param.msg = str1;
+                string errorMsg = "第" + i + "次退货查询 返回数据：异常:" + ex.Message.ToString();
+                Km_Log.WriteLog(errorMsg, "", null);
+                _auo_param.msg = errorMsg;
                 return -1;
             }
 
