@@ -71,15 +71,15 @@ namespace talmenex.Km_UnionPayAll
         {
             this._auo_param = auo_param;
             this._auo_param.RetType = "撤消交易";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
-            new2.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
+            retForm.ShowDialog();
             // An empty Returns means the dialog was cancelled; nothing is sent to the terminal.
-            if (new2.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "提示:取消银联撤消交易操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
+            string orgSerialNo = retForm.OrgSerialNo;
             // Amount is sent in cents as 12 zero-padded digits, so 12.34 becomes "000000001234".
             // The cast to double and Convert.ToInt32 round the product, and amounts above
             // int.MaxValue cents overflow. The serial number follows 20 spaces.
@@ -131,18 +131,18 @@ namespace talmenex.Km_UnionPayAll
             this._auo_param.RetType = "退货";
             // Refund needs both the original reference number and date, which the dialog returns
             // as OrgAuthId and OrgSerialNo.
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8");
-            new2.ShowDialog();
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易参考号_12/原交易日期_8");
+            retForm.ShowDialog();
             // RetType is cleared right after the dialog closes, so the caller does not see "退货"
             // afterwards, unlike void and reprint.
             this._auo_param.RetType = "";
-            if (new2.Returns == "")
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "提示:取消银联退货交易操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
-            string orgAuthId = new2.OrgAuthId;
+            string orgSerialNo = retForm.OrgSerialNo;
+            string orgAuthId = retForm.OrgAuthId;
             // Operation code "02"; the reference and date are placed straight after the amount, in
             // that order, with no padding of their own.
             string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "02" + Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0)).ToString("000000000000") + orgAuthId + orgSerialNo + new string(' ', 0x1fa);
@@ -304,14 +304,14 @@ namespace talmenex.Km_UnionPayAll
         {
             this._auo_param = auo_param;
             this._auo_param.RetType = "重打印";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
-            new2.ShowDialog();
-            if (new2.Returns == "")
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
+            retForm.ShowDialog();
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "提示:取消银联重打印交易操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
+            string orgSerialNo = retForm.OrgSerialNo;
             // Reprint, code "04", sends 32 spaces where other requests carry the amount, then the
             // original serial number.
             string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "04" + new string(' ', 0x20) + orgSerialNo + new string(' ', 500);

@@ -115,14 +115,14 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             this._auo_param.RetType = "撤消交易";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
-            new2.ShowDialog();
-            if (new2.Returns == "")
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
+            retForm.ShowDialog();
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "提示:取消银联撤消交易操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
+            string orgSerialNo = retForm.OrgSerialNo;
             // The amount is passed as the default ToString text of the double, so its format
             // follows the current culture, for example "12.5".
             string tmp = this._auo_param.SaleMoney.ToString();
@@ -179,14 +179,14 @@ namespace talmenex.Km_UnionPayAll
             // the refund dialog is shown in void mode and asks only for the serial number.
             string tmp = this._auo_param.SaleMoney.ToString();
             this._auo_param.RetType = "撤消交易";
-            Km_UnionRetMemoBankForm_new new2 = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
-            new2.ShowDialog();
-            if (new2.Returns == "")
+            Km_UnionRetMemoBankForm_new retForm = new Km_UnionRetMemoBankForm_new(this._auo_param, "原交易流水号_6");
+            retForm.ShowDialog();
+            if (retForm.Returns == "")
             {
                 this._auo_param.msg = "提示:取消银联退货交易操作";
                 return -1;
             }
-            string orgSerialNo = new2.OrgSerialNo;
+            string orgSerialNo = retForm.OrgSerialNo;
             string s = "";
             try
             {
@@ -220,21 +220,21 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
             string tmp = this._auo_param.SaleMoney.ToString();
-            string str2 = "";
+            string reply = "";
             try
             {
-                str2 = emv_api_BankSale(tmp);
-                Km_Log.WriteLog("dl.uf_sale返回参数：=" + str2, "", null);
-                if (this.UnionPay_Xsubs(str2, '|', 2) == "交易失败")
+                reply = emv_api_BankSale(tmp);
+                Km_Log.WriteLog("dl.uf_sale返回参数：=" + reply, "", null);
+                if (this.UnionPay_Xsubs(reply, '|', 2) == "交易失败")
                 {
                     this._auo_param.msg = "消费失败";
                     return -1;
                 }
                 this._auo_param.msg = "消费成功";
-                this._auo_param.CardNo = this.UnionPay_Xsubs(str2, '|', 3);
+                this._auo_param.CardNo = this.UnionPay_Xsubs(reply, '|', 3);
                 // SaleMoney is replaced by field 4 of the reply; a non-numeric field throws and
                 // returns -1 after the terminal may already have approved the sale.
-                this._auo_param.SaleMoney = Convert.ToDouble(this.UnionPay_Xsubs(str2, '|', 4));
+                this._auo_param.SaleMoney = Convert.ToDouble(this.UnionPay_Xsubs(reply, '|', 4));
             }
             catch (Exception exception)
             {
