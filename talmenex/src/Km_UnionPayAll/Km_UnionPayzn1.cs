@@ -181,7 +181,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Sale(Km_UnionPayParm auo_param)
         {
-            string str1 = "";
+            string payWay = "";
             string Scanway = "";
             _auo_param = auo_param;
             string strSaleMoney;
@@ -199,12 +199,12 @@ namespace talmenex.Km_UnionPayAll
             {
                 Km_UnionPayway Km_UnionPaywayFrom = new Km_UnionPayway(_auo_param);
                 Km_UnionPaywayFrom.ShowDialog();
-                str1 = Km_UnionPaywayFrom.Returns;
+                payWay = Km_UnionPaywayFrom.Returns;
             }
             // These comparisons use the dialog's exact button captions, so renaming a button
             // silently falls back to a card sale. Any other choice, including closing the dialog,
             // keeps TranType "01".
-            if (str1 == "微信(F2)")
+            if (payWay == "微信(F2)")
             {
                 Km_UnionPayChooseSao C_Km_UnionPayChooseSao = new Km_UnionPayChooseSao(_auo_param);
                 C_Km_UnionPayChooseSao.ShowDialog();
@@ -225,7 +225,7 @@ namespace talmenex.Km_UnionPayAll
                     return -1;
                 }
             }
-            if (str1 == "支付宝(F3)")
+            if (payWay == "支付宝(F3)")
             {
                 Km_UnionPayChooseSao C_Km_UnionPayChooseSao = new Km_UnionPayChooseSao(_auo_param);
                 C_Km_UnionPayChooseSao.ShowDialog();
