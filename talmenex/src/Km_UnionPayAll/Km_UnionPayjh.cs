@@ -413,7 +413,7 @@ namespace talmenex.Km_UnionPayAll
                 return -1;
             }
 
-            string str3 = frmRet.OrgSerialNo;
+            string orderNo = frmRet.OrgSerialNo;
             #endregion
 
 
@@ -430,7 +430,7 @@ namespace talmenex.Km_UnionPayAll
                         "<LANGUAGE>CN</LANGUAGE>" +
                         "<TX_INFO>" +
                         "<MONEY>" + this._auo_param.SaleMoney + "</MONEY>" +
-                        "<ORDER>" + str3 + "</ORDER>" +
+                        "<ORDER>" + orderNo + "</ORDER>" +
                         "<REFUND_CODE>01</REFUND_CODE>" +
                         "</TX_INFO>" +
                         "<SIGN_INFO>" +
