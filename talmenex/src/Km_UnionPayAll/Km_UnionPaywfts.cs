@@ -277,8 +277,8 @@ namespace talmenex.Km_UnionPayAll
                         // above normally returns first.
                         Km_Log.WriteLog("UnionPay_sale 消费返回状态异常！即将走人工确认");
                         string ErrMsg = "银联交易结果状态异常，请人工确认交易结果!" + "\n" + "银联交易凭证号：" + transaction_id;
-                        string str1 = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
-                        return CheckOrder(str1, "消费 / SALE", transaction_id, ErrMsg);
+                        string orderNo = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
+                        return CheckOrder(orderNo, "消费 / SALE", transaction_id, ErrMsg);
                     }
                 }
             }
