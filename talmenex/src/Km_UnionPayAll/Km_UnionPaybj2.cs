@@ -551,12 +551,12 @@ namespace talmenex.Km_UnionPayAll
             string TXNAMT = Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000");   //这块转换得注意 
             // The amount sits at offset 6, right after the type and the 4-character function
             // field. p2 takes the 50-character QR card slot at offset 622.
-            string str1 = p1 + "".PadRight(4) + TXNAMT + "".PadRight(12)
+            string inParam = p1 + "".PadRight(4) + TXNAMT + "".PadRight(12)
                             + "".PadRight(8) + "".PadRight(6) + "".PadRight(19)
                             + "".PadRight(4) + "".PadRight(8) + "".PadRight(6) + "".PadRight(12) + "".PadRight(15) + "".PadRight(2) + "".PadRight(256) + "".PadRight(256) + p2 + "".PadRight(50)
                             + "".PadRight(512) + "".PadRight(60) + "".PadRight(32)
                             + "".PadRight(2997) + "".PadRight(20) + "".PadRight(20);
-            StringBuilder str_Cons1 = new StringBuilder(str1);
+            StringBuilder str_Cons1 = new StringBuilder(inParam);
 
             StringBuilder Outstruct = new StringBuilder(5000);
             try
@@ -583,10 +583,10 @@ namespace talmenex.Km_UnionPayAll
                     // The receipt file is only offered when the terminal library has written it
                     // into the application folder. Otherwise PrintFile keeps whatever value it
                     // already had.
-                    string s1 = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
-                    if (System.IO.File.Exists(s1))
+                    string printFile = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
+                    if (System.IO.File.Exists(printFile))
                     {
-                        _auo_param.PrintFile = s1;
+                        _auo_param.PrintFile = printFile;
                     }
                     _auo_param.msg = "消费成功!";
                     n = 1;
@@ -671,12 +671,12 @@ namespace talmenex.Km_UnionPayAll
             }
 
             //撤销指令
-            string str1 = p1 + "".PadRight(4) + "".PadRight(12) + "".PadRight(12) + p5 + "".PadRight(6) + "".PadRight(19)
+            string inParam = p1 + "".PadRight(4) + "".PadRight(12) + "".PadRight(12) + p5 + "".PadRight(6) + "".PadRight(19)
                                 + "".PadRight(4) + p4 + "".PadRight(6) + "".PadRight(12) + p9 + "".PadRight(2) + "".PadRight(256) + "".PadRight(256) + p2 + p3
                                 + "".PadRight(512) + "".PadRight(60) + "".PadRight(32)
                                 + "".PadRight(2997) + "".PadRight(20) + "".PadRight(20);
 
-            StringBuilder str_Cons1 = new StringBuilder(str1);
+            StringBuilder str_Cons1 = new StringBuilder(inParam);
             StringBuilder Outstruct = new StringBuilder(5000);
             try
             {
@@ -702,10 +702,10 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("撤消成功!---[" + time + "]", "", null);
-                    string s1 = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
-                    if (System.IO.File.Exists(s1))
+                    string printFile = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
+                    if (System.IO.File.Exists(printFile))
                     {
-                        _auo_param.PrintFile = s1;
+                        _auo_param.PrintFile = printFile;
                     }
                     _auo_param.msg = "撤消成功!";
                     n = 1;
@@ -789,11 +789,11 @@ namespace talmenex.Km_UnionPayAll
             string TXNAMT = Convert.ToInt32(_auo_param.SaleMoney * 100).ToString("000000000000");   //这块转换得注意
 
             // Same layout as the void message, with the amount added at offset 6.
-            string str1 = p1 + "".PadRight(4) + TXNAMT + "".PadRight(12) + p5 + "".PadRight(6) + "".PadRight(19)
+            string inParam = p1 + "".PadRight(4) + TXNAMT + "".PadRight(12) + p5 + "".PadRight(6) + "".PadRight(19)
                                 + "".PadRight(4) + p4 + "".PadRight(6) + "".PadRight(12) + p9 + "".PadRight(2) + "".PadRight(256) + "".PadRight(256) + p2 + p3
                                 + "".PadRight(512) + "".PadRight(60) + "".PadRight(32)
                                 + "".PadRight(2997) + "".PadRight(20) + "".PadRight(20);
-            StringBuilder str_Cons1 = new StringBuilder(str1);
+            StringBuilder str_Cons1 = new StringBuilder(inParam);
             StringBuilder Outstruct = new StringBuilder(5000);
             try
             {
@@ -818,10 +818,10 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("退货成功!---[" + time + "]", "", null);
-                    string s1 = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
-                    if (System.IO.File.Exists(s1))
+                    string printFile = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
+                    if (System.IO.File.Exists(printFile))
                     {
-                        _auo_param.PrintFile = s1;
+                        _auo_param.PrintFile = printFile;
                     }
                     _auo_param.msg = "退货成功!";
                     n = 1;
@@ -884,10 +884,10 @@ namespace talmenex.Km_UnionPayAll
                     // Unlike the other operations, this success log line does not include the
                     // return value.
                     Km_Log.WriteLog("结算成功!", "", null);
-                    string s1 = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
-                    if (System.IO.File.Exists(s1))
+                    string printFile = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
+                    if (System.IO.File.Exists(printFile))
                     {
-                        _auo_param.PrintFile = s1;
+                        _auo_param.PrintFile = printFile;
                     }
                     _auo_param.msg = "结算成功!";
                     n = 1;
@@ -1005,10 +1005,10 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     Km_Log.WriteLog("重打印成功!---[" + time + "]", "", null);
-                    string s1 = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
-                    if (System.IO.File.Exists(s1))
+                    string printFile = _auo_param.AppDir + "\\ICBCPRTTKT.txt";
+                    if (System.IO.File.Exists(printFile))
                     {
-                        _auo_param.PrintFile = s1;
+                        _auo_param.PrintFile = printFile;
                     }
                     _auo_param.msg = "重打印成功!";
                     n = 1;
