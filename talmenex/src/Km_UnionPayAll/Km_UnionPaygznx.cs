@@ -611,7 +611,7 @@ namespace talmenex.Km_UnionPayAll
             string privateKey = PayUtils.RSAPrivateKeyJava2DotNet(privatekey);
             RSACryptoServiceProvider provider1 = new RSACryptoServiceProvider();
 
-            byte[] str1 = System.Text.Encoding.UTF8.GetBytes(parameter);
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(parameter);
             provider1.FromXmlString(privateKey);
 
             // The parameters, including the private part, are copied into a second provider, and
@@ -623,7 +623,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 // This OID names SHA-256, so the signature is RSA PKCS#1 v1.5 over SHA-256 of the
                 // UTF-8 bytes, returned as Base64.
-                byte[] result = provider.SignData(str1, "2.16.840.1.101.3.4.2.1");
+                byte[] result = provider.SignData(data, "2.16.840.1.101.3.4.2.1");
                 return Convert.ToBase64String(result);
             }
         }
