@@ -81,9 +81,9 @@ namespace talmenex.Km_UnionPayAll
             }
             string orgSerialNo = retForm.OrgSerialNo;
             // Amount is sent in cents as 12 zero-padded digits, so 12.34 becomes "000000001234".
-            // The cast to double and Convert.ToInt32 round the product, and amounts above
+            // Convert.ToInt32 rounds the product, and amounts above
             // int.MaxValue cents overflow. The serial number follows 20 spaces.
-            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "01" + Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0)).ToString("000000000000") + new string(' ', 20) + orgSerialNo + new string(' ', 500);
+            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "01" + Convert.ToInt32(this._auo_param.SaleMoney * 100.0).ToString("000000000000") + new string(' ', 20) + orgSerialNo + new string(' ', 500);
 
             bool succeeded;
             StringBuilder response = new StringBuilder(200);
@@ -145,7 +145,7 @@ namespace talmenex.Km_UnionPayAll
             string orgAuthId = retForm.OrgAuthId;
             // Operation code "02"; the reference and date are placed straight after the amount, in
             // that order, with no padding of their own.
-            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "02" + Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0)).ToString("000000000000") + orgAuthId + orgSerialNo + new string(' ', 0x1fa);
+            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "02" + Convert.ToInt32(this._auo_param.SaleMoney * 100.0).ToString("000000000000") + orgAuthId + orgSerialNo + new string(' ', 0x1fa);
 
             bool succeeded;
             StringBuilder response = new StringBuilder(200);
@@ -187,7 +187,7 @@ namespace talmenex.Km_UnionPayAll
         {
             this._auo_param = auo_param;
             // Sale uses operation code "00"; the amount goes in cents as in the void request.
-            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "00" + Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0)).ToString("000000000000") + new string(' ', 0x20e);
+            string request = this._auo_param.CashNo + new string(' ', 8 - this._auo_param.CashNo.Length) + this._auo_param.OperNo + new string(' ', 8 - this._auo_param.OperNo.Length) + "00" + Convert.ToInt32(this._auo_param.SaleMoney * 100.0).ToString("000000000000") + new string(' ', 0x20e);
 
             bool succeeded;
             StringBuilder response = new StringBuilder(200);

@@ -90,7 +90,7 @@ namespace talmenex.Km_UnionPayAll
             // halfway double to the nearest even integer. Because this runs before the try block,
             // an amount outside the Int32 range throws out of the method instead of being turned
             // into a -1 result.
-            int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
+            int num = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
             string amount = num.ToString("000000000000");
             key = "PosNumber";
             value = this._auo_param.CashNo;
@@ -266,7 +266,7 @@ namespace talmenex.Km_UnionPayAll
             }
             // The amount is computed only after the void branch has returned, so a void goes
             // through UnionPay_Recall with its own conversion and request objects.
-            int cents = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
+            int cents = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
             string amount = cents.ToString("000000000000");
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
@@ -401,7 +401,7 @@ namespace talmenex.Km_UnionPayAll
             // Same conversion as the other amount-carrying methods: SaleMoney times 100, rounded,
             // then padded to 12 digits. This happens outside the try block, so a conversion
             // exception reaches the caller.
-            int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
+            int num = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
             string amount = num.ToString("000000000000");
             key = "PosNumber";
             value = this._auo_param.CashNo;
@@ -491,7 +491,7 @@ namespace talmenex.Km_UnionPayAll
             ALLINPAY.MisPos MisPosTran = (ALLINPAY.MisPos) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("729CBB8B-63DF-4B67-8A05-7CB2871A5DB2")));
             ALLINPAY.RequestData pReqData = (ALLINPAY.RequestData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("B50B19DF-5067-4647-975B-83B1C1268806")));
             ALLINPAY.ResponseData pResData = (ALLINPAY.ResponseData) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("109AA5E2-0CC9-4D19-96FB-285186790F12")));
-            int num = Convert.ToInt32((double) (this._auo_param.SaleMoney * 100.0));
+            int num = Convert.ToInt32(this._auo_param.SaleMoney * 100.0);
             string amount = num.ToString("000000000000");
             key = "PosNumber";
             value = this._auo_param.CashNo;
