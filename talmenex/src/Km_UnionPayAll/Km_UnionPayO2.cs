@@ -49,7 +49,7 @@ namespace talmenex.Km_UnionPayAll
             // to the nearest whole number and throws OverflowException if the result is outside
             // the int range. That happens before the try block, so the exception reaches the
             // caller.
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             // The amount is zero-padded to 12 digits, for example 1234 becomes "000000001234". A
             // negative amount gains a leading minus sign and the field becomes 13 characters,
@@ -138,7 +138,7 @@ namespace talmenex.Km_UnionPayAll
             }
             org_support = trade_rm.OrgSerialNo;
 
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -215,7 +215,7 @@ namespace talmenex.Km_UnionPayAll
             }
             commandtype = "001";
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -274,7 +274,7 @@ namespace talmenex.Km_UnionPayAll
             }
             commandtype = "001";
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -364,7 +364,7 @@ namespace talmenex.Km_UnionPayAll
             }
 
 
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -456,7 +456,7 @@ namespace talmenex.Km_UnionPayAll
                 commandtype = "007";
             }
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -525,7 +525,7 @@ namespace talmenex.Km_UnionPayAll
             }
             commandtype = "001";
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -578,7 +578,7 @@ namespace talmenex.Km_UnionPayAll
             }
             commandtype = "001";
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);
@@ -639,7 +639,7 @@ namespace talmenex.Km_UnionPayAll
             }
             commandtype = "001";
             int ret;
-            int sale_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int sale_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
 
             inTransAmount = (sale_money).ToString("000000000000");
             string inIcCash = _auo_param.CashNo + new string(' ', 10 - _auo_param.CashNo.Length);

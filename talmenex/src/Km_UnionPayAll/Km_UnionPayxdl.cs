@@ -38,7 +38,7 @@ namespace talmenex.Km_UnionPayAll
             _str1 = x.OrgSerialNo;
             // SaleMoney is multiplied directly here, with no string parse, and then truncated to
             // whole fen.
-            int _aon_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int _aon_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
             // The formatted result is discarded. A void sends only the original voucher number.
             _aon_money.ToString("000000000000");
             _str_cmd = "01";
@@ -106,7 +106,7 @@ namespace talmenex.Km_UnionPayAll
             }
             _str_serial = x.OrgSerialNo;
             _str_authid = x.OrgAuthId;
-            int _aon_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int _aon_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
             _str_money = _aon_money.ToString("000000000000");
             _str1 = _str_serial + _str_authid + _str_money;
             _str_cmd = "02";
@@ -146,7 +146,7 @@ namespace talmenex.Km_UnionPayAll
             string _str1, _str_cmd;
             StringBuilder _str_return = new StringBuilder(200);
             _auo_param = auo_param;
-            int _aon_money = (int)Convert.ToInt32(_auo_param.SaleMoney * 100);
+            int _aon_money = Convert.ToInt32(_auo_param.SaleMoney * 100);
             _str1 = _aon_money.ToString("000000000000");
             _str_cmd = "00";
             try
