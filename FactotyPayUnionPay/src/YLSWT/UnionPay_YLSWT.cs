@@ -54,8 +54,7 @@ namespace Factoty_PayUnionPay.YLSWT
                     //5.    格式拼接指定请求参数，文本类型为 UTF8 编码的字符串.
                     //其中，AppId 为合作方产品标识； Timestamp 为当前时间，与 Request-id 生成器中 的格式要求相同；Nonce 为一个随机生成的字符串；
                     //Signature 为签名/编码后的 Token，编码方式 为 Base64 编码
-                    string authorization = "OPEN-BODY-SIG AppId=\"" + AppId + "\", Timestamp=\"" + timestamp + "\", Nonce=\"" + requestId + "\", Signature=\"" + token + "\"";
-                    return authorization;
+                    return "OPEN-BODY-SIG AppId=\"" + AppId + "\", Timestamp=\"" + timestamp + "\", Nonce=\"" + requestId + "\", Signature=\"" + token + "\"";
                 }
             }
         }

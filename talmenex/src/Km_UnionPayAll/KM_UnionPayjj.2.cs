@@ -675,8 +675,7 @@ namespace talmenex.Km_UnionPayAll
             Stream instream = response.GetResponseStream();
             StreamReader sr = new StreamReader(instream, Encoding.UTF8);
             //返回结果网页（html）代码
-            string content = sr.ReadToEnd();
-            return content;
+            return sr.ReadToEnd();
         }
 
         /// <summary>

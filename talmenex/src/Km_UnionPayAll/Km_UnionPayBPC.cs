@@ -414,8 +414,7 @@ namespace talmenex.Km_UnionPayAll
 
             Km_Log.WriteLog("消费订单查询函数银行返回=====>：" + RepText, "", null);
 
-            BPC_RESULT BPC_CMD = Newtonsoft.Json.JsonConvert.DeserializeObject<BPC_RESULT>(RepText);
-            return BPC_CMD;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<BPC_RESULT>(RepText);
 
 
         }
@@ -442,8 +441,7 @@ namespace talmenex.Km_UnionPayAll
 
             Km_Log.WriteLog("退货订单查询函数银行返回=====>：" + RepText, "", null);
 
-            BPC_RESULT BPC_CMD = Newtonsoft.Json.JsonConvert.DeserializeObject<BPC_RESULT>(RepText);
-            return BPC_CMD;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<BPC_RESULT>(RepText);
 
 
         }
@@ -571,8 +569,7 @@ namespace talmenex.Km_UnionPayAll
                 Stream stream1 = resp.GetResponseStream();
 
                 StreamReader sr = new StreamReader(stream1, System.Text.Encoding.UTF8);
-                string s = sr.ReadToEnd();
-                return s;
+                return sr.ReadToEnd();
             }
             catch (Exception ex)
             {

@@ -1298,8 +1298,7 @@ namespace talmenex.Km_UnionPayAll
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 Stream responseStream = httpWebResponse.GetResponseStream();
                 StreamReader streamReader = new StreamReader(responseStream, Encoding.UTF8);
-                string strResult = streamReader.ReadToEnd();
-                return strResult;
+                return streamReader.ReadToEnd();
             }
             catch (Exception ex)
             {

@@ -615,8 +615,7 @@ namespace talmenex.Km_UnionPayAll
                 // 读取响应
                 WebResponse response = request.GetResponse();
                 StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-                string responseData = reader.ReadToEnd();
-                return responseData;
+                return reader.ReadToEnd();
             }
             catch (Exception ex)
             {

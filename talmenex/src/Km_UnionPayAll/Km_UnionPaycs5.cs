@@ -1004,8 +1004,7 @@ namespace talmenex.Km_UnionPayAll
                 // The reply envelope is read as UTF-8. The decrypted inner content is decoded
                 // separately, as GBK.
                 StreamReader sreader = new StreamReader(stream, System.Text.Encoding.UTF8);
-                String retXml = sreader.ReadToEnd();
-                return retXml;
+                return sreader.ReadToEnd();
             }
             catch (Exception e)
             {

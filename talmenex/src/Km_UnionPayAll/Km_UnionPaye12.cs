@@ -324,8 +324,7 @@ namespace talmenex.Km_UnionPayAll
                 }
                 else if (frmRetTypeSelect.Returns == "撤消交易")
                 {
-                    int li_List_memo = UnionPay_Recall(auo_param);
-                    return li_List_memo;
+                    return UnionPay_Recall(auo_param);
                 }
                 sz_loopno = "02";
                 _auo_param.RetType = "退货";

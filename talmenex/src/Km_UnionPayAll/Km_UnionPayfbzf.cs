@@ -671,8 +671,7 @@ namespace talmenex.Km_UnionPayAll
                     stream.Close();
                 }
                 // 取得相应信息
-                string content = new StreamReader(httpRequest.GetResponse().GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                return content;
+                return new StreamReader(httpRequest.GetResponse().GetResponseStream(), Encoding.UTF8).ReadToEnd();
             }
             catch (System.Exception ex)
             {

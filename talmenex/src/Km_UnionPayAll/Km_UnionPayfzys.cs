@@ -567,8 +567,7 @@ namespace talmenex.Km_UnionPayAll
             }
             string signSrc = sb.ToString();
             signSrc += "key=" + privatekey;
-            String sign = MD5Util.GetMD5(signSrc, "utf-8").ToUpper();
-            return sign;
+            return MD5Util.GetMD5(signSrc, "utf-8").ToUpper();
             #endregion
         }
         //解析xml，这个不需要修改

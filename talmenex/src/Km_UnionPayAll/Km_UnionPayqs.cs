@@ -443,8 +443,7 @@ namespace talmenex.Km_UnionPayAll
                     stream.Close();
                 }
 
-                String res = new StreamReader(req.GetResponse().GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                return res;
+                return new StreamReader(req.GetResponse().GetResponseStream(), Encoding.UTF8).ReadToEnd();
             }
             catch (Exception e)
             {

@@ -1278,8 +1278,7 @@ namespace talmenex.Km_UnionPayAll
             // into a space and the signature would fail to verify.
             sign = UrlEncode(sign);
             Km_Log.WriteLog("签名：" + sign, "");
-            String requestvars = urlParam.ToString() + "sign=" + sign;
-            return requestvars;
+            return urlParam.ToString() + "sign=" + sign;
         }
 
         /// <summary>

@@ -146,8 +146,7 @@ namespace talmenex.Km_UnionPayAll
                     Km_Log.WriteLog("消费查询超时，走人工确认！", "", null);
                     // Once the polls run out without a final answer, the cashier decides the
                     // result, and the sale returns whatever CheckOrder returns.
-                    int res = CheckOrder(outOrderNo, "消费/SALE", "超时未查询到交易结果，请手工确认交易结果！");
-                    return res;
+                    return CheckOrder(outOrderNo, "消费/SALE", "超时未查询到交易结果，请手工确认交易结果！");
 
                 }
 

@@ -1282,8 +1282,7 @@ namespace talmenex.Km_UnionPayAll
       using (var encoder = new HMACSHA256(byteAppkey))
       {
         String signature = Convert.ToBase64String(encoder.ComputeHash(byteMessage));
-        string auth = "OPEN-BODY-SIG AppId=\"" + appid + "\", Timestamp=\"" + timestamp + "\", Nonce=\"" + nonce + "\", Signature=\"" + signature + "\"";
-        return auth;
+        return "OPEN-BODY-SIG AppId=\"" + appid + "\", Timestamp=\"" + timestamp + "\", Nonce=\"" + nonce + "\", Signature=\"" + signature + "\"";
       }
 
     }

@@ -974,8 +974,7 @@ namespace talmenex.Km_UnionPayAll
                 WebResponse webResponse = httpWebRequest.GetResponse();
                 Stream responseStream = webResponse.GetResponseStream();
                 StreamReader streamReader = new StreamReader(responseStream, Encoding.UTF8);
-                string result = streamReader.ReadToEnd();
-                return result;
+                return streamReader.ReadToEnd();
             }
             catch (Exception exp)
             {

@@ -346,8 +346,7 @@ namespace talmenex.Km_UnionPayAll
             string data = this.datasort(parameter, "1");
             string str = data + privatekey;
             Km_Log.WriteLog("签名前字符串：" + data, "", null);
-            string mac = MD5Util.GetMD5(str, "utf-8").ToLower();
-            return mac;
+            return MD5Util.GetMD5(str, "utf-8").ToLower();
         }
         private string datasort(Dictionary<string, object> strsign, string flag)
         {

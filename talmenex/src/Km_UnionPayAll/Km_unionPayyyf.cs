@@ -112,8 +112,7 @@ namespace talmenex.Km_UnionPayAll
                 // of being reported as failed.
                 if (ret_str == "AuthByOper")
                 {
-                    int icheck = CheckOrderOverTime(orderNo, "消费/SALE", "交易发生错误，请手工确认交易结果！", "");
-                    return icheck;
+                    return CheckOrderOverTime(orderNo, "消费/SALE", "交易发生错误，请手工确认交易结果！", "");
                 }
 
                 YYF_Root result = Newtonsoft.Json.JsonConvert.DeserializeObject<YYF_Root>(ret_str);
@@ -271,8 +270,7 @@ namespace talmenex.Km_UnionPayAll
                 Km_Log.WriteLog("返回报文:" + ret_str, "", null);
                 if (ret_str == "AuthByOper")
                 {
-                    int icheck = CheckOrderOverTime(orderNo, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
-                    return icheck;
+                    return CheckOrderOverTime(orderNo, "退货/RETURN", "交易发生错误，请手工确认交易结果！", "");
                 }
 
                 YYF_Root result = Newtonsoft.Json.JsonConvert.DeserializeObject<YYF_Root>(ret_str);

@@ -44,8 +44,7 @@ namespace talmenex.Km_UnionPayAll
                 {
                     using (var sr = new System.IO.StreamReader(response.GetResponseStream(), Encoding.UTF8))
                     {
-                        string strHTML = sr.ReadToEnd();
-                        return strHTML;
+                        return sr.ReadToEnd();
                     }
                 }
             }
