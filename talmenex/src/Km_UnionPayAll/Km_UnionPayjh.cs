@@ -27,10 +27,10 @@ namespace talmenex.Km_UnionPayAll
 
         private string pubKey = "";
         private string Key = "30819d300d06092a864886f70d010101050003818b0030818702818100a360b11fb191c58c7f3c0007bdb601ec9ce0a7f57a0a73b58bc32e02fea8eb8680c34655f138b61420d8a20421731dd7a7b92c072327edf352d64b51b4f49797afbb2da4fcb177fa48a2ef87f572327c58b077832d97d9120b164a031d649f8c570e7b56216142c2abdfaea1caa6fd94d01a017d059b71ec29f3e06f4cd4a6ff020111";
-        private string[] str1 = new string[4] { "公钥", "商户号", "分行号", "柜台号" };
-        private string[] str2 = new string[4] { "pubKey", "MERCHANTID", "BRANCHID", "POSID" };
-        private string[] str11 = new string[6] { "IP地址", "端口", "操作员号", "密码", "商户号", "分行号" };
-        private string[] str22 = new string[6] { "Ip", "Port", "USER_ID", "PASSWORD", "MERCHANTID", "BRANCHID" };
+        private string[] iniLabels = new string[4] { "公钥", "商户号", "分行号", "柜台号" };
+        private string[] iniKeys = new string[4] { "pubKey", "MERCHANTID", "BRANCHID", "POSID" };
+        private string[] clientIniLabels = new string[6] { "IP地址", "端口", "操作员号", "密码", "商户号", "分行号" };
+        private string[] clientIniKeys = new string[6] { "Ip", "Port", "USER_ID", "PASSWORD", "MERCHANTID", "BRANCHID" };
         //        银联交易 成功：Y 失败：N 不明确：U
         //二维码交易 继续轮询：C  成功：Y 失败：N 不明确：U
         //                                返回为 C  在 WAITTIME 后再进行下一次轮循查询，即进行下次轮循查询操作间隔时间为 WAITTIME
@@ -70,7 +70,7 @@ namespace talmenex.Km_UnionPayAll
             // variables read above are then read again from the settings file.
             if (pubKey == "" || MERCHANTID == "" || BRANCHID == "" || POSID == "")
             {
-                Km_UnionPayMsgInfo saleinfo1111 = new Km_UnionPayMsgInfo(auo_param, this.IniFileStr, this.str1, this.str2, "");
+                Km_UnionPayMsgInfo saleinfo1111 = new Km_UnionPayMsgInfo(auo_param, this.IniFileStr, this.iniLabels, this.iniKeys, "");
                 saleinfo1111.ShowDialog();
                 if (saleinfo1111.ReTurn != "")
                 {
@@ -386,7 +386,7 @@ namespace talmenex.Km_UnionPayAll
             // used for sales. Ip and Port must match that client's settings.
             if (Ip == "" || port == "" || USER_ID == "" || PASSWORD == "" || CUST_ID == "" || BRANCHID == "")
             {
-                Km_UnionPayMsgInfo saleinfo1111 = new Km_UnionPayMsgInfo(auo_param, this.IniFileStr, this.str11, this.str22, "注意：ip和地址需要与外联平台客户端的ip和地址一致！");
+                Km_UnionPayMsgInfo saleinfo1111 = new Km_UnionPayMsgInfo(auo_param, this.IniFileStr, this.clientIniLabels, this.clientIniKeys, "注意：ip和地址需要与外联平台客户端的ip和地址一致！");
                 saleinfo1111.ShowDialog();
                 if (saleinfo1111.ReTurn != "")
                 {

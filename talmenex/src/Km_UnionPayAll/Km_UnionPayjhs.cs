@@ -41,11 +41,11 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         Km_IniFile Ini = new Km_IniFile(System.Environment.CurrentDirectory + "\\kmjxc.ini");
 
-        private string[] str1 = new string[] { "公钥", "商户号", "分行号", "柜台号"};
-        private string[] str2 = new string[] { "pubKey", "MERCHANTID", "BRANCHID", "POSID" };
+        private string[] iniLabels = new string[] { "公钥", "商户号", "分行号", "柜台号"};
+        private string[] iniKeys = new string[] { "pubKey", "MERCHANTID", "BRANCHID", "POSID" };
 
-        private string[] str11 = new string[] { "IP地址", "端口", "操作员号", "密码", "商户号", "分行号" };
-        private string[] str22 = new string[] { "Ip", "Port", "USER_ID", "PASSWORD", "MERCHANTID", "BRANCHID" };
+        private string[] clientIniLabels = new string[] { "IP地址", "端口", "操作员号", "密码", "商户号", "分行号" };
+        private string[] clientIniKeys = new string[] { "Ip", "Port", "USER_ID", "PASSWORD", "MERCHANTID", "BRANCHID" };
         #endregion
 
         /// <summary>
@@ -95,8 +95,8 @@ namespace talmenex.Km_UnionPayAll
             // 没有此id时，信息输入框
             if (pubKey == "" || merchantid == "" || branchid == "" || PosId == "")
             {
-                str_name = str1;
-                str_ini = str2;
+                str_name = iniLabels;
+                str_ini = iniKeys;
                 Km_UnionPayMsgInfo pf = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str_name, str_ini, "");
                 pf.ShowDialog();
                 if (pf.ReTurn != "")
@@ -423,8 +423,8 @@ namespace talmenex.Km_UnionPayAll
             // 没有此id时，信息输入框
             if (ip == "" || port == "" || user_id == "" || password == "" || custid == "" || branchid == "")
             {
-                str_name = str11;
-                str_ini = str22;
+                str_name = clientIniLabels;
+                str_ini = clientIniKeys;
 
                 //退货输入信息框
                 _auo_param.RetType = "退货";

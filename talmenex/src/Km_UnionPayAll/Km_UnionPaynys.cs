@@ -30,11 +30,11 @@ namespace talmenex.Km_UnionPayAll
         string PRIVATE_KEY = "YOUR_NYS_PRIVATE_KEY";
 
         /// <summary>
-        /// Parallel arrays with matching order: str1 holds the labels the settings dialog shows and
-        /// str2 the UNIONPAY ini keys they map to.
+        /// Parallel arrays with matching order: iniLabels holds the labels the settings dialog shows and
+        /// iniKeys the UNIONPAY ini keys they map to.
         /// </summary>
-        string[] str1 = new string[] { "正式环境地址", "公钥", "私钥", "聚合商户号", "所属机构号" };
-        string[] str2 = new string[] { "url", "PUBLIC_KEY", "PRIVATE_KEY", "mchntId", "orgId" };
+        string[] iniLabels = new string[] { "正式环境地址", "公钥", "私钥", "聚合商户号", "所属机构号" };
+        string[] iniKeys = new string[] { "url", "PUBLIC_KEY", "PRIVATE_KEY", "mchntId", "orgId" };
 
 
         #region 消费
@@ -98,7 +98,7 @@ namespace talmenex.Km_UnionPayAll
             if (url == "" || PUBLIC_KEY == "" || PRIVATE_KEY == ""
                 || mchntId == "" || orgId == "")
             {
-                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm.ShowDialog();
 
                 if (frm.ReTurn != "")
@@ -317,7 +317,7 @@ namespace talmenex.Km_UnionPayAll
             if (url == "" || PUBLIC_KEY == "" || PRIVATE_KEY == ""
                 || mchntId == "" || orgId == "")
             {
-                Km_UnionPayMsgInfo frm11 = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo frm11 = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm11.ShowDialog();
                 if (frm11.ReTurn != "")
                 {
@@ -444,7 +444,7 @@ namespace talmenex.Km_UnionPayAll
             if (url == "" || PUBLIC_KEY == "" || PRIVATE_KEY == ""
                 || mchntId == "" || orgId == "")
             {
-                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm.ShowDialog();
                 if (frm.ReTurn != "")
                 {
@@ -548,7 +548,7 @@ namespace talmenex.Km_UnionPayAll
             if (url == "" || PUBLIC_KEY == "" || PRIVATE_KEY == ""
                 || mchntId == "" || orgId == "")
             {
-                Km_UnionPayMsgInfo frm11 = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo frm11 = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm11.ShowDialog();
 
                 if (frm11.ReTurn != "")

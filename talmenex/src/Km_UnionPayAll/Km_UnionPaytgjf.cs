@@ -45,9 +45,9 @@ namespace talmenex.Km_UnionPayAll
             // 参数判断
             if (url == "" || account == "" || PRIVATE_KEY == "")
             {
-                string[] str1 = { "请求地址", "聚合支付账号", "MD5秘钥", };
-                string[] str2 = { "url", "account", "PRIVATE_KEY" };
-                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                string[] iniLabels = { "请求地址", "聚合支付账号", "MD5秘钥", };
+                string[] iniKeys = { "url", "account", "PRIVATE_KEY" };
+                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm.ShowDialog();
                 if (frm.ReTurn != "")
                 {
@@ -158,9 +158,9 @@ namespace talmenex.Km_UnionPayAll
             // 参数判断
             if (url == "" || account == "" || PRIVATE_KEY == "")
             {
-                string[] str1 = { "请求地址", "聚合支付账号", "MD5秘钥", };
-                string[] str2 = { "url", "account", "PRIVATE_KEY" };
-                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                string[] iniLabels = { "请求地址", "聚合支付账号", "MD5秘钥", };
+                string[] iniKeys = { "url", "account", "PRIVATE_KEY" };
+                Km_UnionPayMsgInfo frm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 frm.ShowDialog();
                 if (frm.ReTurn != "")
                 {

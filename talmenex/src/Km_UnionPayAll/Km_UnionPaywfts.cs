@@ -26,8 +26,8 @@ namespace talmenex.Km_UnionPayAll
         string url = "https://pay.hstypay.com/v2/pay/gateway";
 
         private string PRIVATE_KEY = "";
-        string[] str1 = new string[] { "正式地址", "商户号", "1024格式RSA私钥" };
-        string[] str2 = new string[] { "url", "mch_id", "PRIVATE_KEY" };
+        string[] iniLabels = new string[] { "正式地址", "商户号", "1024格式RSA私钥" };
+        string[] iniKeys = new string[] { "url", "mch_id", "PRIVATE_KEY" };
         # region 消费
         /// <summary>
         /// 扫码消费，结果未定时轮询查询交易状态
@@ -56,7 +56,7 @@ namespace talmenex.Km_UnionPayAll
             // dialog.
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo km_UnionPayMsgInfo = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo km_UnionPayMsgInfo = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 km_UnionPayMsgInfo.ShowDialog();
                 if (km_UnionPayMsgInfo.ReTurn != "")
                 {
@@ -312,7 +312,7 @@ namespace talmenex.Km_UnionPayAll
             PRIVATE_KEY = Ini.ReadString("UNIONPAY", "PRIVATE_KEY", "");
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo km_UnionPayMsgInfo = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo km_UnionPayMsgInfo = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 km_UnionPayMsgInfo.ShowDialog();
                 if (km_UnionPayMsgInfo.ReTurn != "")
                 {

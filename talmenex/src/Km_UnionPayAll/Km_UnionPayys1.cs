@@ -23,8 +23,8 @@ namespace talmenex.Km_UnionPayAll
     private string postUrl;
     private string Url;
     public bool repay;
-    string[] str1 = new string[] { "环境地址", "商户号", "终端号", "AppId", "Appkey" };
-    string[] str2 = new string[] { "Url", "merchantCode", "terminalCode", "AppId", "Appkey" };
+    string[] iniLabels = new string[] { "环境地址", "商户号", "终端号", "AppId", "Appkey" };
+    string[] iniKeys = new string[] { "Url", "merchantCode", "terminalCode", "AppId", "Appkey" };
     [DllImport("C:\\gmc\\posinf.dll", EntryPoint = "bankall", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
     public static extern int bankall(System.Text.StringBuilder inputData, System.Text.StringBuilder outputData);
 
@@ -817,7 +817,7 @@ namespace talmenex.Km_UnionPayAll
 
         if (Url == "" || merchantCode == "" || terminalCode == "" || AppId == "" || Appkey == "")
         {
-          Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+          Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
           unionmsgNostrr.ShowDialog();
           if (unionmsgNostrr.ReTurn != "")
           {
@@ -974,7 +974,7 @@ namespace talmenex.Km_UnionPayAll
       Appkey = Ini.ReadString("UNIONPAY", "Appkey", "");
       if (Url == "" || merchantCode == "" || terminalCode == "" || AppId == "" || Appkey == "")
       {
-        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
         unionmsgNostrr.ShowDialog();
         if (unionmsgNostrr.ReTurn != "")
         {
@@ -1066,7 +1066,7 @@ namespace talmenex.Km_UnionPayAll
       Appkey = Ini.ReadString("UNIONPAY", "Appkey", "");
       if (Url == "" || merchantCode == "" || terminalCode == "" || AppId == "" || Appkey == "")
       {
-        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
         unionmsgNostrr.ShowDialog();
         if (unionmsgNostrr.ReTurn != "")
         {
@@ -1190,7 +1190,7 @@ namespace talmenex.Km_UnionPayAll
       Appkey = Ini.ReadString("UNIONPAY", "Appkey", "");
       if (Url == "" || merchantCode == "" || terminalCode == "" || AppId == "" || Appkey == "")
       {
-        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+        Km_UnionPayMsgInfo unionmsgNostrr = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
         unionmsgNostrr.ShowDialog();
         if (unionmsgNostrr.ReTurn != "")
         {

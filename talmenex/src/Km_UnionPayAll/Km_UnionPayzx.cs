@@ -22,8 +22,8 @@ namespace talmenex.Km_UnionPayAll
         public static string IniFileStr = Environment.CurrentDirectory + "\\kmjxc.ini";
         private  Km_IniFile Ini = new Km_IniFile(IniFileStr);
         private Km_UnionPayParm _auo_param;
-        string[] str1 = { "请求地址", "商户号", "私钥" };
-        string[] str2 = { "url", "mch_id", "PRIVATE_KEY" };
+        string[] iniLabels = { "请求地址", "商户号", "私钥" };
+        string[] iniKeys = { "url", "mch_id", "PRIVATE_KEY" };
 
         string privateKeyPath = @"C:/023200010000001.pfx";
         string privatePwdFile = @"C:/023200010000001.pwd";
@@ -57,7 +57,7 @@ namespace talmenex.Km_UnionPayAll
 
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 settingForm.ShowDialog();
                 if (settingForm.ReTurn != "")
                 {
@@ -329,7 +329,7 @@ namespace talmenex.Km_UnionPayAll
 
             if (mch_id == "" || PRIVATE_KEY == "")
             {
-                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, str1, str2, "");
+                Km_UnionPayMsgInfo settingForm = new Km_UnionPayMsgInfo(_auo_param, IniFileStr, iniLabels, iniKeys, "");
                 settingForm.ShowDialog();
                 if (settingForm.ReTurn != "")
                 {
