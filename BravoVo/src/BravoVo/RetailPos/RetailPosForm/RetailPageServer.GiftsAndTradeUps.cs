@@ -33,12 +33,12 @@ namespace BravoVo.RetailPos.RetailPosForm
             // filter.
             foreach (System.Data.DataRow dr in dtClsFullGift.Rows)
             {
-                string str = dr["Id"].ToString();
+                string promotionId = dr["Id"].ToString();
                 var WayStrList = dr["PromotionWayStr"].ToString().Split(',');
-                double num = 1;
-                double num1 = BaseUtil.VarToFloat(dr["ShresholdAmt"]);  
+                double rounds = 1;
+                double thresholdAmt = BaseUtil.VarToFloat(dr["ShresholdAmt"]);  
                 string strPromotionAmtFlag = BaseUtil.VarToStr(dr["PromotionAmtFlag"]);
-                // Any value other than "1" leaves num at 1, giving one round of gifts no matter
+                // Any value other than "1" leaves rounds at 1, giving one round of gifts no matter
                 // how far the spend passes the threshold.
                 string strMultiplicateFlag = BaseUtil.VarToStr(dr["MultiplicateFlag"]);//0=不循环
                 // Lines already marked as gifts (G), or with status D or L, never count toward the
@@ -66,8 +66,8 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
                 // Threshold test uses the line totals rounded to three decimals, so floating noise
                 // on many lines cannot push a basket just under the threshold.
-                double num2 = BaseUtil.VarToFloat(li0.Sum((ItemSellDetailEntry a) => a.ItemPriceSum), 3);
-                if (num2 >= num1)
+                double spendAmt = BaseUtil.VarToFloat(li0.Sum((ItemSellDetailEntry a) => a.ItemPriceSum), 3);
+                if (spendAmt >= thresholdAmt)
                 {
                     // Lines are claimed before the cashier decides, so a cancelled pick dialog
                     // still keeps these lines from later promotion rows in this run.
@@ -76,9 +76,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                     {
                         // Multiplied gifts scale with whole multiples of the threshold only: spend
                         // 250 against a threshold of 100 gives 2 rounds, not 2.5.
-                        num = Math.Floor(num2 / num1);
+                        rounds = Math.Floor(spendAmt / thresholdAmt);
                     }
-                    System.Data.DataTable dt = ValidatePGItemStock(dr["Id"].ToString(), num);
+                    System.Data.DataTable dt = ValidatePGItemStock(dr["Id"].ToString(), rounds);
                     if (dt.Rows.Count > 0)
                     {
                         System.Data.DataTable PGNewdata = GetPGNewData(dt);
@@ -88,22 +88,22 @@ namespace BravoVo.RetailPos.RetailPosForm
                             if (showPGPick.ShowDialog() == DialogResult.OK)
                             {
                                 List<PosReturnTable> positemlist = showPGPick.PositemList;
-                                ItemBLL item2 = new ItemBLL();
+                                ItemBLL itemBll = new ItemBLL();
 
-                                foreach (PosReturnTable item3 in positemlist)
+                                foreach (PosReturnTable picked in positemlist)
                                 {
-                                    JalnoVo.Item item4 = item2.SelectItem(User.posBranchId, item3.Id, "", ContainChildItem: true).First();
-                                    if (item3.IsItemBarcodeUnit)
+                                    JalnoVo.Item giftItem = itemBll.SelectItem(User.posBranchId, picked.Id, "", ContainChildItem: true).First();
+                                    if (picked.IsItemBarcodeUnit)
                                     {
-                                        item2.ItemPackage(ref item4, item3.Barcode, User.posBranchId);
+                                        itemBll.ItemPackage(ref giftItem, picked.Barcode, User.posBranchId);
                                     }
-                                    item4.ItemQty = item3.ItemQty;
+                                    giftItem.ItemQty = picked.ItemQty;
                                     // Gift lines are added at a zero sell price and marked G,
                                     // which keeps them out of every later threshold sum here.
-                                    item4.ItemSellprice = 0.0;
-                                    item4.promotionsheet = str;
-                                    item4.AllPromotionSheet = str;
-                                    leftList1.AddItem(item4, "销售", true).ItemPriceStatus=ItemElePriceStatus.G;
+                                    giftItem.ItemSellprice = 0.0;
+                                    giftItem.promotionsheet = promotionId;
+                                    giftItem.AllPromotionSheet = promotionId;
+                                    leftList1.AddItem(giftItem, "销售", true).ItemPriceStatus=ItemElePriceStatus.G;
                                 }
                                 // Totals are recomputed once after all chosen gifts are added
                                 // rather than per item.
@@ -141,13 +141,13 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
             }
             List<ItemSellDetailEntry> SumItemList = new List<ItemSellDetailEntry>();
-            double num1 = 0.0;
-            double num2 = 0.0;
+            double thresholdAmt = 0.0;
+            double spendAmt = 0.0;
             IList<double> conuntlist = new List<double>();
 
             foreach (string s in promotionsheetlist)
             {
-                num2 = 0.0;
+                spendAmt = 0.0;
                 List<ItemSellDetailEntry> parserlist = new List<ItemSellDetailEntry>();
                 // Single quotes are doubled so an Id containing a quote still forms a valid
                 // DataTable filter expression.
@@ -168,7 +168,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                         // Threshold, multiply flag and amount flag are read per row but the last
                         // matched row wins, so rows of one promotion are expected to carry the
                         // same values.
-                        num1 = BaseUtil.VarToFloat(dr["ShresholdAmt"]);
+                        thresholdAmt = BaseUtil.VarToFloat(dr["ShresholdAmt"]);
                         mayicheng = BaseUtil.VarToStr(dr["MultiplicateFlag"]);//0表示不循环
                         pFlag = BaseUtil.VarToStr(dr["PromotionAmtFlag"]);
                         List<ItemSellDetailEntry> li0 = (from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls
@@ -179,7 +179,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                                          && a.ItemPriceStatus != ItemElePriceStatus.G)
                                                          && (pFlag == "1" || a.ItemPriceStatus == ItemElePriceStatus.A)
                                                          select a).ToList();
-                        num2 += BaseUtil.VarToFloat(li0.Sum((ItemSellDetailEntry a) => a.ItemPriceSum), 3);
+                        spendAmt += BaseUtil.VarToFloat(li0.Sum((ItemSellDetailEntry a) => a.ItemPriceSum), 3);
                         // Only items actually present with positive quantity count as a matched
                         // row.
                         if (BaseUtil.VarToFloat(li0.Sum((ItemSellDetailEntry a) => a.ItemQuantity), 3) > 0.0)
@@ -191,27 +191,27 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
                 // Every row of the promotion must have matched, and a zero spend never qualifies
                 // even when the threshold is zero.
-                if (conuntlist.Count == dtItemGiftpromotion.Count() && num2 >= num1 && num2 > 0)
+                if (conuntlist.Count == dtItemGiftpromotion.Count() && spendAmt >= thresholdAmt && spendAmt > 0)
                 {
                     SumItemList.AddRange(parserlist);
-                    double num = 1.0;
+                    double rounds = 1.0;
                     // The threshold is checked for zero before dividing so a zero threshold keeps
                     // a single round instead of an infinite count.
-                    if (mayicheng == "1" && num1 > 0.0)
+                    if (mayicheng == "1" && thresholdAmt > 0.0)
                     {
-                        double num22 = Math.Floor(num2 / num1);
-                        num = num22;
+                        double num22 = Math.Floor(spendAmt / thresholdAmt);
+                        rounds = num22;
                     }
                     // Keys are distinct here because the Id list above has no duplicates.
-                    dictionary.Add(s, num);
+                    dictionary.Add(s, rounds);
                 }
                 // The match counter is shared across promotions and must be cleared each round, or
                 // later promotions would never reach an exact match count.
                 conuntlist.Clear();
             }
-            foreach (string item2 in dictionary.Keys)
+            foreach (string promotionId in dictionary.Keys)
             {
-                System.Data.DataTable dt = ValidatePGItemStock(item2, dictionary[item2]);
+                System.Data.DataTable dt = ValidatePGItemStock(promotionId, dictionary[promotionId]);
                 if (dt.Rows.Count > 0)
                 {
                     System.Data.DataTable PGNewdata = GetPGNewData(dt);
@@ -221,19 +221,19 @@ namespace BravoVo.RetailPos.RetailPosForm
                         if (showPGPick.ShowDialog() == DialogResult.OK)
                         {
                             List<PosReturnTable> positemlist = showPGPick.PositemList;
-                            ItemBLL item3 = new ItemBLL();
-                            foreach (PosReturnTable item4 in positemlist)
+                            ItemBLL itemBll = new ItemBLL();
+                            foreach (PosReturnTable picked in positemlist)
                             {
-                                JalnoVo.Item item5 = item3.SelectItem(User.posBranchId, item4.Id, "", ContainChildItem: true).First();
-                                if (item4.IsItemBarcodeUnit)
+                                JalnoVo.Item giftItem = itemBll.SelectItem(User.posBranchId, picked.Id, "", ContainChildItem: true).First();
+                                if (picked.IsItemBarcodeUnit)
                                 {
-                                    item3.ItemPackage(ref item5, item4.Barcode, User.posBranchId);
+                                    itemBll.ItemPackage(ref giftItem, picked.Barcode, User.posBranchId);
                                 }
-                                item5.ItemQty = item4.ItemQty;
-                                item5.ItemSellprice = 0.0;
-                                item5.promotionsheet = item2;
-                                item5.AllPromotionSheet = item2;
-                                leftList1.AddItem(item5, TempRetail.Sellwaystr, true).ItemPriceStatus=ItemElePriceStatus.G;
+                                giftItem.ItemQty = picked.ItemQty;
+                                giftItem.ItemSellprice = 0.0;
+                                giftItem.promotionsheet = promotionId;
+                                giftItem.AllPromotionSheet = promotionId;
+                                leftList1.AddItem(giftItem, TempRetail.Sellwaystr, true).ItemPriceStatus=ItemElePriceStatus.G;
                             }
                         }
                     }
@@ -335,14 +335,14 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
             }
             IList<double> counlist = new List<double>();
-            foreach (string text in promotionsheetlist)
+            foreach (string promotionId in promotionsheetlist)
             {
-                System.Data.DataRow[] dtItemGiftpromotion = dtItemGift.Select(" Id='" + text.Replace("'", "''") + "' ");
+                System.Data.DataRow[] dtItemGiftpromotion = dtItemGift.Select(" Id='" + promotionId.Replace("'", "''") + "' ");
                 System.Data.DataRow[] array = dtItemGiftpromotion;
                 foreach (System.Data.DataRow row in array)
                 {
-                    double num1 = BaseUtil.VarToFloat(row["ThresholdQty"]);
-                    double num = BaseUtil.VarToFloat((from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls
+                    double thresholdQty = BaseUtil.VarToFloat(row["ThresholdQty"]);
+                    double boughtQty = BaseUtil.VarToFloat((from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls
                                                       where a.ItemId == row["ItemId"].ToString()
                                                              && a.ItemBarcode == row["Barcode"].ToString()
                                                             && (a.ItemPriceStatus != ItemElePriceStatus.D
@@ -350,24 +350,24 @@ namespace BravoVo.RetailPos.RetailPosForm
                                                              && a.ItemPriceStatus != ItemElePriceStatus.G
                                                              && a.ItemPriceStatus != ItemElePriceStatus.H)
                                                       select a).Sum(a => a.ItemQuantity), 3);
-                    if (num >= num1)
+                    if (boughtQty >= thresholdQty)
                     {
                         // For example, rows needing 2 and 3 with 5 and 7 in the basket give 2 and
                         // 2, so 2 rounds; a zero threshold gives an infinite multiple.
-                        counlist.Add(Math.Floor(num / num1));
+                        counlist.Add(Math.Floor(boughtQty / thresholdQty));
                     }
                 }
                 if (counlist.Count() == dtItemGiftpromotion.Count())
                 {
                     // Rows below threshold add nothing, so a shorter list means some item fell
                     // short and the promotion is skipped.
-                    dictionary.Add(text, counlist.Min());
+                    dictionary.Add(promotionId, counlist.Min());
                 }
                 counlist.Clear();
             }
-            foreach (string displaySubKey in dictionary.Keys)
+            foreach (string promotionId in dictionary.Keys)
             {
-                System.Data.DataTable dt = ValidatePGItemStock(displaySubKey, dictionary[displaySubKey]);
+                System.Data.DataTable dt = ValidatePGItemStock(promotionId, dictionary[promotionId]);
                 if (dt.Rows.Count <= 0)
                 {
                     continue;
@@ -375,32 +375,32 @@ namespace BravoVo.RetailPos.RetailPosForm
                 // Trade-up dialogs take the validated table directly, without the stock filtering
                 // used for gifts.
                 ShowPGPick showPGPick = new ShowPGPick(dt);
-                showPGPick.PromotionNo = displaySubKey;
+                showPGPick.PromotionNo = promotionId;
                 showPGPick.IsExchange = true;
                 if (showPGPick.ShowDialog() == DialogResult.OK)
                 {
                     List<PosReturnTable> positemlist = showPGPick.PositemList;
-                    ItemBLL item = new ItemBLL();
-                    foreach (PosReturnTable item2 in positemlist)
+                    ItemBLL itemBll = new ItemBLL();
+                    foreach (PosReturnTable picked in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
-                        if (item2.IsItemBarcodeUnit)
+                        JalnoVo.Item tradeItem = itemBll.SelectItem(User.posBranchId, picked.Id, "", ContainChildItem: true).First();
+                        if (picked.IsItemBarcodeUnit)
                         {
-                            item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
+                            itemBll.ItemPackage(ref tradeItem, picked.Barcode, User.posBranchId);
                         }
-                        item3.promotionsheet = item2.ItemPromotionId;
-                        item3.AllPromotionSheet = item2.ItemPromotionId;
+                        tradeItem.promotionsheet = picked.ItemPromotionId;
+                        tradeItem.AllPromotionSheet = picked.ItemPromotionId;
                         // Quantity, price and total are set after AddItem so they replace whatever
                         // the add computed; the total is recomputed from them by hand.
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(tradeItem, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
-                        itemSellDetailEntry.ItemQuantity = item2.ItemQty;
-                        itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;
+                        itemSellDetailEntry.ItemQuantity = picked.ItemQty;
+                        itemSellDetailEntry.ItemSellprice = picked.PromotionPrice;
                         itemSellDetailEntry.ItemPriceSum = itemSellDetailEntry.ItemQuantity * itemSellDetailEntry.ItemSellprice;
                         itemSellDetailEntry.PromotionFlag = "1";
                         // The promotion Id is kept on each line so later steps can tell which
                         // trade-up it came from.
-                        itemSellDetailEntry.PromotionHidden = displaySubKey;
+                        itemSellDetailEntry.PromotionHidden = promotionId;
                     }
                     leftList1.SumItemListAmt();
                 }
@@ -417,7 +417,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             Dictionary<string, double> dictionary = new Dictionary<string, double>();
             foreach (System.Data.DataRow dr in dtItemGift.Rows)
             {
-                string str = dr["Id"].ToString();
+                string promotionId = dr["Id"].ToString();
                 string WayStrList =dr["PromotionWayStr"].ToString();
                 if (BaseUtil.VarToFloat((from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls
                                          where a.ItemPriceStatus != ItemElePriceStatus.G
@@ -429,39 +429,39 @@ namespace BravoVo.RetailPos.RetailPosForm
                 {
                     // Assumes promotion Ids are unique in this result; a repeated Id would make
                     // Add throw.
-                    dictionary.Add(str, 1.0);
+                    dictionary.Add(promotionId, 1.0);
                 }
             }
-            foreach (string displaySubKey in dictionary.Keys)
+            foreach (string promotionId in dictionary.Keys)
             {
-                System.Data.DataTable dt = ValidatePGItemStock(displaySubKey, dictionary[displaySubKey]);
+                System.Data.DataTable dt = ValidatePGItemStock(promotionId, dictionary[promotionId]);
                 if (dt.Rows.Count <= 0)
                 {
                     continue;
                 }
                 ShowPGPick showPGPick = new ShowPGPick(dt);
-                showPGPick.PromotionNo = displaySubKey;
+                showPGPick.PromotionNo = promotionId;
                 showPGPick.IsExchange = true;
                 if (showPGPick.ShowDialog() == DialogResult.OK)
                 {
                     List<PosReturnTable> positemlist = showPGPick.PositemList;
-                    ItemBLL item = new ItemBLL();
-                    foreach (PosReturnTable item2 in positemlist)
+                    ItemBLL itemBll = new ItemBLL();
+                    foreach (PosReturnTable picked in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
-                        if (item2.IsItemBarcodeUnit)
+                        JalnoVo.Item tradeItem = itemBll.SelectItem(User.posBranchId, picked.Id, "", ContainChildItem: true).First();
+                        if (picked.IsItemBarcodeUnit)
                         {
-                            item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
+                            itemBll.ItemPackage(ref tradeItem, picked.Barcode, User.posBranchId);
                         }
-                        item3.promotionsheet = item2.ItemPromotionId;
-                        item3.AllPromotionSheet = item2.ItemPromotionId;
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
+                        tradeItem.promotionsheet = picked.ItemPromotionId;
+                        tradeItem.AllPromotionSheet = picked.ItemPromotionId;
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(tradeItem, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
-                        itemSellDetailEntry.ItemQuantity = item2.ItemQty;
-                        itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;
+                        itemSellDetailEntry.ItemQuantity = picked.ItemQty;
+                        itemSellDetailEntry.ItemSellprice = picked.PromotionPrice;
                         itemSellDetailEntry.ItemPriceSum = itemSellDetailEntry.ItemQuantity * itemSellDetailEntry.ItemSellprice;
                         itemSellDetailEntry.PromotionFlag = "1";
-                        itemSellDetailEntry.PromotionHidden = displaySubKey;
+                        itemSellDetailEntry.PromotionHidden = promotionId;
                     }
                     leftList1.SumItemListAmt();
                 }
@@ -478,7 +478,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             Dictionary<string, double> dictionary = new Dictionary<string, double>();
             foreach (System.Data.DataRow dr in dtItemGift.Rows)
             {
-                string str = dr["Id"].ToString();
+                string promotionId = dr["Id"].ToString();
                 string[] WayStrList = dr["PromotionWayStr"].ToString().Split(new char[]{','});
                 if (BaseUtil.VarToFloat((from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls
                                          where a.ItemPriceStatus != ItemElePriceStatus.G
@@ -489,39 +489,39 @@ namespace BravoVo.RetailPos.RetailPosForm
                                          select a).Sum(a => a.ItemQuantity), 3) > 0.0)
                 {
                     // One round regardless of quantity bought; a repeated Id would make Add throw.
-                    dictionary.Add(str, 1.0);
+                    dictionary.Add(promotionId, 1.0);
                 }
             }
-            foreach (string displaySubKey in dictionary.Keys)
+            foreach (string promotionId in dictionary.Keys)
             {
-                System.Data.DataTable dt = ValidatePGItemStock(displaySubKey, dictionary[displaySubKey]);
+                System.Data.DataTable dt = ValidatePGItemStock(promotionId, dictionary[promotionId]);
                 if (dt.Rows.Count <= 0)
                 {
                     continue;
                 }
                 ShowPGPick showPGPick = new ShowPGPick(dt);
-                showPGPick.PromotionNo = displaySubKey;
+                showPGPick.PromotionNo = promotionId;
                 showPGPick.IsExchange = true;
                 if (showPGPick.ShowDialog() == DialogResult.OK)
                 {
                     List<PosReturnTable> positemlist = showPGPick.PositemList;
-                    ItemBLL item = new ItemBLL();
-                    foreach (PosReturnTable item2 in positemlist)
+                    ItemBLL itemBll = new ItemBLL();
+                    foreach (PosReturnTable picked in positemlist)
                     {
-                        JalnoVo.Item item3 = item.SelectItem(User.posBranchId, item2.Id, "", ContainChildItem: true).First();
-                        if (item2.IsItemBarcodeUnit)
+                        JalnoVo.Item tradeItem = itemBll.SelectItem(User.posBranchId, picked.Id, "", ContainChildItem: true).First();
+                        if (picked.IsItemBarcodeUnit)
                         {
-                            item.ItemPackage(ref item3, item2.Barcode, User.posBranchId);
+                            itemBll.ItemPackage(ref tradeItem, picked.Barcode, User.posBranchId);
                         }
-                        item3.promotionsheet = item2.ItemPromotionId;
-                        item3.AllPromotionSheet = item2.ItemPromotionId;
-                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(item3, "销售", true);
+                        tradeItem.promotionsheet = picked.ItemPromotionId;
+                        tradeItem.AllPromotionSheet = picked.ItemPromotionId;
+                        ItemSellDetailEntry itemSellDetailEntry = leftList1.AddItem(tradeItem, "销售", true);
                         itemSellDetailEntry.ItemPriceStatus = ItemElePriceStatus.H;
-                        itemSellDetailEntry.ItemQuantity = item2.ItemQty;
-                        itemSellDetailEntry.ItemSellprice = item2.PromotionPrice;
+                        itemSellDetailEntry.ItemQuantity = picked.ItemQty;
+                        itemSellDetailEntry.ItemSellprice = picked.PromotionPrice;
                         itemSellDetailEntry.ItemPriceSum = itemSellDetailEntry.ItemQuantity * itemSellDetailEntry.ItemSellprice;
                         itemSellDetailEntry.PromotionFlag = "1";
-                        itemSellDetailEntry.PromotionHidden = displaySubKey;
+                        itemSellDetailEntry.PromotionHidden = promotionId;
                     }
                     leftList1.SumItemListAmt();
                 }
