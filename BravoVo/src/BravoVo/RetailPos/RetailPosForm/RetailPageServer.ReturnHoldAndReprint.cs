@@ -133,47 +133,47 @@ namespace BravoVo.RetailPos.RetailPosForm
                                 failItemInfo += "商品：" + itemId.Trim() + " 为隐藏商品，无法退货；";
                                 continue;
                             }
-                            Item item1 = itemList.First();
+                            Item returnItem = itemList.First();
                             // A unit factor above 1 means the line was sold in a packaged unit.
                             // The barcode-unit price and name replace the base item's values.
                             if (_unitFactor > 1)
                             {
                                 ItemBarcodeUnit ibu = itemBLL.SelectItemBarcodeUnit(barcode, User.posBranchId);
-                                item1.BarCode = barcode;
-                                item1.UnitFactor = _unitFactor;
+                                returnItem.BarCode = barcode;
+                                returnItem.UnitFactor = _unitFactor;
                                 if (ibu != null)
                                 {
-                                    item1.UnitId = ibu.UnitId;
-                                    item1.UnitName = ibu.UnitName;
-                                    item1.RetailPrice = ibu.RetailPrice;
-                                    item1.BranchPrice = ibu.BranchPrice;
+                                    returnItem.UnitId = ibu.UnitId;
+                                    returnItem.UnitName = ibu.UnitName;
+                                    returnItem.RetailPrice = ibu.RetailPrice;
+                                    returnItem.BranchPrice = ibu.BranchPrice;
                                     if (string.IsNullOrEmpty(ibu.BarCodeName))
                                     {
                                         // Without a barcode name, the unit name is appended, for
                                         // example "Cola(Box)".
-                                        item1.ItemName = string.Format("{0}({1})", item1.ItemName, ibu.UnitName);
+                                        returnItem.ItemName = string.Format("{0}({1})", returnItem.ItemName, ibu.UnitName);
                                     }
                                     else
                                     {
-                                        item1.ItemName = ibu.BarCodeName;
+                                        returnItem.ItemName = ibu.BarCodeName;
                                     }
-                                    item1.IsItemBarcodeUnit = true;
+                                    returnItem.IsItemBarcodeUnit = true;
                                 }
                             }
                             //计算折扣后金额
-                            item1.ItemSellprice = BaseUtil.VarToFloat(itemDrs.First()["ActualPrice"].ToString());
+                            returnItem.ItemSellprice = BaseUtil.VarToFloat(itemDrs.First()["ActualPrice"].ToString());
                             // Quantity, subtotal and integral are forced negative whatever sign
                             // the stored receipt has, so a return line always reduces totals.
-                            item1.ItemQty = -Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["ActualQty"].ToString()));
+                            returnItem.ItemQty = -Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["ActualQty"].ToString()));
 
                             // SubAmt is copied only when the column exists. Otherwise it keeps
                             // whatever AddItem derives.
                             if (itemDrs.First().Table.Columns.Contains("SubAmt"))
                             {
-                                item1.SubAmt = -1 * Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["SubAmt"]));
+                                returnItem.SubAmt = -1 * Math.Abs(BaseUtil.VarToFloat(itemDrs.First()["SubAmt"]));
                             }
-                            item1.ReturnByPrimary = true;//按单退货标识
-                            ItemSellDetailEntry entry = leftList1.AddItem(item1, TempRetail.Sellwaystr, true);
+                            returnItem.ReturnByPrimary = true;//按单退货标识
+                            ItemSellDetailEntry entry = leftList1.AddItem(returnItem, TempRetail.Sellwaystr, true);
                             // ParentId links the new line back to the original flow id. This is
                             // what ties the return to the receipt line.
                             entry.ParentId = flowId;
@@ -209,7 +209,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                                 }
                             }
 
-                            itemInfo += "商品：" + item1.Id + "数量：" + item1.ItemQty.ToString("f4") + "价格：" + item1.ItemSellprice.ToString("f2") + "；";
+                            itemInfo += "商品：" + returnItem.Id + "数量：" + returnItem.ItemQty.ToString("f4") + "价格：" + returnItem.ItemSellprice.ToString("f2") + "；";
                         }
                         if (!string.IsNullOrEmpty(failItemInfo))
                         {
@@ -494,99 +494,99 @@ namespace BravoVo.RetailPos.RetailPosForm
             RetailBLL rbll = new RetailBLL();
             Retail retail = new Retail();
             VipBLL vipBLL = new VipBLL();
-            var item = new RetailClient().GetRetailEntityById(id);
-            if (item != null)
+            var serverRetail = new RetailClient().GetRetailEntityById(id);
+            if (serverRetail != null)
             {
-                retail.Id = item.Id;
-                retail.Type = item.Type;
-                retail.BranchId = item.BranchId;
-                retail.SellWay = item.SellWay;
-                retail.VoucherId = item.VoucherId;
-                retail.Amount = item.Amount;
-                retail.SheetIntegralAmt = item.SheetIntegralAmt;
-                retail.EarnedReward = item.EarnedReward;
-                retail.CrmReceiptNo = item.CrmReceiptNo;
-                retail.TicketChangedFlag = item.TicketChangedFlag;
-                retail.ShiftId = item.ShiftId;
-                retail.BusinessDate = item.BusinessDate;
-                retail.VipId = item.VipId;
-                retail.PosId = item.PosId;
-                retail.OperId = item.OperId;
-                retail.OperDate = item.OperDate;
-                retail.OperBranchId = item.OperBranchId;
-                retail.Memo = item.Memo;
-                retail.TransFlag = item.TransFlag;
+                retail.Id = serverRetail.Id;
+                retail.Type = serverRetail.Type;
+                retail.BranchId = serverRetail.BranchId;
+                retail.SellWay = serverRetail.SellWay;
+                retail.VoucherId = serverRetail.VoucherId;
+                retail.Amount = serverRetail.Amount;
+                retail.SheetIntegralAmt = serverRetail.SheetIntegralAmt;
+                retail.EarnedReward = serverRetail.EarnedReward;
+                retail.CrmReceiptNo = serverRetail.CrmReceiptNo;
+                retail.TicketChangedFlag = serverRetail.TicketChangedFlag;
+                retail.ShiftId = serverRetail.ShiftId;
+                retail.BusinessDate = serverRetail.BusinessDate;
+                retail.VipId = serverRetail.VipId;
+                retail.PosId = serverRetail.PosId;
+                retail.OperId = serverRetail.OperId;
+                retail.OperDate = serverRetail.OperDate;
+                retail.OperBranchId = serverRetail.OperBranchId;
+                retail.Memo = serverRetail.Memo;
+                retail.TransFlag = serverRetail.TransFlag;
                 // A null IntegralFlow becomes 0, and the same value is used as the printed
                 // integral.
-                retail.IntegralFlow = item.IntegralFlow ?? 0;
+                retail.IntegralFlow = serverRetail.IntegralFlow ?? 0;
                 retail.printIntegral = retail.IntegralFlow;
-                retail.UniquenessStr = item.UniquenessStr;
-                retail.DutyTime = item.DutyTime;
+                retail.UniquenessStr = serverRetail.UniquenessStr;
+                retail.DutyTime = serverRetail.DutyTime;
                 retail.RetailEntryList = new List<RetailEntry>();
-                if (item.Details != null && item.Details.Count > 0)
+                if (serverRetail.Details != null && serverRetail.Details.Count > 0)
                 {
-                    foreach (var item1 in item.Details)
+                    foreach (var detail in serverRetail.Details)
                     {
                         RetailEntry entry = new RetailEntry();
-                        entry.ActualPrice = item1.ActualPrice;
-                        entry.ActualQty = item1.ActualQty;
-                        entry.PrintActualQty = BaseUtil.VarToStr(item1.PrintActualQty);
-                        entry.AssistantId = item1.AssistantId;
-                        entry.CommissionAmt = BaseUtil.VarToFloat(item1.CommissionAmt);
-                        entry.FlowId = BaseUtil.VarToFloat(item1.FlowId);
-                        entry.ItemId = item1.ItemId;
-                        entry.Memo = item1.Memo;
-                        entry.OriginalPrice = item1.OriginalPrice;
-                        entry.PromotionFlag = item1.PromotionFlag;
-                        entry.PromotionSheet = item1.PromotionSheet;
-                        entry.Sequence = item1.Sequence;
-                        entry.SheetId = item1.SheetId;
-                        entry.SubAmt = item1.SubAmt;
-                        entry.TaxRate = BaseUtil.VarToFloat(item1.TaxRate);
-                        entry.ItemName = item1.ItemName;
-                        entry.BarCode = item1.Barcode;
-                        entry.SubName = item1.SubName;
-                        entry.ItemSize = item1.ItemSize;
-                        entry.UnitName = item1.UnitName;
-                        entry.PickUpType = item1.PickUpType;
+                        entry.ActualPrice = detail.ActualPrice;
+                        entry.ActualQty = detail.ActualQty;
+                        entry.PrintActualQty = BaseUtil.VarToStr(detail.PrintActualQty);
+                        entry.AssistantId = detail.AssistantId;
+                        entry.CommissionAmt = BaseUtil.VarToFloat(detail.CommissionAmt);
+                        entry.FlowId = BaseUtil.VarToFloat(detail.FlowId);
+                        entry.ItemId = detail.ItemId;
+                        entry.Memo = detail.Memo;
+                        entry.OriginalPrice = detail.OriginalPrice;
+                        entry.PromotionFlag = detail.PromotionFlag;
+                        entry.PromotionSheet = detail.PromotionSheet;
+                        entry.Sequence = detail.Sequence;
+                        entry.SheetId = detail.SheetId;
+                        entry.SubAmt = detail.SubAmt;
+                        entry.TaxRate = BaseUtil.VarToFloat(detail.TaxRate);
+                        entry.ItemName = detail.ItemName;
+                        entry.BarCode = detail.Barcode;
+                        entry.SubName = detail.SubName;
+                        entry.ItemSize = detail.ItemSize;
+                        entry.UnitName = detail.UnitName;
+                        entry.PickUpType = detail.PickUpType;
                         retail.RetailEntryList.Add(entry);
                     }
                 }
                 retail.RetailPayList = new List<RetailPay>();
-                if (item.RetailPayDetails != null && item.RetailPayDetails.Count > 0)
+                if (serverRetail.RetailPayDetails != null && serverRetail.RetailPayDetails.Count > 0)
                 {
-                    foreach (var item1 in item.RetailPayDetails)
+                    foreach (var payDetail in serverRetail.RetailPayDetails)
                     {
                         RetailPay pay = new RetailPay();
-                        pay.CardId = item1.CardId;
-                        pay.CoinId = item1.CoinId;
-                        pay.ExchangeRate = BaseUtil.VarToFloat(item1.ExchangeRate);
-                        pay.FlowId = BaseUtil.VarToFloat(item1.FlowId);
-                        pay.PayAmt = BaseUtil.VarToFloat(item1.PayAmt);
-                        pay.PayWay = item1.PayWay;
-                        pay.SellWay = item1.SellWay;
-                        pay.Sequence = BaseUtil.VarToInt(item1.Sequence);
-                        pay.SheetId = item1.SheetId;
-                        pay.PayPresentAmt = item1.PayPresentAmt;
-                        pay.ReturnPresentAmt = item1.ReturnPresentAmt;
-                        pay.PayWayName = item1.PayWayName;
+                        pay.CardId = payDetail.CardId;
+                        pay.CoinId = payDetail.CoinId;
+                        pay.ExchangeRate = BaseUtil.VarToFloat(payDetail.ExchangeRate);
+                        pay.FlowId = BaseUtil.VarToFloat(payDetail.FlowId);
+                        pay.PayAmt = BaseUtil.VarToFloat(payDetail.PayAmt);
+                        pay.PayWay = payDetail.PayWay;
+                        pay.SellWay = payDetail.SellWay;
+                        pay.Sequence = BaseUtil.VarToInt(payDetail.Sequence);
+                        pay.SheetId = payDetail.SheetId;
+                        pay.PayPresentAmt = payDetail.PayPresentAmt;
+                        pay.ReturnPresentAmt = payDetail.ReturnPresentAmt;
+                        pay.PayWayName = payDetail.PayWayName;
                         retail.RetailPayList.Add(pay);
                     }
                 }
                 retail.RetailCustomer = new RetailCustomer();
-                if (item.RetailCustomer != null)
+                if (serverRetail.RetailCustomer != null)
                 {
-                    retail.RetailCustomer.ConAddr = item.RetailCustomer.ConAddr;
-                    retail.RetailCustomer.ConMemo = item.RetailCustomer.ConMemo;
-                    retail.RetailCustomer.ConMobile = item.RetailCustomer.ConMobile;
-                    retail.RetailCustomer.Consignee = item.RetailCustomer.Consignee;
-                    retail.RetailCustomer.Id = item.RetailCustomer.Id;
-                    retail.RetailCustomer.SendDate = item.RetailCustomer.SendDate;
-                    retail.RetailCustomer.SheetId = item.RetailCustomer.SheetId;
-                    retail.RetailCustomer.TakeDate = item.RetailCustomer.TakeDate;
-                    retail.RetailCustomer.TakeMemo = item.RetailCustomer.TakeMemo;
-                    retail.RetailCustomer.Taker = item.RetailCustomer.Taker;
-                    retail.RetailCustomer.TakerMobile = item.RetailCustomer.TakerMobile;
+                    retail.RetailCustomer.ConAddr = serverRetail.RetailCustomer.ConAddr;
+                    retail.RetailCustomer.ConMemo = serverRetail.RetailCustomer.ConMemo;
+                    retail.RetailCustomer.ConMobile = serverRetail.RetailCustomer.ConMobile;
+                    retail.RetailCustomer.Consignee = serverRetail.RetailCustomer.Consignee;
+                    retail.RetailCustomer.Id = serverRetail.RetailCustomer.Id;
+                    retail.RetailCustomer.SendDate = serverRetail.RetailCustomer.SendDate;
+                    retail.RetailCustomer.SheetId = serverRetail.RetailCustomer.SheetId;
+                    retail.RetailCustomer.TakeDate = serverRetail.RetailCustomer.TakeDate;
+                    retail.RetailCustomer.TakeMemo = serverRetail.RetailCustomer.TakeMemo;
+                    retail.RetailCustomer.Taker = serverRetail.RetailCustomer.Taker;
+                    retail.RetailCustomer.TakerMobile = serverRetail.RetailCustomer.TakerMobile;
                 }
                 // The VIP defaults to empty strings and zeros, so print templates never meet a
                 // null VIP when the receipt had no member or the lookup failed.
@@ -658,13 +658,13 @@ namespace BravoVo.RetailPos.RetailPosForm
             // Layout strings are expected as "a,top,c,d,height,\"text\");". Splitting on ,\" gives
             // the numeric fields in element 0 and the quoted text in element 1. With no ,\" in the
             // input, element 1 is missing and the index throws.
-            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
             // Replacing element 1 with itself plus new text just yields Substring + "\");", so the
             // result never depends on the old text.
-            string te = array1[1].Replace(array1[1], Substring + "\");");
+            string te = parts[1].Replace(parts[1], Substring + "\");");
             // SourceStr.Replace swaps every occurrence of the old text in the whole string, not
             // only the quoted part, so any repeated text is rewritten too.
-            return SourceStr.Replace(array1[1], te);
+            return SourceStr.Replace(parts[1], te);
         }
 
         /// <summary>
@@ -675,14 +675,14 @@ namespace BravoVo.RetailPos.RetailPosForm
         public string ReplaceString(string SourceStr, string Substring, decimal rowTop, int rowIndex)
         {
             string retStr = string.Empty;
-            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
-            string te = array1[1].Replace(array1[1], Substring + "\");");
-            // The numeric part must hold at least five comma-separated fields, or arr1[4] throws.
-            string[] arr1 = array1[0].Split(',');
-            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string te = parts[1].Replace(parts[1], Substring + "\");");
+            // The numeric part must hold at least five comma-separated fields, or fields[4] throws.
+            string[] fields = parts[0].Split(',');
+            int topValue = BaseUtil.VarToInt(fields[1].ToString());
             // The top is written as a decimal, so a fractional rowTop can produce a non-integer
             // top such as 137.5.
-            return arr1[0] + "," + BaseUtil.VarToStr(topValue + (rowTop * rowIndex)) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+            return fields[0] + "," + BaseUtil.VarToStr(topValue + (rowTop * rowIndex)) + "," + fields[2] + "," + fields[3] + "," + fields[4] + ",\"" + te;
         }
 
         /// <summary>
@@ -693,20 +693,20 @@ namespace BravoVo.RetailPos.RetailPosForm
         public string ReplaceFoorterItemStr(string SourceStr, string Substring, decimal MaxDetailItemTopValue)
         {
             string retStr = string.Empty;
-            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
-            string te = array1[1].Replace(array1[1], Substring + "\");");
-            string[] arr1 = array1[0].Split(',');
-            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string te = parts[1].Replace(parts[1], Substring + "\");");
+            string[] fields = parts[0].Split(',');
+            int topValue = BaseUtil.VarToInt(fields[1].ToString());
             string retValue = string.Empty;
             // When the two values are equal, the else branch writes MaxDetailItemTopValue, which
             // gives the same number.
             if (topValue > MaxDetailItemTopValue)
             {
-                retValue = arr1[0] + "," + BaseUtil.VarToStr(topValue) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+                retValue = fields[0] + "," + BaseUtil.VarToStr(topValue) + "," + fields[2] + "," + fields[3] + "," + fields[4] + ",\"" + te;
             }
             else
             {
-                retValue = arr1[0] + "," + BaseUtil.VarToStr(MaxDetailItemTopValue) + "," + arr1[2] + "," + arr1[3] + "," + arr1[4] + ",\"" + te;
+                retValue = fields[0] + "," + BaseUtil.VarToStr(MaxDetailItemTopValue) + "," + fields[2] + "," + fields[3] + "," + fields[4] + ",\"" + te;
             }
             return retValue;
         }
@@ -717,9 +717,9 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// </summary>
         public int GetLocalTopValue(string SourceStr)
         {
-            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
-            string[] arr1 = array1[0].Split(',');
-            int topValue = BaseUtil.VarToInt(arr1[1].ToString());
+            string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] fields = parts[0].Split(',');
+            int topValue = BaseUtil.VarToInt(fields[1].ToString());
             return topValue;
         }
 
@@ -729,9 +729,9 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// </summary>
         public int GetLocalHeight(string SourceStr)
         {
-            string[] array1 = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
-            string[] arr1 = array1[0].Split(',');
-            int local_Height = BaseUtil.VarToInt(arr1[4].ToString());
+            string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] fields = parts[0].Split(',');
+            int local_Height = BaseUtil.VarToInt(fields[4].ToString());
             return local_Height;
         }
     }
