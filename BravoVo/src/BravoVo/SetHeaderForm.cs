@@ -76,9 +76,9 @@ namespace BravoVo
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            int num = (int)msg.Msg;
-            int num2 = 260;
-            if (num == 256 || num == num2)
+            int msgId = (int)msg.Msg;
+            int WM_SYSKEYDOWN = 260;
+            if (msgId == 256 || msgId == WM_SYSKEYDOWN)
             {
                 Keys keys = keyData;
                 if (Keys.Escape == keys)

@@ -89,12 +89,12 @@ namespace BravoVo
                 if (itemList != null && itemList.Count > 0)
                 {
                     ItemBLL itemBLL = new ItemBLL();
-                    foreach (var item in itemList)
+                    foreach (var itemId in itemList)
                     {
-                        List<Item> item2 = itemBLL.SelectItem(User.posBranchId, item, "", true);
-                        if (item2.Count > 0)
+                        List<Item> foundItems = itemBLL.SelectItem(User.posBranchId, itemId, "", true);
+                        if (foundItems.Count > 0)
                         {
-                            this.itemList.Add(item2.First());
+                            this.itemList.Add(foundItems.First());
                         }
                     }
                 }
@@ -121,17 +121,17 @@ namespace BravoVo
                 startIndex = 0;
             }
 
-            int num = startIndex + 12;
-            if (num >= itemCount)
+            int pageEnd = startIndex + 12;
+            if (pageEnd >= itemCount)
             {
-                num = itemCount;
+                pageEnd = itemCount;
             }
 
             // Paging methods check these Enabled flags, so they are what keeps startIndex inside
             // the list.
             btn_up.Enabled = startIndex > 0;
-            btn_down.Enabled = num < itemCount;
-            for (int i = startIndex; i < num; i++)
+            btn_down.Enabled = pageEnd < itemCount;
+            for (int i = startIndex; i < pageEnd; i++)
             {
                 UserControls.Btn.labItemSelect labItemSelect = new UserControls.Btn.labItemSelect();
                 labItemSelect.Click += new EventHandler(ele_Click);
@@ -229,9 +229,9 @@ namespace BravoVo
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            int num = (int)msg.Msg;
-            int num2 = 260;
-            if (num == 256 || num == num2)
+            int msgId = (int)msg.Msg;
+            int WM_SYSKEYDOWN = 260;
+            if (msgId == 256 || msgId == WM_SYSKEYDOWN)
             {
                 Keys keys = keyData;
                 if (keys != Keys.Return)
