@@ -469,29 +469,29 @@ namespace BravoVo.UserControls.RetailPos
                 itemObj.ItemQty = scaleItemEntrys.Sum(a => a.ItemQuantity);
                 List<ItemrecordModel> itemrecordModels0 = new PromotionManage().GetItemPricebyPromotion(User.posBranchId, vipMain, item, isPay, VipPriceFlag);
 
-                foreach (ItemSellDetailEntry item1 in scaleItemEntrys)
+                foreach (ItemSellDetailEntry scaleEntry in scaleItemEntrys)
                 {
                     // A scale price already at or below the minimum retail price is never lowered
                     // further.
-                    if (item1.NoDealRetailPrice <= item.MinRetailPrice)
+                    if (scaleEntry.NoDealRetailPrice <= item.MinRetailPrice)
                     {
                         continue;
                     }
                     // If the member discount would go below the minimum, the line is clamped to
                     // the minimum. Example: 10.00 × 0.8 = 8.00 against a minimum of 9.00 gives
                     // 9.00.
-                    if (item1.NoDealRetailPrice * vipDiscount < item.MinRetailPrice)
+                    if (scaleEntry.NoDealRetailPrice * vipDiscount < item.MinRetailPrice)
                     {
-                        item1.ItemSellprice = item.MinRetailPrice;
-                        item1.ItemPriceSum = item1.ItemSellprice * item1.ItemQuantity;
+                        scaleEntry.ItemSellprice = item.MinRetailPrice;
+                        scaleEntry.ItemPriceSum = scaleEntry.ItemSellprice * scaleEntry.ItemQuantity;
                     }
                     else
                     {
                         // The member rate replaces the price only when the line has no discount
                         // code, or when the member rate is lower than the code's rate.
-                        if (Math.Abs(item1.DiscountValue) == 0 || vipDiscount < item1.DiscountValue && !string.IsNullOrEmpty(item1.DiscountCode))
+                        if (Math.Abs(scaleEntry.DiscountValue) == 0 || vipDiscount < scaleEntry.DiscountValue && !string.IsNullOrEmpty(scaleEntry.DiscountCode))
                         {
-                            item1.ItemSellprice = item1.NoDealRetailPrice * vipDiscount;
+                            scaleEntry.ItemSellprice = scaleEntry.NoDealRetailPrice * vipDiscount;
                         }
                         if (itemrecordModels0.Count > 0)
                         {
@@ -499,19 +499,19 @@ namespace BravoVo.UserControls.RetailPos
                             double tempPrice = temp.ItemPrice;
                             // A member or promotion price from the pricing records wins only when
                             // it is positive and lower than the price reached so far.
-                            if ((temp.IsVipPrice || !string.IsNullOrEmpty(temp.PromotionSheetId)) && tempPrice > 0 && tempPrice < item1.ItemSellprice)
+                            if ((temp.IsVipPrice || !string.IsNullOrEmpty(temp.PromotionSheetId)) && tempPrice > 0 && tempPrice < scaleEntry.ItemSellprice)
                             {
-                                item1.ItemSellprice = tempPrice;
-                                item1.IsVipPrice = temp.IsVipPrice;
+                                scaleEntry.ItemSellprice = tempPrice;
+                                scaleEntry.IsVipPrice = temp.IsVipPrice;
                             }
                         }
-                        item1.ItemPriceSum = item1.ItemSellprice * item1.ItemQuantity;
-                        if (string.IsNullOrEmpty(item1.PromotionHidden) && itemrecordModels0.Any())
+                        scaleEntry.ItemPriceSum = scaleEntry.ItemSellprice * scaleEntry.ItemQuantity;
+                        if (string.IsNullOrEmpty(scaleEntry.PromotionHidden) && itemrecordModels0.Any())
                         {
-                            item1.PromotionHidden = itemrecordModels0.Last().PromotionSheetId;
-                            item1.AllPromotionSheet = itemrecordModels0.Last().AllPromotionSheetId;
-                            item1.PromotionFlag = itemrecordModels0.Last().PromotionSheetId.Length > 0 ? "1" : "0";
-                            item1.IsVipPrice = itemrecordModels0.Last().IsVipPrice;
+                            scaleEntry.PromotionHidden = itemrecordModels0.Last().PromotionSheetId;
+                            scaleEntry.AllPromotionSheet = itemrecordModels0.Last().AllPromotionSheetId;
+                            scaleEntry.PromotionFlag = itemrecordModels0.Last().PromotionSheetId.Length > 0 ? "1" : "0";
+                            scaleEntry.IsVipPrice = itemrecordModels0.Last().IsVipPrice;
                         }
                     }
                 }
