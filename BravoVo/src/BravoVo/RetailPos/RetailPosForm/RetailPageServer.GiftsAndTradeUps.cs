@@ -268,13 +268,13 @@ namespace BravoVo.RetailPos.RetailPosForm
             foreach (System.Data.DataRow dr in PGdt.Rows)
             {
                 // Offline the stock is taken as 1, so every gift stays listed.
-                double num = 1.0;
+                double stockQty = 1.0;
                 if (MainMenuForm.isInternet)
                 {
-                    num =
+                    stockQty =
                         new ItemClient().GetBranchStockNum(dr["ItemId"].ToString(), User.posStorageId, NoCombine);
                 }
-                if (num > 0.0 || AllowPresenter)
+                if (stockQty > 0.0 || AllowPresenter)
                 {
                     // Set when at least one gift is listed, and never reset here, so callers must
                     // clear it before a new check.
@@ -282,9 +282,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                     System.Data.DataRow dataRow = dataTable.NewRow();
                     // When stock is below the offered quantity, the quantity is capped at stock,
                     // unless giving without stock is allowed, in which case the full offer stays.
-                    if (num < BaseUtil.VarToFloat(dr["ThresholdQty"]))
+                    if (stockQty < BaseUtil.VarToFloat(dr["ThresholdQty"]))
                     {
-                        dataRow["ThresholdQty"] = (AllowPresenter ? dr["ThresholdQty"] : num);
+                        dataRow["ThresholdQty"] = (AllowPresenter ? dr["ThresholdQty"] : stockQty);
                     }
                     else
                     {
