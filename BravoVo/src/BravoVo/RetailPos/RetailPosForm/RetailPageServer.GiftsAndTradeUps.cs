@@ -154,8 +154,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 System.Data.DataRow[] dtItemGiftpromotion = dtItemGift.Select(" Id='" + s.Replace("'", "''") + "' ");
                 string pFlag = "0";
                 string mayicheng = "";
-                System.Data.DataRow[] array = dtItemGiftpromotion;
-                foreach (System.Data.DataRow dr in array)
+                foreach (System.Data.DataRow dr in dtItemGiftpromotion)
                 {
                     // Item and barcode pairs already used by an earlier qualifying promotion are
                     // skipped, so they add neither spend nor a match count here, and that
@@ -199,8 +198,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                     // a single round instead of an infinite count.
                     if (mayicheng == "1" && thresholdAmt > 0.0)
                     {
-                        double num22 = Math.Floor(spendAmt / thresholdAmt);
-                        rounds = num22;
+                        rounds = Math.Floor(spendAmt / thresholdAmt);
                     }
                     // Keys are distinct here because the Id list above has no duplicates.
                     dictionary.Add(s, rounds);
@@ -338,8 +336,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             foreach (string promotionId in promotionsheetlist)
             {
                 System.Data.DataRow[] dtItemGiftpromotion = dtItemGift.Select(" Id='" + promotionId.Replace("'", "''") + "' ");
-                System.Data.DataRow[] array = dtItemGiftpromotion;
-                foreach (System.Data.DataRow row in array)
+                foreach (System.Data.DataRow row in dtItemGiftpromotion)
                 {
                     double thresholdQty = BaseUtil.VarToFloat(row["ThresholdQty"]);
                     double boughtQty = BaseUtil.VarToFloat((from ItemSellDetailEntry a in leftList1.ItemListPanel.Controls

@@ -719,8 +719,7 @@ namespace BravoVo.RetailPos.RetailPosForm
         {
             string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
             string[] fields = parts[0].Split(',');
-            int topValue = BaseUtil.VarToInt(fields[1].ToString());
-            return topValue;
+            return BaseUtil.VarToInt(fields[1].ToString());
         }
 
         /// <summary>
@@ -731,8 +730,7 @@ namespace BravoVo.RetailPos.RetailPosForm
         {
             string[] parts = SourceStr.Split(new string[] { ",\"" }, StringSplitOptions.RemoveEmptyEntries);
             string[] fields = parts[0].Split(',');
-            int local_Height = BaseUtil.VarToInt(fields[4].ToString());
-            return local_Height;
+            return BaseUtil.VarToInt(fields[4].ToString());
         }
     }
 }
