@@ -229,7 +229,7 @@ namespace BravoVo
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            int msgId = (int)msg.Msg;
+            int msgId = msg.Msg;
             int WM_SYSKEYDOWN = 260;
             if (msgId == 256 || msgId == WM_SYSKEYDOWN)
             {
