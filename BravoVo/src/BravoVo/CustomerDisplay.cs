@@ -54,8 +54,8 @@ namespace BravoVo
         {
             get
             {
-                var str = App_Code.BufferList.GetSysSettingById("Customer_Display_IsActive");
-                if (BaseUtil.VarToStr(str.Value) != "1") return false;
+                var setting = App_Code.BufferList.GetSysSettingById("Customer_Display_IsActive");
+                if (BaseUtil.VarToStr(setting.Value) != "1") return false;
                 return true;
             }
         }
@@ -82,8 +82,8 @@ namespace BravoVo
         {
             get
             {
-                var str = App_Code.BufferList.GetSysSettingById("Customer_Display_IsDynamicPrice");
-                if (BaseUtil.VarToStr(str.Value) != "1") return false;
+                var setting = App_Code.BufferList.GetSysSettingById("Customer_Display_IsDynamicPrice");
+                if (BaseUtil.VarToStr(setting.Value) != "1") return false;
                 return true;
             }
         }
@@ -95,8 +95,8 @@ namespace BravoVo
         {
             get
             {
-                var str = App_Code.BufferList.GetSysSettingById("Customer_Display_IsOpenCurrencyBox");
-                if (BaseUtil.VarToStr(str.Value) != "1") return false;
+                var setting = App_Code.BufferList.GetSysSettingById("Customer_Display_IsOpenCurrencyBox");
+                if (BaseUtil.VarToStr(setting.Value) != "1") return false;
                 return true;
             }
         }

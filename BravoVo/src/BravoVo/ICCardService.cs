@@ -222,7 +222,7 @@ namespace BravoVo
         {
             try
             {
-                bool flag = false;
+                bool written = false;
                 // Validation failure throws, so the trailing false is reached only for an
                 // unrecognised reader type.
                 if (ValidateSetting())
@@ -270,37 +270,37 @@ namespace BravoVo
                     }
                     if (Pos_CardWriterType == "1")//满泰矽谷
                     {
-                        flag = MTICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MTICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "2")//华视美达
                     {
-                        flag = MHICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MHICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "3")//卡鑫
                     {
-                        flag = MH_RDEB_ICServic.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MH_RDEB_ICServic.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "4")//华视美达新F1
                     {
-                        flag = MH_URF_R330_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MH_URF_R330_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "5")//华美飞华视美达YLE280M1
                     {
-                        flag = YLE280_M1__ICServic.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = YLE280_M1__ICServic.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "6")//华视美达U010高频射频卡
                     {
-                        flag = MH_RF_U010_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MH_RF_U010_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "7")//宏烨SRD-U100M
                     {
-                       flag = SRD_U100_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                       written = SRD_U100_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
                     if (Pos_CardWriterType == "8")//华视美达-飞华视美达SRD-U100M
                     {
-                        flag = MH_SRD_U100_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
+                        written = MH_SRD_U100_ICService.WriteCard(writeCardID, writeCardAttribute, writeCardBalance, icCard.IsFirst);
                     }
-                    if (flag)
+                    if (written)
                     {
                         return true;
                     }

@@ -471,14 +471,14 @@ namespace BravoVo
                     timer.Stop();
                     txtTemp.Text = "";
                 };
-                int num = Convert.ToInt32(keyData);
-                if ((num >= 65 && num <= 90) || (num >= 48 && num <= 57) || (num >= 96 && num <= 105))
+                int keyCode = Convert.ToInt32(keyData);
+                if ((keyCode >= 65 && keyCode <= 90) || (keyCode >= 48 && keyCode <= 57) || (keyCode >= 96 && keyCode <= 105))
                 {
                     timer.Start();
                 }
                 // Enter (13) with text present stops only the timer created for this key press,
                 // not the ones armed by earlier digits.
-                if (num == 13 && !tbId.Text.Equals(""))
+                if (keyCode == 13 && !tbId.Text.Equals(""))
                 {
                     timer.Stop();
                 }
@@ -537,10 +537,10 @@ namespace BravoVo
         {
             if (!FrogFaceEnable)
             {
-                string text = FaceFactory.GetPersonId(null);
-                if (!string.IsNullOrEmpty(text))
+                string personId = FaceFactory.GetPersonId(null);
+                if (!string.IsNullOrEmpty(personId))
                 {
-                    Vip vip = VipForm.VipHelper.GetVipByMobileOrId(text, "", VipQueryEnum.FACE);
+                    Vip vip = VipForm.VipHelper.GetVipByMobileOrId(personId, "", VipQueryEnum.FACE);
                     if (vip != null)
                     {
                         this.vip = vip;

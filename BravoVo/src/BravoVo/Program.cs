@@ -44,8 +44,8 @@ namespace BravoVo
                 // The count includes this process, so a result above one means another copy is
                 // running. The match is on the literal name "BravoVo", so a renamed executable is
                 // not counted.
-                int num = System.Diagnostics.Process.GetProcesses().Where(a => a.ProcessName == "BravoVo").Count();
-                if (num > 1)
+                int runningCount = System.Diagnostics.Process.GetProcesses().Where(a => a.ProcessName == "BravoVo").Count();
+                if (runningCount > 1)
                 {
                     return;
                 }

@@ -186,15 +186,15 @@ namespace BravoVo
                 return;
             }
             DataGridViewCheckBoxCell cc = (DataGridViewCheckBoxCell)dgvInfo.Rows[e.RowIndex].Cells["Check"];
-            // flag is the value before this click. A null cell counts as unchecked, so the first
+            // wasChecked is the value before this click. A null cell counts as unchecked, so the first
             // click checks it.
-            bool flag = (cc.Value == null ? false : bool.Parse(cc.Value.ToString()));
-            cc.Value = !flag ? true : false;  //图片的Check传给当好的check值
+            bool wasChecked = (cc.Value == null ? false : bool.Parse(cc.Value.ToString()));
+            cc.Value = !wasChecked ? true : false;  //图片的Check传给当好的check值
             if (_StrType == "DisplaySet")//追加商品陈列方式 "DisplaySet" 要求显示传参_StrType   
             {
                 string id = BaseUtil.VarToStr(dgvInfo.Rows[e.RowIndex].Cells["Id"].Value, "").Trim();
                 string barccode = BaseUtil.VarToStr(dgvInfo.Rows[e.RowIndex].Cells["Barcode"].Value, "").Trim();
-                if (!flag)//添加checked框
+                if (!wasChecked)//添加checked框
                 {
                     if (ItemDisplayList == null)
                     {
@@ -925,8 +925,8 @@ namespace BravoVo
             {
                 foreach (DataGridViewRow dr in this.dgvInfo.Rows)
                 {
-                    bool flag = (dr.Cells["Check"].Value == null ? false : bool.Parse(dr.Cells["Check"].Value.ToString()));
-                    if (flag)//批量勾选
+                    bool isChecked = (dr.Cells["Check"].Value == null ? false : bool.Parse(dr.Cells["Check"].Value.ToString()));
+                    if (isChecked)//批量勾选
                     {
                         if (_formType == "EXCHANGE" || _formType == "INTEGRALRESET")
                         {

@@ -162,8 +162,8 @@ using PelroTor;
                     DataGridViewCheckBoxCell currentCell = (DataGridViewCheckBoxCell) this.dgvInfo.Rows[e.RowIndex].Cells["Check"];
                     // A cell that was never set is null and counts as unticked. The value is then
                     // flipped.
-                    bool flag = (currentCell.Value == null) ? false : bool.Parse(currentCell.Value.ToString());
-                    if (flag)
+                    bool wasChecked = (currentCell.Value == null) ? false : bool.Parse(currentCell.Value.ToString());
+                    if (wasChecked)
                     {
                         currentCell.Value = false;
                     }
@@ -175,9 +175,9 @@ using PelroTor;
                     {
                         string itemId = BaseUtil.VarToStr(this.dgvInfo.Rows[e.RowIndex].Cells["Id"].Value, "").Trim();
                         string barcode = BaseUtil.VarToStr(this.dgvInfo.Rows[e.RowIndex].Cells["Barcode"].Value, "").Trim();
-                        // flag holds the state before the flip. Ticking adds the Id and Barcode
+                        // wasChecked holds the state before the flip. Ticking adds the Id and Barcode
                         // pair only once. Unticking removes one matching entry.
-                        if (!flag)
+                        if (!wasChecked)
                         {
                             if (this.ItemDisplayList == null)
                             {
@@ -718,8 +718,8 @@ using PelroTor;
                 {
                     foreach (DataGridViewRow dr in (IEnumerable) this.dgvInfo.Rows)
                     {
-                        bool flag = (dr.Cells["Check"].Value == null) ? false : bool.Parse(dr.Cells["Check"].Value.ToString());
-                        if (flag)
+                        bool isChecked = (dr.Cells["Check"].Value == null) ? false : bool.Parse(dr.Cells["Check"].Value.ToString());
+                        if (isChecked)
                         {
                             if (this._formType == "EXCHANGE")
                             {

@@ -100,7 +100,7 @@ namespace BravoVo
         public void LoadKey()
         {
             // The setting is read as an integer and then as a bool.
-            bool flag = BaseUtil.VarToBool(BaseUtil.VarToInt(BufferList.GetSysSettingById("HotKeyFlag").Value));
+            bool showHotKeys = BaseUtil.VarToBool(BaseUtil.VarToInt(BufferList.GetSysSettingById("HotKeyFlag").Value));
             foreach (BravoVo.UserControls.Btn.HotKeyButton ele in panCon.Controls.Cast<Control>().Where(a => a.Name.Contains("hotKeyButton")).ToList().Cast<BravoVo.UserControls.Btn.HotKeyButton>().ToList())
             {
                 var _resElement = BufferList.getSysHotKeyConfigs().Where(a => a.FuncId.ToString() == ele.labId);
@@ -109,7 +109,7 @@ namespace BravoVo
                 {
                     ele.btnFunHotKey.Text = _resElement.ToList().First().KeyName.ToUpper();
                 }
-                ele.btnFunHotKey.Visible = flag;
+                ele.btnFunHotKey.Visible = showHotKeys;
             }
         }
 
