@@ -138,18 +138,18 @@ namespace BravoVo
                 labItemSelect.Name = itemList[i].Id;
                 labItemSelect.BarCode = itemList[i].BarCode;
                 labItemSelect.IsItemBarcodeUnit = itemList[i].IsItemBarcodeUnit;
-                string str = string.Empty;
+                string shownText = string.Empty;
                 switch (_SysSetting.RetailStyle.ItemShowType)
                 {
                     case 0:
-                        str = itemList[i].Id;
+                        shownText = itemList[i].Id;
                         break;
                     case 1:
-                        str = itemList[i].BarCode;
+                        shownText = itemList[i].BarCode;
                         break;
                     case 2:
                     case 3:
-                        str = itemList[i].RetailPrice.ToString("0.0#") + "/" + itemList[i].UnitName;
+                        shownText = itemList[i].RetailPrice.ToString("0.0#") + "/" + itemList[i].UnitName;
 
                         //计价单位为公斤时显示成斤
                         if (BufferList.GetSysSettingById("RetailRightShowJin").Value == "1")
@@ -160,7 +160,7 @@ namespace BravoVo
                             {
                                 // A kilo is two jin, so the per-kilo price is halved, e.g.
                                 // 12.00/kg shows as 6.0/斤.
-                                str = (itemList[i].RetailPrice / 2).ToString("0.0#") + "/斤";
+                                shownText = (itemList[i].RetailPrice / 2).ToString("0.0#") + "/斤";
                             }
                         }
                         break;
@@ -171,7 +171,7 @@ namespace BravoVo
                 labItemSelect.IsNew = itemList[i].ItemStatus == "3";
                 labItemSelect.Margin = new Padding(2);
                 labItemSelect.Dock = DockStyle.Fill;
-                labItemSelect.SetStr(str, itemList[i].ItemName, "");
+                labItemSelect.SetStr(shownText, itemList[i].ItemName, "");
 
                 // The item cache is copied and scanned again for every tile; a tile is marked as
                 // graded when any cached item names it as parent.

@@ -329,13 +329,13 @@ namespace BravoVo.RetailPos.RetailPosForm
         public void OpenBox()
         {
             string commisionOper = "";
-            bool b = false;
+            bool granted = false;
 
             //如果是无效授权，则不允许开钱箱
-            b = FuncGrant(OperGrant.打开钱箱, ref commisionOper);
+            granted = FuncGrant(OperGrant.打开钱箱, ref commisionOper);
             // If authorization is refused, the drawer is never opened, even when the password
             // option below is set.
-            if (!b)
+            if (!granted)
             {
                 MessageHelper.ShowInfo(string.Format("{0}授权取消", CNEnum.GetEnumDescription(OperGrant.打开钱箱)));
                 return;
@@ -353,9 +353,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                 }
             }
 
-            // This uses a non-short-circuit OR. Because b is already true when execution gets
+            // This uses a non-short-circuit OR. Because granted is already true when execution gets
             // here, this branch always runs and the CashVerification path is unreachable.
-            if ((!string.IsNullOrEmpty(commisionOper)) |  b)
+            if ((!string.IsNullOrEmpty(commisionOper)) |  granted)
             {
                 Share.Log("OpenBox 手动打开钱箱", true);
                 OpenMoneyBox();
