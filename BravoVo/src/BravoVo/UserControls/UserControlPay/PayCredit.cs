@@ -236,16 +236,16 @@ namespace BravoVo.UserControls.UserControlPay
         /// </summary>
         public bool ValidateVipStatus(string status)
         {
-            bool flag = true;
+            bool usable = true;
             switch (status)
             {
-                case "1": thePaymentForm.ShowMessage("此会员卡未发卡，不能使用。"); flag = false; break;
-                case "3": thePaymentForm.ShowMessage("此会员卡无效，不能使用。"); flag = false; break;
-                case "4": thePaymentForm.ShowMessage("此会员卡已挂失，不能使用。"); flag = false; break;
-                case "5": thePaymentForm.ShowMessage("此会员卡已回收，不能使用。"); flag = false; break;
+                case "1": thePaymentForm.ShowMessage("此会员卡未发卡，不能使用。"); usable = false; break;
+                case "3": thePaymentForm.ShowMessage("此会员卡无效，不能使用。"); usable = false; break;
+                case "4": thePaymentForm.ShowMessage("此会员卡已挂失，不能使用。"); usable = false; break;
+                case "5": thePaymentForm.ShowMessage("此会员卡已回收，不能使用。"); usable = false; break;
                 default: break;
             }
-            return flag;
+            return usable;
         }
 
         void ReadVipCard()

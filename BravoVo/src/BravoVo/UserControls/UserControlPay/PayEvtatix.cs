@@ -154,13 +154,13 @@ namespace BravoVo.UserControls.UserControlPay
                     return false;
                 }
             }
-            double num = 0;
-            if (!double.TryParse(this.Money, out num))
+            double enteredAmt = 0;
+            if (!double.TryParse(this.Money, out enteredAmt))
             {
                 thePaymentForm.ShowMessage("输入金额格式不正确...");
                 return false;
             }
-            if (num <= 0)
+            if (enteredAmt <= 0)
             {
                 thePaymentForm.ShowMessage("请正确输入付款金额...");
                 return false;
@@ -177,7 +177,7 @@ namespace BravoVo.UserControls.UserControlPay
                         // The non-discount part may be anything from 0 up to the whole payment,
                         // ends included. For example, with 100 due, 0 and 100 pass and 100.01 is
                         // rejected.
-                        if (Numamt < 0 || Numamt > num)
+                        if (Numamt < 0 || Numamt > enteredAmt)
                         {
                             thePaymentForm.ShowMessage("输入不优惠金额金额需大于0 小于总金额...");
                             return false;
@@ -241,7 +241,7 @@ namespace BravoVo.UserControls.UserControlPay
             // branch, and recharge here is the reversal path below.
             if (thePaymentForm.theSellway != eSellway.混合付款 && thePaymentForm.theSellway != eSellway.充值)
             {
-                if (Quanerel.Core.BaseUtil.VarToFloat(thePaymentForm.TheOweAmt) < num)
+                if (Quanerel.Core.BaseUtil.VarToFloat(thePaymentForm.TheOweAmt) < enteredAmt)
                 {
                     string t = thePaymentForm.GetSellWayName();
                     if (!string.IsNullOrEmpty(t))
@@ -254,7 +254,7 @@ namespace BravoVo.UserControls.UserControlPay
                 }
                 if (thePaymentForm.theSellway == eSellway.手工回款核销)
                 {
-                    if (Quanerel.Core.BaseUtil.VarToFloat(thePaymentForm.TheOweAmt) != num)
+                    if (Quanerel.Core.BaseUtil.VarToFloat(thePaymentForm.TheOweAmt) != enteredAmt)
                     {
                         MessageHelper.ShowInfo("付款金额必须等于回款金额");
                         return false;
@@ -320,7 +320,7 @@ namespace BravoVo.UserControls.UserControlPay
                                 // cap to shrink. For example, 100 paid and -30 already entered
                                 // gives a cap of 70.
                                 double dqPayammount = Math.Round(payAmt + otherPayAmt, 2);
-                                if (num > dqPayammount)
+                                if (enteredAmt > dqPayammount)
                                 {
                                     thePaymentForm.ShowMessage("退款金额最多为" + dqPayammount.ToString() + "...");
                                     return false;
@@ -357,7 +357,7 @@ namespace BravoVo.UserControls.UserControlPay
                                 double payAmt = returnRetailPayList.First().PayAmt;
                                 double otherPayAmt = thePaymentForm.RetailPayList.Where(t => t.PayWayName.Contains("享钱")).Sum(t => t.PayAmt);
                                 double dqPayammount = Math.Round(payAmt + otherPayAmt, 2);
-                                if (num > dqPayammount)
+                                if (enteredAmt > dqPayammount)
                                 {
                                     thePaymentForm.ShowMessage("退款金额最多为" + dqPayammount.ToString() + "...");
                                     return false;
@@ -422,7 +422,7 @@ namespace BravoVo.UserControls.UserControlPay
                             // (-20) + (-30) = 50. Rounding to 2 places drops floating-point noise
                             // from the sums.
                             double dqPayammount = Math.Round(payAmt + otherPayAmt + oldPayAmt, 2);
-                            if (num > dqPayammount)
+                            if (enteredAmt > dqPayammount)
                             {
                                 thePaymentForm.ShowMessage("退款金额最多为" + dqPayammount.ToString() + "...");
                                 return false;
@@ -463,7 +463,7 @@ namespace BravoVo.UserControls.UserControlPay
                             // database instead of the server, and adds them in the same way.
                             double oldPayAmt = new RetailBLL().GetTkRetailPayListById(thePaymentForm.SaveRetail.VoucherId).Where(t => t.PayWayName.Contains("享钱")).Sum(t => t.PayAmt);
                             double dqPayammount = Math.Round(payAmt + otherPayAmt + oldPayAmt, 2);
-                            if (num > dqPayammount)
+                            if (enteredAmt > dqPayammount)
                             {
                                 thePaymentForm.ShowMessage("退款金额最多为" + dqPayammount.ToString() + "...");
                                 return false;

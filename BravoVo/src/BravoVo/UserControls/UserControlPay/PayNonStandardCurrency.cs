@@ -57,21 +57,21 @@ namespace BravoVo.UserControls.UserControlPay
         }
         private void ListCurrency_SelectedIndexChanged(object sender, EventArgs e)
         {
-            double num = 0;
+            double foreignAmt = 0;
             var temp = BufferList.GetCachedExchangeRateById(ListCurrency.SelectedValue.ToString());
             //非标币站用金额计算
             thePaymentForm.theCurrency = temp;
             //本币金额
             double lastAmt = BaseUtil.VarToFloat(thePaymentForm.TheOweAmt);
             //计算外币四舍五入金额 
-            num = System.Math.Round(lastAmt / temp.ExchangeRate, 2);
+            foreignAmt = System.Math.Round(lastAmt / temp.ExchangeRate, 2);
             //查看原币金额与转换后的本币金额是否一致 判断是否多还了1分钱
-            if (lastAmt > System.Math.Round(num * (temp.ExchangeRate), 2))
+            if (lastAmt > System.Math.Round(foreignAmt * (temp.ExchangeRate), 2))
             {
-                num = num + 0.01;
+                foreignAmt = foreignAmt + 0.01;
             }
             //账外币金额等于 剩余金额/汇率
-            Money = System.Math.Abs(num).ToString("f2");
+            Money = System.Math.Abs(foreignAmt).ToString("f2");
             txtpayAmt.SelectAll();
             txtpayAmt.SetFocus();
         }

@@ -40,7 +40,7 @@ namespace BravoVo.UserControls.UserControlPay
         /// </summary>
         public override bool After_Save()
         {
-            var flag = false;
+            var succeeded = false;
             if (thePaymentForm.theSellway != eSellway.Return)//销售
             {
                 //先选择支付方式
@@ -75,12 +75,12 @@ namespace BravoVo.UserControls.UserControlPay
                 {
                     // The amount box text is passed to ReturnAmt as the pay type id.
                     var payTypeId = txtpayAmt.Text;
-                    flag = OtherPay.OtherPayGant.OtherPayInstance.ReturnAmt(new object[] { thePaymentForm, payTypeId});
+                    succeeded = OtherPay.OtherPayGant.OtherPayInstance.ReturnAmt(new object[] { thePaymentForm, payTypeId});
                 }
                 #endregion
 
             }
-            return flag;
+            return succeeded;
         }
 
         private void PayOtherScanCode_Load(object sender, EventArgs e)

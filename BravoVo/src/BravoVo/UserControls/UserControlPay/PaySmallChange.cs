@@ -92,9 +92,9 @@ namespace BravoVo.UserControls.UserControlPay
             {
                 isYE = false;
             }
-            double num = BaseUtil.VarToFloat(Money);//本次抵扣的金额
+            double deductAmt = BaseUtil.VarToFloat(Money);//本次抵扣的金额
             double fEnableY = thePaymentForm.theVip.SmallChange;
-            if (isYE && num > fEnableY)
+            if (isYE && deductAmt > fEnableY)
             {
                 thePaymentForm.ShowMessage("电子零钱不足...");
                 Money = fEnableY.ToString("f2");
@@ -110,10 +110,10 @@ namespace BravoVo.UserControls.UserControlPay
                 Share.Log("获取有数设置，看是否需要免密等相关设置", true);
                 if (YsApiHelper.GetCardExVoByCardId(ref obj, ref strError))
                 {
-                    // Password-free payment is allowed when num in cents, e.g. 12.34 becomes 1234,
+                    // Password-free payment is allowed when deductAmt in cents, e.g. 12.34 becomes 1234,
                     // is below maxMoney. It is also allowed when the store enables it and the card
                     // was swiped.
-                    if (obj.avoidPayPwd == 1 && BaseUtil.VarToInt(Math.Round(num * 100, 0)) < obj.maxMoney)
+                    if (obj.avoidPayPwd == 1 && BaseUtil.VarToInt(Math.Round(deductAmt * 100, 0)) < obj.maxMoney)
                     {
                         avoidPayPwd = true;
                     }
@@ -129,7 +129,7 @@ namespace BravoVo.UserControls.UserControlPay
                 {
                     Share.Log("开始调用有数预付款接口", true);
                     rs = YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, card, thePaymentForm.theVip.userId, 3, thePaymentForm.theVip.CardId,
-                        thePaymentForm.SaveRetail.Amount, num, 0, "", 0, thePaymentForm.theVip.IsSwipe ? 2 : 1, ref resultModel, ref strError);
+                        thePaymentForm.SaveRetail.Amount, deductAmt, 0, "", 0, thePaymentForm.theVip.IsSwipe ? 2 : 1, ref resultModel, ref strError);
                     Share.Log("预付款调用完成", true);
                 }
                 else
@@ -139,7 +139,7 @@ namespace BravoVo.UserControls.UserControlPay
                     {
                         Share.Log("开始调用有数预付款接口", true);
                         rs = YsApiHelper.MemberNewRePay(thePaymentForm.SaveRetail.UniquenessStr, card, thePaymentForm.theVip.userId, 3, thePaymentForm.theVip.CardId,
-                           thePaymentForm.SaveRetail.Amount, num, 0, frmPwd.PassWord, 0, 1, ref resultModel, ref strError);
+                           thePaymentForm.SaveRetail.Amount, deductAmt, 0, frmPwd.PassWord, 0, 1, ref resultModel, ref strError);
                         Share.Log("预付款调用完成", true);
                     }
                     else
@@ -158,7 +158,7 @@ namespace BravoVo.UserControls.UserControlPay
                     // payMoney comes back in cents. The amount is reset to what the server
                     // actually charged, so 1234 becomes 12.34.
                     Money = BaseUtil.VarToStr(resultModel.payMoney / 100);
-                    num = BaseUtil.VarToFloat(Money);
+                    deductAmt = BaseUtil.VarToFloat(Money);
                     lblBalance.Text = BaseUtil.VarToStr(thePaymentForm.theVip.SmallChange - BaseUtil.VarToFloat(resultModel.payMoney / 100, 2));
                 }
                 else
@@ -172,7 +172,7 @@ namespace BravoVo.UserControls.UserControlPay
                 // For refunds only the return details are recorded here. The return itself is done
                 // later from YsReturnCardResult.
                 YsReturnCardResult = new YsVipReturnResult();
-                YsReturnCardResult.edMoney = num;
+                YsReturnCardResult.edMoney = deductAmt;
                 YsReturnCardResult.entityCardNo = txtNum.Text.Trim();
                 YsReturnCardResult.userId = thePaymentForm.theVip.userId;
                 YsReturnCardResult.CardType = thePaymentForm.theVip.CardType;

@@ -43,13 +43,13 @@ namespace BravoVo.UserControls.UserControlPay
 
                 Share.Log("享钱xddpayControl.dll.bak文件还原失败:" + e.Message,false);
             }
-            double num = 0.00;
-            if (!double.TryParse(Money, out num))
+            double payAmt = 0.00;
+            if (!double.TryParse(Money, out payAmt))
             {
                 thePaymentForm.ShowMessage("输入金额格式不正确...");
                 return false;
             }
-            if (num <= 0)
+            if (payAmt <= 0)
             {
                 thePaymentForm.ShowMessage("请正确输入付款金额...");
                 return false;

@@ -91,8 +91,8 @@ namespace BravoVo.UserControls.UserControlPay
                 thePaymentForm.ShowMessage("未设置银联，请到【系统设置-外接设备设置】开启配置");
                 return false;
             }
-            double num = BaseUtil.VarToFloat(Money);
-            if (num <= 0)
+            double payAmt = BaseUtil.VarToFloat(Money);
+            if (payAmt <= 0)
             {
                 thePaymentForm.ShowMessage("请正确输入付款金额...");
                 return false;
@@ -162,7 +162,7 @@ namespace BravoVo.UserControls.UserControlPay
                         {
                             string voucherid = thePaymentForm.SaveRetail.VoucherId;
                             string sourceSheetId = thePaymentForm.SaveRetail.Id;
-                            OtherPayResult res = ppc.Refund(new object[] { voucherid, "C", num, sourceSheetId });
+                            OtherPayResult res = ppc.Refund(new object[] { voucherid, "C", payAmt, sourceSheetId });
                             // Refund status "0" means failure with a message, and "1" means
                             // confirm through the UnionPayReturn dialog. "2" counts as success
                             // only for the hfst and ylswt terminal types; any other type fails.

@@ -39,18 +39,18 @@ namespace BravoVo.UserControls.UserControlPay
         public bool UnionPay()
         {
 
-            bool flag = false;
+            bool paid = false;
             UnionPay_SM unionPayForm = new UnionPay_SM(thePaymentForm, PayTypeId);
             unionPayForm.ShowDialog();
-            flag = unionPayForm.isPaySuccess;
-            if (flag)
+            paid = unionPayForm.isPaySuccess;
+            if (paid)
             {
                 thePaymentForm.OnEnterPayKeyAction();
                 return true;
             }
             else
             {
-                return flag;
+                return paid;
             }
         }
 
@@ -66,12 +66,12 @@ namespace BravoVo.UserControls.UserControlPay
 
         public override bool After_Save()
         {
-            bool flag = false;
+            bool succeeded = false;
             PayUnionPayClass ppc = MainMenuForm.ppc;
             // With no union-pay type configured, both sale and refund are refused.
             if (ppc.UnionPay_Type == null)
             {
-                return flag;
+                return succeeded;
             }
             if (thePaymentForm.theSellway != eSellway.Return)//销售
             {
@@ -130,20 +130,20 @@ namespace BravoVo.UserControls.UserControlPay
                         if (ret.isPaySuccess)
                         {
                             thePaymentForm.OnEnterPayKeyAction();
-                            flag = true;
+                            succeeded = true;
                         }
                     }
                     //  银行退款成功，修改PhP失败 特殊处理
                     else if (result.Status == "2" && ppc.UnionPay_Type.ToLower() == "unionpay_hfst")
                     {
                         thePaymentForm.OnEnterPayKeyAction();
-                        flag = true;
+                        succeeded = true;
                     }
                 }
                 #endregion
 
             }
-            return flag;
+            return succeeded;
         }
 
         private void PayUnion_SM_Load(object sender, EventArgs e)
