@@ -92,9 +92,9 @@ namespace BravoVo.UserControls
             Random r = new Random();
             // Next(40, 60) yields 40..59, so after dividing by ten the label always gets 4 or 5
             // lines.
-            int num = r.Next(40, 60);
-            num /= 10;
-            for (int i = 0; i < num; i++)
+            int lineCount = r.Next(40, 60);
+            lineCount /= 10;
+            for (int i = 0; i < lineCount; i++)
             {
                 int x1 = r.Next(backImg.Width);
                 int x2 = r.Next(backImg.Width);

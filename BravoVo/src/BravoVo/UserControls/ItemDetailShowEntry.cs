@@ -23,9 +23,9 @@ namespace BravoVo.UserControls
             // Parses the shown text, so a non-numeric label yields 0 rather than throwing.
             get
             {
-                int num;
-                if (int.TryParse(lblItemNum.Text, out num))
-                    return num;
+                int seqNum;
+                if (int.TryParse(lblItemNum.Text, out seqNum))
+                    return seqNum;
                 return 0;
             }
             set { lblItemNum.Text = value.ToString(); }
@@ -43,11 +43,11 @@ namespace BravoVo.UserControls
             // 1.235. Unparsable text gives 0.
             get
             {
-                decimal num = 0;
-                if (decimal.TryParse(lblItemQty.Text, out num))
+                decimal qty = 0;
+                if (decimal.TryParse(lblItemQty.Text, out qty))
                 {
-                    num = decimal.Round(num, 3);
-                    return Quanerel.Core.BaseUtil.VarToFloat(num.ToString());
+                    qty = decimal.Round(qty, 3);
+                    return Quanerel.Core.BaseUtil.VarToFloat(qty.ToString());
                 }
                 return 0;
             }

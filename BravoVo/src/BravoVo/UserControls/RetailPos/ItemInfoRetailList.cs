@@ -101,24 +101,24 @@ namespace BravoVo.UserControls.RetailPos
         }
         private void ele_Click(object sender, EventArgs e )
         {
-            string str =(sender as Btn_Items).Name;
+            string buttonName =(sender as Btn_Items).Name;
             // Empty showType marks an unused slot, so clicks on blank buttons are ignored.
             if ( string.IsNullOrEmpty((sender as Btn_Items).showType) ) {
                 return;
             }
-            if ( string.IsNullOrEmpty( str ) ) {
+            if ( string.IsNullOrEmpty( buttonName ) ) {
                 return;
             }
             // Only the first character is matched; the rest after removal is the Id passed on in
             // eleId.
-            var s = str.Substring( 0, 1 );
+            var s = buttonName.Substring( 0, 1 );
             switch ( s ) {
                 case "A"://类别
-                    eleId = str.Remove( 0, 1 );
+                    eleId = buttonName.Remove( 0, 1 );
                     loadMinCls();
                     break;
                 case "B"://子类
-                    eleId = str.Remove( 0, 1 );
+                    eleId = buttonName.Remove( 0, 1 );
                     loadItemInfo();
                     break;
                 case "C"://商品

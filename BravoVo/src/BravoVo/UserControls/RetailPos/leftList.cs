@@ -979,14 +979,14 @@ namespace BravoVo.UserControls.RetailPos
                         itemObj.RetailPrice = itemEntry.RetailPrice;
                         itemEntry.ChangeItem = true;
                         itemEntry.ItemPriceSum = itemEntry.ItemQuantity * itemEntry.ItemSellprice;
-                        int num = 1;
+                        int qtySign = 1;
                         if (itemEntry.ItemQuantity < 0)
                         {
-                            num = -1;
+                            qtySign = -1;
                         }
                         // The promotion points carry the line's sign. Any non-zero value makes the
                         // repricing run in pay mode.
-                        itemObj.PromotionIntegral = itemEntry.PromotionIntegral * num;
+                        itemObj.PromotionIntegral = itemEntry.PromotionIntegral * qtySign;
                         // In gift mode prices are not recomputed, only totals.
                         if (TempRetail.Sellwaystr == "赠送")
                         {

@@ -30,10 +30,10 @@ namespace BravoVo.UserControls.login
             // Only the digit keys are wired here, and each has a digit keyId. Braces make SendKeys
             // type it literally, so "7" is sent as "{7}".
             var lab = sender as LabNum;
-            var str = lab.keyId;
+            var keyDigit = lab.keyId;
             // SendWait types into whichever control has focus and waits until the key is
             // processed.
-            SendKeys.SendWait("{" + str + "}");
+            SendKeys.SendWait("{" + keyDigit + "}");
         }
         //退格键盘事件
         private void BackspaceClick(object sender, EventArgs e)
