@@ -174,12 +174,12 @@ namespace BravoVo.RetailPos
             {
                 // The new voucher is refused when cash vouchers already applied cover the whole
                 // eligible total.
-                if (TotalAmt <= payMentForm.GiftList.Where(a => a.GiftTicketType == "0").Sum(a => (double)a.ParValue))
+                if (TotalAmt <= payMentForm.GiftList.Where(a => a.GiftTicketType == "0").Sum(a => a.ParValue))
                 {
                     throw new ExceptionInfo("此券不能在本单使用");
                 }
             }
-            TotalAmt -= payMentForm.GiftList.Where(a => a.GiftTicketType == "0").Sum(a => (double)a.ParValue);
+            TotalAmt -= payMentForm.GiftList.Where(a => a.GiftTicketType == "0").Sum(a => a.ParValue);
             // Value is the lower of par value and the remaining eligible total, then capped by the
             // amount still owed.
             Money = (ParValue > TotalAmt ? TotalAmt : ParValue).ToString();

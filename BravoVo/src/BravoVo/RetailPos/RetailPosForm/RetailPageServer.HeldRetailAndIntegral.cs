@@ -144,7 +144,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                 var value = BufferList.GetSysSettingById("Retail_Sales_MaxPendingOrderNum").Value;
                 // The count of held sales is compared with the maximum-pending-orders setting. A
                 // setting that reads as 0 blocks every new hold.
-                if (count >= (int)value.VarToInt())
+                if (count >= value.VarToInt())
                 {
                     MessageHelper.ShowInfo("超过最大挂单限制，请先处理其他挂单。");
                     return;
