@@ -709,7 +709,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
 
             //刷新已经存在的明细的会员专享价格
-            var itemList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => (int)a.ItemPriceStatus == 0 || a.ItemPriceStatus == ItemElePriceStatus.N ||
+            var itemList = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Where(a => a.ItemPriceStatus == ItemElePriceStatus.A || a.ItemPriceStatus == ItemElePriceStatus.N ||
             a.ItemPriceStatus == ItemElePriceStatus.B || a.ItemPriceStatus == ItemElePriceStatus.I)
             .GroupBy(t =>
                         new
