@@ -377,7 +377,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             #endregion
 
             //流水账得到实际积分
-            double temp = 0;
+            double totalIntegral = 0;
             foreach (RetailEntry er in RetailMaster.RetailEntryList)
             {
                 // A line with a zero subtotal earns nothing and skips all the lookups below.
@@ -397,9 +397,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                         if (item.IntegralFlag == "1" && item.IntegralScore != 0)  //按商品设置 积分 为自定积分
                         {
                             double tempC = item.IntegralScore * er.ActualQty * er.UnitFactor;
-                            temp += tempC;
+                            totalIntegral += tempC;
 
-                            Share.Log(string.Format("商品【{0}】,商品积分【{1}】,当前总积分:【{2}】", item.Id, tempC, temp), true);
+                            Share.Log(string.Format("商品【{0}】,商品积分【{1}】,当前总积分:【{2}】", item.Id, tempC, totalIntegral), true);
                             continue; //商品特定积分 将不再使用商品类别积分和品牌积分
                         }
                         ItemBarcodeUnit ibu = new DorraVik.ItemBLL().SelectItemBarcodeUnit(er.BarCode, User.posBranchId);
@@ -425,9 +425,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                                     // rule of 10 spent for 1 point gives 5. Rules with a zero
                                     // ConsAmt or zero score are skipped, which also avoids
                                     // dividing by zero.
-                                    var temp1 = er.SubAmt / pi.ConsAmt * pi.IntegralScore;
-                                    temp += temp1;
-                                    Share.Log(string.Format("商品【{0}】,指定类别积分规则积分【{1}】,当前总积分:【{2}】", item.Id, temp1, temp), true);
+                                    var lineIntegral = er.SubAmt / pi.ConsAmt * pi.IntegralScore;
+                                    totalIntegral += lineIntegral;
+                                    Share.Log(string.Format("商品【{0}】,指定类别积分规则积分【{1}】,当前总积分:【{2}】", item.Id, lineIntegral, totalIntegral), true);
                                     continue;//商品类别 将不再使用基础积分设置
                                 }
                                 //按当前商品类别，取得所属的上级类别的积分规则
@@ -440,9 +440,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                                 //按商品子类积分
                                 if (topIntegralItemCls != null && topIntegralItemCls.FirstOrDefault() != null && topIntegralItemCls.FirstOrDefault().ConsAmt != 0 && topIntegralItemCls.FirstOrDefault().IntegralScore != 0)
                                 {
-                                    var temp1 = er.SubAmt / topIntegralItemCls.FirstOrDefault().ConsAmt * topIntegralItemCls.FirstOrDefault().IntegralScore;
-                                    temp += temp1;
-                                    Share.Log(string.Format("商品【{0}】,指定子类别积分规则积分【{1}】,当前总积分:【{2}】", item.Id, temp1, temp), true);
+                                    var lineIntegral = er.SubAmt / topIntegralItemCls.FirstOrDefault().ConsAmt * topIntegralItemCls.FirstOrDefault().IntegralScore;
+                                    totalIntegral += lineIntegral;
+                                    Share.Log(string.Format("商品【{0}】,指定子类别积分规则积分【{1}】,当前总积分:【{2}】", item.Id, lineIntegral, totalIntegral), true);
                                     continue;//商品类别 将不再使用基础积分设置
                                 }
 
@@ -457,9 +457,9 @@ namespace BravoVo.RetailPos.RetailPosForm
                             var pib = vipBaseIntegralBLL.GetVipBaseIntegralItemBrandList(User.posBranchId, VipCls.Id, item.ItemBrandId);
                             if (pib != null && pib.FirstOrDefault() != null && pib.FirstOrDefault().ConsAmt != 0 && pib.FirstOrDefault().IntegralScore != 0)
                             {
-                                var temp1 = er.SubAmt / pib.FirstOrDefault().ConsAmt * pib.FirstOrDefault().IntegralScore;
-                                temp += temp1;
-                                Share.Log(string.Format("商品【{0}】,指定商品品牌积分规则积分【{1}】,当前总积分:【{2}】", item.Id, temp1, temp), true);
+                                var lineIntegral = er.SubAmt / pib.FirstOrDefault().ConsAmt * pib.FirstOrDefault().IntegralScore;
+                                totalIntegral += lineIntegral;
+                                Share.Log(string.Format("商品【{0}】,指定商品品牌积分规则积分【{1}】,当前总积分:【{2}】", item.Id, lineIntegral, totalIntegral), true);
                                 continue;//品牌积分 将不再使用基础积分设置
                             }
                         }
@@ -467,16 +467,16 @@ namespace BravoVo.RetailPos.RetailPosForm
                         var pei = new DorraVik.VipBaseIntegralBLL().GetVipBaseIntegralItemList(User.posBranchId, VipCls.Id);
                         if (pei != null && pei.FirstOrDefault() != null && pei.FirstOrDefault().ConsAmt != 0 && pei.FirstOrDefault().IntegralScore != 0)
                         {
-                            var temp1 = er.SubAmt / pei.FirstOrDefault().ConsAmt * pei.FirstOrDefault().IntegralScore;
-                            temp += temp1;
-                            Share.Log(string.Format("商品【{0}】,基础积分规则积分【{1}】,当前总积分:【{2}】", item.Id, temp1, temp, temp), true);
+                            var lineIntegral = er.SubAmt / pei.FirstOrDefault().ConsAmt * pei.FirstOrDefault().IntegralScore;
+                            totalIntegral += lineIntegral;
+                            Share.Log(string.Format("商品【{0}】,基础积分规则积分【{1}】,当前总积分:【{2}】", item.Id, lineIntegral, totalIntegral, totalIntegral), true);
                         }
                     }
                 }
             }
             //经过以上积分获得的temp为总积分
 
-            if (temp == 0) return 0;
+            if (totalIntegral == 0) return 0;
             // 按使用礼券金额按比例折算积分
             double rateV = RetailMaster.RetailPayList.Where(x => x.PayWay != "N" || Vip_Integral_GiftCertificate).Sum(x => x.PayAmt * x.ExchangeRate * (x.SellWay == "D" ? -1 : 1)) / RetailMaster.Amount;
             // Overpayment, such as change, could push the ratio above 1, so it is capped so it
@@ -485,8 +485,8 @@ namespace BravoVo.RetailPos.RetailPosForm
             {
                 rateV = 1;
             }
-            temp = temp * rateV;
-            Share.Log(string.Format("礼券消费允许积分【{0}】,当前总积分:【{1}】", rateV, temp), true);
+            totalIntegral = totalIntegral * rateV;
+            Share.Log(string.Format("礼券消费允许积分【{0}】,当前总积分:【{1}】", rateV, totalIntegral), true);
 
             //去除不能用于积分的支付方式
             List<Payment> listPay = new DorraVik.PaymentBLL().LoadPosPayMent().Where(a => a.Integral != "1").ToList();
@@ -498,8 +498,8 @@ namespace BravoVo.RetailPos.RetailPosForm
             {
                 ratePay = 1;
             }
-            temp = temp * ratePay;
-            Share.Log(string.Format("付款方式不积分【{0}】,当前总积分:【{1}】", ratePay, temp), true);
+            totalIntegral = totalIntegral * ratePay;
+            Share.Log(string.Format("付款方式不积分【{0}】,当前总积分:【{1}】", ratePay, totalIntegral), true);
 
 
             double multNumber = new DorraVik.VipMultipleIntegralBLL().GetMultipleIntegralList(RetailMaster.OperDate, User.posBranchId, Vip.Birthday, VipCls.Id);
@@ -507,26 +507,26 @@ namespace BravoVo.RetailPos.RetailPosForm
             // are.
             if (multNumber != 0)
             {
-                temp = temp * multNumber;
+                totalIntegral = totalIntegral * multNumber;
             }
-            Share.Log(string.Format("多倍积分设置【{0}】,当前总积分:【{1}】", multNumber, temp), true);
+            Share.Log(string.Format("多倍积分设置【{0}】,当前总积分:【{1}】", multNumber, totalIntegral), true);
 
             if (Vip_Integral_Integer)  //整数积分
             {
                 // Rounding to two decimals first keeps float noise such as 9.9999999 from flooring
                 // down to 9.
-                temp = BaseUtil.VarToFloat(temp, 2);
+                totalIntegral = BaseUtil.VarToFloat(totalIntegral, 2);
                 // Negative totals truncate toward zero, so -12.7 becomes -12, the same size as for
                 // +12.7.
-                if (temp < 0)//正负一样 2014.04.30
+                if (totalIntegral < 0)//正负一样 2014.04.30
                 {
-                    temp = Math.Floor(Math.Abs(temp)) * -1;
+                    totalIntegral = Math.Floor(Math.Abs(totalIntegral)) * -1;
                 }
                 else
                 {
-                    temp = Math.Floor(temp);
+                    totalIntegral = Math.Floor(totalIntegral);
                 }
-                Share.Log(string.Format("积分取整,当前总积分:【{0}】", temp), true);
+                Share.Log(string.Format("积分取整,当前总积分:【{0}】", totalIntegral), true);
             }
 
             if (RetailMaster.SellWay == "B" && !string.IsNullOrEmpty(RetailMaster.VoucherId))//退货单
@@ -535,25 +535,25 @@ namespace BravoVo.RetailPos.RetailPosForm
                 {
                     // The earned points are read from the loaded return rows first; the voucher is
                     // queried only when that value is 0.
-                    double temp1 = BaseUtil.VarToFloat(ReturnRetail.retailEntrydt.Rows[0]["IntegralFlow"]);
-                    if (temp1 == 0)
+                    double originalIntegral = BaseUtil.VarToFloat(ReturnRetail.retailEntrydt.Rows[0]["IntegralFlow"]);
+                    if (originalIntegral == 0)
                     {
                         DataTable dr = new DorraVik.RetailBLL().searchReturnRetail(RetailMaster.VoucherId, BravoVo.MenuSetting.MainMenuForm.isInternet);
                         if (dr != null && dr.Rows.Count > 0)
                         {
-                            temp1 = BaseUtil.VarToFloat(dr.Rows[0]["IntegralFlow"]);
+                            originalIntegral = BaseUtil.VarToFloat(dr.Rows[0]["IntegralFlow"]);
                         }
                     }
                     // A return may take back no more points than the original sale earned
                     // (IntegralFlow). The result is always zero or negative.
-                    if (Math.Abs(temp) > temp1)
+                    if (Math.Abs(totalIntegral) > originalIntegral)
                     {
-                        temp = Math.Abs(temp1) * -1;
-                        return temp;
+                        totalIntegral = Math.Abs(originalIntegral) * -1;
+                        return totalIntegral;
                     }
                     else
                     {
-                        return Math.Abs(temp) * -1;
+                        return Math.Abs(totalIntegral) * -1;
                     }
                 }
                 else
@@ -564,7 +564,7 @@ namespace BravoVo.RetailPos.RetailPosForm
             }
             else
             {
-                return temp;
+                return totalIntegral;
             }
         }
 	}
