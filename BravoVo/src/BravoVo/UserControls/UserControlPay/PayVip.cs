@@ -720,13 +720,13 @@ namespace BravoVo.UserControls.UserControlPay
             if (isVipRead)
             {
                 Vip vip = vipM;
-                VipCls clsBLL2 = new DorraVik.VipClsBLL().Load(vip.VipClsId, User.Retail_OpenYs , vip);
-                if (clsBLL2.SavingFlag != "1" && !User.Retail_OpenYs)
+                VipCls vipCls = new DorraVik.VipClsBLL().Load(vip.VipClsId, User.Retail_OpenYs , vip);
+                if (vipCls.SavingFlag != "1" && !User.Retail_OpenYs)
                 {
                     thePaymentForm.ShowMessage("此卡不具备储值功能...");
                     return;
                 }
-                if (clsBLL2.LimitBalance > 0 && vip.Balance < clsBLL2.LimitBalance && thePaymentForm.theSellway != eSellway.零售退货
+                if (vipCls.LimitBalance > 0 && vip.Balance < vipCls.LimitBalance && thePaymentForm.theSellway != eSellway.零售退货
                         && thePaymentForm.theSellway != eSellway.储值退款
                     && !User.Retail_OpenYs)
                 {
@@ -882,8 +882,8 @@ namespace BravoVo.UserControls.UserControlPay
         /// </summary>
         bool IsCanUseCard(Vip vipm)
         {
-            VipCls clsBLL = new DorraVik.VipClsBLL().Load(vipm.VipClsId, User.Retail_OpenYs, vipm);
-            if (clsBLL.SavingFlag != "1" && !User.Retail_OpenYs)
+            VipCls vipCls = new DorraVik.VipClsBLL().Load(vipm.VipClsId, User.Retail_OpenYs, vipm);
+            if (vipCls.SavingFlag != "1" && !User.Retail_OpenYs)
             {
                 thePaymentForm.ShowMessage("此卡不具备储值功能，不能付款。");
                 txtNum.Text = "";
@@ -913,7 +913,7 @@ namespace BravoVo.UserControls.UserControlPay
                 txtNum.Text = "";
                 return false;
             }
-            if (clsBLL.LimitBalance > 0 && vipm.Balance < clsBLL.LimitBalance && thePaymentForm.theSellway != eSellway.零售退货
+            if (vipCls.LimitBalance > 0 && vipm.Balance < vipCls.LimitBalance && thePaymentForm.theSellway != eSellway.零售退货
                 && thePaymentForm.theSellway != eSellway.储值退款
                 && !User.Retail_OpenYs)
             {
@@ -937,7 +937,7 @@ namespace BravoVo.UserControls.UserControlPay
                 DorraVik.VipClsBranchGrantBLL clsBranchGrantBLL = new DorraVik.VipClsBranchGrantBLL();
                 // A SuperBranchGrantFlag other than "0" restricts the class to branches listed in
                 // its grants.
-                if (clsBLL.SuperBranchGrantFlag != "0" && !clsBranchGrantBLL.IsExistsVipClsBranchGrant(clsBLL.Id, User.posBranchId))
+                if (vipCls.SuperBranchGrantFlag != "0" && !clsBranchGrantBLL.IsExistsVipClsBranchGrant(vipCls.Id, User.posBranchId))
                 {
                     thePaymentForm.ShowMessage("此储值卡[" + vipm.Id + "]不能在当前机构使用，请重新输入。");
                     return false;
@@ -1103,10 +1103,10 @@ namespace BravoVo.UserControls.UserControlPay
                 return vipM.PresentBalance;
 
             double PresentPayAmt = 0;
-            VipCls clsBLL2 = new DorraVik.VipClsBLL().Load(vipM.VipClsId, false, null);
-            if (clsBLL2.Id != null && clsBLL2.SavingFlag == "1")
+            VipCls vipCls = new DorraVik.VipClsBLL().Load(vipM.VipClsId, false, null);
+            if (vipCls.Id != null && vipCls.SavingFlag == "1")
             {
-                if (clsBLL2.VipTypeFlag == "0" || clsBLL2.VipTypeFlag == "1")
+                if (vipCls.VipTypeFlag == "0" || vipCls.VipTypeFlag == "1")
                 {
                     ///***计算储值卡可用金额界限
                     double totalAmt = Quanerel.Core.BaseUtil.VarToFloat(thePaymentForm.TotalMoney);
@@ -1115,13 +1115,13 @@ namespace BravoVo.UserControls.UserControlPay
                     double TotalPresentAmt = vipM.PresentBalance-PresentAmt;
                     VipBalance = VipBalance > 0 ? VipBalance : 0;
                     //无限额，按赠送金全部可用
-                    if (clsBLL2.PresentBalanceRule == "0")
+                    if (vipCls.PresentBalanceRule == "0")
                     {
                         PresentPayAmt = TotalPresentAmt;
                     }
-                    else if (clsBLL2.PresentBalanceRule == "1")//有限制额，按本次消费金额
+                    else if (vipCls.PresentBalanceRule == "1")//有限制额，按本次消费金额
                     {
-                        DataTable dt = new DorraVik.VipClsBLL().GetVipFullSettlePresentAmtByVipClsId(clsBLL2.Id);
+                        DataTable dt = new DorraVik.VipClsBLL().GetVipFullSettlePresentAmtByVipClsId(vipCls.Id);
                         if (dt.Rows.Count > 0)
                         {
                             // Tiers are tried from the highest FullSettleAmt down, so the first
@@ -1138,11 +1138,11 @@ namespace BravoVo.UserControls.UserControlPay
                             }
                         }
                     }
-                    else if (clsBLL2.PresentBalanceRule == "2")//按百分比
+                    else if (vipCls.PresentBalanceRule == "2")//按百分比
                     {
                         // Example: a total of 150 at a rate of 20 gives 30. With 5 already used
                         // that leaves 25, capped by the remaining gift balance and never below 0.
-                        PresentPayAmt = (Math.Round(totalAmt * (clsBLL2.PayPresentBalanceRate / 100d) - PresentAmt, 2));
+                        PresentPayAmt = (Math.Round(totalAmt * (vipCls.PayPresentBalanceRate / 100d) - PresentAmt, 2));
                         if (PresentPayAmt < 0) PresentPayAmt = 0;
                         PresentPayAmt = PresentPayAmt > TotalPresentAmt ? TotalPresentAmt : PresentPayAmt;
                     }
