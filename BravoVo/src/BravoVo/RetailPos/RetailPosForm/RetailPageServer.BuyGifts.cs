@@ -186,20 +186,20 @@ namespace BravoVo.RetailPos.RetailPosForm
                             {
                                 // First() assumes the item lookup returns at least one match for
                                 // the picked id.
-                                Item model1 = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
+                                Item giftItem = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
                                 if (item.IsItemBarcodeUnit)
                                 {
                                     // For a package barcode the item is reshaped to that unit
                                     // before the quantity is set.
-                                    itembll.ItemPackage(ref model1, item.Barcode, User.posBranchId);
+                                    itembll.ItemPackage(ref giftItem, item.Barcode, User.posBranchId);
                                 }
-                                model1.ItemQty = item.ItemQty;
+                                giftItem.ItemQty = item.ItemQty;
                                 // Gifts are added at zero price and tagged with the sheet id;
                                 // status G keeps them out of the gift checks above.
-                                model1.ItemSellprice = 0;
-                                model1.promotionsheet = key;
-                                model1.AllPromotionSheet = key;
-                                leftList1.AddItem(model1, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
+                                giftItem.ItemSellprice = 0;
+                                giftItem.promotionsheet = key;
+                                giftItem.AllPromotionSheet = key;
+                                leftList1.AddItem(giftItem, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
                             }
                         }
                     }
@@ -267,16 +267,16 @@ namespace BravoVo.RetailPos.RetailPosForm
                             ItemBLL itembll = new ItemBLL();
                             foreach (PosReturnTable item in list)
                             {
-                                Item model1 = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
+                                Item giftItem = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
                                 if (item.IsItemBarcodeUnit)
                                 {
-                                    itembll.ItemPackage(ref model1, item.Barcode, User.posBranchId);
+                                    itembll.ItemPackage(ref giftItem, item.Barcode, User.posBranchId);
                                 }
-                                model1.ItemQty = item.ItemQty;
-                                model1.ItemSellprice = 0;
-                                model1.promotionsheet = key;
-                                model1.AllPromotionSheet = key;
-                                leftList1.AddItem(model1, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
+                                giftItem.ItemQty = item.ItemQty;
+                                giftItem.ItemSellprice = 0;
+                                giftItem.promotionsheet = key;
+                                giftItem.AllPromotionSheet = key;
+                                leftList1.AddItem(giftItem, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
                             }
                         }
                     }
@@ -342,16 +342,16 @@ namespace BravoVo.RetailPos.RetailPosForm
                             ItemBLL itembll = new ItemBLL();
                             foreach (PosReturnTable item in list)
                             {
-                                Item model1 = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
+                                Item giftItem = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
                                 if (item.IsItemBarcodeUnit)
                                 {
-                                    itembll.ItemPackage(ref model1, item.Barcode, User.posBranchId);
+                                    itembll.ItemPackage(ref giftItem, item.Barcode, User.posBranchId);
                                 }
-                                model1.ItemQty = item.ItemQty;
-                                model1.ItemSellprice = 0;
-                                model1.promotionsheet = key;
-                                model1.AllPromotionSheet = key;
-                                leftList1.AddItem(model1, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
+                                giftItem.ItemQty = item.ItemQty;
+                                giftItem.ItemSellprice = 0;
+                                giftItem.promotionsheet = key;
+                                giftItem.AllPromotionSheet = key;
+                                leftList1.AddItem(giftItem, TempRetail.Sellwaystr, true).ItemPriceStatus = ItemElePriceStatus.G;
                             }
                         }
                     }
@@ -493,16 +493,16 @@ namespace BravoVo.RetailPos.RetailPosForm
                     foreach (PosReturnTable item in list)
                     {
                         string Promotionsheet = item.Promotionsheet;
-                        Item model1 = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
+                        Item giftItem = itembll.SelectItem(User.posBranchId, item.Id, "", true, "", "", false, false).First();
                         if (item.IsItemBarcodeUnit)
                         {
-                            itembll.ItemPackage(ref model1, item.Barcode, User.posBranchId);
+                            itembll.ItemPackage(ref giftItem, item.Barcode, User.posBranchId);
                         }
-                        model1.ItemQty = item.ItemQty;
-                        model1.ItemSellprice = 0;
-                        model1.promotionsheet = Promotionsheet;
-                        model1.AllPromotionSheet = Promotionsheet;
-                        leftList1.AddItem(model1, "销售", true).ItemPriceStatus = ItemElePriceStatus.G;
+                        giftItem.ItemQty = item.ItemQty;
+                        giftItem.ItemSellprice = 0;
+                        giftItem.promotionsheet = Promotionsheet;
+                        giftItem.AllPromotionSheet = Promotionsheet;
+                        leftList1.AddItem(giftItem, "销售", true).ItemPriceStatus = ItemElePriceStatus.G;
                     }
                     // Totals are recomputed once after the gifts are added.
                     leftList1.SumItemListAmt();
