@@ -113,8 +113,8 @@ namespace BravoVo
             RetailPosForm.RetailPageServer.UnionPayPrintFilename = "";
             panel5.BackgroundImage = panel4.BackgroundImage = Properties.Resources.hideamt;
             Random r = new Random();
-            var num = r.Next(22, 30);
-            receivableAmtTxt.Font = oweAmtTxt.Font = new Font("微软雅黑", num, FontStyle.Bold, GraphicsUnit.Point, 134);
+            var fontSize = r.Next(22, 30);
+            receivableAmtTxt.Font = oweAmtTxt.Font = new Font("微软雅黑", fontSize, FontStyle.Bold, GraphicsUnit.Point, 134);
             Random r1 = new Random();
             int x = r1.Next(-7, 8);
             int y = r1.Next(-7, 8);
