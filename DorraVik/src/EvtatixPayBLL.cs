@@ -306,16 +306,16 @@ namespace DorraVik
         public static long food_auto_sync(string szParamJson)
         {
             InterfaceLog.AddEventRec("开启自动退单功能", "设置参数：" + szParamJson.ToString(), true, "享钱支付");
-            long num = LibEvtatixAPI.food_auto_sync(szParamJson);
-            InterfaceLog.AddEventRec("开启自动退单功能", num.ToString(), false, "享钱支付");
-            return num;
+            long returnCode = LibEvtatixAPI.food_auto_sync(szParamJson);
+            InterfaceLog.AddEventRec("开启自动退单功能", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static bool Init(IntPtr wnd)
         {
             InterfaceLog.AddEventRec("初始化[Init]", "窗口句柄：" + wnd.ToString(), true, "享钱支付");
-            int num = LibEvtatixAPI.init(wnd, 0);
-            InterfaceLog.AddEventRec("初始化[Init]", num.ToString(), false, "享钱支付");
+            int returnCode = LibEvtatixAPI.init(wnd, 0);
+            InterfaceLog.AddEventRec("初始化[Init]", returnCode.ToString(), false, "享钱支付");
             return true;
         }
 
@@ -385,27 +385,27 @@ namespace DorraVik
                 {
                     evtatixPayModel.screen_index = "2";
                 }
-                string text = JsonConvert.SerializeObject(evtatixPayModel);
-                InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Json:", EvtatixPayBLL.HideSecret(text, shopKey), false, "享钱支付");
-                string encString = EvtatixPayBLL.GetEncString3(text);
-                IntPtr zero = IntPtr.Zero;
-                long num = 0L;
-                int num2 = LibEvtatixAPI.PaymentByShop_e(encString, ref zero, ref num);
-                string value = Marshal.PtrToStringAnsi(zero);
-                LibEvtatixAPI.FreeString(zero);
-                InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Result:", num2.ToString() + "输出OutBuf加密字符串:" + value + ",输出plSize:" + num.ToString(), false, "享钱支付");
-                if (num2 == 0)
+                string payJson = JsonConvert.SerializeObject(evtatixPayModel);
+                InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Json:", EvtatixPayBLL.HideSecret(payJson, shopKey), false, "享钱支付");
+                string encString = EvtatixPayBLL.GetEncString3(payJson);
+                IntPtr outBuf = IntPtr.Zero;
+                long outSize = 0L;
+                int returnCode = LibEvtatixAPI.PaymentByShop_e(encString, ref outBuf, ref outSize);
+                string encryptedResult = Marshal.PtrToStringAnsi(outBuf);
+                LibEvtatixAPI.FreeString(outBuf);
+                InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Result:", returnCode.ToString() + "输出OutBuf加密字符串:" + encryptedResult + ",输出plSize:" + outSize.ToString(), false, "享钱支付");
+                if (returnCode == 0)
                 {
-                    string text2 = EvtatixPayBLL.GetDecString2(value);
-                    InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Result:", num2.ToString() + "解密加密字符串:" + text2, false, "享钱支付");
-                    if (!string.IsNullOrEmpty(text2))
+                    string resultJson = EvtatixPayBLL.GetDecString2(encryptedResult);
+                    InterfaceLog.AddEventRec("付款[PaymentByShop_e]:Result:", returnCode.ToString() + "解密加密字符串:" + resultJson, false, "享钱支付");
+                    if (!string.IsNullOrEmpty(resultJson))
                     {
                         InterfaceLog.AddEventRec("付款[解析支付返回信息]:Result:", "开始反序列化", false, "享钱支付");
-                        evtatixPayResult = JsonConvert.DeserializeObject<EvtatixLastPayResult>(text2);
+                        evtatixPayResult = JsonConvert.DeserializeObject<EvtatixLastPayResult>(resultJson);
                         InterfaceLog.AddEventRec("付款[解析支付返回信息]:Result:", "结束反序列化", false, "享钱支付");
                     }
                 }
-                result = num2;
+                result = returnCode;
             }
             catch (Exception ex)
             {
@@ -447,9 +447,9 @@ namespace DorraVik
             int result;
             if (string.IsNullOrEmpty(shopkey))
             {
-                int value = LibEvtatixAPI.shop(shopId, storeId, storeName, storeAddress, storeUser, storeTelephone, userId, userName, userMobile, posId, dogId);
-                InterfaceLog.AddEventRec("登录[Shop]Result:", value.ToString(), false, "享钱支付");
-                result = value;
+                int returnCode = LibEvtatixAPI.shop(shopId, storeId, storeName, storeAddress, storeUser, storeTelephone, userId, userName, userMobile, posId, dogId);
+                InterfaceLog.AddEventRec("登录[Shop]Result:", returnCode.ToString(), false, "享钱支付");
+                result = returnCode;
             }
             else
             {
@@ -470,33 +470,33 @@ namespace DorraVik
                     productType = posProductType,
                     erpVersion = posErpVersion
                 };
-                string text = JsonConvert.SerializeObject(evtatixShopModel);
-                InterfaceLog.AddEventRec("登录[Shop_s]:Json:", EvtatixPayBLL.HideSecret(text, shopkey), false, "享钱支付");
-                int num2 = LibEvtatixAPI.Shop_e(EvtatixPayBLL.GetEncString3(text));
-                InterfaceLog.AddEventRec("登录[Shop_s]:Result:", num2.ToString(), false, "享钱支付");
-                result = num2;
+                string shopJson = JsonConvert.SerializeObject(evtatixShopModel);
+                InterfaceLog.AddEventRec("登录[Shop_s]:Json:", EvtatixPayBLL.HideSecret(shopJson, shopkey), false, "享钱支付");
+                int returnCode = LibEvtatixAPI.Shop_e(EvtatixPayBLL.GetEncString3(shopJson));
+                InterfaceLog.AddEventRec("登录[Shop_s]:Result:", returnCode.ToString(), false, "享钱支付");
+                result = returnCode;
             }
             return result;
         }
 
         public static int GetLastPayResult_s(long plSize, ref string evtatixId, ref string evtatixRealPayName, ref double yhAmount)
         {
-            string text = string.Empty;
+            string resultJson = string.Empty;
             int result;
             try
             {
-                byte[] array = new byte[plSize];
-                int num = LibEvtatixAPI.GetLastPayResult_s(ref array[0], ref plSize);
-                text = Encoding.Default.GetString(array);
-                InterfaceLog.AddEventRec("获取上次支付金额[GetLastPayResult_s]:result:" + num.ToString() + " 返回Json:", text, false, "享钱支付");
-                if (num != 0)
+                byte[] buffer = new byte[plSize];
+                int returnCode = LibEvtatixAPI.GetLastPayResult_s(ref buffer[0], ref plSize);
+                resultJson = Encoding.Default.GetString(buffer);
+                InterfaceLog.AddEventRec("获取上次支付金额[GetLastPayResult_s]:result:" + returnCode.ToString() + " 返回Json:", resultJson, false, "享钱支付");
+                if (returnCode != 0)
                 {
-                    result = num;
+                    result = returnCode;
                 }
                 else
                 {
                     EvtatixLastPayResult evtatixLastPayResult = new EvtatixLastPayResult();
-                    evtatixLastPayResult = JsonConvert.DeserializeObject<EvtatixLastPayResult>(text);
+                    evtatixLastPayResult = JsonConvert.DeserializeObject<EvtatixLastPayResult>(resultJson);
                     if (evtatixLastPayResult == null || string.IsNullOrEmpty(evtatixLastPayResult.order_no) || string.IsNullOrEmpty(evtatixLastPayResult.pay_name))
                     {
                         result = 1;
@@ -507,7 +507,7 @@ namespace DorraVik
                         evtatixRealPayName = evtatixLastPayResult.pay_name;
                         yhAmount = Quanerel.Core.BaseUtil.VarToFloat(evtatixLastPayResult.coupon_amount);
                         EvtatixPayBLL.openid = evtatixLastPayResult.payer;
-                        result = num;
+                        result = returnCode;
                     }
                 }
             }
@@ -522,22 +522,22 @@ namespace DorraVik
         public static int MidKeyCheck(string shopId, string shopkey)
         {
             InterfaceLog.AddEventRec("享钱密钥检测[MidKeyCheck]", "商户Id:" + shopId + "商户令牌:" + (string.IsNullOrEmpty(shopkey) ? shopkey : "******"), true, "享钱支付");
-            string text = JsonConvert.SerializeObject(new EvtatixCheckModel
+            string checkJson = JsonConvert.SerializeObject(new EvtatixCheckModel
             {
                 mid = shopId,
                 shop_key = shopkey
             });
-            InterfaceLog.AddEventRec("享钱密钥检测[MidKeyCheck]:json:", EvtatixPayBLL.HideSecret(text, shopkey), false, "享钱支付");
-            int num = LibEvtatixAPI.MidKeyCheck(text);
-            InterfaceLog.AddEventRec("享钱密钥检测[MidKeyCheck]:Result:", num.ToString(), false, "享钱支付");
-            return num;
+            InterfaceLog.AddEventRec("享钱密钥检测[MidKeyCheck]:json:", EvtatixPayBLL.HideSecret(checkJson, shopkey), false, "享钱支付");
+            int returnCode = LibEvtatixAPI.MidKeyCheck(checkJson);
+            InterfaceLog.AddEventRec("享钱密钥检测[MidKeyCheck]:Result:", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int UnInit()
         {
-            int num = LibEvtatixAPI.UnInit();
-            InterfaceLog.AddEventRec("释放[Shop]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.UnInit();
+            InterfaceLog.AddEventRec("释放[Shop]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static bool is_Internet()
@@ -548,52 +548,52 @@ namespace DorraVik
         public static int setProxy(string IP, int Port)
         {
             InterfaceLog.AddEventRec("代理[setProxy]", "Ip:" + IP + "|Port:" + Port.ToString(), true, "享钱支付");
-            int num = LibEvtatixAPI.setProxy(IP, Port, "", "");
-            InterfaceLog.AddEventRec("代理[setProxy]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.setProxy(IP, Port, "", "");
+            InterfaceLog.AddEventRec("代理[setProxy]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int refund2(string money, string orderNo, string refundNo, string password)
         {
             InterfaceLog.AddEventRec("退款[refund2]", "退款金额:" + money, true, "享钱支付");
-            int num = LibEvtatixAPI.refund2(float.Parse(money), orderNo, refundNo, password);
-            InterfaceLog.AddEventRec("退款[refund2]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.refund2(float.Parse(money), orderNo, refundNo, password);
+            InterfaceLog.AddEventRec("退款[refund2]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int refund_query(string refundNo)
         {
             InterfaceLog.AddEventRec("退款查询[refund_query]", "退款单号:" + refundNo, true, "享钱支付");
-            int num = LibEvtatixAPI.refund_query(refundNo);
-            InterfaceLog.AddEventRec("退款查询[refund_query]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.refund_query(refundNo);
+            InterfaceLog.AddEventRec("退款查询[refund_query]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int getPayList(ref string json)
         {
-            IntPtr zero = IntPtr.Zero;
-            long num = 0L;
-            int num2 = LibEvtatixAPI.GetPayList_e("", ref zero, ref num);
+            IntPtr outBuf = IntPtr.Zero;
+            long outSize = 0L;
+            int returnCode = LibEvtatixAPI.GetPayList_e("", ref outBuf, ref outSize);
             int result;
-            if (num2 == 0)
+            if (returnCode == 0)
             {
-                string value = Marshal.PtrToStringAnsi(zero);
-                LibEvtatixAPI.FreeString(zero);
-                json = EvtatixPayBLL.GetDecString2(value);
+                string encryptedJson = Marshal.PtrToStringAnsi(outBuf);
+                LibEvtatixAPI.FreeString(outBuf);
+                json = EvtatixPayBLL.GetDecString2(encryptedJson);
                 InterfaceLog.AddEventRec("同步[GetPayList_e]", json.ToString(), false, "享钱支付");
-                result = num2;
+                result = returnCode;
             }
             else
             {
-                result = num2;
+                result = returnCode;
             }
             return result;
         }
 
         public static int Pay2(double money, string order_no, ref string order, ref string payName, string EvtatixDefaultType)
         {
-            StringBuilder stringBuilder = new StringBuilder(1024);
-            StringBuilder stringBuilder2 = new StringBuilder(1024);
+            StringBuilder orderBuilder = new StringBuilder(1024);
+            StringBuilder payNameBuilder = new StringBuilder(1024);
             int result;
             if (string.IsNullOrWhiteSpace(EvtatixDefaultType))
             {
@@ -606,24 +606,24 @@ namespace DorraVik
                 "|POS发起单号:",
                 order_no,
                 "|",
-                stringBuilder.ToString(),
+                orderBuilder.ToString(),
                 "|",
-                stringBuilder2.ToString(),
+                payNameBuilder.ToString(),
                 "|支付类型:",
                 EvtatixDefaultType
             }), true, "享钱支付");
-            int num = LibEvtatixAPI.paymentEx((float)money, order_no, stringBuilder, stringBuilder2, int.Parse(EvtatixDefaultType));
-            order = stringBuilder.ToString();
-            payName = stringBuilder2.ToString();
+            int returnCode = LibEvtatixAPI.paymentEx((float)money, order_no, orderBuilder, payNameBuilder, int.Parse(EvtatixDefaultType));
+            order = orderBuilder.ToString();
+            payName = payNameBuilder.ToString();
             InterfaceLog.AddEventRec("付款[Pay2]", string.Concat(new string[]
             {
-                num.ToString(),
+                returnCode.ToString(),
                 "线上返回单号:",
                 order,
                 "返回支付方式:",
                 payName
             }), false, "享钱支付");
-            result = num;
+            result = returnCode;
             return result;
         }
 
@@ -635,50 +635,50 @@ namespace DorraVik
         public static int query(string orderNo, string Xddno, ref EvtatixQuerryResultReturnInfo evtatixPayResult)
         {
             InterfaceLog.AddEventRec("查询[QueryThird_e]", "线下发起单号:" + orderNo + "|享钱线上单号:" + Xddno, true, "享钱支付");
-            IntPtr zero = IntPtr.Zero;
-            long num = 0L;
-            int num2 = LibEvtatixAPI.QueryThird_e(EvtatixPayBLL.GetEncString3("{\"third_no\":\"" + orderNo + "\"}"), ref zero, ref num);
-            string value = Marshal.PtrToStringAnsi(zero);
-            LibEvtatixAPI.FreeString(zero);
-            string text = EvtatixPayBLL.GetDecString2(value);
-            if (!string.IsNullOrEmpty(text))
+            IntPtr outBuf = IntPtr.Zero;
+            long outSize = 0L;
+            int returnCode = LibEvtatixAPI.QueryThird_e(EvtatixPayBLL.GetEncString3("{\"third_no\":\"" + orderNo + "\"}"), ref outBuf, ref outSize);
+            string encryptedJson = Marshal.PtrToStringAnsi(outBuf);
+            LibEvtatixAPI.FreeString(outBuf);
+            string resultJson = EvtatixPayBLL.GetDecString2(encryptedJson);
+            if (!string.IsNullOrEmpty(resultJson))
             {
-                evtatixPayResult = JsonConvert.DeserializeObject<EvtatixQuerryResultReturnInfo>(text);
+                evtatixPayResult = JsonConvert.DeserializeObject<EvtatixQuerryResultReturnInfo>(resultJson);
             }
-            InterfaceLog.AddEventRec("查询[QueryThird_e]", "返回参数" + text + "，返回值：" + num2.ToString(), false, "享钱支付");
-            return num2;
+            InterfaceLog.AddEventRec("查询[QueryThird_e]", "返回参数" + resultJson + "，返回值：" + returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int assistant(IntPtr wnd)
         {
             InterfaceLog.AddEventRec("初始化[assistant]", "窗口句柄：" + wnd.ToString(), true, "享钱支付");
-            int num = LibEvtatixAPI.assistant(wnd);
-            InterfaceLog.AddEventRec("初始化[assistant]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.assistant(wnd);
+            InterfaceLog.AddEventRec("初始化[assistant]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int unassistant()
         {
             InterfaceLog.AddEventRec("初始化[unassistant]", "卸载浮窗", true, "享钱支付");
-            int num = LibEvtatixAPI.unassistant();
-            InterfaceLog.AddEventRec("初始化[unassistant]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.unassistant();
+            InterfaceLog.AddEventRec("初始化[unassistant]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int food_comfirm(int orderId)
         {
             InterfaceLog.AddEventRec("初始化[food_comfirm]", "orderId:" + orderId.ToString(), true, "享钱支付");
-            int num = 1;
+            int returnCode = 1;
             try
             {
-                num = LibEvtatixAPI.food_confirm(orderId);
+                returnCode = LibEvtatixAPI.food_confirm(orderId);
             }
             catch (Exception)
             {
 
             }
-            InterfaceLog.AddEventRec("初始化[food_comfirm]", num.ToString(), false, "享钱支付");
-            return num;
+            InterfaceLog.AddEventRec("初始化[food_comfirm]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int SynFoodUpload(string szJsIn, int lQueryTimeOut, out IntPtr szJsOut)
@@ -690,24 +690,24 @@ namespace DorraVik
                 "|lQueryTimeOut:",
                 lQueryTimeOut.ToString()
             }), true, "享钱支付");
-            int num = LibEvtatixAPI.SynFoodUpload(szJsIn, lQueryTimeOut, out szJsOut);
-            string value = Marshal.PtrToStringAnsi(szJsOut);
+            int returnCode = LibEvtatixAPI.SynFoodUpload(szJsIn, lQueryTimeOut, out szJsOut);
+            string returnJson = Marshal.PtrToStringAnsi(szJsOut);
             InterfaceLog.AddEventRec("初始化[SynFoodUpload]", string.Concat(new string[]
             {
                 "szJsOut:",
                 szJsOut.ToString(),
                 "|returnJson:",
-                value
+                returnJson
             }), false, "享钱支付");
-            return num;
+            return returnCode;
         }
 
         public static int FreeString(IntPtr sz)
         {
             InterfaceLog.AddEventRec("初始化[FreeString]", "sz:" + sz.ToString(), true, "享钱支付");
-            int num = LibEvtatixAPI.FreeString(sz);
-            InterfaceLog.AddEventRec("初始化[FreeString]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.FreeString(sz);
+            InterfaceLog.AddEventRec("初始化[FreeString]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int GetTicketSupportList_s(ref int plSize)
@@ -717,9 +717,9 @@ namespace DorraVik
 
         public static int GetLastTicketSupportListResult(ref string json, int lMaxSize)
         {
-            byte[] array = new byte[lMaxSize];
-            int lastTicketSupportListResult = LibEvtatixAPI.GetLastTicketSupportListResult(array, lMaxSize);
-            json = Encoding.Default.GetString(array);
+            byte[] buffer = new byte[lMaxSize];
+            int lastTicketSupportListResult = LibEvtatixAPI.GetLastTicketSupportListResult(buffer, lMaxSize);
+            json = Encoding.Default.GetString(buffer);
             InterfaceLog.AddEventRec("团购券付款方式列表[tgqPayList]", json, false, "享钱支付");
             return lastTicketSupportListResult;
         }
@@ -731,9 +731,9 @@ namespace DorraVik
 
         public static int GetLastTicketResult(ref string json, int lMaxSize)
         {
-            byte[] array = new byte[lMaxSize];
-            int lastTicketResult = LibEvtatixAPI.GetLastTicketResult(array, lMaxSize);
-            json = Encoding.Default.GetString(array);
+            byte[] buffer = new byte[lMaxSize];
+            int lastTicketResult = LibEvtatixAPI.GetLastTicketResult(buffer, lMaxSize);
+            json = Encoding.Default.GetString(buffer);
             InterfaceLog.AddEventRec("团购券付款信息[GetLastTicketResult]", json, false, "享钱支付");
             return lastTicketResult;
         }
@@ -797,9 +797,9 @@ namespace DorraVik
             try
             {
                 EvtatixDownLoadResult evtatixDownLoadResult = new EvtatixDownLoadResult();
-                string text = string.Format("https://{0}/api/Sundry/Process/GetDownLoadUrl/{1}/{2}", "plugin.cloud.example", "2.6.0.12", "YOUR_APP_KEY");
+                string url = string.Format("https://{0}/api/Sundry/Process/GetDownLoadUrl/{1}/{2}", "plugin.cloud.example", "2.6.0.12", "YOUR_APP_KEY");
                 InterfaceLog.AddEventRec("获取享钱动态库下载地址[GetEvtatixDoenLoadAddress]开始", "", false, "享钱支付");
-                string urlForJson = CommonUtilBll.GetUrlForJson(text, "utf-8");
+                string urlForJson = CommonUtilBll.GetUrlForJson(url, "utf-8");
                 InterfaceLog.AddEventRec("获取享钱动态库下载地址[GetEvtatixDoenLoadAddress]结果", urlForJson, false, "享钱支付");
                 evtatixDownLoadResult = JsonConvert.DeserializeObject<EvtatixDownLoadResult>(urlForJson);
                 if (evtatixDownLoadResult != null && "0000".Equals(evtatixDownLoadResult.Code) && !string.IsNullOrEmpty(evtatixDownLoadResult.Data))
@@ -820,23 +820,23 @@ namespace DorraVik
 
         public static long EvtatixHttpInit()
         {
-            long num = LibEvtatixHttpHelpApi.Init();
-            InterfaceLog.AddEventRec("EvtatixHttpInit", num.ToString(), false, "享钱支付");
-            return num;
+            long returnCode = LibEvtatixHttpHelpApi.Init();
+            InterfaceLog.AddEventRec("EvtatixHttpInit", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static long EvtatixHttpUnInit()
         {
-            long num = LibEvtatixHttpHelpApi.UnInit();
-            InterfaceLog.AddEventRec("EvtatixHttpUnInit", num.ToString(), false, "享钱支付");
-            return num;
+            long returnCode = LibEvtatixHttpHelpApi.UnInit();
+            InterfaceLog.AddEventRec("EvtatixHttpUnInit", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static long EvtatixHttpSetWindowCap(IntPtr hWnd, int dwType)
         {
-            long num = LibEvtatixHttpHelpApi.SetWindowCap(hWnd, dwType);
-            InterfaceLog.AddEventRec("SetWindowCap", num.ToString(), false, "享钱支付");
-            return num;
+            long returnCode = LibEvtatixHttpHelpApi.SetWindowCap(hWnd, dwType);
+            InterfaceLog.AddEventRec("SetWindowCap", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static string GetOrderStatus(EvtatixGetPaymentInfo erpInfo)
@@ -844,17 +844,17 @@ namespace DorraVik
             string result;
             try
             {
-                IntPtr zero = IntPtr.Zero;
-                ulong num = 0uL;
-                int orderStatus = LibEvtatixAPI.GetOrderStatus(JsonConvert.SerializeObject(erpInfo), ref zero, ref num);
+                IntPtr outBuf = IntPtr.Zero;
+                ulong outSize = 0uL;
+                int orderStatus = LibEvtatixAPI.GetOrderStatus(JsonConvert.SerializeObject(erpInfo), ref outBuf, ref outSize);
                 InterfaceLog.AddEventRec("GetOrderStatus", orderStatus.ToString(), false, "享钱支付");
-                string text = string.Empty;
-                if (num != 0uL)
+                string statusJson = string.Empty;
+                if (outSize != 0uL)
                 {
-                    text = Marshal.PtrToStringAnsi(zero);
-                    LibEvtatixAPI.FreeString(zero);
+                    statusJson = Marshal.PtrToStringAnsi(outBuf);
+                    LibEvtatixAPI.FreeString(outBuf);
                 }
-                result = text;
+                result = statusJson;
             }
             catch (Exception ex)
             {
@@ -869,7 +869,7 @@ namespace DorraVik
             bool result;
             try
             {
-                int num = 0;
+                int returnCode = 0;
                 EvtatixGetErpInfoEX evtatixGetErpInfoEX = (EvtatixGetErpInfoEX)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(erpInfo), typeof(EvtatixGetErpInfoEX));
                 evtatixGetErpInfoEX.dbAddr = EvtatixPayBLL.GetLocalIp();
                 evtatixGetErpInfoEX.erpClientType = "1";
@@ -878,9 +878,9 @@ namespace DorraVik
                 evtatixGetErpInfoEX.dbPassword = "";
                 evtatixGetErpInfoEX.dbInitialCatalog = "";
                 evtatixGetErpInfoEX.dbInstanceName = "";
-                num = LibEvtatixAPI.InitErpInfo_e(EvtatixPayBLL.GetEncString3(JsonConvert.SerializeObject(evtatixGetErpInfoEX)));
-                InterfaceLog.AddEventRec("InitErpInfoEx_e", num.ToString(), false, "享钱支付");
-                result = (num == 0);
+                returnCode = LibEvtatixAPI.InitErpInfo_e(EvtatixPayBLL.GetEncString3(JsonConvert.SerializeObject(evtatixGetErpInfoEX)));
+                InterfaceLog.AddEventRec("InitErpInfoEx_e", returnCode.ToString(), false, "享钱支付");
+                result = (returnCode == 0);
             }
             catch (Exception ex)
             {
@@ -920,17 +920,17 @@ namespace DorraVik
                 "   szParam:",
                 szParam
             }), false, "享钱支付");
-            int num = LibEvtatixAPI.SubMonitorControl(lCtrlType, szParam, ref pOutBuf, ref pnOutSize);
-            InterfaceLog.AddEventRec("操作享钱副屏[SubMonitorControl]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.SubMonitorControl(lCtrlType, szParam, ref pOutBuf, ref pnOutSize);
+            InterfaceLog.AddEventRec("操作享钱副屏[SubMonitorControl]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static int GetWxFaceUserInfo(string szInParams, ref IntPtr pOutBuf, ref ulong pnOutSize)
         {
             InterfaceLog.AddEventRec("操作享钱副屏[GetWxFaceUserInfo]", " szInParams:" + szInParams, false, "享钱支付");
-            int num = LibEvtatixAPI.GetWxFaceUserInfo(szInParams, ref pOutBuf, ref pnOutSize);
-            InterfaceLog.AddEventRec("操作享钱副屏[GetWxFaceUserInfo]", num.ToString(), false, "享钱支付");
-            return num;
+            int returnCode = LibEvtatixAPI.GetWxFaceUserInfo(szInParams, ref pOutBuf, ref pnOutSize);
+            InterfaceLog.AddEventRec("操作享钱副屏[GetWxFaceUserInfo]", returnCode.ToString(), false, "享钱支付");
+            return returnCode;
         }
 
         public static List<Payment> GetERPPayWay(List<Payment> paymentList, ref ERPSwitchDtoData erpSwitchdto)
@@ -939,17 +939,17 @@ namespace DorraVik
             List<Payment> erpUserPayment = new List<Payment>();
             try
             {
-                IntPtr zero = IntPtr.Zero;
-                ulong num = 0uL;
-                long erpPayWayEx = LibEvtatixAPI.GetERPPayWayEx(ref zero, ref num);
+                IntPtr outBuf = IntPtr.Zero;
+                ulong outSize = 0uL;
+                long erpPayWayEx = LibEvtatixAPI.GetERPPayWayEx(ref outBuf, ref outSize);
                 InterfaceLog.AddEventRec("GetERPPayWay", erpPayWayEx.ToString(), false, "享钱支付");
-                string text = string.Empty;
-                if (num != 0uL)
+                string encryptedJson = string.Empty;
+                if (outSize != 0uL)
                 {
-                    text = Marshal.PtrToStringAnsi(zero);
-                    LibEvtatixAPI.FreeString(zero);
-                    InterfaceLog.AddEventRec("GetERPPayWay", "返回信息：" + text, false, "享钱支付");
-                    string decString = EvtatixPayBLL.GetDecString2(text);
+                    encryptedJson = Marshal.PtrToStringAnsi(outBuf);
+                    LibEvtatixAPI.FreeString(outBuf);
+                    InterfaceLog.AddEventRec("GetERPPayWay", "返回信息：" + encryptedJson, false, "享钱支付");
+                    string decString = EvtatixPayBLL.GetDecString2(encryptedJson);
                     List<string> paylist = new List<string>
                     {
                         "V",
@@ -1025,17 +1025,17 @@ namespace DorraVik
             int result;
             try
             {
-                IntPtr zero = IntPtr.Zero;
+                IntPtr outBuf = IntPtr.Zero;
                 InterfaceLog.AddEventRec("RegApiTrans", "设置参数：", true, "享钱支付");
                 string encString = EvtatixPayBLL.GetEncString3(szCmd);
                 string encString2 = EvtatixPayBLL.GetEncString3(szIn);
-                int num = LibEvtatixAPI.RegApiTrans_e(encString, encString2, 10000, out zero, out int num2);
-                string value = Marshal.PtrToStringAnsi(zero);
-                LibEvtatixAPI.FreeString(zero);
-                returnJson = EvtatixPayBLL.GetDecString2(value);
+                int returnCode = LibEvtatixAPI.RegApiTrans_e(encString, encString2, 10000, out outBuf, out int outSize);
+                string encryptedJson = Marshal.PtrToStringAnsi(outBuf);
+                LibEvtatixAPI.FreeString(outBuf);
+                returnJson = EvtatixPayBLL.GetDecString2(encryptedJson);
                 InterfaceLog.AddEventRec("RegApiTrans_e", "returnJson:" + returnJson, false, "享钱支付");
-                InterfaceLog.AddEventRec("RegApiTrans_e", num.ToString(), false, "享钱支付");
-                result = num;
+                InterfaceLog.AddEventRec("RegApiTrans_e", returnCode.ToString(), false, "享钱支付");
+                result = returnCode;
             }
             catch (Exception ex)
             {
