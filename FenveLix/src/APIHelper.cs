@@ -261,7 +261,7 @@ namespace FenveLix
                                             string,
                                             string,
                                             string,
-                                            string> obj_0 = new Request_ObjCommon<string,
+                                            string> postRequest = new Request_ObjCommon<string,
                                             string,
                                             string,
                                             string,
@@ -276,7 +276,7 @@ namespace FenveLix
 
 
 
-            Request_UploadTicket_ReqData reqData_0= reqData as Request_UploadTicket_ReqData;
+            Request_UploadTicket_ReqData ticketData= reqData as Request_UploadTicket_ReqData;
             Request_ObjCommon<string,
                                         string,
                                         string,
@@ -286,7 +286,7 @@ namespace FenveLix
                                         string,
                                         string,
                                         string,
-                                        string> obj_1 = new Request_ObjCommon<string,
+                                        string> loggedRequest = new Request_ObjCommon<string,
                                         string,
                                         string,
                                         string,
@@ -299,13 +299,13 @@ namespace FenveLix
                                         (erpVersion, PicLoginCode, loginType,
                 ToolUtility.GetMacAddr(), productType,
                 new Request_UploadTicket_ReqData2 {
-                shopAdminId = reqData_0.shopAdminId,storeId = reqData_0.storeId,
-                thirdOrderId = reqData_0.thirdOrderId,imageType = reqData_0.imageType
+                shopAdminId = ticketData.shopAdminId,storeId = ticketData.storeId,
+                thirdOrderId = ticketData.thirdOrderId,imageType = ticketData.imageType
                 }, strSign,
                 PicTerminalType, currTimestamp, version);
 
-            string strPostData = obj_0.SerializeToString();
-            LogRecorder.AddEventRec(string.Format("地址：{0} 参数：{1}", YSApi + strAPIUrl, obj_1));
+            string strPostData = postRequest.SerializeToString();
+            LogRecorder.AddEventRec(string.Format("地址：{0} 参数：{1}", YSApi + strAPIUrl, loggedRequest));
             string strResult = HttpUtility.Post(YSApi + strAPIUrl, strPostData, timeout);
             LogRecorder.AddEventRec(string.Format("地址：{0} 结果：{1}", YSApi + strAPIUrl,
                 strResult));
