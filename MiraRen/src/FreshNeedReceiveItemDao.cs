@@ -196,7 +196,7 @@ namespace MiraRen
             parmCache.Add(new SQLiteParameter("@SupplierName", entity.SupplierName));
 
             // True when at least one row changed; an update for an unknown FlowId returns false.
-            return ExecuteNonQuery_Base(sql, (SQLiteParameter[])parmCache.ToArray()) > 0;
+            return ExecuteNonQuery_Base(sql, parmCache.ToArray()) > 0;
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace MiraRen
             var parmCache = new List<SQLiteParameter>();
             parmCache.Add(new SQLiteParameter("@Level", level));
             List<SelectModel> list = new List<SelectModel>();
-            using (IDataReader reader = ExecuteReader_Base(sql, (SQLiteParameter[])parmCache.ToArray()))
+            using (IDataReader reader = ExecuteReader_Base(sql, parmCache.ToArray()))
             {
                 while (reader.Read())
                 {
