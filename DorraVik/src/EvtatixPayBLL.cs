@@ -30,7 +30,7 @@ namespace DorraVik
         {
             get
             {
-                List<EvtatixPayBLL.ErrorInfo> result = new List<EvtatixPayBLL.ErrorInfo>
+                return new List<EvtatixPayBLL.ErrorInfo>
                 {
                     new EvtatixPayBLL.ErrorInfo
                     {
@@ -268,7 +268,6 @@ namespace DorraVik
                         Info = "订单超时取消"
                     }
                 };
-                return result;
             }
         }
 
@@ -276,7 +275,7 @@ namespace DorraVik
         {
             get
             {
-                List<EvtatixPayBLL.ErrorInfo> result = new List<EvtatixPayBLL.ErrorInfo>
+                return new List<EvtatixPayBLL.ErrorInfo>
                 {
                     new EvtatixPayBLL.ErrorInfo
                     {
@@ -299,7 +298,6 @@ namespace DorraVik
                         Info = "未知错误"
                     }
                 };
-                return result;
             }
         }
 
@@ -594,7 +592,6 @@ namespace DorraVik
         {
             StringBuilder orderBuilder = new StringBuilder(1024);
             StringBuilder payNameBuilder = new StringBuilder(1024);
-            int result;
             if (string.IsNullOrWhiteSpace(EvtatixDefaultType))
             {
                 EvtatixDefaultType = "0";
@@ -623,8 +620,7 @@ namespace DorraVik
                 "返回支付方式:",
                 payName
             }), false, "享钱支付");
-            result = returnCode;
-            return result;
+            return returnCode;
         }
 
         public static int payment_param(string Key, string Value)

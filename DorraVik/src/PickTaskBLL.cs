@@ -113,8 +113,7 @@ namespace DorraVik
             SheetDate=operdate 
             };
             List<PickTaskRequest> listRequest = _PickingClient.GetPickTask(pickTaskRequest);
-            List<int> flowIds = listRequest.Select(s => s.PickFlowId).Distinct().ToList(); ;
-            return flowIds;
+            return listRequest.Select(s => s.PickFlowId).Distinct().ToList();
         }
 
         /// <summary>

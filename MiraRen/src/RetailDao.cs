@@ -1678,8 +1678,7 @@ namespace MiraRen
             {
                 lstPams.Add(new SQLiteParameter("@ItemClsId", ItemClsId));
             }
-            var crData = ExecuteDataTable_Sale(sql, lstPams.ToArray());
-            return crData;
+            return ExecuteDataTable_Sale(sql, lstPams.ToArray());
         }
         /// <summary>
         /// 获取收银员日结数据
