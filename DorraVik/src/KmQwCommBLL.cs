@@ -21,8 +21,8 @@ namespace DorraVik
         /// <returns></returns>
         public static bool OpenForeFaceCom(string ComStr,out string msg)
         {
-            int num = 5;
-            while (num > 0)
+            int attemptsLeft = 5;
+            while (attemptsLeft > 0)
             {
                 try
                 {
@@ -31,11 +31,11 @@ namespace DorraVik
                         msg = string.Empty;
                         return true;
                     }
-                    num--;
+                    attemptsLeft--;
                 }
                 catch (Exception)
                 {
-                    num--;
+                    attemptsLeft--;
                     msg = ComStr + "青蛙串口通信开启失败。";
                 }
             }
