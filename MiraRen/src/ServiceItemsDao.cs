@@ -92,24 +92,24 @@ namespace MiraRen
           string strSql = "select max(Id) from ConvenienceServices where Id like @IdPrefix ";
           // key must be at least 9 characters or Substring throws; the remainder is treated as a
           // serial suffix.
-          string num = key.Substring(9, key.Length-9);
+          string serialSuffix = key.Substring(9, key.Length-9);
           // A 1-character suffix restricts matches to 16-character ids and a 2-character suffix to
           // 17, so ids of other lengths sharing the prefix do not win max().
-          if (num.Length == 1)
+          if (serialSuffix.Length == 1)
           {
               strSql += " and length(trim(Id))==16  ";
           }
-          if (num.Length == 2)
+          if (serialSuffix.Length == 2)
           {
               strSql += " and length(trim(Id))==17 ";
           }
 
-          object obj = SQLiteHelper.ExecuteScalar_Sale(strSql, new SQLiteParameter[] { new SQLiteParameter("@IdPrefix", type + key + "%") });
+          object maxId = SQLiteHelper.ExecuteScalar_Sale(strSql, new SQLiteParameter[] { new SQLiteParameter("@IdPrefix", type + key + "%") });
           // max() over no rows returns DBNull, whose ToString is empty, so this also covers the
           // no-match case.
-          if (obj != null && obj.ToString() != "")
+          if (maxId != null && maxId.ToString() != "")
           {
-              id = obj.ToString();
+              id = maxId.ToString();
           }
           return id;
       }
