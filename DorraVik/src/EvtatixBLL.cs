@@ -100,10 +100,10 @@ namespace DorraVik
             string str = "";
             // The JSON is built by concatenation, so an IP holding a quote or backslash produces
             // invalid JSON.
-            string paramXML = "{\"ip\": \"" + IP + "\",\"port\": " + Port.ToString() + " }";                          
+            string paramJson = "{\"ip\": \"" + IP + "\",\"port\": " + Port.ToString() + " }";                          
                        
             // This sends the proxy settings under the COMMON_ShowTipWnd command name.
-            int result = YsEvtatixAPI.Command("COMMON_ShowTipWnd", paramXML);
+            int result = YsEvtatixAPI.Command("COMMON_ShowTipWnd", paramJson);
 
             if (result != 0)
             {
@@ -126,7 +126,7 @@ namespace DorraVik
             InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]", "商户Id:" + shopId + "商户令牌:***", true,"有数享钱");
             string str = "";
 
-            string paramXML1 = JsonConvert.SerializeObject(new YsEvtatixCheckModel
+            string paramJson = JsonConvert.SerializeObject(new YsEvtatixCheckModel
             {
                 mid = shopId,
                 key = shopkey,
@@ -135,8 +135,8 @@ namespace DorraVik
             });
             // Logged before the call so the request is on record even if the native command does
             // not return.
-            InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]:json:", MaskSecret(paramXML1, shopkey), false,"有数享钱");
-            int result = YsEvtatixAPI.Command("COMMON_MidKeyCheck", paramXML1);
+            InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]:json:", MaskSecret(paramJson, shopkey), false,"有数享钱");
+            int result = YsEvtatixAPI.Command("COMMON_MidKeyCheck", paramJson);
 
             if (result != 0)
             {
@@ -171,7 +171,7 @@ namespace DorraVik
                 "|加密狗标识:" + dogId, true, "有数享钱");
             string str = "";
                                
-            string paramXML = JsonConvert.SerializeObject(new YsEvtatixShopModel
+            string paramJson = JsonConvert.SerializeObject(new YsEvtatixShopModel
             {
                 mid = shopId,
                 storeCode = storeId,
@@ -188,8 +188,8 @@ namespace DorraVik
                 productType = posProductType,
                 erpVersion = posErpVersion
             });
-            InterfaceLog.AddEventRec("有数享钱登录[Shop_s]:Json:", MaskSecret(paramXML, shopkey), false, "有数享钱");
-            int result = YsEvtatixAPI.Command("COMMON_StoreSync", paramXML);
+            InterfaceLog.AddEventRec("有数享钱登录[Shop_s]:Json:", MaskSecret(paramJson, shopkey), false, "有数享钱");
+            int result = YsEvtatixAPI.Command("COMMON_StoreSync", paramJson);
 
             if (result != 0)
             {
@@ -211,9 +211,9 @@ namespace DorraVik
                        
             // type is sent as a string, "0" hides the popup and any other value is logged as
             // showing it.
-            string paramXML = "{\"show\": \"" + type + "\"}";
+            string paramJson = "{\"show\": \"" + type + "\"}";
 
-            int result = YsEvtatixAPI.Command("COMMON_ShowTipWnd", paramXML);
+            int result = YsEvtatixAPI.Command("COMMON_ShowTipWnd", paramJson);
             if (result != 0)
             {
                 str = GetErrorMsg();
@@ -301,13 +301,13 @@ namespace DorraVik
                 model.localParam.payCallbackMsgID = 2000;
                 model.localParam.scanCode = custScanCode;
 
-                string paramXML = JsonConvert.SerializeObject(model);
-                InterfaceLog.AddEventRec("有数享钱付款[PaymentByShop_s]:Json:", paramXML, false,"有数享钱");
+                string paramJson = JsonConvert.SerializeObject(model);
+                InterfaceLog.AddEventRec("有数享钱付款[PaymentByShop_s]:Json:", paramJson, false,"有数享钱");
 
                 int resultLen = 0;
                 IntPtr resultBuf = new IntPtr(0);
 
-                int result = YsEvtatixAPI.CommandGetResult("PAY_EVTATIXPayWnd", paramXML, out resultBuf, out resultLen);
+                int result = YsEvtatixAPI.CommandGetResult("PAY_EVTATIXPayWnd", paramJson, out resultBuf, out resultLen);
                 if (result != 0)
                 {
                     errorMsg = GetErrorMsg();
@@ -339,12 +339,12 @@ namespace DorraVik
             string str = "";
             InterfaceLog.AddEventRec("有数享钱查询[query]", "线下发起单号:" + thirdNo + "|享钱线上单号:" + orderNo, true,"有数享钱");
             YsEvtatixQueryResultModel model= new YsEvtatixQueryResultModel();
-            string paramXML = "{\"orderNo\": \"" + orderNo + "\",\"thirdNo\": \"" + thirdNo + "\" }";
+            string paramJson = "{\"orderNo\": \"" + orderNo + "\",\"thirdNo\": \"" + thirdNo + "\" }";
                        
             int resultLen = 0;
             IntPtr resultBuf = new IntPtr(0);
         
-            int result = YsEvtatixAPI.CommandGetResult("PAY_Query", paramXML, out resultBuf, out resultLen);
+            int result = YsEvtatixAPI.CommandGetResult("PAY_Query", paramJson, out resultBuf, out resultLen);
             // Output values are set only when the call succeeds and returns a non-empty string;
             // otherwise the ref arguments keep what the caller passed in.
             if (result == 0)
@@ -367,7 +367,7 @@ namespace DorraVik
             }
 
             YsEvtatixAPI.FreeData(resultBuf);
-            InterfaceLog.AddEventRec("有数享钱查询[query]", paramXML + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱查询[query]", paramJson + ",错误：" + str, false, "有数享钱");
             return result;
         }
 
@@ -385,7 +385,7 @@ namespace DorraVik
         {
             errorMsg = "";
             InterfaceLog.AddEventRec("有数享钱退款[refund2]", "退款金额:" + money, true,"有数享钱");
-            string paramXML = JsonConvert.SerializeObject(new YsEvtatixRefundModel
+            string paramJson = JsonConvert.SerializeObject(new YsEvtatixRefundModel
             {
                 amount = BaseUtil.VarToInt(BaseUtil.VarToFloat(money)*100),
                 orderNo = orderNo,
@@ -396,7 +396,7 @@ namespace DorraVik
             int resultLen = 0;
             IntPtr resultBuf = new IntPtr(0);
 
-            int result = YsEvtatixAPI.CommandGetResult("PAY_Refund", paramXML, out resultBuf, out resultLen);
+            int result = YsEvtatixAPI.CommandGetResult("PAY_Refund", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
                 errorMsg = GetErrorMsg();
@@ -417,7 +417,7 @@ namespace DorraVik
             InterfaceLog.AddEventRec("有数享钱退款查询[refundQuery]", "线下发起单号:" + refundNo+"|享钱线上单号:"+Xddno, true, "有数享钱");
             // Both the service order number and the offline refund number identify the refund
             // being queried.
-            string paramXML = JsonConvert.SerializeObject(new YsEvtatixRefund
+            string paramJson = JsonConvert.SerializeObject(new YsEvtatixRefund
             {
                 orderNo=Xddno,
                 thirdRefundNo = refundNo
@@ -425,7 +425,7 @@ namespace DorraVik
             int resultLen = 0;
             IntPtr resultBuf = new IntPtr(0);
 
-            int result = YsEvtatixAPI.CommandGetResult("PAY_RefundQuery", paramXML, out resultBuf, out resultLen);
+            int result = YsEvtatixAPI.CommandGetResult("PAY_RefundQuery", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
                 str = GetErrorMsg();
@@ -446,12 +446,12 @@ namespace DorraVik
             errorMsg = "";
             // The window handle is written as a bare JSON number, so a zero handle opens a
             // standalone window.
-            string paramXML = "{\"hWnd\": " + hWnd + " }";
+            string paramJson = "{\"hWnd\": " + hWnd + " }";
 
             int resultLen = 0;
             IntPtr resultBuf = new IntPtr(0);
 
-            int result = YsEvtatixAPI.CommandGetResult("PAY_EVTATIXCardWnd", paramXML, out resultBuf, out resultLen);
+            int result = YsEvtatixAPI.CommandGetResult("PAY_EVTATIXCardWnd", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
                 // On failure ysResult is cleared so callers do not act on a stale coupon result.
@@ -477,11 +477,11 @@ namespace DorraVik
             string str = "";
 
             // The whole model is serialized as-is; its property names form the request keys.
-            string paramXML = JsonConvert.SerializeObject(model);
+            string paramJson = JsonConvert.SerializeObject(model);
             int resultLen = 0;
             IntPtr resultBuf = new IntPtr(0);
 
-            int result = YsEvtatixAPI.CommandGetResult("COMMON_BatchStoreSync", paramXML, out resultBuf, out resultLen);
+            int result = YsEvtatixAPI.CommandGetResult("COMMON_BatchStoreSync", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
                 str = GetErrorMsg();
