@@ -26,7 +26,7 @@ namespace DorraVik
         /// <returns>错误描述</returns>
         public static string GetErrorMsg()
         {
-            string str = "";
+            string errorMsg = "";
 
 
             // The native call fills at most paramLen bytes starting at b[0]; passing the first
@@ -34,17 +34,17 @@ namespace DorraVik
             byte[] b = new byte[512];
             int paramLen = 512;
 
-            // A non-zero return leaves str empty, so callers log an empty error text rather than
+            // A non-zero return leaves errorMsg empty, so callers log an empty error text rather than
             // failing.
             if (YsEvtatixAPI.GetLastErrorDesc(out b[0], ref paramLen) == 0)
             {
                 // Encoding.Default is the machine's ANSI code page, so the text is read the way
                 // the native side wrote it; trailing zero bytes left in the 512-byte buffer are
                 // trimmed off.
-                str = Encoding.Default.GetString(b).TrimEnd('\0');
+                errorMsg = Encoding.Default.GetString(b).TrimEnd('\0');
             }
 
-            return str;
+            return errorMsg;
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace DorraVik
         public static int setProxy(string IP, int Port)
         {
             InterfaceLog.AddEventRec("有数享钱代理[setProxy]", "Ip:" + IP + "|Port:" + Port.ToString(), true,"有数享钱");
-            string str = "";
+            string errorMsg = "";
             // The JSON is built by concatenation, so an IP holding a quote or backslash produces
             // invalid JSON.
             string paramJson = "{\"ip\": \"" + IP + "\",\"port\": " + Port.ToString() + " }";                          
@@ -107,9 +107,9 @@ namespace DorraVik
 
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
-            InterfaceLog.AddEventRec("有数享钱代理[setProxy]", result.ToString() + ",错误：" + str, false,"有数享钱");
+            InterfaceLog.AddEventRec("有数享钱代理[setProxy]", result.ToString() + ",错误：" + errorMsg, false,"有数享钱");
             return result;
         }
 
@@ -124,7 +124,7 @@ namespace DorraVik
             // The key is written as *** here and masked again in the JSON line below, so it never
             // reaches the log in clear.
             InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]", "商户Id:" + shopId + "商户令牌:***", true,"有数享钱");
-            string str = "";
+            string errorMsg = "";
 
             string paramJson = JsonConvert.SerializeObject(new YsEvtatixCheckModel
             {
@@ -140,9 +140,9 @@ namespace DorraVik
 
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
-            InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]:Result:", result.ToString() + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱密钥检测[MidKeyCheck]:Result:", result.ToString() + ",错误：" + errorMsg, false, "有数享钱");
             return result;
         }
 
@@ -169,7 +169,7 @@ namespace DorraVik
                 "|用户:" + storeUser + "|用户电话:" + storeTelephone + "|用户Id:" + userId + "|用户名称:" + userName +
                 "|商户令牌:***" + "|用户手机:" + userMobile + "|POS标识:" + posId +
                 "|加密狗标识:" + dogId, true, "有数享钱");
-            string str = "";
+            string errorMsg = "";
                                
             string paramJson = JsonConvert.SerializeObject(new YsEvtatixShopModel
             {
@@ -193,9 +193,9 @@ namespace DorraVik
 
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
-            InterfaceLog.AddEventRec("有数享钱登录[Shop_s]:Result:", result.ToString() + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱登录[Shop_s]:Result:", result.ToString() + ",错误：" + errorMsg, false, "有数享钱");
             return result;
         }
 
@@ -207,7 +207,7 @@ namespace DorraVik
         public static int ShowYsEvtatix(string type = "0")
         {
 
-            string str = "";
+            string errorMsg = "";
                        
             // type is sent as a string, "0" hides the popup and any other value is logged as
             // showing it.
@@ -216,9 +216,9 @@ namespace DorraVik
             int result = YsEvtatixAPI.Command("COMMON_ShowTipWnd", paramJson);
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
-            InterfaceLog.AddEventRec("控制享钱辅助小浮窗" + (type == "0" ? "隐藏" : "显示"), result.ToString() + ",错误：" + str, false,"有数享钱");
+            InterfaceLog.AddEventRec("控制享钱辅助小浮窗" + (type == "0" ? "隐藏" : "显示"), result.ToString() + ",错误：" + errorMsg, false,"有数享钱");
             return result;
                        
             
@@ -336,7 +336,7 @@ namespace DorraVik
         /// <returns></returns>
         public static int query(string thirdNo, string orderNo,ref string evtatixId, ref string evtatixRealPayName,ref double YhAmount)
         {
-            string str = "";
+            string errorMsg = "";
             InterfaceLog.AddEventRec("有数享钱查询[query]", "线下发起单号:" + thirdNo + "|享钱线上单号:" + orderNo, true,"有数享钱");
             YsEvtatixQueryResultModel model= new YsEvtatixQueryResultModel();
             string paramJson = "{\"orderNo\": \"" + orderNo + "\",\"thirdNo\": \"" + thirdNo + "\" }";
@@ -363,11 +363,11 @@ namespace DorraVik
 
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
 
             YsEvtatixAPI.FreeData(resultBuf);
-            InterfaceLog.AddEventRec("有数享钱查询[query]", paramJson + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱查询[query]", paramJson + ",错误：" + errorMsg, false, "有数享钱");
             return result;
         }
 
@@ -413,7 +413,7 @@ namespace DorraVik
         /// <returns></returns>
         public static int refundQuery(string refundNo,string Xddno)
         {
-            string str = "";
+            string errorMsg = "";
             InterfaceLog.AddEventRec("有数享钱退款查询[refundQuery]", "线下发起单号:" + refundNo+"|享钱线上单号:"+Xddno, true, "有数享钱");
             // Both the service order number and the offline refund number identify the refund
             // being queried.
@@ -428,11 +428,11 @@ namespace DorraVik
             int result = YsEvtatixAPI.CommandGetResult("PAY_RefundQuery", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
 
             YsEvtatixAPI.FreeData(resultBuf);
-            InterfaceLog.AddEventRec("有数享钱退款查询[refundQuery]", result + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱退款查询[refundQuery]", result + ",错误：" + errorMsg, false, "有数享钱");
             return result;
         }
 
@@ -474,7 +474,7 @@ namespace DorraVik
         /// <returns></returns>
         public static int TransBranchInfo(YsBranchSend model)
         {
-            string str = "";
+            string errorMsg = "";
 
             // The whole model is serialized as-is; its property names form the request keys.
             string paramJson = JsonConvert.SerializeObject(model);
@@ -484,11 +484,11 @@ namespace DorraVik
             int result = YsEvtatixAPI.CommandGetResult("COMMON_BatchStoreSync", paramJson, out resultBuf, out resultLen);
             if (result != 0)
             {
-                str = GetErrorMsg();
+                errorMsg = GetErrorMsg();
             }
 
             YsEvtatixAPI.FreeData(resultBuf);
-            InterfaceLog.AddEventRec("有数享钱上传门店信息[TransBranchInfo]", result + ",错误：" + str, false, "有数享钱");
+            InterfaceLog.AddEventRec("有数享钱上传门店信息[TransBranchInfo]", result + ",错误：" + errorMsg, false, "有数享钱");
             return result;
         }
     }
