@@ -242,7 +242,7 @@ namespace DorraVik
         {
             string CustKey = getKeyString();
             returnPay model = new returnPay();
-            returnPay1 model1 = new returnPay1();
+            returnPay1 gatewayReply = new returnPay1();
             try
             {
                 if (isVersion == "V2")
@@ -279,41 +279,41 @@ namespace DorraVik
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
                     // sign_type and sign sit outside the signed string and are prepended to the
                     // encoded query for the request.
-                    model1 = DeserializeXML<returnPay1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
-                    if (model1 != null)
+                    gatewayReply = DeserializeXML<returnPay1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
+                    if (gatewayReply != null)
                     {
-                        if (model1.is_success == "T")
+                        if (gatewayReply.is_success == "T")
                         {
                             model.Code = "0000";
                             // A non-empty detail_error_code always wins over result_code and is
                             // reported as failure "0002".
-                            if (!string.IsNullOrEmpty(model1.Response.Alipay.detail_error_code))
+                            if (!string.IsNullOrEmpty(gatewayReply.Response.Alipay.detail_error_code))
                             {
                                 model.ResultCode = "0002";
-                                model.Message = model1.Response.Alipay.detail_error_des;
+                                model.Message = gatewayReply.Response.Alipay.detail_error_des;
                             }
                             else
                             {
                                 // Any other result_code leaves ResultCode and Message unset. The
                                 // message logged below then comes out empty.
-                                switch (model1.Response.Alipay.result_code)
+                                switch (gatewayReply.Response.Alipay.result_code)
                                 {
                                     case "ORDER_SUCCESS_PAY_SUCCESS":
                                         model.ResultCode = "0000";
-                                        model.TradeNo = model1.Response.Alipay.trade_no;
-                                        model.PayTime = model1.Response.Alipay.gmt_payment;
-                                        model.BuyerLogonID = model1.Response.Alipay.buyer_logon_id;
+                                        model.TradeNo = gatewayReply.Response.Alipay.trade_no;
+                                        model.PayTime = gatewayReply.Response.Alipay.gmt_payment;
+                                        model.BuyerLogonID = gatewayReply.Response.Alipay.buyer_logon_id;
                                         model.Message = "下单成功。";
                                         break;
                                     case "ORDER_SUCCESS_PAY_FAIL":
                                         model.ResultCode = "0002";
-                                        model.Message = model1.Response.Alipay.detail_error_des;
+                                        model.Message = gatewayReply.Response.Alipay.detail_error_des;
                                         break;
                                     case "ORDER_SUCCESS_PAY_INPROCESS":
                                         model.ResultCode = "0001";
-                                        model.TradeNo = model1.Response.Alipay.trade_no;
-                                        model.PayTime = model1.Response.Alipay.gmt_payment;
-                                        model.BuyerLogonID = model1.Response.Alipay.buyer_logon_id;
+                                        model.TradeNo = gatewayReply.Response.Alipay.trade_no;
+                                        model.PayTime = gatewayReply.Response.Alipay.gmt_payment;
+                                        model.BuyerLogonID = gatewayReply.Response.Alipay.buyer_logon_id;
                                         model.Message = "等待支付。";
                                         break;
                                 }
@@ -323,9 +323,9 @@ namespace DorraVik
                         {
                             // Code "0001" marks a signature rejection and "0002" any other gateway
                             // error. Both show the same signature message to the user.
-                            model.Code = model1.error == "ILLEGAL_SIGN" ? "0001" : "0002";
+                            model.Code = gatewayReply.error == "ILLEGAL_SIGN" ? "0001" : "0002";
                             model.Message = "签名错误。";
-                            InterfaceLog.AddEventRec("支付宝1.0请求代码", model1.error, true, "支付宝支付");
+                            InterfaceLog.AddEventRec("支付宝1.0请求代码", gatewayReply.error, true, "支付宝支付");
                         }
                     }
                 }
@@ -359,7 +359,7 @@ namespace DorraVik
         {
             string CustKey = getKeyString();
             returnPreCreate model = new returnPreCreate();
-            returnPreCreate1 model1 = new returnPreCreate1();
+            returnPreCreate1 gatewayReply = new returnPreCreate1();
             try
             {
                 if (isVersion == "V2")
@@ -390,35 +390,35 @@ namespace DorraVik
                     string query = string.Format("_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}", Uri.EscapeDataString(Amount ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
-                    model1 = DeserializeXML<returnPreCreate1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
-                    if (model1 != null)
+                    gatewayReply = DeserializeXML<returnPreCreate1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
+                    if (gatewayReply != null)
                     {
-                        if (model1.is_success == "T")
+                        if (gatewayReply.is_success == "T")
                         {
                             // Unlike Pay, a detail error here maps to ResultCode "0001". "FAIL"
                             // and "UNKNOWN" both map to "0001" as well.
                             model.Code = "0000";
-                            if (!string.IsNullOrEmpty(model1.Response.Alipay.detail_error_code))
+                            if (!string.IsNullOrEmpty(gatewayReply.Response.Alipay.detail_error_code))
                             {
                                 model.ResultCode = "0001";
-                                model.Message = model1.Response.Alipay.detail_error_des;
+                                model.Message = gatewayReply.Response.Alipay.detail_error_des;
                             }
                             else
                             {
-                                switch (model1.Response.Alipay.result_code)
+                                switch (gatewayReply.Response.Alipay.result_code)
                                 {
                                     case "SUCCESS":
                                         model.ResultCode = "0000";
-                                        model.QRCode = model1.Response.Alipay.qr_code;
+                                        model.QRCode = gatewayReply.Response.Alipay.qr_code;
                                         model.Message = "下单成功。";
                                         break;
                                     case "FAIL":
                                         model.ResultCode = "0001";
-                                        model.Message = model1.Response.Alipay.detail_error_des;
+                                        model.Message = gatewayReply.Response.Alipay.detail_error_des;
                                         break;
                                     case "UNKNOWN":
                                         model.ResultCode = "0001";
-                                        model.Message = model1.Response.Alipay.detail_error_des;
+                                        model.Message = gatewayReply.Response.Alipay.detail_error_des;
                                         break;
                                 }
                             }
@@ -429,7 +429,7 @@ namespace DorraVik
                             // log, unlike the other trade methods.
                             model.Code = "0001";
                             model.Message = "请求失败";
-                            InterfaceLog.AddEventRec("支付宝1.0请求代码", model1.error, true, "支付宝支付");
+                            InterfaceLog.AddEventRec("支付宝1.0请求代码", gatewayReply.error, true, "支付宝支付");
                         }
                     }
                 }
@@ -471,7 +471,7 @@ namespace DorraVik
                 }
                 else if (isVersion == "V1")
                 {
-                    returnQuery1 model1 = new returnQuery1();
+                    returnQuery1 gatewayReply = new returnQuery1();
                     // V1 queries only by out_trade_no, so OnlineTradeNo is ignored on this path.
                     string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", OfflineTradeNo, CustID);
                     string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
@@ -479,18 +479,18 @@ namespace DorraVik
                     InterfaceLog.AddEventRec("支付宝1.0查询Pay加密", para, true,"支付宝支付");
                     var result = GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query));
                     InterfaceLog.AddEventRec("支付宝1.0查询Pay加密", result.ToString(), false,"支付宝支付");
-                    model1 = DeserializeXML<returnQuery1>(result.ToString());
-                    if (model1 != null)
+                    gatewayReply = DeserializeXML<returnQuery1>(result.ToString());
+                    if (gatewayReply != null)
                     {
-                        if (model1.is_success == "T")
+                        if (gatewayReply.is_success == "T")
                         {
                             model.Code = "0000";
                             // ResultCodes on this path are "0000" for awaiting payment, "0001" for
                             // closed, "0002" for paid, "0003" for finished and "0004" for not
                             // found. Callers must treat "0002", not "0000", as paid.
-                            if (model1.Response.Alipay.result_code == "SUCCESS")
+                            if (gatewayReply.Response.Alipay.result_code == "SUCCESS")
                             {
-                                switch (model1.Response.Alipay.trade_status)
+                                switch (gatewayReply.Response.Alipay.trade_status)
                                 {
                                     case "WAIT_BUYER_PAY":
                                         model.ResultCode = "0000";
@@ -503,8 +503,8 @@ namespace DorraVik
                                     case "TRADE_SUCCESS":
                                         model.ResultCode = "0002";
                                         model.Message = "交易成功";
-                                        model.BuyerLogonID = model1.Response.Alipay.buyer_logon_id;
-                                        model.TradeNo = model1.Response.Alipay.trade_no;
+                                        model.BuyerLogonID = gatewayReply.Response.Alipay.buyer_logon_id;
+                                        model.TradeNo = gatewayReply.Response.Alipay.trade_no;
                                         // The V1 reply is not read for a payment time here, so the
                                         // local query time is recorded instead.
                                         model.PayTime = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -518,7 +518,7 @@ namespace DorraVik
                             }
                             else
                             {
-                                if (model1.Response.Alipay.detail_error_code == "TRADE_NOT_EXIST")
+                                if (gatewayReply.Response.Alipay.detail_error_code == "TRADE_NOT_EXIST")
                                 {
                                     model.ResultCode = "0004";
                                     model.Message = "交易不存在";
@@ -527,9 +527,9 @@ namespace DorraVik
                         }
                         else
                         {
-                            model.Code = model1.error == "ILLEGAL_SIGN" ? "0001" : "0002";
+                            model.Code = gatewayReply.error == "ILLEGAL_SIGN" ? "0001" : "0002";
                             model.Message = "签名错误。";
-                            InterfaceLog.AddEventRec("支付宝1.0查询请求代码", model1.error, true, "支付宝支付");
+                            InterfaceLog.AddEventRec("支付宝1.0查询请求代码", gatewayReply.error, true, "支付宝支付");
                         }
                     }
                 }
@@ -578,20 +578,20 @@ namespace DorraVik
                 }
                 else if (isVersion == "V1")
                 {
-                    returnCancel1 model1 = new returnCancel1();
+                    returnCancel1 gatewayReply = new returnCancel1();
                     // As in Query, V1 cancellation uses only OfflineTradeNo and does not send
                     // Cashier.
                     string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", OfflineTradeNo, CustID);
                     string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0撤销Cancel加密", para, true,"支付宝支付");
-                    model1 = DeserializeXML<returnCancel1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
-                    if (model1 != null)
+                    gatewayReply = DeserializeXML<returnCancel1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
+                    if (gatewayReply != null)
                     {
-                        if (model1.is_success == "T")
+                        if (gatewayReply.is_success == "T")
                         {
                             model.Code = "0000";
-                            switch (model1.Response.Alipay.result_code)
+                            switch (gatewayReply.Response.Alipay.result_code)
                             {
                                 case "SUCCESS":
                                     model.ResultCode = "0000";
@@ -609,9 +609,9 @@ namespace DorraVik
                         }
                         else
                         {
-                            model.Code = model1.error == "ILLEGAL_SIGN" ? "0001" : "0002";
+                            model.Code = gatewayReply.error == "ILLEGAL_SIGN" ? "0001" : "0002";
                             model.Message = "签名错误。";
-                            InterfaceLog.AddEventRec("支付宝1.0查询请求代码", model1.error, true, "支付宝支付");
+                            InterfaceLog.AddEventRec("支付宝1.0查询请求代码", gatewayReply.error, true, "支付宝支付");
                         }
                     }
                 }
@@ -668,20 +668,20 @@ namespace DorraVik
                 }
                 else if (isVersion == "V1")
                 {
-                    returnRefund1 model1 = new returnRefund1();
+                    returnRefund1 gatewayReply = new returnRefund1();
                     // out_request_no identifies this refund. Reusing an OfflineRefundNo makes it a
                     // repeat of the same refund request rather than a new one.
                     string para = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", OfflineRefundNo, OfflineTradeNo, CustID, RefundAmount);
                     string query = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", Uri.EscapeDataString(OfflineRefundNo ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(RefundAmount ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0退款Refund加密", para, true, "支付宝支付");
-                    model1 = DeserializeXML<returnRefund1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
-                    if (model1 != null)
+                    gatewayReply = DeserializeXML<returnRefund1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
+                    if (gatewayReply != null)
                     {
-                        if (model1.is_success == "T")
+                        if (gatewayReply.is_success == "T")
                         {
                             model.Code = "0000";
-                            switch (model1.Response.Alipay.result_code)
+                            switch (gatewayReply.Response.Alipay.result_code)
                             {
                                 case "SUCCESS":
                                     model.ResultCode = "0000";
@@ -699,9 +699,9 @@ namespace DorraVik
                         }
                         else
                         {
-                            model.Code = model1.error == "ILLEGAL_SIGN" ? "0001" : "0002";
+                            model.Code = gatewayReply.error == "ILLEGAL_SIGN" ? "0001" : "0002";
                             model.Message = "签名错误。";
-                            InterfaceLog.AddEventRec("支付宝1.0退款", model1.error, true, "支付宝支付");
+                            InterfaceLog.AddEventRec("支付宝1.0退款", gatewayReply.error, true, "支付宝支付");
                         }
                     }
                 }
