@@ -45,7 +45,7 @@ namespace CybeLix
             }
             // If the body is the JSON literal null, apiRes is null here and this line throws a
             // NullReferenceException rather than the wrapped error.
-            if (apiRes.Code == 10)
+            if (apiRes.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiRes.Data;
             }
@@ -76,7 +76,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, response));
             }
-            if (apiRes.Code == 10)
+            if (apiRes.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // Data is a bool, so a successful code with false data returns false rather than
                 // throwing.
@@ -109,7 +109,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, response));
             }
-            if (apiRes.Code == 10)
+            if (apiRes.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiRes.Data;
             }
@@ -145,7 +145,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, response));
             }
-            if (apiRes.Code == 10)
+            if (apiRes.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiRes.Data;
             }

@@ -57,7 +57,7 @@ namespace CybeLix
             // The server reports success in the body as Code 10, not through the HTTP status. An
             // empty Data on success is returned as is, so callers must handle an empty or null
             // list themselves.
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -99,7 +99,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -136,7 +136,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -174,7 +174,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // The returned bool is the server's own answer. A Code of 10 with Data false is
                 // still a normal return, not an exception.
@@ -212,7 +212,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -245,7 +245,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -282,7 +282,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -320,7 +320,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }

@@ -29,7 +29,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // Data is returned as deserialized. Because nulls are ignored, an absent entity in
                 // the reply leaves this as null.
@@ -58,7 +58,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -83,7 +83,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -109,7 +109,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }

@@ -38,7 +38,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -75,7 +75,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -111,7 +111,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -151,7 +151,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -189,7 +189,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }

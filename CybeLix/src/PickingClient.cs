@@ -43,7 +43,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -81,7 +81,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -119,7 +119,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -157,7 +157,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // A success Code with Data false is returned to the caller and is not turned into
                 // an exception.
@@ -194,7 +194,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -233,7 +233,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -271,7 +271,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -310,7 +310,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -348,7 +348,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -386,7 +386,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -424,7 +424,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -465,7 +465,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return response.Data;
             }
@@ -501,7 +501,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, result));
             }
 
-            if (response.Code == 10)
+            if (response.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // A success Code with Data false is returned, so callers must check the bool as
                 // well as catch exceptions.

@@ -55,7 +55,7 @@ namespace CybeLix
             }
             // 10 is the only success code the service returns. Data is handed back as parsed, and
             // it may be null or empty if the service sent it that way.
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -90,7 +90,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -122,7 +122,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -155,7 +155,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -189,7 +189,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -223,7 +223,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -260,7 +260,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -295,7 +295,7 @@ namespace CybeLix
             }
             // Success is the same Code 10 rule as the GET methods. The list returned is whatever
             // the service placed in Data.
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -329,7 +329,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -361,7 +361,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -393,7 +393,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -422,7 +422,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -450,7 +450,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -480,7 +480,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -513,7 +513,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -546,7 +546,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -579,7 +579,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -613,7 +613,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -654,7 +654,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -687,7 +687,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -719,7 +719,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -756,7 +756,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -792,7 +792,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -826,7 +826,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -858,7 +858,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -887,7 +887,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -920,7 +920,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -958,7 +958,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -988,7 +988,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -1027,7 +1027,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1069,7 +1069,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1107,7 +1107,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1149,7 +1149,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1185,7 +1185,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1221,7 +1221,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1257,7 +1257,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1293,7 +1293,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1329,7 +1329,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1368,7 +1368,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1398,7 +1398,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, result));
             }
-            if (apiResponse.Code == 10)
+            if (apiResponse.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return apiResponse.Data;
             }
@@ -1430,7 +1430,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1462,7 +1462,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1495,7 +1495,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -1528,7 +1528,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", urlApi, json));
             }
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }

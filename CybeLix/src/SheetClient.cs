@@ -35,7 +35,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -74,7 +74,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -116,7 +116,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -153,7 +153,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -183,7 +183,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -213,7 +213,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -244,7 +244,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -283,7 +283,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -313,7 +313,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -350,7 +350,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -389,7 +389,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -426,7 +426,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -456,7 +456,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -485,7 +485,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -516,7 +516,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -553,7 +553,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -584,7 +584,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -626,7 +626,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -665,7 +665,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -695,7 +695,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -725,7 +725,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -755,7 +755,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -785,7 +785,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -816,7 +816,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -847,7 +847,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -877,7 +877,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -907,7 +907,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -937,7 +937,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -974,7 +974,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1011,7 +1011,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1050,7 +1050,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1081,7 +1081,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1122,7 +1122,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1160,7 +1160,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1191,7 +1191,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1230,7 +1230,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1272,7 +1272,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1309,7 +1309,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1348,7 +1348,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1378,7 +1378,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1416,7 +1416,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1454,7 +1454,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1492,7 +1492,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1530,7 +1530,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1570,7 +1570,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1600,7 +1600,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1630,7 +1630,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1669,7 +1669,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1710,7 +1710,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1755,7 +1755,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1797,7 +1797,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1827,7 +1827,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1866,7 +1866,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }
@@ -1904,7 +1904,7 @@ namespace CybeLix
             {
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, res));
             }
-            if (responseModel.Code == 10)
+            if (responseModel.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return responseModel.Data;
             }

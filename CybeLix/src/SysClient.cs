@@ -41,7 +41,7 @@ namespace CybeLix
 
             // 10 is the only code treated as success. Every other code is turned into an exception
             // by ApiClientTool.ThrowException, and that exception is thrown here.
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -92,7 +92,7 @@ namespace CybeLix
 
             // As in InsertUserLog, only Code 10 returns Data. Other codes become the exception
             // built by ApiClientTool.ThrowException.
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -129,7 +129,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -168,7 +168,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -205,7 +205,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -244,7 +244,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -281,7 +281,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -314,7 +314,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", postUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 // Only Code 10 returns the string from the server.
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
@@ -352,7 +352,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -390,7 +390,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -429,7 +429,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -467,7 +467,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -507,7 +507,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -545,7 +545,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -582,7 +582,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -619,7 +619,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -658,7 +658,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -695,7 +695,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -732,7 +732,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -769,7 +769,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -807,7 +807,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -844,7 +844,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -881,7 +881,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -923,7 +923,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -962,7 +962,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }
@@ -999,7 +999,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", strUrl, retData));
             }
 
-            if (retAction.Code != 10)
+            if (retAction.Code != (int)VelleVel.OpenApiStateEnum.Success)
             {
                 throw ApiClientTool.ThrowException(retAction.Code, retAction.Message);
             }

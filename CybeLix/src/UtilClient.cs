@@ -36,7 +36,7 @@ namespace CybeLix
 
             // On any code other than 10 no time is returned, so callers cannot fall back to a
             // default time here.
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -61,7 +61,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -86,7 +86,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -115,7 +115,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -139,7 +139,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -164,7 +164,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -192,7 +192,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -221,7 +221,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -250,7 +250,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -279,7 +279,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", get, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }

@@ -32,7 +32,7 @@ namespace CybeLix
 
             // 10 is the service's only success code. Every other code, including a well-formed
             // reply with a failure code, raises an error instead of returning Data.
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -55,7 +55,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
@@ -81,7 +81,7 @@ namespace CybeLix
                 throw new Exception(string.Format("Json解析错误:Url:{0},数据集:{1}", url, back));
             }
 
-            if (result.Code == 10)
+            if (result.Code == (int)VelleVel.OpenApiStateEnum.Success)
             {
                 return result.Data;
             }
