@@ -175,12 +175,12 @@ namespace MiraRen
                     case "ItemBranch":
                         foreach (DataRow row in dt.Rows)
                         {
-                            var iv1 =row["ItemId"].ToString();
-                            var iv2=row["BranchId"].ToString();
+                            var itemId =row["ItemId"].ToString();
+                            var branchId=row["BranchId"].ToString();
                             string[] exculdeFields = new string[] { "ItemId", "BranchId" };
                             var parameter = new System.Data.SQLite.SQLiteParameter[] { 
-                                new System.Data.SQLite.SQLiteParameter("@ItemId", iv1.Trim()),
-                                new System.Data.SQLite.SQLiteParameter("@BranchId", iv2.Trim())};
+                                new System.Data.SQLite.SQLiteParameter("@ItemId", itemId.Trim()),
+                                new System.Data.SQLite.SQLiteParameter("@BranchId", branchId.Trim())};
                             UploadAfterFirst(row, dt, tableStructs, exculdeFields, transaction, parameter);
                         }
                         break;
@@ -188,14 +188,14 @@ namespace MiraRen
                     case "ItemBarcodeUnitBranch":
                         foreach (DataRow row in dt.Rows)
                         {
-                            var iv1 = row["ItemId"].ToString();
-                            var iv2 = row["BranchId"].ToString();
-                            var iv3 = row["Barcode"].ToString();
+                            var itemId = row["ItemId"].ToString();
+                            var branchId = row["BranchId"].ToString();
+                            var barcode = row["Barcode"].ToString();
                             string[] exculdeFields = new string[] { "ItemId", "BranchId", "Barcode" };
                             var parameter = new System.Data.SQLite.SQLiteParameter[] { 
-                            new System.Data.SQLite.SQLiteParameter("@ItemId", iv1.Trim()),
-                            new System.Data.SQLite.SQLiteParameter("@BranchId", iv2.Trim()),
-                            new System.Data.SQLite.SQLiteParameter("@Barcode", iv3.Trim())                        
+                            new System.Data.SQLite.SQLiteParameter("@ItemId", itemId.Trim()),
+                            new System.Data.SQLite.SQLiteParameter("@BranchId", branchId.Trim()),
+                            new System.Data.SQLite.SQLiteParameter("@Barcode", barcode.Trim())                        
                         };
                             UploadAfterFirst(row, dt, tableStructs, exculdeFields, transaction, parameter);
                         }
