@@ -722,20 +722,20 @@ namespace MiraRen
             }
             if (list.Count() == 0)
             {
-                List<string> item1 = new List<string>();
-                item1.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
+                List<string> mnemonicMatchIds = new List<string>();
+                mnemonicMatchIds.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
                     mnemonicCode_Flag == "1" && a.MnemonicCode.ToUpper().Equals(str.ToUpper())
                 && (IsShowGrade || (!IsShowGrade && string.IsNullOrEmpty(a.ParentId)))
                 ).Select(b => b.Id).ToList());
-                item1.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
+                mnemonicMatchIds.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
                     mnemonicCode_Flag == "1" && a.MnemonicCode.ToUpper().StartsWith(str.ToUpper())
                 && (IsShowGrade || (!IsShowGrade && string.IsNullOrEmpty(a.ParentId)))
                 ).Select(b => b.Id).ToList());
-                item1.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
+                mnemonicMatchIds.AddRange(newList.AsParallel().Where(c => (IsMcodeFresh && mnemonicCode_Flag == "1") ? c.FreshFlag == "1" : true).Where(a =>
                     mnemonicCode_Flag == "1" && a.MnemonicCode.ToUpper().Contains(str.ToUpper())
                 && (IsShowGrade || (!IsShowGrade && string.IsNullOrEmpty(a.ParentId)))
                 ).Select(b => b.Id).ToList());
-                list = item1.Distinct().ToList();
+                list = mnemonicMatchIds.Distinct().ToList();
             }
             return list.Take(1000).ToList();
         }
