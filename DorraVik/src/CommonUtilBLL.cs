@@ -53,19 +53,19 @@ namespace DorraVik
                     string strResult = string.Empty;
                     if (HttpWebResponseObj.StatusCode == HttpStatusCode.OK)
                     {
-                        byte[] bytes2;
-                        using (System.IO.Stream stream2 = HttpWebResponseObj.GetResponseStream())
-                        using (MemoryStream ms2 = new MemoryStream())
+                        byte[] responseBytes;
+                        using (System.IO.Stream responseStream = HttpWebResponseObj.GetResponseStream())
+                        using (MemoryStream ms = new MemoryStream())
                         {
-                            byte[] buffer2 = new byte[4096];
+                            byte[] buffer = new byte[4096];
                             int read;
-                            while ((read = stream2.Read(buffer2, 0, buffer2.Length)) > 0)
+                            while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
                             {
-                                ms2.Write(buffer2, 0, read);
+                                ms.Write(buffer, 0, read);
                             }
-                            bytes2 = ms2.ToArray();
+                            responseBytes = ms.ToArray();
                         }
-                        strResult = System.Text.Encoding.UTF8.GetString(bytes2);
+                        strResult = System.Text.Encoding.UTF8.GetString(responseBytes);
                         InterfaceLog.AddEventRec("返回信息[GetUrl]", strResult, false, "微信支付");
                         return DeserializeXML<WXInterfaceReturnInfo>(strResult);
                     }
