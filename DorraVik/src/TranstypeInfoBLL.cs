@@ -83,7 +83,7 @@ namespace DorraVik
             int i = 0;
             int fetchCount = 500;
 
-            int jud = 1;
+            int pageRowCount = 1;
             int receivied = 0;
             TranstypeInfoDao tranDao = new TranstypeInfoDao(_path);
 
@@ -111,13 +111,13 @@ namespace DorraVik
                 tranDao.ClearTable(table);
             }  
             // The loop ends when the server returns an empty page.
-            while (jud > 0)
+            while (pageRowCount > 0)
             {
                 string data = new SysClient().GetBaseData(isClearTable,localMaxFlow, table, i, fetchCount).ToString();
 
                 DataTable tb = DbUtil.JsonToDataTable(FileUtil.DeCompress(data)); 
                 tb.TableName = table;
-                jud = tb.Rows.Count;
+                pageRowCount = tb.Rows.Count;
 
                 if (tb.Rows.Count > 0)
                 {
@@ -133,14 +133,14 @@ namespace DorraVik
                     {
                         // In full mode, pages are appended and received accumulates across pages.
                         tranDao.Upload(tb, tableStructs);
-                        receivied = receivied + jud;
+                        receivied = receivied + pageRowCount;
                     }
                     else if (tb.Rows.Count > 0)
                     {//增量第一次上传为清除原表，所以后面都为插入操作，只有第一次上传不为空则不需要插入操作了
                         // In incremental mode only the first non-empty page is stored, and
                         // received is that page's count.
                         tranDao.UploadAfterFirst(tb, tableStructs);
-                        receivied = jud;
+                        receivied = pageRowCount;
                         break; 
                     }
                     i++;
