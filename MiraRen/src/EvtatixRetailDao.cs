@@ -133,25 +133,25 @@ namespace MiraRen
             pa.Add(new SQLiteParameter("@caution", xddretail.caution));
             // createDate is normalised before it is stored: a parseable date string is kept as is,
             // a number is read as Unix milliseconds, anything else becomes the current local time.
-            string tstemp = xddretail.createDate;
+            string createDate = xddretail.createDate;
             DateTime dt;
-            if (!DateTime.TryParse(tstemp, out dt))
+            if (!DateTime.TryParse(createDate, out dt))
             {
-                long lo;
-                if (long.TryParse(tstemp, out lo))
+                long unixMillis;
+                if (long.TryParse(createDate, out unixMillis))
                 {
                     // Example: "1538114997000" does not parse as a date, parses as a long, and is
                     // turned into a "yyyy-MM-dd HH:mm:ss" string via GetUnixDateTime.
-                    tstemp = GetUnixDateTime(lo).ToString("yyyy-MM-dd HH:mm:ss");
+                    createDate = GetUnixDateTime(unixMillis).ToString("yyyy-MM-dd HH:mm:ss");
                 }
                 else
                 {
-                    tstemp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                    createDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 }
             }
             // Writes the normalised value back onto the caller's object, so after the insert the
             // model holds the same createDate text as the row.
-            xddretail.createDate = tstemp;
+            xddretail.createDate = createDate;
             pa.Add(new SQLiteParameter("@createDate",  xddretail.createDate));
             pa.Add(new SQLiteParameter("@distance", xddretail.distance));
             pa.Add(new SQLiteParameter("@id", xddretail.id));
