@@ -84,7 +84,7 @@ namespace MiraRen
             {
                 #region 促销方案24、25
                 //当为称重商品时
-                string strSql1 = string.Format(@"SELECT  A.Id
+                string weighedSql = string.Format(@"SELECT  A.Id
                                                    ,A.PromotionFlag as PromotionDest
                                                    ,A.VipJoinTimesPreDay
                                                    ,A.VipJoinTimesPreMonth
@@ -128,11 +128,11 @@ namespace MiraRen
                 listPara.Add(new SQLiteParameter("@ItemId", itemObj.Id));
                 listPara.Add(new SQLiteParameter("@Barcode", itemObj.BarCode));
 
-                DataTable _dtb_1 = SQLiteHelper.ExecuteDataTable_Base(strSql1, listPara.ToArray());
+                DataTable weighedPromotionTable = SQLiteHelper.ExecuteDataTable_Base(weighedSql, listPara.ToArray());
                 // A weighed-item promotion (24/25) found here replaces any row from the 1/6 query;
                 // when none is found the 1/6 result stays in effect.
-                if (_dtb_1 != null && _dtb_1.Rows.Count > 0)
-                    _dtb_PM = _dtb_1;
+                if (weighedPromotionTable != null && weighedPromotionTable.Rows.Count > 0)
+                    _dtb_PM = weighedPromotionTable;
                 #endregion
             }
             if (_dtb_PM != null && _dtb_PM.Rows.Count > 0)
