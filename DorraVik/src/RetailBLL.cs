@@ -150,11 +150,11 @@ namespace DorraVik
             RetailDao dao = new RetailDao();
            
             DataTable RetailPayTypeDt = new DataTable();
-            DataTable VipClsCardFlag = new DataTable();
+            DataTable vipRechargeDt = new DataTable();
             DataTable dueInfo = new DataTable();
             DataTable returnDue = new DataTable();
             DataTable convenience = new DataTable();
-            dao.GetCashierDaysum(Date, BranchId, dtpayment, ref RetailPayTypeDt, ref VipClsCardFlag, ref  dueInfo, ref returnDue, ref convenience);
+            dao.GetCashierDaysum(Date, BranchId, dtpayment, ref RetailPayTypeDt, ref vipRechargeDt, ref  dueInfo, ref returnDue, ref convenience);
             DataTable dt = new DataTable();
             // The result is a single row; each column is added just before its value is set.
             DataRow dr = dt.NewRow();
@@ -180,20 +180,20 @@ namespace DorraVik
                 }
             }
 
-            if (VipClsCardFlag != null)//会员分类
+            if (vipRechargeDt != null)//会员分类
             {
-                foreach (var ele in VipClsCardFlag.Columns.Cast<DataColumn>().Where(a => a.ColumnName.Contains("Vip")).ToList())
+                foreach (var ele in vipRechargeDt.Columns.Cast<DataColumn>().Where(a => a.ColumnName.Contains("Vip")).ToList())
                 {
                     dt.Columns.Add(new DataColumn() { ColumnName = ele.ColumnName });
                     dr[ele.ColumnName] = "0.00";
-                    if (VipClsCardFlag.Rows.Count > 0)
+                    if (vipRechargeDt.Rows.Count > 0)
                     {
-                        dr[ele.ColumnName] = VipClsCardFlag.AsEnumerable().Where(a => OperId == "" || a["OperId"].ToString() == OperId).Sum(a => Convert.ToDouble(a[ele.ColumnName].ToString()));
+                        dr[ele.ColumnName] = vipRechargeDt.AsEnumerable().Where(a => OperId == "" || a["OperId"].ToString() == OperId).Sum(a => Convert.ToDouble(a[ele.ColumnName].ToString()));
                     }
                 }
                 // zsAmt is summed without checking Rows.Count; an empty table sums to 0.
                 dt.Columns.Add(new DataColumn() { ColumnName = "zsAmt" });
-                dr["zsAmt"] = VipClsCardFlag.AsEnumerable().Where(a => OperId == "" || a["OperId"].ToString() == OperId).Sum(a => Convert.ToDouble(a["zsAmt"].ToString()));
+                dr["zsAmt"] = vipRechargeDt.AsEnumerable().Where(a => OperId == "" || a["OperId"].ToString() == OperId).Sum(a => Convert.ToDouble(a["zsAmt"].ToString()));
             }
 
             if (dueInfo != null)//储值欠款信息
