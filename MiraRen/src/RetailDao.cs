@@ -1127,15 +1127,15 @@ namespace MiraRen
 
 
             string preSheetNo = "RT" + PosId + strToday + keyWord;
-            string falg = BaseUtil.VarToStr(ExecuteScalar_Sale(string.Format("select max(Id) as Id from Retail where Id like @PreSheetNo || '%' and length(trim(Id))={0}", preSheetNo.Length + 4), new SQLiteParameter[] { new SQLiteParameter("@PreSheetNo", preSheetNo) }));
+            string maxSheetId = BaseUtil.VarToStr(ExecuteScalar_Sale(string.Format("select max(Id) as Id from Retail where Id like @PreSheetNo || '%' and length(trim(Id))={0}", preSheetNo.Length + 4), new SQLiteParameter[] { new SQLiteParameter("@PreSheetNo", preSheetNo) }));
 
-            return falg;
+            return maxSheetId;
 
         }
 
         public string GetLocalVipMaxFlowId(string key)
         {
-            string int_LocalMaxFlowId = string.Empty;
+            string localMaxFlowId = string.Empty;
             string sql = "select max(Id) from VipRecharge where Id like 'VR' || @Key || '%' ";
 
 
@@ -1152,10 +1152,10 @@ namespace MiraRen
             object objLocalFlowId = ExecuteScalar_Sale(sql, new SQLiteParameter[] { new SQLiteParameter("@Key", key) });
             if (objLocalFlowId != null && objLocalFlowId.ToString() != "")
             {
-                int_LocalMaxFlowId = objLocalFlowId.ToString();
+                localMaxFlowId = objLocalFlowId.ToString();
             }
 
-            return int_LocalMaxFlowId;
+            return localMaxFlowId;
 
         }
 
