@@ -86,14 +86,14 @@ namespace MiraRen
                 // The delete and all inserts go in one command text, so the printer's old item
                 // list is replaced by exactly the rows of dt.
                 string sql = " delete  from KitchenPrint  where CookPrinter = @CookPrinter ; ";
-                string integra = " insert into KitchenPrint (CookPrinter,KitchenPrintItemId) values(@CookPrinter,@KitchenPrintItemId{0}) ;";
+                string insertSqlFormat = " insert into KitchenPrint (CookPrinter,KitchenPrintItemId) values(@CookPrinter,@KitchenPrintItemId{0}) ;";
                 List<SQLiteParameter> paramList = new List<SQLiteParameter>();
                 paramList.Add(new SQLiteParameter("@CookPrinter", cookPrinter));
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     // Each insert gets its own numbered parameter, e.g. row 0 uses
                     // @KitchenPrintItemId0; @CookPrinter is shared by all statements.
-                    sql += string.Format(integra, i);
+                    sql += string.Format(insertSqlFormat, i);
                     paramList.Add(new SQLiteParameter(string.Format("@KitchenPrintItemId{0}", i), BaseUtil.VarToStr(dt.Rows[i]["KitchenPrintItemId"])));
                 }
                 ExecuteNonQuery_Base(sql, paramList.ToArray());
