@@ -596,9 +596,9 @@ namespace DorraVik
             string key = new SysSettingBLL().Load("Ys_Key").Value;
             // Hand-built JSON includes the shop key in clear and is not logged; names with quotes
             // break the JSON.
-            string per = "{\"mid\":\"" + mid + "\",\"storeCode\":\"" + storeCode + "\",\"storeName\":\"" + storeName +
+            string paramJson = "{\"mid\":\"" + mid + "\",\"storeCode\":\"" + storeCode + "\",\"storeName\":\"" + storeName +
                 "\",\"clerkCode\":\""+ clerkCode + "\",\"clerkName\":\"" + clerkName + "\",\"shopKey\":\"" + key + "\",\"productType\":\"1\"}";
-            int result = YsEvtatixAPI.Command("COMMON_StoreSync", per);
+            int result = YsEvtatixAPI.Command("COMMON_StoreSync", paramJson);
             InterfaceLog.AddEventRec("有数通主店登录并同步[COMMON_StoreSync]", result.ToString(), false, "有数通");
             // Always returns true; the service result is only written to the log.
             return true;
@@ -613,8 +613,8 @@ namespace DorraVik
         {
             // The handle is sent as decimal text; new orders are posted to that window as message
             // 5001, and print capacity is switched on.
-            string per = "{\"MSGNotify\":{\"hWnd\":\"" + handle.ToString() + "\",\"MSGId_OrderNew\":\"5001\",\"EVTATIX_PrintCapacityEnable\":\"1\"}}";
-            int result = YsEvtatixAPI.Command("WM_Init", per);
+            string paramJson = "{\"MSGNotify\":{\"hWnd\":\"" + handle.ToString() + "\",\"MSGId_OrderNew\":\"5001\",\"EVTATIX_PrintCapacityEnable\":\"1\"}}";
+            int result = YsEvtatixAPI.Command("WM_Init", paramJson);
             InterfaceLog.AddEventRec("有数通外卖初始化[WM_Init]", result.ToString(), false, "有数通");
             return true;
         }
