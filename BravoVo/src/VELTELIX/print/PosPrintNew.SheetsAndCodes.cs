@@ -69,50 +69,50 @@ namespace VELTELIX.print
 			XElement xElement3 = root;
 			DateTime now = DateTime.Now;
 			xElement3.Add(CreatNewNode("打印日期:" + now.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
-			int num = charWidth;
+			int formatWidth = charWidth;
 			if (dt.Select("Group='Retail'").Length != 0)
 			{
 				root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
 				root.Add(CreatNewNode(new string(' ', charWidth), strFont, null));
 				root.Add(CreatNewNode("POS销售", strFont, null));
-				decimal ch = default(decimal);
-				foreach (DataRow dataRow in dt.Select("Group='Retail'"))
+				decimal diff = default(decimal);
+				foreach (DataRow dr in dt.Select("Group='Retail'"))
 				{
-					if (dataRow != null && dataRow["Name"].VarToStr().Contains("自动抹零"))
+					if (dr != null && dr["Name"].VarToStr().Contains("自动抹零"))
 					{
 						// The auto-rounding amount has to be read before the total-sales row so it
 						// can be subtracted from it. Rows are taken in DataTable order, so a
 						// rounding row that comes after the total is not subtracted.
-						ch = ((!(dataRow["Value"].VarToStr() == "")) ? dataRow["Value"].VarToDecimal() : decimal.Zero);
+						diff = ((!(dr["Value"].VarToStr() == "")) ? dr["Value"].VarToDecimal() : decimal.Zero);
 					}
-					string text = dataRow["Name"].VarToStr() + " " + dataRow["Value"].VarToStr();
+					string lineString = dr["Name"].VarToStr() + " " + dr["Value"].VarToStr();
 					// A row that fits within charWidth goes on one line as "name value". A longer
 					// row puts the name and value on separate lines so the printer does not wrap
 					// it unevenly.
-					if (BravoVo.App_Code.PosBaseUnit.StrLen(text) < num)
+					if (BravoVo.App_Code.PosBaseUnit.StrLen(lineString) < formatWidth)
 					{
 						// On shift and day reports, a "paid total" line (total sales minus
 						// rounding) is printed just above the total-sales row. Store settlement
 						// leaves it out.
-						if (dataRow != null && dataRow["Name"].VarToStr().Contains("总销售金额") && (title == "班结" || title == "日结"))
+						if (dr != null && dr["Name"].VarToStr().Contains("总销售金额") && (title == "班结" || title == "日结"))
 						{
-							decimal num2 = dataRow["Value"].VarToDecimal() - ch;
-							string text2 = "实付总金额:" + num2.ToString("f2");
+							decimal paidTotal = dr["Value"].VarToDecimal() - diff;
+							string text2 = "实付总金额:" + paidTotal.ToString("f2");
 							root.Add(CreatNewNode(text2, strFont, null));
 						}
-						root.Add(CreatNewNode(text, strFont, null));
+						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
 					}
-					if (dataRow != null && dataRow["Name"].VarToStr().Contains("总销售金额") && (title == "班结" || title == "日结"))
+					if (dr != null && dr["Name"].VarToStr().Contains("总销售金额") && (title == "班结" || title == "日结"))
 					{
-						decimal d = dataRow["Value"].VarToDecimal() - ch;
+						decimal paidTotal = dr["Value"].VarToDecimal() - diff;
 						root.Add(CreatNewNode("实付总金额:", strFont, null));
 						// In the overflow branch the paid total is printed with default decimal
 						// formatting, not "f2" as in the single-line branch.
-						root.Add(CreatNewNode(d.ToString(), strFont, null));
+						root.Add(CreatNewNode(paidTotal.ToString(), strFont, null));
 					}
-					root.Add(CreatNewNode(dataRow["Name"].VarToStr(), strFont, null));
-					root.Add(CreatNewNode(dataRow["Value"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Name"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Value"].VarToStr(), strFont, null));
 				}
 			}
 			if (dt.Select("Group='Vip'").Length != 0)
@@ -120,16 +120,16 @@ namespace VELTELIX.print
 				root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
 				root.Add(CreatNewNode(new string(' ', charWidth), strFont, null));
 				root.Add(CreatNewNode("会员充值", strFont, null));
-				foreach (DataRow item in dt.Select("Group='Vip'"))
+				foreach (DataRow dr in dt.Select("Group='Vip'"))
 				{
-					string text3 = item["Name"].VarToStr() + " " + item["Value"].VarToStr();
-					if (BravoVo.App_Code.PosBaseUnit.StrLen(text3) < num)
+					string lineString = dr["Name"].VarToStr() + " " + dr["Value"].VarToStr();
+					if (BravoVo.App_Code.PosBaseUnit.StrLen(lineString) < formatWidth)
 					{
-						root.Add(CreatNewNode(text3, strFont, null));
+						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
 					}
-					root.Add(CreatNewNode(item["Name"].VarToStr(), strFont, null));
-					root.Add(CreatNewNode(item["Value"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Name"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Value"].VarToStr(), strFont, null));
 				}
 			}
 			if (dt.Select("Group='Settle'").Length != 0)
@@ -137,16 +137,16 @@ namespace VELTELIX.print
 				root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
 				root.Add(CreatNewNode(new string(' ', charWidth), strFont, null));
 				root.Add(CreatNewNode("挂账回款", strFont, null));
-				foreach (DataRow item2 in dt.Select("Group='Settle'"))
+				foreach (DataRow dr in dt.Select("Group='Settle'"))
 				{
-					string text4 = item2["Name"].VarToStr() + " " + item2["Value"].VarToStr();
-					if (BravoVo.App_Code.PosBaseUnit.StrLen(text4) < num)
+					string lineString = dr["Name"].VarToStr() + " " + dr["Value"].VarToStr();
+					if (BravoVo.App_Code.PosBaseUnit.StrLen(lineString) < formatWidth)
 					{
-						root.Add(CreatNewNode(text4, strFont, null));
+						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
 					}
-					root.Add(CreatNewNode(item2["Name"].VarToStr(), strFont, null));
-					root.Add(CreatNewNode(item2["Value"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Name"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Value"].VarToStr(), strFont, null));
 				}
 			}
 			if (dt.Select("Group='Convenience'").Length != 0)
@@ -154,16 +154,16 @@ namespace VELTELIX.print
 				root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
 				root.Add(CreatNewNode(new string(' ', charWidth), strFont, null));
 				root.Add(CreatNewNode("门店收支", strFont, null));
-				foreach (DataRow item3 in dt.Select("Group='Convenience'"))
+				foreach (DataRow dr in dt.Select("Group='Convenience'"))
 				{
-					string text5 = item3["Name"].VarToStr() + " " + item3["Value"].VarToStr();
-					if (BravoVo.App_Code.PosBaseUnit.StrLen(text5) < num)
+					string lineString = dr["Name"].VarToStr() + " " + dr["Value"].VarToStr();
+					if (BravoVo.App_Code.PosBaseUnit.StrLen(lineString) < formatWidth)
 					{
-						root.Add(CreatNewNode(text5, strFont, null));
+						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
 					}
-					root.Add(CreatNewNode(item3["Name"].VarToStr(), strFont, null));
-					root.Add(CreatNewNode(item3["Value"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Name"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Value"].VarToStr(), strFont, null));
 				}
 			}
 			if (dt.Select("Group='UserLog'").Length != 0)
@@ -171,16 +171,16 @@ namespace VELTELIX.print
 				root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
 				root.Add(CreatNewNode(new string(' ', charWidth), strFont, null));
 				root.Add(CreatNewNode("收银日志", strFont, null));
-				foreach (DataRow item4 in dt.Select("Group='UserLog'"))
+				foreach (DataRow dr in dt.Select("Group='UserLog'"))
 				{
-					string text6 = item4["Name"].VarToStr() + " " + item4["Value"].VarToStr();
-					if (BravoVo.App_Code.PosBaseUnit.StrLen(text6) < num)
+					string lineString = dr["Name"].VarToStr() + " " + dr["Value"].VarToStr();
+					if (BravoVo.App_Code.PosBaseUnit.StrLen(lineString) < formatWidth)
 					{
-						root.Add(CreatNewNode(text6, strFont, null));
+						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
 					}
-					root.Add(CreatNewNode(item4["Name"].VarToStr(), strFont, null));
-					root.Add(CreatNewNode(item4["Value"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Name"].VarToStr(), strFont, null));
+					root.Add(CreatNewNode(dr["Value"].VarToStr(), strFont, null));
 				}
 			}
 			// Two blank break rows at the end feed paper past the cutter so the last line is not
@@ -196,12 +196,12 @@ namespace VELTELIX.print
 			XElement root = new XElement("root");
 			string strXml = string.Empty;
 			string strFont = "8";
-			string text = "";
+			string sheetPrefix = "";
 			// The first two characters of the sheet id pick the layout. Only "RO" sheets show a
 			// unit-price column, and ids shorter than 2 characters get no price column.
 			if (!string.IsNullOrEmpty(sheetId) && sheetId.Length >= 2)
 			{
-				text = sheetId.Substring(0, 2);
+				sheetPrefix = sheetId.Substring(0, 2);
 			}
 			strXml = FormatStr(title, "center", 0, false);
 			root.Add(CreatNewNode(strXml, strFont, null));
@@ -220,55 +220,55 @@ namespace VELTELIX.print
 			root.Add(CreatNewNode(strXml, strFont, null));
 			// Columns are one third of the line width. For example, charWidth 48 gives
 			// 16-character columns.
-			int num = charWidth / 3;
-			string value2 = "  商品";
-			strXml = value2 + NewString(num, value2);
-			string value3 = "  单价";
-			if (text == "RO")
+			int columnWidth = charWidth / 3;
+			string cellStr = "  商品";
+			strXml = cellStr + NewString(columnWidth, cellStr);
+			string priceStr = "  单价";
+			if (sheetPrefix == "RO")
 			{
 				// A header longer than the column makes the count negative, and new string then
 				// throws.
-				strXml = strXml + value3 + new string(' ', num - BravoVo.App_Code.PosBaseUnit.StrLen(value3));
+				strXml = strXml + priceStr + new string(' ', columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(priceStr));
 			}
-			value2 = "  数量";
-			strXml = strXml + value2 + NewString(num, value2);
+			cellStr = "  数量";
+			strXml = strXml + cellStr + NewString(columnWidth, cellStr);
 			root.Add(CreatNewNode(strXml, strFont, null));
 			root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double qtySum = 0.0;
+			double amtSum = 0.0;
 			foreach (SheetDetail sheetDetail in sheetDetailList)
 			{
-				num2 += sheetDetail.ItemQty;
+				qtySum += sheetDetail.ItemQty;
 				// The total amount is summed as double from RetailPrice times ItemQty, so rounding
 				// error is possible before the "f2" formatting.
-				num3 += (double)sheetDetail.RetailPrice * sheetDetail.ItemQty;
-				value2 = "  [" + sheetDetail.Barcode.ToString().Trim() + "]" + sheetDetail.ItemName;
-				if (BravoVo.App_Code.PosBaseUnit.StrLen(value2) < charWidth)
+				amtSum += (double)sheetDetail.RetailPrice * sheetDetail.ItemQty;
+				cellStr = "  [" + sheetDetail.Barcode.ToString().Trim() + "]" + sheetDetail.ItemName;
+				if (BravoVo.App_Code.PosBaseUnit.StrLen(cellStr) < charWidth)
 				{
-					strXml = value2 + NewString(charWidth, value2);
+					strXml = cellStr + NewString(charWidth, cellStr);
 				}
 				else
 				{
-					strXml = value2;
+					strXml = cellStr;
 				}
 				root.Add(CreatNewNode(strXml, strFont, null));
 				strXml = "";
-				if (text == "RO")
+				if (sheetPrefix == "RO")
 				{
 					// The detail row is indented by one column so price and quantity line up under
 					// their headers, below the item line.
-					strXml = "".PadLeft(num);
-					value2 = "  " + sheetDetail.RetailPrice;
-					strXml += value2;
+					strXml = "".PadLeft(columnWidth);
+					cellStr = "  " + sheetDetail.RetailPrice;
+					strXml += cellStr;
 				}
-				strXml += "".PadLeft(num);
-				value2 = "  " + sheetDetail.ItemQty;
-				strXml = strXml + value2 + NewString(num, value2);
+				strXml += "".PadLeft(columnWidth);
+				cellStr = "  " + sheetDetail.ItemQty;
+				strXml = strXml + cellStr + NewString(columnWidth, cellStr);
 				root.Add(CreatNewNode(strXml, strFont, null));
 			}
 			root.Add(CreatNewNode(new string('-', charWidth), strFont, null));
-			root.Add(CreatNewNode("合计数量: " + num2, strFont, null));
-			root.Add(CreatNewNode("合计金额: " + num3.ToString("f2"), strFont, null));
+			root.Add(CreatNewNode("合计数量: " + qtySum, strFont, null));
+			root.Add(CreatNewNode("合计金额: " + amtSum.ToString("f2"), strFont, null));
 			root.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
 			root.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
 			root.Save(PrintXmlName);
@@ -282,24 +282,24 @@ namespace VELTELIX.print
 		/// </summary>
 		private static string VagueVipId(string OldVipId)
 		{
-			string text = "";
+			string result = "";
 			if (BufferList.GetSysSettingById("ShowVipCard").Value == "1")
 			{
-				double num = Math.Floor((OldVipId.Length / 2).VarToFloat());
-				int num2 = 0;
-				string str = "";
-				while ((double)num2 < num)
+				double maskLength = Math.Floor((OldVipId.Length / 2).VarToFloat());
+				int i = 0;
+				string stars = "";
+				while ((double)i < maskLength)
 				{
-					str += "*";
-					num2++;
+					stars += "*";
+					i++;
 				}
-				text = str + OldVipId.Substring(num.VarToInt(), (OldVipId.Length - num).VarToInt());
+				result = stars + OldVipId.Substring(maskLength.VarToInt(), (OldVipId.Length - maskLength).VarToInt());
 			}
 			else
 			{
-				text = OldVipId;
+				result = OldVipId;
 			}
-			return text;
+			return result;
 		}
 
 		public virtual void ExecPrint(bool IsPrint = true, bool isasynch = false)
@@ -319,12 +319,12 @@ namespace VELTELIX.print
 		{
 			// A barcode height setting of zero or less falls back to 80 on the driver path and 150
 			// otherwise. The width is 200 or 400 to match.
-			int num = GetPrintBarcodeHeight();
-			if (num <= 0)
+			int barcodeHeight = GetPrintBarcodeHeight();
+			if (barcodeHeight <= 0)
 			{
-				num = (isQuDong ? 80 : 150);
+				barcodeHeight = (isQuDong ? 80 : 150);
 			}
-			return CreateBarcodeImageByWH(retailId, isQuDong ? 200 : 400, num);
+			return CreateBarcodeImageByWH(retailId, isQuDong ? 200 : 400, barcodeHeight);
 		}
 
 		public static Image CreateBarcodeImageByWH(string retailId, int width, int height)
@@ -378,66 +378,66 @@ namespace VELTELIX.print
 			// The service receipt splits the line into four equal columns. Each pad is clamped to
 			// at least one space so an over-long value still stays apart from the next column
 			// instead of throwing.
-			int num = charWidth / 4;
-			int num2 = 1;
-			string value = "服务项目";
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			int columnWidth = charWidth / 4;
+			int span = 1;
+			string cellStr = "服务项目";
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = value + new string(' ', num2);
-			value = " 数量";
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = cellStr + new string(' ', span);
+			cellStr = " 数量";
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
-			value = " 实价";
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = strXml + cellStr + new string(' ', span);
+			cellStr = " 实价";
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
-			value = " 合计";
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = strXml + cellStr + new string(' ', span);
+			cellStr = " 合计";
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
+			strXml = strXml + cellStr + new string(' ', span);
 			root.Add(CreatNewNode(strXml, strFont, null));
 			strXml = string.Empty;
-			value = (item.Name ?? "");
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			cellStr = (item.Name ?? "");
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
-			value = "  " + entity.ActualQty.ToString("0.00");
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = strXml + cellStr + new string(' ', span);
+			cellStr = "  " + entity.ActualQty.ToString("0.00");
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
-			value = "  " + entity.ActualPrice.ToString("0.00");
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = strXml + cellStr + new string(' ', span);
+			cellStr = "  " + entity.ActualPrice.ToString("0.00");
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
-			value = "  " + entity.Amount.ToString("0.00");
-			num2 = num - BravoVo.App_Code.PosBaseUnit.StrLen(value);
-			if (num2 <= 0)
+			strXml = strXml + cellStr + new string(' ', span);
+			cellStr = "  " + entity.Amount.ToString("0.00");
+			span = columnWidth - BravoVo.App_Code.PosBaseUnit.StrLen(cellStr);
+			if (span <= 0)
 			{
-				num2 = 1;
+				span = 1;
 			}
-			strXml = strXml + value + new string(' ', num2);
+			strXml = strXml + cellStr + new string(' ', span);
 			root.Add(CreatNewNode(strXml, strFont, null));
 			strXml = new string('-', charWidth);
 			root.Add(CreatNewNode(strXml, strFont, null));
@@ -446,34 +446,34 @@ namespace VELTELIX.print
 			// A positive quantity is a sale and prints "received"; zero or negative is a refund
 			// and prints "paid out". Only the first payment line carries the label, and later
 			// lines are indented by six spaces.
-			string text = ((entity.ActualQty > 0.0) ? "实收：" : "实付：");
-			int num3 = charWidth;
+			string lineLabel = ((entity.ActualQty > 0.0) ? "实收：" : "实付：");
+			int formatWidth = charWidth;
 			foreach (ConvenienceServicesEntryEntity detaileEntity in entity.Details)
 			{
 				// Skips S payments on sells of way "F" and X payments with a negative amount.
 				// Every other payment line is printed.
 				if ((!(entity.SellWay.ToUpper() == "F") || !(detaileEntity.PayWay == "S")) && (!(detaileEntity.PayWay == "X") || !(detaileEntity.PayAmt < 0.0)))
 				{
-					string text2 = text;
-					string text3 = BravoVo.App_Code.PosBaseUnit.GetSubString(detaileEntity.PayWayName.Replace("享钱-", ""), num3 / 4);
-					string text4 = new string(' ', num3 / 4);
+					string label = lineLabel;
+					string payWayName = BravoVo.App_Code.PosBaseUnit.GetSubString(detaileEntity.PayWayName.Replace("享钱-", ""), formatWidth / 4);
+					string coinName = new string(' ', formatWidth / 4);
 					if (detaileEntity.PayWay == "A")
 					{
-						text4 = BravoVo.App_Code.PosBaseUnit.GetSubString(BufferList.GetCachedExchangeRateById(detaileEntity.CoinId).Name, num3 / 4);
+						coinName = BravoVo.App_Code.PosBaseUnit.GetSubString(BufferList.GetCachedExchangeRateById(detaileEntity.CoinId).Name, formatWidth / 4);
 						if (detaileEntity.PayAmt < 0.0)
 						{
-							text3 = "找零";
+							payWayName = "找零";
 						}
 					}
-					string value2 = detaileEntity.PayAmt.ToString("f2").PadLeft(num3 / 4);
-					string strXml2 = FormatStr(text2 + text3, "left", num3 / 2, false) + FormatStr(text4 + value2, "right", num3 / 2, false);
-					root.Add(CreatNewNode(strXml2, strFont, null));
-					text = new string(' ', 6);
+					string payAmount = detaileEntity.PayAmt.ToString("f2").PadLeft(formatWidth / 4);
+					string payLine = FormatStr(label + payWayName, "left", formatWidth / 2, false) + FormatStr(coinName + payAmount, "right", formatWidth / 2, false);
+					root.Add(CreatNewNode(payLine, strFont, null));
+					lineLabel = new string(' ', 6);
 					if (detaileEntity.PayWay == "C" && !string.IsNullOrEmpty(detaileEntity.CardId))
 					{
-						text2 = "卡号:" + detaileEntity.CardId;
-						string strXml3 = FormatStr(text2, "left", num3, true);
-						root.Add(CreatNewNode(strXml3, strFont, null));
+						label = "卡号:" + detaileEntity.CardId;
+						string cardLine = FormatStr(label, "left", formatWidth, true);
+						root.Add(CreatNewNode(cardLine, strFont, null));
 					}
 				}
 			}
@@ -484,20 +484,20 @@ namespace VELTELIX.print
 
 		public void WritepPickToXml(string branchId, string branchName, string lineNo, string userNo, string AutoNo)
 		{
-			XElement xElement = new XElement("root");
+			XElement root = new XElement("root");
 			string strXml = string.Empty;
 			string strFont = "8";
-			xElement.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
+			root.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
 			// The auto number goes out as a barcode row, which the printer side renders instead of
 			// printing plain text.
-			xElement.Add(CreatNewNode(AutoNo, "8", new XAttribute("row", "barcode")));
+			root.Add(CreatNewNode(AutoNo, "8", new XAttribute("row", "barcode")));
 			strXml = FormatStr("机构编号:" + branchId, "left", charWidth, false);
-			xElement.Add(CreatNewNode(strXml, strFont, null));
+			root.Add(CreatNewNode(strXml, strFont, null));
 			strXml = FormatStr("机构名称:" + branchName, "left", charWidth, false);
-			xElement.Add(CreatNewNode(strXml, strFont, null));
+			root.Add(CreatNewNode(strXml, strFont, null));
 			strXml = FormatStr("分栋作业工号:" + userNo, "left", charWidth, false);
-			xElement.Add(CreatNewNode(strXml, strFont, null));
-			xElement.Save(PrintXmlName);
+			root.Add(CreatNewNode(strXml, strFont, null));
+			root.Save(PrintXmlName);
 		}
 
 		/// <summary>
@@ -509,12 +509,12 @@ namespace VELTELIX.print
 		{
 			if (!BaseUtil.IsEmpty(rowStr))
 			{
-				int num = 0;
-				while (num < rowStr.Length)
+				int start = 0;
+				while (start < rowStr.Length)
 				{
 					int len = 0;
-					string subString = BravoVo.App_Code.PosBaseUnit.GetSubString(rowStr.Substring(num), width, out len);
-					num += len;
+					string subString = BravoVo.App_Code.PosBaseUnit.GetSubString(rowStr.Substring(start), width, out len);
+					start += len;
 					// An empty slice is skipped so no blank row is printed.
 					if (subString.Length > 0)
 					{
@@ -530,13 +530,13 @@ namespace VELTELIX.print
 		/// </summary>
 		private string NewString(int charWidth, string value)
 		{
-			string text = "";
-			int num = BravoVo.App_Code.PosBaseUnit.StrLen(value.Trim());
-			if (charWidth > num)
+			string padding = "";
+			int valueWidth = BravoVo.App_Code.PosBaseUnit.StrLen(value.Trim());
+			if (charWidth > valueWidth)
 			{
-				text = new string(' ', charWidth - num);
+				padding = new string(' ', charWidth - valueWidth);
 			}
-			return text;
+			return padding;
 		}
 
 		/// <summary>
@@ -574,20 +574,20 @@ namespace VELTELIX.print
 
 		public void YsPrint(List<PrintInfoDetail> printList, string Title = "")
 		{
-			XElement xElement = new XElement("root");
+			XElement root = new XElement("root");
 			string strXml = string.Empty;
 			string strFont = "8";
 			if (!string.IsNullOrEmpty(Title))
 			{
 				strXml = FormatStr(Title, "center", 0, false);
-				xElement.Add(CreatNewNode(strXml, strFont, null));
+				root.Add(CreatNewNode(strXml, strFont, null));
 			}
 			foreach (PrintInfoDetail print in printList)
 			{
-				xElement.Add(CreatNewNode(print.key + print.value, strFont, null));
+				root.Add(CreatNewNode(print.key + print.value, strFont, null));
 			}
-			xElement.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
-			xElement.Save(PrintXmlName);
+			root.Add(CreatNewNode("", strFont, new XAttribute("row", "br")));
+			root.Save(PrintXmlName);
 		}
 
 		/// <summary>
