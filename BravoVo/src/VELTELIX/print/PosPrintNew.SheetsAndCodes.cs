@@ -57,18 +57,14 @@ namespace VELTELIX.print
 			root.Add(CreatNewNode("销售日期:" + DutyTime, strFont, null));
 			if (title == "班结")
 			{
-				XElement xElement = root;
 				// Shift reports show the work window from the system settings. DateTime.Parse
 				// throws if either setting is missing or malformed.
 				DateTime dateTime = DateTime.Parse(_SysSetting.BeginWorkTime);
-				xElement.Add(CreatNewNode("开始日期:" + dateTime.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
-				XElement xElement2 = root;
+				root.Add(CreatNewNode("开始日期:" + dateTime.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
 				dateTime = DateTime.Parse(_SysSetting.EndWorkTime);
-				xElement2.Add(CreatNewNode("结束日期:" + dateTime.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
+				root.Add(CreatNewNode("结束日期:" + dateTime.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
 			}
-			XElement xElement3 = root;
-			DateTime now = DateTime.Now;
-			xElement3.Add(CreatNewNode("打印日期:" + now.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
+			root.Add(CreatNewNode("打印日期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), strFont, null));
 			int formatWidth = charWidth;
 			if (dt.Select("Group='Retail'").Length != 0)
 			{
@@ -97,8 +93,7 @@ namespace VELTELIX.print
 						if (dr != null && dr["Name"].VarToStr().Contains("总销售金额") && (title == "班结" || title == "日结"))
 						{
 							decimal paidTotal = dr["Value"].VarToDecimal() - diff;
-							string text2 = "实付总金额:" + paidTotal.ToString("f2");
-							root.Add(CreatNewNode(text2, strFont, null));
+							root.Add(CreatNewNode("实付总金额:" + paidTotal.ToString("f2"), strFont, null));
 						}
 						root.Add(CreatNewNode(lineString, strFont, null));
 						continue;
@@ -241,7 +236,7 @@ namespace VELTELIX.print
 				qtySum += sheetDetail.ItemQty;
 				// The total amount is summed as double from RetailPrice times ItemQty, so rounding
 				// error is possible before the "f2" formatting.
-				amtSum += (double)sheetDetail.RetailPrice * sheetDetail.ItemQty;
+				amtSum += sheetDetail.RetailPrice * sheetDetail.ItemQty;
 				cellStr = "  [" + sheetDetail.Barcode.ToString().Trim() + "]" + sheetDetail.ItemName;
 				if (BravoVo.App_Code.PosBaseUnit.StrLen(cellStr) < charWidth)
 				{
@@ -466,14 +461,12 @@ namespace VELTELIX.print
 						}
 					}
 					string payAmount = detaileEntity.PayAmt.ToString("f2").PadLeft(formatWidth / 4);
-					string payLine = FormatStr(label + payWayName, "left", formatWidth / 2, false) + FormatStr(coinName + payAmount, "right", formatWidth / 2, false);
-					root.Add(CreatNewNode(payLine, strFont, null));
+					root.Add(CreatNewNode(FormatStr(label + payWayName, "left", formatWidth / 2, false) + FormatStr(coinName + payAmount, "right", formatWidth / 2, false), strFont, null));
 					lineLabel = new string(' ', 6);
 					if (detaileEntity.PayWay == "C" && !string.IsNullOrEmpty(detaileEntity.CardId))
 					{
 						label = "卡号:" + detaileEntity.CardId;
-						string cardLine = FormatStr(label, "left", formatWidth, true);
-						root.Add(CreatNewNode(cardLine, strFont, null));
+						root.Add(CreatNewNode(FormatStr(label, "left", formatWidth, true), strFont, null));
 					}
 				}
 			}
