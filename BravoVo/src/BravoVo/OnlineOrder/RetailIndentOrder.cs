@@ -651,26 +651,26 @@ using PelroTor;
             else if (MainMenuForm.isInternet)
             {
                 List<RetailEntryEntity> details = new List<RetailEntryEntity>();
-                int num3 = 0;
+                int pickedCount = 0;
                 // Grid rows are matched to OnLRetailIndentList by index. This relies on the grid
                 // being bound to that list in its order, unsorted.
                 for (int i = 0; i < this.dgvInfo.Rows.Count; i++)
                 {
-                    double num2 = BaseUtil.VarToFloat(this.dgvInfo.Rows[i].Cells["ActualQty"].Value);
+                    double pickQty = BaseUtil.VarToFloat(this.dgvInfo.Rows[i].Cells["ActualQty"].Value);
                     this.RetailIndentObj.OnLRetailIndentList[i].ItemId.Trim();
                     // Only rows with a positive quantity are submitted. Zero-quantity lines are
                     // left for a later pickup.
-                    if (num2 > 0.0)
+                    if (pickQty > 0.0)
                     {
                         RetailEntryEntity item = new RetailEntryEntity {
-                            ActualQty = num2,
+                            ActualQty = pickQty,
                             FlowId = this.RetailIndentObj.OnLRetailIndentList[i].FlowId.ToString()
                         };
                         details.Add(item);
-                        num3++;
+                        pickedCount++;
                     }
                 }
-                if (num3 == 0)
+                if (pickedCount == 0)
                 {
                     MessageHelper.ShowInfo("请选择提货数量", null);
                 }
@@ -703,7 +703,7 @@ using PelroTor;
                             return;
                         }
                     }
-                    string text = string.Empty;
+                    string vipMessage = string.Empty;
                     try
                     {
                         // A member message is built only for orders with a VipId. It uses the
@@ -723,61 +723,61 @@ using PelroTor;
                                 };
                                 foreach (OnLineRetailIndentEntry entry in this.RetailIndentObj.OnLRetailIndentList)
                                 {
-                                    SendVipMessageItem item3 = new SendVipMessageItem {
+                                    SendVipMessageItem messageItem = new SendVipMessageItem {
                                         itemno = entry.ItemId,
                                         itemname = entry.ItemName,
                                         qty = BaseUtil.VarToFloat(entry.ActualQty.ToString("f3")),
                                         price = entry.ActualPrice,
                                         amout = entry.SubAmt
                                     };
-                                    message.item.Add(item3);
+                                    message.item.Add(messageItem);
                                 }
                                 // Sale amount is the sum of SubAmt plus the per-line discount
                                 // (OriginalPrice − ActualPrice) × ActualQty. For example, 2 items
                                 // at 10 sold for 8 gives 16 + 4 = 20, with discount 4.
-                                double num5 = this.RetailIndentObj.OnLRetailIndentList.Sum(x => x.SubAmt);
-                                double num6 = this.RetailIndentObj.OnLRetailIndentList.Sum(x => (x.OriginalPrice - x.ActualPrice) * x.ActualQty);
-                                message.saleamount = num5 + num6;
-                                message.discountamt = Math.Abs(num6);
-                                message.realamt = num5;
+                                double subAmtSum = this.RetailIndentObj.OnLRetailIndentList.Sum(x => x.SubAmt);
+                                double discountSum = this.RetailIndentObj.OnLRetailIndentList.Sum(x => (x.OriginalPrice - x.ActualPrice) * x.ActualQty);
+                                message.saleamount = subAmtSum + discountSum;
+                                message.discountamt = Math.Abs(discountSum);
+                                message.realamt = subAmtSum;
                                 message.pay = new List<SendVipMessagePay>();
                                 foreach (RetailPay pay in retailPayList)
                                 {
                                     message.pay.Add(new SendVipMessagePay { payway = pay.PayWay, payName = pay.PayWayName, payamout = pay.PayAmt });
                                 }
-                                text = JsonConvert.SerializeObject(message);
+                                vipMessage = JsonConvert.SerializeObject(message);
                             }
                             else if ((this.RetailIndentObj.OnLinePayList != null) && (this.RetailIndentObj.OnLinePayList.Count > 0))
                             {
-                                SendVipMessage message2 = new SendVipMessage {
+                                SendVipMessage message = new SendVipMessage {
                                     branchname = User.posBranchName,
                                     orderid = this.RetailIndentObj.VoucherId,
                                     operid = User.oper.Id,
                                     opertime = DateTime.Now.ToString("yyyyMMdd"),
                                     item = new List<SendVipMessageItem>()
                                 };
-                                foreach (OnLineRetailIndentEntry entry2 in this.RetailIndentObj.OnLRetailIndentList)
+                                foreach (OnLineRetailIndentEntry entry in this.RetailIndentObj.OnLRetailIndentList)
                                 {
-                                    SendVipMessageItem item4 = new SendVipMessageItem {
-                                        itemno = entry2.ItemId,
-                                        itemname = entry2.ItemName,
-                                        qty = BaseUtil.VarToFloat(entry2.ActualQty.ToString("f3")),
-                                        price = entry2.ActualPrice,
-                                        amout = entry2.SubAmt
+                                    SendVipMessageItem messageItem = new SendVipMessageItem {
+                                        itemno = entry.ItemId,
+                                        itemname = entry.ItemName,
+                                        qty = BaseUtil.VarToFloat(entry.ActualQty.ToString("f3")),
+                                        price = entry.ActualPrice,
+                                        amout = entry.SubAmt
                                     };
-                                    message2.item.Add(item4);
+                                    message.item.Add(messageItem);
                                 }
-                                double num8 = this.RetailIndentObj.OnLRetailIndentList.Sum(x => x.SubAmt);
-                                double num9 = this.RetailIndentObj.OnLRetailIndentList.Sum(x => (x.OriginalPrice - x.ActualPrice) * x.ActualQty);
-                                message2.saleamount = num8 + num9;
-                                message2.discountamt = Math.Abs(num9);
-                                message2.realamt = num8;
-                                message2.pay = new List<SendVipMessagePay>();
-                                foreach (OnLinePay pay2 in this.RetailIndentObj.OnLinePayList)
+                                double subAmtSum = this.RetailIndentObj.OnLRetailIndentList.Sum(x => x.SubAmt);
+                                double discountSum = this.RetailIndentObj.OnLRetailIndentList.Sum(x => (x.OriginalPrice - x.ActualPrice) * x.ActualQty);
+                                message.saleamount = subAmtSum + discountSum;
+                                message.discountamt = Math.Abs(discountSum);
+                                message.realamt = subAmtSum;
+                                message.pay = new List<SendVipMessagePay>();
+                                foreach (OnLinePay onLinePay in this.RetailIndentObj.OnLinePayList)
                                 {
-                                    message2.pay.Add(new SendVipMessagePay { payway = pay2.PayWay, payName = pay2.PayWayName, payamout = pay2.PayAmt });
+                                    message.pay.Add(new SendVipMessagePay { payway = onLinePay.PayWay, payName = onLinePay.PayWayName, payamout = onLinePay.PayAmt });
                                 }
-                                text = JsonConvert.SerializeObject(message2);
+                                vipMessage = JsonConvert.SerializeObject(message);
                             }
                         }
                     }
@@ -785,19 +785,19 @@ using PelroTor;
                     {
                         Share.Log("提货单生成消息模版错误：" + exception.Message, false);
                     }
-                    string strText = "";
+                    string cardId = "";
                     // The first "E" payment's CardId picks the member whose stored-value gift
                     // rules are applied to every "E" payment.
                     if (retailPayList.Where(a => (a.PayWay == "E"))
                                      .Count() > 0)
                     {
-                        strText = retailPayList.Where(a => (a.PayWay == "E"))
+                        cardId = retailPayList.Where(a => (a.PayWay == "E"))
                                                .First()
                                                .CardId;
                     }
-                    if (strText != "")
+                    if (cardId != "")
                     {
-                        Vip entity = new VipBLL().Load(strText);
+                        Vip entity = new VipBLL().Load(cardId);
                         VipCls cls = new VipClsBLL().Load(entity.VipClsId, false, null);
                         // Gift splitting applies only when the card class loads with an id, allows
                         // stored value (SavingFlag "1"), and has VipTypeFlag "0" or "1".
@@ -811,10 +811,10 @@ using PelroTor;
                                     // Real balance is Balance minus PresentBalance, floored at
                                     // zero below. Gift balance starts at PresentBalance, and both
                                     // are drawn down across the "E" payments in list order.
-                                    double num10 = entity.Balance - entity.PresentBalance;
-                                    double num11 = entity.PresentBalance;
-                                    num10 = (num10 > 0.0) ? num10 : 0.0;
-                                    foreach (RetailPay pay3 in retailPayList.Where(a => (a.PayWay == "E"))
+                                    double realBalance = entity.Balance - entity.PresentBalance;
+                                    double giftBalance = entity.PresentBalance;
+                                    realBalance = (realBalance > 0.0) ? realBalance : 0.0;
+                                    foreach (RetailPay cardPay in retailPayList.Where(a => (a.PayWay == "E"))
                                                                             .ToList())
                                     {
                                         // Rule "0" spends real (non-gift) balance first, and only
@@ -823,11 +823,11 @@ using PelroTor;
                                         // drops to 0.
                                         if (cls.PresentBalanceRule == "0")
                                         {
-                                            if (num10 < pay3.PayAmt)
+                                            if (realBalance < cardPay.PayAmt)
                                             {
-                                                pay3.PayPresentAmt = pay3.PayAmt - num10;
+                                                cardPay.PayPresentAmt = cardPay.PayAmt - realBalance;
                                             }
-                                            num10 = ((num10 - pay3.PayAmt) > 0.0) ? (num10 - pay3.PayAmt) : 0.0;
+                                            realBalance = ((realBalance - cardPay.PayAmt) > 0.0) ? (realBalance - cardPay.PayAmt) : 0.0;
                                         }
                                         else if ((cls.PresentBalanceRule == "1") && (vipFullSettlePresentAmtByVipClsId.Rows.Count > 0))
                                         {
@@ -844,40 +844,40 @@ using PelroTor;
                                                     // Gift balance covers the tier's PresentAmt and the
                                                     // payment is at least that large. The gift portion
                                                     // is the tier's PresentAmt.
-                                                    if ((num11 >= BaseUtil.VarToFloat(row["PresentAmt"])) && (pay3.PayAmt >= BaseUtil.VarToFloat(row["PresentAmt"])))
+                                                    if ((giftBalance >= BaseUtil.VarToFloat(row["PresentAmt"])) && (cardPay.PayAmt >= BaseUtil.VarToFloat(row["PresentAmt"])))
                                                     {
-                                                        pay3.PayPresentAmt = BaseUtil.VarToFloat(row["PresentAmt"]);
+                                                        cardPay.PayPresentAmt = BaseUtil.VarToFloat(row["PresentAmt"]);
                                                         break;
                                                     }
                                                     // Gift balance covers the tier's amount but the
                                                     // payment is smaller. The whole payment counts as
                                                     // gift.
-                                                    if ((num11 >= BaseUtil.VarToFloat(row["PresentAmt"])) && (pay3.PayAmt < BaseUtil.VarToFloat(row["PresentAmt"])))
+                                                    if ((giftBalance >= BaseUtil.VarToFloat(row["PresentAmt"])) && (cardPay.PayAmt < BaseUtil.VarToFloat(row["PresentAmt"])))
                                                     {
-                                                        pay3.PayPresentAmt = pay3.PayAmt;
+                                                        cardPay.PayPresentAmt = cardPay.PayAmt;
                                                         break;
                                                     }
                                                     // Gift balance is at or below the tier's amount and
                                                     // the payment is below the gift balance. The whole
                                                     // payment counts as gift.
-                                                    if ((num11 <= BaseUtil.VarToFloat(row["PresentAmt"])) && (pay3.PayAmt < num11))
+                                                    if ((giftBalance <= BaseUtil.VarToFloat(row["PresentAmt"])) && (cardPay.PayAmt < giftBalance))
                                                     {
-                                                        pay3.PayPresentAmt = pay3.PayAmt;
+                                                        cardPay.PayPresentAmt = cardPay.PayAmt;
                                                         break;
                                                     }
                                                     // Gift balance is at or below the tier's amount and
                                                     // the payment reaches it. The gift portion is the
                                                     // remaining gift balance.
-                                                    if ((num11 <= BaseUtil.VarToFloat(row["PresentAmt"])) && (pay3.PayAmt >= num11))
+                                                    if ((giftBalance <= BaseUtil.VarToFloat(row["PresentAmt"])) && (cardPay.PayAmt >= giftBalance))
                                                     {
-                                                        pay3.PayPresentAmt = num11;
+                                                        cardPay.PayPresentAmt = giftBalance;
                                                         break;
                                                     }
                                                 }
                                             }
                                             // Carry the reduced gift balance to the next "E"
                                             // payment, floored at zero.
-                                            num11 = ((num11 - pay3.PayPresentAmt) > 0.0) ? (num11 - pay3.PayPresentAmt) : 0.0;
+                                            giftBalance = ((giftBalance - cardPay.PayPresentAmt) > 0.0) ? (giftBalance - cardPay.PayPresentAmt) : 0.0;
                                         }
                                         else if (cls.PresentBalanceRule == "2")
                                         {
@@ -885,16 +885,16 @@ using PelroTor;
                                             // amount, capped by the remaining gift balance. For
                                             // example, OrderAmt 200 at rate 5 gives 10, but only 6
                                             // if just 6 of gift balance is left.
-                                            double num14 = this.RetailIndentObj.OrderAmt * (cls.PayPresentBalanceRate / 100.0);
-                                            if (num14 > num11)
+                                            double rateGiftAmt = this.RetailIndentObj.OrderAmt * (cls.PayPresentBalanceRate / 100.0);
+                                            if (rateGiftAmt > giftBalance)
                                             {
-                                                pay3.PayPresentAmt = num11;
+                                                cardPay.PayPresentAmt = giftBalance;
                                             }
                                             else
                                             {
-                                                pay3.PayPresentAmt = num14;
+                                                cardPay.PayPresentAmt = rateGiftAmt;
                                             }
-                                            num11 = ((num11 - pay3.PayPresentAmt) > 0.0) ? (num11 - pay3.PayPresentAmt) : 0.0;
+                                            giftBalance = ((giftBalance - cardPay.PayPresentAmt) > 0.0) ? (giftBalance - cardPay.PayPresentAmt) : 0.0;
                                         }
                                     }
                                 }
@@ -909,7 +909,7 @@ using PelroTor;
                     }
                     else
                     {
-                        RetailEntity entity2 = new RetailEntity {
+                        RetailEntity retailEntity = new RetailEntity {
                             Id = this.RetailIndentObj.Id,
                             VoucherId = this.RetailIndentObj.VoucherId,
                             Details = details,
@@ -923,22 +923,22 @@ using PelroTor;
                         };
                         if (retailPayList.Count > 0)
                         {
-                            entity2.RetailPayDetails = new List<RetailPayEntity>();
-                            foreach (RetailPay pay4 in retailPayList)
+                            retailEntity.RetailPayDetails = new List<RetailPayEntity>();
+                            foreach (RetailPay pay in retailPayList)
                             {
-                                RetailPayEntity item5 = new RetailPayEntity {
-                                    CardId = pay4.CardId,
-                                    CoinId = pay4.CoinId,
-                                    ExchangeRate = pay4.ExchangeRate.ToString(),
-                                    FlowId = pay4.FlowId.ToString(),
-                                    PayAmt = pay4.PayAmt.ToString(),
-                                    PayWay = pay4.PayWay,
-                                    SellWay = pay4.SellWay,
-                                    Sequence = pay4.Sequence.ToString(),
+                                RetailPayEntity payEntity = new RetailPayEntity {
+                                    CardId = pay.CardId,
+                                    CoinId = pay.CoinId,
+                                    ExchangeRate = pay.ExchangeRate.ToString(),
+                                    FlowId = pay.FlowId.ToString(),
+                                    PayAmt = pay.PayAmt.ToString(),
+                                    PayWay = pay.PayWay,
+                                    SellWay = pay.SellWay,
+                                    Sequence = pay.Sequence.ToString(),
                                     SheetId = this.RetailIndentObj.VoucherId,
-                                    PayPresentAmt = pay4.PayPresentAmt
+                                    PayPresentAmt = pay.PayPresentAmt
                                 };
-                                entity2.RetailPayDetails.Add(item5);
+                                retailEntity.RetailPayDetails.Add(payEntity);
                             }
                         }
                         // Order numbers of 18 or more characters get their status updated to "9"
@@ -946,36 +946,36 @@ using PelroTor;
                         // submitted and the handler returns.
                         if (this.RetailIndentObj.OrderNo.Trim().Length >= 0x12)
                         {
-                            WXInterfaceReturnInfo info2 = new WXInterfaceReturnInfo();
-                            info2 = WXPayBLL.UpdateOrderStatus(this.RetailIndentObj.OrderNo, "9", "");
-                            if (!info2.resultBool)
+                            WXInterfaceReturnInfo statusInfo = new WXInterfaceReturnInfo();
+                            statusInfo = WXPayBLL.UpdateOrderStatus(this.RetailIndentObj.OrderNo, "9", "");
+                            if (!statusInfo.resultBool)
                             {
                                 string message = "操作失败:请确认通讯助手已开启或网络畅通";
-                                if (!string.IsNullOrEmpty(info2.Message))
+                                if (!string.IsNullOrEmpty(statusInfo.Message))
                                 {
-                                    message = info2.Message;
+                                    message = statusInfo.Message;
                                 }
                                 MessageHelper.ShowInfo(message, null);
                                 return;
                             }
                         }
                         InsertRetailPayInfoByPickRequest request = new InsertRetailPayInfoByPickRequest {
-                            Entity = entity2,
+                            Entity = retailEntity,
                             ReceiveBranchId = User.posStorageId,
                             IsSendMsg = true,
-                            SendMsg = text
+                            SendMsg = vipMessage
                         };
-                        string str3 = new RetailClient().InsertRetailPayInfoByPick(request);
+                        string pickResult = new RetailClient().InsertRetailPayInfoByPick(request);
                         // The server returns "1" for success. Any other string is shown to staff
                         // as the error, and the order stays listed.
-                        if (!str3.Equals("1"))
+                        if (!pickResult.Equals("1"))
                         {
-                            MessageHelper.ShowInfo(str3, null);
+                            MessageHelper.ShowInfo(pickResult, null);
                         }
                         else
                         {
                             MessageHelper.ShowInfo("提货成功。", null);
-                            Share.Log("提货单：" + entity2.Id + "提货成功。", true);
+                            Share.Log("提货单：" + retailEntity.Id + "提货成功。", true);
                             new VELTELIX.print.PosPrint().RetailIndentEntryToXml(this.RetailIndentObj, retailPayList, oldRetailPayEntityList, false);
                             VELTELIX.print.FactoryPrint.GetPrintObj("").ExecPrint(true, false);
                             if (this.RetailIndentObj.OrderNo.Trim().Length >= 0x12)
@@ -983,7 +983,7 @@ using PelroTor;
                                 // Same 18-character rule. The argument is ';'-joined as
                                 // OrderNo;9;VipId;Amount;Other3;VipClsId, and DoWork reads these
                                 // positions back, so the order must match.
-                                this.backgroundWorker1.RunWorkerAsync(this.RetailIndentObj.OrderNo + ";9;" + entity2.VipId + ";" + entity2.Amount.ToString("0.00") + ";" + this.RetailIndentObj.Other3 + ";" + this.RetailIndentObj.VipClsId);
+                                this.backgroundWorker1.RunWorkerAsync(this.RetailIndentObj.OrderNo + ";9;" + retailEntity.VipId + ";" + retailEntity.Amount.ToString("0.00") + ";" + this.RetailIndentObj.Other3 + ";" + this.RetailIndentObj.VipClsId);
                             }
                             // IsAllOut stays true unless some quantity was lowered. In that case
                             // the order leaves the list. Otherwise each entry's quantity becomes
@@ -1001,8 +1001,8 @@ using PelroTor;
                                     // OrderListBox_SelectedIndexChanged, so every entry's FlowId
                                     // must have been recorded there.
                                     string key = BaseUtil.VarToInt(entry3.FlowId).ToString();
-                                    double num16 = this.RetailIndentEntryList[key];
-                                    entry3.ActualQty = num16 - entry3.ActualQty;
+                                    double originalQty = this.RetailIndentEntryList[key];
+                                    entry3.ActualQty = originalQty - entry3.ActualQty;
                                 }
                             }
                             this.txtFilter.Text = "";
@@ -1099,13 +1099,13 @@ using PelroTor;
                 {
                     int rowIndex = this.dgvInfo.SelectedRows[0].Index;
                     string key = BaseUtil.VarToInt(this.RetailIndentObj.OnLRetailIndentList[rowIndex].FlowId).ToString();
-                    double num2 = this.RetailIndentEntryList[key];
+                    double originalQty = this.RetailIndentEntryList[key];
                     string itemId = this.RetailIndentObj.OnLRetailIndentList[rowIndex].ItemId.Trim();
                     InputNumber number = new InputNumber("Q");
                     // First() throws if the item lookup returns nothing. The item's ValuationFlag
                     // controls how the quantity dialog accepts input.
                     Item item = new ItemBLL().SelectItem(User.posBranchId, itemId, "", true, "", "", false, false).First();
-                    number.InputValue = Math.Abs(num2).ToString();
+                    number.InputValue = Math.Abs(originalQty).ToString();
                     number.valuationFlag = item.ValuationFlag;
                     if (number.ShowDialog() == DialogResult.OK)
                     {
@@ -1116,19 +1116,19 @@ using PelroTor;
                         {
                             return;
                         }
-                        double num3 = BaseUtil.VarToFloat(inputValue);
-                        if (num3 > num2)
+                        double pickQty = BaseUtil.VarToFloat(inputValue);
+                        if (pickQty > originalQty)
                         {
                             MessageHelper.ShowInfo("提货数量不能大于待提货商品数量", null);
                         }
-                        else if (num3 < num2)
+                        else if (pickQty < originalQty)
                         {
                             this.IsAllOut = false;
-                            this.dgvInfo.SelectedRows[0].Cells["ActualQty"].Value = num3;
+                            this.dgvInfo.SelectedRows[0].Cells["ActualQty"].Value = pickQty;
                         }
                         else
                         {
-                            this.dgvInfo.SelectedRows[0].Cells["ActualQty"].Value = num3;
+                            this.dgvInfo.SelectedRows[0].Cells["ActualQty"].Value = pickQty;
                         }
                     }
                 }
