@@ -74,22 +74,22 @@ using PelroTor;
             // present, or nothing is sent. Indexes 2–5 are read as VipId, amount, Other3 and
             // VipClsId.
             string[] strArray = e.Argument.ToString().Split(new char[] { ';' });
-            string str = BaseUtil.VarToStr(strArray[1]).Trim();
-            string s = string.Empty;
-            string str3 = string.Empty;
-            string str4 = string.Empty;
-            string str5 = string.Empty;
-            if (((strArray.Length > 5) && "9".Equals(str)) && this.Vip_OnlineDepositEnable)
+            string status = BaseUtil.VarToStr(strArray[1]).Trim();
+            string vipId = string.Empty;
+            string amount = string.Empty;
+            string openId = string.Empty;
+            string vipClsId = string.Empty;
+            if (((strArray.Length > 5) && "9".Equals(status)) && this.Vip_OnlineDepositEnable)
             {
-                s = strArray[2];
-                str3 = strArray[3];
-                str4 = strArray[4];
-                str5 = strArray[5];
+                vipId = strArray[2];
+                amount = strArray[3];
+                openId = strArray[4];
+                vipClsId = strArray[5];
                 // VipId, Other3 and VipClsId must all be non-empty. The amount is passed as
                 // parsed, even when it is empty.
-                if ((!string.IsNullOrEmpty(s) && !string.IsNullOrEmpty(str4)) && !string.IsNullOrEmpty(str5))
+                if ((!string.IsNullOrEmpty(vipId) && !string.IsNullOrEmpty(openId)) && !string.IsNullOrEmpty(vipClsId))
                 {
-                    WXPayBLL.SetWxOnlineCostGiftInfo(str4, User.posBranchId, str5, BaseUtil.VarToFloat(str3));
+                    WXPayBLL.SetWxOnlineCostGiftInfo(openId, User.posBranchId, vipClsId, BaseUtil.VarToFloat(amount));
                 }
             }
         }
