@@ -33,8 +33,8 @@ namespace BravoVo.PosShowDoubleScreen
         public PanlAdd(Retail posRetail = null)
         {
             this.InitializeComponent();
-            double num = 0.0;
-            double num2 = 0.0;
+            double payAmount = 0.0;
+            double change = 0.0;
             if ((posRetail != null) && (posRetail.RetailPayList != null))
             {
                 if (posRetail.RetailPayList.Count > 0)
@@ -43,18 +43,18 @@ namespace BravoVo.PosShowDoubleScreen
                     {
                         if ((posRetail.RetailPayList[i].PayWayName != "自动抹零") && (posRetail.RetailPayList[i].SellWay == "A"))
                         {
-                            num += posRetail.RetailPayList[i].PayAmt * posRetail.RetailPayList[i].ExchangeRate;
+                            payAmount += posRetail.RetailPayList[i].PayAmt * posRetail.RetailPayList[i].ExchangeRate;
                         }
                         if ((posRetail.RetailPayList[i].PayWayName != "存入电子") && (posRetail.RetailPayList[i].SellWay == "D"))
                         {
-                            num2 = posRetail.RetailPayList[i].PayAmt;
+                            change = posRetail.RetailPayList[i].PayAmt;
                         }
                     }
                 }
                 // Without a retail or pay list, both labels keep "0.00".
                 this.panel1.Location = new Point(0, 0);
-                this.Payamount.Text = num.ToString("f2");
-                this.Change.Text = num2.ToString("f2");
+                this.Payamount.Text = payAmount.ToString("f2");
+                this.Change.Text = change.ToString("f2");
             }
         }
 

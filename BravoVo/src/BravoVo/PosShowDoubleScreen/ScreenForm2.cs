@@ -83,10 +83,10 @@ namespace BravoVo.PosShowDoubleScreen
                 // float.Parse throws on an empty or non-numeric label. The catch below then logs
                 // it, and nothing after this line is updated for that call.
                 this.PaymentDetailsCtrl.ItemsDiscount = float.Parse(leftList1.PromtionPricelabel.Text);
-                double d = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Sum<ItemSellDetailEntry>(a => a.ItemPriceSum);
-                d = BaseUtil.VarToFloat(d, 2);
-                double num = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Sum<ItemSellDetailEntry>(a => a.ItemQuantity);
-                num = BaseUtil.VarToFloat(num, 2);
+                double itemsSum = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Sum<ItemSellDetailEntry>(a => a.ItemPriceSum);
+                itemsSum = BaseUtil.VarToFloat(itemsSum, 2);
+                double itemsCount = leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>().Sum<ItemSellDetailEntry>(a => a.ItemQuantity);
+                itemsCount = BaseUtil.VarToFloat(itemsCount, 2);
                 // Rounding of the total follows the receivable-amount setting: "1" truncates to
                 // one decimal (12.37 → 12.3), "2" drops the fraction (12.97 → 12), "3" and "4"
                 // round half away from zero to one or zero decimals, and any other value leaves
@@ -94,19 +94,19 @@ namespace BravoVo.PosShowDoubleScreen
                 switch (BufferList.GetSysSettingById(SysSettingEnum.Retail_ReceivableAmt_ValueRound.ToString()).Value)
                 {
                     case "1":
-                        d = ((int)(d * 10.0)) / 10.0;
+                        itemsSum = ((int)(itemsSum * 10.0)) / 10.0;
                         break;
 
                     case "2":
-                        d = (int)d;
+                        itemsSum = (int)itemsSum;
                         break;
 
                     case "3":
-                        d = Math.Round(d, 1, MidpointRounding.AwayFromZero);
+                        itemsSum = Math.Round(itemsSum, 1, MidpointRounding.AwayFromZero);
                         break;
 
                     case "4":
-                        d = Math.Round(d, 0, MidpointRounding.AwayFromZero);
+                        itemsSum = Math.Round(itemsSum, 0, MidpointRounding.AwayFromZero);
                         break;
 
                     // Mode "5" snaps to a whole or a half: below floor + 0.5 it falls to the
@@ -114,43 +114,43 @@ namespace BravoVo.PosShowDoubleScreen
                     // 12.5.
                     case "5":
                     {
-                        double num4 = Math.Floor(d);
-                        double num5 = Math.Round((double)(num4 + 0.5), 1, MidpointRounding.AwayFromZero);
-                        if (d < num5)
+                        double floor = Math.Floor(itemsSum);
+                        double halfUp = Math.Round((double)(floor + 0.5), 1, MidpointRounding.AwayFromZero);
+                        if (itemsSum < halfUp)
                         {
-                            d = num4;
+                            itemsSum = floor;
                         }
                         else
                         {
-                            d = num5;
+                            itemsSum = halfUp;
                         }
                         break;
                     }
                 }
                 // This runs after the rounding mode, so it sees the already-rounded value. An
                 // empty setting skips it.
-                string sj = BufferList.GetSysSettingById("Retail_ReceivableAmt_JiaoRound").Value;
-                if (!string.IsNullOrEmpty(sj))
+                string jiaoRound = BufferList.GetSysSettingById("Retail_ReceivableAmt_JiaoRound").Value;
+                if (!string.IsNullOrEmpty(jiaoRound))
                 {
                     // Both sides are rounded to two decimals before comparing so float noise
                     // cannot tip the result. With the setting at 3, a fraction up to 0.30 is
                     // dropped (12.30 → 12), while 12.31 is kept.
-                    if (BaseUtil.VarToFloat(Math.Abs(d - ((int)d)).ToString("f2")) <= BaseUtil.VarToFloat((BaseUtil.VarToFloat(sj) / 10.0).ToString("f2")))
+                    if (BaseUtil.VarToFloat(Math.Abs(itemsSum - ((int)itemsSum)).ToString("f2")) <= BaseUtil.VarToFloat((BaseUtil.VarToFloat(jiaoRound) / 10.0).ToString("f2")))
                     {
-                        d = (int)d;
+                        itemsSum = (int)itemsSum;
                     }
                 }
-                this.PaymentDetailsCtrl.ItemsSum = d;
-                this.PaymentTitleCtrl.TotalPrice = d;
-                this.PaymentDetailsCtrl.ItemsCount = num;
+                this.PaymentDetailsCtrl.ItemsSum = itemsSum;
+                this.PaymentTitleCtrl.TotalPrice = itemsSum;
+                this.PaymentDetailsCtrl.ItemsCount = itemsCount;
                 IEnumerable<ItemSellDetailEntry> source = from a in leftList1.ItemListPanel.Controls.Cast<ItemSellDetailEntry>()
                     where a.IsHighLight
                     select a;
                 // Only the first highlighted entry is shown. With none highlighted, the name
                 // becomes empty and the price, unit and quantity keep their previous values.
                 this.TitleCtrl.ItemName = ((source != null) && (source.Count<ItemSellDetailEntry>() > 0)) ? source.First<ItemSellDetailEntry>().ItemName : "";
-                bool flag = BufferList.GetSysSettingById("IsShowPrice").Value == "1";
-                bool flag2 = BufferList.GetSysSettingById("IsShowSubAmt").Value == "1";
+                bool showPrice = BufferList.GetSysSettingById("IsShowPrice").Value == "1";
+                bool showSubAmt = BufferList.GetSysSettingById("IsShowSubAmt").Value == "1";
                 ItemSellDetailEntry entry = ((source != null) && (source.Count<ItemSellDetailEntry>() > 0)) ? source.First<ItemSellDetailEntry>() : null;
                 if (entry != null)
                 {
