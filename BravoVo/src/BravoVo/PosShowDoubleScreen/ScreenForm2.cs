@@ -115,7 +115,7 @@ namespace BravoVo.PosShowDoubleScreen
                     case "5":
                     {
                         double floor = Math.Floor(itemsSum);
-                        double halfUp = Math.Round((double)(floor + 0.5), 1, MidpointRounding.AwayFromZero);
+                        double halfUp = Math.Round(floor + 0.5, 1, MidpointRounding.AwayFromZero);
                         if (itemsSum < halfUp)
                         {
                             itemsSum = floor;
