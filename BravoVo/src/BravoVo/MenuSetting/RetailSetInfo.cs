@@ -198,7 +198,7 @@ namespace BravoVo.MenuSetting
 		{
 			// The button number comes from the last character of its name, so "hotKeyButton5"
 			// gives 5. This only works while the suffixes stay single digits.
-			int num = Quanerel.Core.BaseUtil.VarToInt((sender as HotKeyButton).Name.Last<char>().ToString());
+			int buttonNo = Quanerel.Core.BaseUtil.VarToInt((sender as HotKeyButton).Name.Last<char>().ToString());
 			List<string> list = new List<string>();
 			// The ids already in use are passed to the picker together.
 			foreach (Control item in this.tableLayoutPanelFuns.Controls.Cast<Control>().Where((Control a) => a.Name.Contains("hotKeyButton")).ToList<Control>())
@@ -208,7 +208,7 @@ namespace BravoVo.MenuSetting
 			FuctionForm.FunsSelect funsSelect = new FuctionForm.FunsSelect(list);
 			if (funsSelect.ShowDialog() == DialogResult.OK)
 			{
-				HotKeyButton hotKeyButton = this.tableLayoutPanelFuns.Controls.Cast<Control>().Where((Control a) => a.Name == "hotKeyButton" + num.ToString()).First<Control>() as HotKeyButton;
+				HotKeyButton hotKeyButton = this.tableLayoutPanelFuns.Controls.Cast<Control>().Where((Control a) => a.Name == "hotKeyButton" + buttonNo.ToString()).First<Control>() as HotKeyButton;
 				hotKeyButton.labId = funsSelect.strId;
 				hotKeyButton.labStr = funsSelect.strName;
 			}
@@ -280,14 +280,14 @@ namespace BravoVo.MenuSetting
 					{
 						string current = enumerator.Current;
 						// The button is picked by the entry's first index in FunList. Each entry
-						// must be "id,name" because array[1] is read.
+						// must be "id,name" because parts[1] is read.
 						HotKeyButton hotKeyButton = list[_SysSetting.RetailStyle.FunList.IndexOf(current)] as HotKeyButton;
-						string[] array = current.Split(new char[]
+						string[] parts = current.Split(new char[]
 						{
 							','
 						});
-						hotKeyButton.labId = array[0];
-						hotKeyButton.labStr = array[1];
+						hotKeyButton.labId = parts[0];
+						hotKeyButton.labStr = parts[1];
 					}
 				}
 			}
@@ -419,11 +419,11 @@ namespace BravoVo.MenuSetting
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			int num = 256;
-			int num2 = 260;
+			int WM_KEYDOWN = 256;
+			int WM_SYSKEYDOWN = 260;
 			// 256 and 260 are WM_KEYDOWN and WM_SYSKEYDOWN, so each shortcut fires once per press.
 			// Key-up messages are ignored.
-			if (msg.Msg == num || msg.Msg == num2)
+			if (msg.Msg == WM_KEYDOWN || msg.Msg == WM_SYSKEYDOWN)
 			{
 				switch (keyData)
 				{
@@ -456,12 +456,12 @@ namespace BravoVo.MenuSetting
 			{
 				// Non-numeric or empty text becomes 0 and is rejected. The accepted range is 300
 				// to 900 inclusive.
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtRetailLeftWeight.Text, 0);
-				if (num < 300 || num > 900)
+				int width = Quanerel.Core.BaseUtil.VarToInt(this.txtRetailLeftWeight.Text, 0);
+				if (width < 300 || width > 900)
 				{
 					throw new ExceptionInfo("销售区域宽度必须大于300并且小于900");
 				}
-				return num;
+				return width;
 			}
 		}
 
@@ -469,12 +469,12 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtMaxClsCount_X.Text);
-				if (num < 0)
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtMaxClsCount_X.Text);
+				if (count < 0)
 				{
 					throw new ExceptionInfo("小类横向个数必须大于-1");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -482,12 +482,12 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtMaxClsCount_Y.Text);
-				if (num < -1)
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtMaxClsCount_Y.Text);
+				if (count < -1)
 				{
 					throw new ExceptionInfo("小类纵向个数必须大于-1");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -495,12 +495,12 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtMinClsCount_X.Text);
-				if (num < 0)
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtMinClsCount_X.Text);
+				if (count < 0)
 				{
 					throw new ExceptionInfo("小类横向个数必须大于-1");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -508,12 +508,12 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtMinClsCount_Y.Text);
-				if (num < -1)
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtMinClsCount_Y.Text);
+				if (count < -1)
 				{
 					throw new ExceptionInfo("小类纵向个数必须大于-1");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -521,14 +521,14 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtItemCount_X.Text);
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtItemCount_X.Text);
 				// The accepted range is 3 to 19 inclusive. The text boxes allow at most two
 				// characters.
-				if (num <= 2 || num > 19)
+				if (count <= 2 || count > 19)
 				{
 					throw new ExceptionInfo("商品横向个数必须大于2并且小于20");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -536,13 +536,13 @@ namespace BravoVo.MenuSetting
 		{
 			get
 			{
-				int num = Quanerel.Core.BaseUtil.VarToInt(this.txtItemCount_Y.Text);
+				int count = Quanerel.Core.BaseUtil.VarToInt(this.txtItemCount_Y.Text);
 				// Three or more is required, with no upper bound beyond the two-character limit.
-				if (num <= 2)
+				if (count <= 2)
 				{
 					throw new ExceptionInfo("商品纵向个数必须大于2");
 				}
-				return num;
+				return count;
 			}
 		}
 
@@ -569,10 +569,10 @@ namespace BravoVo.MenuSetting
 			{
 				// Deleting the saved style file makes loadStyle fall back to defaults. The form is
 				// then refilled from those defaults.
-				string text = Application.StartupPath + "\\RetailStyle.xml";
-				if (File.Exists(text))
+				string stylePath = Application.StartupPath + "\\RetailStyle.xml";
+				if (File.Exists(stylePath))
 				{
-					File.Delete(text);
+					File.Delete(stylePath);
 				}
 				_SysSetting.loadStyle();
 				// Load is re-run, so the sender is null here as well. The KeyPress handler is
