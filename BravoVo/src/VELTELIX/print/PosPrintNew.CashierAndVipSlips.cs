@@ -96,24 +96,24 @@ namespace VELTELIX.print
             {
                 oElement.Add(CreatNewNode("收银员：" + OperId, fontSize, null));
             }
-            string str3 = "";
+            string rowText = "";
             // With no end time the receipt shows a single sales date. Otherwise it shows a start
             // and end pair.
             if (string.IsNullOrEmpty(endTime))
             {
-                str3 = "销售日期:" + startTime;
-                oElement.Add(CreatNewNode(str3, fontSize, null));
+                rowText = "销售日期:" + startTime;
+                oElement.Add(CreatNewNode(rowText, fontSize, null));
             }
             else
             {
-                str3 = "开始时间:" + startTime;
-                oElement.Add(CreatNewNode(str3, fontSize, null));
-                str3 = "结束时间:" + endTime;
-                oElement.Add(CreatNewNode(str3, fontSize, null));
+                rowText = "开始时间:" + startTime;
+                oElement.Add(CreatNewNode(rowText, fontSize, null));
+                rowText = "结束时间:" + endTime;
+                oElement.Add(CreatNewNode(rowText, fontSize, null));
             }
 
             oElement.Add(CreatNewNode("打印日期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), fontSize, null));
-            int num = charWidth / 2;
+            int halfWidth = charWidth / 2;
             oElement.Add(CreatNewNode(new string(' ', charWidth), fontSize, null));
             //POS销售
             oElement.Add(CreatNewNode("POS销售", fontSize, null));
@@ -125,9 +125,9 @@ namespace VELTELIX.print
                                 select a).Cast<Label>()
                                 .Where(l => l.Name.Contains("DaysumsretailMoney"))
                                 .ToList<Label>();
-            // str3 is cleared only here and after each emitted pair. The sections below keep
+            // rowText is cleared only here and after each emitted pair. The sections below keep
             // appending to it without a reset, which is what lets a leftover label carry over.
-            str3 = string.Empty;
+            rowText = string.Empty;
             for (int i = 0; i < list.Count; i++)
             {
                 Label label = list[i];
@@ -135,14 +135,14 @@ namespace VELTELIX.print
                 // right-aligned in a 10-column field. For example, "12.50", which is 5 columns
                 // wide, gets 5 leading spaces. StrLen is used for the width, not Length, so that
                 // the padding follows the measure PosBaseUnit applies.
-                str3 = str3 + (((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : (label.Text)));
+                rowText = rowText + (((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : (label.Text)));
                 // Labels are paired in panel order, two per printed line. A line is emitted only
-                // after each odd index, so an odd count leaves the last label in str3, and it
+                // after each odd index, so an odd count leaves the last label in rowText, and it
                 // carries over as the start of the next section's first line.
                 if ((i % 2) == 1)
                 {
-                    oElement.Add(CreatNewNode(str3, fontSize, null));
-                    str3 = string.Empty;
+                    oElement.Add(CreatNewNode(rowText, fontSize, null));
+                    rowText = string.Empty;
                 }
             }
             oElement.Add(CreatNewNode(new string(' ', charWidth), fontSize, null));
@@ -157,11 +157,11 @@ namespace VELTELIX.print
             for (int i = 0; i < topUp.Count; i++)
             {
                 Label label = topUp[i];
-                str3 = str3 + ((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
+                rowText = rowText + ((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
                 if ((i % 2) == 1)
                 {
-                    oElement.Add(CreatNewNode(str3, fontSize, null));
-                    str3 = string.Empty;
+                    oElement.Add(CreatNewNode(rowText, fontSize, null));
+                    rowText = string.Empty;
                 }
             }
             oElement.Add(CreatNewNode(new string(' ', charWidth), fontSize, null));
@@ -175,11 +175,11 @@ namespace VELTELIX.print
             for (int i = 0; i < convenceService.Count; i++)
             {
                 Label label = convenceService[i];
-                str3 = str3 + ((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
+                rowText = rowText + ((label.TabIndex != 0x3e8) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
                 if ((i % 2) == 1)
                 {
-                    oElement.Add(CreatNewNode(str3, fontSize, null));
-                    str3 = string.Empty;
+                    oElement.Add(CreatNewNode(rowText, fontSize, null));
+                    rowText = string.Empty;
                 }
             }
             oElement.Add(CreatNewNode(new string(' ', charWidth), fontSize, null));
@@ -188,18 +188,18 @@ namespace VELTELIX.print
             if ((panVipSettleCon != null) && (panVipSettleCon.Controls.Count > 0))
             {
                 oElement.Add(CreatNewNode("挂账回款", fontSize, null));
-                List<Label> list4 = panVipSettleCon.Controls.Cast<Label>().ToList<Label>();
-                for (int i = 0; i < list4.Count; i++)
+                List<Label> settleLabels = panVipSettleCon.Controls.Cast<Label>().ToList<Label>();
+                for (int i = 0; i < settleLabels.Count; i++)
                 {
-                    Label label = list4[i];
+                    Label label = settleLabels[i];
                     // The repayment panel pairs by position, not by TabIndex. Even-index labels
                     // are right-aligned in 10 columns and odd-index labels follow them unpadded,
                     // so controls must be added in alternating caption and value order.
-                    str3 = str3 + (((i % 2) == 0) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
+                    rowText = rowText + (((i % 2) == 0) ? (new string(' ', 10 - PosBaseUnit.StrLen(label.Text)) + label.Text) : label.Text);
                     if ((i % 2) == 1)
                     {
-                        oElement.Add(CreatNewNode(str3, fontSize, null));
-                        str3 = string.Empty;
+                        oElement.Add(CreatNewNode(rowText, fontSize, null));
+                        rowText = string.Empty;
                     }
                 }
                 oElement.Add(CreatNewNode(new string(' ', charWidth), fontSize, null));
@@ -216,11 +216,11 @@ namespace VELTELIX.print
                 Label label = discount[i];
                 // Discount and store-income labels get a single leading space instead of 10-column
                 // alignment, so their columns do not line up with the sections above.
-                str3 = str3 + ((label.TabIndex != 0x3e8) ? (new string(' ', 1) + label.Text) : label.Text);
+                rowText = rowText + ((label.TabIndex != 0x3e8) ? (new string(' ', 1) + label.Text) : label.Text);
                 if ((i % 2) == 1)
                 {
-                    oElement.Add(CreatNewNode(str3, fontSize, null));
-                    str3 = string.Empty;
+                    oElement.Add(CreatNewNode(rowText, fontSize, null));
+                    rowText = string.Empty;
                 }
             }
             //便利服务门店收支
@@ -233,11 +233,11 @@ namespace VELTELIX.print
             for (int i = 0; i < retailMny.Count; i++)
             {
                 Label label = retailMny[i];
-                str3 = str3 + ((label.TabIndex != 0x3e8) ? (new string(' ', 1) + label.Text) : label.Text);
+                rowText = rowText + ((label.TabIndex != 0x3e8) ? (new string(' ', 1) + label.Text) : label.Text);
                 if ((i % 2) == 1)
                 {
-                    oElement.Add(CreatNewNode(str3, fontSize, null));
-                    str3 = string.Empty;
+                    oElement.Add(CreatNewNode(rowText, fontSize, null));
+                    rowText = string.Empty;
                 }
             }
             // Void, hold and cash-drawer figures appear only when a log list is passed. Each count
