@@ -313,8 +313,7 @@ namespace VELTELIX.print
                 // fixed.
                 if (dt.Rows[i][5].ToString() != "")
                 {
-                    string str1 = dt.Rows[i][3].ToString() + ":" + dt.Rows[i][5].ToString();
-                    oElement.Add(CreatNewNode(str1, fontSize, null));
+                    oElement.Add(CreatNewNode(dt.Rows[i][3].ToString() + ":" + dt.Rows[i][5].ToString(), fontSize, null));
                 }
             }
             oElement.Add(CreatNewNode("", fontSize, new XAttribute("row", "br")));
