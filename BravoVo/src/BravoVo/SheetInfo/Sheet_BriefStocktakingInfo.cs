@@ -219,8 +219,8 @@ namespace BravoVo.SheetInfo
                 request.IsApprove = true;
                 request.ItemAndItemQty = sheetDetailList;
                 //调用webservice
-                bool flag = sheetClient.SaveAndApproveBriefStockTaking(request);
-                if (flag)
+                bool success = sheetClient.SaveAndApproveBriefStockTaking(request);
+                if (success)
                 {
                     Share.Log("保存审核成功,快速盘点单SaveAndApprove_" + sheetId, true);
                     MessageHelper.ShowInfo("保存审核成功");
@@ -235,7 +235,7 @@ namespace BravoVo.SheetInfo
                     MessageHelper.ShowInfo("保存审核失败");
                 }
 
-                return flag;
+                return success;
             }
             catch (Exception err)
             {
@@ -342,8 +342,8 @@ namespace BravoVo.SheetInfo
                 request.IsApprove = false;
                 request.ItemAndItemQty = sheetDetailList;
                 //调用webservice
-                bool flag = sheetClient.SaveAndApproveBriefStockTaking(request);
-                if (flag)
+                bool success = sheetClient.SaveAndApproveBriefStockTaking(request);
+                if (success)
                 {
                     Share.Log("保存成功,快速盘点单SaveSave_" + sheetId, true);
                     MessageHelper.ShowInfo("保存成功");
@@ -357,7 +357,7 @@ namespace BravoVo.SheetInfo
                     MessageHelper.ShowInfo("保存失败");
                 }
 
-                return flag;
+                return success;
             }
             catch (Exception err)
             {

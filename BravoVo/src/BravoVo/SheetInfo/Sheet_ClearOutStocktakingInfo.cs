@@ -153,12 +153,12 @@ namespace BravoVo.SheetInfo
             }
             SheetAgent.BranchId = sheetInfo.Rows[0]["BranchId"].VarToStr();
             SheetAgent.ApproveFlag = sheetInfo.Rows[0]["ApproveFlag"].VarToStr() == "1";
-            bool flag = !SheetAgent.ApproveFlag;
-            leftItemList1.ReSetItemList(flag);
-            IsSaveAndApprove(flag);
-            this.InputItemTxt.Visible = flag;
-            this.lb_f5.Visible = flag;
-            this.itemBox1.Enabled = flag;
+            bool editable = !SheetAgent.ApproveFlag;
+            leftItemList1.ReSetItemList(editable);
+            IsSaveAndApprove(editable);
+            this.InputItemTxt.Visible = editable;
+            this.lb_f5.Visible = editable;
+            this.itemBox1.Enabled = editable;
             SheetAgent.ShowHistorySheet(sheetInfo);
         }
         protected override void Print()

@@ -341,7 +341,7 @@ namespace BravoVo.SheetInfo
                     {
                         dt = new EnquiryTemplateBLL().GetList(User.posBranchId, lb_TemId.Text, _SysSetting.Managescope);
                     }
-                    int num = 0;
+                    int errorCount = 0;
                     // Template rows are matched to lines by both ItemId and Sequence. A template
                     // row with no matching line is skipped, so lines can be dropped without an
                     // error.
@@ -352,9 +352,9 @@ namespace BravoVo.SheetInfo
                             SheetDetailItem sd = SheetAgent.ItemListAll.Where(a => a.ItemId == dt.Rows[i]["ItemId"].ToString().Trim() && a.SeqNum == BaseUtil.VarToInt(dt.Rows[i]["Sequence"])).First();
                             if (sd.ItemQuantity < Convert.ToDouble(dt.Rows[i]["MinActualQty"]) || sd.ItemQuantity > Convert.ToDouble(dt.Rows[i]["MaxActualQty"]))
                             {
-                                num++;
+                                errorCount++;
                                 // Out-of-range messages after the first are joined with ";".
-                                if (num > 1)
+                                if (errorCount > 1)
                                 {
                                     sb.Append(";");
                                 }

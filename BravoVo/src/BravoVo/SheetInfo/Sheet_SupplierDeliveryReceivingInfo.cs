@@ -943,7 +943,7 @@ namespace BravoVo.SheetInfo
         {
             WeightTimer.Stop();
             string result = "0.000";
-            string result2 = "0.000";
+            string tareWeight = "0.000";
             try
             {
                 CalculateWeightScale.weightCalculateFactory.GetScaleReturnParams(Retail_WeighScale_Type, out DictSacleParams);
@@ -956,8 +956,8 @@ namespace BravoVo.SheetInfo
                 result = BaseUtil.VarToStr(DictSacleParams["Weight"].Trim());
                 // A bare "0" reading is shown as "0.000" to match the three-decimal display.
                 result = (result == "0" ? "0.000" : result);
-                result2 = BaseUtil.VarToStr(DictSacleParams["TareWeight"].Trim());
-                result2 = (result2 == "0" ? "0.000" : result2);
+                tareWeight = BaseUtil.VarToStr(DictSacleParams["TareWeight"].Trim());
+                tareWeight = (tareWeight == "0" ? "0.000" : tareWeight);
 
                 _IsStable = ifStable;
                 _weight = result;
@@ -974,7 +974,7 @@ namespace BravoVo.SheetInfo
                 PriroVex.LogRecorder.AddExceptionRec("称重异常", "WeightTimer_Tick", "", ex.Message, ex, "");
                 this.WeightTimer.Stop();
                 result = "0.000";
-                result2 = "0.000";
+                tareWeight = "0.000";
             }
             this.WeightTimer.Start();
         }

@@ -259,7 +259,7 @@ namespace BravoVo.SheetInfo
                 if (dt != null && !string.IsNullOrEmpty(txt_VoucherId.Text))
                 {
                     StringBuilder message = new StringBuilder();
-                    int num = 0;
+                    int errorCount = 0;
 
                     //1根据我输入则明细行在dt种找数据，看我输入的数量是否大于原dt数量
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -277,8 +277,8 @@ namespace BravoVo.SheetInfo
                                     CSItemNum csQty = csNum.Where(x => x.ItemId == item.ItemId && x.Cid == item.ColorId && x.Sid == item.SizeId).FirstOrDefault();
                                     if (Purchase_ReceivingNote_CheckOrderQty == "1" && item.ItemQuantity > csQty.Qty)
                                     {
-                                        num++;
-                                        if (num > 1)
+                                        errorCount++;
+                                        if (errorCount > 1)
                                             message.Append(";");
                                         message.Append("序号为" + item.SeqNum+"的"+item.ItemName + "的收货数量不允许大于原单数量"+csQty.Qty);
                                     }
@@ -289,8 +289,8 @@ namespace BravoVo.SheetInfo
                                 SheetDetailItem item = SheetAgent.ItemListAll.Where(a => a.ItemId == dt.Rows[i]["ItemId"].ToString().Trim()).First();
                                 if (Purchase_ReceivingNote_CheckOrderQty == "1" && item.ItemQuantity > Convert.ToDouble(dt.Rows[i]["Qty"]))
                                 {
-                                    num++;
-                                    if (num > 1)
+                                    errorCount++;
+                                    if (errorCount > 1)
                                         message.Append(";");
                                     message.Append("序号为" + item.SeqNum + "的" + item.ItemName + "的收货数量不允许大于原单数量" + Convert.ToDouble(dt.Rows[i]["Qty"]));
                                 }
@@ -474,15 +474,15 @@ namespace BravoVo.SheetInfo
 
                 List<SheetDetail> details = SheetAgent.GetDetail();
                 //处理保存审核事件
-                bool flag = _WCFService.SaveAndApproveSupplierDeliveryReceiving(model, details, User.oper.PurchasePriceFlag);
-                if (flag && status == "0")
+                bool success = _WCFService.SaveAndApproveSupplierDeliveryReceiving(model, details, User.oper.PurchasePriceFlag);
+                if (success && status == "0")
                 {
                     //保存自动打印验收单               
                     SheetAgent.AutoPrint("采购收货单", model.Id, details,
                         new Dictionary<string, string> { { "供 应 商:",txt_SupplierId.Text.DecodeValueAsStr() }, { "备    注:", GetSheetMemo()}});
                 }
 
-                return flag;
+                return success;
             }
             else
             {
@@ -620,9 +620,9 @@ namespace BravoVo.SheetInfo
                     List<SheetDetail> details = SheetAgent.GetDetail();
 
 
-                    bool flag = _WCFService.SaveAndApproveSupplierDeliveryReceiving(model, details, User.oper.PurchasePriceFlag);
+                    bool success = _WCFService.SaveAndApproveSupplierDeliveryReceiving(model, details, User.oper.PurchasePriceFlag);
 
-                    if (flag)
+                    if (success)
                     {
                         Share.Log("保存审核成功,采购收货SaveAndApprove_" + Id, true);
                         MessageHelper.ShowInfo("保存审核成功");
@@ -635,7 +635,7 @@ namespace BravoVo.SheetInfo
                         Share.Log("保存审核失败,采购收货SaveAndApprove_" + Id, true);
                         MessageHelper.ShowInfo("保存审核失败");
                     }
-                    return flag;
+                    return success;
                 }
                 else
                 {

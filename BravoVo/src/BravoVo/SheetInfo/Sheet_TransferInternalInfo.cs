@@ -267,9 +267,9 @@ namespace BravoVo.SheetInfo
                 // Here IsApprove is true. Save sends the same request with IsApprove set to false.
                 request.IsApprove = true;
 
-                bool flag = sClient.SaveAndApproveTransferInternal(request);
+                bool success = sClient.SaveAndApproveTransferInternal(request);
 
-                if (flag)
+                if (success)
                 {
                     Share.Log("保存审核成功,移仓单SaveAndApprove_" + sheetid, true);
                     MessageHelper.ShowInfo("保存审核成功");
@@ -284,7 +284,7 @@ namespace BravoVo.SheetInfo
                     MessageHelper.ShowInfo("保存审核失败");
                 }
 
-                return flag;
+                return success;
             }
             catch (Exception ex)
             {
@@ -408,9 +408,9 @@ namespace BravoVo.SheetInfo
                 // SaveAndApprove uses.
                 request.IsApprove = false;
 
-                bool flag = sClient.SaveAndApproveTransferInternal(request);
+                bool success = sClient.SaveAndApproveTransferInternal(request);
 
-                if (flag)
+                if (success)
                 {
                     Share.Log("保存成功,移仓单Save_" + sheetid, true);
                     MessageHelper.ShowInfo("保存成功");
@@ -423,7 +423,7 @@ namespace BravoVo.SheetInfo
                     MessageHelper.ShowInfo("保存失败");
                 }
 
-                return flag;
+                return success;
             }
             catch (Exception ex)
             {

@@ -294,7 +294,7 @@ namespace BravoVo.SheetInfo
                 if (dt != null && !string.IsNullOrEmpty(txt_VoucherId.Text))
                 {
                     StringBuilder sbSam = new StringBuilder();
-                    int num = 0;
+                    int errorCount = 0;
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         // A request line is matched to a sheet line only when both the item id and
@@ -310,11 +310,11 @@ namespace BravoVo.SheetInfo
                             {
                                 if (detail.ItemQuantity != Convert.ToDouble(dt.Rows[i]["Qty"]))
                                 {
-                                    num = num + 1;
+                                    errorCount = errorCount + 1;
                                     // The separator goes before every message after the first, so
                                     // the text reads "a;b;c" with no leading or trailing
                                     // semicolon.
-                                    if (num > 1) sbSam.Append(";");
+                                    if (errorCount > 1) sbSam.Append(";");
                                     sbSam.Append("序号为" + detail.SeqNum + "的" + detail.ItemName + "的调拨出库数量必须等于原单数量" + Convert.ToDouble(dt.Rows[i]["Qty"]));
                                 }
                             }

@@ -165,12 +165,12 @@ namespace BravoVo.SheetInfo
                 CybeLix.TransferRequest transferRequest = new CybeLix.TransferRequest();
                 // A new sheet number is requested only when none exists yet. A reopened request is
                 // resubmitted under its existing id.
-                string text = SheetAgent.SheetId;
-                if (Quanerel.Core.BaseUtil.IsEmpty(text))
+                string sheetId = SheetAgent.SheetId;
+                if (Quanerel.Core.BaseUtil.IsEmpty(sheetId))
                 {
-                    text = sheetClient.GetSheetNo("TA", User.oper.BranchId);
+                    sheetId = sheetClient.GetSheetNo("TA", User.oper.BranchId);
                 }
-                transferRequest.Id = text;
+                transferRequest.Id = sheetId;
                 transferRequest.Type = "TA";
                 transferRequest.BranchId = User.posBranchId;
                 transferRequest.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
@@ -206,22 +206,22 @@ namespace BravoVo.SheetInfo
                 saveAndApproveTransferRequestRequest.TransferRequest = transferRequest;
                 saveAndApproveTransferRequestRequest.SheetDetailList = sheetDetailList;
                 saveAndApproveTransferRequestRequest.IsApprove = true;
-                bool flag = sheetClient.SaveAndApproveTransferRequest(saveAndApproveTransferRequestRequest);
+                bool success = sheetClient.SaveAndApproveTransferRequest(saveAndApproveTransferRequestRequest);
                 // The header is cleared and the local draft deleted only after the server reports
                 // success. A failed or throwing call leaves the draft for another attempt.
-                if (flag)
+                if (success)
                 {
-                    Share.Log("保存审核成功,调拨申请单SaveAndApprove_" + text, true);
+                    Share.Log("保存审核成功,调拨申请单SaveAndApprove_" + sheetId, true);
                     MessageHelper.ShowInfo("保存审核成功", null);
                     this.ClearHeader();
                     SheetAgent.ClearFile(this.DraftfileName);
                 }
                 else
                 {
-                    Share.Log("保存审核失败,调拨申请单SaveAndApprove_" + text, true);
+                    Share.Log("保存审核失败,调拨申请单SaveAndApprove_" + sheetId, true);
                     MessageHelper.ShowInfo("保存审核失败", null);
                 }
-                return flag;
+                return success;
             }
             catch (Exception ex)
             {
@@ -244,12 +244,12 @@ namespace BravoVo.SheetInfo
                 string value = BufferList.GetSysSettingById("Delivery_TransferRequest_ValidDays").Value;
                 CybeLix.TransferRequest transferRequest = new CybeLix.TransferRequest();
                 SheetClient sheetClient = new SheetClient();
-                string text = SheetAgent.SheetId;
-                if (Quanerel.Core.BaseUtil.IsEmpty(text))
+                string sheetId = SheetAgent.SheetId;
+                if (Quanerel.Core.BaseUtil.IsEmpty(sheetId))
                 {
-                    text = sheetClient.GetSheetNo("TA", User.oper.BranchId);
+                    sheetId = sheetClient.GetSheetNo("TA", User.oper.BranchId);
                 }
-                transferRequest.Id = text;
+                transferRequest.Id = sheetId;
                 transferRequest.Type = "TA";
                 transferRequest.BranchId = User.posBranchId;
                 transferRequest.DestBranchId = Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text);
@@ -280,20 +280,20 @@ namespace BravoVo.SheetInfo
                 saveAndApproveTransferRequestRequest.TransferRequest = transferRequest;
                 saveAndApproveTransferRequestRequest.SheetDetailList = sheetDetailList;
                 saveAndApproveTransferRequestRequest.IsApprove = false;
-                bool flag = sheetClient.SaveAndApproveTransferRequest(saveAndApproveTransferRequestRequest);
-                if (flag)
+                bool success = sheetClient.SaveAndApproveTransferRequest(saveAndApproveTransferRequestRequest);
+                if (success)
                 {
-                    Share.Log("保存成功,调拨申请单Save_" + text, true);
+                    Share.Log("保存成功,调拨申请单Save_" + sheetId, true);
                     MessageHelper.ShowInfo("保存成功", null);
                     this.ClearHeader();
                     SheetAgent.ClearFile(this.DraftfileName);
                 }
                 else
                 {
-                    Share.Log("保存失败,调拨申请单Save_" + text, true);
+                    Share.Log("保存失败,调拨申请单Save_" + sheetId, true);
                     MessageHelper.ShowInfo("保存失败", null);
                 }
-                return flag;
+                return success;
             }
             catch (Exception ex)
             {
@@ -336,12 +336,12 @@ namespace BravoVo.SheetInfo
             SheetAgent.ApproveFlag = ((Quanerel.Core.BaseUtil.VarToStr(tableBySql.Rows[0]["ApproveFlag"]) == "1") ? true : false);
             // An approved request is shown read-only. Item entry, the item box and the
             // save-and-approve action are all disabled.
-            bool flag = !SheetAgent.ApproveFlag;
-            this.leftItemList1.ReSetItemList(flag);
-            this.IsSaveAndApprove(flag);
-            this.InputItemTxt.Visible = flag;
-            this.lb_f5.Visible = flag;
-            this.itemBox1.Enabled = flag;
+            bool editable = !SheetAgent.ApproveFlag;
+            this.leftItemList1.ReSetItemList(editable);
+            this.IsSaveAndApprove(editable);
+            this.InputItemTxt.Visible = editable;
+            this.lb_f5.Visible = editable;
+            this.itemBox1.Enabled = editable;
             SheetAgent.ShowHistorySheet(tableBySql);
         }
 
@@ -369,37 +369,37 @@ namespace BravoVo.SheetInfo
             {
                 SheetClient sheetClient = new SheetClient();
                 JalnoVo.Branch branch = new BranchBLL().Load(Quanerel.Core.BaseUtil.DecodeKeyAsStr(this.txt_DestBranchId.Text));
-                string text = string.Empty;
+                string checkBranchId = string.Empty;
                 // The parent branch is loaded for both properties, because later steps compare
                 // against it.
                 if (branch.Property == "6" || branch.Property == "8")
                 {
-                    JalnoVo.Branch branch2 = new BranchBLL().Load(branch.ParentId);
+                    JalnoVo.Branch parentBranch = new BranchBLL().Load(branch.ParentId);
                     // A "6" branch, or an "8" branch whose parent is not "6", is checked under its
                     // own id. An "8" branch under a "6" parent is checked under the parent's id
                     // for unreceived outbound transfers.
-                    if ((branch.Property == "8" && branch2.Property != "6") || branch.Property == "6")
+                    if ((branch.Property == "8" && parentBranch.Property != "6") || branch.Property == "6")
                     {
-                        text = branch.Id;
+                        checkBranchId = branch.Id;
                     }
-                    else if (branch.Property == "8" && branch2.Property == "6")
+                    else if (branch.Property == "8" && parentBranch.Property == "6")
                     {
-                        text = branch2.Id;
+                        checkBranchId = parentBranch.Id;
                     }
-                    if (!string.IsNullOrEmpty(text) && sheetClient.WcfIsExistsNoUseSheet(text))
+                    if (!string.IsNullOrEmpty(checkBranchId) && sheetClient.WcfIsExistsNoUseSheet(checkBranchId))
                     {
                         return "加盟商存在未收货的调拨出库单。\n";
                     }
                     // When an "8" branch has no credit line of its own (zero or less), the check
                     // moves to its "6" parent. It passes at once if that parent is this POS branch
                     // or this POS branch's own parent.
-                    if (branch.LeagueCreditLine <= 0.0 && branch.Property == "8" && branch2.Property == "6")
+                    if (branch.LeagueCreditLine <= 0.0 && branch.Property == "8" && parentBranch.Property == "6")
                     {
-                        if (branch2.Id == User.posBranchId || branch2.Id == new BranchBLL().Load(User.posBranchId).ParentId)
+                        if (parentBranch.Id == User.posBranchId || parentBranch.Id == new BranchBLL().Load(User.posBranchId).ParentId)
                         {
                             return "";
                         }
-                        branch = branch2;
+                        branch = parentBranch;
                     }
                     // A branch that is this POS branch's parent is not limited by its credit line.
                     if (branch.Id == new BranchBLL().Load(User.posBranchId).ParentId)
@@ -407,11 +407,11 @@ namespace BravoVo.SheetInfo
                         return "";
                     }
                     double leagueCreditLine = branch.LeagueCreditLine;
-                    double num = 0.0;
+                    double needPayAmt = 0.0;
                     // Available credit is the credit line minus the amount this branch still owes.
                     // For example, a line of 10000 with 7000 owed leaves 3000, so a delivery
                     // valued at 4000 fails and one valued at 3000 passes.
-                    num = sheetClient.GetAlliedShopSheetNeedPayAmt(branch.Id, User.userId);
+                    needPayAmt = sheetClient.GetAlliedShopSheetNeedPayAmt(branch.Id, User.userId);
                     List<SheetDetail> list = new List<SheetDetail>();
                     foreach (SheetDetailItem current in SheetAgent.ItemListAll)
                     {
@@ -432,7 +432,7 @@ namespace BravoVo.SheetInfo
                         SheetDetailList = list,
                         SheetType = "TB"
                     });
-                    if (leagueCreditLine - num < deliveryAmtByList)
+                    if (leagueCreditLine - needPayAmt < deliveryAmtByList)
                     {
                         return "加盟商可用信用额度不足。\n";
                     }
