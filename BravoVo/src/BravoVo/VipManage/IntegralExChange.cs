@@ -1099,21 +1099,21 @@ namespace BravoVo.VipManage
                     if (stockNegativeItemNames.Any() || stockNegativeItemNames2.Any())
                     {
 
-                        var item1 = string.Join("、", stockNegativeItemNames);
-                        var item2 = string.Join("、", stockNegativeItemNames2);
+                        var confirmNames = string.Join("、", stockNegativeItemNames);
+                        var blockedNames = string.Join("、", stockNegativeItemNames2);
                         var tip = "";
                         // The blocking list is checked first, so one item under setting "2" stops
                         // the redemption even when other items would only need confirmation.
-                        if (item2.Length > 0)
+                        if (blockedNames.Length > 0)
                         {
-                            tip = item2;
+                            tip = blockedNames;
                             MessageHelper.ShowInfo("兑换后为负库存，不允许兑换。\n" + tip);
                             txtVipCard.Focus();
                             return;
                         }
-                        if (item1.Length > 0)
+                        if (confirmNames.Length > 0)
                         {
-                            tip = item1;
+                            tip = confirmNames;
                             if (MessageHelper.ShowOKReturn("兑换后为负库存，确定兑换吗？\n" + tip) == DialogResult.No)
                             {
                                 return;

@@ -94,29 +94,29 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
             {
                 cbBranchId.SelectedValue = User.posBranchId;
             }
-            // If query2 finds nothing, dtTemp keeps its columns with no rows, so only the store
+            // If storageQuery finds nothing, dtTemp keeps its columns with no rows, so only the store
             // itself is listed.
             dtTemp.Clear();
-            var query2 = from a in dtBranch.AsEnumerable()
+            var storageQuery = from a in dtBranch.AsEnumerable()
                          where a["Property"].ToString() == "9" & a["ParentId"].ToString() == User.posBranchId
                          select a;
-            if (query2.Count() > 0)
+            if (storageQuery.Count() > 0)
             {
-                dtTemp = query2.CopyToDataTable();
+                dtTemp = storageQuery.CopyToDataTable();
             }
-            var list2 = new List<System.Collections.Generic.KeyValuePair<string, string>>();
+            var storageList = new List<System.Collections.Generic.KeyValuePair<string, string>>();
             //默认加自己
             Branch branch = new BranchBLL().Load(User.posBranchId);
             // The store itself is always the first stock-room choice.
-            list2.Add(new KeyValuePair<string, string>(branch.Id, "[" + branch.Id + "]" + branch.Name));
+            storageList.Add(new KeyValuePair<string, string>(branch.Id, "[" + branch.Id + "]" + branch.Name));
             for (int i = 0; i < dtTemp.Rows.Count; i++)
             {
                 string Id = dtTemp.Rows[i]["Id"].ToString();
                 string Name = "[" + Id + "]" + dtTemp.Rows[i]["Name"].ToString();
-                list2.Add(new KeyValuePair<string, string>(Id, Name));
+                storageList.Add(new KeyValuePair<string, string>(Id, Name));
             }
 
-            cbPosStorage.DataSource = list2;
+            cbPosStorage.DataSource = storageList;
             SysSettingBaseView.Storages = User.posStorageId;
             cbPosStorage.SelectedValue = -1;
             if (!string.IsNullOrEmpty(User.posStorageId))
@@ -181,24 +181,24 @@ namespace BravoVo.MainMenu.SystemSetting.RetailSet
         private void cbBranchId_SelectedValueChanged(object sender, EventArgs e)
         {
             DataTable dtTemp = new System.Data.DataTable();
-            var query2 = from a in dtBranch.AsEnumerable()
+            var storageQuery = from a in dtBranch.AsEnumerable()
                          where a["Property"].ToString() == "9" & a["ParentId"].ToString() == BaseUtil.VarToStr(cbBranchId.SelectedValue)
                          select a;
-            if (query2.Count() > 0)
+            if (storageQuery.Count() > 0)
             {
-                dtTemp = query2.CopyToDataTable();
+                dtTemp = storageQuery.CopyToDataTable();
             }
-            var list2 = new List<System.Collections.Generic.KeyValuePair<string, string>>();
+            var storageList = new List<System.Collections.Generic.KeyValuePair<string, string>>();
             //默认加自己
             Branch branch = new BranchBLL().Load(BaseUtil.VarToStr(cbBranchId.SelectedValue));
-            list2.Add(new KeyValuePair<string, string>(branch.Id, "[" + branch.Id + "]" + branch.Name));
+            storageList.Add(new KeyValuePair<string, string>(branch.Id, "[" + branch.Id + "]" + branch.Name));
 
             for (int i = 0; i < dtTemp.Rows.Count; i++)
             {
-                list2.Add(new KeyValuePair<string, string>(dtTemp.Rows[i]["Id"].ToString(), "[" + dtTemp.Rows[i].Field<string>("Id") + "]" + dtTemp.Rows[i].Field<string>("Name")));
+                storageList.Add(new KeyValuePair<string, string>(dtTemp.Rows[i]["Id"].ToString(), "[" + dtTemp.Rows[i].Field<string>("Id") + "]" + dtTemp.Rows[i].Field<string>("Name")));
             }
 
-            cbPosStorage.DataSource = list2;
+            cbPosStorage.DataSource = storageList;
 
             //POS机切换仓库 更新POSId 
             string localBranchIdStr = BaseUtil.VarToStr(cbBranchId.SelectedValue);
