@@ -94,12 +94,12 @@ using PelroTor;
             string cookType = BufferList.GetSysSettingById("CookPrintType").Value;
             if (cookType != "无" && cookType != "")
             {
-                int num = 0;
+                int cookLineCount = 0;
                 for (int i = 0; i < PosRetail.RetailEntryList.Count; i++)
                 {
-                  num += CookXmlToEntry(PosRetail.RetailEntryList[i], PosRetail.OperDate, vip);
+                  cookLineCount += CookXmlToEntry(PosRetail.RetailEntryList[i], PosRetail.OperDate, vip);
                 }
-                if (num > 0) isCookPrint = true;
+                if (cookLineCount > 0) isCookPrint = true;
             }
             
         }

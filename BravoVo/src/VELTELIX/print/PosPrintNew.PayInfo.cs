@@ -89,8 +89,8 @@ namespace VELTELIX.print
                         newList[line] += FormatStr(name + amt.ToString("f2").PadLeft(valueLen), align, width);
                         break;
                     case "ActualQty":
-                        int num = Math.Abs(Quanerel.Core.BaseUtil.VarToInt(PosRetail.RetailEntryList.Sum(p => p.QtyActual)));
-                        newList[line] += FormatStr(name + num.ToString().PadLeft(valueLen), align, width);
+                        int totalQty = Math.Abs(Quanerel.Core.BaseUtil.VarToInt(PosRetail.RetailEntryList.Sum(p => p.QtyActual)));
+                        newList[line] += FormatStr(name + totalQty.ToString().PadLeft(valueLen), align, width);
                         break;
                     case "SubAmt":
                         // Takeaway adjustments are only listed when at least one of them is

@@ -175,12 +175,12 @@ namespace VELTELIX.print
             xmlNodes = doc.DocumentElement.GetElementsByTagName("bottom");
             //底部循环空行
             var lines = xmlNodes.Cast<XmlNode>().Where(a => a.SelectSingleNode("name").InnerText == "上空行").First().SelectSingleNode("value").InnerText;
-            int num = BaseUtil.VarToInt(lines);
+            int blankLines = BaseUtil.VarToInt(lines);
             if (string.IsNullOrEmpty(lines))
             {
-                num = xmlNodes.Cast<XmlNode>().Where(a => a.SelectSingleNode("name").InnerText == "上空行").Count();
+                blankLines = xmlNodes.Cast<XmlNode>().Where(a => a.SelectSingleNode("name").InnerText == "上空行").Count();
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < blankLines; i++)
             {
                 //移动行
                 newXml.Add((CreatNewNode("", "8", new XAttribute("row", "br"))));

@@ -75,20 +75,20 @@ namespace VELTELIX.print
                 // Title lines come in the fixed order 1, 2, 3, and empty settings are skipped, so
                 // the list can hold zero to three entries.
                 List<string> list = new List<string>();
-                string text = BufferList.GetSysSettingById("PrinterTitle1").Value;
-                if (!string.IsNullOrEmpty(text))
+                string titleLine = BufferList.GetSysSettingById("PrinterTitle1").Value;
+                if (!string.IsNullOrEmpty(titleLine))
                 {
-                    list.Add(text);
+                    list.Add(titleLine);
                 }
-                text = BufferList.GetSysSettingById("PrinterTitle2").Value;
-                if (!string.IsNullOrEmpty(text))
+                titleLine = BufferList.GetSysSettingById("PrinterTitle2").Value;
+                if (!string.IsNullOrEmpty(titleLine))
                 {
-                    list.Add(text);
+                    list.Add(titleLine);
                 }
-                text = BufferList.GetSysSettingById("PrinterTitle3").Value;
-                if (!string.IsNullOrEmpty(text))
+                titleLine = BufferList.GetSysSettingById("PrinterTitle3").Value;
+                if (!string.IsNullOrEmpty(titleLine))
                 {
-                    list.Add(text);
+                    list.Add(titleLine);
                 }
                 return list;
             }
@@ -101,20 +101,20 @@ namespace VELTELIX.print
                 // Footer lines follow the same rule as the titles: a fixed order, with empty
                 // settings dropped.
                 List<string> list = new List<string>();
-                string text = BufferList.GetSysSettingById("PrinterFooter1").Value;
-                if (!string.IsNullOrEmpty(text))
+                string footerLine = BufferList.GetSysSettingById("PrinterFooter1").Value;
+                if (!string.IsNullOrEmpty(footerLine))
                 {
-                    list.Add(text);
+                    list.Add(footerLine);
                 }
-                text = BufferList.GetSysSettingById("PrinterFooter2").Value;
-                if (!string.IsNullOrEmpty(text))
+                footerLine = BufferList.GetSysSettingById("PrinterFooter2").Value;
+                if (!string.IsNullOrEmpty(footerLine))
                 {
-                    list.Add(text);
+                    list.Add(footerLine);
                 }
-                text = BufferList.GetSysSettingById("PrinterFooter3").Value;
-                if (!string.IsNullOrEmpty(text))
+                footerLine = BufferList.GetSysSettingById("PrinterFooter3").Value;
+                if (!string.IsNullOrEmpty(footerLine))
                 {
-                    list.Add(text);
+                    list.Add(footerLine);
                 }
                 return list;
             }
@@ -835,16 +835,16 @@ namespace VELTELIX.print
             // Kitchen tickets are skipped when CookPrintType is empty or set to the "none" value.
             if (cookPrintTypeValue != "无" && cookPrintTypeValue != "")
             {
-                int num = 0;
+                int cookLineCount = 0;
                 for (int i = 0; i < PosRetail.RetailEntryList.Count; i++)
                 {
                     // CookXmlToEntry returns how many detail lines are printable. The flag below
                     // is set only when at least one line across all items is printable, and it is
                     // never cleared here.
-                    num += CookXmlToEntry(PosRetail.RetailEntryList[i], PosRetail.OperDate, vip, false);//保存点菜小票到指定文件夹（同时返回可打印明细条数）
+                    cookLineCount += CookXmlToEntry(PosRetail.RetailEntryList[i], PosRetail.OperDate, vip, false);//保存点菜小票到指定文件夹（同时返回可打印明细条数）
                 }
 
-                if (num > 0)
+                if (cookLineCount > 0)
                     isCookPrint = true;
             }
         }
