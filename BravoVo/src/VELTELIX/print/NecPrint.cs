@@ -19,10 +19,10 @@ namespace VELTELIX.print
             OPOSPOSPrinter oPOSPOSPrinter = new OPOSPOSPrinterClass();
             // Open and ClaimDevice results are only logged; a failed open still goes on to enable
             // and print.
-            int num = oPOSPOSPrinter.Open("NEC.PTR.1");
-            BravoVo.Share.Log("Open=" + num, true);
-            num = oPOSPOSPrinter.ClaimDevice(0);
-            BravoVo.Share.Log("ClaimDevice=" + num, true);
+            int resultCode = oPOSPOSPrinter.Open("NEC.PTR.1");
+            BravoVo.Share.Log("Open=" + resultCode, true);
+            resultCode = oPOSPOSPrinter.ClaimDevice(0);
+            BravoVo.Share.Log("ClaimDevice=" + resultCode, true);
             oPOSPOSPrinter.DeviceEnabled = true;
             foreach (XmlNode item in elementsByTagName)
             {
@@ -45,8 +45,8 @@ namespace VELTELIX.print
             if (printParams.PrintCut)
             {
                 // The value 90 is the cut percentage passed to CutPaper.
-                num = oPOSPOSPrinter.CutPaper(90);
-                BravoVo.Share.Log("CutPaper=" + num, true);
+                resultCode = oPOSPOSPrinter.CutPaper(90);
+                BravoVo.Share.Log("CutPaper=" + resultCode, true);
             }
             // Clear, release and close are skipped when an earlier step throws, so the device can
             // stay claimed.
