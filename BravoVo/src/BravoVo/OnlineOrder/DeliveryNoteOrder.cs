@@ -1000,27 +1000,27 @@ namespace BravoVo.OnlineOrder
 
             TextRenderer.DrawText(g, Vipno.ToString(), e.Font, r, Color.Black, TextFormatFlags.VerticalCenter);
 
-            String str2 = ((OnLineDeliveryNote)OrderListBox.Items[index]).Status;
-            string str3 = "";
+            String status = ((OnLineDeliveryNote)OrderListBox.Items[index]).Status;
+            string statusText = "";
             Color cr;
             // Status "1" and "2" have their own labels; every other value, including a completed
             // one, is drawn as waiting.
-            switch (str2)
+            switch (status)
             {
                 case "1":
-                    str3 = "送货中 ";
+                    statusText = "送货中 ";
                     cr = Color.Green;
                     break;
                 case "2":
-                    str3 = "取消送货 ";
+                    statusText = "取消送货 ";
                     cr = Color.Blue;
                     break;
                 default:
-                    str3 = "待送货 ";
+                    statusText = "待送货 ";
                     cr = Color.Red;
                     break;
             }
-            TextRenderer.DrawText(g, str3, e.Font, r, cr, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+            TextRenderer.DrawText(g, statusText, e.Font, r, cr, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
 
 
         }

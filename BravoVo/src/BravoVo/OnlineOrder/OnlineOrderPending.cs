@@ -1079,11 +1079,11 @@ namespace BravoVo.OnlineOrder
         {
             // The argument is the ';'-separated string passed to RunWorkerAsync when a delivery is
             // completed.
-            string obj = e.Argument.ToString();
+            string argument = e.Argument.ToString();
             // Field positions must match the string built when a delivery is completed: [1]
             // status, [2] VipId, [3] amount, [4] Other3 used as branch id, [5] VipClsId used as
             // rule id.
-            string[] objArr = obj.Split(';');
+            string[] objArr = argument.Split(';');
             string result = BaseUtil.VarToStr(objArr[1]).Trim(); //送货状态           
             string sCardId = string.Empty;
             string sCostAmt = string.Empty;

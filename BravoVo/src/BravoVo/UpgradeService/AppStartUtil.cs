@@ -488,7 +488,7 @@ using PelroTor;
                     BufferList.GetSysSettingById("Pos_Scale_KGtoG").Value
                  };
                 string weightScaleType = BufferList.GetSysSettingById("Retail_WeighScale_Type").Value;
-                string str2 = BufferList.GetSysSettingById("Print_Cut").Value;
+                string printCut = BufferList.GetSysSettingById("Print_Cut").Value;
                 if (weightScaleType != "0" && !string.IsNullOrEmpty(weightScaleType))
                 {
                     CalculateWeightScale.weightCalculateFactory.ScaleInit(weightScaleType, MainMenuForm.ScaleSettingParams);
