@@ -79,8 +79,8 @@ namespace BravoVo.DecodeItem
                 {
                     // Fresh_GetWeightIndex is how many leading digits hold the count; it must not
                     // exceed five or Substring throws.
-                    int num = BaseUtil.VarToInt(BufferList.GetSysSettingById("Fresh_GetWeightIndex").Value);
-                    weightStr = this.inputStr.Substring(7, num);
+                    int countDigits = BaseUtil.VarToInt(BufferList.GetSysSettingById("Fresh_GetWeightIndex").Value);
+                    weightStr = this.inputStr.Substring(7, countDigits);
                     item.ItemQty = BaseUtil.VarToInt(weightStr);
                     // A zero count usually means the count-digit setting is wrong, so the sale is
                     // refused.

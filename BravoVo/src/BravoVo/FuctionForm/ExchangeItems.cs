@@ -268,7 +268,7 @@ namespace BravoVo.FuctionForm
                 // input: e.g. input 2 with current -3 gives 2 * -3 / 3 = -2. If the current
                 // quantity is 0 the division gives NaN, so a zero row cannot be edited into a
                 // valid number here.
-                var num = (BaseUtil.VarToFloat(inputNum) * BaseUtil.VarToFloat(actualQty)) / Math.Abs(BaseUtil.VarToFloat(actualQty));
+                var newQty = (BaseUtil.VarToFloat(inputNum) * BaseUtil.VarToFloat(actualQty)) / Math.Abs(BaseUtil.VarToFloat(actualQty));
 
                 var maxNum = BaseUtil.VarToFloat(this.dgvReturnItem.SelectedRows[0].Cells["MaxNum"].Value);
                 // Only receipt rows have MaxNum set (to the positive sold quantity); catalogue
@@ -276,14 +276,14 @@ namespace BravoVo.FuctionForm
                 // entering 4 is refused, entering 3 is accepted.
                 if (maxNum > 0)
                 {
-                    if (Math.Abs(maxNum) < Math.Abs(num))
+                    if (Math.Abs(maxNum) < Math.Abs(newQty))
                     {
                         MessageHelper.ShowInfo("此商品最大退货数量为：" + maxNum + "。", null);
                         return;
                     }
                 }
-                this.dgvReturnItem.SelectedRows[0].Cells["ActualQty"].Value = num.ToString();
-                this.dgvReturnItem.SelectedRows[0].Cells["ItemSum"].Value = num * BaseUtil.VarToFloat(this.dgvReturnItem.SelectedRows[0].Cells["ActualPrice"].Value);
+                this.dgvReturnItem.SelectedRows[0].Cells["ActualQty"].Value = newQty.ToString();
+                this.dgvReturnItem.SelectedRows[0].Cells["ItemSum"].Value = newQty * BaseUtil.VarToFloat(this.dgvReturnItem.SelectedRows[0].Cells["ActualPrice"].Value);
             }
             this.Focus();
         }

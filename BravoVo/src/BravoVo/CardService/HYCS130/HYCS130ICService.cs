@@ -399,8 +399,8 @@ namespace BravoVo.CardService.HYCS130
             for (int i = 0; i < returnBytes.Length; i++)
             {
                 //每两位16进制字符转为一个字节
-                int num = Convert.ToInt32(hexString.Substring(i * 2, 2), 16);
-                returnBytes[i] = (byte)num;
+                int byteValue = Convert.ToInt32(hexString.Substring(i * 2, 2), 16);
+                returnBytes[i] = (byte)byteValue;
             }
             byteString = System.Text.Encoding.Default.GetString(returnBytes); //转为字符
 

@@ -164,10 +164,10 @@ namespace BravoVo.YSOrder.YsCoupon
             ctrl.CouponTime = coupon.endTime.HasValue ? coupon.endTime.Value.ToString("yyyy-MM-dd") : "";
             ctrl.Tag = coupon;
             long? couponType = coupon.couponType;
-            long num = 0L;
+            long discountCouponType = 0L;
             // Discount coupons store the rate times ten, e.g. 85 gives 8.5折. Other types store
             // cents, e.g. 1250 gives ￥12.5.
-            if (couponType.HasValue && (couponType.Value == num))
+            if (couponType.HasValue && (couponType.Value == discountCouponType))
             {
                 ctrl.DiscountedPrice = coupon.discount.HasValue ? (((double) coupon.discount.Value) / 10.0) : 0.0;
             }
