@@ -331,8 +331,7 @@ namespace VELTELIX.print
 							}
 							else
 							{
-								string rowDesc4 = (retailEntry.PrintActualQty.Contains(".") ? BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") : retailEntry.PrintActualQty.ToString());
-								stringBuilder.Append(FormatStr(rowDesc4, fieldAlign, fieldWidth));
+								stringBuilder.Append(FormatStr((retailEntry.PrintActualQty.Contains(".") ? BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") : retailEntry.PrintActualQty.ToString()), fieldAlign, fieldWidth));
 							}
 							break;
 						case "ActualPrice":
@@ -395,8 +394,7 @@ namespace VELTELIX.print
 							string discountRate = (retailEntry.ActualPrice / retailEntry.OriginalPrice * 100.0).ToString("0");
 							if (discountRate != "100")
 							{
-								string rowDesc5 = discountRate + "%";
-								stringBuilder.Append(FormatStr(rowDesc5, fieldAlign, fieldWidth));
+								stringBuilder.Append(FormatStr(discountRate + "%", fieldAlign, fieldWidth));
 							}
 							break;
 						case "Preferential":
@@ -406,8 +404,7 @@ namespace VELTELIX.print
 								{
 									retailPrintInfo.RowBold = true;
 								}
-								string rowDesc3 = fieldNode.SelectSingleNode("name").InnerText + " " + Math.Round((retailEntry.OriginalPrice - retailEntry.ActualPrice) * retailEntry.ActualQty, 2).ToString("f2");
-								stringBuilder.Append(FormatStr(rowDesc3, fieldAlign, fieldWidth));
+								stringBuilder.Append(FormatStr(fieldNode.SelectSingleNode("name").InnerText + " " + Math.Round((retailEntry.OriginalPrice - retailEntry.ActualPrice) * retailEntry.ActualQty, 2).ToString("f2"), fieldAlign, fieldWidth));
 							}
 							else
 							{
@@ -421,8 +418,7 @@ namespace VELTELIX.print
 								{
 									retailPrintInfo.RowBold = true;
 								}
-								string rowDesc = fieldNode.SelectSingleNode("name").InnerText;
-								stringBuilder.Append(FormatStr(rowDesc, fieldAlign, fieldWidth));
+								stringBuilder.Append(FormatStr(fieldNode.SelectSingleNode("name").InnerText, fieldAlign, fieldWidth));
 							}
 							else
 							{
@@ -767,8 +763,7 @@ namespace VELTELIX.print
 							}
 							else
 							{
-								string rowDesc6 = VagueVipId(vip.Id);
-								root.Add(CreatNewNode("会员卡号：" + rowDesc6, fieldFont));
+								root.Add(CreatNewNode("会员卡号：" + VagueVipId(vip.Id), fieldFont));
 								double presentAmt = (PosRetail.RetailPayList != null) ? PosRetail.RetailPayList.Sum((RetailPay a) => a.PayPresentAmt) : 0.0;
 								if (presentAmt > 0.0 || vip.PresentBalance >= 0.0)
 								{
@@ -797,8 +792,7 @@ namespace VELTELIX.print
 					case "VipMobile":
 						if (vip != null && vip.Mobile != null)
 						{
-							string rowDesc7 = VagueMiddleVipId(vip.Mobile);
-							root.Add(CreatNewNode("手机号码：" + rowDesc7, fieldFont));
+							root.Add(CreatNewNode("手机号码：" + VagueMiddleVipId(vip.Mobile), fieldFont));
 						}
 						break;
 					case "VipName":
@@ -806,13 +800,11 @@ namespace VELTELIX.print
 						{
 							if (!string.IsNullOrEmpty(vip.VipName.Trim()))
 							{
-								string rowDesc8 = HideVipName(vip.VipName.Trim());
-								root.Add(CreatNewNode("会员姓名：" + rowDesc8, fieldFont));
+								root.Add(CreatNewNode("会员姓名：" + HideVipName(vip.VipName.Trim()), fieldFont));
 							}
 							else
 							{
-								string rowDesc9 = vip.VipName.Trim();
-								root.Add(CreatNewNode("会员姓名：" + rowDesc9, fieldFont));
+								root.Add(CreatNewNode("会员姓名：" + vip.VipName.Trim(), fieldFont));
 							}
 						}
 						needRowValue = false;
@@ -830,18 +822,14 @@ namespace VELTELIX.print
 								}
 								else
 								{
-									string rowDesc10 = PosRetail.printIntegral.ToString("f2");
-									root.Add(CreatNewNode("本次积分：" + rowDesc10, fieldFont));
+									root.Add(CreatNewNode("本次积分：" + PosRetail.printIntegral.ToString("f2"), fieldFont));
 								}
-								string rowDesc11 = vip.Integral.ToString("f2");
-								root.Add(CreatNewNode("有效积分：" + rowDesc11, fieldFont));
+								root.Add(CreatNewNode("有效积分：" + vip.Integral.ToString("f2"), fieldFont));
 							}
 							else if (vip.VipClsMode != null && vip.VipClsMode.IntegralFlag == "1")
 							{
-								string rowDesc12 = ((int)(PosRetail.printIntegral * 100.0) / 100.0).ToString();
-								root.Add(CreatNewNode("本次积分：" + rowDesc12, fieldFont));
-								string rowDesc13 = (vip.Integral - consumedIntegral).ToString("f2");
-								root.Add(CreatNewNode("有效积分：" + rowDesc13, fieldFont));
+								root.Add(CreatNewNode("本次积分：" + ((int)(PosRetail.printIntegral * 100.0) / 100.0).ToString(), fieldFont));
+								root.Add(CreatNewNode("有效积分：" + (vip.Integral - consumedIntegral).ToString("f2"), fieldFont));
 							}
 						}
 						needRowValue = false;
@@ -850,8 +838,7 @@ namespace VELTELIX.print
 						if (vip != null)
 						{
 							double monthAmount = vip.MonthDiscountAmount + PosRetail.DiscountAmount;
-							string rowDesc14 = monthAmount.ToString("f2");
-							root.Add(CreatNewNode("本月累计优惠金额：" + rowDesc14, fieldFont));
+							root.Add(CreatNewNode("本月累计优惠金额：" + monthAmount.ToString("f2"), fieldFont));
 						}
 						needRowValue = false;
 						break;
@@ -859,8 +846,7 @@ namespace VELTELIX.print
 						if (vip != null)
 						{
 							double yearAmount = vip.YearDiscountAmount + PosRetail.DiscountAmount;
-							string rowDesc15 = yearAmount.ToString("f2");
-							root.Add(CreatNewNode("本年累计优惠金额：" + rowDesc15, fieldFont));
+							root.Add(CreatNewNode("本年累计优惠金额：" + yearAmount.ToString("f2"), fieldFont));
 						}
 						needRowValue = false;
 						break;
