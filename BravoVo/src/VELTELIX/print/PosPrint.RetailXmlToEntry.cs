@@ -469,19 +469,19 @@ namespace VELTELIX.print
 						}
 						case "ActualQtyAndPrice":
 						{
-							string rowDesc2 = "--×--";
+							string qtyTimesPrice = "--×--";
 							if (isPrizeItem || itemInfo.FreshFlag != "1")
 							{
-								rowDesc2 = BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") + "×" + retailEntry.ActualPrice.ToString("f2");
-								stringBuilder.Append(FormatStr(rowDesc2, fieldAlign, fieldWidth));
+								qtyTimesPrice = BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") + "×" + retailEntry.ActualPrice.ToString("f2");
+								stringBuilder.Append(FormatStr(qtyTimesPrice, fieldAlign, fieldWidth));
 							}
 							else
 							{
 								string notPrintFresh = BufferList.GetSysSettingById("Fresh_NotPrintPriceAndNum").Value;
 								if (!string.IsNullOrEmpty(notPrintFresh) && notPrintFresh == "0")
 								{
-									rowDesc2 = BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") + "×" + retailEntry.ActualPrice.ToString("f2");
-									stringBuilder.Append(FormatStr(rowDesc2, fieldAlign, fieldWidth));
+									qtyTimesPrice = BaseUtil.VarToFloat(retailEntry.PrintActualQty).ToString("f3") + "×" + retailEntry.ActualPrice.ToString("f2");
+									stringBuilder.Append(FormatStr(qtyTimesPrice, fieldAlign, fieldWidth));
 								}
 								else
 								{
