@@ -33,7 +33,6 @@ namespace VELTELIX.print
 
 		public void WriteShiftsSettlement(DataTable dt, string DutyTime, string title, string OperId = "", string OperName = "")
 		{
-			_ = DateTime.Now;
 			XElement root = new XElement("root");
 			string strXml = string.Empty;
 			string strFont = "8";
@@ -187,7 +186,6 @@ namespace VELTELIX.print
 
 		public void WriteCommonSheet(string title, string sheetId, string key, string value, List<SheetDetail> sheetDetailList)
 		{
-			_ = DateTime.Now;
 			XElement root = new XElement("root");
 			string strXml = string.Empty;
 			string strFont = "8";
