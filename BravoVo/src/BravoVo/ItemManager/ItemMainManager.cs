@@ -312,10 +312,10 @@ namespace BravoVo.ItemManager
         {
             // 256 is WM_KEYDOWN and 260 is WM_SYSKEYDOWN, so Esc closes the dialog on key-down
             // only and not again on key-up.
-            const int m_BeKeyDown = 256;
-            const int m_BeKeyUp = 260;
+            const int WM_KEYDOWN = 256;
+            const int WM_SYSKEYDOWN = 260;
 
-            if (msg.Msg == m_BeKeyDown || msg.Msg == m_BeKeyUp)
+            if (msg.Msg == WM_KEYDOWN || msg.Msg == WM_SYSKEYDOWN)
             {
                 switch (keyData)
                 {
