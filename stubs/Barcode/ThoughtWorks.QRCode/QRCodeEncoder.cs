@@ -1,5 +1,5 @@
 // Stand-in for ThoughtWorks.QRCode (not served here). The POS only imports its two namespaces
-// (Sheet_NewItemApply.2.cs, left out of the build) and calls none of its members: one type holds each.
+// (Sheet_NewItemApply.LoadPageKeyboardButtons.cs) and calls none of its members: one type holds each.
 namespace ThoughtWorks.QRCode.Codec
 {
     public class QRCodeEncoder
