@@ -352,7 +352,7 @@ namespace BravoVo.CardService.MHICFunc
         /// 静态的修改IC卡密码方法
         /// </summary>
         /// <returns></returns>
-        public static bool ChangeKey()
+        public static bool ChangeKey(bool RenewCard = false)
         {
             try
             {
@@ -360,8 +360,8 @@ namespace BravoVo.CardService.MHICFunc
                 {
                     byte[] pass = new byte[4];
 
-                    string passwd = InitPassword;
-                    int ret = StringHex(InitPassword);
+                    string passwd = RenewCard ? "ffffff" : InitPassword;
+                    int ret = StringHex(passwd);
                     if (ret == 1)
                         throw new Exception("密码不符合规则，密码必须在0 ~ 9, a ~ f范围内。");
                     if (ret == 2)
@@ -417,17 +417,7 @@ namespace BravoVo.CardService.MHICFunc
                     return false;
                 }
                 // Restores the default password "ffffff"; InitCard presents the configured one.
-                if (InitCard(true))
-                {
-                    byte[] pass = new byte[4];
-                    byte[] Arr_Pass = Encoding.Default.GetBytes("ffffff");
-                    MH_URF_R330_Common.asc_hex(Arr_Pass, pass, Arr_Pass.Length);
-                    st = MH_URF_R330_Common.wsc_4442(icdev, 3, pass);
-                    if (st != 0)
-                    {
-                        throw new Exception("更改密码错误");
-                    }
-                }
+                ChangeKey(true);
                 ExitIC();
                 return true;
             }
