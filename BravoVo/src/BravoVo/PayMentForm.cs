@@ -93,7 +93,6 @@ namespace BravoVo
         private RetailPay RoundPay;
         private bool OnlyVipPay = true;
         private string PayListSelectedPayId = "";
-        private bool _refundSucceeded = false;
         protected override CreateParams CreateParams
         {
             get
@@ -2306,8 +2305,7 @@ namespace BravoVo
                     {
                         if (!string.IsNullOrEmpty(SaveRetail.BusinessOrderNo) && !string.IsNullOrEmpty(SaveRetail.BusinessOrderAmt))
                         {
-                            Refund(SaveRetail.UniquenessStr, SaveRetail.BusinessOrderNo, SaveRetail.BusinessOrderAmt);
-                            if (_refundSucceeded)
+                            if (Refund(SaveRetail.UniquenessStr, SaveRetail.BusinessOrderNo, SaveRetail.BusinessOrderAmt))
                             {
                                 MessageHelper.ShowInfo("会员卡支付失败，享钱支付已退款，请重新结算");
                             }
@@ -2340,19 +2338,18 @@ namespace BravoVo
         /// <summary>
         /// Refunds an online charge. If the first call does not return 0, the refund status is
         /// polled up to 5 times, 200 ms apart. The pay lock blocks switching tenders for the whole
-        /// time.
+        /// time. Returns whether the refund went through.
         /// </summary>
-        void Refund(string UniquenessStr, string OnlineTradeNo, string Money)
+        bool Refund(string UniquenessStr, string OnlineTradeNo, string Money)
         {
             try
             {
                 SetPayLock(true);
-                _refundSucceeded = false;
                 string strKey = BufferList.GetSysSettingById("EvtatixKey").Value;
                 if (string.IsNullOrWhiteSpace(strKey))
                 {
                     this.ShowMessage("没有配置退款密码,不能退款...");
-                    return;
+                    return false;
                 }
                 if (EvtatixPayBLL.is_Internet())
                 {
@@ -2391,10 +2388,9 @@ namespace BravoVo
                                 this.ShowMessage(returnMessage);
                             }
                         }
-                        _refundSucceeded = evtatixResult == 0;
-                        return;
+                        return evtatixResult == 0;
                     }
-                    _refundSucceeded = true;
+                    return true;
                 }
                 else
                 {
@@ -2409,6 +2405,7 @@ namespace BravoVo
             {
                 SetPayLock(false);
             }
+            return false;
         }
 
         //有数退款
