@@ -176,7 +176,8 @@ namespace BravoVo.Setting
                         string addr = "";
                         // Everything before "/shop/" is the server root reused for all services; a
                         // URL without "/shop/" gives its .svc file's folder, or itself when it names no .svc file.
-                        var domain = !string.IsNullOrEmpty(wcfUrl) ? (wcfUrl.ToLower().IndexOf("/shop/") >= 0 ? wcfUrl.Substring(0, wcfUrl.ToLower().IndexOf("/shop/")) : (wcfUrl.ToLower().EndsWith(".svc") ? wcfUrl.Substring(0, wcfUrl.LastIndexOf('/')) : wcfUrl.TrimEnd('/'))) : ""; ;
+                        int shop = (wcfUrl ?? "").ToLower().IndexOf("/shop/");
+                        var domain = shop >= 0 ? wcfUrl.Substring(0, shop) : string.IsNullOrEmpty(wcfUrl) ? "" : wcfUrl.ToLower().EndsWith(".svc") ? wcfUrl.Substring(0, wcfUrl.LastIndexOf('/')) : wcfUrl.TrimEnd('/');
                         // Read before the file is changed so the payment endpoint keeps its
                         // current value instead of being blanked.
                         var zfbAddress = RetrieveZfbAddress();

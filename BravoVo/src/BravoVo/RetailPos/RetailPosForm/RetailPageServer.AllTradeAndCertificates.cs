@@ -359,10 +359,7 @@ namespace BravoVo.RetailPos.RetailPosForm
                         // Every sold line per ItemId and Barcode is taken, so repeated
                         // lines of the same item each add their amount.
                         List<ItemSellDetailEntry> series = tempList.Where(x => x.ItemId == itemId && x.ItemBarcode == barcode && !saleItemList.Contains(x)).ToList();
-                        if (series != null)
-                        {
-                            saleItemList.AddRange(series);
-                        }
+                        saleItemList.AddRange(series);
                     }
                     break;
             }
