@@ -31,9 +31,7 @@ namespace IxtaLor
             // The trailing digits of portName are parsed: "COM3" gives 3 and "COM12" gives 12. A
             // failed parse sets port to 0, replacing the 1.
             int port = 1;
-            int start = portName.Length;
-            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
-            int.TryParse(portName.Substring(start), out port);
+            int.TryParse(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length), out port);
             // Read through the property so the static field is set before use.
             this.CustomerDisplayInfo.PortName = portName;
             return com_init(port, BOUND_RATE);

@@ -32,9 +32,7 @@ namespace IxtaLor
                 int comIndex = 1;
                 // The COM index is taken from the trailing digits: "COM3" gives 3 and "COM12"
                 // gives 12. If parsing fails, TryParse leaves 0, not the default 1.
-                int digitStart = portName.Length;
-                while (digitStart > 0 && char.IsDigit(portName[digitStart - 1])) digitStart--;
-                int.TryParse(portName.Substring(digitStart), out comIndex);
+                int.TryParse(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length), out comIndex);
                 // Read through the property so the static field is set before use.
                 this.CustomerDisplayInfo.PortName = portName;
                 bOut = OpenCom(comIndex);

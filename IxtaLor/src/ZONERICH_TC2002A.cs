@@ -95,9 +95,7 @@ namespace IxtaLor
             int com = 1;
             // The trailing digits are parsed, so COM12 becomes 12; if parsing fails, com becomes
             // 0, not 1.
-            int start = portName.Length;
-            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
-            int.TryParse(portName.Substring(start), out com);
+            int.TryParse(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length), out com);
             this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(com, BOUND_RATE);
         }

@@ -94,9 +94,7 @@ namespace IxtaLor
         {
             int com = 1;
             // The trailing digits are used, so COM12 becomes port 12; a failed parse gives 0.
-            int start = portName.Length;
-            while (start > 0 && char.IsDigit(portName[start - 1])) start--;
-            int.TryParse(portName.Substring(start), out com);
+            int.TryParse(portName.Substring(portName.TrimEnd("0123456789".ToCharArray()).Length), out com);
 
             this.CustomerDisplayInfo.PortName = portName;
             return OpenPort(com, BOUND_RATE);
