@@ -72,7 +72,7 @@ namespace Quanerel.Core
         /// Adds a column for each schema row whose name the table does not hold yet, and returns
         /// the reader ordinals of the columns added, so a repeated name keeps its first column.
         /// </summary>
-        private static ArrayList AddSchemaColumns(DataTable table, DataTable schemaTable)
+        public static ArrayList AddSchemaColumns(DataTable table, DataTable schemaTable)
         {
             ArrayList ordinals = new ArrayList();
             for (int i = 0; i < schemaTable.Rows.Count; i++)

@@ -34,7 +34,7 @@ namespace TellaVan.DataS
             DataTable schemaTable = reader.GetSchemaTable();
             if (schemaTable != null)
             {
-                AddSchemaColumns(targetTable, schemaTable);
+                Quanerel.Core.DbUtil.AddSchemaColumns(targetTable, schemaTable);
 
                 while (reader.Read())
                 {
@@ -54,37 +54,6 @@ namespace TellaVan.DataS
             }
             targetTable.AcceptChanges();
             return targetTable;
-        }
-
-        /// <summary>
-        /// Adds a column for each schema row whose name the table does not hold yet, and returns
-        /// the reader ordinals of the columns added, so a repeated name keeps its first column.
-        /// </summary>
-        private static ArrayList AddSchemaColumns(DataTable targetTable, DataTable schemaTable)
-        {
-            ArrayList ordinals = new ArrayList();
-            for (int i = 0; i < schemaTable.Rows.Count; i++)
-            {
-                DataRow dataRow = schemaTable.Rows[i];
-                string columnName = (string)dataRow["ColumnName"];
-                bool isExist = false;
-                foreach (DataColumn col in targetTable.Columns)
-                {
-                    if (col.ColumnName == columnName)
-                    {
-                        isExist = true;
-                        break;
-                    }
-                }
-                if (isExist)
-                {
-                    continue;
-                }
-                DataColumn column = new DataColumn(columnName, (Type)dataRow["DataType"]);
-                targetTable.Columns.Add(column);
-                ordinals.Add(i);
-            }
-            return ordinals;
         }
 
         public static DataRow GetRow(object source)
@@ -117,7 +86,7 @@ namespace TellaVan.DataS
                 while (reader.Read())
                 {
                     DataTable targetTable = new DataTable();
-                    ArrayList ordinals = AddSchemaColumns(targetTable, reader.GetSchemaTable());
+                    ArrayList ordinals = Quanerel.Core.DbUtil.AddSchemaColumns(targetTable, reader.GetSchemaTable());
                     dataRow = targetTable.NewRow();
                     for (int i = 0; i < ordinals.Count; i++)
                         dataRow[i] = reader.GetValue((int)ordinals[i]);
@@ -143,7 +112,7 @@ namespace TellaVan.DataS
             DataTable targetTable = new DataTable();
             try
             {
-                ArrayList ordinals = AddSchemaColumns(targetTable, reader.GetSchemaTable());
+                ArrayList ordinals = Quanerel.Core.DbUtil.AddSchemaColumns(targetTable, reader.GetSchemaTable());
                 while (reader.Read())
                 {
                     dataRowDemo = targetTable.NewRow();

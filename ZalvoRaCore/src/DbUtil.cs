@@ -45,7 +45,7 @@ namespace ZalvoRa.Core
             if (schemaTable != null)
             {
                 #region 组装列
-                ArrayList ordinals = AddSchemaColumns(table, schemaTable);
+                ArrayList ordinals = Quanerel.Core.DbUtil.AddSchemaColumns(table, schemaTable);
                 #endregion
                 #region 组装数据
                 while (reader.Read())
@@ -79,37 +79,6 @@ namespace ZalvoRa.Core
         /// </summary>
         /// <param name="source"></param>
         /// <returns></returns>
-        /// <summary>
-        /// Adds a column for each schema row whose name the table does not hold yet, and returns
-        /// the reader ordinals of the columns added, so a repeated name keeps its first column. Columns keep the provider's CLR type.
-        /// </summary>
-        private static ArrayList AddSchemaColumns(DataTable table, DataTable schemaTable)
-        {
-            ArrayList ordinals = new ArrayList();
-            for (int i = 0; i < schemaTable.Rows.Count; i++)
-            {
-                DataRow schemaRow = schemaTable.Rows[i];
-                string columnName = (string)schemaRow["ColumnName"];
-                bool isExist = false;
-                foreach (DataColumn col in table.Columns)
-                {
-                    if (col.ColumnName == columnName)
-                    {
-                        isExist = true;
-                        break;
-                    }
-                }
-                if (isExist)
-                {
-                    continue;
-                }
-                DataColumn column = new DataColumn(columnName, (Type)schemaRow["DataType"]);
-                table.Columns.Add(column);
-                ordinals.Add(i);
-            }
-            return ordinals;
-        }
-
         public static DataRow GetRow(object source)
         {
             // Accepts a DataRowView, whose underlying row is returned, or a DataRow; any other
@@ -174,7 +143,7 @@ namespace ZalvoRa.Core
                 {
                     DataTable table = new DataTable();
                     DataTable schemaTable = reader.GetSchemaTable();
-                    ArrayList ordinals = AddSchemaColumns(table, schemaTable);
+                    ArrayList ordinals = Quanerel.Core.DbUtil.AddSchemaColumns(table, schemaTable);
 
                     row = table.NewRow();
                     for (int i = 0; i < ordinals.Count; i++)
@@ -210,7 +179,7 @@ namespace ZalvoRa.Core
                 // Expects the reader to carry a result set; there is no RowsAffected fallback
                 // here.
                 DataTable schemaTable = reader.GetSchemaTable();
-                ArrayList ordinals = AddSchemaColumns(resultTable, schemaTable);
+                ArrayList ordinals = Quanerel.Core.DbUtil.AddSchemaColumns(resultTable, schemaTable);
 
                 while (reader.Read())
                 {
