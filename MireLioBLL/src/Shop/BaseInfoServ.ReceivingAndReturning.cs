@@ -55,8 +55,8 @@ namespace MireLio.BLL.Shop
                 }
                 string ReceivingNoteEntryDelSql = string.Format(" delete from ReceivingNoteEntry where SheetId='{0}'", EscapeSqlArguments(receivingNote.Id));
                 CityDb("").Exec(ReceivingNoteEntryDelSql);
-                string CsItemSheetEntryDelSql = string.Format(" delete from CSItemSheetEntry where SheetType='PI' and SheetId='{0}'", EscapeSqlArguments(receivingNote.Id));
-                CityDb("").Exec(CsItemSheetEntryDelSql);
+                CityDb("").AddStrP("SheetId", receivingNote.Id);
+                CityDb("").Exec(" delete from CSItemSheetEntry where SheetType='PI' and SheetId=@SheetId");
 
                 StringBuilder ReceivingNoteEntryInsertSql = new StringBuilder();
                 int EndSequence = 1;

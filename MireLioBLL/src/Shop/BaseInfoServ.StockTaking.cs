@@ -162,8 +162,8 @@ namespace MireLio.BLL.Shop
                 string sql2 = string.Format(" delete from StocktakingEntry where SheetId='{0}'", EscapeSqlLiteral(stockTaking.Id));
                 CityDb("").Exec(sql2);
 
-                string sql3 = string.Format(" delete from CSItemSheetEntry where SheetType='PD' and SheetId='{0}'", EscapeSqlLiteral(stockTaking.Id));
-                CityDb("").Exec(sql3);
+                CityDb("").AddStrP("SheetId", stockTaking.Id);
+                CityDb("").Exec(" delete from CSItemSheetEntry where SheetType='PD' and SheetId=@SheetId");
 
                 //2.保存单据
 
@@ -270,8 +270,8 @@ namespace MireLio.BLL.Shop
             {
                 //保存单据明细
                 #region 保存明细
-                string sql3 = string.Format(" delete from CSItemSheetEntry where SheetType='TB' and SheetId='{0}'", EscapeSqlLiteral(briefStockTaking.Id));
-                CityDb("").Exec(sql3);
+                CityDb("").AddStrP("SheetId", briefStockTaking.Id);
+                CityDb("").Exec(" delete from CSItemSheetEntry where SheetType='TB' and SheetId=@SheetId");
 
                 string sql2 = string.Format(" delete from BriefStocktakingEntry where SheetId='{0}'", EscapeSqlLiteral(briefStockTaking.Id));
 
