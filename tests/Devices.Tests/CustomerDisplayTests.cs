@@ -47,17 +47,9 @@ namespace Devices.Tests
         public void DisplayOpensThePortItIsGiven()
         {
             // No port name in the display's settings: Open's argument names the port.
+            foreach (IIxtaLor display in new IIxtaLor[] { new CD7110CustomDisplay(), new WincorBA63_1Customerdiplay() })
             using (var pty = new PtyPair(9600))
             {
-                var display = new CD7110CustomDisplay();
-                Assert.True(display.Open(pty.DriverPort));
-                Assert.True(display.OpenCurrencyBox());
-                Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));
-                display.Close();
-            }
-            using (var pty = new PtyPair(9600))
-            {
-                var display = new WincorBA63_1Customerdiplay();
                 Assert.True(display.Open(pty.DriverPort));
                 Assert.True(display.OpenCurrencyBox());
                 Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));

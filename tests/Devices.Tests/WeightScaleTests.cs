@@ -123,15 +123,11 @@ namespace Devices.Tests
         [Fact]
         public void NegativeWeightWithSpacesAfterTheSignIsRead()
         {
-            weightCalculateFactory.Close(ScaleType);
+            weightCalculateFactory.Close("TScale");
             using (var pty = new PtyPair(9600))
             {
                 weightCalculateFactory.ScaleInit("TScale", ComParams(pty.DriverPort));
-                pty.Device.Write("ST,NT,-  0.125,kg\r");
-                Thread.Sleep(200);
-                Dictionary<string, string> result;
-                weightCalculateFactory.GetScaleReturnParams("TScale", out result);
-                Assert.Equal("-0.125", result["Weight"]);
+                Assert.Equal("-0.125", Poll(pty, "ST,NT,-  0.125,kg\r", "TScale")["Weight"]);
 
                 weightCalculateFactory.Close("TScale");
             }

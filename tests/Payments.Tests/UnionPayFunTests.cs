@@ -36,6 +36,11 @@ namespace Payments.Tests
             return gen.GenerateKeyPair();
         }
 
+        private static string NewPrivateKeyBase64()
+        {
+            return Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetEncoded());
+        }
+
         private static Km_UnionPayStrParm Sale(string code, string mobilePay, string func, string amount, string flowno)
         {
             Km_UnionPayFun fun = Km_UnionCommon.km_payfun;
@@ -174,7 +179,7 @@ namespace Payments.Tests
                 // Km_UnionPaylkl2 reads run folder + "\\kmjxc.ini"; the refund is accepted as in
                 // process (BBS10000), the first refund query says DEAL, the second SUCCESS.
                 string keyFile = Path.Combine(run.Dir, "lkl.pem");
-                File.WriteAllText(keyFile, Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetDerEncoded()));
+                File.WriteAllText(keyFile, NewPrivateKeyBase64());
                 run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "\r\nappId=A01\r\nserialNo=S01\r\nmerchant_no=M01\r\nterm_no=T01\r\nrequest_ip=127.0.0.1\r\nprikeypath=" + keyFile + "\r\n");
                 int refundQueries = 0;
                 run.Answer = body => run.LastPath.EndsWith("/refund") ? "{\"code\":\"BBS10000\",\"msg\":\"处理中\"}"
@@ -219,7 +224,7 @@ namespace Payments.Tests
         [Fact]
         public void GZNX_QR_sale_keeps_polling_past_an_empty_query_reply()
         {
-            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetEncoded());
+            string key = NewPrivateKeyBase64();
             using (PaymentRun run = new PaymentRun(SgeIni))
             {
                 // Km_UnionPaygznx reads run folder + "\\kmjxc.ini", as KM_UnionPayjj does. The pay reply
@@ -242,7 +247,7 @@ namespace Payments.Tests
         [Fact]
         public void WFTS_QR_sale_polls_past_a_failed_query_and_takes_the_order_id_from_the_query()
         {
-            string key = Convert.ToBase64String(PrivateKeyInfoFactory.CreatePrivateKeyInfo(NewRsaKeyPair().Private).GetEncoded());
+            string key = NewPrivateKeyBase64();
             using (PaymentRun run = new PaymentRun(SgeIni))
             {
                 // Km_UnionPaywfts reads run folder + "\\kmjxc.ini". The pay reply needs a query; the

@@ -83,7 +83,7 @@ namespace Pos.Tests
             Assert.Null(error);
         }
 
-        private static void Exec(string sql, params SQLiteParameter[] p)
+        public static void Exec(string sql, params SQLiteParameter[] p)
         {
             CreateConnectionString_Base();
             ExecuteNonQuery_Base(sql, p);

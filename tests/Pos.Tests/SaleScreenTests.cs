@@ -122,10 +122,10 @@ namespace Pos.Tests
         public void Bundle_WhoseRoundingSplitsOffOneUnit_ChargesThatLineForOneUnit()
         {
             // three at 5.00 for 14.00: 4.67 each comes to 14.01, so one unit is split off at 4.66
-            Base(@"insert into Promotion(Id,PromotionFun,PromotionModel,BranchId,VipClsId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
+            PosDatabase.Exec(@"insert into Promotion(Id,PromotionFun,PromotionModel,BranchId,VipClsId,BeginDate,EndDate,PromotionFlag,PromotionDayType,WeekdayStr,BeginTime,EndTime,EffectFlag,ApproveFlag,ApproveDate)
                    values('PB01','53','7','','','2000-01-01 00:00:00','2099-12-31 00:00:00','0','0','1111111','0000','2359',1,1,'2024-01-01')");
-            Base("insert into PromotionEntry(SheetId,ItemId,Barcode,EffectFlag) values('PB01','100001',@B,'1')", new System.Data.SQLite.SQLiteParameter("@B", PosDatabase.Barcode));
-            Base("insert into PromotionRulesEntry(FlowId,SheetId,Sequence,ItemCount,Amt) values(1,'PB01',1,3,14)");
+            PosDatabase.Exec("insert into PromotionEntry(SheetId,ItemId,Barcode,EffectFlag) values('PB01','100001',@B,'1')", new System.Data.SQLite.SQLiteParameter("@B", PosDatabase.Barcode));
+            PosDatabase.Exec("insert into PromotionRulesEntry(FlowId,SheetId,Sequence,ItemCount,Amt) values(1,'PB01',1,3,14)");
             MiraRen.PromotionDao.PromotionWayDt = null;
             try
             {
@@ -142,17 +142,11 @@ namespace Pos.Tests
             }
             finally
             {
-                Base("delete from PromotionRulesEntry where SheetId='PB01'");
-                Base("delete from PromotionEntry where SheetId='PB01'");
-                Base("delete from Promotion where Id='PB01'");
+                PosDatabase.Exec("delete from PromotionRulesEntry where SheetId='PB01'");
+                PosDatabase.Exec("delete from PromotionEntry where SheetId='PB01'");
+                PosDatabase.Exec("delete from Promotion where Id='PB01'");
                 MiraRen.PromotionDao.PromotionWayDt = null;
             }
-        }
-
-        private static void Base(string sql, params System.Data.SQLite.SQLiteParameter[] p)
-        {
-            MiraRen.SQLiteHelper.CreateConnectionString_Base();
-            MiraRen.SQLiteHelper.ExecuteNonQuery_Base(sql, p);
         }
 
         [Fact]

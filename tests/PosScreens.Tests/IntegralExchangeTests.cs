@@ -75,13 +75,13 @@ namespace PosScreens.Tests
             CreateConnectionString_Base();
             ExecuteNonQuery_Base("delete from VipClsBranchGrant");
             ExecuteNonQuery_Base("insert into VipClsBranchGrant(VipClsId,BranchId) values('01','0101')");
-            var office = new HeadOffice(path => stock != null && stock(path) != null ? stock(path) : path.EndsWith("GetVipByInputStr")
+            var office = new HeadOffice(path => stock?.Invoke(path) ?? (path.EndsWith("GetVipByInputStr")
                 ? new JArray(new JObject { ["Id"] = "8000001", ["Name"] = "会员一", ["BranchId"] = "0101", ["VipClsId"] = "01", ["VipClsName"] = "普通会员",
                     ["Status"] = "2", ["CardFlag"] = "0", ["Integral"] = 500, ["Mobile"] = "13800000001" })
                 : path.EndsWith("GetVipIntegralChange")
                 ? new JArray(new JObject { ["SheetId"] = "IE0001", ["ItemId"] = "100001", ["Barcode"] = "6900000000017", ["ItemName"] = "矿泉水",
                     ["UnitId"] = "01", ["UnitName"] = "瓶", ["ItemQty"] = 0.0, ["UnitFactor"] = 1.0, ["Integral"] = 100.0 })
-                : (JToken)new JArray());
+                : (JToken)new JArray()));
             var answerer = SettingsTests.Answerer();
             try
             {
