@@ -57,12 +57,7 @@ namespace DorraVik
                         using (System.IO.Stream responseStream = HttpWebResponseObj.GetResponseStream())
                         using (MemoryStream ms = new MemoryStream())
                         {
-                            byte[] buffer = new byte[4096];
-                            int read;
-                            while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
-                            {
-                                ms.Write(buffer, 0, read);
-                            }
+                            responseStream.CopyTo(ms);
                             responseBytes = ms.ToArray();
                         }
                         strResult = System.Text.Encoding.UTF8.GetString(responseBytes);

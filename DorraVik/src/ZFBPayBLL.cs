@@ -273,8 +273,9 @@ namespace DorraVik
                     // gateway's MD5 signature is computed over the sorted pairs, so any new
                     // parameter must keep that order. The values are not URL-encoded in the signed
                     // text; they are encoded only in the query that is sent.
-                    string para = string.Format("_input_charset=utf-8&dynamic_id={0}&dynamic_id_type=bar_code&out_trade_no={1}&partner={2}&product_code=BARCODE_PAY_OFFLINE&service=alipay.acquire.createandpay&subject={3}&total_fee={4}", DynamicID, OfflineTradeNo, CustID, Subject, Amount);
-                    string query = string.Format("_input_charset=utf-8&dynamic_id={0}&dynamic_id_type=bar_code&out_trade_no={1}&partner={2}&product_code=BARCODE_PAY_OFFLINE&service=alipay.acquire.createandpay&subject={3}&total_fee={4}", Uri.EscapeDataString(DynamicID ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""), Uri.EscapeDataString(Amount ?? ""));
+                    string format = "_input_charset=utf-8&dynamic_id={0}&dynamic_id_type=bar_code&out_trade_no={1}&partner={2}&product_code=BARCODE_PAY_OFFLINE&service=alipay.acquire.createandpay&subject={3}&total_fee={4}";
+                    string para = string.Format(format, DynamicID, OfflineTradeNo, CustID, Subject, Amount);
+                    string query = string.Format(format, Uri.EscapeDataString(DynamicID ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""), Uri.EscapeDataString(Amount ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
                     // sign_type and sign sit outside the signed string and are prepended to the
@@ -386,8 +387,9 @@ namespace DorraVik
                     // The total_fee value is placeholder {0}, which is why the format arguments
                     // are not in query order. The pairs themselves stay alphabetical for the
                     // signature.
-                    string para = string.Format("_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}", Amount, OfflineTradeNo, CustID, Subject);
-                    string query = string.Format("_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}", Uri.EscapeDataString(Amount ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""));
+                    string format = "_input_charset=utf-8&out_trade_no={1}&partner={2}&product_code=QR_CODE_OFFLINE&service=alipay.acquire.precreate&subject={3}&total_fee={0}";
+                    string para = string.Format(format, Amount, OfflineTradeNo, CustID, Subject);
+                    string query = string.Format(format, Uri.EscapeDataString(Amount ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(Subject ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0支付Pay加密", para, true, "支付宝支付");
                     gatewayReply = DeserializeXML<returnPreCreate1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
@@ -473,8 +475,9 @@ namespace DorraVik
                 {
                     returnQuery1 gatewayReply = new returnQuery1();
                     // V1 queries only by out_trade_no, so OnlineTradeNo is ignored on this path.
-                    string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", OfflineTradeNo, CustID);
-                    string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
+                    string format = "_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.query";
+                    string para = string.Format(format, OfflineTradeNo, CustID);
+                    string query = string.Format(format, Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0查询Pay加密", para, true,"支付宝支付");
                     var result = GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query));
@@ -581,8 +584,9 @@ namespace DorraVik
                     returnCancel1 gatewayReply = new returnCancel1();
                     // As in Query, V1 cancellation uses only OfflineTradeNo and does not send
                     // Cashier.
-                    string para = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", OfflineTradeNo, CustID);
-                    string query = string.Format("_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel", Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
+                    string format = "_input_charset=utf-8&out_trade_no={0}&partner={1}&service=alipay.acquire.cancel";
+                    string para = string.Format(format, OfflineTradeNo, CustID);
+                    string query = string.Format(format, Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0撤销Cancel加密", para, true,"支付宝支付");
                     gatewayReply = DeserializeXML<returnCancel1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
@@ -671,8 +675,9 @@ namespace DorraVik
                     returnRefund1 gatewayReply = new returnRefund1();
                     // out_request_no identifies this refund. Reusing an OfflineRefundNo makes it a
                     // repeat of the same refund request rather than a new one.
-                    string para = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", OfflineRefundNo, OfflineTradeNo, CustID, RefundAmount);
-                    string query = string.Format("_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund", Uri.EscapeDataString(OfflineRefundNo ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(RefundAmount ?? ""));
+                    string format = "_input_charset=utf-8&out_request_no={0}&out_trade_no={1}&partner={2}&refund_amount={3}&service=alipay.acquire.refund";
+                    string para = string.Format(format, OfflineRefundNo, OfflineTradeNo, CustID, RefundAmount);
+                    string query = string.Format(format, Uri.EscapeDataString(OfflineRefundNo ?? ""), Uri.EscapeDataString(OfflineTradeNo ?? ""), Uri.EscapeDataString(CustID ?? ""), Uri.EscapeDataString(RefundAmount ?? ""));
                     string Sign = MD5(para + CustKey, false);
                     InterfaceLog.AddEventRec("支付宝1.0退款Refund加密", para, true, "支付宝支付");
                     gatewayReply = DeserializeXML<returnRefund1>(GetUrl(string.Format("https://mapi.alipay.com/gateway.do?{0}", "sign_type=" + "MD5" + "&sign=" + Sign + "&" + query)).ToString());
