@@ -96,11 +96,7 @@ namespace talmenex.Km_UnionPayAll
 
                 // All five fields are reloaded because the dialog writes straight to the ini file,
                 // not to these fields.
-                merchantId = Ini.ReadString("UNIONPAY", "fd_merchantId", "");
-                ip = Ini.ReadString("UNIONPAY", "fd_ip", "");
-                address = Ini.ReadString("UNIONPAY", "fd_address", "");
-                location = Ini.ReadString("UNIONPAY", "fd_location", "");
-                key = Ini.ReadString("UNIONPAY", "fd_key", "");
+                LoadSettings();
                 if (string.IsNullOrEmpty(merchantId) || string.IsNullOrEmpty(ip) || string.IsNullOrEmpty(address) || string.IsNullOrEmpty(location) || string.IsNullOrEmpty(key))
                 {
                     UnionPayParm.msg = frm_msg.ReTurn;
@@ -636,12 +632,20 @@ namespace talmenex.Km_UnionPayAll
             Km_UnionPayMsgInfo frm_msg = new Km_UnionPayMsgInfo(auo_param, IniFileStr, str_name, str_ini, "");
             frm_msg.ShowDialog();
 
+            LoadSettings();
+            return 1;
+        }
+
+        /// <summary>
+        /// Reads the five settings again from the ini file, which the settings dialog writes.
+        /// </summary>
+        private void LoadSettings()
+        {
             merchantId = Ini.ReadString("UNIONPAY", "fd_merchantId", "");
             ip = Ini.ReadString("UNIONPAY", "fd_ip", "");
             address = Ini.ReadString("UNIONPAY", "fd_address", "");
             location = Ini.ReadString("UNIONPAY", "fd_location", "");
             key = Ini.ReadString("UNIONPAY", "fd_key", "");
-            return 1;
         }
     }
 }
