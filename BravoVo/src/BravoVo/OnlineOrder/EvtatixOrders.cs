@@ -50,9 +50,14 @@ namespace BravoVo.OnlineOrder
                 return 0;
             }
             isRun = true;
-            int i = GetEvtatixOrdersList(dateBegin, dateEnd);
-            isRun = false;
-            return i;
+            try
+            {
+                return GetEvtatixOrdersList(dateBegin, dateEnd);
+            }
+            finally
+            {
+                isRun = false;
+            }
         }
         private int GetEvtatixOrdersList(string dateBegin = "", string dateEnd = "")
         {
