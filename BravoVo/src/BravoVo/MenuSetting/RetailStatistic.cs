@@ -393,6 +393,15 @@ namespace BravoVo.MenuSetting
                 panDaysumList.RemoveAt(0);
             }
             DataTable payMentList = new PaymentBLL().loadPayMent();
+            string dutyTime = Start_CashierDaysum_date.Value.ToString("yyyy-MM-dd");
+            if (MainMenuForm.isInternet)
+            {
+                ds = new RetailClient().GetUserClassInfo(User.posBranchId, User.posStorageId, dutyTime, User.oper.Id);
+            }
+            else
+            {
+                ds = new RetailBLL().GetUserClassInfo(User.posBranchId, User.posStorageId, dutyTime, User.oper.Id);
+            }
             lab_OperId.Text = User.oper.Id;
             lab_Operdate.Text = StartDT;
             #region"POS销售"
@@ -405,9 +414,6 @@ namespace BravoVo.MenuSetting
                 TextAlign = System.Drawing.ContentAlignment.MiddleRight,
                 Text = "POS销售"
             });
-            // ds is never assigned in this method, so every access to ds.Tables here throws before
-            // any totals are built; the layout logic below only describes what the code would do
-            // with a filled set.
             List<DataColumn> retailMoneyCloumn = ds.Tables[0].Columns.Cast<DataColumn>().Where(a => a.ColumnName.Contains("Retail")).ToList();
             int x = 0;
             int y = 80;
@@ -615,8 +621,9 @@ namespace BravoVo.MenuSetting
                     {
                         VipRechargeMoney = ds.Tables[1].Rows[0][VipRechargeCloumn[i].ColumnName].ToString();
                     }
-                    // Amounts in table 4 for the same column name are added onto table 1's value.
-                    if (ds.Tables[4].Rows.Count > 0 && !string.IsNullOrEmpty(ds.Tables[4].Rows[0][VipRechargeCloumn[i].ColumnName].ToString()))
+                    // Amounts in table 4 for the same column name, where it has one, are added onto
+                    // table 1's value.
+                    if (ds.Tables[4].Rows.Count > 0 && ds.Tables[4].Columns.Contains(VipRechargeCloumn[i].ColumnName) && !string.IsNullOrEmpty(ds.Tables[4].Rows[0][VipRechargeCloumn[i].ColumnName].ToString()))
                     {
                         VipRechargeMoney = (BaseUtil.VarToFloat(VipRechargeMoney) + BaseUtil.VarToFloat(ds.Tables[4].Rows[0][VipRechargeCloumn[i].ColumnName])).ToString();
                     }
