@@ -175,8 +175,8 @@ namespace BravoVo.OnlineOrder
                 // local record is saved and uploaded.
                 List<EVTATIXRetail> retailList = (new EvtatixRetailBLL()).GetEvtatixRetailList("", evtatixRetail.id.ToString());
                 if(retailList==null||retailList.Count==0){
-                    // The file is deleted only if the local save succeeds. The upload below runs
-                    // even when the save fails.
+                    // The file is deleted only if the local save succeeds; a failed save throws
+                    // to the catch below, so the upload runs only after a save.
                     if (RetailPages.SaveXDDretail(evtatixRetail))
                     {
                         jsonInfo.Delete();
