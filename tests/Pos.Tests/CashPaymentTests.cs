@@ -117,5 +117,36 @@ namespace Pos.Tests
                 }
             });
         }
+
+        /// <summary>支付宝 (PayZFB) by payment code: the worker's call fails at once (no gateway here) and its close of the wait dialog ends the dialog, so the till is free again.</summary>
+        [Fact]
+        public void AlipayCodePayment_FailingAtOnce_ClosesTheWaitDialog()
+        {
+            SaleScreenTests.OnScreen(page =>
+            {
+                using (PayMentForm form = new PayMentForm { SaveRetail = new Retail(), FirstPayId = "A" })
+                using (PayZFB alipay = new PayZFB(form))
+                {
+                    form.TheOweAmt = "5.00";
+                    alipay.Money = "5.00";
+                    ((System.Windows.Forms.TextBox)typeof(PayZFB).GetField("txtNum", Any).GetValue(alipay)).Text = "281234567890123456";
+                    bool stuck = false;
+                    Timer guard = new Timer { Interval = 5000 };
+                    guard.Tick += (s, e) =>
+                    {
+                        guard.Stop();
+                        foreach (InPayShowMess wait in Application.OpenForms.OfType<InPayShowMess>().ToList())
+                        {
+                            stuck = true;
+                            wait.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    guard.Start();
+                    Assert.True(alipay.After_Save());
+                    guard.Stop();
+                    Assert.False(stuck, "the wait dialog stayed open");
+                }
+            });
+        }
     }
 }

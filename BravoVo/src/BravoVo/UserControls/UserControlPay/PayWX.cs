@@ -126,7 +126,8 @@ namespace BravoVo.UserControls.UserControlPay
                 drShow = new InPayShowMess();
                 drShow.Message = "微信付款中";
                 thread.IsBackground = true;
-                thread.Start();
+                // The thread starts once the dialog is shown, so its close never comes first.
+                drShow.Shown += (s, e) => thread.Start();
                 // ShowDialog blocks here until Pay closes the dialog; Pay therefore has to close
                 // drShow on every path before it reports a result.
                 drShow.ShowDialog();

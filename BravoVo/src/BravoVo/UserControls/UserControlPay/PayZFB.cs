@@ -147,12 +147,13 @@ namespace BravoVo.UserControls.UserControlPay
                 else
                 {
                     // The gateway call runs on a background thread while the modal wait dialog
-                    // blocks input; Pay closes that dialog when the call returns or throws.
+                    // blocks input; Pay closes that dialog when the call returns or throws, so the
+                    // thread starts only once the dialog is shown.
                     Thread thread_Pay = new Thread(Pay);
                     drShow = new InPayShowMess();
                     drShow.Message = "支付宝付款中";
                     thread_Pay.IsBackground = true;
-                    thread_Pay.Start();
+                    drShow.Shown += (s, e) => thread_Pay.Start();
                     drShow.ShowDialog();
                 }
 
