@@ -148,5 +148,40 @@ namespace Pos.Tests
                 }
             });
         }
+
+        /// <summary>享钱 refund (PayEvtatix.Refund): the refund call answers a failure, the status query then finds the refund made; the refund is booked on the return.</summary>
+        [Fact]
+        public void EvtatixRefund_ConfirmedByTheStatusQuery_IsBookedOnTheReturn()
+        {
+            SaleScreenTests.OnScreen(page =>
+            {
+                PosDatabase.Exec("insert into Payment(Id,Name,PosFlag) values('XQ','享钱支付','1')");
+                BufferList.clearPaymentList();
+                BufferList.LoadEvtatixPayment();
+                Retail retail = new Retail { UniquenessStr = "TK0101010001", PosId = User.posId, Amount = -5 };
+                try
+                {
+                    using (PayMentForm form = new PayMentForm { SaveRetail = retail, FirstPayId = "A", theSellway = eSellway.退货 })
+                    {
+                        form.TotalMoney = "-5.00";
+                        typeof(PayMentForm).GetMethod("InitPayMent", Any).Invoke(form, null);
+                        form.UpdateRealPay("XQ");
+                        PayBase evtatix = (PayBase)typeof(PayMentForm).GetField("theRealPayControl", Any).GetValue(form);
+                        evtatix.Money = "5.00";
+                        List<ZFBRetailEntry> paid = new List<ZFBRetailEntry> { new ZFBRetailEntry { OnlineTradeNo = "2024050100001", FundBills = "享钱支付", PayAmt = 5 } };
+                        typeof(PayEvtatix).GetMethod("Refund", Any).Invoke(evtatix, new object[] { paid, "KEY", form.theMainId });
+                        Assert.False(form.IsCanExit);
+                        Assert.Contains(form.RetailPayList, p => p.PayWay == "XQ" && p.PayAmt == -5);
+                    }
+                }
+                finally
+                {
+                    PosDatabase.Exec("delete from Payment where Id='XQ'");
+                    BufferList.clearPaymentList();
+                    BufferList.EvtatixPaymentList = null;
+                    TempRetail.DeleteAllRetailPay();
+                }
+            });
+        }
     }
 }

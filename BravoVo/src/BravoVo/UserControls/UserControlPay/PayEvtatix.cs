@@ -1119,10 +1119,10 @@ namespace BravoVo.UserControls.UserControlPay
                                 ret = string.IsNullOrEmpty(ret) ? "退款异常。" : "退款异常：" + ret;
                                 this.thePaymentForm.ShowMessage(ret);
                             }
+                            // On failure the method returns before OnEnterPayKeyAction, so no refund
+                            // line is added to the sale.
+                            return;
                         }
-                        // On failure the method returns before OnEnterPayKeyAction, so no refund
-                        // line is added to the sale.
-                        return;
                     }
                     // The recorded pay way for a refund is the original entry's FundBills value.
                     this.theRealPayWay = returnRetailPayList.First().FundBills;
