@@ -47,6 +47,7 @@ namespace MiraRen
         public bool VipCardDepositAndCreateData(VipRecharge vipRecharge, VipDepositInfo vipDeposit,List<RechargeSchemeManage> rechargeSchemeList,bool isYs=false)
         {
             bool result = false;
+            SQLiteTransaction trans = GetTransaction_Sale();
             try
             {
               
@@ -79,7 +80,7 @@ namespace MiraRen
                     // compare equal as text.
                     listVipCfs.Add(new SQLiteParameter("@DutyTime", vipDeposit.DutyTime.ToString("yyyy-MM-dd")));
                     listVipCfs.Add(new SQLiteParameter("@PosId", vipDeposit.PosId));
-                    ExecuteNonQuery_Sale(vipCfsql, listVipCfs.ToArray());
+                    ExecuteNonQuery_Sale(vipCfsql, trans, listVipCfs.ToArray());
                 }
                 //会员储值表
 
@@ -116,7 +117,7 @@ namespace MiraRen
                 vrListSQLiteParameter.Add(new SQLiteParameter("@DutyTime", Convert.ToDateTime(vipRecharge.DutyTime).ToString("yyyy-MM-dd")));
                 vrListSQLiteParameter.Add(new SQLiteParameter("@PosId", vipRecharge.PosId));
                 vrListSQLiteParameter.Add(new SQLiteParameter("@VoucherId", vipRecharge.VoucherId));
-                ExecuteNonQuery_Sale(vrsql, vrListSQLiteParameter.ToArray());
+                ExecuteNonQuery_Sale(vrsql, trans, vrListSQLiteParameter.ToArray());
 
                 #region 生成一条储值明细
                 // This list is created once outside the loop and cleared on every pass, so the
@@ -138,14 +139,15 @@ namespace MiraRen
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@ExchangeRate", vipRechargeEntry.ExchangeRate));
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@PayAmt", vipRechargeEntry.PayAmt));
                     vrdListSQLiteParameter.Add(new SQLiteParameter("@Memo", vipRechargeEntry.Memo));
-                    ExecuteNonQuery_Sale(vresql, vrdListSQLiteParameter.ToArray());
+                    ExecuteNonQuery_Sale(vresql, trans, vrdListSQLiteParameter.ToArray());
                 }
                 #endregion
 
-                result = true;
+                result = CommitTransaction_Sale();
             }
             catch (Exception ex)
             {
+                RollbackTransaction_Sale();
                 throw ex;
             }
             return result;

@@ -85,5 +85,19 @@ namespace PosScreens.Tests
                 ExecuteNonQuery_Sale("delete from VipRecharge where Id='VR0001'");
             }
         }
+
+        /// <summary>A deposit that cannot be saved whole leaves no cash-flow row without its sheet.</summary>
+        [Fact]
+        public void FailedDepositSave_KeepsNoCashFlowRow()
+        {
+            CreateConnectionString_Sale();
+            ExecuteNonQuery_Sale("delete from VipCashFlow where VipId='88000004'");
+            var recharge = new JalnoVo.VipRecharge { Id = "VR0002", Type = "0", VipId = "88000004", DutyTime = "", VipRechargeEntryList = new System.Collections.Generic.List<JalnoVo.VipRechargeEntry>() };
+            var deposit = new JalnoVo.VipDepositInfo { VipId = "88000004", ActualAmt = 50, PayAmt = 50, SubAmt = 50, DutyTime = DateTime.Today };
+
+            Assert.ThrowsAny<Exception>(() => new DorraVik.VipRechargeBLL().VipCardDepositAndCreateData(recharge, deposit, null));
+
+            Assert.Equal(0, ExecuteDataTable_Sale("select * from VipCashFlow where VipId='88000004'").Rows.Count);
+        }
     }
 }
