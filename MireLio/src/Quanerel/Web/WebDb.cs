@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Data.SqlClient;
 using Quanerel.Core;
 using System.Configuration;
@@ -35,7 +36,7 @@ namespace Quanerel.Web
             string newConnection = BaseUtil.ReplaceDbNameInConnStr(connString, custId);
             return ZalvoRa.Core.FileOperUtil.DecryConnString(newConnection, isChangeTsetDB);
         }
-        private static Dictionary<string, string> custAndWCFDBConnString;
+        private static ConcurrentDictionary<string, string> custAndWCFDBConnString;
         /// <summary>
         /// 获取同城平台对应客户的wcf连接字符串
         /// </summary>
@@ -54,7 +55,7 @@ namespace Quanerel.Web
             {
                 if (custAndWCFDBConnString == null)
                 {
-                    custAndWCFDBConnString = new Dictionary<string, string>();
+                    custAndWCFDBConnString = new ConcurrentDictionary<string, string>();
                 }
                 if (custAndWCFDBConnString.ContainsKey(custId))
                 {
@@ -70,7 +71,7 @@ namespace Quanerel.Web
                 string wcfCustDbStr = BaseUtil.VarToStr(com.ExecuteScalar());
                 wcfCustDbStr = wcfCustDbStr.Replace("Provider=SQLOLEDB.1;", "");
                 conn.Close();
-                custAndWCFDBConnString.Add(custId, wcfCustDbStr);
+                custAndWCFDBConnString.TryAdd(custId, wcfCustDbStr);
                 return wcfCustDbStr;
             }
         }
@@ -117,8 +118,8 @@ namespace Quanerel.Web
         /// </summary>
         /// <param name="custId"></param>
         /// <returns></returns>
-        private static Dictionary<string, string> CustIdAndConnStr = new Dictionary<string, string>();
-        private static Dictionary<string, DbOpr> CustIdAndDbOper = new Dictionary<string, DbOpr>();
+        private static ConcurrentDictionary<string, string> CustIdAndConnStr = new ConcurrentDictionary<string, string>();
+        private static ConcurrentDictionary<string, DbOpr> CustIdAndDbOper = new ConcurrentDictionary<string, DbOpr>();
         private static object _Lock = new object();
 
         public static DbOpr GetCityDb(string custId)
@@ -134,7 +135,7 @@ namespace Quanerel.Web
                     }
                     string custWCFWStr = GetCityWCFConnString(custId);
                     DbOpr dbOpr = new DbOpr(custWCFWStr, x_Kind);
-                    CustIdAndDbOper.Add(custId, dbOpr);
+                    CustIdAndDbOper.TryAdd(custId, dbOpr);
                 }
             }
             return CustIdAndDbOper[custId];
@@ -159,7 +160,7 @@ namespace Quanerel.Web
             }
             if (CustIdAndConnStr == null)
             {
-                CustIdAndConnStr = new Dictionary<string, string>();
+                CustIdAndConnStr = new ConcurrentDictionary<string, string>();
             }
             if (CustIdAndConnStr.ContainsKey(custId))
             {
@@ -186,7 +187,7 @@ namespace Quanerel.Web
                 {
                     return CustIdAndConnStr[custId];
                 }
-                CustIdAndConnStr.Add(custId, custWCFWStr);
+                CustIdAndConnStr.TryAdd(custId, custWCFWStr);
                 return custWCFWStr;
             }
         }
