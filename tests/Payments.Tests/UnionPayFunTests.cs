@@ -195,6 +195,26 @@ namespace Payments.Tests
             }
         }
 
+        [Fact]
+        public void TFYH_refund_still_in_process_is_settled_by_querying_the_original_order()
+        {
+            using (PaymentRun run = new PaymentRun(SgeIni))
+            {
+                // Km_UnionPaytfyh reads run folder + "\\kmjxc.ini"; the refund of order AuthCode is
+                // accepted as in process (3), and the order query knows only the original order number.
+                run.WriteProviderIni("[UNIONPAY]\r\nurl=" + run.Url + "/\r\npartner=P01\r\nsubpartner=S01\r\nprivatekey=k3y\r\n");
+                run.Answer = body => run.LastPath.EndsWith("/frontRefund") ? "{\"retCode\":\"0000\",\"retMsg\":\"受理\",\"refund_status\":\"3\"}"
+                    : (string)JObject.Parse(body)["out_trade_no"] == AuthCode ? "{\"retCode\":\"0000\",\"retMsg\":\"成功\",\"trade_state\":\"0\"}"
+                    : "{\"retCode\":\"1001\",\"retMsg\":\"订单不存在\"}";
+                Km_UnionPayStrParm r = Sale("TFYH", "5", "B", "4.00", "000500");
+
+                Assert.IsType<Km_UnionPaytfyh>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal("/tianfupay/query/queryOrder", run.LastPath);
+                Assert.Equal(1, r.Rtn);
+                Assert.Equal("退货成功！", r.msg);
+            }
+        }
+
         private static string Sign(JObject sent, string key)
         {
             string text = string.Join("&", sent.Properties().Where(p => p.Name != "sign").Select(p => p.Name)

@@ -426,7 +426,7 @@ namespace talmenex.Km_UnionPayAll
                         for (int i = 1; i < 181; i++)
                         {
                             Thread.Sleep(1000);
-                            int Query = SearchPayState(i.ToString(), _auo_param, out_trade_no);
+                            int Query = SearchPayState(i.ToString(), _auo_param, orderno);
                             if (Query == 1)
                             {
                                 _auo_param.msg = "退货成功！";
