@@ -142,10 +142,11 @@ namespace talmenex.Km_UnionPayAll
             if (data.code != "200" && data.code != "201" && data.code != "202" && data.code != "202" && data.code != "300" && data.trade_state != "1" && data.trade_state != "2")//交易状态未知
             {
                 Hp_Refresh orderInfo = new Hp_Refresh();
-                // The status is queried up to three times, back to back with no delay. It stops
-                // early on state 1 (paid) or 2 (declined).
+                // The status is queried up to three times, each after a 5-second wait, so the
+                // customer can confirm on the phone. It stops early on state 1 (paid) or 2 (declined).
                 for (int i = 1; i <= 3; i++)
                 {
+                    System.Threading.Thread.Sleep(5000);
                     Refresh(UnionPayParm, data.trade_id, out_trade_no, out orderInfo);
                     if (orderInfo.trade_state == "1")
                     {
