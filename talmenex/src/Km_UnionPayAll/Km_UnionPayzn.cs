@@ -33,7 +33,7 @@ namespace talmenex.Km_UnionPayAll
                 // throws a COMException, which is caught below.
                 Type creObjType = Type.GetTypeFromCLSID(new Guid("D21BC6EE-563F-4356-889B-BA8B40BBE41C"));
                 Object o = Activator.CreateInstance(creObjType, null);
-                postring = (StringBuilder)creObjType.GetMethod("DoGetBalance").Invoke(o, null);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoGetBalance", BindingFlags.InvokeMethod, null, o, null)));
 
                 // The first two characters of the reply are the result code, and only "00" counts
                 // as success. A reply shorter than two characters makes Substring throw, and a
@@ -79,7 +79,7 @@ namespace talmenex.Km_UnionPayAll
                 Object o = Activator.CreateInstance(creObjType, null);
                 // DoRefund takes no arguments, so SaleMoney is only written to the failure log and
                 // never sent to the component.
-                postring = (StringBuilder)creObjType.GetMethod("DoRefund").Invoke(o, null);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoRefund", BindingFlags.InvokeMethod, null, o, null)));
 
                 if (postring.ToString().Substring(0, 2) != "00")
                 {
@@ -117,7 +117,7 @@ namespace talmenex.Km_UnionPayAll
                 Object o = Activator.CreateInstance(creObjType, null);
                 // Reprinting goes through DoSearchLastTrans, so it always targets the component's
                 // last transaction.
-                postring = (StringBuilder)creObjType.GetMethod("DoSearchLastTrans").Invoke(o, null);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoSearchLastTrans", BindingFlags.InvokeMethod, null, o, null)));
 
                 if (postring.ToString().Substring(0, 2) != "00")
                 {
@@ -154,7 +154,7 @@ namespace talmenex.Km_UnionPayAll
                 Object o = Activator.CreateInstance(creObjType, null);
                 // DoReturnGoods takes no arguments; the amount in the failure log comes from
                 // SaleMoney and is not sent.
-                postring = (StringBuilder)creObjType.GetMethod("DoReturnGoods").Invoke(o, null);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoReturnGoods", BindingFlags.InvokeMethod, null, o, null)));
 
                 if (postring.ToString().Substring(0, 2) != "00")
                 {
@@ -190,7 +190,6 @@ namespace talmenex.Km_UnionPayAll
             {
                 Type creObjType = Type.GetTypeFromCLSID(new Guid("D21BC6EE-563F-4356-889B-BA8B40BBE41C"));
                 Object o = Activator.CreateInstance(creObjType);
-                MethodInfo consume = creObjType.GetMethod("DoConsume");
                 // Converts the amount to the smallest currency unit as a 12-digit zero-padded
                 // string, e.g. 12.34 gives 1234, sent as "000000001234". A fractional result is
                 // rounded to the nearest whole number, halves to even. Amounts over int.MaxValue
@@ -200,7 +199,7 @@ namespace talmenex.Km_UnionPayAll
                 // The component receives these two values in this order: the fixed "01" and then
                 // the padded amount.
                 Object[] args2 = { "01", tempsalemoney };
-                postring = (StringBuilder)consume.Invoke(o, args2);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoConsume", BindingFlags.InvokeMethod, null, o, args2)));
 
                 if (postring.ToString().Substring(0, 2) != "00")
                 {
@@ -236,7 +235,7 @@ namespace talmenex.Km_UnionPayAll
             {
                 Type creObjType = Type.GetTypeFromCLSID(new Guid("D21BC6EE-563F-4356-889B-BA8B40BBE41C"));
                 Object o = Activator.CreateInstance(creObjType, null);
-                postring = (StringBuilder)creObjType.GetMethod("DoSignIn").Invoke(o, null);
+                postring = new StringBuilder(Convert.ToString(o.GetType().InvokeMember("DoSignIn", BindingFlags.InvokeMethod, null, o, null)));
 
                 if (postring.ToString().Substring(0, 2) != "00")
                 {
