@@ -486,10 +486,11 @@ namespace talmenex.Km_UnionPayAll
                     pay.ShowDialog();
                     payType = pay.Returns;
                 }
-                // Only the combined WeChat/Alipay choice opens the code-entry dialog. Its result
-                // goes into the payment field of the sale message. Cancelling that dialog aborts
-                // the sale before the terminal is called; every other choice sends an empty field.
-                if (payType == "微信支付宝(F2)")
+                // Only a WeChat or Alipay choice (the dialog's labels for ZM, which the return
+                // reads too) opens the code-entry dialog. Its result goes into the payment field of
+                // the sale message. Cancelling that dialog aborts the sale before the terminal is
+                // called; every other choice sends an empty field.
+                if (payType == "微信(F2)" || payType == "支付宝(F3)")
                 {
                     Km_UnionPaywayInfo payInfo = new Km_UnionPaywayInfo("W1");
                     payInfo.ShowDialog();
