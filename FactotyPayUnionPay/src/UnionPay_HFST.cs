@@ -123,7 +123,7 @@ namespace Factoty_PayUnionPay
                         List<UnionPayRetailEntry> UnionPayRetailEntry = new List<UnionPayRetailEntry>();
                         UnionPayRetailEntry UnionPayRetailEntryEntity = new UnionPayRetailEntry();
                         UnionPayRetailEntryEntity.SheetId = SheetId;
-                        // Refund later sends OutTradeNo as the original trace or reference number.
+                        // Refund later sends OutTradeNo as the original trace number.
                         // It also uses PayAmt, the requested fen amount rather than the terminal's
                         // TranAmt, as the refund ceiling.
                         UnionPayRetailEntryEntity.OutTradeNo = YL_A_TraceNo;//终端流水号
@@ -267,13 +267,13 @@ namespace Factoty_PayUnionPay
                     InPara_SM.Pos_Id = p_strPosNo;//POS机号 20201215
                     InPara_SM.OperNo = p_strOperNo;//操作员号 6
                     // Scan refunds are sent as a return, "02", that references the original by
-                    // OrgReferNo.
+                    // OrgTraceNo, the trace number the sale stored.
                     InPara_SM.TranType = "02";//交易类型 2 00：消费 01：消费撤销 02：退货
                     InPara_SM.TranAmt = UnionPayRetailEntry[0].PayAmt.ToString();//交易金额
                     // Current local date as yyyyMMdd, 8 characters to fit the OrgDate width.
                     InPara_SM.OrgDate = DateTime.Now.ToString("yyyyMMdd");//原始交易日期
-                    InPara_SM.OrgTraceNo = "";//原始交易流水号
-                    InPara_SM.OrgReferNo = UnionPayRetailEntry[0].OutTradeNo;//原始交易参考号
+                    InPara_SM.OrgTraceNo = UnionPayRetailEntry[0].OutTradeNo;//原始交易流水号
+                    InPara_SM.OrgReferNo = "";//原始交易参考号
                     InPara_SM.InputMode = "2";//输入方式标识 1：刷卡 2：扫码
                     InPara_SM.QRCodeInfo = "";//扫码信息(InputMode为2时有效)
                     InPara_SM.LrcData = "";

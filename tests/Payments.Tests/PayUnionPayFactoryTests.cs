@@ -1,5 +1,8 @@
+using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using CybeLix;
 using Factoty_PayUnionPay;
 using Factoty_PayUnionPay.YLSWT;
 using Xunit;
@@ -37,6 +40,29 @@ namespace Payments.Tests
             Assert.Equal("T0000007", UnionPay_HFST.GetParaInfo("YL", "TerminalId", reply));
             Assert.Equal("000042", UnionPay_HFST.GetParaInfo("YL", "BatchNo", reply));
             Assert.Equal("601012345678", UnionPay_HFST.GetParaInfo("YL", "Tran_rrn", reply));
+        }
+
+        [Fact]
+        public void HFST_scan_refund_names_the_sale_by_the_trace_number_it_stored()
+        {
+            // The scan sale stored the terminal's trace number as OutTradeNo (the head office hands the
+            // entry back). The terminal's DLL is not here, so the request is read from the log line
+            // written just before the call: OrgTraceNo is at 41 (6 wide), OrgReferNo at 48 (12 wide).
+            using (PaymentRun run = new PaymentRun(""))
+            {
+                run.Answer = body => "{\"Code\":10,\"Data\":[{\"SheetId\":\"R0001\",\"OutTradeNo\":\"000123\",\"PayAmt\":\"1250\",\"BusinessId\":\"000042\",\"ThirdPartyId\":\"0\"}]}";
+                ClientGlobal.BaseAddress = run.Url;
+                string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "UnionPay_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+                File.Delete(log);
+
+                new UnionPay_HFST().Refund("R0001", "1", "12.50", "", "0001", "1001");
+
+                string line = File.ReadAllLines(log).Last(l => l.Contains("[扫码支付-退货]输入："));
+                string request = line.Substring(line.IndexOf("输入：") + 3);
+                Assert.Equal("02", request.Substring(16, 2));
+                Assert.Equal("000123", request.Substring(41, 6));
+                Assert.Equal("", request.Substring(48, 12).Trim());
+            }
         }
     }
 }
