@@ -106,6 +106,22 @@ namespace Devices.Tests
             }
         }
 
+        [Theory]
+        [InlineData("ACS_G310", "1.250")]
+        [InlineData("KaiShiAcsAB", "   1250            \r\n")]
+        public void OpenCalledAgainKeepsReadingTheOpenPort(string type, string frame)
+        {
+            weightCalculateFactory.Close(type);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(type, ComParams(pty.DriverPort));
+                weightCalculateFactory.GetInstance().Open();
+
+                Assert.Equal("1.250", Poll(pty, frame, type)["Weight"]);
+                weightCalculateFactory.Close(type);
+            }
+        }
+
         [Fact]
         public void KgToJinSettingDoublesTheWeight()
         {

@@ -497,13 +497,9 @@ namespace CalculateWeightScale
         {
             try
             {
-                // A new SerialPort object is created on each call even when the port is already
-                // open, replacing the reference to the open one; later reads then use an unopened
-                // object.
-                SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
-              
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }

@@ -130,11 +130,9 @@ namespace ZenveVia
             try
             {
 
-                // A new SerialPort is built on every call, even while IsOpened is true. The
-                // earlier instance is then replaced without being closed.
-                SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                 if (!IsOpened)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
