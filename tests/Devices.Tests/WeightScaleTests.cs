@@ -122,6 +122,35 @@ namespace Devices.Tests
             }
         }
 
+        [Theory]
+        [InlineData("BiCai_ECO_ASIA", "eco00000", "ST,GS, 1.250 kg\r\n")]   // the poll carries the tare in grams
+        [InlineData("ACS_G310", "$", "1.250")]
+        public void PolledScaleShowsTheReplyToThePollJustSent(string type, string poll, string reply)
+        {
+            weightCalculateFactory.Close(type);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(type, ComParams(pty.DriverPort));
+                // The scale answers the poll 20 ms after it comes.
+                var scale = new Thread(() =>
+                {
+                    var got = new byte[poll.Length];
+                    for (int n = 0; n < got.Length; )
+                        n += pty.Device.Read(got, n, got.Length - n);
+                    Thread.Sleep(20);
+                    pty.Device.Write(reply);
+                });
+                scale.Start();
+                Dictionary<string, string> result;
+                weightCalculateFactory.GetScaleReturnParams(type, out result);
+                scale.Join();
+
+                Assert.Equal("1.250", result["Weight"]);
+                Assert.Equal("True", result["IsStable"]);
+                weightCalculateFactory.Close(type);
+            }
+        }
+
         [Fact]
         public void KgToJinSettingDoublesTheWeight()
         {

@@ -537,11 +537,11 @@ namespace CalculateWeightScale
             dictParams = new Dictionary<string, string>();
             try
             {
-                // "$" requests one reading; ReadExisting right after the write returns only bytes
-                // already received, so a reply not yet arrived gives an empty string and weight
-                // zero.
+                // "$" requests one reading; the reply is read 100 ms after the write, once the
+                // scale has answered.
                 string str = "$";
                 SendDataToScale(str);
+                System.Threading.Thread.Sleep(100);
                 string readalldata = SerialPortCurrentInstance.ReadExisting();
                 if (!string.IsNullOrEmpty(readalldata))
                 {

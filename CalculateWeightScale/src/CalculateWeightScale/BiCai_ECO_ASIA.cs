@@ -211,9 +211,7 @@ namespace CalculateWeightScale
                         // IsZero is checked before WeightOut is updated, so it reflects the
                         // previous reading.
                         IsZero = WeightOut == 0 ? true : false;
-                        // The reply is read before any new poll has been answered, because
-                        // ReadExisting returns only what was already received. So the values shown
-                        // are about one poll behind.
+                        // SendCmdToScale read the reply to this poll, 100 ms after its write.
                         WeightOut = Convert.ToDecimal(array[2].ToLower().Replace(" ", "").Replace("kg", ""));
                     }
                 }
@@ -286,6 +284,7 @@ namespace CalculateWeightScale
                 if (IsOpened == true)
                 {
                     SerialPortCurrentInstance.Write(value);
+                    System.Threading.Thread.Sleep(100);
                     resultValue = SerialPortCurrentInstance.ReadExisting(); //这个值，也是在界面刷新的时候去拿的，
                 }
             }

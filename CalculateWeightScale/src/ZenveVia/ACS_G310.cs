@@ -176,10 +176,11 @@ namespace ZenveVia
             try
             {
 
-                // Request and reply happen in one pass: ReadExisting right after the write returns
-                // whatever has already arrived, which may be empty or only part of the reply.
+                // Request and reply happen in one pass: the reply is read 100 ms after the write,
+                // once the scale has answered.
                 string cmd = "$";
                 SendDataToScale(cmd);
+                System.Threading.Thread.Sleep(100);
                 string mscontent = SerialPortCurrentInstance.ReadExisting();
 
                 if (!string.IsNullOrEmpty(mscontent))

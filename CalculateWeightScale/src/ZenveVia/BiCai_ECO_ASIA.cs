@@ -184,8 +184,8 @@ namespace ZenveVia
             {
                 if (SerialPortCurrentInstance.IsOpen)
                 {
-                    // The reply is read right after the write with ReadExisting, so it may hold
-                    // only part of a reply or one left from an earlier poll.
+                    // SendCmdToScale reads the reply 100 ms after its write, once the scale has
+                    // answered.
                     SendCmdToScale();
                     
                     // The reply is expected as "ST|US,NT|GS,weight kg"; at least three comma
@@ -261,6 +261,7 @@ namespace ZenveVia
                 if (IsOpened)
                 {
                     SerialPortCurrentInstance.Write(cmd);
+                    System.Threading.Thread.Sleep(100);
                     resultValue = SerialPortCurrentInstance.ReadExisting();
                 }
             }
