@@ -36,5 +36,33 @@ namespace PosScreens.Tests
                 File.Delete(port);
             }
         }
+
+        [Fact]
+        public void CommandPrinting_WritesTheKitchenSlipToTheSecondPort()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "cmdprint-" + System.Guid.NewGuid().ToString("N"));
+            string port2 = port + "-cook";
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from SysSetting where Id in ('PrintType','Retail_IsUsingCmdPrint','Retail_CmdPrint_Port','Retail_CmdPrint_Port2')");
+            ExecuteNonQuery_Base("insert into SysSetting(Id,Name,Value) values('PrintType','小票模板','7'),('Retail_IsUsingCmdPrint','启用指令打印','1'),('Retail_CmdPrint_Port','打印端口',@Port),('Retail_CmdPrint_Port2','后厨打印端口',@Port2)",
+                new[] { new System.Data.SQLite.SQLiteParameter("@Port", port), new System.Data.SQLite.SQLiteParameter("@Port2", port2) });
+            BufferList.ResetBufferList();
+            PosPrint.isCookPrint = true;
+            try
+            {
+                new PosPrint().WriteTestPrint();
+                FactoryPrint.GetPrintObj("").ExecPrint(true, true);
+
+                Assert.Contains("测试打印", Encoding.UTF8.GetString(File.ReadAllBytes(port2)));
+            }
+            finally
+            {
+                PosPrint.isCookPrint = false;
+                ExecuteNonQuery_Base("delete from SysSetting where Id in ('PrintType','Retail_IsUsingCmdPrint','Retail_CmdPrint_Port','Retail_CmdPrint_Port2')");
+                BufferList.ResetBufferList();
+                File.Delete(port);
+                File.Delete(port2);
+            }
+        }
     }
 }

@@ -68,6 +68,10 @@ namespace VELTELIX.print
                         {
                             xmlDoc.Load(PrintXmlName);
                         }
+                        else
+                        {
+                            xmlDoc.Load(PrintXmlNameCook);
+                        }
                       
                         XmlElement root = xmlDoc.DocumentElement;
                         XmlNodeList personNodes = root.GetElementsByTagName("ele");
