@@ -202,8 +202,9 @@ namespace ReadSense
             IntPtr iPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(shop_t)) * shop_cnt_1);
             ret = rsFacePortalGetShopList(CloudHandle, iPtr, out shop_cnt_1);
 
-            if (shop_cnt_1 == 0 || ret != 0) return -1;
+            if (shop_cnt_1 == 0 || ret != 0) { Marshal.FreeHGlobal(iPtr); return -1; }
             shop_t[] shopArray = TypeConver.ToRSShopArray(iPtr, shop_cnt_1);
+            Marshal.FreeHGlobal(iPtr);
             int shopId = 0;
             bool isshopExistence = false;
             foreach (shop_t shopItem in shopArray)
