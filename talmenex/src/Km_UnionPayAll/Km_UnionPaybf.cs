@@ -121,7 +121,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                if (VoidTran(amount, retcode, dspstr, prnstr) == 0)
+                if (SaleTran(amount, retcode, dspstr, prnstr) == 0)
                 {
                     if (retcode.ToString().Substring(0, 2) == "00")
                     {
@@ -187,7 +187,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                if (SaleTran(amount, retcode, dspstr, prnstr) == 0)
+                if (VoidTran(amount, retcode, dspstr, prnstr) == 0)
                 {
                     if (retcode.ToString().Substring(0, 2) == "00")
                     {
