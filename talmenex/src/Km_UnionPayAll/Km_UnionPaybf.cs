@@ -236,8 +236,8 @@ namespace talmenex.Km_UnionPayAll
         
 
         /// <summary>
-        /// Refund. The operator enters the original reference and serial numbers, and the refund
-        /// amount comes from SaleMoney.
+        /// Refund. The operator enters the original reference number and transaction date, and
+        /// the refund amount comes from SaleMoney.
         /// </summary>
         public override int UnionPay_Return(Km_UnionPayParm auo_param)
         {
@@ -268,7 +268,9 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                if (RefundTran(amount, OrgReferNo, OrgSerialNo, retcode, dspstr, prnstr) == 0)
+                // BF's refund dialog takes the original reference in its first box (OrgSerialNo) and
+                // the original transaction date in its second (OrgAuthId).
+                if (RefundTran(amount, OrgSerialNo, frm_BanRetMemo.OrgAuthId, retcode, dspstr, prnstr) == 0)
                 {
                     if (retcode.ToString().Substring(0, 2) == "00")
                     {
@@ -457,7 +459,7 @@ namespace talmenex.Km_UnionPayAll
 
             try
             {
-                if (rolTran(prnstr, retcode, dspstr) == 0)
+                if (rolTran(retcode, dspstr, prnstr) == 0)
                 {
                     if (retcode.ToString().Substring(0, 2) == "00")
                     {
