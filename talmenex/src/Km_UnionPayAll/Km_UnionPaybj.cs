@@ -536,7 +536,8 @@ namespace talmenex.Km_UnionPayAll
 
 		/// <summary>
 		/// This is the reprint entry that first asks the cashier for an original trace number. It
-		/// then sends the same type 61 request as UnionPay_Reprint.
+		/// then sends a type 61 request carrying that number, so the terminal reprints that
+		/// transaction.
 		/// </summary>
 		public override int UnionPay_Reprint_Anyone(Km_UnionPayParm auo_param)
 		{
@@ -554,9 +555,6 @@ namespace talmenex.Km_UnionPayAll
 			request.OldPostrace = Km_URF.OrgSerialNo;
 			
 			request.TransType = "61";
-            // The trace number is set again here to six spaces, which replaces the number taken
-            // from the form above. The request that is sent therefore matches UnionPay_Reprint.
-            request.OldPostrace = new string(' ', 6);
 			request.CashPcNum = _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length);
 			request.CashierNum = _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length);
 		
