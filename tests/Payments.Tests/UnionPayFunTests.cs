@@ -78,6 +78,14 @@ namespace Payments.Tests
                 Assert.Equal(-1, r.Rtn);
                 Assert.Equal(Environment.CurrentDirectory + "目录下未找到动态库文件ChaseTrans.dll!", r.msg);
             }
+            using (new PaymentRun(SgeIni))
+            {
+                // A settlement is the first call on a fresh BF provider: its own error comes back.
+                Km_UnionPayStrParm r = Sale("BF", "1", "D", "0", "11");
+                Assert.IsType<Km_UnionPaybf>(Km_UnionCommon.km_payfun.UnionPay);
+                Assert.Equal(-1, r.Rtn);
+                Assert.StartsWith("提示:UnionPay_Settle 返回结算数据：异常:pcpos.dll", r.msg);
+            }
         }
 
         [Fact]

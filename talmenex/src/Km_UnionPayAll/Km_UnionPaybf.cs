@@ -319,6 +319,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Reprint(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
 
             StringBuilder retcode = new StringBuilder(3), dspstr = new StringBuilder(128), prnstr = new StringBuilder(640);
 
@@ -360,6 +361,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Reprint_Anyone(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
 
             String amount;
             StringBuilder retcode = new StringBuilder(3), dspstr = new StringBuilder(128), prnstr = new StringBuilder(640);
@@ -414,6 +416,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Signin(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             StringBuilder retcode = new StringBuilder(3), dspstr = new StringBuilder(128);
 
             try
@@ -455,6 +458,7 @@ namespace talmenex.Km_UnionPayAll
         /// </summary>
         public override int UnionPay_Settle(Km_UnionPayParm auo_param)
         {
+            _auo_param = auo_param;
             StringBuilder retcode = new StringBuilder(3), dspstr = new StringBuilder(128), prnstr = new StringBuilder(640);
 
             try
