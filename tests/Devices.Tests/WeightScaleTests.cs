@@ -109,6 +109,7 @@ namespace Devices.Tests
         [Theory]
         [InlineData("ACS_G310", "1.250")]
         [InlineData("KaiShiAcsAB", "   1250            \r\n")]
+        [InlineData("KaiShi_TCS_15S", "01250               \r\n")]
         public void OpenCalledAgainKeepsReadingTheOpenPort(string type, string frame)
         {
             weightCalculateFactory.Close(type);

@@ -35,11 +35,10 @@ namespace ZenveVia
         {
             try
             {
-                //初始化串口基本信息
-                this.SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
-
                 if (!IsOpened)
                 {
+                    //初始化串口基本信息
+                    this.SerialPortCurrentInstance = new SerialPort(this.PortName, this.BaudRate, this.MyParity, this.DataBits, this.StopBits);
                     this.SerialPortCurrentInstance.Open();
                     IsOpened = this.SerialPortCurrentInstance.IsOpen;
                 }
