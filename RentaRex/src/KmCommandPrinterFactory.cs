@@ -95,6 +95,9 @@ namespace RentaRex
             cmdPrinterType = cmdPrinterType.ToUpper();//传入的参数全部设为大写
             try
             {
+                // One instance is kept for each type with the same port and widths, so a caller
+                // giving other settings gets a printer built with them.
+                string cacheKey = cmdPrinterType + "_" + printerInfo?.PrintPort + "_" + printerInfo?.TotalPrintWidth + "_" + printerInfo?.AvaliablePrintWidth;
 
                 // The cache is filled lazily and has no lock, so concurrent first calls can race
                 // on it.
@@ -104,7 +107,7 @@ namespace RentaRex
                 }
 
                 //如果没有缓存实例，则创建一个实例，并添加到静态字典中
-                if (!cacheInstance.ContainsKey(cmdPrinterType))
+                if (!cacheInstance.ContainsKey(cacheKey))
                 {
                     //取得所有实现了IKmCommandPrinter接口的类,并依次在字典中查找
                     IEnumerable<Type> types = typeof(KmCommandPrinterFactory).Assembly.GetTypes().Where(
@@ -116,23 +119,21 @@ namespace RentaRex
                         IKmCommandPrinter cp = Activator.CreateInstance(t, printerInfo) as IKmCommandPrinter;
 
                         //如果找到对象在字典中没有实例则创建一个放到字典中
-                        if (t != null && cp.CmdPrinterType.ToLower() == cmdPrinterType.ToLower() && !cacheInstance.ContainsKey(cmdPrinterType))
+                        if (t != null && cp.CmdPrinterType.ToLower() == cmdPrinterType.ToLower() && !cacheInstance.ContainsKey(cacheKey))
                         {
-                            // One instance is kept for each type string. The printerInfo given on
-                            // later calls is ignored, and the first caller's port stays in use.
-                            cacheInstance.Add(cmdPrinterType, Activator.CreateInstance(t, printerInfo) as IKmCommandPrinter);
+                            cacheInstance.Add(cacheKey, Activator.CreateInstance(t, printerInfo) as IKmCommandPrinter);
                             break;
                         }
                     }
                 }
                 //上面没有找到类时，会报KeyNotFoundException异常
-                if (!cacheInstance.ContainsKey(cmdPrinterType))
+                if (!cacheInstance.ContainsKey(cacheKey))
                 {
                     string msg = "没有找到类型为" + cmdPrinterType + "的打印机实例。";
                     Share.WriteLog("KmCommandPrinterFactory:" + msg, " public static IKmCommandPrinter GetInstance(string cmdPrinterType)", null);
                     throw new System.Collections.Generic.KeyNotFoundException(msg);
                 }
-                return cacheInstance[cmdPrinterType];
+                return cacheInstance[cacheKey];
             }
             catch (Exception ex)
             {
