@@ -110,6 +110,11 @@ namespace Devices.Tests
         [InlineData("ACS_G310", "1.250")]
         [InlineData("KaiShiAcsAB", "   1250            \r\n")]
         [InlineData("KaiShi_TCS_15S", "01250               \r\n")]
+        [InlineData("HengDing_300", "  01.250S\r\n")]
+        [InlineData("HengDing_1800", "\u0001\u0002S001.250      ")]
+        [InlineData("BiCai_ECO_ASIA", "ST,GS, 1.250 kg\r\n")]
+        [InlineData("DaHua_30AB", "  01250            \r\n")]
+        [InlineData("DaHua_Acs15AB", "   1.250    \r\n")]
         public void OpenCalledAgainKeepsReadingTheOpenPort(string type, string frame)
         {
             weightCalculateFactory.Close(type);

@@ -145,11 +145,9 @@ namespace ZenveVia
         {
             try
             {
-                SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
-                // Unlike BaoHuoLi_CL5000, only IsOpened is checked, so a new SerialPort is built
-                // but not opened when the flag is already true.
                 if (IsOpened == false)
                 {
+                    SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
                     SerialPortCurrentInstance.Open();
                     this.IsOpened = SerialPortCurrentInstance.IsOpen;
                 }

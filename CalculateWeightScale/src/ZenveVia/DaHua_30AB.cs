@@ -189,11 +189,9 @@ namespace ZenveVia
         {
             try
             {
-                // A new SerialPort is built on every call; if IsOpened is already true the new
-                // instance is not opened and replaces the old reference.
-                SerialPortCurrentInstance = new SerialPort(PortName,BaudRate,MyParity,DataBits,StopBits);
                 if (IsOpened == false)
                 {
+                    SerialPortCurrentInstance = new SerialPort(PortName,BaudRate,MyParity,DataBits,StopBits);
                     SerialPortCurrentInstance.Open();
                     IsOpened = SerialPortCurrentInstance.IsOpen;
                 }
