@@ -18,14 +18,12 @@ namespace CalculateWeightScale
         public override void Open()
         {
             Log.WriteLog("AcsAB","OpenBegin",null);
-            // A new SerialPort is created every call; the close below acts on this fresh object,
-            // not the one opened earlier.
-            SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
             if (IsOpened)
             {
                 SerialPortCurrentInstance.Close();
                 IsOpened = SerialPortCurrentInstance.IsOpen;
             }
+            SerialPortCurrentInstance = new System.IO.Ports.SerialPort(PortName, BaudRate, MyParity, DataBits, StopBits);
             if (!IsOpened)
             {
                 SerialPortCurrentInstance.Open();
