@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Diagnostics;
+using System.IO;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
 using MireLio.Contract.IShopService;
 using Quanerel.Core;
+using SqlServerStandIn;
 using Xunit;
 
 namespace StoreServer.Tests
@@ -49,6 +54,84 @@ namespace StoreServer.Tests
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "took " + watch.Elapsed);
             Assert.DoesNotContain("签名错误", fault.Message);
             Assert.Contains("描述: 参数：flowId=7，信息：" + fault.Message.Split('\n')[0], _site.ReadLog());
+        }
+    }
+
+    /// <summary>The store server with its database at the SQL Server stand-in, holding gift tickets.</summary>
+    public class ShopSiteOnDbFixture : SiteFixture, IDisposable
+    {
+        public string DbFile { get; private set; }
+        private readonly TdsServer _sql;
+
+        public ShopSiteOnDbFixture() : this(Path.GetTempFileName()) { }
+
+        private ShopSiteOnDbFixture(string db) : this(db, Seed(db)) { }
+
+        private ShopSiteOnDbFixture(string db, TdsServer sql) : base(dir =>
+        {
+            string config = Path.Combine(dir, "Web.config");
+            File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "key=\"ConnectionString\" value=\"[^\"]*\"",
+                "key=\"ConnectionString\" value=\"" + sql.ConnectionString.Replace("Password=;", "") + "\""));
+        })
+        {
+            DbFile = db;
+            _sql = sql;
+        }
+
+        private static TdsServer Seed(string db)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + db))
+            {
+                conn.Open();
+                // VipId as wide as its column: a longer one is refused, as SQL Server refuses it.
+                new SQLiteCommand("create table GiftTicketActivityEntry (GiftTicketId text, Status text, VipId text check(length(VipId) <= 20));" +
+                    "insert into GiftTicketActivityEntry values ('G1','1',null),('G2','2','8000002'),('G3','1',null)", conn).ExecuteNonQuery();
+            }
+            return new TdsServer(db, "MireLio");
+        }
+
+        public string Status(string ticket)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + DbFile))
+            {
+                conn.Open();
+                return Convert.ToString(new SQLiteCommand("select Status from GiftTicketActivityEntry where GiftTicketId='" + ticket + "'", conn).ExecuteScalar());
+            }
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            _sql.Dispose();
+            File.Delete(DbFile);
+        }
+    }
+
+    public class ShopServiceOnDbTests : IClassFixture<ShopSiteOnDbFixture>
+    {
+        private readonly ShopSiteOnDbFixture _site;
+
+        public ShopServiceOnDbTests(ShopSiteOnDbFixture site)
+        {
+            _site = site;
+        }
+
+        [Fact]
+        public void GiftUseById_WithAUsedTicketLaterInTheList_RedeemsNone()
+        {
+            IShopWCFService shop = _site.Channel<IShopWCFService>("Shop/ShopWCFService.svc");
+
+            Assert.Equal("1", shop.GiftUseById(new List<string> { "G1", "G2" }, "8000001"));
+            Assert.Equal("1", _site.Status("G1"));
+        }
+
+        [Fact]
+        public void GiftUseById_WhenTheDatabaseRefusesTheRedemption_DoesNotReportSuccess()
+        {
+            IShopWCFService shop = _site.Channel<IShopWCFService>("Shop/ShopWCFService.svc");
+
+            Assert.Throws<FaultException>(() => shop.GiftUseById(new List<string> { "G3" }, "800000100000000000001"));
+            Assert.Equal("1", _site.Status("G3"));
         }
     }
 }

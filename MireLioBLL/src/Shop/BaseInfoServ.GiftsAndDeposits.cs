@@ -340,7 +340,7 @@ namespace MireLio.BLL.Shop
         {
             // Return codes: "2" means every ticket was redeemed. "0" means a ticket id is not
             // registered. "1" means a ticket's status is not '1'. "3" means the update touched no
-            // row. The loop stops at the first problem.
+            // row. The loop stops at the first problem, and then no ticket is redeemed.
             string returnValue = "2";
             CityDb().BeginTrans();
             try
@@ -374,14 +374,15 @@ namespace MireLio.BLL.Shop
                         break;
                     }
                 }
-                // The commit also runs after a break, so tickets earlier in the list than the
-                // failing one stay redeemed.
-                CityDb().CommitTrans();
+                if (returnValue == "2")
+                    CityDb().CommitTrans();
+                else
+                    CityDb().RollBackTrans();
             }
             catch
             {
-                // An exception rolls back and returns the code reached so far without rethrowing.
                 CityDb().RollBackTrans();
+                throw;
             }
             return returnValue;
         }
