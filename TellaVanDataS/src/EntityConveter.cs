@@ -25,8 +25,7 @@ namespace TellaVan.DataS
                 // the try block and the caller gets the exception.
                 entity2 = (T2)Activator.CreateInstance(typeof(T2));
 
-                // Any failure while copying is swallowed, so the caller gets a partly filled T2
-                // with no sign that a member was skipped.
+                // Any failure while copying reaches the caller, which gets no partly filled T2.
                 try
                 {
                     Type t1 = typeof(T1);
@@ -142,6 +141,7 @@ namespace TellaVan.DataS
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
                 
                 return entity2;             
