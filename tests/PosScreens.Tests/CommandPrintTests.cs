@@ -64,5 +64,38 @@ namespace PosScreens.Tests
                 File.Delete(port2);
             }
         }
+
+        [Fact]
+        public void CommandPrinting_ItemKitchenSlipGoesToTheSecondPortWithoutAnError()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "cmdprint-" + System.Guid.NewGuid().ToString("N"));
+            string port2 = port + "-cook";
+            string log = Path.Combine(System.Windows.Forms.Application.StartupPath, "Log", "log" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt");
+            CreateConnectionString_Base();
+            ExecuteNonQuery_Base("delete from SysSetting where Id in ('Retail_CmdPrint_Port','Retail_CmdPrint_Port2')");
+            ExecuteNonQuery_Base("insert into SysSetting(Id,Name,Value) values('Retail_CmdPrint_Port','打印端口',@Port),('Retail_CmdPrint_Port2','后厨打印端口',@Port2)",
+                new[] { new System.Data.SQLite.SQLiteParameter("@Port", port), new System.Data.SQLite.SQLiteParameter("@Port2", port2) });
+            BufferList.ResetBufferList();
+            PosPrint.isCookPrint = true;
+            var printer = new ZhiLingPrint();
+            string slip = printer.PrintXmlNameCook.Replace("CookPrintXml.xml", "CookPrintXml(100001#6901).xml");
+            new System.Xml.Linq.XElement("root", new System.Xml.Linq.XElement("ele", "后厨单")).Save(slip);
+            try
+            {
+                printer.ExecCookPrint("100001", "6901", null, true);
+
+                Assert.Contains("后厨单", Encoding.UTF8.GetString(File.ReadAllBytes(port2)));
+                Assert.DoesNotContain(port + "]", File.Exists(log) ? File.ReadAllText(log) : "");
+            }
+            finally
+            {
+                PosPrint.isCookPrint = false;
+                ExecuteNonQuery_Base("delete from SysSetting where Id in ('Retail_CmdPrint_Port','Retail_CmdPrint_Port2')");
+                BufferList.ResetBufferList();
+                File.Delete(slip);
+                File.Delete(port);
+                File.Delete(port2);
+            }
+        }
     }
 }

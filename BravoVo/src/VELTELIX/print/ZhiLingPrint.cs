@@ -254,6 +254,8 @@ namespace VELTELIX.print
                 }
                 foreach (KeyValuePair<string, string> printer in printlist)
                 {
+                    // An item's kitchen slip goes to the kitchen port only.
+                    if (printer.Key != "CookPrint") continue;
                     try
                     {
                         //根据设置确认后厨是否打印
