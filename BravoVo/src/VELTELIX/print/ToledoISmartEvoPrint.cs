@@ -75,8 +75,7 @@ namespace VELTELIX.print
             {
                 printLine = "";
                 // printLine is cleared at the start of each node, so each node prints only its
-                // own text. A br div queues its blank line before the
-                // text it belongs to.
+                // own text. A br div ends a printed line (a blank one when no text came before it).
                 foreach (XmlNode delNode in ((XmlElement)node).GetElementsByTagName("div"))
                 {
                     bool isBR = ((XmlElement)delNode).GetAttribute("row").ToString() == "br";
@@ -86,7 +85,8 @@ namespace VELTELIX.print
 
                     if (isBR)
                     {
-                        CalculateWeightScale.ToledoISmartEvo.PrintTextByPaperWidth(" ", 24, (panelWidth - 6));
+                        CalculateWeightScale.ToledoISmartEvo.PrintTextByPaperWidth(printLine == "" ? " " : printLine, 24, (panelWidth - 6));
+                        printLine = "";
                     }
                 }
 

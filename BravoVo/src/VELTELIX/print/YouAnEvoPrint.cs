@@ -64,7 +64,8 @@ namespace VELTELIX.print
                     sm_buf += text;
                     if (browflag)
                     {
-                        CalculateWeightScale.YouAnEvo.PrintTextByPaperWidth(" ", 24, panelWidth-6);
+                        CalculateWeightScale.YouAnEvo.PrintTextByPaperWidth(sm_buf == "" ? " " : sm_buf, 24, panelWidth-6);
+                        sm_buf = "";
                     }
                 }
                 if (sm_buf != "")
