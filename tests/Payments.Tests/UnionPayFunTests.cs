@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -368,6 +369,36 @@ namespace Payments.Tests
                 Assert.Equal(1, r.Rtn);
                 Assert.Equal("/proxy/third/ref", run.LastPath);
                 Assert.Contains("退货 / REFUND", File.ReadAllText(r.PrintFilename, Encoding.Default));
+            }
+        }
+
+        [Fact]
+        public void H2_and_GS_card_requests_hand_the_terminal_their_fields_whole()
+        {
+            // The request goes by value to the terminal's DLL (not here); StructureToPtr marshals it
+            // as that call does. Codes, amounts and trace numbers fill their fields to the last digit.
+            Km_UnionPayh2.ICBCStruct h2 = new Km_UnionPayh2.ICBCStruct { transtype = "05", amount = "000000001234" };
+            Assert.Equal("05", Native(h2, 0, 2));
+            Assert.Equal("000000001234", Native(h2, 21, 12));
+
+            Km_UnionPaygs.InputStruct gs = new Km_UnionPaygs.InputStruct { trans = "04", old_trace = "123456" };
+            Assert.Equal("04", Native(gs, 16, 2));
+            Assert.Equal("123456", Native(gs, 50, 6));
+        }
+
+        private static string Native(object request, int offset, int length)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(request));
+            try
+            {
+                Marshal.StructureToPtr(request, p, false);
+                byte[] b = new byte[length];
+                Marshal.Copy(p + offset, b, 0, length);
+                return Encoding.ASCII.GetString(b);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
             }
         }
     }

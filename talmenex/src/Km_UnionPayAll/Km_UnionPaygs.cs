@@ -31,25 +31,33 @@ namespace talmenex.Km_UnionPayAll
         public struct InputStruct
         {
             /// <summary>
-            /// ByValTStr embeds a fixed-size inline char buffer in which the last slot holds the
-            /// terminator. The usable length is therefore SizeConst minus one, e.g. 7 characters
-            /// for posid. Field order and sizes must match the layout MisPos.dll expects, so none
-            /// of them may be reordered or resized.
+            /// The native fields hold no terminator, while a ByValTStr keeps its last slot for one,
+            /// so the fields the requests fill are fixed char arrays behind a string property: a
+            /// full value reaches MisPos.dll whole, a shorter one ends in '\0'. Field order and
+            /// sizes must match the layout MisPos.dll expects, so none of them may be reordered or
+            /// resized.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string posid;                // 终端号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string operid;               // 操作员号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
-            public string trans;                // 交易类型
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string amount;               // 交易金额
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string old_date;             // 原交易日期
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string old_reference;        // 原交易参考号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
-            public string old_trace;            // 原交易流水号
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _posid;              // 终端号
+            public string posid { get { return Text(_posid); } set { _posid = Chars(value, 8); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _operid;             // 操作员号
+            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 8); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            private char[] _trans;              // 交易类型
+            public string trans { get { return Text(_trans); } set { _trans = Chars(value, 2); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            private char[] _amount;             // 交易金额
+            public string amount { get { return Text(_amount); } set { _amount = Chars(value, 12); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _old_date;           // 原交易日期
+            public string old_date { get { return Text(_old_date); } set { _old_date = Chars(value, 8); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            private char[] _old_reference;      // 原交易参考号
+            public string old_reference { get { return Text(_old_reference); } set { _old_reference = Chars(value, 12); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+            private char[] _old_trace;          // 原交易流水号
+            public string old_trace { get { return Text(_old_trace); } set { _old_trace = Chars(value, 6); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 37)]
             public string trk2;                 // 二磁道
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 104)]
@@ -57,6 +65,8 @@ namespace talmenex.Km_UnionPayAll
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)]
             public string lrc;                  // LRC校验
 
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(); }
+            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
 
         /// <summary>
@@ -359,8 +369,8 @@ namespace talmenex.Km_UnionPayAll
 
             request.trans = "06";
             // Settlement, sign-in and reprint pad to 15 characters, but posid and operid are
-            // marshalled as ByValTStr with SizeConst 8. With SizeConst 8, at most 7 characters
-            // plus the terminator reach the native buffer, so everything past that is cut off.
+            // marshalled with SizeConst 8, so only their first 8 characters reach the native
+            // buffer and everything past that is cut off.
             request.posid = _auo_param.CashNo + new string(' ', 15 - _auo_param.CashNo.Length);
             request.operid = _auo_param.OperNo + new string(' ', 15 - _auo_param.OperNo.Length);
             // 调用交易函数
@@ -503,8 +513,7 @@ namespace talmenex.Km_UnionPayAll
 
 
             _auo_param.RetType = "重打印";
-            // This spec asks for 6 characters, the width of old_trace; as old_trace holds 6
-            // characters including the terminator, at most 5 reach the native side.
+            // This spec asks for 6 characters, the width of old_trace.
             Km_UnionRetMemoBankForm_new frmK = new Km_UnionRetMemoBankForm_new(_auo_param, "原交易流水号_6");
             frmK.ShowDialog();
 

@@ -31,15 +31,18 @@ namespace talmenex.Km_UnionPayAll
         public struct ICBCStruct
         {
             /// <summary>
-            /// ByValTStr reserves SizeConst characters including the terminator, so a value as long
-            /// as SizeConst is cut by one character on the way to native code.
+            /// The native fields hold no terminator, while a ByValTStr keeps its last slot for one,
+            /// so the fields the requests fill to their full width are fixed char arrays behind a
+            /// string property: a full value reaches native code whole, a shorter one ends in '\0'.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
-            public string transtype;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            private char[] _transtype;
+            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
             public string cardno;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string amount;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            private char[] _amount;
+            public string amount { get { return Text(_amount); } set { _amount = Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tip;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
@@ -48,22 +51,25 @@ namespace talmenex.Km_UnionPayAll
             public string mistraceno;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string transtimes;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string transdate;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _transdate;
+            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string expdate;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 37)]
             public string track2;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 104)]
             public string track3;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string referno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _referno;
+            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string returncode;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)]
-            public string terminalid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+            private char[] _terminalid;
+            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string merchantid;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)]
@@ -98,10 +104,15 @@ namespace talmenex.Km_UnionPayAll
             public string remark;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 24)]
             public string foreigncardtraceno;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string platid;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string operid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _platid;
+            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _operid;
+            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
+
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(); }
+            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
 
         /// <summary>
