@@ -90,5 +90,25 @@ namespace PosScreens.Tests
             Assert.Equal(-15.0, Convert.ToDouble(line["SubAmt"]));
             Assert.Equal(1, Convert.ToInt32(ExecuteScalar_Sale("select count(1) from EvtatixReturnRetail where refundId='RF7001' and orderId='880001'")));
         }
+
+        /// <summary>An automatic run whose order query fails (the vendor DLL is not here) keeps the saved window, so the next run asks for it again.</summary>
+        [Fact]
+        public void FailedQuery_KeepsTheSavedWindow()
+        {
+            CreateConnectionString_Base();
+            BravoVo.App_Code.BufferList.ResetBufferList();
+            string since = DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:05";
+            BravoVo.App_Code.BufferList.UpdateSessting("AutoEvtatixOnlineOrder_QueryHisOrders_Date", since, false);
+            MainMenuForm.isInternet = MainMenuForm.EvtatixTakeOut = true;
+            try
+            {
+                Assert.Equal(0, EvtatixOrders.GetInstance().GetEvtatixOrders());
+                Assert.Equal(since, BravoVo.App_Code.BufferList.GetSysSettingById("AutoEvtatixOnlineOrder_QueryHisOrders_Date").Value);
+            }
+            finally
+            {
+                MainMenuForm.isInternet = MainMenuForm.EvtatixTakeOut = false;
+            }
+        }
     }
 }

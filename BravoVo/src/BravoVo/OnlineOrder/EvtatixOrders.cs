@@ -93,7 +93,8 @@ namespace BravoVo.OnlineOrder
             DateTime dtEnd = Quanerel.Core.BaseUtil.IsEmpty(dateEnd) ?
                             Quanerel.Core.BaseUtil.VarToDate(DateTime.Now.AddMinutes(-10).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss")) :
                             Quanerel.Core.BaseUtil.VarToDate(dateEnd);
-            List<JalnoVo.EVTATIXRetail> xddrs = QueryHisOrders(dtBegin, dtEnd);
+            bool queryFailed;
+            List<JalnoVo.EVTATIXRetail> xddrs = QueryHisOrders(dtBegin, dtEnd, out queryFailed);
             int orderCount = 0;
             if (xddrs != null)
             {
@@ -111,9 +112,9 @@ namespace BravoVo.OnlineOrder
                     }
                 }
             }
-            // Only runs with no explicit begin move the saved window. A query with an explicit
-            // begin leaves it unchanged.
-            if (Quanerel.Core.BaseUtil.IsEmpty(dateBegin))
+            // Only runs with no explicit begin move the saved window, and only when the query did
+            // not fail: a failed window is queried again on the next run.
+            if (Quanerel.Core.BaseUtil.IsEmpty(dateBegin) && !queryFailed)
             {
                 BravoVo.App_Code.BufferList.UpdateSessting(
                     "AutoEvtatixOnlineOrder_QueryHisOrders_Date", dtEnd.ToString("yyyy-MM-dd HH:mm:ss")
@@ -293,11 +294,13 @@ namespace BravoVo.OnlineOrder
         /// <param name="dtBegin"></param>
         /// <param name="dtEnd"></param>
         /// <returns></returns>
-        private static List<JalnoVo.EVTATIXRetail> QueryHisOrders(DateTime dtBegin, DateTime dtEnd)
+        private static List<JalnoVo.EVTATIXRetail> QueryHisOrders(DateTime dtBegin, DateTime dtEnd, out bool queryFailed)
         {
             // Pages of 10 are fetched until the call fails, no file is produced, the file is
             // empty, or a page has no results. The result is null when the first page yields
-            // nothing, and the caller checks for that.
+            // nothing, and the caller checks for that. queryFailed tells a failed call or a
+            // throw from the end of the orders.
+            queryFailed = false;
             var pageSize = 10;
             var pageIndex = 1;
             var sw = new DirectoryInfo(OrderQueryPath);
@@ -328,6 +331,7 @@ namespace BravoVo.OnlineOrder
                     {
                         DorraVik.InterfaceLog.AddEventRec("查询外卖订单"
                             , string.Format("查询外卖订单异常【{0}】，请求参数：{1}", queryResult, JsonConvert.SerializeObject(request)), true, "外卖订单");
+                        queryFailed = true;
                         break;
                     }
                     if (!File.Exists(fileName))
@@ -365,6 +369,7 @@ namespace BravoVo.OnlineOrder
                 catch (Exception ex)
                 {
                     DorraVik.InterfaceLog.AddEventRec("查询外卖订单", ex.Message, true, "外卖订单");
+                    queryFailed = true;
                     break;
                 }
             }
