@@ -215,68 +215,76 @@ namespace BravoVo.UserControls.UserControlPay
                     Money, "1", txtNum.Text, goodsDetail, User.userId, User.posId);
                 drShow.CloseTimer();
                 drShow.Close();
-                string SaveRetailId = thePaymentForm.theMainId;
-                // Code is the transport result and ResultCode the trade result. 0000 means paid,
-                // 0001 means the buyer must still enter a password, and 0002 means failed.
-                if (returnPay.Code == "0000")
+                // The outcome is booked and shown on the UI thread, which owns the payment form
+                // and its boxes.
+                this.Invoke(new Action(() =>
                 {
-                    if (returnPay.ResultCode == "0000")
+                    string SaveRetailId = thePaymentForm.theMainId;
+                    // Code is the transport result and ResultCode the trade result. 0000 means paid,
+                    // 0001 means the buyer must still enter a password, and 0002 means failed.
+                    if (returnPay.Code == "0000")
                     {
-                        new RetailBLL().insertZFBRetailEntry(SaveRetailId, offLineTradeNo, returnPay, Money);
-                        thePaymentForm.IsCanExit = false;
-                        thePaymentForm.OnEnterPayKeyAction();
-                    }
-                    else if (returnPay.ResultCode == "0001")
-                    {
-                        if (MessageHelper.ShowOKReturn("提示：确认输入支付密码？") == DialogResult.No)
-                        {
-                            this.txtNum.Text = "";
-                            DefaultFocus();
-                            return;
-                        }
-
-                        // This blocks for up to about 60 seconds while polling. Any outcome other
-                        // than "交易成功" cancels the order so an unconfirmed charge cannot settle
-                        // later.
-                        string queryInfo = SelectOrderZFBStatus(CustId, User.posBranchId, returnPay.OnlineTradeNo, offLineTradeNo);
-                        if (queryInfo == "交易成功")
+                        if (returnPay.ResultCode == "0000")
                         {
                             new RetailBLL().insertZFBRetailEntry(SaveRetailId, offLineTradeNo, returnPay, Money);
                             thePaymentForm.IsCanExit = false;
                             thePaymentForm.OnEnterPayKeyAction();
                         }
-                        else
+                        else if (returnPay.ResultCode == "0001")
                         {
-                            thePaymentForm.ShowMessage(queryInfo);
-                            string reverseInfo = ZFBReverse(CustId, User.posBranchId, returnPay.OnlineTradeNo, User.userId, offLineTradeNo);
-                            Share.Log("支付宝订单撤销--撤销返回信息:" + reverseInfo);
+                            if (MessageHelper.ShowOKReturn("提示：确认输入支付密码？") == DialogResult.No)
+                            {
+                                this.txtNum.Text = "";
+                                DefaultFocus();
+                                return;
+                            }
+
+                            // This blocks for up to about 60 seconds while polling. Any outcome other
+                            // than "交易成功" cancels the order so an unconfirmed charge cannot settle
+                            // later.
+                            string queryInfo = SelectOrderZFBStatus(CustId, User.posBranchId, returnPay.OnlineTradeNo, offLineTradeNo);
+                            if (queryInfo == "交易成功")
+                            {
+                                new RetailBLL().insertZFBRetailEntry(SaveRetailId, offLineTradeNo, returnPay, Money);
+                                thePaymentForm.IsCanExit = false;
+                                thePaymentForm.OnEnterPayKeyAction();
+                            }
+                            else
+                            {
+                                thePaymentForm.ShowMessage(queryInfo);
+                                string reverseInfo = ZFBReverse(CustId, User.posBranchId, returnPay.OnlineTradeNo, User.userId, offLineTradeNo);
+                                Share.Log("支付宝订单撤销--撤销返回信息:" + reverseInfo);
+                                this.txtNum.Text = "";
+                                DefaultFocus();
+                            }
+                        }
+                        else if (returnPay.ResultCode == "0002")
+                        {
+                            thePaymentForm.ShowMessage(returnPay.Message);
+                            Share.Log("支付宝支付--支付宝支付返回信息:" + returnPay.Message);
                             this.txtNum.Text = "";
                             DefaultFocus();
                         }
                     }
-                    else if (returnPay.ResultCode == "0002")
+                    else
                     {
-                        thePaymentForm.ShowMessage(returnPay.Message);
+                        thePaymentForm.ShowMessage("失败：" + returnPay.Message);
                         Share.Log("支付宝支付--支付宝支付返回信息:" + returnPay.Message);
                         this.txtNum.Text = "";
                         DefaultFocus();
                     }
-                }
-                else
-                {
-                    thePaymentForm.ShowMessage("失败：" + returnPay.Message);
-                    Share.Log("支付宝支付--支付宝支付返回信息:" + returnPay.Message);
-                    this.txtNum.Text = "";
-                    DefaultFocus();
-                }
+                }));
             }
             catch (Exception ex)
             {
                 drShow.CloseTimer();
                 drShow.Close();
-                thePaymentForm.ShowMessage("支付宝支付异常:" + ex.Message + "请检查网络");
-                this.txtNum.Text = "";
-                DefaultFocus();
+                this.Invoke(new Action(() =>
+                {
+                    thePaymentForm.ShowMessage("支付宝支付异常:" + ex.Message + "请检查网络");
+                    this.txtNum.Text = "";
+                    DefaultFocus();
+                }));
             }
         }
 
