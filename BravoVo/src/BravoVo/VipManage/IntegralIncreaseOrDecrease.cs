@@ -494,8 +494,7 @@ namespace BravoVo.VipManage
                 MessageHelper.ShowInfo("本次减少积分不能超过可用积分。");
                 return;
             }
-            // Offline, nothing is sent to the server. Only the screen is updated and a receipt is
-            // printed below.
+            // Offline the change can be neither sent nor kept, so it is refused.
             if (MainMenuForm.isInternet)
             {
                 //若为联网状态则调用增减积分接口
@@ -539,6 +538,11 @@ namespace BravoVo.VipManage
                     // entry boxes as they are.
                     return;
                 }
+            }
+            else
+            {
+                MessageHelper.ShowInfo("当前为断网状态，不能增减积分。");
+                return;
             }
 
             // The new available points are rounded to 2 decimals, e.g. 120.5 + (-20.25) = 100.25.
