@@ -864,6 +864,27 @@ namespace BravoVo.VipManage
                 }
                 else
                 {
+                    // An IC card that the deposit below refuses is refused before the payment is
+                    // taken: a card changed since it was looked up, or a counted or term card with a
+                    // scheme of more than one item.
+                    if (!User.Retail_OpenYs && vip.VipCardFlag == VipCardFlags.IC)
+                    {
+                        if (BufferList.GetSysSettingById("Vip_ICBalance_Flag").Value != "1" || BufferList.GetSysSettingById("VipUseICCardMustSwingCard").Value != "0")
+                        {
+                            ReturnICCard cardNow = ICCardService.ReaderCard(true);
+                            if (vip.Id != cardNow.Id || vip.Balance != cardNow.Balance)
+                            {
+                                MessageHelper.ShowInfo("会员卡余额改变，请重新刷卡。");
+                                return;
+                            }
+                        }
+                        if (vipCls.VipClsCardFlags != VipClsCardFlag.NoCard && !string.IsNullOrEmpty(RechargeSchemeId)
+                            && new RechargeSchemeManageDao().GetRechargeSchemeEntryList(RechargeSchemeId, User.posBranchId).Count > 1)
+                        {
+                            MessageHelper.ShowInfo("由于IC卡存储空间有限，只能充值一个项目。");
+                            return;
+                        }
+                    }
                     Payfrm = new PayMentForm()
                     {
                         theVip = vip,
