@@ -95,7 +95,9 @@ namespace StoreServer.Tests
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + DbFile))
             {
                 conn.Open();
-                return Convert.ToString(new SQLiteCommand("select Status from GiftTicketActivityEntry where GiftTicketId='" + ticket + "'", conn).ExecuteScalar());
+                SQLiteCommand cmd = new SQLiteCommand("select Status from GiftTicketActivityEntry where GiftTicketId=@id", conn);
+                cmd.Parameters.AddWithValue("@id", ticket);
+                return Convert.ToString(cmd.ExecuteScalar());
             }
         }
 

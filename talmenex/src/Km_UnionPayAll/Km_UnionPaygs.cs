@@ -65,7 +65,7 @@ namespace talmenex.Km_UnionPayAll
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)]
             public string lrc;                  // LRC校验
 
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(); }
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
             private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
 

@@ -111,7 +111,7 @@ namespace talmenex.Km_UnionPayAll
             private char[] _operid;
             public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
 
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(); }
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
             private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
 
