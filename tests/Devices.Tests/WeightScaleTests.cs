@@ -158,6 +158,25 @@ namespace Devices.Tests
         }
 
         [Fact]
+        public void WeightThatJumpsAfterSteadyReadingsIsNotStable()
+        {
+            const string type = "KaiShiAcsAB";
+            weightCalculateFactory.Close(type);
+            using (var pty = new PtyPair(9600))
+            {
+                weightCalculateFactory.ScaleInit(type, ComParams(pty.DriverPort));
+                for (int i = 0; i < 5; i++)
+                    Poll(pty, "   1250            \r\n", type);
+                Assert.Equal("True", Poll(pty, "   1250            \r\n", type)["IsStable"]);
+
+                var jumped = Poll(pty, "   2000            \r\n", type);
+                Assert.Equal("2.000", jumped["Weight"]);
+                Assert.Equal("False", jumped["IsStable"]);
+                weightCalculateFactory.Close(type);
+            }
+        }
+
+        [Fact]
         public void KgToJinSettingDoublesTheWeight()
         {
             weightCalculateFactory.Close(ScaleType);

@@ -94,15 +94,14 @@ namespace CalculateWeightScale
                     // Caps the history; clearing it leaves stability unchanged until four new
                     // readings have arrived.
                     if (Arry.Count > 1024) { Arry.Clear(); }
+                    Arry.Add(WeightOut);
                     if (Arry.Count >= 4)
                     {
-                        // Compares the readings three samples apart, both already stored; a drift
-                        // of 2 g or less counts as stable. The current reading is added
-                        // afterwards, so it affects the next event's check.
+                        // Compares the current reading with the one three samples before it; a
+                        // drift of 2 g or less counts as stable.
                         decimal d = Math.Abs(Arry[Arry.Count - 4] - Arry[Arry.Count - 1]);
                         IsStable = (d <= 0.002m);
                     }
-                    Arry.Add(WeightOut);
                 }
             }
             catch (Exception ae)

@@ -234,17 +234,15 @@ namespace ZenveVia
                 }
 
                 if (Arry.Count > 1024) { Arry.Clear(); }
+                Arry.Add(weight);
 
                 if (Arry.Count >= 4)
                 {
-                    // Stable when the oldest and newest of the last four entries differ by at most
-                    // 0.002.
+                    // Stable when the oldest and newest of the last four entries, the newest being
+                    // the weight just decoded, differ by at most 0.002.
                     decimal A = Math.Abs(Arry[Arry.Count - 4] - Arry[Arry.Count - 1]);
                     IsStable = A <= 0.002m ? true : false;
                 }
-                // Appends WeightOut, which still holds the previous reading, so the history trails
-                // the newly decoded weight by one read.
-                Arry.Add(WeightOut);
                 Log.WriteLog("KaiShiAcsAB", "重量: " + weight.ToString());
 
             }
