@@ -131,6 +131,10 @@ namespace Devices.Tests
         [Theory]
         [InlineData("BiCai_ECO_ASIA", "eco00000", "ST,GS, 1.250 kg\r\n")]   // the poll carries the tare in grams
         [InlineData("ACS_G310", "$", "1.250")]
+        [InlineData("ZhiQi_SMART", "\u0011", "WTS  1.250 kg\r\n")]
+        [InlineData("ZhongQi_SMART", "\u0011", "WTS  1.250 kg\r\n")]
+        [InlineData("DaHua_Acs15AB", "P", "   1.250    \r\n")]
+        [InlineData("DaHua_15AB_CeShi", "P", "   1250            \r\n")]
         public void PolledScaleShowsTheReplyToThePollJustSent(string type, string poll, string reply)
         {
             weightCalculateFactory.Close(type);

@@ -181,8 +181,8 @@ namespace CalculateWeightScale
             byte[] cmdBuffer = new byte[1];
             cmdBuffer[0] = 0x11;
             this.SendDataToScale(cmdBuffer);
-            // ReadExisting returns whatever is buffered without waiting, so the reply to this poll
-            // may only be read on the next call.
+            // The reply to this poll is read 100 ms after it, once the scale has answered.
+            Thread.Sleep(100);
             string strData = this.IsOpened ? SerialPortCurrentInstance.ReadExisting() : null;
             if (!string.IsNullOrWhiteSpace(strData))
             {

@@ -276,8 +276,8 @@ namespace ZenveVia
             {
                 byte[] bytesSend = new byte[] { 0x50 };
                 SendDataToScale(bytesSend);
-                // ReadExisting returns only what is already buffered, so the reply to this request
-                // usually arrives on a later poll.
+                // The reply to this request is read 100 ms after it, once the scale has answered.
+                System.Threading.Thread.Sleep(100);
                 resultByte = SerialPortCurrentInstance.ReadExisting();
                 // Any reply of 7 or more chars marks the weight stable; IsStable is never set back
                 // to false here.

@@ -260,8 +260,8 @@ namespace ZenveVia
             {
                 byte[] bytesSend = new byte[] { 0x50 };
                 SendDataToScale(bytesSend);
-                // ReadExisting returns only what is already buffered, so the reply to this request
-                // usually arrives on a later poll.
+                // The reply to this request is read 100 ms after it, once the scale has answered.
+                System.Threading.Thread.Sleep(100);
                 string resultByte = SerialPortCurrentInstance.ReadExisting();
                 validWeightInfo = GetWeight(resultByte);
             }

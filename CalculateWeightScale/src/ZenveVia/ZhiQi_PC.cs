@@ -202,10 +202,11 @@ namespace ZenveVia
         /// </summary>
         public override void GetScaleReturnParams(out Dictionary<string, string> dictParams)
         {
-            // 0x11 is sent as the weight request. The reply is read straight away with
-            // ReadExisting, so a reply that has not arrived yet is picked up on a later poll.
+            // 0x11 is sent as the weight request. The reply is read 100 ms after it, once the
+            // scale has answered.
             byte[] bytesWeight = new byte[] { 0x11 };
             SendDataToScale(bytesWeight);
+            Thread.Sleep(100);
 
             // This throws if Open has not created the port yet.
             string resultByte = SerialPortCurrentInstance.ReadExisting();
