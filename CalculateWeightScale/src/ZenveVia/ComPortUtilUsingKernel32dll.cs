@@ -115,21 +115,6 @@ namespace ZenveVia
         {
             public int DCBlength;
             public int BaudRate;
-
-            public int fBinary;
-            public int fParity;
-            public int fOutxCtsFlow;
-            public int fOutxDsrFlow;
-            public int fDtrControl;
-            public int fDsrSensitivity;
-            public int fTXContinueOnXoff;
-            public int fOutX;
-            public int fInX;
-            public int fErrorChar;
-            public int fNull;
-            public int fRtsControl;
-            public int fAbortOnError;
-            public int fDummy2;
             public UInt32 flags;
             public UInt16 wReserved;
 
@@ -264,9 +249,9 @@ namespace ZenveVia
             SetCommTimeouts(hComm, ref ctoCommPort);
             //Read and get the input and output buffer size by GetCommState struct
 
+            dcb.DCBlength = Marshal.SizeOf(dcb);
             GetCommState(hComm, ref dcb);
             //Set up serial port parameters
-            dcb.fOutxCtsFlow = 0x80200;
             dcb.BaudRate = BaudRate;
             // Cleared first so only the bits set below reach SetCommState; the value read by
             // GetCommState is discarded.
@@ -285,7 +270,6 @@ namespace ZenveVia
             dcb.Parity = Parity;
             dcb.ByteSize = ByteSize;
             dcb.StopBits = StopBits;
-            dcb.fOutxCtsFlow = 0x80200;
             if (!SetCommState(hComm, ref dcb))
             {
                 //debug output com failed
