@@ -219,7 +219,7 @@ namespace ZenveVia
 
            //Open the com port
             hComm = CreateFile(PortNum, 
-                     GENERIC_WRITE,  //write ,but not read
+                     GENERIC_READ | GENERIC_WRITE,  //read and write
                      0,              // not to be shared ,because COM can't bo shared
                      0, 
                      OPEN_EXISTING,  //open an existing file
@@ -340,7 +340,7 @@ namespace ZenveVia
         //Writer data to buffer
         public bool Write(byte[] WriteBytes)//WritBytes為要寫入緩存區的數據
         {
-            // Returns true whenever the handle is valid, regardless of what WriteFile reports.
+            // Returns what WriteFile reports, or false when no port is open.
             bool result;
             if (hComm != INVALID_HANDLE_VALUE)
             {
@@ -353,7 +353,6 @@ namespace ZenveVia
                             out iBytesWritten,
                             out ovlCommPort
                         );
-                result = true;
                 return result;
             }
             else
