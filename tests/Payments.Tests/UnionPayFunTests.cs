@@ -386,6 +386,21 @@ namespace Payments.Tests
             Assert.Equal("123456", Native(gs, 50, 6));
         }
 
+        [Fact]
+        public void H_and_H4_card_requests_hand_the_terminal_the_whole_cashier_and_voucher_numbers()
+        {
+            // A sale pads the cashier number to its 20-character field; a void pads the voucher
+            // number to 15, which in H4 is the slot after the 12-character one.
+            Km_UnionPayh.InputStruct h = new Km_UnionPayh.InputStruct { platid = "                1001", terminalid = "000000000012345" };
+            Assert.Equal("                1001", Native(h, 751, 20));
+            Assert.Equal("000000000012345", Native(h, 222, 15));
+
+            Km_UnionPayh4.InputStruct h4 = new Km_UnionPayh4.InputStruct { transtype = "04", terminalid = "000000000012345", platid = "                1001" };
+            Assert.Equal("04", Native(h4, 0, 2));
+            Assert.Equal("000000000012345", Native(h4, 234, 15));
+            Assert.Equal("                1001", Native(h4, 863, 20));
+        }
+
         private static string Native(object request, int offset, int length)
         {
             IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(request));

@@ -23,18 +23,24 @@ namespace talmenex.Km_UnionPayAll
         {
             /// <summary>
             /// The field order and the SizeConst widths make up the fixed layout that misposTrans
-            /// reads, so reordering or resizing a field shifts every field after it.
+            /// reads, so reordering or resizing a field shifts every field after it. The native
+            /// fields hold no terminator, while a ByValTStr keeps its last slot for one, so the
+            /// fields the requests fill to their full width are fixed char arrays behind a string
+            /// property.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
-            public string transtype;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            private char[] _transtype;
+            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string funcid;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string transamount;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            private char[] _transamount;
+            public string transamount { get { return Text(_transamount); } set { _transamount = Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tipamount;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string transdate;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _transdate;
+            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string mistraceno;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
@@ -45,22 +51,29 @@ namespace talmenex.Km_UnionPayAll
             public string track2;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 104)]
             public string track3;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string referno;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _referno;
+            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)]
-            public string terminalid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+            private char[] _terminalid;
+            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string installmenttimes;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string preinput;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string adddatas;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string platid;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string operid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _platid;
+            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _operid;
+            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
+
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
+            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
         /// <summary>
         /// 反馈输出域

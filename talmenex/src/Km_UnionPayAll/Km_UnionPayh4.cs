@@ -14,21 +14,26 @@ namespace talmenex.Km_UnionPayAll
         /// <summary>
         /// The layout must match the native library byte for byte. Fields are packed with no gaps,
         /// strings are ANSI, and each SizeConst is the fixed buffer width. Reordering fields or
-        /// changing any width shifts every later field.
+        /// changing any width shifts every later field. The native fields hold no terminator, while
+        /// a ByValTStr keeps its last slot for one, so the fields the requests fill to their full
+        /// width are fixed char arrays behind a string property.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
         public struct InputStruct
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
-            public string transtype;//交易类型
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+            private char[] _transtype;
+            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }//交易类型
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string funcid;//功能号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string transamount;//交易金额
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
+            private char[] _transamount;
+            public string transamount { get { return Text(_transamount); } set { _transamount = Chars(value, 12); } }//交易金额
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tipamount;//小费金额
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string transdate;//交易日期
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _transdate;
+            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }//交易日期
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string mistraceno;//MIS流水号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
@@ -39,14 +44,16 @@ namespace talmenex.Km_UnionPayAll
             public string track2;//二磁道
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 104)]
             public string track3;//三磁道
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
-            public string referno;//检索参考号
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            private char[] _referno;
+            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }//检索参考号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;//授权号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
-            public string terminalid;//终端号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)]
             public string MultiId;//商户号
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+            private char[] _terminalid;
+            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }//终端号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string installmenttimes;//分期付款期数
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
@@ -57,10 +64,15 @@ namespace talmenex.Km_UnionPayAll
             public string QRCardNo;//二维码交易卡号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 50)]
             public string QROrderNo;//二维码交易订单号
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string platid;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
-            public string operid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _platid;
+            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+            private char[] _operid;
+            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
+
+            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
+            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
         /// <summary>
         /// This is the response layout filled by misposTrans. It has the same packing and ANSI
@@ -225,7 +237,7 @@ namespace talmenex.Km_UnionPayAll
             pIstru.transamount = tmpint.ToString("000000000000");
             // Sale, Recall and Return left-pad platid and operid with spaces, while Balance,
             // Settle, Signin, Reprint and Search left-justify them. Each value must fit the
-            // 20-char ByValTStr buffer. A CashNo or OperNo longer than 20 makes the pad count
+            // 20-char field. A CashNo or OperNo longer than 20 makes the pad count
             // negative, and new string then throws ArgumentOutOfRangeException. That happens
             // outside the try block, so it reaches the caller instead of being turned into -1.
             pIstru.platid = new string(' ', 20 - _auo_param.CashNo.Length) + _auo_param.CashNo;
@@ -400,15 +412,12 @@ namespace talmenex.Km_UnionPayAll
 
             // In the card branch the three values from the form go into fields named for other
             // data: the reference goes into referno (8 chars), the date into transdate (8 chars),
-            // and the voucher number into terminalid (12 chars in InputStruct). Each is
+            // and the voucher number into terminalid (15 chars). Each is
             // left-padded with '0' to the width the form asks for. For example, "1234" becomes
             // "00001234". A value longer than its width makes the count negative, and new string
             // throws before the try block.
             pIstru.referno = new string('0', 8 - orgserialno.Length) + orgserialno;
             pIstru.transdate = new string('0', 8 - orgauthid.Length) + orgauthid;
-            // terminalid is declared with SizeConst 12, but this pads to 15. ByValTStr marshalling
-            // keeps only what fits the fixed buffer, so only part of the padded value reaches the
-            // terminal.
             pIstru.terminalid = new string('0', 15 - orgreferno.Length) + orgreferno;
 
             Km_Log.WriteLog("UnionPay", "g.uf_recall传入参数：transtype=" + pIstru.transtype + ",transamount=" + pIstru.transamount + ",referno=" + pIstru.referno + ",transdate=" + pIstru.transdate
