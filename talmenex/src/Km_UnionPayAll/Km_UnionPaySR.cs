@@ -130,14 +130,19 @@ namespace talmenex.Km_UnionPayAll
                 }else
                 {
                     Km_Log.WriteLog("UnionPay", "消费完成状态：" + jsonObject["status"].ToString());
-                    // The order number and the charged amount are copied back only when status is
-                    // not "0". The call still returns 1 either way, once errcode is "0".
+                    // Status "0" means the trade was not paid: the sale fails. Otherwise the order
+                    // number and the charged amount are copied back.
                     if (jsonObject["status"].ToString() != "0")
                     {
                         _auo_param.CardNo = jsonObject["ord_no"].ToString();
                         // trade_amount comes back in fen and is turned back into yuan, so "1234"
                         // becomes 12.34.
                         _auo_param.SaleMoney = Convert.ToDouble(jsonObject["trade_amount"].ToString()) / 100;
+                    }
+                    else
+                    {
+                        _auo_param.msg = "消费失败:交易未完成!";
+                        return -1;
                     }
                     
                     _auo_param.msg = "消费交易完成!";
