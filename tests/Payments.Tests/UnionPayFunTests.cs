@@ -224,6 +224,59 @@ namespace Payments.Tests
             }
         }
 
+        [Fact]
+        public void NXJH_refund_still_in_process_is_settled_by_the_refund_query()
+        {
+            AsymmetricCipherKeyPair pair = NewRsaKeyPair();
+            X509V3CertificateGenerator cg = new X509V3CertificateGenerator();
+            cg.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
+            cg.SetIssuerDN(new X509Name("CN=bank"));
+            cg.SetSubjectDN(new X509Name("CN=bank"));
+            cg.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            cg.SetNotAfter(DateTime.UtcNow.AddDays(1));
+            cg.SetPublicKey(pair.Public);
+            Org.BouncyCastle.X509.X509Certificate cert = cg.Generate(new Asn1SignatureFactory("SHA256WithRSA", pair.Private));
+            Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+            store.SetKeyEntry("m", new AsymmetricKeyEntry(pair.Private), new[] { new X509CertificateEntry(cert) });
+            string bankCer = AppDomain.CurrentDomain.BaseDirectory + "epay_key.cer";
+            File.WriteAllBytes(bankCer, cert.GetEncoded());
+            Func<string, string> reply = code =>
+            {
+                string message = "<Message><RespCode>" + code + "</RespCode><RespMessage>m</RespMessage></Message>";
+                ISigner signer = SignerUtilities.GetSigner("SHA1WithRSA");
+                signer.Init(true, pair.Private);
+                byte[] data = Encoding.UTF8.GetBytes(message);
+                signer.BlockUpdate(data, 0, data.Length);
+                return "<Finance>" + message + "<Signature>" + Convert.ToBase64String(signer.GenerateSignature()) + "</Signature></Finance>";
+            };
+            try
+            {
+                using (PaymentRun run = new PaymentRun(SgeIni))
+                {
+                    // Km_UnionPaynxjh reads run folder + "\\kmjxc.ini" and signs with the file named
+                    // C:\ecp_test.pfx in it. The refund is not done at once, the first refund query
+                    // says it is still in process, the second that it is done.
+                    using (FileStream fs = File.Create(Path.Combine(run.Dir, @"C:\ecp_test.pfx")))
+                    {
+                        store.Save(fs, "123456".ToCharArray(), new SecureRandom());
+                    }
+                    run.WriteProviderIni("[UNIONPAY]\r\npostUrl=" + run.Url + "/epay\r\nMerchantId=M01\r\nMerInstId=I01\r\nTerminalId=T01\r\n");
+                    int queries = 0;
+                    run.Answer = body => reply(body.Contains("MPOR") ? "300001" : ++queries == 1 ? "300002" : "000000");
+                    Km_UnionPayStrParm r = Sale("NXJH", "5", "B", "4.00", "000600");
+
+                    Assert.IsType<Km_UnionPaynxjh>(Km_UnionCommon.km_payfun.UnionPay);
+                    Assert.Equal(2, queries);
+                    Assert.Equal(1, r.Rtn);
+                    Assert.Equal("退款成功！", r.msg);
+                }
+            }
+            finally
+            {
+                File.Delete(bankCer);
+            }
+        }
+
         private static string Sign(JObject sent, string key)
         {
             string text = string.Join("&", sent.Properties().Where(p => p.Name != "sign").Select(p => p.Name)

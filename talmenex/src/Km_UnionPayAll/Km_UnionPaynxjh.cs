@@ -403,8 +403,8 @@ namespace talmenex.Km_UnionPayAll
 
                     //退货请求未直接成功时，需要调用退货查询接口完成退货状态的查询
                     Km_Log.WriteLog("退款 订单号：" + OutRefundNo, "");
-                    // Same one-minute polling as the sale. SearchRefundState never returns 0, so
-                    // the first reply always ends the loop.
+                    // Same one-minute polling as the sale: a refund still in process (0) is
+                    // queried again.
                     for (int i = 1; i < 61; i++)
                     {
                         System.Threading.Thread.Sleep(1000);
@@ -436,7 +436,9 @@ namespace talmenex.Km_UnionPayAll
 
         /// <summary>
         /// Only one of OrgOutTransRefNo and OrgPltfmSeqNo has a value and the other is empty; both
-        /// are still sent as elements. This returns 1 on response code 000000 and -1 otherwise.
+        /// are still sent as elements. This returns 1 on response code 000000, 0 (still in process,
+        /// keep polling) on any other response code, and -1 on missing settings, a signature failure
+        /// or an exception.
         /// </summary>
         public int SearchRefundState(Km_UnionPayParm auo_param, string OrgOutTransRefNo, string OrgPltfmSeqNo, string i)
         {
@@ -488,6 +490,7 @@ namespace talmenex.Km_UnionPayAll
                     string file = Km_Log.AppDir + ("\\" + " kmprintfile.txt");
                     string flowno = ("000000" + _auo_param.FlowNo).Substring(("000000" + _auo_param.FlowNo).Length - 6, 6);
                     // This method writes the refund receipt and attaches it.
+                    _auo_param.msg = "退款成功！";
                     WritePrintFile(file, flowno, _auo_param.OperNo, DateTime.Now.ToString("yyyyMMddHHmmss"), _auo_param.SaleMoney.ToString(), "退货/RETURN", OrgOutTransRefNo, OrgPltfmSeqNo, "");
                     if (File.Exists(file))
                     {
@@ -499,7 +502,7 @@ namespace talmenex.Km_UnionPayAll
                 else
                 {
                     _auo_param.msg = "退货失败，响应代码：" + OrderRespCode + "描述：" + OrderRespMessage;
-                    return -1;
+                    return 0;
                 }
             }
             catch (Exception ex)
