@@ -270,8 +270,8 @@ namespace Factoty_PayUnionPay
                     // OrgTraceNo, the trace number the sale stored.
                     InPara_SM.TranType = "02";//交易类型 2 00：消费 01：消费撤销 02：退货
                     InPara_SM.TranAmt = UnionPayRetailEntry[0].PayAmt.ToString();//交易金额
-                    // Current local date as yyyyMMdd, 8 characters to fit the OrgDate width.
-                    InPara_SM.OrgDate = DateTime.Now.ToString("yyyyMMdd");//原始交易日期
+                    // The original sale's date as yyyyMMdd, 8 characters to fit the OrgDate width.
+                    InPara_SM.OrgDate = Convert.ToDateTime(RetailClient.GetRetailEntityById(SheetId).OperDate).ToString("yyyyMMdd");//原始交易日期
                     InPara_SM.OrgTraceNo = UnionPayRetailEntry[0].OutTradeNo;//原始交易流水号
                     InPara_SM.OrgReferNo = "";//原始交易参考号
                     InPara_SM.InputMode = "2";//输入方式标识 1：刷卡 2：扫码

@@ -43,14 +43,17 @@ namespace Payments.Tests
         }
 
         [Fact]
-        public void HFST_scan_refund_names_the_sale_by_the_trace_number_it_stored()
+        public void HFST_scan_refund_names_the_sale_by_the_trace_number_and_date_it_stored()
         {
             // The scan sale stored the terminal's trace number as OutTradeNo (the head office hands the
-            // entry back). The terminal's DLL is not here, so the request is read from the log line
-            // written just before the call: OrgTraceNo is at 41 (6 wide), OrgReferNo at 48 (12 wide).
+            // entry back, and the sale, made on an earlier day). The terminal's DLL is not here, so the
+            // request is read from the log line written just before the call: OrgDate is at 32 (8 wide),
+            // OrgTraceNo at 41 (6 wide), OrgReferNo at 48 (12 wide).
             using (PaymentRun run = new PaymentRun(""))
             {
-                run.Answer = body => "{\"Code\":10,\"Data\":[{\"SheetId\":\"R0001\",\"OutTradeNo\":\"000123\",\"PayAmt\":\"1250\",\"BusinessId\":\"000042\",\"ThirdPartyId\":\"0\"}]}";
+                run.Answer = body => run.LastPath.EndsWith("GetRetailEntityById")
+                    ? "{\"Code\":10,\"Data\":{\"Id\":\"R0001\",\"OperDate\":\"2024-05-20 18:30:00\"}}"
+                    : "{\"Code\":10,\"Data\":[{\"SheetId\":\"R0001\",\"OutTradeNo\":\"000123\",\"PayAmt\":\"1250\",\"BusinessId\":\"000042\",\"ThirdPartyId\":\"0\"}]}";
                 ClientGlobal.BaseAddress = run.Url;
                 string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "UnionPay_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
                 File.Delete(log);
@@ -60,6 +63,7 @@ namespace Payments.Tests
                 string line = File.ReadAllLines(log).Last(l => l.Contains("[扫码支付-退货]输入："));
                 string request = line.Substring(line.IndexOf("输入：") + 3);
                 Assert.Equal("02", request.Substring(16, 2));
+                Assert.Equal("20240520", request.Substring(32, 8));
                 Assert.Equal("000123", request.Substring(41, 6));
                 Assert.Equal("", request.Substring(48, 12).Trim());
             }
