@@ -80,8 +80,17 @@ namespace IxtaLor
         {
             try
             {
-                // portName is only used for logging; the port used is the one fixed when
-                // CurrentSerialPort was first built.
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();

@@ -73,13 +73,23 @@ namespace IxtaLor
         }
 
         /// <summary>
-        /// portName is only used in the log message; the port name was fixed when the shared port
-        /// was created. Returns whether the port ended up open, or false after a logged exception.
+        /// Returns whether the port ended up open, or false after a logged exception.
         /// </summary>
         public bool Open(string portName)
         {
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 if (!IxtaLor.HISENSE_VC110.CurrentSerialPort.IsOpen)
                 {
                     IxtaLor.HISENSE_VC110.CurrentSerialPort.Open();

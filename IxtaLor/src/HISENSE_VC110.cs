@@ -125,13 +125,21 @@ namespace IxtaLor
             return setSpeakCommand;
         }
 
-        /// <summary>
-        /// The argument is only logged. The port name comes from the cached info.
-        /// </summary>
         public bool Open(string portName)
         {
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();

@@ -71,8 +71,18 @@ namespace IxtaLor
         {
             try
             {
-                // Opens the shared port only if it is closed; the portName argument is used only
-                // in the log message.
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
+                // Opens the shared port only if it is closed.
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();

@@ -54,6 +54,15 @@ namespace IxtaLor
         public bool Open(string portName)
         {
             try {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName)) {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase)) {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 if (!CurrentSerialPort.IsOpen) {
                     CurrentSerialPort.Open();
                 }

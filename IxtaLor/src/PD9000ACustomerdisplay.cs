@@ -104,10 +104,19 @@ namespace IxtaLor
         {
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 if (!CurrentSerialPort.IsOpen)
                 {
-                    // Opens the shared port whatever portName is passed; portName is only used in
-                    // the log message.
                     CurrentSerialPort.Open();
                 }
                 return CurrentSerialPort.IsOpen;

@@ -249,10 +249,19 @@ namespace IxtaLor
         /// <returns></returns>
         public bool Open(string portName)
         {
-            // The portName argument is used only in the log text. The port actually opened is the
-            // one held in the shared static field.
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 //串口未打开
                 if (!CurrentSerialPort.IsOpen)
                     CurrentSerialPort.Open();

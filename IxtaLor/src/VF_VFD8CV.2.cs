@@ -245,9 +245,19 @@ namespace IxtaLor
         /// <returns></returns>
         public bool Open(string portName)
         {
-            // portName appears only in the log message. The shared static port is the one opened.
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 //串口未打开
                 if (!CurrentSerialPort.IsOpen)
                     CurrentSerialPort.Open();

@@ -13,8 +13,8 @@ namespace IxtaLor
     public class VF_VFD8CV : IIxtaLor
     {
         /// <summary>
-        /// Port is created once and shared by every VF_VFD8CV instance; Open ignores its portName
-        /// argument and uses whatever this static already holds.
+        /// Port is created once and shared by every VF_VFD8CV instance; Open rebuilds it when it is
+        /// given another port name.
         /// </summary>
         private static System.IO.Ports.SerialPort serialPort = null;
 
@@ -227,6 +227,17 @@ namespace IxtaLor
         {
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (serialPort != null && !string.Equals(serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        serialPort.Dispose();
+                        serialPort = null;
+                    }
+                }
                 // Open may be reached with a port that DisplayData already closed, so it reopens
                 // here.
                 if (!CurrentSerialPort.IsOpen)

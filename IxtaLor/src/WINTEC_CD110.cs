@@ -93,12 +93,22 @@ namespace IxtaLor
         {
             try
             {
+                // The given port becomes the stored one; a port built on another name is dropped,
+                // so the next read of CurrentSerialPort builds and opens the given one.
+                if (!string.IsNullOrEmpty(portName))
+                {
+                    CustomerDisplayInfo.PortName = portName;
+                    if (_serialPort != null && !string.Equals(_serialPort.PortName, portName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        _serialPort.Dispose();
+                        _serialPort = null;
+                    }
+                }
                 if (!CurrentSerialPort.IsOpen)
                 {
                     CurrentSerialPort.Open();
                 }
-                // Reports the actual port state; portName is used only in the log message, never
-                // to choose the port.
+                // Reports the actual port state.
                 return CurrentSerialPort.IsOpen;
             }
             catch (Exception ex)

@@ -47,12 +47,20 @@ namespace Devices.Tests
         public void DisplayOpensThePortItIsGiven()
         {
             // No port name in the display's settings: Open's argument names the port.
-            foreach (IIxtaLor display in new IIxtaLor[] { new CD7110CustomDisplay(), new WincorBA63_1Customerdiplay() })
+            foreach (IIxtaLor display in new IIxtaLor[] { new CD7110CustomDisplay(), new WincorBA63_1Customerdiplay(), new HISENSE_CL5000B(),
+                new HISENSE_VC110(), new LED8(), new PD9000ACustomerdisplay(), new VF_VFD8CV(), new VFD8C_LED8C() })
             using (var pty = new PtyPair(9600))
             {
                 Assert.True(display.Open(pty.DriverPort));
                 Assert.True(display.OpenCurrencyBox());
                 Assert.Equal("\x02M\n", Encoding.ASCII.GetString(pty.ReadAll()));
+                display.Close();
+            }
+            // These two have no drawer command: the port they open is the given one.
+            foreach (IIxtaLor display in new IIxtaLor[] { new ANYPOS_500_CD320(), new WINTEC_CD110() })
+            using (var pty = new PtyPair(9600))
+            {
+                Assert.True(display.Open(pty.DriverPort));
                 display.Close();
             }
         }
