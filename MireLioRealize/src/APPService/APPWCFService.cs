@@ -34,7 +34,7 @@ namespace MireLio.Realize.APPService
         /// <summary>
         /// 字典，key：城市平台的总部的客户代码，value：总部的数据库连接字符串
         /// </summary>
-        static Dictionary<string, string> custAndWCFDBConnString;
+        static System.Collections.Concurrent.ConcurrentDictionary<string, string> custAndWCFDBConnString;
 
         public string Test2(MireLio.Contract.IAPPService.Teee tt)
         {
@@ -733,7 +733,7 @@ namespace MireLio.Realize.APPService
             if (string.IsNullOrEmpty(custId)) return encryConnStr;
             if (custAndWCFDBConnString == null)
             {
-                custAndWCFDBConnString = new Dictionary<string, string>();
+                custAndWCFDBConnString = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
             }
             if (custAndWCFDBConnString.ContainsKey(custId))
             {
@@ -749,7 +749,7 @@ namespace MireLio.Realize.APPService
             string wcfConnString = BaseUtil.VarToStr(cmd.ExecuteScalar());
             wcfConnString = wcfConnString.Replace("Provider=SQLOLEDB.1;", "");
             conn.Close();
-            custAndWCFDBConnString.Add(custId, wcfConnString);
+            custAndWCFDBConnString.TryAdd(custId, wcfConnString);
 
             return wcfConnString;
         }
