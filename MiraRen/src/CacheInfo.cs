@@ -258,7 +258,9 @@ namespace MiraRen
                     {
                         ItemList.Remove(queryBarcode.First());
                     }
-                    // Moves on to the next item in objList; the list is re-sorted after the loop.
+                    // The barcode list drops the item and its barcode units too.
+                    ItemBarcodeList = ItemBarcodeList.Where(a => a.Id != ele.Id).ToList();
+                    // Moves on to the next item in objList; the lists are re-sorted after the loop.
                     continue;
                 }
 
@@ -278,6 +280,9 @@ namespace MiraRen
                         }
                         // The new entry goes to the end; the sort below puts it back in order.
                         ItemList.Add(item);
+                        // The barcode list's entry of the item itself is replaced too; its barcode
+                        // units keep their own entries.
+                        ItemBarcodeList = ItemBarcodeList.Where(a => a.Id != ele.Id || a.IsItemBarcodeUnit).Concat(new[] { item }).ToList();
                     }
                 }
 
@@ -287,12 +292,15 @@ namespace MiraRen
             {
                 case 1:
                     ItemList = ItemList.OrderBy(a => a.RetailPrice).ToList();
+                    ItemBarcodeList = ItemBarcodeList.OrderBy(a => a.RetailPrice).ToList();
                     break;
                 case 2:
                     ItemList = ItemList.OrderByDescending(a => a.RetailPrice).ToList();
+                    ItemBarcodeList = ItemBarcodeList.OrderByDescending(a => a.RetailPrice).ToList();
                     break;
                 default:
                     ItemList = ItemList.OrderBy(a => a.Id).ToList();
+                    ItemBarcodeList = ItemBarcodeList.OrderBy(a => a.Id).ToList();
                     break;
             }
         }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Linq;
 using DorraVik;
+using JalnoVo;
 using MiraRen;
 using Xunit;
 
@@ -23,6 +26,21 @@ namespace DataLayer.Tests
             // Mnemonic code search limited to fresh items (the scale's fresh-food code).
             Assert.Contains(MasterData.ItemId, bll.SelectItemList(MasterData.FreshCode, "1", true, false, "", false, true));
             Assert.Empty(bll.SelectItemList(MasterData.FreshCode, "0", true, false, "", false, true));
+        }
+
+        [Fact]
+        public void SyncedItemChangeAndDeleteReachTheBarcodeUnitList()
+        {
+            // A sync batch changes an item's price, then deletes it; the item pickers that list
+            // barcode units read ItemBarcodeList.
+            TestDb.ExecBase("insert into Item(Id,Barcode,Name,UnitId,RetailPrice,ItemStatus,ParentId,ItemClsId) values('100014','6900000000140','Plum','U1',3,'0','','01')");
+            CacheInfo.LoadCacheItemList("01", 0, "");
+            TestDb.ExecBase("update Item set RetailPrice=4 where Id='100014'");
+
+            CacheInfo.RefreshItemList(new List<Item> { new Item { Id = "100014", Func = "A" } }, "01", 0);
+            Assert.Equal(4, new ItemDAO().ListByCls("", true, false).Single(i => i.Id == "100014").RetailPrice);
+            CacheInfo.RefreshItemList(new List<Item> { new Item { Id = "100014", Func = "D" } }, "01", 0);
+            Assert.DoesNotContain(new ItemDAO().ListByCls("", true, false), i => i.Id == "100014");
         }
 
         [Fact]
