@@ -137,7 +137,7 @@ namespace BravoVo.CardService.MHICFunc
         /// A null field is written as empty, which zeroes its block. With IsFirst the sector key is
         /// changed before the data is written.
         /// </summary>
-        public static bool WriteCard(string cardStr1, string cardStr2, string cardStr3, bool IsFirst = false)
+        public static bool WriteCard(string cardStr1, string cardStr2, string cardStr3, bool IsFirst = false, bool RenewCard = false)
         {
             bool flag = false;
             try
@@ -145,7 +145,7 @@ namespace BravoVo.CardService.MHICFunc
                 InitCard(false);
                 if (IsFirst)
                 {
-                    ChangeKey();
+                    ChangeKey(RenewCard);
                 }
                 Dictionary<int, string> dic = new Dictionary<int, string>();
                 dic.Add(CardArea * 4, (cardStr1 == null ? "" : cardStr1));
@@ -201,14 +201,14 @@ namespace BravoVo.CardService.MHICFunc
 
         /// <summary>
         /// Does not open the reader. It relies on the device opened and authenticated by InitCard
-        /// in the same call. It changes the key of sector CardArea from the InitPassword key to six
-        /// 0xFF bytes.
+        /// in the same call. It writes the InitPassword key (the default ffffffffffff with RenewCard)
+        /// as key A of sector CardArea and six 0xFF bytes as key B.
         /// </summary>
-        public static bool ChangeKey()
+        public static bool ChangeKey(bool RenewCard = false)
         {
             try
             {
-                byte[] currPassword = System.Text.Encoding.ASCII.GetBytes(InitPassword);
+                byte[] currPassword = System.Text.Encoding.ASCII.GetBytes(RenewCard ? "ffffffffffff" : InitPassword);
                 byte[] CurrKey = new byte[6];
                 byte[] NewKey = new byte[6] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff }; ;
                 MH_RF_U010_Common.a_hex(currPassword, CurrKey, 12);
@@ -233,10 +233,7 @@ namespace BravoVo.CardService.MHICFunc
         }
         public static bool RenewCard()
         {
-            InitPassword = "ffffffffffff";
-            // WriteCard calls InitCard, which reloads InitPassword from settings before ChangeKey
-            // reads it.
-            WriteCard("", "", "", true);
+            WriteCard("", "", "", true, true);
             return true;
         }
 

@@ -129,7 +129,7 @@ namespace BravoVo.CardService.MTICFunc
         /// One 16-byte block per field, in the blocks ReadCard reads. Null or empty fields zero
         /// their block. With IsFirst the sector key is changed before writing.
         /// </summary>
-        public static bool WriteCard(string cardStr1, string cardStr2, string cardStr3, bool IsFirst = false)
+        public static bool WriteCard(string cardStr1, string cardStr2, string cardStr3, bool IsFirst = false, bool RenewCard = false)
         {
             bool flag = false;
             try
@@ -137,7 +137,7 @@ namespace BravoVo.CardService.MTICFunc
                 InitCard(false);
                 if (IsFirst)
                 {
-                    ChangeKey();
+                    ChangeKey(RenewCard);
                 }
                 Dictionary<int, string> dic = new Dictionary<int, string>();
                 dic.Add(CardArea * 4, (cardStr1 == null ? "" : cardStr1));
@@ -190,14 +190,15 @@ namespace BravoVo.CardService.MTICFunc
         }
 
         /// <summary>
-        /// Works on the device and sector that InitCard left open and authenticated. It sets the
-        /// sector key from the InitPassword key to six 0xFF bytes.
+        /// Works on the device and sector that InitCard left open and authenticated. It writes the
+        /// InitPassword key (the default ffffffffffff with RenewCard) as the sector's key A and six
+        /// 0xFF bytes as key B.
         /// </summary>
-        public static bool ChangeKey()
+        public static bool ChangeKey(bool RenewCard = false)
         {
             try
             {
-                byte[] currPassword = System.Text.Encoding.ASCII.GetBytes(InitPassword);
+                byte[] currPassword = System.Text.Encoding.ASCII.GetBytes(RenewCard ? "ffffffffffff" : InitPassword);
                 byte[] CurrKey = new byte[6];
                 byte[] NewKey = new byte[6] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff }; ;
                 MTCommon.a_hex(currPassword, CurrKey, 12);
@@ -219,10 +220,7 @@ namespace BravoVo.CardService.MTICFunc
         }
         public static bool RenewCard()
         {
-            InitPassword = "ffffffffffff";
-            // InitCard inside WriteCard reloads InitPassword from settings before ChangeKey uses
-            // it.
-            WriteCard("", "", "", true);
+            WriteCard("", "", "", true, true);
             return true;
         }
 
