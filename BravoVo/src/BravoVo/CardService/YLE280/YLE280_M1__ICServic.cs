@@ -41,9 +41,7 @@ namespace BravoVo.CardService.YLE280
                 {
                     Pos_CardPort = BufferList.GetSysSettingById("Pos_CardPort").Value;//串口号
                 }
-                // Port 0 is passed whatever Pos_CardPort holds; the setting is loaded but not used
-                // to open the device.
-                icdev = YLE280_M1_Common.YLE280_Open(0);//打开串口
+                icdev = YLE280_M1_Common.YLE280_Open(BaseUtil.VarToInt(Pos_CardPort));//打开串口
                 Share.Log("IC卡打开设备：icdev:" + icdev.ToString(),true);
                 if (icdev == 0)
                 {
