@@ -110,5 +110,29 @@ namespace PosScreens.Tests
                 MainMenuForm.isInternet = MainMenuForm.EvtatixTakeOut = false;
             }
         }
+
+        /// <summary>The first automatic run of a day, after the last window ended at 23:55 the day before, asks for the orders from 23:55 on.</summary>
+        [Fact]
+        public void FirstRunOfTheDay_QueriesFromYesterdaysSavedEnd()
+        {
+            CreateConnectionString_Base();
+            BravoVo.App_Code.BufferList.ResetBufferList();
+            DateTime since = DateTime.Today.AddDays(-1).AddHours(23).AddMinutes(55);
+            BravoVo.App_Code.BufferList.UpdateSessting("AutoEvtatixOnlineOrder_QueryHisOrders_Date", since.ToString("yyyy-MM-dd HH:mm:ss"), false);
+            MainMenuForm.isInternet = MainMenuForm.EvtatixTakeOut = true;
+            try
+            {
+                EvtatixOrders.GetInstance().GetEvtatixOrders();
+            }
+            finally
+            {
+                MainMenuForm.isInternet = MainMenuForm.EvtatixTakeOut = false;
+            }
+            // the window asked for, as the fetcher logs it
+            string logDir = (string)typeof(DorraVik.InterfaceLog).GetField("LogDir", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            string log = System.IO.File.ReadAllText(System.IO.Path.Combine(logDir, "外卖订单" + DateTime.Today.ToString("yyyy-MM-dd") + ".txt"));
+            string window = log.Substring(log.LastIndexOf("开始时间："));
+            Assert.StartsWith(string.Format("开始时间：{0}，", since), window);
+        }
     }
 }

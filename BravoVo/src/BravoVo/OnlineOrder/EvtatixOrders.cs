@@ -75,9 +75,10 @@ namespace BravoVo.OnlineOrder
             if (Quanerel.Core.BaseUtil.IsEmpty(dateBegin))
             {
                 var syshisdate = BravoVo.App_Code.BufferList.GetSysSettingById("AutoEvtatixOnlineOrder_QueryHisOrders_Date").Value;
-                // The saved end is reused as the begin only on the same calendar day. On the first
-                // run of a day, or when nothing is saved, the query starts at 00:00:00 today.
-                if (Quanerel.Core.BaseUtil.IsEmpty(syshisdate) || Quanerel.Core.BaseUtil.VarToDate(syshisdate).ToString("yyyy-MM-dd") != DateTime.Now.ToString("yyyy-MM-dd"))
+                // The saved end is reused as the begin when it is from today or yesterday, so the
+                // first run of a day also fetches the orders between it and midnight. When nothing
+                // is saved, or it is older, the query starts at 00:00:00 today.
+                if (Quanerel.Core.BaseUtil.IsEmpty(syshisdate) || Quanerel.Core.BaseUtil.VarToDate(syshisdate).Date < DateTime.Now.Date.AddDays(-1))
                 {
                     dtBegin = Quanerel.Core.BaseUtil.VarToDate(DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00");
                 }
