@@ -71,6 +71,40 @@ namespace Pos.Tests
             });
         }
 
+        /// <summary>有数 member sale with a locked coupon: the coupon's write-off at checkout fails (the member service does not answer), so the sale is not completed.</summary>
+        [Fact]
+        public void YsCouponWriteOff_Failing_DoesNotCompleteTheSale()
+        {
+            SaleScreenTests.OnScreen(page =>
+            {
+                string address = CybeLix.ClientGlobal.BaseAddress, key = User.loginKey;
+                User.Retail_OpenYs = true;
+                User.loginKey = "K1";
+                CybeLix.ClientGlobal.BaseAddress = "http://127.0.0.1:" + PosScreens.Tests.HeadOffice.FreePort();
+                try
+                {
+                    Retail retail = new Retail { Id = "R0101010000009", PosId = User.posId, RetailEntryList = new List<RetailEntry>() };
+                    CybeLix.YsCalcCouponDeductionMoney locked = new CybeLix.YsCalcCouponDeductionMoney { coupon = new List<CybeLix.YSCalcCouponCouponItem> { new CybeLix.YSCalcCouponCouponItem { couponId = 7 } } };
+                    using (PayMentForm form = new PayMentForm { SaveRetail = retail, FirstPayId = "A", theVip = new Vip { userId = "U1" }, Couponresult = locked })
+                    {
+                        form.TotalMoney = "5.00";
+                        typeof(PayMentForm).GetMethod("InitPayMent", Any).Invoke(form, null);
+                        form.UpdateRealPay("A");
+                        ((PayBase)typeof(PayMentForm).GetField("theRealPayControl", Any).GetValue(form)).Money = "5.00";
+                        form.OnEnterPayKeyAction();
+                        Assert.Equal(System.Windows.Forms.DialogResult.Cancel, form.DialogResult);
+                    }
+                }
+                finally
+                {
+                    User.Retail_OpenYs = false;
+                    User.loginKey = key;
+                    CybeLix.ClientGlobal.BaseAddress = address;
+                    TempRetail.DeleteAllRetailPay();
+                }
+            });
+        }
+
         [Fact]
         public void QuickCashButtons_ForAnAmountOverAHundred_OfferTheNextBillsWithTheHundredsAdded()
         {

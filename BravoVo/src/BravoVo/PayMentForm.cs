@@ -2472,7 +2472,11 @@ namespace BravoVo
         {
             string merror = "";
             Share.Log("开始核销优惠券");
-            YsWriteOffCoupon(PosRetail, vip.userId, result);
+            if (!YsWriteOffCoupon(PosRetail, vip.userId, result, ref merror))
+            {
+                ShowMessage("有数优惠券核销失败" + (string.IsNullOrEmpty(merror) ? "" : ":" + merror));
+                return false;
+            }
             Share.Log("结束核销优惠券");
             if (PosRetail.RetailPayList != null)
             {
@@ -2509,19 +2513,20 @@ namespace BravoVo
             return true;
         }
 
-        void YsWriteOffCoupon(Retail PosRetail, string userid, YsCalcCouponDeductionMoney yh)
+        bool YsWriteOffCoupon(Retail PosRetail, string userid, YsCalcCouponDeductionMoney yh, ref string merror)
         {
             try
             {
-                if (yh == null) return;
+                if (yh == null) return true;
                 YSConsumeCouponResult CouponResult = null;
-                string merror = string.Empty;
                 List<int> couponids = yh.coupon.Select(s => (int)s.couponId).ToList();
-                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, couponids, 1, ref CouponResult, ref merror);
+                return YsApiHelper.AfterConsumeCoupon(PosRetail, userid, couponids, 1, ref CouponResult, ref merror);
             }
             catch (Exception ex)
             {
+                merror = ex.Message;
                 Share.Log("有数订单优惠券解锁失败" + (string.IsNullOrEmpty(ex.Message) ? "" : ":" + ex.Message));
+                return false;
             }
         }
         //存入小额整数

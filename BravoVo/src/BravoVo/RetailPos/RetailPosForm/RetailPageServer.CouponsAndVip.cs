@@ -169,27 +169,28 @@ namespace BravoVo.RetailPos.RetailPosForm
         /// <summary>
         /// 核销优惠券
         /// </summary>
-        private void YsWriteOffCoupon(Retail PosRetail, string userid, YsCalcCouponDeductionMoney yh)
+        private bool YsWriteOffCoupon(Retail PosRetail, string userid, YsCalcCouponDeductionMoney yh)
         {
             try
             {
                 // A null result means no coupon was locked, so there is nothing to confirm.
                 if (yh == null)
                 {
-                    return;
+                    return true;
                 }
                 YSConsumeCouponResult confirm = null;
                 string msg = string.Empty;
                 // Every coupon in the lock result is confirmed at once. A coupon without an id
-                // throws here and is only logged.
+                // throws here and fails the write-off.
                 var cards = yh.coupon.Select(s => s.couponId.Value).ToList();
-                // Mode 1 confirms consumption. The output and message are not checked, so a
-                // rejected confirmation goes unnoticed by the caller.
-                YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 1, ref confirm, ref msg);
+                // Mode 1 confirms consumption. A rejected or failed confirmation returns false,
+                // so the caller does not complete the sale on an unconsumed coupon.
+                return YsApiHelper.AfterConsumeCoupon(PosRetail, userid, cards, 1, ref confirm, ref msg);
             }
             catch (Exception ex)
             {
                 Share.Log("有数订单优惠券解锁失败" + (string.IsNullOrEmpty(ex.Message) ? "" : ":" + ex.Message), true);
+                return false;
             }
         }
 
