@@ -192,15 +192,16 @@ namespace BravoVo.UserControls.UserControlPay
         public void Pay()
         {
             double fMoney = BaseUtil.VarToFloat(this.Money);
+            WXInterfaceReturnInfo wxInterfaceReturnInfo = new WXInterfaceReturnInfo();
+            string OnLineOrderID = "";
             try
             {
-                WXInterfaceReturnInfo wxInterfaceReturnInfo = new WXInterfaceReturnInfo();
                 
 
                     // A fresh id with the dashes removed is made for every attempt, so a retry
                     // never reuses an earlier order number; the same id is what gets polled and
                     // stored.
-                    string OnLineOrderID = System.Guid.NewGuid().ToString().Replace("-", "");
+                    OnLineOrderID = System.Guid.NewGuid().ToString().Replace("-", "");
                     wxInterfaceReturnInfo = WXPayBLL.MicropayCall(this.Money, thePaymentForm.theMainId, OnLineOrderID, this.txtNum.Text, User.posBranchId);
                
 
@@ -266,9 +267,21 @@ namespace BravoVo.UserControls.UserControlPay
             }
             catch (Exception ee)
             {
-                drShow.CloseTimer();
-                drShow.Close();
-                MessageHelper.ShowInfo("微信支付异常:" + ee.Message + ",请检查是否开启通讯助手");
+                // A charge the service took but the sale did not book is reversed, so the buyer
+                // is not left charged.
+                string reverseInfo = "请检查是否开启通讯助手";
+                if ((wxInterfaceReturnInfo.resultBool || wxInterfaceReturnInfo.errorCode == "003") && !thePaymentForm.RetailPayList.Any(t => t.PayWay == "Z"))
+                {
+                    reverseInfo = Reverse(OnLineOrderID);
+                    Share.Log("微信支付--撤销返回信息:" + reverseInfo);
+                }
+                // The wait dialog is already closed when the booking threw.
+                if (drShow.Visible)
+                {
+                    drShow.CloseTimer();
+                    drShow.Close();
+                }
+                MessageHelper.ShowInfo("微信支付异常:" + ee.Message + "," + reverseInfo);
                 this.txtNum.Text = "";
                 this.DefaultFocus();
                 return;

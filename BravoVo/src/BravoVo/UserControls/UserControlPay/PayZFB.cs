@@ -199,13 +199,14 @@ namespace BravoVo.UserControls.UserControlPay
         /// </summary>
         private void Pay()
         {
+            string CustId = "", offLineTradeNo = "";
+            ZFBInterFaceReturnInfo.returnPay returnPay = new ZFBInterFaceReturnInfo.returnPay();
             try
             {
-                string CustId = BufferList.GetSysSettingById("ZFBCustID").Value;
+                CustId = BufferList.GetSysSettingById("ZFBCustID").Value;
                 // The offline trade number is a new GUID without dashes, so each attempt is unique
                 // and can be used later to query or cancel.
-                string offLineTradeNo = System.Guid.NewGuid().ToString().Replace("-", "");
-                ZFBInterFaceReturnInfo.returnPay returnPay = new ZFBInterFaceReturnInfo.returnPay();
+                offLineTradeNo = System.Guid.NewGuid().ToString().Replace("-", "");
                 string goodsDetail = "";
                 if (thePaymentForm.SaveRetail != null && thePaymentForm.SaveRetail.RetailEntryList != null)
                 {
@@ -240,10 +241,10 @@ namespace BravoVo.UserControls.UserControlPay
                             }
 
                             // This blocks for up to about 60 seconds while polling. Any outcome other
-                            // than "交易成功" cancels the order so an unconfirmed charge cannot settle
-                            // later.
+                            // than "交易成功" or "交易成功且结束" cancels the order so an unconfirmed
+                            // charge cannot settle later.
                             string queryInfo = SelectOrderZFBStatus(CustId, User.posBranchId, returnPay.OnlineTradeNo, offLineTradeNo);
-                            if (queryInfo == "交易成功")
+                            if (queryInfo == "交易成功" || queryInfo == "交易成功且结束")
                             {
                                 new RetailBLL().insertZFBRetailEntry(SaveRetailId, offLineTradeNo, returnPay, Money);
                                 thePaymentForm.IsCanExit = false;
@@ -277,11 +278,23 @@ namespace BravoVo.UserControls.UserControlPay
             }
             catch (Exception ex)
             {
-                drShow.CloseTimer();
-                drShow.Close();
+                // A charge the gateway took but the sale did not book is cancelled, so the buyer
+                // is not left charged.
+                string reverseInfo = "请检查网络";
+                if (returnPay.Code == "0000" && !thePaymentForm.RetailPayList.Any(t => t.PayWay == "P"))
+                {
+                    reverseInfo = ZFBReverse(CustId, User.posBranchId, returnPay.OnlineTradeNo, User.userId, offLineTradeNo);
+                    Share.Log("支付宝订单撤销--撤销返回信息:" + reverseInfo);
+                }
+                // The wait dialog is already closed when the booking threw.
+                if (drShow.Visible)
+                {
+                    drShow.CloseTimer();
+                    drShow.Close();
+                }
                 this.Invoke(new Action(() =>
                 {
-                    thePaymentForm.ShowMessage("支付宝支付异常:" + ex.Message + "请检查网络");
+                    thePaymentForm.ShowMessage("支付宝支付异常:" + ex.Message + reverseInfo);
                     this.txtNum.Text = "";
                     DefaultFocus();
                 }));
