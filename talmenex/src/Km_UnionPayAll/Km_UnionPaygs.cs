@@ -39,34 +39,31 @@ namespace talmenex.Km_UnionPayAll
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _posid;              // 终端号
-            public string posid { get { return Text(_posid); } set { _posid = Chars(value, 8); } }
+            public string posid { get { return FixedChars.Text(_posid); } set { _posid = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _operid;             // 操作员号
-            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 8); } }
+            public string operid { get { return FixedChars.Text(_operid); } set { _operid = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
             private char[] _trans;              // 交易类型
-            public string trans { get { return Text(_trans); } set { _trans = Chars(value, 2); } }
+            public string trans { get { return FixedChars.Text(_trans); } set { _trans = FixedChars.Chars(value, 2); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
             private char[] _amount;             // 交易金额
-            public string amount { get { return Text(_amount); } set { _amount = Chars(value, 12); } }
+            public string amount { get { return FixedChars.Text(_amount); } set { _amount = FixedChars.Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _old_date;           // 原交易日期
-            public string old_date { get { return Text(_old_date); } set { _old_date = Chars(value, 8); } }
+            public string old_date { get { return FixedChars.Text(_old_date); } set { _old_date = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
             private char[] _old_reference;      // 原交易参考号
-            public string old_reference { get { return Text(_old_reference); } set { _old_reference = Chars(value, 12); } }
+            public string old_reference { get { return FixedChars.Text(_old_reference); } set { _old_reference = FixedChars.Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
             private char[] _old_trace;          // 原交易流水号
-            public string old_trace { get { return Text(_old_trace); } set { _old_trace = Chars(value, 6); } }
+            public string old_trace { get { return FixedChars.Text(_old_trace); } set { _old_trace = FixedChars.Chars(value, 6); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 37)]
             public string trk2;                 // 二磁道
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 104)]
             public string trk3;                 // 三磁道
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)]
             public string lrc;                  // LRC校验
-
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
-            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
         }
 
         /// <summary>

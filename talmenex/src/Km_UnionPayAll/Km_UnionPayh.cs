@@ -30,17 +30,17 @@ namespace talmenex.Km_UnionPayAll
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
             private char[] _transtype;
-            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }
+            public string transtype { get { return FixedChars.Text(_transtype); } set { _transtype = FixedChars.Chars(value, 2); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string funcid;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
             private char[] _transamount;
-            public string transamount { get { return Text(_transamount); } set { _transamount = Chars(value, 12); } }
+            public string transamount { get { return FixedChars.Text(_transamount); } set { _transamount = FixedChars.Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tipamount;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _transdate;
-            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }
+            public string transdate { get { return FixedChars.Text(_transdate); } set { _transdate = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string mistraceno;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
@@ -53,12 +53,12 @@ namespace talmenex.Km_UnionPayAll
             public string track3;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _referno;
-            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }
+            public string referno { get { return FixedChars.Text(_referno); } set { _referno = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
             private char[] _terminalid;
-            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }
+            public string terminalid { get { return FixedChars.Text(_terminalid); } set { _terminalid = FixedChars.Chars(value, 15); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string installmenttimes;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
@@ -67,13 +67,10 @@ namespace talmenex.Km_UnionPayAll
             public string adddatas;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _platid;
-            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            public string platid { get { return FixedChars.Text(_platid); } set { _platid = FixedChars.Chars(value, 20); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _operid;
-            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
-
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
-            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
+            public string operid { get { return FixedChars.Text(_operid); } set { _operid = FixedChars.Chars(value, 20); } }
         }
         /// <summary>
         /// 反馈输出域

@@ -37,12 +37,12 @@ namespace talmenex.Km_UnionPayAll
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
             private char[] _transtype;
-            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }
+            public string transtype { get { return FixedChars.Text(_transtype); } set { _transtype = FixedChars.Chars(value, 2); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
             public string cardno;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
             private char[] _amount;
-            public string amount { get { return Text(_amount); } set { _amount = Chars(value, 12); } }
+            public string amount { get { return FixedChars.Text(_amount); } set { _amount = FixedChars.Chars(value, 12); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tip;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
@@ -53,7 +53,7 @@ namespace talmenex.Km_UnionPayAll
             public string transtimes;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _transdate;
-            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }
+            public string transdate { get { return FixedChars.Text(_transdate); } set { _transdate = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string expdate;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 37)]
@@ -62,14 +62,14 @@ namespace talmenex.Km_UnionPayAll
             public string track3;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _referno;
-            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }
+            public string referno { get { return FixedChars.Text(_referno); } set { _referno = FixedChars.Chars(value, 8); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string returncode;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
             private char[] _terminalid;
-            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }
+            public string terminalid { get { return FixedChars.Text(_terminalid); } set { _terminalid = FixedChars.Chars(value, 15); } }
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string merchantid;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)]
@@ -106,13 +106,10 @@ namespace talmenex.Km_UnionPayAll
             public string foreigncardtraceno;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _platid;
-            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            public string platid { get { return FixedChars.Text(_platid); } set { _platid = FixedChars.Chars(value, 20); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _operid;
-            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
-
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
-            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
+            public string operid { get { return FixedChars.Text(_operid); } set { _operid = FixedChars.Chars(value, 20); } }
         }
 
         /// <summary>

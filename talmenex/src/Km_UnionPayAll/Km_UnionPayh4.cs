@@ -23,17 +23,17 @@ namespace talmenex.Km_UnionPayAll
         {
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
             private char[] _transtype;
-            public string transtype { get { return Text(_transtype); } set { _transtype = Chars(value, 2); } }//交易类型
+            public string transtype { get { return FixedChars.Text(_transtype); } set { _transtype = FixedChars.Chars(value, 2); } }//交易类型
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string funcid;//功能号
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
             private char[] _transamount;
-            public string transamount { get { return Text(_transamount); } set { _transamount = Chars(value, 12); } }//交易金额
+            public string transamount { get { return FixedChars.Text(_transamount); } set { _transamount = FixedChars.Chars(value, 12); } }//交易金额
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string tipamount;//小费金额
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _transdate;
-            public string transdate { get { return Text(_transdate); } set { _transdate = Chars(value, 8); } }//交易日期
+            public string transdate { get { return FixedChars.Text(_transdate); } set { _transdate = FixedChars.Chars(value, 8); } }//交易日期
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string mistraceno;//MIS流水号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 19)]
@@ -46,14 +46,14 @@ namespace talmenex.Km_UnionPayAll
             public string track3;//三磁道
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             private char[] _referno;
-            public string referno { get { return Text(_referno); } set { _referno = Chars(value, 8); } }//检索参考号
+            public string referno { get { return FixedChars.Text(_referno); } set { _referno = FixedChars.Chars(value, 8); } }//检索参考号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
             public string authno;//授权号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)]
             public string MultiId;//商户号
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
             private char[] _terminalid;
-            public string terminalid { get { return Text(_terminalid); } set { _terminalid = Chars(value, 15); } }//终端号
+            public string terminalid { get { return FixedChars.Text(_terminalid); } set { _terminalid = FixedChars.Chars(value, 15); } }//终端号
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string installmenttimes;//分期付款期数
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
@@ -66,13 +66,10 @@ namespace talmenex.Km_UnionPayAll
             public string QROrderNo;//二维码交易订单号
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _platid;
-            public string platid { get { return Text(_platid); } set { _platid = Chars(value, 20); } }
+            public string platid { get { return FixedChars.Text(_platid); } set { _platid = FixedChars.Chars(value, 20); } }
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
             private char[] _operid;
-            public string operid { get { return Text(_operid); } set { _operid = Chars(value, 20); } }
-
-            private static char[] Chars(string value, int size) { return (value ?? "").PadRight(size, '\0').ToCharArray(0, size); }
-            private static string Text(char[] chars) { return chars == null ? null : new string(chars).Split('\0')[0]; }
+            public string operid { get { return FixedChars.Text(_operid); } set { _operid = FixedChars.Chars(value, 20); } }
         }
         /// <summary>
         /// This is the response layout filled by misposTrans. It has the same packing and ANSI
